@@ -1,0 +1,81 @@
+namespace BraveRex.Kombinator.Tables
+{
+	using System;
+
+	using BraveRex.Kombinator.Interfaces;
+
+	using Ms = System.Runtime.CompilerServices.MethodImplAttribute;
+	using Mo = System.Runtime.CompilerServices.MethodImplOptions;
+
+	/// <summary>
+	/// Header for any class that implements <see cref="ICoefficientsTable"/>.
+	/// </summary>
+	public class CoefficientsTable : ICoefficientsTable
+	{
+		#region Fields
+
+		private CoefficientsRow[] _rows;
+		private LimitStateType _type;
+
+		#endregion
+
+		#region Constructors
+
+		/// <summary>
+		/// Initializes a new instance of the <see cref="CoefficientsTable"/> class.
+		/// </summary>
+		[Ms(Mo.NoInlining)]
+		public CoefficientsTable()
+		{
+			var names = Enum.GetNames(typeof(LoadCaseNature));
+			// The array length equals the number of enum names. Indexing by value therefore
+			// assumes the members run from 0 to n-1 without gaps or duplicates.
+			this.Rows = new CoefficientsRow[names.Length];
+			// If two names share one value, GetValues yields that value twice, and the second
+			// SetRow replaces the first row.
+			foreach (LoadCaseNature value in Enum.GetValues(typeof(LoadCaseNature)))
+			{
+				// Each row starts with all four factors at 0, not NaN. An unassigned row therefore
+				// contributes nothing to a combination.
+				this.SetRow(value, 0d, 0d, 0d, 0d);
+			}
+		}
+
+		/// <summary>
+		/// Assigns values to the specified row.
+		/// </summary>
+		[Ms(Mo.NoInlining)] internal void SetRow(LoadCaseNature x,
+			double d1, double d2, double d3, double d4) { this.Rows[(int)x] = new CoefficientsRow(x, d1, d2, d3, d4); }
+
+		#endregion
+
+		#region ICoefficientsTable Members
+
+		/// <summary>
+		/// Coefficients rows
+		/// </summary>
+		/// <returns>An array of rows.</returns>
+		public CoefficientsRow[] Rows { [Ms(Mo.NoInlining)] get { return this._rows; } [Ms(Mo.NoInlining)] set { this._rows = value; } }
+
+		/// <summary>
+		/// Gets the specified row by nature.
+		/// </summary>
+		/// <param name="caseNature">Nature of the row to get.</param>
+		/// <returns>The row of the given nature.</returns>
+		[Ms(Mo.NoInlining)]
+		public ICoefficientsRow GetRow(LoadCaseNature caseNature)
+		{
+			// The integer value of the nature is used directly as the array index. A value outside
+			// 0 to Length-1 throws IndexOutOfRangeException.
+			return this.Rows[(int)caseNature];
+		}
+
+		/// <summary>
+		/// Type of the limit-state table.
+		/// </summary>
+		/// <returns>A valid <see cref="LimitStateType"/> enum value.</returns>
+		public LimitStateType Type { [Ms(Mo.NoInlining)] get { return this._type; } [Ms(Mo.NoInlining)] set { this._type = value; } }
+
+		#endregion
+	}
+}

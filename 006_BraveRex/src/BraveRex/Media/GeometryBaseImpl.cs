@@ -1,0 +1,19 @@
+using System.Windows.Media;
+
+namespace BraveRex.Media
+{
+    public abstract class GeometryBaseImpl : GeometryBase
+    {
+        protected readonly StreamGeometry geometry;
+        /// <summary>
+        /// Every inherited query and the Transform property act on this stream geometry.
+        /// </summary>
+        protected override Geometry DefiningGeometry
+        {
+            get
+            {
+                return this.geometry;
+            }
+        }
+    }
+}

@@ -1,0 +1,337 @@
+using EC2.Data;
+using EC2.Messages;
+using EC2.Windows;
+using DelaunayTriangulator;
+using BraveRex;
+using BraveRex.Controls;
+using BraveRex.Dialogs;
+using BraveRex.Expressions;
+using BraveRex.Handlers;
+using BraveRex.Kombinator;
+using BraveRex.Mail;
+using BraveRex.MVVM;
+using BraveRex.Serialize;
+using BraveRex.TextContents;
+using BraveRex.ViewerDV2.Works;
+
+using Microsoft.Win32;
+using System;
+using System.Collections.ObjectModel;
+using System.Drawing;
+using System.IO;
+using System.Reflection;
+using System.Runtime.CompilerServices;
+using System.Text;
+using System.Windows;
+using System.Windows.Input;
+using System.Windows.Interop;
+using System.Windows.Resources;
+using Forms = System.Windows.Forms;
+
+namespace EC2
+{
+  /// <summary>
+  /// Logique d'interaction pour App.xaml
+  /// </summary>
+  public partial class App : Application
+  {
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public static void HelpMenuExecute(object sender, ExecutedRoutedEventArgs e)
+    {
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public static void CoefficientsSettingsMenuExecute(object sender, ExecutedRoutedEventArgs e)
+    {
+      // The dialogs below open only when a project is loaded, and they edit the project data
+      // directly through binding.
+      ProjectData dt = mainProject.Data;
+      CoefficientsWindow cw;
+      if (dt != null)
+      {
+        cw = new CoefficientsWindow();
+        cw.Owner = mainWindow;
+        cw.DataContext = dt;
+
+        cw.ShowDialog();
+      }
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public static void UnitsSettingsMenuExecute(object sender, ExecutedRoutedEventArgs e)
+    {
+      ProjectData dt = mainProject.Data;
+      UnitSelectorWindow usw;
+      if (dt != null)
+      {
+        usw = new UnitSelectorWindow(new Action(ForceUnitChenged), null);
+        usw.Owner = mainWindow;
+        usw.DataContext = dt;
+
+        usw.ShowDialog();
+      }
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public static void CombinationFactorsMenuExecute(object sender, ExecutedRoutedEventArgs e)
+    {
+      ProjectData dt = mainProject.Data;
+      CombinationFactorsWindow cfw;
+      CombinationFactorsWindowVM cfwvm;
+      if (dt != null)
+      {
+        cfw = new CombinationFactorsWindow();
+        cfwvm = new CombinationFactorsWindowVM(dt.General);
+        cfw.DataContext = cfwvm;
+
+        // This dialog is bound to a view model over the general data, not to the project data. It
+        // is opened without an owner window.
+        cfw.ShowDialog();
+      }
+    }
+
+    /// <summary>
+    /// Runs as the callback of the unit selector dialog, so every value already shown on screen is
+    /// converted to the newly chosen units. Returns at once when no project data is loaded.
+    /// </summary>
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public static void ForceUnitChenged()
+    {
+      ProjectData dt = mainProject.Data;
+      if (dt == null)
+        return;
+      IssueData id = dt.Issue;
+
+      // Each selected case and curve is refreshed on its own, apart from the case and point lists
+      // below, because the selection holds its own values that the list refresh does not reach.
+      id.Beams.SelectedCase.UnitUpDate();
+      id.Beams.BMCurve.UpdatePointsUnit();
+      id.Beams.VFCurve.UpdatePointsUnit();
+      UpdateUnits(id.Beams.Cases.Cases.Items);
+      UpdateUnits(id.Beams.DeflectionCurve.Points.Items);
+      UpdateUnits(id.Reinforcement.BMCenter.Points.Items);
+      UpdateUnits(id.Beams.Reinforcement.ReinforcementSection.Items);
+      UpdateUnits(id.Beams.ShearReinforcement.ReinforcementZone.Items);
+
+      id.Columns.Section.UnitUpDate();
+      id.Columns.NormalForcePM.UpdatePointsUnit();
+      id.Columns.NormalForceNM.UpdatePointsUnit();
+      UpdateUnits(id.ColumnReinforcement.Cases.Cases.Items);
+      UpdateUnits(id.Columns.BMCurve.Points.Items);
+      UpdateUnits(id.Columns.VFCurve.Points.Items);
+      UpdateUnits(id.Columns.Reinforcement.ColumnReinforcementSection.Items);
+      UpdateUnits(id.ColumnReinforcement.ShearReinforcement.ReinforcementZone.Items);
+
+      id.General.UnitUpDate();
+      id.Element.UnitUpDate();
+
+      // For the design sections both the selected load and the whole load case list are refreshed.
+      // The analysis sections below refresh only the selected case's load and result.
+      id.Design.AxialForce.SelectedCase.Load.UnitUpDate();
+      UpdateLoadUnits(id.Design.AxialForce.LoadCases.Cases.Items);
+      id.Design.SimpleBending.SelectedCase.Load.UnitUpDate();
+      UpdateLoadUnits(id.Design.SimpleBending.LoadCases.Cases.Items);
+      id.Design.AFWithBending.SelectedCase.Load.UnitUpDate();
+      UpdateLoadUnits(id.Design.AFWithBending.LoadCases.Cases.Items);
+      id.Design.Torsion.SelectedCase.Load.UnitUpDate();
+      UpdateLoadUnits(id.Design.Torsion.LoadCases.Cases.Items);
+      id.Design.ShearAndTorsion.SelectedCase.Load.UnitUpDate();
+      UpdateLoadUnits(id.Design.ShearAndTorsion.LoadCases.Cases.Items);
+
+      id.Analysis.AxialForce.SelectedCase.Load.UnitUpDate();
+      id.Analysis.SimpleBending.SelectedCase.Load.UnitUpDate();
+      id.Analysis.AFWithBending.SelectedCase.Load.UnitUpDate();
+      id.Analysis.Torsion.SelectedCase.Load.UnitUpDate();
+      id.Analysis.ShearAndTorsion.SelectedCase.Load.UnitUpDate();
+
+      id.Analysis.AxialForce.SelectedCase.Result.UnitUpDate();
+      id.Analysis.SimpleBending.SelectedCase.Result.UnitUpDate();
+      id.Analysis.AFWithBending.SelectedCase.Result.UnitUpDate();
+      id.Analysis.Torsion.SelectedCase.Result.UnitUpDate();
+      id.Analysis.ShearAndTorsion.SelectedCase.Result.UnitUpDate();
+
+      id.LoadCases.SelectedCase.Load.UnitUpDate();
+    }
+
+    /// <summary>
+    /// Returns null when the key is missing, the value is not a string, the value is blank, or any
+    /// registry error occurs, so callers keep their current path.
+    /// </summary>
+    [MethodImpl(MethodImplOptions.NoInlining)] 
+    private static string ReadDataPathFromRegistry()
+    {
+      try
+      {
+        using (RegistryKey opKey = Registry.CurrentUser.OpenSubKey(RegKey))
+        {
+          if (opKey == null)
+            return null;
+
+          string keyValue = "";
+
+          RegistryValueKind ri = opKey.GetValueKind(keyValue);
+
+          if (ri == RegistryValueKind.String)
+          {
+            string s = opKey.GetValue(keyValue, null) as string;
+            return string.IsNullOrWhiteSpace(s) ? null : s;
+          }
+          return null;
+        }
+      }
+      catch (Exception)
+      {
+        return null;
+      }
+    }
+
+    /// <summary>
+    /// Returns false when there is no project data or writing fails. Any exception is swallowed.
+    /// </summary>
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    private static bool SaveDataPathToRegistry()
+    {
+      ProjectData data = mainProject.Data;
+      if (data == null)
+        return false;
+      try
+      {
+        using (RegistryKey opKey = Registry.CurrentUser.OpenSubKey(RegKey, true))
+        {
+          string keyValue = "DataPath";
+
+          // When the key does not exist yet it is created under the current user's hive, and the
+          // value is written there.
+          if (opKey == null)
+          {
+            using (RegistryKey newKey = Registry.CurrentUser.CreateSubKey(RegKey))
+            {
+              if (newKey == null)
+                return false;
+
+              // A returned key equal to the hive root is treated as a failure, so the value is
+              // never written at the root of the hive.
+              if (newKey != Registry.CurrentUser)
+              {
+                newKey.SetValue(keyValue, data.Issue.Element.Settings.Paths.DataPath, RegistryValueKind.String);
+              }
+              else
+                return false;
+            }
+          }
+          else
+          {
+            opKey.SetValue(keyValue, data.Issue.Element.Settings.Paths.DataPath, RegistryValueKind.String);
+          }
+
+          return true;
+        }
+      }
+      catch (Exception)
+      {
+        return false;
+      }
+    }
+
+    /// <summary>
+    /// Overwrites the project's data path only when a usable value was read. Otherwise the path
+    /// already in the settings is kept.
+    /// </summary>
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    private static void LoadDataPathFromRegistry()
+    {
+      string keyValue = ReadDataPathFromRegistry();
+      if (keyValue != null)
+      {
+        mainProject.Data.Issue.Element.Settings.Paths.DataPath = keyValue;
+      }
+    }
+
+    /// <summary>
+    /// Every non-null item must implement IUnitUpDate, or the cast throws InvalidCastException.
+    /// Null items are skipped.
+    /// </summary>
+    [MethodImpl(MethodImplOptions.NoInlining)]  
+    private static void UpdateUnits<T>(ObservableCollection<T> items)
+    {
+      foreach (var t in items)
+      {
+        if (t == null)
+          continue;
+        ((IUnitUpDate)t).UnitUpDate();
+      }
+    }
+
+    /// <summary>
+    /// Items that are not a LoadCase are passed over without error. For a LoadCase only its Load is
+    /// refreshed, and that Load must implement IUnitUpDate.
+    /// </summary>
+    [MethodImpl(MethodImplOptions.NoInlining)] 
+    private static void UpdateLoadUnits<T>(ObservableCollection<T> items)
+    {
+      foreach (var t in items)
+      {
+        if (t == null)
+          continue;
+        var lc = t as LoadCase;
+
+        if (lc != null)
+        {
+          ((IUnitUpDate)lc.Load).UnitUpDate();
+        }
+      }
+    }
+
+    /// <summary>
+    /// Built again on each read from the company and product subfolders of the workspace, so the
+    /// key follows those settings.
+    /// </summary>
+    public static string RegKey
+    {
+      [MethodImpl(MethodImplOptions.NoInlining)]
+      get
+      {
+        StringBuilder sb = new StringBuilder(OEGGOJNCICLENHNBLDCHCCOAIMCJHONBOPKB);
+        sb.Append(JKLFFFGOJNKIACJKHKLAJDNMKIFDJOONNGON).Append(BraveRex.Workspace.CompanySubfolder);
+
+        sb.Append(JKLFFFGOJNKIACJKHKLAJDNMKIFDJOONNGON).Append(BraveRex.Workspace.ProductSubfolder);
+        return sb.ToString();
+      }
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)] 
+    public void LicenseMenuExecute(object sender, ExecutedRoutedEventArgs e)
+    {
+      Logic.Report.Report.CreateReport();
+      string version = Assembly.GetExecutingAssembly().GetName().Version.ToString().Substring(0, 4);
+      // A message is shown only when validation fails. A successful check is silent.
+      if (!LicenseValidator.Current.Validate(version, "BraveRex2", true, ""))
+        MessageBox.Show(LicenseValidator.Message);
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]  
+    public void UpdatesMenuExecute(object sender, ExecutedRoutedEventArgs e)
+    {
+      AutoUpdater.Start(GetParentWindow(), "updates@vendor.example", GetIcon());
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public Forms.IWin32Window GetParentWindow()
+    {
+      // Wraps the WPF main window's native handle so the Windows Forms based updater can use it as
+      // its owner. The window must already be shown, or there is no HwndSource.
+      HwndSource hws = PresentationSource.FromVisual(MainWindow) as HwndSource;
+      return new HwndWrapper(hws.Handle);
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public Icon GetIcon()
+    {
+      Uri uri = new Uri("pack://application:,,,/EC2;component/Resources/ambience_mech_gravitor_vent_mix_02.ico", UriKind.Relative);
+
+      // The icon is read from an embedded resource of the EC2 assembly.
+      StreamResourceInfo iconStream = Application.GetResourceStream(uri);
+      return new Icon(iconStream.Stream);
+    }
+  }
+}

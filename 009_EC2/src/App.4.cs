@@ -1,0 +1,145 @@
+namespace EC2
+{
+	using System;
+	using System.ComponentModel;
+	using System.Globalization;
+	using System.Text;
+	using System.Windows;
+	using BraveRex;
+	using BraveRex.Dialogs;
+	using BraveRex.SideMenu;
+	using EC2.Data;
+	using EC2.Data.Core;
+	using EC2.Pages;
+
+	public partial class App : Application
+	{
+		internal static bool SuppressSideMenuGroupChange
+		{
+			get { return MLPAKNEEFNHHNAPNEAPOALGMNJFIOGMFDEGD; }
+			set { MLPAKNEEFNHHNAPNEAPOALGMNJFIOGMFDEGD = value; }
+		}
+
+		private void OnCultureChanging(object sender, CultureChangingEventArgs e)
+		{
+			if (e.CultureType != CultureType.Application)
+				return;
+			if (dnv(e) == null)
+				return;
+
+			// The new window is built before the old one is handed off, so the application always
+			// has a window to show during a language switch.
+			RootWindow previousWindow = InitializeWindows((CultureInfo)dnv(e));
+			AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(dls(mainProject.Data.Issue));
+			mainWindow.Show();
+			if (previousWindow != null)
+				dlz(previousWindow);
+		}
+
+		private void OnPageAttached(object sender, AttachedPageEventArgs e)
+		{
+			Type reportPageType = Type.GetTypeFromHandle(CGDPJFGPFALNEKJNPJPKNMCKLDHNCOCHCFNK.IGNBMHIPGKGPLIBHBLEBKMMFFPDNGOCGGEBM.e53w34m968awCm9P85taUZe(16777813));
+			if (dnw(e).GetType() == reportPageType)
+			{
+				doq(reportFactory, true);
+				dor(dnx(reportFactory), true);
+				dny(reportFactory);
+			}
+
+			// Nothing more happens when no page was attached before or the same page is attached
+			// again.
+			if (dnz(e) == null || dnz(e) == dnw(e))
+				return;
+
+			if (dnw(e) is SectionSelectorPage)
+				AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(false);
+		}
+
+		private void OnMainWindowClosing(object sender, CancelEventArgs e)
+		{
+			dos(e, doa(mainProject));
+			// A cancelled close keeps the application running; only an accepted close shuts it
+			// down with exit code 0.
+			if (!e.Cancel)
+				don(Application.Current, 0);
+		}
+
+		private void OnProjectNameChanged(object sender, EventArgs e)
+		{
+			StringBuilder title = new StringBuilder((string)dhp());
+			string projectName = (string)dob(mainProject);
+			// An empty or missing project name leaves the title as the base text alone, without
+			// the separator.
+			if (!string.IsNullOrEmpty(projectName))
+			{
+				djm(title, CJJFGECOOJGEIKNLNOJIOKCCMLJJJKMLHALM);
+				djm(title, projectName);
+			}
+			djn(mainWindow, title.ToString());
+		}
+
+		protected override void OnExit(ExitEventArgs e)
+		{
+		}
+
+		public static void SideMenuShowGroup(CalculationGroup calculationGroup)
+		{
+			// While the flag is set, calls leave the side menu as it is, so group changes raised
+			// during a rebuild do not switch the visible group.
+			if (MLPAKNEEFNHHNAPNEAPOALGMNJFIOGMFDEGD)
+				return;
+
+			// Every CalculationGroup name is hidden first and only the requested one is shown
+			// again, so exactly one group stays visible.
+			string[] groupNames = Enum.GetNames(typeof(CalculationGroup));
+			for (int i = 0; i < groupNames.Length; i++)
+			{
+				((SideMenuControl)mainWindow.SideMenu).SideMenuGroupVisibilite(groupNames[i], false);
+			}
+			((SideMenuControl)mainWindow.SideMenu).SideMenuGroupVisibilite(calculationGroup.ToString(), true);
+		}
+
+		public static void SideMenuItemVisibiliteVisibilite(string SideMenuGroupAsosiatedType, int[] sideMenuItemIndex, bool isVisibilite)
+		{
+			// Calls arriving before the main window and its side menu exist are ignored.
+			if (mainWindow == null || mainWindow.SideMenu == null)
+				return;
+			mainWindow.SideMenu.SideMenuItemVisibilite(SideMenuGroupAsosiatedType, sideMenuItemIndex, isVisibilite);
+		}
+
+		public static void ProjectChanged(bool isTypeChanged)
+		{
+			ProjectData data = mainProject.Data;
+			if (data == null)
+				return;
+
+			if (!doc(data))
+			{
+				MessageBoxResult result = AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(dhw(), mainWindow.Title, MessageBoxButton.YesNo);
+				if (result == MessageBoxResult.Yes)
+					dot(data, true);
+				AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(mainWindow, RefreshDirection.Down, 1d);
+			}
+
+			// The element is refreshed only when the type changed, after the check above has run.
+			if (isTypeChanged)
+				dod(data.Element);
+		}
+
+		public void InitializeComponent()
+		{
+			if (GDPHHPAPDMMJMFFPIAIINKBEMHIKHDEKGLBF)
+				return;
+			GDPHHPAPDMMJMFFPIAIINKBEMHIKHDEKGLBF = true;
+			Startup += GFDMCODNGINJIIDMENBKJHNCOEEDHDGMMMCM;
+		}
+
+		[STAThread]
+		public static void Main()
+		{
+			App app = new App();
+			app.InitializeComponent();
+			app.Run();
+		}
+	}
+}

@@ -1,0 +1,15 @@
+using System.Windows;
+using BraveRex.Resources.CustomMessageBox;
+using BraveRex.Serialize;
+using EC2.Data;
+using System.Resources;
+using System.Windows.Controls;
+using EC2.Forms;
+using Microsoft.Win32;
+
+namespace EC2
+{
+    public partial class App : Application
+    {
+    }
+}

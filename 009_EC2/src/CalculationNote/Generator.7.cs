@@ -1,0 +1,6 @@
+namespace EC2.CalculationNote
+{
+	public static partial class Generator
+	{
+	}
+}

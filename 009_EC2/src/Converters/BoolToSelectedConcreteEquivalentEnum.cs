@@ -1,0 +1,48 @@
+using EC2.Data;
+using BraveRex.Globalization;
+using System;
+using System.Globalization;
+using System.Windows;
+using System.Windows.Data;
+
+namespace EC2.Converters
+{
+    public class BoolToSelectedConcreteEquivalentEnum : IValueConverter
+    {
+        public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            // The value must be a WaysOfDefinedConcreteEquivalent; a null or other type throws on
+            // the cast.
+            if (WaysOfDefinedConcreteEquivalent.CalculationFromEnviromentCharacteristic == (WaysOfDefinedConcreteEquivalent)value)
+            {
+                // Parameter "2" marks the option for calculation from environment characteristics
+                // and "1" the user-defined option; any other pairing is false.
+                if (parameter.ToString() == "2")
+                {
+                    return true;
+                }
+            }
+            if (WaysOfDefinedConcreteEquivalent.DefinedByUser == (WaysOfDefinedConcreteEquivalent)value)
+            {
+                if (parameter.ToString() == "1")
+                {
+                    return true;
+                }
+            }
+            return false;
+        }
+        public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            // Only the exact text "true" in the parameter selects the user-defined way; anything
+            // else selects calculation from environment characteristics.
+            if (parameter.ToString() == "true")
+            {
+                return WaysOfDefinedConcreteEquivalent.DefinedByUser;
+            }
+            else
+            {
+                return WaysOfDefinedConcreteEquivalent.CalculationFromEnviromentCharacteristic;
+            }
+        }
+    }
+}

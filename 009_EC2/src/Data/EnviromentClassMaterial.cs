@@ -1,0 +1,33 @@
+using System.Collections.ObjectModel;
+using EC2.Data;
+
+namespace EC2.Data
+{
+    /// <summary>
+    /// Klasse, die die Liste der Materialen der Umweltklassen bereitstellt. V1.
+    /// </summary>
+    public class EnviromentClassMaterial: BraveRex.Data.EnumToValueMap<CalculationData.EnviromentClass1>
+	{
+        private static string Pair;
+
+        #region Static Constructors
+
+        static EnviromentClassMaterial()
+        {
+            // The key is set before the instance is created.
+            Pair = "MATERIAL_KEY";
+            Names = new EnviromentClassMaterial();
+        }
+
+        #endregion
+
+        #region Properties
+
+        /// <summary>
+        /// Strings returns the collection stored under the Pair key.
+        /// </summary>
+        public override ObservableCollection<EnumValuePair<CalculationData.EnviromentClass1>> Strings => m_Strings[Pair];
+
+        #endregion
+    }
+}

@@ -1,0 +1,23 @@
+using BraveRex.Core;
+
+namespace EC2.Data
+{
+    public class LoadsTypeMap : BraveRex.Data.EnumToValueMap<LoadsType>
+    {
+        private LoadsTypeMap()
+        {
+
+        }
+
+        static LoadsTypeMap()
+        {
+            // Runs once, on first use, setting the inherited Names.
+            Names = new LoadsTypeMap();
+        }
+
+        public override string ToString(LoadsType value)
+        {
+            return GetName(value);
+        }
+    }
+}

@@ -1,0 +1,285 @@
+using System;
+using EC2.Data;
+
+namespace EC2.Math
+{
+	/// <summary>
+	/// Definiuje <see cref="Calculator" />.
+	/// </summary>
+	public static partial class Calculator
+	{
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		private static void SetLoadValuesFromIssue(ProjectData data)
+		{
+			double issueValue = (double) (BraveRex.Data.DataCell) anf(ane(anv(ari(akt(data.Issue)))));
+			// A zero value from the issue aborts the calculation with an exception before any load
+			// values are written.
+			if (issueValue == 0d)
+			{
+				throw new Exception((string) axw());
+			}
+			double shapeValue = amx(amw(data.Element));
+			double loadValue = issueValue*IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP;
+			// The case value is negative, formed from the issue value plus the shape-minus-issue
+			// remainder, each with its own factor.
+			double caseValue = -(issueValue*IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP + (shapeValue - issueValue)*EONMCEHJMFAENBIKDFOJNKJLJMMAJKIJDKIM);
+			bbi(((LoadCase) anv(ari(data.Issue.Analysis))).Load, (BraveRex.Data.DataCell) loadValue);
+			bbj(amu(((AllCalcTypeData) ari(akt(data.Issue))).Case), AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(caseValue));
+		}
+
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		private static void AnalysisCalcStressAndCrack(ProjectData data)
+		{
+			ShapeSettings shapeSettings = (ShapeSettings) amw(data.Element);
+			EC2.Data.Core.CalculationType calculationType = arj(data.Issue);
+			LoadsType loadsType = ark(aqz(data.Issue));
+			AllCalcTypeData calcTypeData = (AllCalcTypeData) aku(aqz(data.Issue));
+			LoadCase loadCase = (LoadCase) anv(calcTypeData);
+			CalculationData calculationData = (CalculationData) aqv(data.Element);
+
+			ara(aku(aqz(data.Issue)));
+			double modularRatio = arl(aku(akt(((BraveRex.Data.UnitData<ProjectData, GeneralData, ElementData, IssueData>) data.Element).MainProject.Issue)));
+			double issueParameter = (double) ajb(arm(calcTypeData));
+			azq(loadCase.Result, AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL((double) aiz(arn(data.Element.Calculation))));
+
+			if (aro(calculationData) == CalculationData.CrackCalculationStandardType.EN1992_3 &&
+			    bbk(arq(arp(calculationData)), OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(24922)) &&
+			    arr(aku(aqz(data.Issue))))
+			{
+				// Under EN 1992-3 with these conditions, the loadCase value is set according to
+				// the water-proof type: 0.00015 for type one and 0.00012 for type two. Any other
+				// type leaves it unchanged.
+				if (ars(calculationData) == CalculationData.WaterProofType.one)
+				{
+					azq(aog(loadCase), (BraveRex.Data.DataCell) 0.00015);
+				}
+				else if (ars(calculationData) == CalculationData.WaterProofType.two)
+				{
+					azq(aog(loadCase), AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(0.00012));
+				}
+			}
+
+			if ((double) ajb(anq(ane(loadCase))) < (double) ajb(anr(ane(loadCase))))
+			{
+				// This toggles the shared orientation flag instead of setting it, so it depends on
+				// the flag's prior state. AnalysisCalcSimpleBending resets it to true before later
+				// calls.
+				PINDDHMPIGCKCPGBIICBLFEEIHMFCNBABHBI = !PINDDHMPIGCKCPGBIICBLFEEIHMFCNBABHBI;
+			}
+
+			PhaseIICoeffs coeffs = new PhaseIICoeffs();
+			new CircularSectionCalculation();
+			new FAGIPJKDFHJCGKPLAPCKEIFGGOMACOBLCAIH.HIKODGLICHLCEOCFJBOCCKPLKNMCHJEJFGAL();
+
+			double diameter = art(data.Element.CircularData);
+			double cover = aru(data.Element.CircularData);
+			double barsThickness = (double) ang(data.Element.MainBarsThickness.SelectedClone);
+			double force;
+			double moment;
+			double tensionArea;
+			double compressionArea;
+
+			if (ani(shapeSettings) == SectionType.Circular)
+			{
+				tensionArea = (double) ajb(anf(ane(anv(arw(akt(data.Issue))))));
+				compressionArea = (double) ajb(((AreaData) ane(anv(((AllCalcTypeBundle) akt(data.Issue)).AFWithBending))).As2);
+				coeffs = CalculateSLSPhaseIICoefficients(data, ani(shapeSettings), calculationType, loadsType, loadCase, loadCase,
+					tensionArea, issueParameter, true, barsThickness, compressionArea, out force, out moment);
+				if (loadsType == default(LoadsType))
+				{
+					// For circular sections under the default load type, the effective tension
+					// area is taken as an annulus of outer diameter D and inner diameter D -
+					// 3*cover. For example, D = 0.5 and cover = 0.05 give pi/4*(0.25 - 0.1225) ≈
+					// 0.100.
+					coeffs.A_ceff = System.Math.PI*AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(diameter, 2d)/4d -
+					                System.Math.PI*AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(diameter - 3d*cover, 2d)/4d;
+				}
+			}
+			else
+			{
+				tensionArea = arx(loadCase);
+				compressionArea = ary(loadCase);
+				coeffs = CalculateSLSPhaseIICoefficients(data, shapeSettings.SectionType, calculationType, loadsType, loadCase, loadCase,
+					tensionArea, issueParameter, true, barsThickness, compressionArea, out force, out moment);
+			}
+
+			// A_ceff must be nonzero here. A zero value gives an infinite ratio, and
+			// CalcLimitSteelStress then divides by that ratio.
+			double reinforcementRatio = tensionArea/coeffs.A_ceff;
+			StressCoefficients stressCoefficients = (StressCoefficients) are(coefficients);
+			double stressCoefficient = (double) (BraveRex.Data.DataCell) arg(stressCoefficients);
+			double steelStress;
+			if (arc(aku(aqz(data.Issue))) == 0)
+			{
+				steelStress = bjf(data.Element, loadCase, reinforcementRatio);
+			}
+			else
+			{
+				double stressValue = bjd(coeffs, data, 0d);
+				steelStress = System.Math.Min(stressCoefficient*PKHDMAFHGBFKFONKCMINDOIPDFKPFNLFAIOP, bje(data.Element, aku(aqz(data.Issue)), stressValue));
+			}
+			if (calculationData.CrackCalculationStandard == CalculationData.CrackCalculationStandardType.EN1992_3 &&
+			    bbk(arq(arp(calculationData)), OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(24936)))
+			{
+				// Under EN 1992-3 with this option selected, the steel stress is set against 2e+08
+				// through bis. The 2e+08 value is the same one CalcLimitSteelStress assigns as its
+				// limit.
+				steelStress = bis(steelStress, 2e+08);
+			}
+
+			// Force and moment are reset so that a load type without a matching branch passes zero
+			// forward rather than the values left by the coefficient call.
+			force = 0d;
+			moment = 0d;
+			SectionType sectionType = ani(amw(data.Element));
+			LoadsType currentLoadsType = ark(aqz(data.Issue));
+			switch (currentLoadsType)
+			{
+			case LoadsType.AxialForce:
+				force = steelStress*tensionArea;
+				bbl(aog(loadCase), AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(force));
+				break;
+			case LoadsType.SimpleBending:
+				{
+					modularRatio = arl(aku(akt(((BraveRex.Data.UnitData<ProjectData, GeneralData, ElementData, IssueData>) data.Element).MainProject.Issue)));
+					// The lever distance is measured from the face chosen by the orientation flag,
+					// which was toggled above when the second reinforcement area is the larger
+					// one.
+					double distance = PINDDHMPIGCKCPGBIICBLFEEIHMFCNBABHBI
+						? LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP - OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB
+						: LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP - AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE;
+					// Steel stress per unit moment for a cracked section: n*(d - x)/Iii. Dividing
+					// the allowed steel stress by it gives the moment at which that stress is
+					// reached.
+					double stressPerMoment = modularRatio*(distance - coeffs.x)/coeffs.Iii;
+					moment = steelStress/stressPerMoment;
+					bbm(aog(loadCase), AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(moment));
+					break;
+				}
+			case LoadsType.AxialForceWithBending:
+			case LoadsType.AxialForceWithBiaxialBending:
+				if (sectionType == SectionType.Rectangular || sectionType == SectionType.LShape ||
+				    sectionType == SectionType.TShape || sectionType == SectionType.HShape)
+				{
+					// The orientation flag is toggled again when As1 is smaller than the other
+					// area, so after both toggles it reflects both comparisons.
+					if ((double) ajb(((AreaData) ane(loadCase)).As1) < (double) (BraveRex.Data.DataCell) anr(ane(loadCase)))
+					{
+						PINDDHMPIGCKCPGBIICBLFEEIHMFCNBABHBI = !PINDDHMPIGCKCPGBIICBLFEEIHMFCNBABHBI;
+					}
+					tensionArea = arx(loadCase);
+					compressionArea = ary(loadCase);
+					coeffs = CalculateSLSPhaseIICoefficients(data, ani(shapeSettings), calculationType, loadsType, loadCase, loadCase,
+						tensionArea, issueParameter, true, barsThickness, compressionArea, out force, out moment);
+					double eccentricity = (double) (BraveRex.Data.DataCell) asa(ane(loadCase));
+					bfz(eccentricity);
+					double leverDistance = eccentricity > 0d
+						? LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP - OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB
+						: LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP - AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE;
+					asb(shapeSettings);
+					modularRatio = arl(aku(akt(((BraveRex.Data.UnitData<ProjectData, GeneralData, ElementData, IssueData>) data.Element).MainProject.Issue)));
+					// Inverts the stress at the steel level: sigma = n*(N/Aii + N*e*(d - x)/Iii),
+					// so N = sigma / (n*(1/Aii + (d - x)*e/Iii)). With sigma = 200e6, n = 15, Aii
+					// = 0.1, Iii = 0.002, d - x = 0.3 and e = 0.2, N = 200e6/(15*(10 + 30)) ≈
+					// 333e3.
+					force = steelStress/(modularRatio*(1d/coeffs.Aii + (leverDistance - coeffs.x)*eccentricity/coeffs.Iii));
+					moment = force*eccentricity;
+					bbl(aog(loadCase), AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(force));
+					bbm(aog(loadCase), AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(moment));
+				}
+				else if (sectionType == SectionType.Circular)
+				{
+					coeffs = CalculateSLSPhaseIICoefficients(data, ani(shapeSettings), calculationType, loadsType, loadCase, loadCase,
+						tensionArea, issueParameter, true, barsThickness, compressionArea, out force, out moment);
+					double eccentricity = (double) ajb(asa(ane(loadCase)));
+					bfz(eccentricity);
+					asb(shapeSettings);
+					modularRatio = ((AllCalcTypeData) aku(akt(((BraveRex.Data.UnitData<ProjectData, GeneralData, ElementData, IssueData>) data.Element).MainProject.Issue))).ConcreteEquivalent;
+					bbl(aog(loadCase), AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(force));
+					bbm(aog(loadCase), AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(moment));
+				}
+				break;
+			}
+
+			// Circular and polygonal sections are passed on to the crack result as axial force
+			// with bending in place of biaxial bending.
+			if ((sectionType == SectionType.Circular || sectionType == SectionType.Polygonal) &&
+			    loadsType == LoadsType.AxialForceWithBiaxialBending)
+			{
+				loadsType = LoadsType.AxialForceWithBending;
+			}
+
+			StressAndCrack result = (StressAndCrack) AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL((object) data.Element, loadsType, (object) coeffs, force,
+				(double) ajb(asc(aog(loadCase))), tensionArea, issueParameter, modularRatio);
+			double minDepth = bis(0.05, 0.2*LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP);
+			// Depth floor: the larger of 0.05 and a fifth of the section height, e.g. height 0.5
+			// gives max(0.05, 0.1) = 0.1.
+			result.x_min = minDepth;
+			bbn(aog(loadCase), AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(coeffs.x));
+			bbo(result, loadCase);
+		}
+
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		private static double CalcLimitSteelStress(ElementData element, LoadCase loadCase, double reinforcementRatio)
+		{
+			double baseValue = (double) ajb(arn(aqv(element)));
+			double modularRatio = arl(aku(akt(((BraveRex.Data.UnitData<ProjectData, GeneralData, ElementData, IssueData>) element).MainProject.Issue)));
+			// Tension term: 0.4 times the stored factor divided by the ratio rho, multiplied by (1
+			// + n*rho).
+			double tensionTerm = 0.4*EENMKMJEPMOAECLPKEPBEILAMAOGOFNEDNKP/reinforcementRatio*(1d + modularRatio*reinforcementRatio);
+			double divisor = AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL((object) element, (object) loadCase, reinforcementRatio, 1d, 0d);
+			double scaledValue = baseValue/divisor;
+			double stress = scaledValue*LGJGLJOIEPGDMLIKIJLFCAGNELNNAADJNONL + tensionTerm;
+			// The limit is the scaled value times the factor divided by 0.6. It is replaced by
+			// 2e+08 under EN 1992-3 with this option, and is never allowed above the element's own
+			// cap.
+			double limit = scaledValue*LGJGLJOIEPGDMLIKIJLFCAGNELNNAADJNONL/0.6;
+			if (bbk(arq(arp(aqv(element))), OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(24950)) &&
+			    aro(aqv(element)) == CalculationData.CrackCalculationStandardType.EN1992_3)
+			{
+				limit = 2e+08;
+			}
+			if (limit > (double) ajb(asd(element)))
+			{
+				limit = (double) ajb(asd(element));
+			}
+			if (stress > limit)
+			{
+				stress = limit;
+			}
+			return stress;
+		}
+
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		public static void AnalysisCalcSimpleBending(ProjectData data)
+		{
+			CPDGLEAJNNOFGNNDAJLKKGEMFPBNBIBBNLNK(data, null);
+			bbf(data.Issue.Element, akt(data.Issue));
+			bhp(aku(aqz(data.Issue)), ase(data));
+
+			SectionType shapeType = ani(amw(data.Element));
+			switch (shapeType)
+			{
+			case SectionType.Rectangular:
+				MCJHLICFGFBINNIHCFPJMKHMPDENJHOILFGF(data);
+				break;
+			case SectionType.LShape:
+			case SectionType.TShape:
+			case SectionType.HShape:
+				asf(data);
+				break;
+			}
+			// The orientation flag is reset here, after the shape-specific analysis and before the
+			// crack restriction step, which reads it.
+			PINDDHMPIGCKCPGBIICBLFEEIHMFCNBABHBI = true;
+
+			if (((AllCalcTypeData) aku(aqz(data.Issue))).UseCrackRestriction)
+			{
+				arb(data);
+			}
+			// Reinforcement ratio and area bounds are computed last so they see the results of the
+			// earlier steps.
+			CalcRoAndAsMaxMin(data, false, null);
+		}
+	}//Calculator
+}//EC2.Math

@@ -1,0 +1,229 @@
+namespace EC2.Math
+{
+    using System;
+    using EC2.Data;
+
+    using BraveRex;
+    using BraveRex.Data;
+
+    using BraveRex.Geometry;
+    using System.Runtime.CompilerServices;
+
+    /// <summary>
+    /// Class for all calculating functions and
+    /// mathematical formulas
+    /// </summary>
+    public static partial class Calculator
+    {
+        #region Pravokotni profil
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public static void InteractionDiagramForRectWithSymetry(ProjectData data,double A_s1, double A_s2, bool DrawInZDirection, 
+                                                                out double[] Mc, out double[] Nc, int nmax = 100)
+        {
+            // If this check fails, both outputs are null and nothing is computed, so callers must
+            // handle null arrays.
+            if (!OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.MNGAFBCPJCAPDECEPLLFCJPMPMMLGGEELMCL(924))
+            {
+                Mc = null;
+                Nc = null;
+                return;
+            }
+
+            // Without covers, both covers take the same value, so the effective depth and both bar
+            // lever arms come from that one value.
+            bool hasCovers = ask(amw(data.Element));
+            if (!hasCovers)
+            {
+                OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB = CLJNEPKIFMIOICBDCLNOEGLBEDAEABECOBNK;
+                AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE = CLJNEPKIFMIOICBDCLNOEGLBEDAEABECOBNK;
+            }
+
+            double h = DrawInZDirection ? LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA : LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP; // višina preseka
+            double d = h - OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB; // statična višina
+            double coverRatio1 = OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB / h;
+            double coverRatio2 = AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE / h;
+
+            // The neutral-axis depth ratio xi starts at delXi, not zero. With nmax = 100 it runs
+            // 0.008, 0.016, … up to 0.8, giving one diagram point per step.
+            double xiMax = 0.8;
+            double delXi = xiMax / nmax;
+            double xi = 0.0;
+
+            // nmax must be positive. Zero gives empty arrays, and the endpoint writes below then
+            // index out of range.
+            double[] N = new double[nmax];
+            double[] M = new double[nmax];
+            bool Mirror_bool = false;
+
+            double N_tension = (A_s1 + A_s2) * IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP;
+            double A_c = amx(amw(data.Element));
+            // Tension is positive and compression negative, matching NEd below, where the concrete
+            // force is subtracted.
+            double N_compression = -(A_s1 + A_s2) * IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP - A_c * EONMCEHJMFAENBIKDFOJNKJLJMMAJKIJDKIM;
+
+            for (int i = 0; i < nmax; i++)
+            {
+                xi += delXi;
+
+                double beta = bgj(xi);
+                double omega = TableDataInterpolation.OmegaFromTable62(xi, Mirror_bool);
+
+                double eps1 = bjv(xi, coverRatio1, Mirror_bool);
+                double eps2 = AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(xi, coverRatio1, coverRatio2, Mirror_bool);
+
+                double sigma1 = eps1 * LGJGLJOIEPGDMLIKIJLFCAGNELNNAADJNONL;
+                double sigma2 = eps2 * LGJGLJOIEPGDMLIKIJLFCAGNELNNAADJNONL;
+                // Each bar keeps its elastic stress until that stress reaches the limit used here.
+                // Past that, its stress is taken from bgk(eps) times the limit, for compression
+                // and tension alike.
+                if (bfz(eps1) * LGJGLJOIEPGDMLIKIJLFCAGNELNNAADJNONL >= IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP)
+                    sigma1 = bgk(eps1) * IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP;
+                if (bfz(eps2) * LGJGLJOIEPGDMLIKIJLFCAGNELNNAADJNONL >= IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP)
+                    sigma2 = bgk(eps2) * IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP;
+
+                double width = DrawInZDirection ? LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP : LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA; // širina preseka
+                double F_c = omega * width * d * EONMCEHJMFAENBIKDFOJNKJLJMMAJKIJDKIM;
+                double F_s1 = A_s1 * sigma1;
+                double F_s2 = A_s2 * sigma2;
+
+                double z = beta * d;
+                // Steel forces are added and concrete compression subtracted, so compressed bars
+                // must come out with negative strain.
+                double NEd = F_s1 - F_c + F_s2;
+
+                // The bar lever arms are measured from mid-height, so the moment is about the
+                // centroid of the symmetric section.
+                double a_1 = h / 2.0 - OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB;
+                double a_2 = h / 2.0 - AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE;
+                double lever = z - a_1;
+
+                double MEd = F_s1 * a_1 - F_s2 * a_2 + F_c * lever;
+
+                // Section forces are in N and Nmm; dividing by 1000 gives the kN and kNm stated
+                // for the results.
+                M[i] = MEd / 1000.0;
+                N[i] = NEd / 1000.0;
+            }
+
+            // The stepped range never reaches pure tension or full compression, so the first and
+            // last points are replaced by those two axial limits at zero moment.
+            M[0] = 0.0;
+            M[M.Length - 1] = 0.0;
+            N[0] = N_tension / 1000.0;
+            N[N.Length - 1] = N_compression / 1000.0;
+
+            Nc = N;
+            Mc = M;
+        }
+        #endregion
+
+        #region T prerez
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public static void InteractionCompressionTSection(ProjectData data, out double[] Mc, out double[] Nc)
+        {
+            // When this check holds, both outputs are null and nothing is computed.
+            if (OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.MNGAFBCPJCAPDECEPLLFCJPMPMMLGGEELMCL(928))
+            {
+                Mc = null;
+                Nc = null;
+                return;
+            }
+
+            LoadCase loadCase = (LoadCase)anv(arw(akt(data.Issue)));
+            double A_s1 = (double)ajb(anq(ane(loadCase)));
+            double A_s2 = (double)ajb(anr(ane(loadCase)));
+            // Swapping keeps A_s1 as the larger of the two reinforcement areas.
+            if (A_s2 > A_s1)
+            {
+                A_s1 = (double)ajb(((AreaData)ane(loadCase)).As2);
+                A_s2 = (double)(DataCell)anq(ane(loadCase));
+            }
+
+            // Depth and cover ratios here always use the same section dimension; there is no
+            // direction choice as in the rectangular case.
+            double d = LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP - OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB; // statična višina
+
+            Point2d[] points_2d = (Point2d[])asl(data.Element.ShapeData);
+            // Lever arms are taken about this centroid, because a T-section is not symmetric about
+            // mid-height.
+            Point2d T_0 = GetGravityCenterOfFigure(points_2d); // težišče preseka
+
+            double coverRatio1 = OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB / LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP;
+            double coverRatio2 = AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE / LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP;
+            double z_T = asn(T_0);
+
+            int nmax = 100;
+            double xiMax = 0.9;
+            double delXi = xiMax / nmax;
+            double xi = 0.0;
+
+            double[] N = new double[nmax];
+            double[] M = new double[nmax];
+            // This is mirrored, unlike the rectangular case, so the strain functions use their
+            // other branch.
+            bool Mirror_bool = true;
+
+            for (int i = 0; i < nmax; i++)
+            {
+                xi += delXi;
+
+                double beta = bgj(xi);
+                double alpha = bjt(xi, EOAGAOAEIKMCCFDIBHOKMNNGCCNIELDMPHJA);
+
+                double eps1 = bjv(xi, coverRatio1, Mirror_bool);
+                double eps2 = AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(xi, coverRatio1, coverRatio2, Mirror_bool);
+
+                double sigma1 = eps1 * LGJGLJOIEPGDMLIKIJLFCAGNELNNAADJNONL;
+                double sigma2 = eps2 * LGJGLJOIEPGDMLIKIJLFCAGNELNNAADJNONL;
+                if (bfz(eps1) * LGJGLJOIEPGDMLIKIJLFCAGNELNNAADJNONL >= IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP)
+                    sigma1 = bgk(eps1) * IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP;
+                if (bfz(eps2) * LGJGLJOIEPGDMLIKIJLFCAGNELNNAADJNONL >= IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP)
+                    sigma2 = bgk(eps2) * IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP;
+
+                double F_s1 = A_s1 * sigma1;
+                double F_s2 = A_s2 * sigma2;
+
+                double shift = 0.0;
+                double a_1 = d - z_T;
+                double a_2 = z_T - AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE;
+
+                double F_c;
+                // Compare the compressed depth xi*d with the flange value. At or below it, the
+                // whole compression block acts over the flange width.
+                if (xi <= DCPMANOBLMHGLEAABACGICGHNLOLIKKHBDMO / d)
+                {
+                    // nevtralna os v pasnici
+                    F_c = alpha * HAOICEONENFLGFNIHLJFFDHLPMPAOABILIKG * d * EONMCEHJMFAENBIKDFOJNKJLJMMAJKIJDKIM;
+                }
+                else
+                {
+                    // nevtralna os v stojini
+                    double ratio = MKCPCKOKPLAEHBNPKJEJIBAFJPNHADMHDLFJ * (xi - DCPMANOBLMHGLEAABACGICGHNLOLIKKHBDMO / d) / xi;
+                    double betaFlange = bgh(ratio);
+                    double alphaFlange = bgl(ratio);
+                    // The stress block is taken over the flange width, less the part outside the
+                    // web width below the flange depth. shift moves the concrete force's lever to
+                    // match.
+                    F_c = (alpha * HAOICEONENFLGFNIHLJFFDHLPMPAOABILIKG * d - alphaFlange * (HAOICEONENFLGFNIHLJFFDHLPMPAOABILIKG - LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA) * (xi * d - DCPMANOBLMHGLEAABACGICGHNLOLIKKHBDMO)) * EONMCEHJMFAENBIKDFOJNKJLJMMAJKIJDKIM;
+                    shift = betaFlange * (xi * d - DCPMANOBLMHGLEAABACGICGHNLOLIKKHBDMO);
+                }
+
+                double z = beta * d - shift;
+                double lever = z - a_1;
+
+                double NEd = F_s1 - F_c + F_s2;
+                double MEd = F_s1 * a_1 - F_s2 * a_2 + F_c * lever;
+
+                //Točke diagrama
+                M[i] = MEd / 1000.0;
+                // These arrays keep the stepped end points unchanged; unlike the rectangular
+                // diagram, no pure tension or full compression limits are written.
+                N[i] = NEd / 1000.0;
+            }
+
+            Nc = N;
+            Mc = M;
+        }
+        #endregion
+    }
+}

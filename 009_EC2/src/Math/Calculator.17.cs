@@ -1,0 +1,247 @@
+using System;
+using System.Windows;
+using EC2.Data;
+using System.Runtime.CompilerServices;
+using EC2.Data.Kernel;
+using EC2.Data.Core;
+using EC2.Data.Issue;
+using EC2.Data.Load;
+using CommonComponentsEC2;
+
+namespace EC2.Math
+{
+    public static partial class Calculator
+    {
+        #region interaction - zug
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public static void Interaction_2_tension(ProjectData data, double A_s2, double A_s1, bool DrawInZDirection, out double[] Mt, out double[] Nt, int nmax = 100)
+        {
+            // When this check holds, both outputs are null rather than empty arrays, so callers
+            // must test for null.
+            if (OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.MNGAFBCPJCAPDECEPLLFCJPMPMMLGGEELMCL(932))
+            {
+                Mt = null;
+                Nt = null;
+                return;
+            }
+
+            // The smaller reinforcement area is always placed in A_s1. The swapped flag later
+            // flips the moment sign so the curve keeps the caller's orientation.
+            bool swapped = false;
+            if (A_s1 > A_s2)
+            {
+                double A_tmp = A_s1;
+                A_s1 = A_s2;
+                A_s2 = A_tmp;
+                swapped = true;
+            }
+
+            MLGFGBFOIDCGNEOLJMLNHGJLLIHNFDNBDNAO NMt = new MLGFGBFOIDCGNEOLJMLNHGJLLIHNFDNBDNAO();
+            NMt.BFFONGGKJKAEEBPEHPIMDLDLIEIOBPBEDAPC = (BucklingData)asi(arw(akt(data.Issue)));
+            NMt.NBHAEEBJEIFPIJDEOMILPKDONKMIPMPJANBF = asj(arw(akt(data.Issue)));
+            NMt.BCCNKGDBLBKMHOKAHEBHELPOJGCDFHOJPDKF = CalculationType.Analysis;
+            NMt.HLINDOPMPJFFBJHIOGFIFHHLBNMOFFKDIPAE = default(HPABGBCJJGNMNKDIMCOMKKNOPPOEAGHOOJNL);
+            NMt.MFPPGNGPBBCNBLEPPIEBELBJHJAPFBPIOENA = false;
+
+            // Unless the element reports the tension case, both reinforcement offsets are set to
+            // the same value, which makes the two layers symmetric.
+            bool tensionIs = ask(amw(data.Element));
+            if (!tensionIs)
+            {
+                OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB = CLJNEPKIFMIOICBDCLNOEGLBEDAEABECOBNK;
+                AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE = CLJNEPKIFMIOICBDCLNOEGLBEDAEABECOBNK;
+            }
+
+            double h = DrawInZDirection
+                ? LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA - OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB
+                : LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP - OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB;
+
+            Point2d[] shape = (Point2d[])asl(data.Element.ShapeData);
+            Point2d point = (Point2d)asm(shape);
+
+            // r0 and alfa are the two reinforcement offsets expressed as fractions of the section
+            // dimension chosen by DrawInZDirection.
+            double r0 = DrawInZDirection
+                ? OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB / LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA
+                : OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB / LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP;
+            double alfa;
+            alfa = DrawInZDirection
+                ? AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE / LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA
+                : AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE / LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP;
+
+            // The strain is stepped in nmax equal parts up to 1.35, so nmax = 100 gives a step of
+            // 0.0135. The first point is one step in, not zero, and the last lands at 1.35 apart
+            // from accumulated rounding. With nmax = 0 the arrays are empty and the loop never
+            // runs. A negative nmax makes the array allocation throw.
+            double ep_u = 1.35;
+            double nMax = nmax;
+            double d_epsilon = ep_u / nMax;
+
+            double[] N = new double[nmax];
+            double[] M = new double[nmax];
+
+            double epin = 0;
+
+            int i = 0;
+            while (i < nmax)
+            {
+                epin += d_epsilon;
+
+                double ec = bgj(epin);
+                double es = bjt(epin, EOAGAOAEIKMCCFDIBHOKMNNGCCNIELDMPHJA);
+                double eps1 = bjv(epin, r0, true);
+                double eps2 = AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(epin, r0, alfa, true);
+
+                double sigma1 = eps1 * LGJGLJOIEPGDMLIKIJLFCAGNELNNAADJNONL;
+                double sigma2 = eps2 * LGJGLJOIEPGDMLIKIJLFCAGNELNNAADJNONL;
+                // Stress is linear in strain until it reaches the design limit. Beyond that it is
+                // held at the limit with the sign of the strain, so both tension and compression
+                // are capped.
+                if (bfz(eps1) * LGJGLJOIEPGDMLIKIJLFCAGNELNNAADJNONL >= IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP)
+                    sigma1 = System.Math.Sign(eps1) * IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP;
+                if (bfz(eps2) * LGJGLJOIEPGDMLIKIJLFCAGNELNNAADJNONL >= IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP)
+                    sigma2 = System.Math.Sign(eps2) * IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP;
+
+                double Nb = DrawInZDirection
+                    ? es * LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP * h * EONMCEHJMFAENBIKDFOJNKJLJMMAJKIJDKIM
+                    : es * LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA * h * EONMCEHJMFAENBIKDFOJNKJLJMMAJKIJDKIM;
+                double fs1 = A_s1 * sigma1;
+                double fs2 = A_s2 * sigma2;
+                double xc = ec * h;
+                // Tension in layer 2 counts as positive. Layer 1 and the concrete resultant are
+                // subtracted.
+                double Nti = -fs1 - Nb + fs2;
+
+                double y1 = DrawInZDirection
+                    ? LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA / 2d - OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB
+                    : LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP / 2d - OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB;
+                double y2 = DrawInZDirection
+                    ? LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA / 2d - AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE
+                    : LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP / 2d - AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE;
+                // The lever arm of the concrete resultant is measured from the same reference as
+                // y1.
+                double yb = xc - y1;
+
+                double MMM = fs1 * y1 - fs2 * y2 + Nb * yb;
+
+                // Results are divided by 1000 to change units. The moment sign is reversed unless
+                // the areas were swapped.
+                M[i] = -MMM / 1000d;
+                if (swapped)
+                    M[i] = MMM / 1000d;
+                N[i] = Nti / 1000d;
+                i++;
+            }
+
+            Nt = N;
+            Mt = M;
+        }
+
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public static void InteractionTensionTsection(ProjectData data, out double[] Mt, out double[] Nt)
+        {
+            if (!OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.MNGAFBCPJCAPDECEPLLFCJPMPMMLGGEELMCL(936))
+            {
+                Mt = null;
+                Nt = null;
+                return;
+            }
+
+            var loadcase = (LoadCase)anv(arw(akt(data.Issue)));
+
+            var b = (double)ajb(anq(ane(loadcase)));
+            var c = (double)((AreaData)ane(loadcase)).As2;
+
+            MLGFGBFOIDCGNEOLJMLNHGJLLIHNFDNBDNAO nFMt = new MLGFGBFOIDCGNEOLJMLNHGJLLIHNFDNBDNAO();
+            nFMt.BFFONGGKJKAEEBPEHPIMDLDLIEIOBPBEDAPC = (BucklingData)asi(arw(akt(data.Issue)));
+            nFMt.NBHAEEBJEIFPIJDEOMILPKDONKMIPMPJANBF = asj(arw(akt(data.Issue)));
+            nFMt.BCCNKGDBLBKMHOKAHEBHELPOJGCDFHOJPDKF = CalculationType.Analysis;
+            nFMt.HLINDOPMPJFFBJHIOGFIFHHLBNMOFFKDIPAE = default(HPABGBCJJGNMNKDIMCOMKKNOPPOEAGHOOJNL);
+            nFMt.MFPPGNGPBBCNBLEPPIEBELBJHJAPFBPIOENA = false;
+
+            double h = LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP - OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB;
+            Point2d[] shape = (Point2d[])asl(amw(data.Element));
+            Point2d point = (Point2d)asm(shape);
+            double r0 = OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB / LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP;
+            double alfa = AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE / LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP;
+            double fydd = asn(point);
+
+            int nmax = 100;
+            double nMax = nmax;
+            // A fixed 100 points are computed, stepping the strain by 1.3 / 100 = 0.013.
+            double fcd = 1.3;
+            double d_fcd = fcd / nMax;
+
+            double eps = 0;
+
+            double[] N = new double[nmax];
+            double[] M = new double[nmax];
+
+            double k = DCPMANOBLMHGLEAABACGICGHNLOLIKKHBDMO;
+            // g is the flange overhang: the difference between the two widths.
+            double g = HAOICEONENFLGFNIHLJFFDHLPMPAOABILIKG - LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA;
+
+            int s = 0;
+            while (s < nmax)
+            {
+                eps += d_fcd;
+
+                double ec = bgj(eps);
+                double es = bjt(eps, EOAGAOAEIKMCCFDIBHOKMNNGCCNIELDMPHJA);
+                double eps1 = bjv(eps, r0, true);
+                double eps2 = AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(eps, r0, alfa, true);
+
+                double sigma1 = eps1 * LGJGLJOIEPGDMLIKIJLFCAGNELNNAADJNONL;
+                double sigma2 = eps2 * LGJGLJOIEPGDMLIKIJLFCAGNELNNAADJNONL;
+                if (bfz(eps1) * LGJGLJOIEPGDMLIKIJLFCAGNELNNAADJNONL >= IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP)
+                    sigma1 = bgk(eps1) * IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP;
+                if (bfz(eps2) * LGJGLJOIEPGDMLIKIJLFCAGNELNNAADJNONL >= IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP)
+                    sigma2 = bgk(eps2) * IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP;
+
+                double Mro3 = 0d;
+                double xf = 0d;
+                // The flange only contributes once the strained depth eps * h passes h - k. For
+                // example, with h = 500 and k = 100 this starts at eps = 0.8.
+                if (eps >= (h - k) / h)
+                {
+                    // epf is the part of the strain beyond the flange threshold, scaled relative
+                    // to the total strain.
+                    double epf = MKCPCKOKPLAEHBNPKJEJIBAFJPNHADMHDLFJ * (eps - (h - k) / h) / eps;
+                    double sf = bgh(epf);
+                    double tf = bgl(epf);
+                    // Mro3 is a force, not a moment. It is added to Nb below, so the flange adds
+                    // to the concrete resultant.
+                    Mro3 = tf * g * (eps * h - (h - k)) * EONMCEHJMFAENBIKDFOJNKJLJMMAJKIJDKIM;
+                    xf = sf * (eps * h - (h - k));
+                }
+
+                double Nb = es * LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA * h * EONMCEHJMFAENBIKDFOJNKJLJMMAJKIJDKIM + Mro3;
+                double fs1 = c * sigma1;
+                double fs2 = b * sigma2;
+                double xc = ec * h;
+                double y1 = h - fydd;
+                double y2 = fydd - AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE;
+                // xf moves the concrete resultant's lever arm to account for the flange block. It
+                // is zero while the flange is inactive.
+                double yb = xc - y1 - xf;
+
+                double Nti = -fs1 - Nb + fs2;
+                double Mz = fs1 * y1 - fs2 * y2 + Nb * yb;
+
+                // The moment is negated and both values are divided by 1000, matching the
+                // plain-section routine when its areas were not swapped.
+                M[s] = -Mz / 1000d;
+                N[s] = Nti / 1000d;
+
+                s++;
+            }
+
+            Nt = N;
+            Mt = M;
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,206 @@
+using System;
+
+namespace EC2.Math
+{
+    public static partial class Calculator
+    {
+        private static void CalculateAxialResistance(double areaTension, double areaCompression, double eccentricity, out double axialResistance, out double relativeDepth)
+        {
+            // Effective depth is the section height minus the tension cover. The same expression
+            // is repeated in the other two methods and must stay consistent with them.
+            double effectiveDepth = LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP - OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB;
+            // Only the magnitude of the eccentricity is used, so a load with either sign gives the
+            // same resistance.
+            double absEccentricity = System.Math.Abs(eccentricity);
+            double tensionArm = absEccentricity + LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP / 2d - OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB;
+            double compressionArm = System.Math.Abs(absEccentricity - LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP / 2d + AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE);
+            double concreteForce = LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA * effectiveDepth * EONMCEHJMFAENBIKDFOJNKJLJMMAJKIJDKIM;
+            double m = 1d - tensionArm / effectiveDepth;
+            double n = areaTension * tensionArm * IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP / effectiveDepth / concreteForce;
+            double o = areaCompression * compressionArm * IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP / effectiveDepth / concreteForce;
+
+            // The branch is chosen by whether the tension-side arm exceeds the lever between the
+            // two bar layers. Beyond it the compression steel term o enters with a minus sign,
+            // otherwise with a plus.
+            if (tensionArm > effectiveDepth - AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE)
+                relativeDepth = m + System.Math.Sqrt(System.Math.Pow(m, 2) + 2d * (n - o));
+            else
+                relativeDepth = m + System.Math.Sqrt(System.Math.Pow(m, 2) + 2d * (n + o));
+
+            // The limit relative depth is 1/(1 + a/|b|). With a = 2 and |b| = 3, the limit is 1/(1
+            // + 0.667) = 0.6. Math.Abs keeps it below 1 whatever the sign of the second field.
+            double limit = 1d / (1d + FFKCGAFBKFCLKEGHKBIAHJIBCFOELMFBCENJ / System.Math.Abs(FEOLHJFPFMANOBHNEIFFJODFGBPFBCMKGKJK));
+
+            if (relativeDepth <= limit)
+            {
+                // If the compressed zone is shallower than twice the cover to the compression
+                // bars, only the tension steel is counted. The resistance is its moment about the
+                // compression bars divided by the signed arm, and the method returns before the
+                // general formula.
+                if (relativeDepth < 2d * AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE / effectiveDepth)
+                {
+                    compressionArm = absEccentricity - LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP / 2d + AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE;
+                    axialResistance = areaTension * IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP * (effectiveDepth - AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE) / compressionArm;
+                    return;
+                }
+            }
+            else
+            {
+                double q = 2d * n / (1d - limit);
+                // Above the limit the tension term is scaled by q = 2n/(1 - limit), which changes
+                // the quadratic. The result is capped at 1, so the compressed zone never exceeds
+                // the effective depth.
+                relativeDepth = m - q + System.Math.Sqrt(System.Math.Pow(m - q, 2) + 2d * (q - n + o));
+                if (relativeDepth > 1d)
+                    relativeDepth = 1d;
+            }
+
+            // General case: the concrete block moment xi(1 - xi/2)·d·fc plus the compression steel
+            // moment about the tension bars, divided by the tension arm. A zero tension arm gives
+            // an infinite or NaN result.
+            axialResistance = (relativeDepth * (1d - 0.5 * relativeDepth) * effectiveDepth * concreteForce
+                + areaCompression * IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP * (effectiveDepth - AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE)) / tensionArm;
+        }
+
+        private static void FindLimitForce(double areaTension, double areaCompression, double eccentricity, out double force, out double relativeDepth)
+        {
+            double effectiveDepth = LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP - OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB;
+            relativeDepth = 0d;
+            force = 0d;
+            double tensionCapacity = 0d;
+            double compressionCapacity = 0d;
+            double compressionArm = 0d;
+            double tensionArm = 0d;
+            bool compressionOk;
+            bool tensionOk;
+            // The force is raised in fixed steps of 10 until either check fails. The reported
+            // force is therefore one step past the last load that passed, and the run time grows
+            // with capacity/step.
+            double step = 10d;
+
+            do
+            {
+                // A large eccentricity is one past the tension bars, measured from mid-height, and
+                // is handled with a compressed concrete zone. A smaller one is checked against the
+                // steel alone.
+                if (eccentricity > 0.5 * LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP - OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB)
+                {
+                    double limit = 1d / (1d + FFKCGAFBKFCLKEGHKBIAHJIBCFOELMFBCENJ / System.Math.Abs(FEOLHJFPFMANOBHNEIFFJODFGBPFBCMKGKJK));
+                    // Relative depth comes from the force balance (As·fs - A's·fs - N) / (fc·d·b).
+                    // It is recomputed on every iteration because the force grows each time.
+                    relativeDepth = (areaTension * IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP - areaCompression * IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP - force)
+                        / (LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA * effectiveDepth * EONMCEHJMFAENBIKDFOJNKJLJMMAJKIJDKIM);
+                    double coefficient = GetMomentCoefficient(relativeDepth * effectiveDepth, false);
+
+                    // In this branch only the compression check is updated. The tension capacity
+                    // and its arm keep the values from earlier iterations, starting from 0.
+                    if (relativeDepth > limit)
+                    {
+                        relativeDepth = limit;
+                        coefficient = GetMomentCoefficient(relativeDepth * effectiveDepth, false);
+                        compressionCapacity = coefficient * LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA * effectiveDepth * effectiveDepth * EONMCEHJMFAENBIKDFOJNKJLJMMAJKIJDKIM
+                            + areaCompression * IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP * (effectiveDepth - AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE);
+                        tensionArm = eccentricity - 0.5 * LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP + OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB;
+                    }
+                    else if (relativeDepth <= 2d * AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE / effectiveDepth)
+                    {
+                        tensionCapacity = areaTension * IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP * (effectiveDepth - AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE);
+                        compressionArm = eccentricity + 0.5 * LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP - AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE;
+                    }
+                    else
+                    {
+                        compressionCapacity = coefficient * LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA * effectiveDepth * effectiveDepth * EONMCEHJMFAENBIKDFOJNKJLJMMAJKIJDKIM
+                            + areaCompression * IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP * (effectiveDepth - AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE);
+                        tensionArm = eccentricity - 0.5 * LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP + OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB;
+                    }
+                }
+                else
+                {
+                    compressionCapacity = areaCompression * IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP * (effectiveDepth - AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE);
+                    tensionCapacity = areaTension * IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP * (effectiveDepth - OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB);
+                    tensionArm = 0.5 * LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP - OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB - eccentricity;
+                    compressionArm = eccentricity + 0.5 * LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP - AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE;
+                }
+
+                // The force is compared before it is incremented, so the loop ends on the first
+                // step at which either moment exceeds its capacity.
+                compressionOk = force * tensionArm <= compressionCapacity;
+                tensionOk = force * compressionArm <= tensionCapacity;
+                force = force + step;
+            }
+            while (compressionOk && tensionOk);
+        }
+
+        private static void CalculateSectionResults(EC2.Data.ProjectData data)
+        {
+            EC2.Data.LoadCase loadCase = (EC2.Data.LoadCase)GetLoadCase(GetActiveItem(GetIssueContent(data.Issue)));
+
+            double compression = (double)GetNumber(GetCompressiveForce(GetForces(loadCase)));
+            double tension = (double)GetNumber(GetTensileForce(GetForces(loadCase)));
+            double eccentricity = (double)GetNumber(GetEccentricity(GetForces(loadCase)));
+
+            // At least one of the two forces must be nonzero.
+            if (compression == 0d && tension == 0d)
+                throw new Exception((string)GetNoForceMessage());
+            // A zero eccentricity is rejected because the moment written back below is
+            // eccentricity × force.
+            if (eccentricity == 0d)
+                throw new Exception(EC2.Properties.Resources.EccentricityShouldBeNonZero);
+
+            SectionSettings settings = default(SectionSettings);
+            settings.BucklingData = (EC2.Data.BucklingData)GetBucklingData(GetActiveItem(GetIssueContent(data.Issue)));
+            settings.BucklingResult = (EC2.Data.BucklingResult)GetBucklingResult(GetCaseResults(((EC2.Data.AllCalcTypeData)GetCalcTypeData(GetIssueContent(data.Issue))).Case));
+            settings.Options = GetCalculationOptions(GetActiveItem(GetIssueContent(data.Issue)));
+            settings.CalculationType = EC2.Data.Core.CalculationType.Analysis;
+            settings.Mode = SectionMode.Default;
+            settings.IsEnabled = true;
+
+            double force;
+            // The loop repeats while CheckSection returns true, and the offset and outline are
+            // re-read on each pass. If nothing between passes changes the inputs, each pass
+            // produces the same force.
+            do
+            {
+                double offset = GetNeutralAxisOffset(eccentricity, settings);
+                Point2d[] outline = (Point2d[])GetOutline(GetSection(data.Element));
+                Point2d firstPoint = (Point2d)GetFirstPoint(outline);
+                double ordinate = GetOrdinate(firstPoint);
+                double barArea = GetBarArea(PGJOAFMFIENKOLAPFIACBHJIIEKEDCIMAEJM);
+                double stiffness = EONMCEHJMFAENBIKDFOJNKJLJMMAJKIJDKIM * barArea;
+
+                double p = -2d * HAOICEONENFLGFNIHLJFFDHLPMPAOABILIKG * (LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP + offset - ordinate);
+                double depth = LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP - OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB;
+                double r = IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP * ((compression - tension) * (offset - ordinate + OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB)
+                    - tension * (depth - AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE)) / stiffness;
+                double s = r * 2d * HAOICEONENFLGFNIHLJFFDHLPMPAOABILIKG;
+                double t = SolveQuadratic(1d, p, s);
+                VerifyQuadratic(1d, p, s);
+
+                // A root that is negative or larger than the product of the two fields falls
+                // outside the first stress region. The quadratic is then rebuilt with the other
+                // coefficients and solved again.
+                if (t < 0d || t > HAOICEONENFLGFNIHLJFFDHLPMPAOABILIKG * DCPMANOBLMHGLEAABACGICGHNLOLIKKHBDMO)
+                {
+                    p = 2d * DCPMANOBLMHGLEAABACGICGHNLOLIKKHBDMO * (LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA - HAOICEONENFLGFNIHLJFFDHLPMPAOABILIKG)
+                        - 2d * LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA * (LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP + offset - ordinate);
+                    s = r * 2d * LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA
+                        + System.Math.Pow(DCPMANOBLMHGLEAABACGICGHNLOLIKKHBDMO, 2) * HAOICEONENFLGFNIHLJFFDHLPMPAOABILIKG * (HAOICEONENFLGFNIHLJFFDHLPMPAOABILIKG - LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA);
+                    t = SolveQuadratic(1d, p, s);
+                }
+
+                // The resultant is the net applied force scaled by the steel strength, minus the
+                // bar stiffness times the root t.
+                force = (compression - tension) * IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP - stiffness * t;
+            }
+            while (CheckSection(data.Element, ((BraveRex.Data.Selector<BraveRex.Data.Material>)GetMaterialSelector(data.Element)).SelectedClone,
+                settings, settings, compression, tension, 0d, 0d, force));
+
+            // The results are written back to the active load case. The moment is the eccentricity
+            // times the final force, and the stored total is compression plus tension, not their
+            // difference.
+            SetAxialForce(GetResults(loadCase), ToValue(force));
+            SetMoment(GetResults(loadCase), ToValue(eccentricity * force));
+            SetTotalForce(GetForces(loadCase), ToValue(compression + tension));
+        }
+    }
+}

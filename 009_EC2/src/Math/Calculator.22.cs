@@ -1,0 +1,6 @@
+namespace EC2.Math
+{
+    public static partial class Calculator
+    {
+    }
+}

@@ -1,0 +1,217 @@
+using EC2.Data;
+using EC2.Data.Core;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Runtime.CompilerServices;
+
+namespace EC2.Math
+{
+	public static partial class Calculator
+	{
+		/// <summary>
+		/// Spočítá nutnou výztuž průřezu s vlivem vzpěru, vybere nejlepší variantu a zapíše ji do zatěžovacího stavu
+		/// </summary>
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		private static void CalculateManual(ProjectData data, LoadCase lc, ShapeSettings s, int d = 100)
+		{
+			if (!OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.MNGAFBCPJCAPDECEPLLFCJPMPMMLGGEELMCL(1000))
+				return;
+
+			// Buckling data for both directions
+			var hasNegativeForce = (double)ajb(ana(amu(lc))) < 0d;
+			MLGFGBFOIDCGNEOLJMLNHGJLLIHNFDNBDNAO bucklingData, antibucklingData;
+			PrepareBuckling(data, lc, hasNegativeForce, out bucklingData, out antibucklingData);
+
+			// Shortcuts
+			double lowerY, upperY, lowerZ, upperZ, factorY, factorZ, unusedA, unusedB, unusedC;
+			double normalForce = (double)ajb(((LoadData)amu(lc)).N);
+			// A zero normal force is replaced by a tiny compression, because the eccentricities
+			// below divide the moments by it. This keeps the division finite and makes the load
+			// take the compressive branch.
+			if (normalForce == 0d)
+				normalForce = -1e-08;
+
+			double momentY = bfz((double)ajb(anp(amu(lc))));
+			double momentZ = bfz((double)ajb(atn(amu(lc))));
+			if (!ask(s))
+			{
+				OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB = CLJNEPKIFMIOICBDCLNOEGLBEDAEABECOBNK;
+				AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE = CLJNEPKIFMIOICBDCLNOEGLBEDAEABECOBNK;
+			}
+
+			JBBEOMLHHCCKIKEIHNKEOMKDHFCHLLLGPBEH(LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA, LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP, OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB, OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB, momentY, normalForce, bucklingData, out lowerY, out upperY, out unusedA, out unusedB, out factorY, out unusedC);
+			JBBEOMLHHCCKIKEIHNKEOMKDHFCHLLLGPBEH(LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP, LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA, OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB, OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB, momentZ, normalForce, antibucklingData, out lowerZ, out upperZ, out unusedA, out unusedB, out factorZ, out unusedC);
+
+			// Initial estimate of both reinforcement areas
+			var areaAs1 = 0d;
+			var areaAs2 = 0d;
+			// A face is seeded only when its two bounds differ in sign or one is zero. Otherwise
+			// it starts at zero and falls to the tiny area below.
+			if (lowerY * upperY <= 0d)
+				areaAs1 = 0.96 * biq(lowerY, upperY);
+			if (lowerZ * upperZ <= 0d)
+				areaAs2 = 0.96 * biq(lowerZ, upperZ);
+
+			// Helper variables that do not change
+			double barArea = AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(aiz(data.Element.MainBarsThickness.SelectedClone), 2d) * System.Math.PI / 4d;
+			// An empty starting face gets a tiny positive area scaled from amx(s), so later steps
+			// never see a zero area.
+			if (areaAs1 <= 0d)
+				areaAs1 = 1e-09 * amx(s);
+			if (areaAs2 <= 0d)
+				areaAs2 = 1e-09 * amx(s);
+
+			var tolerance = 0.04;
+			// Only compressive loads, with N below zero, get five passes, because the
+			// eccentricities depend on the current reinforcement and must settle. Tension or a
+			// single estimate needs only one pass.
+			var iterationCount = normalForce < 0d ? 5 : 1;
+			for (var iteration = 0; iteration < iterationCount; iteration++)
+			{
+				// The section is rebuilt with the current areas before the eccentricities are
+				// recomputed, so each pass uses the reinforcement from the previous pass.
+				AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL((object)data.Element, (object)((BraveRex.Data.Selector<BraveRex.Data.Material>)aix(data.Element)).SelectedClone, bucklingData, antibucklingData, areaAs1, areaAs1, areaAs2, areaAs2, normalForce);
+				double eccentricityY = AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(bfz((double)ajb(anp(amu(lc))) / normalForce), bucklingData);
+				double eccentricityZ = AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(bfz((double)ajb(atn(amu(lc))) / normalForce), antibucklingData);
+				// The design moments are rebuilt as N times the eccentricity, so their sign
+				// follows N.
+				momentY = normalForce * eccentricityY;
+				momentZ = normalForce * eccentricityZ;
+
+				// The section counts as symmetric only when the two values agree within 0.04 and
+				// the moment ratio lies strictly between 0.96 and 1.04. Then only the Third layout
+				// is tried. Otherwise six more layouts are compared.
+				var isSymmetric = LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP >= LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA - tolerance
+					&& LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP <= LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA + tolerance
+					&& momentY / momentZ > 0.96 & momentY / momentZ < 1.04;
+
+				// Container for results
+				var listOfOptimizedResults = new List<double[]>();
+				// The Third layout gets the load case's own force, not the adjusted normalForce.
+				// That matters when N was zero and was replaced.
+				listOfOptimizedResults.Add((double[])AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(areaAs1, areaAs2, factorY, factorZ, momentY, momentZ, (double)ajb(ana(amu(lc))), (object)s, GCHDANBGLOJKPDIOHPIEDEGINCBBOCLEDLGN.Third, (object)data));
+				if (!isSymmetric)
+				{
+					listOfOptimizedResults.Add((double[])AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(areaAs1, areaAs2, factorY, factorZ, momentY, momentZ, normalForce, (object)s, GCHDANBGLOJKPDIOHPIEDEGINCBBOCLEDLGN.First, (object)data));
+					listOfOptimizedResults.Add((double[])AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(areaAs1, areaAs2, factorY, factorZ, momentY, momentZ, normalForce, (object)s, GCHDANBGLOJKPDIOHPIEDEGINCBBOCLEDLGN.Second, (object)data));
+					listOfOptimizedResults.Add((double[])AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(areaAs1, areaAs2, factorY, factorZ, momentY, momentZ, normalForce, (object)s, GCHDANBGLOJKPDIOHPIEDEGINCBBOCLEDLGN.Fourth, (object)data));
+					listOfOptimizedResults.Add((double[])AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(areaAs1, areaAs2, factorY, factorZ, momentY, momentZ, normalForce, (object)s, GCHDANBGLOJKPDIOHPIEDEGINCBBOCLEDLGN.Fifth, (object)data));
+					listOfOptimizedResults.Add((double[])AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(areaAs1, areaAs2, factorY, factorZ, momentY, momentZ, normalForce, (object)s, GCHDANBGLOJKPDIOHPIEDEGINCBBOCLEDLGN.Seventh, (object)data));
+					listOfOptimizedResults.Add(PMPHCNBIAIOJGFBKOKOAOGOGLDMILIAEKAMC(areaAs1, areaAs2, factorY, factorZ, momentY, momentZ, normalForce, s, GCHDANBGLOJKPDIOHPIEDEGINCBBOCLEDLGN.Sixth, data));
+				}
+
+				// Each candidate is laid out as As1, As2 and a score, and the lowest score wins.
+				var best = PickBestOptimizationResult(listOfOptimizedResults);
+				areaAs1 = best[0];
+				areaAs2 = best[1];
+
+				// Round to whole bars and store
+				var barCountAs1 = (int)bgb(areaAs1 / barArea);
+				var barCountAs2 = (int)bgb(areaAs2 / barArea);
+				baf(ane(lc), AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(barCountAs1 * barArea));
+				((AreaData)ane(lc)).As2 = (BraveRex.Data.DataCell)AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(barCountAs2 * barArea);
+				// Read the stored areas back from the load case so the next pass starts from the
+				// rounded whole-bar layout, not from the raw optimum.
+				areaAs1 = (double)ajb(anq(lc.Area));
+				areaAs2 = (double)ajb(anr(lc.Area));
+			}
+		}
+
+		/// <summary>
+		/// Připraví data vzpěru pro oba směry podle skupiny výpočtu
+		/// </summary>
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		private static void PrepareBuckling(
+			ProjectData data, 
+			LoadCase lc,
+			bool hasNegativeForce,
+			out MLGFGBFOIDCGNEOLJMLNHGJLLIHNFDNBDNAO bucklingData,
+			out MLGFGBFOIDCGNEOLJMLNHGJLLIHNFDNBDNAO antibucklingData)
+		{
+			// Both outputs are default-initialised first, so an early return still leaves both out
+			// parameters assigned.
+			bucklingData = default(MLGFGBFOIDCGNEOLJMLNHGJLLIHNFDNBDNAO);
+			antibucklingData = default(MLGFGBFOIDCGNEOLJMLNHGJLLIHNFDNBDNAO);
+			if (!OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.MNGAFBCPJCAPDECEPLLFCJPMPMMLGGEELMCL(1004))
+				return;
+
+			// In the Section group, both directions take their buckling input from the bundle's
+			// data. In the Column group, they take it from the column settings, and their lengths
+			// are set afterwards.
+			if (aso(data.Issue) == CalculationGroup.Section)
+			{
+				var bucklingResult = new BucklingResult();
+				bbq(aog(lc), bucklingResult);
+				bucklingData = new MLGFGBFOIDCGNEOLJMLNHGJLLIHNFDNBDNAO
+					{
+						BFFONGGKJKAEEBPEHPIMDLDLIEIOBPBEDAPC = ((AllCalcTypeData)amp(amq(data.Issue))).BucklingY,
+						NBHAEEBJEIFPIJDEOMILPKDONKMIPMPJANBF = asj(amp(amq(data.Issue))),
+						CFPALHBOJLPNFLCJBNILFMHPCOGPNNHDFNCD = bucklingResult,
+						BCCNKGDBLBKMHOKAHEBHELPOJGCDFHOJPDKF = CalculationType.Design,
+						HLINDOPMPJFFBJHIOGFIFHHLBNMOFFKDIPAE = HPABGBCJJGNMNKDIMCOMKKNOPPOEAGHOOJNL.Shape,
+						MFPPGNGPBBCNBLEPPIEBELBJHJAPFBPIOENA = hasNegativeForce
+					};
+
+				var antibucklingResult = new BucklingResult();
+				bcr(aog(lc), antibucklingResult);
+				antibucklingData = new MLGFGBFOIDCGNEOLJMLNHGJLLIHNFDNBDNAO
+					{
+						BFFONGGKJKAEEBPEHPIMDLDLIEIOBPBEDAPC = (BucklingData)att(amp(amq(data.Issue))),
+						NBHAEEBJEIFPIJDEOMILPKDONKMIPMPJANBF = asj(((AllCalcTypeBundle)amq(data.Issue)).AFWithBABending),
+						CFPALHBOJLPNFLCJBNILFMHPCOGPNNHDFNCD = antibucklingResult,
+						BCCNKGDBLBKMHOKAHEBHELPOJGCDFHOJPDKF = CalculationType.Design,
+						HLINDOPMPJFFBJHIOGFIFHHLBNMOFFKDIPAE = HPABGBCJJGNMNKDIMCOMKKNOPPOEAGHOOJNL.Section,
+						MFPPGNGPBBCNBLEPPIEBELBJHJAPFBPIOENA = hasNegativeForce
+					};
+			}
+			else if (aso(data.Issue) == CalculationGroup.Column)
+			{
+				antibucklingData = new MLGFGBFOIDCGNEOLJMLNHGJLLIHNFDNBDNAO
+					{
+						BFFONGGKJKAEEBPEHPIMDLDLIEIOBPBEDAPC = (BucklingData)att(arw(amq(data.Issue))),
+						CFPALHBOJLPNFLCJBNILFMHPCOGPNNHDFNCD = (BucklingResult)asy(aog(lc)),
+						BCCNKGDBLBKMHOKAHEBHELPOJGCDFHOJPDKF = CalculationType.Design,
+						MFPPGNGPBBCNBLEPPIEBELBJHJAPFBPIOENA = (double)(BraveRex.Data.DataCell)ana(amu(lc)) < 0d,
+						NBHAEEBJEIFPIJDEOMILPKDONKMIPMPJANBF = amr(alw(AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL((object)data.Issue))),
+						HLINDOPMPJFFBJHIOGFIFHHLBNMOFFKDIPAE = HPABGBCJJGNMNKDIMCOMKKNOPPOEAGHOOJNL.Section
+					};
+				bcs(antibucklingData.BFFONGGKJKAEEBPEHPIMDLDLIEIOBPBEDAPC, aub(AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL((object)data.Issue)));
+				// The antibuckling length is set after construction from the same value as the
+				// buckling length below, so both directions share one length.
+				bch(antibucklingData.BFFONGGKJKAEEBPEHPIMDLDLIEIOBPBEDAPC, AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL((double)amb(AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL((object)data.Issue))));
+
+				bucklingData = new MLGFGBFOIDCGNEOLJMLNHGJLLIHNFDNBDNAO
+					{
+						BFFONGGKJKAEEBPEHPIMDLDLIEIOBPBEDAPC = (BucklingData)asi(arw(amq(data.Issue))),
+						CFPALHBOJLPNFLCJBNILFMHPCOGPNNHDFNCD = (BucklingResult)asp(aog(lc)),
+						BCCNKGDBLBKMHOKAHEBHELPOJGCDFHOJPDKF = CalculationType.Design,
+						MFPPGNGPBBCNBLEPPIEBELBJHJAPFBPIOENA = (double)ajb(ana(amu(lc))) < 0d,
+						NBHAEEBJEIFPIJDEOMILPKDONKMIPMPJANBF = amr(alw(AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL((object)data.Issue))),
+						HLINDOPMPJFFBJHIOGFIFHHLBNMOFFKDIPAE = HPABGBCJJGNMNKDIMCOMKKNOPPOEAGHOOJNL.Shape
+					};
+				bcs(bucklingData.BFFONGGKJKAEEBPEHPIMDLDLIEIOBPBEDAPC, data.Issue.ColumnReinforcement.ManualBucklingOnY);
+				bucklingData.BFFONGGKJKAEEBPEHPIMDLDLIEIOBPBEDAPC.Length = (BraveRex.Data.DataCell)AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL((double)amb(AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL((object)data.Issue)));
+			}
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		private static double[] PickBestOptimizationResult(List<double[]> listOfOptimizedResults)
+		{
+			// A list with no elements would throw here. The caller always adds the Third layout,
+			// so the list is never empty.
+			var best = listOfOptimizedResults[0];
+			foreach (double[] result in listOfOptimizedResults)
+			{
+				// Strict comparison means that on equal scores the earlier entry wins, and the
+				// Third layout is first.
+				if (result[2] < best[2])
+				{
+					best = result;
+				}
+			}
+
+			return best;
+		}
+	}
+}

@@ -1,0 +1,220 @@
+using System;
+using EC2.Data;
+
+namespace EC2.Math
+{
+  public static partial class Calculator
+  {
+    private static double GetCompressionCentroidOffset(SectionType sectionType, double d)
+    {
+      switch (sectionType) {
+        case SectionType.Circular:
+          // Zero depth returns the full value itself as the offset.
+          if (d <= Calculator.zeroAccuracy) { return Calculator.IOIIOMBAOEJLGFHAKHOLCIIINBALGKFJOEBE; }
+          // Depth at or beyond twice the value means the whole shape is compressed, so the offset
+          // is zero.
+          if (d > 2.0 * Calculator.IOIIOMBAOEJLGFHAKHOLCIIINBALGKFJOEBE - Calculator.zeroAccuracy) { return 0; }
+          // For the circular case, acos(d/v - 1) gives the half-angle of the compressed segment.
+          // Worked example: with d equal to v, the angle is π/2, the chord is 2v and the area is
+          // v²·π/2, so the offset is 8v³/(12·v²·π/2) = 4v/(3π), about 0.424v.
+          double num1 = Trig.acos(d / Calculator.IOIIOMBAOEJLGFHAKHOLCIIINBALGKFJOEBE - 1.0);
+          double chord = 2.0 * Calculator.IOIIOMBAOEJLGFHAKHOLCIIINBALGKFJOEBE * Trig.sin(num1);
+          double area = Calculator.IOIIOMBAOEJLGFHAKHOLCIIINBALGKFJOEBE * Calculator.IOIIOMBAOEJLGFHAKHOLCIIINBALGKFJOEBE * (System.Math.PI - num1 + 0.5 * Trig.sin(2.0 * num1));
+          return chord * chord * chord / (12.0 * area);
+        case SectionType.Polygonal:
+          Point2d[] fbpPoints = Calculator.AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(Calculator.IOIIOMBAOEJLGFHAKHOLCIIINBALGKFJOEBE, d, true, true);
+          // The polygonal offset is taken from the Y of the first point returned.
+          Point2d firstPoint = fbpPoints[0];
+          return firstPoint.Y;
+      }
+      // All other shape types use half the depth.
+      return d / 2.0;
+    }
+
+    private static Point2d[]
+      GetClippedPolygon(double d,
+      double d_decenter, bool isCircle1, bool
+      isCircle2)
+    {
+      double startX;
+      if (isCircle1) {
+        startX = 0.0;
+      }
+      else {
+        startX = isCircle2 ? d : -d;
+      }
+      double startY;
+      if (!isCircle1) {
+        startY = 0.0;
+      }
+      else {
+        startY = isCircle2 ? d : -d;
+      }
+      Point2d startPoint =
+        new Point2d(startX, startY); // Initial point on the circumscribed circle
+      Point2d current = new Point2d(startPoint);
+      // Each step rotates the point by one N-th of a full turn, so N steps walk every vertex once.
+      Matrix2d withAngle = Matrix2d.withAngle(6.2831853071795862 / Calculator.IJKPAPCMOMOKHPIGPBNEKIDPIDHEGMMPNDAN);
+      double limit = d - d_decenter;
+      Point2d[] p = new Point2d[Calculator.IJKPAPCMOMOKHPIGPBNEKIDPIDHEGMMPNDAN];
+      int count = 0;
+      bool wasBelow = false;
+      for (int index = 0; index < Calculator.IJKPAPCMOMOKHPIGPBNEKIDPIDHEGMMPNDAN; ++index) {
+        Point2d next = current * withAngle;
+        bool isBelow = next.Y < limit;
+        // Where the edge crosses the limit line, only the interpolated crossing point is stored;
+        // the vertex itself is dropped.
+        if (isBelow != wasBelow) {
+          double crossX = next.X -
+            (next.X - current.X) * (next.Y - limit) / (next.Y - current.Y);
+          p[count++] = new Point2d(crossX, limit);
+        }
+        else if (!isBelow) {
+          p[count++] = current;
+        }
+        current = next;
+        wasBelow = isBelow;
+      }
+      // The remaining slots are padded with the start point, so the array always has exactly N
+      // entries and never holds nulls.
+      for (; count < Calculator.IJKPAPCMOMOKHPIGPBNEKIDPIDHEGMMPNDAN; ++count) {
+        p[count] = startPoint;
+      }
+      return p;
+    }
+
+    private static void
+      ComputeSectionResponse(ShapeSettings shapeSetting,
+      double d,
+      double myHeight,
+      MLGFGBFOIDCGNEOLJMLNHGJLLIHNFDNBDNAO
+      reinforceConcrete, bool
+      isPositiveAxialForce, double
+      nodeZ_axis, out double
+      outYPos, out double outYNeg)
+    {
+      outYPos = 0.0;
+      double absHeight = Calculator.bfz(myHeight);
+      bool isPositive = d > 0.0;
+      SectionType sectionType = Calculator.ani(shapeSetting);
+      double factor = 1.0;
+      double sectionSize = nodeZ_axis;
+      if (sectionType == SectionType.Circular || sectionType == SectionType.Polygonal) {
+        // Circular and polygonal shapes double the final value and use twice the value as their
+        // size.
+        factor = 2.0;
+        sectionSize = 2.0 * Calculator.IOIIOMBAOEJLGFHAKHOLCIIINBALGKFJOEBE;
+      }
+      double cover;
+      if (Calculator.ask(shapeSetting)) {
+        cover = isPositiveAxialForce ? Calculator.OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB : Calculator.AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE;
+      }
+      else {
+        cover = Calculator.CLJNEPKIFMIOICBDCLNOEGLBEDAEABECOBNK;
+      }
+      double eccentricity = d / myHeight;
+      if (reinforceConcrete.NBHAEEBJEIFPIJDEOMILPKDONKMIPMPJANBF) {
+        eccentricity = Calculator.AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(d / myHeight, reinforceConcrete);
+      }
+      // A negative height flips the eccentricity sign so that the lever is measured on the same
+      // side.
+      if (myHeight < 0.0) {
+        eccentricity = -eccentricity;
+      }
+      double lever = eccentricity + sectionSize / 2.0 - cover;
+      double depth = Calculator.bkj(sectionType, isPositiveAxialForce, isPositive, cover);
+      double capacity = Calculator.AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(sectionType, isPositiveAxialForce, isPositive, depth);
+      double resistance = capacity * Calculator.EONMCEHJMFAENBIKDFOJNKJLJMMAJKIJDKIM;
+      outYNeg = absHeight / resistance;
+      double limitValue = Calculator.MGLNDNOMPFKLNMLBEGGCEHPDDKIKFJPKLDAI(Calculator.PGJOAFMFIENKOLAPFIACBHJIIEKEDCIMAEJM);
+      double limitRatio = limitValue / (1.0 + Calculator.FFKCGAFBKFCLKEGHKBIAHJIBCFOELMFBCENJ / System.Math.Abs(Calculator.FEOLHJFPFMANOBHNEIFFJODFGBPFBCMKGKJK));
+
+      if (myHeight > 0.0) {
+        double first = myHeight * lever / Calculator.IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP / (depth - cover);
+        double second = myHeight * (nodeZ_axis - lever) / Calculator.IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP / (depth - cover);
+        // The larger of the two sides governs.
+        outYPos = first >= second ? first : second;
+      }
+      else if (myHeight < 0.0) {
+        bool solved = false;
+        // The cubic is solved only when the first ratio exceeds limitRatio; otherwise the linear
+        // branch below is used with outYNeg unchanged.
+        if (outYNeg > limitRatio) {
+          double termB = 2.0 * outYNeg * lever / depth;
+          double termC = outYNeg * (depth - cover) / depth;
+          // The cubic coefficients are monic (x³ + a2·x² + a1·x + a0), so a2 = -(2 + limitRatio)
+          // is the quadratic term.
+          double a2 = -(2.0 + limitRatio);
+          double a1 = 1.0 + limitRatio - cover / depth * (1.0 - limitRatio) + termB;
+          double a0 = -termB * limitRatio - termC * (1.0 - limitRatio);
+          double[] roots;
+          int rootCount = Equation.CubicRoots(a2, a1, a0, out roots);
+          Array.Sort<double>(roots);
+          // The roots are sorted, so the last is the largest; if even that is below limitRatio,
+          // the largest root is taken as the new ratio.
+          if (roots[rootCount - 1] < limitRatio) {
+            outYNeg = roots[rootCount - 1];
+          }
+          else {
+            // The largest root is at least limitRatio here, so this scan always stops within the
+            // array and picks the smallest root not below limitRatio.
+            int index = 0;
+            while (roots[index] < limitRatio)
+              ++index;
+            outYNeg = roots[index];
+            // A ratio of 1 or more falls back to the simpler form without the compression term.
+            if (outYNeg >= 1.0) {
+              outYPos = (absHeight - resistance) / 2.0 / Calculator.IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP;
+            }
+            else {
+              double compression = 0.0;
+              switch (sectionType) {
+                case SectionType.Rectangular:
+                case SectionType.LShape:
+                case SectionType.TShape:
+                case SectionType.HShape:
+                  compression = capacity * outYNeg;
+                  break;
+                case SectionType.Circular:
+                case SectionType.Polygonal:
+                  compression = Calculator.AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(sectionType, isPositiveAxialForce, isPositive, depth * outYNeg);
+                  break;
+              }
+              outYPos = 0.5 * (absHeight - compression * Calculator.EONMCEHJMFAENBIKDFOJNKJLJMMAJKIJDKIM) * (1.0 - limitRatio)
+                / ((outYNeg - limitRatio) * Calculator.IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP);
+            }
+            solved = true;
+          }
+        }
+        if (!solved) {
+          double denominator = Calculator.IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP * (depth - cover);
+          // Below this ratio, the compression term is ignored and only the eccentric height term
+          // is kept.
+          if (outYNeg < 2.0 * Calculator.CLJNEPKIFMIOICBDCLNOEGLBEDAEABECOBNK / depth) {
+            outYPos = absHeight * (eccentricity - nodeZ_axis / 2.0 + cover) / denominator;
+          }
+          else {
+            double compression = 0.0;
+            switch (sectionType) {
+              case SectionType.Rectangular:
+              case SectionType.LShape:
+              case SectionType.TShape:
+              case SectionType.HShape:
+                compression = capacity * outYNeg;
+                break;
+              case SectionType.Circular:
+              case SectionType.Polygonal:
+                compression = Calculator.AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(sectionType, isPositiveAxialForce, isPositive, depth * outYNeg);
+                break;
+            }
+            outYPos = factor * (absHeight * lever - compression * (1.0 - outYNeg / 2.0) * depth * Calculator.EONMCEHJMFAENBIKDFOJNKJLJMMAJKIJDKIM) / denominator;
+          }
+        }
+      }
+      // Negative results are clamped to zero.
+      if (outYPos < 0.0) {
+        outYPos = 0.0;
+      }
+    }
+  }
+}

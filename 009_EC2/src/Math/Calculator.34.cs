@@ -1,0 +1,168 @@
+using EC2.Data;
+
+namespace EC2.Math {
+  public static partial class Calculator {
+    public static StressAndCrack GetStresses(ElementData element, LoadsType loadType, PhaseIICoeffs coeffs,
+      double N_k, double M_k, double A_s_ceff, double at, double α_e)
+    {
+      StressAndCrack Result = new StressAndCrack();
+      var Shape = (ShapeSettings) element.Shape;
+      Result.coeffs = coeffs;
+
+      double значение_c = N_k * at;
+      switch (loadType) {
+        case LoadsType.AxialForce:
+          Sigmas(A_s_ceff, Result, Shape, N_k, значение_c);
+          break;
+        case LoadsType.SimpleBending:
+          double M_kα = bfz(M_k) * at;
+          // α_e of exactly zero means it was not supplied, so it is taken from the project issue;
+          // any other value, including a negative one, is used as passed.
+          if (α_e == 0) α_e = arl(aku(amq(element.MainProject.Issue)));
+          double q = PINDDHMPIGCKCPGBIICBLFEEIHMFCNBABHBI
+            ? LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP - OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB
+            : LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP - AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE;
+          // Positive root of the quadratic for the cracked neutral-axis depth x, with the
+          // width-like term as the leading coefficient; only the root with the added square root
+          // is kept.
+          double x = 1 / LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA * (-α_e * A_s_ceff +
+            bgp(α_e * α_e * A_s_ceff * A_s_ceff + 2 * LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA * α_e * A_s_ceff * q));
+          Result.σ_s = Result.σ_s1 = α_e * M_kα * (q - x) / coeffs.Iii;
+          Result.σ_s2 = -α_e * M_kα * (x - AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE) / coeffs.Iii;
+          Result.σ_cu = -coeffs.x0 * M_kα / coeffs.Iii;
+          Result.σ_c = M_kα * (LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP - coeffs.x0i_phaseOne) / coeffs.Ii;
+          break;
+        case LoadsType.AxialForceWithBending:
+          double M_ка = bfz(M_k) * at;
+          if (α_e == 0) α_e = arl(element.MainProject.Issue.Design.Current);
+          // A non-positive coeffs.x falls back to the same axial-force routine used for pure axial
+          // load instead of the combined bending formulas.
+          if (coeffs.x <= 0) {
+            Sigmas(A_s_ceff, Result, Shape, N_k, значение_c);
+          } else {
+            double Різниця = PINDDHMPIGCKCPGBIICBLFEEIHMFCNBABHBI
+              ? LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP - OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB
+              : LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP - AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE;
+            Result.σ_s = Result.σ_s1 = α_e * (значение_c / coeffs.Aii + M_ка * (Різниця - coeffs.x0) / coeffs.Iii);
+            Result.σ_s2 = α_e * (значение_c / coeffs.Aii - M_ка * (coeffs.x0 - AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE) / coeffs.Iii);
+            Result.σ_cu = значение_c / coeffs.Aii - coeffs.x0 * M_ка / coeffs.Iii;
+            Result.σ_c = значение_c / coeffs.Ai + M_ка * (LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP - coeffs.x0i_phaseOne) / coeffs.Ii;
+          }
+          break;
+      }
+      // Runs after every load case, including the axial branch, so σ_s1 and σ_s2 are exchanged
+      // whenever the flag is false; the strains below are derived from the values after the swap.
+      if (!PINDDHMPIGCKCPGBIICBLFEEIHMFCNBABHBI) Result.SwapSigmaS();
+      Result.ε_s1 = Result.σ_s1 / LGJGLJOIEPGDMLIKIJLFCAGNELNNAADJNONL;
+      Result.ε_s2 = Result.σ_s2 / LGJGLJOIEPGDMLIKIJLFCAGNELNNAADJNONL;
+      Result.ε_cu = Result.σ_cu / GGHMHNILBLKFIMIKACBMKLEAMJFMAHLELPIF;
+      return Result;
+    }
+
+    private static double Строка4(PhaseIICoeffs coeffs, ProjectData project, double at) {
+      LoadsType loadsType = ark(aqz(project.Issue));
+      double f = 0;
+      double предел = 0;
+      double высота = 0;
+      double второй = PINDDHMPIGCKCPGBIICBLFEEIHMFCNBABHBI
+        ? LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP - OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB
+        : LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP - AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE;
+      switch (loadsType) {
+        case LoadsType.AxialForce:
+          предел = 1;
+          высота = LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP;
+          f = 8;
+          break;
+        case LoadsType.SimpleBending:
+          предел = 0.4;
+          высота = LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP - coeffs.x0i_phaseOne;
+          f = 2;
+          break;
+        case LoadsType.AxialForceWithBending:
+          // strain is the height capped at 1, so kk equals two thirds whenever the height is at
+          // least 1.
+          double strain = LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP > 1 ? 1 : LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP;
+          double kk = 0.6666666666666666 * strain / LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP;
+          // The limit is bounded by 1 through bis.
+          предел = bis(0.4 * (1 + at / kk * (LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP / strain) * EENMKMJEPMOAECLPKEPBEILAMAOGOFNEDNKP), 1);
+          высота = LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP - coeffs.x0i_phaseOne;
+          f = 2;
+          break;
+      }
+      // For the EN1992_3 crack standard under simple bending, the bending values set above are
+      // overridden with limit 1, factor 10 and the full height.
+      if (((CalculationData) aqv(project.Element)).CrackCalculationStandard == CalculationData.CrackCalculationStandardType.EN1992_3
+          && loadsType == LoadsType.SimpleBending)
+      {
+        предел = 1;
+        f = 10;
+        высота = LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP;
+      }
+      return EENMKMJEPMOAECLPKEPBEILAMAOGOFNEDNKP * предел * высота /
+        (2.9e+06 * f * (LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP - второй));
+    }
+
+    private static double СвойстваСечения(SectionType shape) {
+      double Result;
+      switch (shape) {
+        case SectionType.Rectangular:
+        case SectionType.HShape:
+        case SectionType.TShape:
+        case SectionType.LShape:
+          Result = LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA * LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP;
+          break;
+        case SectionType.Circular:
+          Result = System.Math.PI * Sqr(IOIIOMBAOEJLGFHAKHOLCIIINBALGKFJOEBE);
+          break;
+        case SectionType.Polygonal:
+          Result = IJKPAPCMOMOKHPIGPBNEKIDPIDHEGMMPNDAN / 2d * bgo(IOIIOMBAOEJLGFHAKHOLCIIINBALGKFJOEBE) *
+            bgr(6.283185307179586 / IJKPAPCMOMOKHPIGPBNEKIDPIDHEGMMPNDAN);
+          break;
+        // Unknown section types yield 0, so callers that divide by this value must guard against
+        // zero.
+        default:
+          Result = 0;
+          break;
+      }
+      return Result;
+    }
+
+    private static double EffectiveDepth(SectionType shape) {
+      double Result;
+      switch (shape) {
+        case SectionType.Rectangular:
+        case SectionType.LShape:
+        case SectionType.TShape:
+        case SectionType.HShape:
+          Result = LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP - CLJNEPKIFMIOICBDCLNOEGLBEDAEABECOBNK;
+          break;
+        case SectionType.Polygonal:
+          // An odd polygon uses twice the radius, while an even one uses the flat-to-flat distance
+          // 2r·cos(π/n); cover is subtracted in both cases.
+          if (IJKPAPCMOMOKHPIGPBNEKIDPIDHEGMMPNDAN % 2 != 0)
+            Result = 2 * IOIIOMBAOEJLGFHAKHOLCIIINBALGKFJOEBE - CLJNEPKIFMIOICBDCLNOEGLBEDAEABECOBNK;
+          else
+            Result = 2 * IOIIOMBAOEJLGFHAKHOLCIIINBALGKFJOEBE * System.Math.Cos(System.Math.PI / IJKPAPCMOMOKHPIGPBNEKIDPIDHEGMMPNDAN) - CLJNEPKIFMIOICBDCLNOEGLBEDAEABECOBNK;
+          break;
+        case SectionType.Circular:
+          Result = 2 * IOIIOMBAOEJLGFHAKHOLCIIINBALGKFJOEBE - CLJNEPKIFMIOICBDCLNOEGLBEDAEABECOBNK;
+          break;
+        default:
+          Result = 0;
+          break;
+      }
+      return Result;
+    }
+
+    private static double AreaEffFI(double α1, double ρ) {
+      var Result = 1d;
+      // A non-positive α1 short-circuits to the neutral factor 1 before ρ is examined.
+      if (α1 <= 0) return Result;
+      double ρ_abs = bfz(ρ);
+      if (ρ <= 0.25 * EONMCEHJMFAENBIKDFOJNKJLJMMAJKIJDKIM) Result = 1 + ρ_abs / EONMCEHJMFAENBIKDFOJNKJLJMMAJKIJDKIM;
+      else if (ρ <= 0.5 * EONMCEHJMFAENBIKDFOJNKJLJMMAJKIJDKIM) Result = 1.25;
+      else if (ρ < EONMCEHJMFAENBIKDFOJNKJLJMMAJKIJDKIM) Result = 2.5 * (1 - ρ_abs / EONMCEHJMFAENBIKDFOJNKJLJMMAJKIJDKIM);
+      return Result;
+    }
+  }
+}

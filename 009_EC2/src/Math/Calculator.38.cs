@@ -1,0 +1,287 @@
+using System.Runtime.CompilerServices;
+using EC2.Data;
+
+namespace EC2.Math;
+public static partial class Calculator
+{
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public static void CalcDeflection(ProjectData data)
+    {
+        avr(data);
+        JPNBCNJOIONDKLNLDCNNPIOJFOHMIABPOAMO.PBLDFINPEMJLOCNCPDODKEFKCEHNBBNCKHOD(false);
+        atl(data);
+        atk(amw(data.Element));
+
+        var deflection = (DeflectionData)avt(avs(data.Issue));
+        double M = (double)ajb(arv(amu(avu(deflection))));
+        PINDDHMPIGCKCPGBIICBLFEEIHMFCNBABHBI = M > 0d;
+
+        bool calculateExactly = avv(deflection);
+        double d_eff, A_c;
+        bool conditionSatisfied = ConditionForDeflectionIsSatisfied(data, out d_eff, out A_c);
+        // The stored simplified-check result is forced to false whenever exact calculation is
+        // requested, so the record never claims the span-to-depth check was relied on.
+        bfd(deflection, calculateExactly ? false : conditionSatisfied);
+        // The simplified span-to-depth check is enough only when exact calculation is not
+        // requested; the detailed deflection path below is then skipped.
+        if (!calculateExactly && conditionSatisfied)
+        {
+            PINDDHMPIGCKCPGBIICBLFEEIHMFCNBABHBI = true;
+            return;
+        }
+
+        DeflectionType deflectionType = avw(avs(data.Issue));
+        bool useAnnexFormula = bbk(ayd(), OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(25002));
+        double t = (double)ajb(avx(deflection));
+        double t_0 = (double)ajb(avy(deflection));
+        double RH = (double)ajb(avz(deflection));
+        // The 2.0 creep coefficient stays in force when the annex formula is selected; the
+        // detailed creep calculation replaces it only otherwise.
+        double φ = 2d;
+        if (!useAnnexFormula)
+            φ = AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(amw(data.Element), ((BraveRex.Data.Selector<BraveRex.Data.Material>)aix(data.Element)).SelectedClone, A_c, RH, t, t_0);
+        double f_cm = bgi((double)ajb(((BraveRex.Data.Selector<BraveRex.Data.Material>)aix(data.Element)).SelectedClone.f_cm));
+        double E_ceff = GGHMHNILBLKFIMIKACBMKLEAMJFMAHLELPIF / (1d + φ);
+        double α_e = LGJGLJOIEPGDMLIKIJLFCAGNELNNAADJNONL / E_ceff;
+
+        var area = (AreaData)ane(avu(deflection));
+        double x, ξ1, I1, I2, S1, S2;
+        CalculateGeometryCoeff(data, area, d_eff, out x, out ξ1, out I1, out I2, out S1, out S2, α_e);
+        // The neutral axis depth from the geometry routine is replaced here by ξ1 times the
+        // effective depth, so later steps use d_eff rather than the full section depth.
+        x = ξ1 * d_eff;
+        double W1 = I1 / (LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP - x);
+        double M_cr = EENMKMJEPMOAECLPKEPBEILAMAOGOFNEDNKP * W1;
+        double M_Ed = M * (double)ajb(awa(deflection));
+        const double β = 0.5;
+        // A zero design moment makes this ratio infinite or NaN, so ζ and the final deflection are
+        // not meaningful for unloaded elements.
+        double crackRatio = M_cr / M_Ed;
+        // Distribution coefficient between the uncracked and cracked states: with β = 0.5 and
+        // M_cr/M_Ed = 0.6, ζ = 1 − 0.5·0.36 = 0.82.
+        double ζ = 1d - (useAnnexFormula ? bgp(crackRatio) : β * crackRatio * crackRatio);
+
+        double u = avq(amw(data.Element));
+        double h_0 = bga(2d * A_c / u);
+        double k_h;
+        // Notional size bands give stepwise k_h values: 150 gives 1.0, 250 gives 0.85, 400 gives
+        // 0.75, and 500 or more gives 0.7.
+        if (h_0 < 200d)
+            k_h = 1d;
+        else if (h_0 < 300d)
+            k_h = 0.85;
+        else if (h_0 < 500d)
+            k_h = 0.75;
+        else
+            k_h = 0.7;
+
+        double L = (double)ajb(deflection.Lo);
+        // Drying is taken to start at age zero, so β_ds depends only on t and h_0.
+        double t_s = 0d;
+        double β_ds = (t - t_s) / (t - t_s + 0.04 * AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(h_0, 1.5));
+        double ε_cd0 = biv(f_cm, RH);
+        double ε_cd = β_ds * k_h * ε_cd0;
+        double β_as = 1d - bgw(-0.2 * bgp(t));
+        double ε_ca_inf = 2.5 * (PGJOAFMFIENKOLAPFIACBHJIIEKEDCIMAEJM / FONHJCMCMCFLOEAFJEAHHPPMCDINLOJDBPMG - 10d) * 1e-06;
+        double ε_ca = β_as * ε_ca_inf;
+        // Drying and autogenous parts are summed and negated, so the total shrinkage strain is
+        // negative whenever both parts are positive.
+        double ε_cs = -(ε_cd + ε_ca);
+
+        double fi = 0d;
+        switch (deflectionType)
+        {
+            case DeflectionType.SsbFdist:
+            case DeflectionType.Ssb2Fdist:
+            case DeflectionType.CanUnidist:
+            case DeflectionType.CanFdist:
+                // For the point-load and partial-load cases, fi is the load position as a fraction
+                // of the span and must not exceed 1; the small tolerance absorbs rounding.
+                fi = (double)ajb(awb(deflection)) / L;
+                if (fi > 1.0000001)
+                    JPNBCNJOIONDKLNLDCNNPIOJFOHMIABPOAMO.IONDIDBIAEPBJCOJHDOHBBFCMGIGJHMHGNHF(EC2.Properties.Resources.XL0MustBeLessThanL0, null);
+                break;
+        }
+
+        double β_a, β_l;
+        switch (deflectionType)
+        {
+            case DeflectionType.SsbUni: // simply supported beam, unidistribution loading, deflection at mid-width
+                β_a = 0.10416666666666667; // 5/48
+                β_l = 0.125;
+                break;
+            case DeflectionType.SsbFdist: // simply supported beam, normal force distribution
+                // Division by 1 − fi makes this case undefined when fi equals 1.
+                β_a = (3d - 4d * bgo(fi)) / (48d * (1d - fi));
+                β_l = 0.125;
+                break;
+            case DeflectionType.Ssb2M: // simply supported beam, two opposite moments
+                β_a = 0.125;
+                β_l = 0.125;
+                break;
+            case DeflectionType.Ssb2Fdist:
+                β_a = 0.125 - bgo(fi) / 6d;
+                β_l = 0.125;
+                break;
+            case DeflectionType.SsbUni2M:
+                double M_A = (double)ajb(awd(awc(deflection)));
+                double M_B = (double)ajb(anp(awc(deflection)));
+                // End moments raise the mid-span coefficient by (M_A + M_B)/(10·M_Ed); for
+                // example, end moments summing to 2·M_Ed give 5/48 · 1.2 = 0.125.
+                β_a = 0.10416666666666667 * (1d + (M_A + M_B) / (10d * M_Ed));
+                β_l = 0.125;
+                break;
+            case DeflectionType.CanFdist: // cantilever, normal force distribution
+                β_a = fi * (3d - fi) / 6d;
+                β_l = 0.5;
+                break;
+            case DeflectionType.CanUnidist: // cantilever, uniform load
+                β_a = fi * (4d - fi) / 12d;
+                β_l = 0.5;
+                break;
+            // Unlisted load cases produce NaN coefficients, and the NaN carries through to the
+            // stored deflection.
+            default:
+                β_a = double.NaN;
+                β_l = double.NaN;
+                break;
+        }
+
+        double loadTerm = β_a * M_Ed * bgo(L);
+        double shrinkageTerm = -β_l * LGJGLJOIEPGDMLIKIJLFCAGNELNNAADJNONL * ε_cs * Sqr(L);
+        double EI_1 = E_ceff * I1;
+        double EI_2 = E_ceff * I2;
+        double δ_1 = loadTerm / EI_1 + S1 * shrinkageTerm / EI_1;
+        double δ_2 = loadTerm / EI_2 + S2 * shrinkageTerm / EI_2;
+
+        double δ = δ_1;
+        // Cracked-state interpolation applies only when the cracking moment is at or below the
+        // design moment; otherwise the uncracked deflection stands alone.
+        if (M_cr <= bfz(M_Ed))
+        {
+            // δ = (1 − ζ)·δ_1 + ζ·δ_2; with ζ = 0.82, δ_1 = 4 and δ_2 = 10 this gives 8.92.
+            δ *= 1d - ζ;
+            δ += ζ * δ_2;
+        }
+
+        double δ_lim = (double)(BraveRex.Data.DataCell)awe(deflection);
+        bdo(deflection, AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(δ));
+        ((LoadData)amu(avu(deflection))).M = (BraveRex.Data.DataCell)AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(M_cr);
+        bdp(deflection, (BraveRex.Data.DataCell)φ);
+        deflection.AlphaE = (BraveRex.Data.DataCell)AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(α_e);
+        bdq(deflection, AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(ε_cs));
+        deflection.B1 = (BraveRex.Data.DataCell)AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(EI_1);
+        deflection.B2 = (BraveRex.Data.DataCell)AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(EI_2);
+
+        // Only the magnitude is compared with the limit, so upward and downward deflections are
+        // treated alike.
+        if (System.Math.Abs(δ) <= δ_lim)
+            JPNBCNJOIONDKLNLDCNNPIOJFOHMIABPOAMO.IONDIDBIAEPBJCOJHDOHBBFCMGIGJHMHGNHF(EC2.Properties.Resources.DeflectionNotExceedAllowable, null);
+        else
+            JPNBCNJOIONDKLNLDCNNPIOJFOHMIABPOAMO.IONDIDBIAEPBJCOJHDOHBBFCMGIGJHMHGNHF((string)ayv(), null);
+
+        PINDDHMPIGCKCPGBIICBLFEEIHMFCNBABHBI = true;
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public static void CalculateGeometryCoeff(ProjectData data, AreaData area, double d_eff, out double x,
+        out double ξ1, out double I1, out double I2, out double S1, out double S2, double α_e)
+    {
+        // The flag held in PINDDHMPIGCKCPGBIICBLFEEIHMFCNBABHBI, set from the sign of M, selects
+        // which reinforcement, flange and cover values count as tension side.
+        double As1 = PINDDHMPIGCKCPGBIICBLFEEIHMFCNBABHBI ? ((BraveRex.Data.DataCell)anq(area)).Value : aiz(area.As2);
+        double As2 = PINDDHMPIGCKCPGBIICBLFEEIHMFCNBABHBI ? aiz(anr(area)) : aiz(anq(area));
+        double b_f = PINDDHMPIGCKCPGBIICBLFEEIHMFCNBABHBI ? HAOICEONENFLGFNIHLJFFDHLPMPAOABILIKG : PHGLBCGKACGGGECAICNEEMCACAECDKMKKPKH;
+        double h_f = PINDDHMPIGCKCPGBIICBLFEEIHMFCNBABHBI ? DCPMANOBLMHGLEAABACGICGHNLOLIKKHBDMO : FBGEHIHGFPPGCJBHIOCHFNCGPPDKOHOGKNCB;
+        double a_1 = PINDDHMPIGCKCPGBIICBLFEEIHMFCNBABHBI ? OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB : AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE;
+        double a_2 = PINDDHMPIGCKCPGBIICBLFEEIHMFCNBABHBI ? AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE : OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB;
+        SectionType sectionType = ani(amw(data.Element));
+
+        bool flanged;
+        switch (sectionType)
+        {
+            case SectionType.Rectangular:
+                flanged = false;
+                break;
+            case SectionType.LShape:
+            case SectionType.TShape:
+            case SectionType.HShape:
+                // L and T sections are treated as flanged only when that flag is set, while H
+                // sections are always flanged.
+                flanged = PINDDHMPIGCKCPGBIICBLFEEIHMFCNBABHBI || sectionType == SectionType.HShape;
+                break;
+            default:
+                // Unsupported section types return NaN for every output instead of throwing an
+                // error.
+                ξ1 = double.NaN;
+                I1 = double.NaN;
+                I2 = double.NaN;
+                S1 = double.NaN;
+                S2 = double.NaN;
+                x = double.NaN;
+                return;
+        }
+
+        if (!flanged)
+        {
+            HGPBDELDMBAHKGHKBFPGJKEEANMKODBAMAGP(α_e, LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA, a_1, a_2, As1, As2, out I1, out S1, out ξ1);
+            HNCBHPGHJKJOPLLBKIEDEAJMKDMCEIJEINIH(α_e, LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA, a_1, a_2, As1, As2, out I2, out S2);
+            x = ξ1 * LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP;
+            return;
+        }
+
+        ADAMHNJGLOPKPCPKEOPPCFOCDMDJOIMMJJFM(α_e, LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA, h_f, b_f, a_1, a_2, As1, As2, out I1, out S1, out ξ1);
+        x = (As1 * IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP - As2 * IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP) / (b_f * EONMCEHJMFAENBIKDFOJNKJLJMMAJKIJDKIM);
+        // When the neutral axis lies within the flange, the cracked section is treated as
+        // rectangular with the flange width.
+        if (x <= h_f)
+            HNCBHPGHJKJOPLLBKIEDEAJMKDMCEIJEINIH(α_e, b_f, a_1, a_2, As1, As2, out I2, out S2);
+        else
+            KPMMIDIFJJILPLBJDNABMKOLFHFKIMIJFGON(α_e, LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA, h_f, b_f, a_1, a_2, As1, As2, out I2, out S2);
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public static bool ConditionForDeflectionIsSatisfied(ProjectData data, out double d_eff, out double A_c)
+    {
+        d_eff = PINDDHMPIGCKCPGBIICBLFEEIHMFCNBABHBI
+            ? LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP - OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB
+            : LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP - AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE;
+        var deflection = (DeflectionData)avt(data.Issue.Deflection);
+        double sqrt_fck = bgp(PGJOAFMFIENKOLAPFIACBHJIIEKEDCIMAEJM / FONHJCMCMCFLOEAFJEAHHPPMCDINLOJDBPMG);
+        double ρ_0 = sqrt_fck * 0.001;
+
+        var area = (AreaData)ane(avu(deflection));
+        double As1 = PINDDHMPIGCKCPGBIICBLFEEIHMFCNBABHBI ? aiz(anq(area)) : aiz(anr(area));
+        double As2 = PINDDHMPIGCKCPGBIICBLFEEIHMFCNBABHBI ? aiz(anr(area)) : ((BraveRex.Data.DataCell)anq(area)).Value;
+        // The concrete area excludes both reinforcement areas; the reinforcement ratios below are
+        // taken against this net area.
+        A_c = amx(amw(data.Element)) - (As1 + As2);
+        double ρ = As1 / A_c;
+        double ρ_2 = As2 / A_c;
+        bdr(deflection, AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(ρ));
+
+        double la = 1d;
+        SectionType section = ani(amw(data.Element));
+        if (section == SectionType.LShape ||
+            section == SectionType.TShape ||
+            section == SectionType.HShape)
+        {
+            // For flanged sections, the span-to-depth ratio is reduced by 0.8 when the flange is
+            // more than three times the web width.
+            if (HAOICEONENFLGFNIHLJFFDHLPMPAOABILIKG / LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA > 3d)
+                la = 0.8;
+        }
+
+        double span = (double)ajb(awf(deflection));
+        double K = (double)ajb(awg(deflection));
+        // The first expression is used when the reference ratio ρ_0 is at least the tension ratio
+        // ρ; the second is used otherwise and takes compression reinforcement into account.
+        if (ρ_0 >= ρ)
+            return la * (span / d_eff) <= K * (11d + 1.5 * sqrt_fck * (ρ_0 / ρ) +
+                                             3.2 * sqrt_fck * AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(ρ_0 / ρ - 1d, 1.5));
+
+        // If ρ equals ρ_2, the denominator becomes zero and the limit becomes infinite.
+        return la * (span / d_eff) <= K * (11d + 1.5 * sqrt_fck * (ρ_0 / (ρ - ρ_2)) +
+                                         1d / 12d * sqrt_fck * bgp(ρ_2 / ρ_0));
+    }
+}

@@ -1,0 +1,197 @@
+using EC2.Data;
+using BraveRex.Data;
+using System;
+using System.Collections.ObjectModel;
+
+namespace EC2.Math
+{
+    public static partial class Calculator
+    {
+        private static double CalcDryingShrinkageStrain(double f_cm, double RH)
+        {
+            double alpha_ds1 = 4;
+            double alpha_ds2 = 0.12;
+            double f_cmo = 10;
+            double RH_0 = 1;
+            double beta_RH = 1.55 * (1 - System.Math.Pow(RH / RH_0, 3));
+            // RH is a fraction because RH_0 is 1. For example, with f_cm = 38 and RH = 0.5,
+            // beta_RH = 1.55 * 0.875 = 1.356 and exp(-0.456) = 0.634, so the strain is 0.85 * 660
+            // * 0.634 * 1e-6 * 1.356 ≈ 482e-6.
+            return 0.85 * ((220 + 110 * alpha_ds1) * System.Math.Exp(-alpha_ds2 * f_cm / f_cmo)) * 1e-6 * beta_RH;
+        }
+
+        private static void ResetDeflection(ProjectData data)
+        {
+            DeflectionData deflection = (DeflectionData)data.Issue.Results.Deflection;
+            double value = double.NaN;
+            deflection.Deflection = value;
+            deflection.DeflectionLimit = value;
+            ((LoadData)deflection.LoadCase.Load).M = value;
+            deflection.IsCalculated = false;
+        }
+
+        public static void DesignCalcAxialForce(ProjectData data)
+        {
+            LBLAACMJDAIFGBLKLHEHNFABDCHCFHACGKPD(data, null);
+            // Settings and the current calc type are refreshed before the element is read, because
+            // the clones below copy their state.
+            data.Issue.AllCalcTypeData.Current.Update(data.General);
+            data.Issue.Element.UpdateSettings(data.Issue.ShapeSettings);
+            ElementData e = data.Element;
+
+            ShapeSettings shapeSettings = (ShapeSettings)e.ShapeSettings.Clone();
+            AllCalcTypeData allCalcTypeData = (AllCalcTypeData)data.Issue.AllCalcTypeData.Clone();
+            double A_c = shapeSettings.Area;
+            bool isBarForceCalculated = allCalcTypeData.IsBarForceCalculated;
+            bool useEnvelope = allCalcTypeData.UseEnvelope;
+            uint reinforcementFlags = allCalcTypeData.Reinforcement.Flags;
+
+            Collection<LoadCase> ulsCases = IFKOGPKINNILPGOLGMFOAKMAGCGLJPKPGNFD(data, LoadCaseType.ULS);
+            foreach (LoadCase ulsCase in ulsCases)
+            {
+                // Required steel comes from the ULS force first, and the code minimum is then
+                // imposed on it, so the minimum always wins when it is larger.
+                ulsCase.Area.A_s = ULSDesignCalcAxialForce((double)ulsCase.Load.N, A_c);
+                // Tension (N > 0) has no compression steel.
+                ulsCase.Area.A_sc = ulsCase.Load.N.Value > 0 ? 0 : ulsCase.Area.As.Value;
+                double minimumAs = data.GetMinimumReinforcement(ulsCase);
+                ulsCase.Area.A_s = System.Math.Max(ulsCase.Area.A_s.Value, minimumAs);
+                e.AddReinforcement(ulsCase, isBarForceCalculated, reinforcementFlags);
+                CalcRoAndAsMaxMin(data, isBarForceCalculated, ulsCase);
+            }
+            LoadCase governingUlsCase = DCCMIHBFIPIEJHKCPPHMJOLOADOACELGMFBE(ulsCases, shapeSettings.SectionType);
+            LoadCase governingCase = governingUlsCase;
+
+            Collection<LoadCase> slsCases = IFKOGPKINNILPGOLGMFOAKMAGCGLJPKPGNFD(data, LoadCaseType.SLS);
+            // Without SLS cases the governing ULS case is also the design case.
+            if (slsCases.Count > 0)
+            {
+                foreach (LoadCase slsCase in slsCases)
+                {
+                    // Each SLS case is checked against the governing ULS reinforcement, so that
+                    // case must be chosen first.
+                    StressAndCrack stressAndCrck = new StressAndCrack(data, governingUlsCase, slsCase);
+                    stressAndCrck.UpdateArea(slsCase, null, false);
+                    stressAndCrck.UpdateResults(slsCase);
+                }
+                governingCase = GJJGMLOIFEKPEGIGPNFEIGNJOLEDEKAPIHCC(slsCases, useEnvelope);
+            }
+
+            allCalcTypeData.DesignCase.CopyFrom(governingCase);
+            e.AddReinforcement(allCalcTypeData.DesignCase, isBarForceCalculated, reinforcementFlags);
+            CalcRoAndAsMaxMin(data, isBarForceCalculated, null);
+            data.GoverningUlsCase = governingUlsCase;
+
+            // When bar counts drive the design, areas are recomputed from the selected bar
+            // diameter and replace the designed ones.
+            if (data.Issue.CalcType.Current.IsBarForceCalculated)
+                FillSectionWidth(data.Issue.CalcType, ((Selector<BarThickness>)data.Element.BarThickness).SelectedClone.Diameter);
+            CCEJKDCOKDOLCPCJJAAEEOINCMBKKLLOHAIE((AreaData)allCalcTypeData.DesignCase.Area);
+        }
+
+        private static void FillSectionWidth(AllCalcTypeBase a, double b)
+        {
+            // This is the area of one bar, for example a 16 mm diameter gives 201.06.
+            double Area = b * b * System.Math.PI / 4;
+            switch (a.LoadsType)
+            {
+                case LoadsType.AxialForce:
+                    a.Current.DesignCase.Area.A_s = a.Current.DesignCase.Area.BarCount.Total * Area;
+                    break;
+                case LoadsType.SimpleBending:
+                case LoadsType.AxialForceWithBending:
+                    a.Current.DesignCase.Area.A_s1 = a.Current.DesignCase.Area.BarCount.First * Area;
+                    a.Current.DesignCase.Area.A_s2 = a.Current.DesignCase.Area.BarCount.Second * Area;
+                    break;
+            }
+        }
+
+        /// <summary>
+        /// N of exactly zero is rejected as missing load data, so the branch below only ever sees N
+        /// &gt; 0. For N &lt; 0, the concrete term A_c times a constant is added first. Steel is
+        /// required only for the part the concrete cannot take, otherwise 0 is returned.
+        /// </summary>
+        public static double ULSDesignCalcAxialForce(double N, double A_c)
+        {
+            double sigma_c;
+            if (N == 0)
+                throw new Exception(Lang.MissingLoadData);
+            if (N >= 0)
+            {
+                sigma_c = N / IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP;
+            }
+            else
+            {
+                sigma_c = N + A_c * EONMCEHJMFAENBIKDFOJNKJLJMMAJKIJDKIM;
+                if (sigma_c < 0)
+                    return -sigma_c / (IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP - EONMCEHJMFAENBIKDFOJNKJLJMMAJKIJDKIM);
+                return 0;
+            }
+            return sigma_c;
+        }
+
+        private static double CalculateCrackWidth(ElementData mainData, LoadCase lc, StressAndCrack stressAndCrack)
+        {
+            double alpha_e = ((UnitData<ProjectData, GeneralData, ElementData, IssueData>)mainData).MainProject.Issue.AllCalcTypeData.Current.AlphaE;
+
+            double k_t = 0.4;
+
+            // A ρ_p_eff of zero makes this term infinite, so the reinforcement ratio must be
+            // positive before crack widths are computed.
+            double sigma_c = k_t * (EENMKMJEPMOAECLPKEPBEILAMAOGOFNEDNKP / stressAndCrack.ρ_p_eff) * (1 + alpha_e * stressAndCrack.ρ_p_eff);
+
+            // Maximum crack spacing depends on the strain ratio of both steel layers as well as on
+            // ρ_p_eff.
+            double s_r_max = GetS_r_max(mainData, lc, stressAndCrack.ρ_p_eff, stressAndCrack.ε_s1, stressAndCrack.ε_s2);
+
+            double eps_sm = (stressAndCrack.σ_s - sigma_c) / LGJGLJOIEPGDMLIKIJLFCAGNELNNAADJNONL;
+            // Mean strain is floored at 0.6 σ_s divided by the same modulus, so the concrete term
+            // can never push the crack width below that share.
+            double eps_min = 0.6 * stressAndCrack.σ_s / LGJGLJOIEPGDMLIKIJLFCAGNELNNAADJNONL;
+
+            // For the characteristic combination under EN 1992-3 the floor is dropped, and only a
+            // negative mean strain is then clipped, to zero.
+            if (Equals(mainData.CalculationData.Combination.Situation, Lang.slsc_Character)
+                && mainData.CalculationData.StandardType == CalculationData.CrackCalculationStandardType.EN1992_3)
+                eps_min = 0;
+
+            if (eps_sm < eps_min)
+                eps_sm = eps_min;
+            return s_r_max * eps_sm;
+        }
+
+        private static bool ApplyAsMin(LoadCase ulsCase, LoadCase slsCase, double minimumAs)
+        {
+            double uls_As = ulsCase.AsRequired;
+            AreaData asMin = slsCase.Area;
+            ResultData res = (ResultData)slsCase.Result;
+            // The tolerance keeps rounding noise from flagging a case as over-reinforced when the
+            // minimum equals the ULS area.
+            bool isOverReinforced = minimumAs > uls_As + zeroAccuracy;
+            double appliedAs = isOverReinforced ? minimumAs : uls_As;
+            switch (slsCase.Load.LoadsType)
+            {
+                case LoadsType.AxialForce:
+                    asMin.A_s = appliedAs;
+                    res.IsOverReinforced = isOverReinforced;
+                    break;
+                case LoadsType.SimpleBending:
+                case LoadsType.AxialForceWithBending:
+                    // For bending loads only one layer, A_s1 or A_s2, receives the applied area,
+                    // chosen by this flag.
+                    if (PINDDHMPIGCKCPGBIICBLFEEIHMFCNBABHBI)
+                    {
+                        asMin.A_s1 = appliedAs;
+                        res.IsOverReinforced1 = isOverReinforced;
+                    }
+                    else
+                    {
+                        asMin.A_s2 = appliedAs;
+                        res.IsOverReinforced2 = isOverReinforced;
+                    }
+                    break;
+            }
+            return isOverReinforced;
+        }
+    }
+}

@@ -1,0 +1,268 @@
+namespace EC2.Math
+{
+    /// <summary>
+    ///   <para>Calculator class enables common design calculations according to EN 1992-1-1.</para>
+    /// </summary>
+    public static partial class Calculator
+    {
+        /// <summary>
+        ///   <para>Performs common design calculations for positive moment.</para>
+        /// </summary>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public static void CommonCalcSimpleBendingDesignCalcForRect(double ξ, double ξ_lim, double d_eff, double bdaf, double μ_cs, double d1, double d2, SBData sbData)
+        {
+            sbData.ε_s1 = bju(ξ, EOAGAOAEIKMCCFDIBHOKMNNGCCNIELDMPHJA);
+            // Enter the single-reinforcement path when the tension steel has reached the threshold
+            // strain or the neutral axis is within the limit; the inner test returns only when
+            // both hold.
+            if (sbData.ε_s1 >= FFKCGAFBKFCLKEGHKBIAHJIBCFOELMFBCENJ || ξ <= ξ_lim)
+            {
+                // Lever arm factor ζ = 1 − 0.416·ξ, the centroid of the rectangular-parabolic
+                // stress block; for ξ = 0.25, ζ ≈ 0.896.
+                double ζ = 1.0 - 0.41596638655462187 * ξ;
+                // Mechanical reinforcement ratio from the moment coefficient and lever arm; for μ
+                // = 0.15 and ζ = 0.896, ω ≈ 0.167.
+                double ω = μ_cs / ζ;
+                sbData.A_s1 = ω * bdaf / IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP;
+                sbData.A_s2 = 0.0;
+                if (sbData.ε_s1 >= FFKCGAFBKFCLKEGHKBIAHJIBCFOELMFBCENJ && ξ <= ξ_lim)
+                {
+                    // Concrete strain is recomputed only when x exceeds the stored value;
+                    // otherwise the strain set by the caller stays.
+                    if (sbData.x > LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP)
+                    {
+                        sbData.ε_c = biw(ξ, d1 / d_eff);
+                    }
+                    // Both conditions hold, so no compression steel is needed and the remaining
+                    // code is skipped.
+                    return;
+                }
+            }
+
+            double μ_lim = 0.0;
+            double ω_lim = 0.0;
+            // Tension strain below the threshold means the steel would not be stressed enough, so
+            // ξ is rederived from that strain and μ_lim, ω_lim come from table 6.
+            if (sbData.ε_s1 < FFKCGAFBKFCLKEGHKBIAHJIBCFOELMFBCENJ)
+            {
+                sbData.ε_s1 = FFKCGAFBKFCLKEGHKBIAHJIBCFOELMFBCENJ;
+                ξ = bjy(sbData.ε_s1, d1 / d_eff, EOAGAOAEIKMCCFDIBHOKMNNGCCNIELDMPHJA);
+                μ_lim = EC2.Data.TableDataInterpolation.CapacityCoeffFromTable6(ξ, d1 / d_eff, EOAGAOAEIKMCCFDIBHOKMNNGCCNIELDMPHJA);
+                ω_lim = bjz(ξ, d1 / d_eff, EOAGAOAEIKMCCFDIBHOKMNNGCCNIELDMPHJA);
+            }
+            // Depth is capped at ξ_lim; this overrides the values set by the strain branch when it
+            // also applies.
+            if (ξ > ξ_lim)
+            {
+                ξ = ξ_lim;
+                μ_lim = bka(ξ, d1 / d_eff, EOAGAOAEIKMCCFDIBHOKMNNGCCNIELDMPHJA);
+                ω_lim = bjz(ξ, d1 / d_eff, EOAGAOAEIKMCCFDIBHOKMNNGCCNIELDMPHJA);
+            }
+
+            // The moment left over above the singly reinforced capacity is carried by a steel
+            // couple with lever arm d − d2.
+            double Δμ = μ_cs - μ_lim;
+            double δ2 = d2 / d_eff;
+            double ω2 = Δμ / (1.0 - δ2);
+            sbData.A_s1 = (ω_lim + ω2) * bdaf / IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP;
+            // Compression steel strain from a 0.0035 concrete strain at ξ_lim by similar
+            // triangles; negative means compression. For ξ_lim = 0.45 and δ2 = 0.1, ε_s2 ≈
+            // −0.00272.
+            sbData.ε_s2 = -0.0035 * (ξ_lim - δ2) / ξ_lim;
+            // Stress is elastic E·|ε| below the threshold strain and the design yield stress above
+            // it.
+            double σ_s2 = bfz(sbData.ε_s2) < FFKCGAFBKFCLKEGHKBIAHJIBCFOELMFBCENJ
+                ? bfz(sbData.ε_s2) * LGJGLJOIEPGDMLIKIJLFCAGNELNNAADJNONL
+                : IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP;
+            // Abs keeps the area positive because ε_s2, and so σ_s2 sign handling, may be
+            // negative.
+            sbData.A_s2 = System.Math.Abs(ω2 * bdaf / σ_s2);
+            if (sbData.x > LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP)
+            {
+                sbData.ε_c = biw(ξ, d1 / d_eff);
+            }
+        }
+
+        /// <summary>
+        ///   <para>Performs common design calculations for positive moment for T cross-section.</para>
+        /// </summary>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public static SBData ULSDesignCalcSimpleBendingForTForPositiveMoment_Obvivel(double b, double Bf, double Hf, EC2.Data.ShapeSettings sectionData, double d1, double d2, double M_sd, double N_sd)
+        {
+            SBData sBData = new SBData();
+            // A moment under the zero tolerance returns an empty result with no steel.
+            if (bfz(M_sd) < zeroAccuracy)
+            {
+                return sBData;
+            }
+            sBData.ε_c = AGPLFGDFIJFKECOLCMCOONFJBJDPAPFKDBAO;
+
+            double ξ_lim = 1.0 / (1.0 + FFKCGAFBKFCLKEGHKBIAHJIBCFOELMFBCENJ / bfz(FEOLHJFPFMANOBHNEIFFJODFGBPFBCMKGKJK));
+            double d = LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP - d1;
+            double flangeCapacity = Bf * d * EONMCEHJMFAENBIKDFOJNKJLJMMAJKIJDKIM;
+            // μ is normalised to the full flange width, assuming at first that compression stays
+            // within the flange.
+            double μ = bfz(M_sd) / (d * flangeCapacity);
+            double ξ = bkb(μ, d1 / d, EOAGAOAEIKMCCFDIBHOKMNNGCCNIELDMPHJA);
+            sBData.x = ξ * d;
+            // A ξ rejected by bge aborts the design with an exception.
+            if (bge(ξ))
+            {
+                throw new System.Exception((string)aza());
+            }
+            // Neutral axis inside the flange: the section acts as a rectangle of width Bf.
+            if (sBData.x <= Hf)
+            {
+                AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(ξ, ξ_lim, d, flangeCapacity, μ, d1, d2, (object)sBData);
+                return sBData;
+            }
+
+            // Otherwise ξ is stepped up from the flange underside in 0.02 increments until
+            // capacity reaches M_sd within 0.001, or ξ reaches 5.
+            ξ = Hf / d;
+            double step = 0.02;
+            double ω;
+            double α;
+            double webFactor;
+            double webCentroid;
+            while (true)
+            {
+                ω = EC2.Data.TableDataInterpolation.OmegaFromTable62(ξ, EOAGAOAEIKMCCFDIBHOKMNNGCCNIELDMPHJA);
+                α = bjs(ξ, EOAGAOAEIKMCCFDIBHOKMNNGCCNIELDMPHJA);
+                // The web correction subtracts the part of the flange-width block lying beside the
+                // web below Hf, weighted by the depth fraction below the flange.
+                double webRatio = MKCPCKOKPLAEHBNPKJEJIBAFJPNHADMHDLFJ * (ξ - Hf / d) / ξ;
+                webFactor = bgl(webRatio);
+                webCentroid = bgh(webRatio);
+                double moment = α * Bf * d * d * EONMCEHJMFAENBIKDFOJNKJLJMMAJKIJDKIM
+                    - webFactor * (Bf - b) * (ξ * d - Hf) * (d - Hf - webCentroid * (ξ * d - Hf)) * EONMCEHJMFAENBIKDFOJNKJLJMMAJKIJDKIM;
+                if (!(moment - M_sd < -0.001 && ξ < 5.0))
+                {
+                    break;
+                }
+                ξ += step;
+            }
+
+            // Within the limit, only tension steel is needed, balancing the corrected concrete
+            // force.
+            if (ξ <= ξ_lim)
+            {
+                sBData.A_s1 = (ω * Bf * d - webFactor * (Bf - b) * (ξ * d - Hf)) * EONMCEHJMFAENBIKDFOJNKJLJMMAJKIJDKIM / IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP;
+                return sBData;
+            }
+
+            // Beyond the limit, concrete is held at ξ_lim and the extra moment goes to a
+            // compression steel couple.
+            ξ = ξ_lim;
+            α = bjs(ξ, EOAGAOAEIKMCCFDIBHOKMNNGCCNIELDMPHJA);
+            ω = bjt(ξ, EOAGAOAEIKMCCFDIBHOKMNNGCCNIELDMPHJA);
+            double limitRatio = MKCPCKOKPLAEHBNPKJEJIBAFJPNHADMHDLFJ * (ξ - Hf / d) / ξ;
+            webFactor = bgl(limitRatio);
+            webCentroid = bgh(limitRatio);
+            double limitMoment = α * Bf * AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(d, 2.0) * EONMCEHJMFAENBIKDFOJNKJLJMMAJKIJDKIM
+                - webFactor * (Bf - b) * (ξ * d - Hf) * EONMCEHJMFAENBIKDFOJNKJLJMMAJKIJDKIM * (d - Hf - webCentroid * (ξ * d - Hf));
+            double concreteArea = (ω * Bf * d * EONMCEHJMFAENBIKDFOJNKJLJMMAJKIJDKIM
+                - webFactor * (Bf - b) * (ξ * d - Hf) * EONMCEHJMFAENBIKDFOJNKJLJMMAJKIJDKIM) / IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP;
+            sBData.x = ξ * d;
+
+            double depthToTension = LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP - d1;
+            double depthToCompression = LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP - d2;
+            double ε_s2 = AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(ξ, depthToTension, depthToCompression, true);
+            double σ_s2 = ε_s2 * LGJGLJOIEPGDMLIKIJLFCAGNELNNAADJNONL;
+            // Compression area = excess moment / lever arm d − d2 / stress; the same force is
+            // added to tension steel at design yield.
+            double compressionArea = (M_sd - limitMoment) / (d - d2) / σ_s2;
+            double additionalTensionArea = compressionArea * σ_s2 / IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP;
+            sBData.A_s1 = additionalTensionArea + concreteArea;
+            sBData.A_s2 = System.Math.Abs(compressionArea);
+            sBData.ε_s2 = ε_s2;
+            sBData.ε_c = biw(ξ, depthToTension);
+            return sBData;
+        }
+
+        /// <summary>
+        ///   <para>Performs common design calculations for positive moment for L cross-section.</para>
+        /// </summary>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public static SBData ULSDesignCalcSimpleBendingForTLHForPositiveMoment(double b, double Hf, EC2.Data.ShapeSettings sectionData, double d1, double d2, double M_sd)
+        {
+            SBData sBData = new SBData();
+            if (bfz(M_sd) < zeroAccuracy)
+            {
+                return sBData;
+            }
+            sBData.ε_c = AGPLFGDFIJFKECOLCMCOONFJBJDPAPFKDBAO;
+
+            double ξ_lim = 1.0 / (1.0 + FFKCGAFBKFCLKEGHKBIAHJIBCFOELMFBCENJ / bfz(FEOLHJFPFMANOBHNEIFFJODFGBPFBCMKGKJK));
+            double d = LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP - d1;
+            double hfRatio = Hf / d;
+            // Moment capacity of a block filling the flange depth, m = h_f/d·(1 − h_f/2d), times
+            // d².
+            double flangeMoment = hfRatio * (1.0 - 0.5 * hfRatio) * bgo(d) * EONMCEHJMFAENBIKDFOJNKJLJMMAJKIJDKIM;
+            double flangeCapacity = HAOICEONENFLGFNIHLJFFDHLPMPAOABILIKG * d * EONMCEHJMFAENBIKDFOJNKJLJMMAJKIJDKIM;
+            double δ1 = d1 / d;
+            double μ_max = EC2.Data.TableDataInterpolation.CapacityCoeffMaxFromTable63(δ1);
+            double ξ;
+
+            if (M_sd <= flangeMoment)
+            {
+                double μ = bfz(M_sd) / (d * flangeCapacity);
+                if (μ >= μ_max)
+                {
+                    // When μ reaches the table 6.3 maximum, ξ is pushed just past ξ_lim so the
+                    // compression steel path is taken.
+                    ξ = ξ_lim * 1.0001;
+                }
+                else
+                {
+                    ξ = bkb(μ, δ1, EOAGAOAEIKMCCFDIBHOKMNNGCCNIELDMPHJA);
+                }
+                if (!(ξ <= ξ_lim))
+                {
+                    AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(ξ, ξ_lim, d, flangeCapacity, μ, d1, d2, (object)sBData);
+                    return sBData;
+                }
+                double ω = bjz(ξ, δ1, EOAGAOAEIKMCCFDIBHOKMNNGCCNIELDMPHJA);
+                sBData.A_s1 = ω * HAOICEONENFLGFNIHLJFFDHLPMPAOABILIKG * d * EONMCEHJMFAENBIKDFOJNKJLJMMAJKIJDKIM / IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP;
+                sBData.A_s2 = 0.0;
+            }
+            else
+            {
+                // Flange overhang beyond the web is taken as fully compressed over Hf, with its
+                // own tension steel and moment.
+                double overhangArea = hfRatio * d * (HAOICEONENFLGFNIHLJFFDHLPMPAOABILIKG - b) * EONMCEHJMFAENBIKDFOJNKJLJMMAJKIJDKIM / IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP;
+                double overhangMoment = hfRatio * (1.0 - 0.5 * hfRatio) * bgo(d) * (HAOICEONENFLGFNIHLJFFDHLPMPAOABILIKG - b) * EONMCEHJMFAENBIKDFOJNKJLJMMAJKIJDKIM;
+                double μ_web = bfz(M_sd - overhangMoment) / (bgo(d) * b * EONMCEHJMFAENBIKDFOJNKJLJMMAJKIJDKIM);
+                if (μ_web >= μ_max)
+                {
+                    ξ = ξ_lim * 1.0001;
+                }
+                else
+                {
+                    ξ = bkb(μ_web, δ1, EOAGAOAEIKMCCFDIBHOKMNNGCCNIELDMPHJA);
+                }
+                if (ξ <= ξ_lim)
+                {
+                    double webArea = ξ * d * b * EONMCEHJMFAENBIKDFOJNKJLJMMAJKIJDKIM / IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP;
+                    sBData.A_s1 = overhangArea + webArea;
+                    sBData.A_s2 = 0.0;
+                }
+                else
+                {
+                    double webArea = ξ_lim * d * b * EONMCEHJMFAENBIKDFOJNKJLJMMAJKIJDKIM / IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP;
+                    // Web moment at ξ_lim using a 0.8095 block factor and 0.3367 lever
+                    // coefficient, so m = ξ(0.8095 − 0.3367ξ).
+                    double webMoment = ξ_lim * (0.8095238095238095 - 0.336734693877551 * ξ_lim) * b * bgo(d) * EONMCEHJMFAENBIKDFOJNKJLJMMAJKIJDKIM;
+                    // Compression steel is taken at design yield here, so the same area is added
+                    // to tension steel.
+                    double compressionArea = (M_sd - overhangMoment - webMoment) / (d - d2) / IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP;
+                    sBData.A_s2 = compressionArea;
+                    sBData.A_s1 = overhangArea + webArea + compressionArea;
+                }
+            }
+
+            sBData.x = ξ * d;
+            return sBData;
+        }
+    }
+}

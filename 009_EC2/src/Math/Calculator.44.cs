@@ -1,0 +1,261 @@
+using System;
+using System.Collections.ObjectModel;
+using System.Runtime.CompilerServices;
+using BraveRex.Common;
+using BraveRex.Data;
+using BraveRex.Data.Core;
+using EC2.Resources;
+using EC2.Data;
+using EC2.Data.Core;
+using Point2d = BraveRex.Common.Point;
+
+namespace EC2.Math
+{
+    /// <summary>
+    /// The calculator class for all calculation related to EC2 material
+    /// </summary>
+    public static partial class Calculator
+    {
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public static void DesignCalcBiaxialBending(ProjectData data)
+        {
+            ElementData elementData = data.Element;
+            ShapeSettings shape = (ShapeSettings) elementData.Shape;
+            data.Issue.Design.Settings.Load(data.Settings);
+            elementData.Design = data.Issue.Design;
+            AllCalcTypeData allCalcData = (AllCalcTypeData)data.Issue.Design;
+            bool column = allCalcData.IsColumn;
+            uint numberOfLegs = ((ShearData)allCalcData.Shear).NumberOfArms;
+            ShapeSettings designShape = (ShapeSettings)elementData.Shape.Clone();
+
+            // The shape is cloned first so this call and the cover choices below can work on the
+            // copy without touching the element's own shape.
+            LBLAACMJDAIFGBLKLHEHNFABDCHCFHACGKPD(data, designShape);
+            // Unreinforced shapes fall back to the value in CLJNEPKIFMIOICBDCLNOEGLBEDAEABECOBNK
+            // for both covers.
+            OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB = designShape.IsReinforced ? OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB : CLJNEPKIFMIOICBDCLNOEGLBEDAEABECOBNK;
+            AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE = designShape.IsReinforced ? AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE : CLJNEPKIFMIOICBDCLNOEGLBEDAEABECOBNK;
+
+            Collection<LoadCase> cases = IFKOGPKINNILPGOLGMFOAKMAGCGLJPKPGNFD(data, LoadCaseType.ULS);
+            // Each ultimate case is designed, then given rod counts and reinforcement ratio
+            // limits, before the governing case is picked.
+            foreach (LoadCase calculationCase in cases)
+            {
+                CalcLoadCaseBiaxialBending(data, calculationCase, designShape);
+                CalcNumRods(elementData, calculationCase, column, numberOfLegs);
+                CalcRoAndAsMaxMin(data, column, calculationCase);
+            }
+
+            // The governing case is chosen only after all cases are designed; the envelope then
+            // copies it, and a null case makes the last limit check apply to the envelope.
+            LoadCase governingCase = DCCMIHBFIPIEJHKCPPHMJOLOADOACELGMFBE(cases, shape.SectionType);
+            allCalcData.EnvelopeCase.Assign(governingCase);
+            AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(elementData, allCalcData.EnvelopeCase, column, numberOfLegs);
+            CalcRoAndAsMaxMin(data, column, null);
+            data.GoverningCase = governingCase;
+            ((AreaData)allCalcData.EnvelopeCase.Areas).Update();
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public static void ULSDesignCalcBendingWithAxForce(ProjectData data, LoadCase ULSCase)
+        {
+            AllCalcTypeData allCalcData = (AllCalcTypeData)data.Issue.Design;
+            bool symmetricReinforcement = allCalcData.SymmetricReinforcement;
+            if (data.Issue.GetCalculationGroup() == CalculationGroup.Column)
+            {
+                symmetricReinforcement = ((ColumnBundle)data.Issue).SymmetricReinforcement;
+            }
+            ShapeSettings shape = (ShapeSettings) data.Element.Shape;
+
+            double moment = (double)ULSCase.GetForces().MEd.Value;
+            double axialForce = (double)ULSCase.GetForces().NEd.Value;
+            // Axial force is needed as a divisor for the eccentricity below, so a near-zero force
+            // stops the design here.
+            if (System.Math.Abs(axialForce) < zeroAccuracy)
+            {
+                throw new Exception(ErrorMsg.calc_condition15);
+            }
+            // Columns may carry axial force alone; other groups need a nonzero moment.
+            if (data.Issue.GetCalculationGroup() != CalculationGroup.Column && System.Math.Abs(moment) < zeroAccuracy)
+            {
+                throw new Exception(ErrorMsg.calc_condition11);
+            }
+            ((AreaData)ULSCase.Areas).Eccentricity = (DataCell)(System.Math.Abs(axialForce) < zeroAccuracy ? double.NaN : moment / axialForce);
+
+            double areaTension = 0d;
+            double areaCompression = 0d;
+            double steelStrain1 = 0d;
+            double steelStrain2 = 0d;
+            double concreteStrain = 0d;
+            double compressionZone = 0d;
+
+            ResultData results = (ResultData)ULSCase.Results;
+            MLGFGBFOIDCGNEOLJMLNHGJLLIHNFDNBDNAO settings = default(MLGFGBFOIDCGNEOLJMLNHGJLLIHNFDNBDNAO);
+            settings.BFFONGGKJKAEEBPEHPIMDLDLIEIOBPBEDAPC = allCalcData.BucklingData;
+            settings.CFPALHBOJLPNFLCJBNILFMHPCOGPNNHDFNCD = results.BucklingResult;
+            settings.NBHAEEBJEIFPIJDEOMILPKDONKMIPMPJANBF = allCalcData.ConsiderBuckling;
+            settings.BCCNKGDBLBKMHOKAHEBHELPOJGCDFHOJPDKF = CalculationType.Design;
+            settings.HLINDOPMPJFFBJHIOGFIFHHLBNMOFFKDIPAE = HPABGBCJJGNMNKDIMCOMKKNOPPOEAGHOOJNL.Section;
+            // This flag is true only for negative axial force.
+            settings.MFPPGNGPBBCNBLEPPIEBELBJHJAPFBPIOENA = axialForce < 0d;
+
+            if (data.Issue.GetCalculationGroup() == CalculationGroup.Column)
+            {
+                ColumnBundle columnBundle = (ColumnBundle)data.Issue;
+                // With column reinforcement present, the column buckling data, buckling
+                // coefficient and geometric length are used; otherwise the beam buckling data with
+                // support type and member length.
+                if (data.Issue.ColumnReinforcement.Exists())
+                {
+                    settings.BFFONGGKJKAEEBPEHPIMDLDLIEIOBPBEDAPC = allCalcData.ColumnBucklingData;
+                    settings.CFPALHBOJLPNFLCJBNILFMHPCOGPNNHDFNCD = results.ColumnBucklingResult;
+                    settings.BCCNKGDBLBKMHOKAHEBHELPOJGCDFHOJPDKF = CalculationType.Design;
+                    settings.MFPPGNGPBBCNBLEPPIEBELBJHJAPFBPIOENA = axialForce < 0d;
+                    settings.NBHAEEBJEIFPIJDEOMILPKDONKMIPMPJANBF = columnBundle.ColumnBendingMoment.IsSecondOrder;
+                    settings.HLINDOPMPJFFBJHIOGFIFHHLBNMOFFKDIPAE = HPABGBCJJGNMNKDIMCOMKKNOPPOEAGHOOJNL.Column;
+                    settings.BFFONGGKJKAEEBPEHPIMDLDLIEIOBPBEDAPC.Coefficient = columnBundle.BucklingCoefficient;
+                    settings.BFFONGGKJKAEEBPEHPIMDLDLIEIOBPBEDAPC.Length = (DataCell)(double)columnBundle.GeomLength;
+                }
+                else
+                {
+                    settings.BFFONGGKJKAEEBPEHPIMDLDLIEIOBPBEDAPC = allCalcData.BucklingData;
+                    settings.CFPALHBOJLPNFLCJBNILFMHPCOGPNNHDFNCD = results.BucklingResult;
+                    settings.BCCNKGDBLBKMHOKAHEBHELPOJGCDFHOJPDKF = CalculationType.Design;
+                    settings.MFPPGNGPBBCNBLEPPIEBELBJHJAPFBPIOENA = axialForce < 0d;
+                    settings.NBHAEEBJEIFPIJDEOMILPKDONKMIPMPJANBF = columnBundle.BeamBendingMoment.IsSecondOrder;
+                    settings.HLINDOPMPJFFBJHIOGFIFHHLBNMOFFKDIPAE = HPABGBCJJGNMNKDIMCOMKKNOPPOEAGHOOJNL.Section;
+                    settings.BFFONGGKJKAEEBPEHPIMDLDLIEIOBPBEDAPC.SupportType = columnBundle.SupportType;
+                    settings.BFFONGGKJKAEEBPEHPIMDLDLIEIOBPBEDAPC.Length = (DataCell)(double)columnBundle.Length;
+                }
+            }
+
+            // This extra call runs before the iteration only for a rectangular section in the
+            // section group with the flags set; its result is ignored here.
+            if (settings.NBHAEEBJEIFPIJDEOMILPKDONKMIPMPJANBF &&
+                data.Issue.GetCalculationGroup() == CalculationGroup.Section &&
+                shape.SectionType == SectionType.Rectangular &&
+                settings.MFPPGNGPBBCNBLEPPIEBELBJHJAPFBPIOENA &&
+                settings.BCCNKGDBLBKMHOKAHEBHELPOJGCDFHOJPDKF == default(CalculationType) &&
+                data.Element.Shape.GetLoadType() == LoadsType.AxialForceWithBending)
+            {
+                AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(data.Element, data.Element.Material.SelectedClone, settings, settings, areaTension, areaCompression, 0d, 0d, axialForce);
+            }
+
+            // Only the H-shaped branch for negative moment sets this value; every other path
+            // stores zero.
+            double acc = 0d;
+            uint it = 0;
+            uint itmax = 1000;
+            do
+            {
+                if (symmetricReinforcement)
+                {
+                    double secondArea;
+                    LACDGCNJIEFCHDNOGOKCEOOFAKEGHDNOFGPN(shape, System.Math.Abs(moment), axialForce, settings, true, LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP, out areaTension, out secondArea);
+                    // With symmetric reinforcement both faces get the same area, so only the
+                    // tension result of the call is kept and the second output is discarded.
+                    areaCompression = areaTension;
+                }
+                else
+                {
+                    // A moment of exactly zero enters neither branch, so the areas stay at their
+                    // initial zero or at the values from the previous pass.
+                    if (moment > 0d)
+                    {
+                        switch (shape.SectionType)
+                        {
+                            case SectionType.Rectangular:
+                                JBBEOMLHHCCKIKEIHNKEOMKDHFCHLLLGPBEH(LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA, LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP, OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB, AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE, moment, axialForce, settings, out areaTension, out areaCompression, out steelStrain1, out steelStrain2, out compressionZone, out concreteStrain);
+                                break;
+                            case SectionType.LShape:
+                            case SectionType.TShape:
+                            case SectionType.HShape:
+                                DesignReinforcementWithAxialForce(LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA, HAOICEONENFLGFNIHLJFFDHLPMPAOABILIKG, DCPMANOBLMHGLEAABACGICGHNLOLIKKHBDMO, shape, OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB, AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE, moment, axialForce, settings, out areaTension, out areaCompression);
+                                break;
+                        }
+                    }
+                    if (moment < 0d)
+                    {
+                        switch (shape.SectionType)
+                        {
+                            case SectionType.Rectangular:
+                            case SectionType.LShape:
+                            case SectionType.TShape:
+                                // For a negative moment the sign is flipped and the two covers and
+                                // all paired outputs are swapped, so the layer on the other face
+                                // is treated as the tension layer; the results still land in the
+                                // tension and compression variables by their physical role.
+                                JBBEOMLHHCCKIKEIHNKEOMKDHFCHLLLGPBEH(LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA, LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP, AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE, OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB, -moment, axialForce, settings, out areaCompression, out areaTension, out steelStrain2, out steelStrain1, out compressionZone, out concreteStrain);
+                                break;
+                            case SectionType.HShape:
+                                acc = FEOAAJHFONNGAOMMHHNHIHCFDMJNNLPECADA(HAOICEONENFLGFNIHLJFFDHLPMPAOABILIKG, DCPMANOBLMHGLEAABACGICGHNLOLIKKHBDMO, shape, AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE, OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB, -moment, axialForce, settings, out areaCompression, out areaTension, out steelStrain2, out steelStrain1, out compressionZone, out concreteStrain);
+                                break;
+                        }
+                        // The Etot value of the buckling result is negated after each
+                        // negative-moment pass so it follows the sign of the original moment
+                        // rather than the flipped one used in the call above.
+                        settings.CFPALHBOJLPNFLCJBNILFMHPCOGPNNHDFNCD.Etot = (DataCell)(-(double)settings.CFPALHBOJLPNFLCJBNILFMHPCOGPNNHDFNCD.Etot.Value);
+                    }
+                }
+                // Areas are stored as magnitudes; the routines above may return signed values
+                // depending on which face was treated as tension.
+                areaTension = System.Math.Abs(areaTension);
+                areaCompression = System.Math.Abs(areaCompression);
+                it++;
+            } while (AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(data.Element, data.Element.Material.SelectedClone, settings, settings, areaTension, areaCompression, 0d, 0d, axialForce) && it < itmax);
+
+            ((AreaData)ULSCase.Areas).As1 = (DataCell)areaTension;
+            ((AreaData)ULSCase.Areas).As2 = (DataCell)areaCompression;
+            ((AreaData)ULSCase.Areas).Acc = (DataCell)acc;
+            results.StrainInConcrete = (DataCell)concreteStrain;
+            // A zone deeper than the value in LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP is stored as
+            // positive infinity, and a negative zone is clamped to zero, so the stored height
+            // never falls between below zero and that bound without being one of these cases.
+            results.CompressionZoneHeight = (DataCell)(compressionZone > LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP ? double.PositiveInfinity : compressionZone < 0d ? 0d : compressionZone);
+            results.StrainsInSteel1 = (DataCell)steelStrain1;
+            results.StrainsInSteel2 = (DataCell)steelStrain2;
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private static void DesignReinforcementWithAxialForce(double steelStrength, double concreteStrength, double compressionZoneLimit, ShapeSettings shape, double tensionCover, double compressionCover, double moment, double axialForce, MLGFGBFOIDCGNEOLJMLNHGJLLIHNFDNBDNAO settings, out double areaTension, out double areaCompression)
+        {
+            SBData sectionData = new SBData();
+            Point2d[] outline = shape.GetOutline();
+            Point2d centroid = outline.GetCentroid();
+            double centroidDistance = centroid.Y;
+            // The eccentricity is adjusted by the settings before the moment is moved to the
+            // tension reinforcement; for example M=100, N=500, centroid at 0.3 and cover 0.05 give
+            // 500·0.2 − 500·0.25 = −25 if the adjustment leaves e unchanged.
+            double eccentricity = AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(moment / axialForce, settings);
+            double momentToReinforcement = axialForce * eccentricity - axialForce * (centroidDistance - tensionCover);
+            double effectiveDepth = LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP - tensionCover;
+            double coverRatio = tensionCover / effectiveDepth;
+            double resistance = concreteStrength * effectiveDepth * EONMCEHJMFAENBIKDFOJNKJLJMMAJKIJDKIM;
+            double relativeMoment = System.Math.Abs(momentToReinforcement) / (effectiveDepth * resistance);
+            double relativeZone = CalcRelativeCompressionZone(relativeMoment, coverRatio, EOAGAOAEIKMCCFDIBHOKMNNGCCNIELDMPHJA);
+            double compressionZone = relativeZone * effectiveDepth;
+
+            // A zone shallower than the limit is handed to the general routine with the given
+            // moment and force, and its strains and zone are discarded.
+            if (compressionZone < compressionZoneLimit)
+            {
+                double steelStrain1, steelStrain2, concreteStrain;
+                JBBEOMLHHCCKIKEIHNKEOMKDHFCHLLLGPBEH(concreteStrength, LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP, tensionCover, compressionCover, moment, axialForce, settings, out areaTension, out areaCompression, out steelStrain1, out steelStrain2, out compressionZone, out concreteStrain);
+                return;
+            }
+            // A positive moment about the reinforcement goes to the section routine; a
+            // non-positive one is split directly by lever arm d minus the compression cover.
+            if (momentToReinforcement > 0d)
+            {
+                sectionData = AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(steelStrength, concreteStrength, compressionZoneLimit, shape, tensionCover, compressionCover, momentToReinforcement, axialForce);
+                areaTension = sectionData.A_s1;
+                areaCompression = sectionData.A_s2;
+                return;
+            }
+            // Both areas share the same lever arm, and the axial force is added only to the
+            // tension layer.
+            areaTension = (momentToReinforcement / (effectiveDepth - compressionCover) + axialForce) / IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP;
+            areaCompression = momentToReinforcement / (effectiveDepth - compressionCover) / IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP;
+        }
+    }
+}

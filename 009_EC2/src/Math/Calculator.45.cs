@@ -1,0 +1,279 @@
+using EC2.Data;
+using BraveRex.Data;
+using PC = EC2.Properties.Resources;
+
+namespace EC2.Math
+{
+    public static partial class Calculator
+    {
+        public static void DesignCalcShearAndTorsion(ProjectData data, bool VrdcAndMaxSpacingOnly)
+        {
+            LBLAACMJDAIFGBLKLHEHNFABDCHCFHACGKPD(data, null);
+            var current = (AllCalcTypeData)ant(amq((object)data.Issue));
+            if (data.Element.Type == SectionType.Circular)
+                LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA = LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP = 2d * IOIIOMBAOEJLGFHAKHOLCIIINBALGKFJOEBE;
+
+            double cotTheta = (double)ajb((object)((ShearData)any((object)current)).CtgTheta);
+            // The strut angle is limited to 1 <= cot(theta) <= 2.5, that is about 21.8 to 45
+            // degrees; outside this range nothing is calculated.
+            if (cotTheta < 1d || cotTheta > 2.5)
+            {
+                JPNBCNJOIONDKLNLDCNNPIOJFOHMIABPOAMO.IONDIDBIAEPBJCOJHDOHBBFCMGIGJHMHGNHF((string)ayb(), null);
+                return;
+            }
+
+            double tolerance = 1e-10;
+            double alpha = (double)ajb((object)((Selector<DataCell>)aka(any((object)current))).Selected);
+            // Stirrup inclination must lie between 45 and 90 degrees; the tolerance lets exact
+            // pi/4 and pi/2 pass despite rounding.
+            if (alpha - System.Math.PI / 4 < -tolerance || alpha - System.Math.PI / 2 > tolerance)
+            {
+                JPNBCNJOIONDKLNLDCNNPIOJFOHMIABPOAMO.IONDIDBIAEPBJCOJHDOHBBFCMGIGJHMHGNHF(PC.AlphaMustBe45_90, null);
+                return;
+            }
+
+            double fctk = (double)(DataCell)atg((object)((Selector<Material>)aix((object)data.Element)).SelectedClone);
+            double alphaCt = 1d;
+            double gammaC = (double)ajb(atf(aqv((object)data.Element)));
+            double fctd = alphaCt * fctk / gammaC;
+
+            double grossArea = bki(asu((object)data.Element));
+            double longitudinalArea = (double)ajb(anf(ane(anv((object)current))));
+            double concreteArea = grossArea - longitudinalArea;
+
+            var shearCoefficients = (ShearCoefficients)aqq((object)coefficients);
+            bbb(any((object)current), AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL((double)(aqs(aqr((object)shearCoefficients)) ? 0.18 : aiz(aqr((object)shearCoefficients)))));
+
+            double cRdc = bhq(ayf(), gammaC);
+            double axialForce = -(double)ajb(ana(amu(anv((object)current))));
+            // Axial stress is capped at 0.2 times the value passed to bis; axial force is negated
+            // so compression becomes positive here.
+            double sigmaCp = bis(axialForce / concreteArea, 0.2 * EONMCEHJMFAENBIKDFOJNKJLJMMAJKIJDKIM);
+            double effectiveDepth = AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(asu((object)data.Element));
+            // The longitudinal reinforcement ratio is capped at 0.02, so heavier reinforcement
+            // adds no further concrete shear resistance.
+            double rhoL = bis(longitudinalArea / (LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA * effectiveDepth), 0.02);
+            double k1 = (double)ajb(awx((object)shearCoefficients));
+            double sizeFactor = bhr(ayf(), effectiveDepth);
+
+            double vRdc = (cRdc * sizeFactor * 10000d * System.Math.Pow(100d * rhoL * PGJOAFMFIENKOLAPFIACBHJIIEKEDCIMAEJM, 1d / 3d) + k1 * sigmaCp) *
+                LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA * effectiveDepth;
+            double partialFactor = aiz(atf(aqv((object)data.Element)));
+            double vMin = AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(ayf(), sizeFactor, PGJOAFMFIENKOLAPFIACBHJIIEKEDCIMAEJM, partialFactor, effectiveDepth);
+            // Concrete shear resistance never falls below the minimum term (vMin + k1 * sigmaCp)
+            // times the width and depth product.
+            vRdc = biq(vRdc, (vMin + k1 * sigmaCp) * LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA * effectiveDepth);
+            bbu(any((object)current), AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(vRdc));
+
+            double shearForce = bfz((double)ajb(aoi(amu(anv((object)current)))));
+            var torsion = KFJDMENKNGEPNLAFBOJINCGFNJONEDJKJAOM(data.Element);
+            double torsionResistanceMax = AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(torsion, (object)data.Element);
+            double torsionMoment = (double)ajb(ath(amu(anv(ant(amq((object)data.Issue))))));
+            double stirrupDiameter = (double)ang((object)data.Element.StirrupsThickness.SelectedClone);
+            double cotAlpha = 1d / bgq(alpha);
+
+            double maxSpacing;
+            CalculationData.ReinforcementType reinforcementType = atc(aqv((object)data.Element));
+            // For columns the stirrup spacing limit is the least of 40 stirrup diameters, 0.4 and
+            // the smaller section dimension.
+            if (reinforcementType == CalculationData.ReinforcementType.Column)
+                maxSpacing = bis(bis(40d * stirrupDiameter, 0.4), bis(LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA, LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP));
+            else
+            {
+                var elementKind = (string)ayd();
+                if (bbk((object)elementKind, (object)OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(25132)) &&
+                    LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP < 0.25)
+                    maxSpacing = 0.9 * effectiveDepth;
+                else
+                    maxSpacing = bis(0.75 * effectiveDepth * (1d + cotAlpha), 0.6);
+            }
+
+            bbw(any((object)current), AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(maxSpacing));
+            beb(any((object)current), AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(2d * torsion.EffectiveAreaOfTorsionModel * torsion.EffectiveWidthOfPipeModel * fctd));
+            // When only VRd,c and the spacing limit are wanted, the method stops once those values
+            // and the torsion cracking resistance are stored.
+            if (VrdcAndMaxSpacingOnly)
+                return;
+
+            double torsionResistanceConcrete = 2d * torsion.EffectiveAreaOfTorsionModel * torsion.EffectiveWidthOfPipeModel * fctd;
+            // Skips stirrup design when the combined utilisation V/VRd,c + T/TRd,c stays below 1,
+            // so concrete alone carries shear and torsion; zeroAccuracy keeps a zero resistance
+            // from dividing by zero and makes that term huge instead.
+            if (shearForce / (vRdc + zeroAccuracy) + torsionMoment / (torsionResistanceConcrete + zeroAccuracy) < 1d)
+            {
+                bfh(any((object)current), true);
+                JPNBCNJOIONDKLNLDCNNPIOJFOHMIABPOAMO.IONDIDBIAEPBJCOJHDOHBBFCMGIGJHMHGNHF((string)azd(), null);
+                return;
+            }
+
+            uint legs = atb(any((object)current));
+            // Total stirrup area is legs times the bar area pi * d^2 / 4; for example 2 legs of
+            // 0.01 give about 1.571e-4.
+            double stirrupArea = 0.25 * legs * System.Math.PI * stirrupDiameter * stirrupDiameter;
+            double designShear = shearForce;
+            double leverArm = 0.9 * effectiveDepth;
+            double nu = 0.6 * (1d - PGJOAFMFIENKOLAPFIACBHJIIEKEDCIMAEJM / (250d * FONHJCMCMCFLOEAFJEAHHPPMCDINLOJDBPMG));
+            double alphaCw = biu(axialForce, sigmaCp);
+            double gammaS = (double)ajb(atd(aqv((object)data.Element)));
+            double fyk = (double)ajb(ate((object)((Selector<Material>)apr((object)data.Element)).SelectedClone));
+            double fywd = fyk / gammaS;
+
+            double stirrupSpacing = StirrupSpacing(current, cotTheta, tolerance, alpha, shearForce, cotAlpha, stirrupArea, designShear, leverArm, nu, alphaCw, fywd,
+                torsionResistanceMax, torsionMoment, torsion.EffectiveAreaOfTorsionModel);
+            // Spacing is rounded to 3 decimals before being compared with the limit, so a value
+            // only just above the limit may be rounded back onto it.
+            stirrupSpacing = AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(stirrupSpacing, 3);
+            if (stirrupSpacing > maxSpacing)
+                JPNBCNJOIONDKLNLDCNNPIOJFOHMIABPOAMO.IONDIDBIAEPBJCOJHDOHBBFCMGIGJHMHGNHF((string)aye(), null);
+
+            // A spacing of near zero would make the ratio infinite, so NaN is reported instead.
+            double shearReinforcementRatio = stirrupSpacing < zeroAccuracy
+                ? double.NaN
+                : stirrupArea / (stirrupSpacing * LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA * bgr(alpha));
+
+            // Required longitudinal torsion steel is T * cot(theta) * uk / (2 * Ak * fyd); a
+            // shortfall only raises a warning.
+            double requiredLongitudinalArea = torsionMoment * cotTheta * torsion.EffectiveCircuitOfTorsionModel /
+                (2d * torsion.EffectiveAreaOfTorsionModel * IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP);
+            if (longitudinalArea < requiredLongitudinalArea)
+                JPNBCNJOIONDKLNLDCNNPIOJFOHMIABPOAMO.IONDIDBIAEPBJCOJHDOHBBFCMGIGJHMHGNHF((string)aze(), null);
+
+            bec((object)current.Shear, AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(stirrupSpacing));
+            ((ShearData)any((object)current)).Trdc = (DataCell)AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(2d * torsion.EffectiveAreaOfTorsionModel * torsion.EffectiveWidthOfPipeModel * fctd);
+            bbx(aog(anv((object)current)), AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(shearReinforcementRatio));
+            bby(any((object)current), AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(0.08 * bgp(PGJOAFMFIENKOLAPFIACBHJIIEKEDCIMAEJM / FONHJCMCMCFLOEAFJEAHHPPMCDINLOJDBPMG) /
+                (PKHDMAFHGBFKFONKCMINDOIPDFKPFNLFAIOP / FONHJCMCMCFLOEAFJEAHHPPMCDINLOJDBPMG)));
+        }
+
+        private static double StirrupSpacing(AllCalcTypeData current, double cotTheta, double tolerance, double alpha, double shearForce, double cotAlpha,
+            double stirrupArea, double designShear, double leverArm, double nu, double alphaCw, double fywd, double torsionResistanceMax, double torsionMoment,
+            double enclosedArea)
+        {
+            double spacingShear, spacingTorsion, shearResistanceMax;
+            // Vertical stirrups (alpha = 90 degrees, within tolerance) use the simpler formulas
+            // with cot(alpha) = 0; inclined stirrups add cot(alpha) and sin(alpha) terms.
+            if (bfz(alpha - System.Math.PI / 2) <= tolerance)
+            {
+                double tanTheta = 1d / cotTheta;
+                // A zero design shear leaves spacingShear at 0, which the combination below treats
+                // as "no shear demand" rather than as a spacing.
+                spacingShear = designShear != 0d ? stirrupArea / designShear * leverArm * fywd * cotTheta : 0d;
+                spacingTorsion = torsionMoment != 0d ? 2d * stirrupArea * enclosedArea * fywd * cotTheta / torsionMoment : 0d;
+                shearResistanceMax = alphaCw * LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA * leverArm * nu * EONMCEHJMFAENBIKDFOJNKJLJMMAJKIJDKIM / (cotTheta + tanTheta);
+                // Crushing check of the compression strut: the shear and torsion utilisations
+                // against their maximum resistances must sum to at most 1, otherwise a flag and a
+                // warning are set and the spacing is still returned.
+                if (shearForce / shearResistanceMax + torsionMoment / torsionResistanceMax > 1d)
+                {
+                    bfi(any((object)current), true);
+                    JPNBCNJOIONDKLNLDCNNPIOJFOHMIABPOAMO.IONDIDBIAEPBJCOJHDOHBBFCMGIGJHMHGNHF((string)azf(), null);
+                }
+            }
+            else
+            {
+                // Maximum shear resistance for inclined stirrups: the (cot(theta) + cot(alpha)) /
+                // (1 + cot^2(theta)) form, assuming bgo returns the square.
+                shearResistanceMax = alphaCw * LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA * leverArm * nu * EONMCEHJMFAENBIKDFOJNKJLJMMAJKIJDKIM * (cotTheta + cotAlpha) /
+                    (1d + bgo(cotTheta));
+                if (shearForce / shearResistanceMax + torsionMoment / torsionResistanceMax > 1d)
+                {
+                    bfi(any((object)current), true);
+                    JPNBCNJOIONDKLNLDCNNPIOJFOHMIABPOAMO.IONDIDBIAEPBJCOJHDOHBBFCMGIGJHMHGNHF(PC.StressInConcreteTooBig, null);
+                }
+                spacingShear = designShear != 0d ? stirrupArea / designShear * leverArm * fywd * (cotTheta + cotAlpha) * bgr(alpha) : 0d;
+                spacingTorsion = torsionMoment != 0d ? 2d * stirrupArea * enclosedArea * fywd * cotTheta / torsionMoment : 0d;
+            }
+
+            // Shear and torsion spacings combine like parallel springs, 1/s = 1/sV + 1/sT; for
+            // example sV = 0.30 and sT = 0.20 give 0.06 / 0.50 = 0.12. A zero spacing means that
+            // action is absent, so the other one is returned alone.
+            if (spacingShear * spacingTorsion != 0d)
+                return spacingShear * spacingTorsion / (spacingShear + spacingTorsion);
+            return spacingShear != 0d ? spacingShear : spacingTorsion;
+        }
+
+        /// <summary>
+        /// Beams and columns use different routines; a crack-width setting under EN 1992-3 with a
+        /// matching option replaces either result. Any other reinforcement type keeps 0.
+        /// </summary>
+        private static double LoadCaseValue(ProjectData data, LoadCase loadCase)
+        {
+            double result = 0d;
+            switch (atc(aqv((object)data.Element)))
+            {
+                case CalculationData.ReinforcementType.Beam:
+                    result = KHGAAFJPOHNPBACPIBPEIDCNMLDKEKMDFDJO(data, loadCase);
+                    break;
+                case CalculationData.ReinforcementType.Column:
+                    result = bed((object)data, (object)loadCase);
+                    break;
+            }
+
+            var calculationData = (CalculationData)aqv((object)data.Element);
+            if (aro((object)calculationData) == CalculationData.CrackCalculationStandardType.EN1992_3 &&
+                bbk(arq(arp((object)calculationData)), (object)OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(25146)))
+                result = bee((object)data, (object)loadCase);
+            return result;
+        }
+
+        private static double MinimumReinforcementArea(ProjectData data, LoadCase loadCase)
+        {
+            var shape = (ShapeSettings)amw((object)data.Element);
+            // Only rectangular sections under the current calculation type get a minimum area;
+            // every other case returns 0.
+            if (!atq((object)((AllCalcTypeBase)aqz((object)data.Issue)).Current) || ani((object)shape) != SectionType.Rectangular)
+                return 0d;
+
+            double sectionArea = amx((object)shape);
+            double sectionWidth = asb((object)shape);
+            double sectionHeight = aoq((object)shape);
+            double requiredArea = 0d;
+            // The floor of the result is 0.125 % of the section area.
+            double minimumArea = 0.00125 * sectionArea;
+            double stressLimit = 0.7 * EENMKMJEPMOAECLPKEPBEILAMAOGOFNEDNKP;
+            double notionalSize = avn((object)data.Element);
+            // The creep coefficient is taken at 36500 days, about 100 years, so long-term creep is
+            // used.
+            double days = 36500d;
+            double humidity = 0.01 * avl((object)data.Element);
+            double creepCoefficient = AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(amw((object)data.Element),
+                (object)((Selector<Material>)aix((object)data.Element)).SelectedClone, sectionArea, humidity, days, notionalSize);
+
+            switch (ark(aqz((object)data.Issue)))
+            {
+                case LoadsType.AxialForceWithBending:
+                {
+                    double axialForce = (double)ajb(ana(amu((object)loadCase)));
+                    double axialStress = axialForce / sectionArea;
+                    // Negative axial force gives no relief, so the axial stress is set to 0 and
+                    // the full tensile strength term is used.
+                    if (axialForce < 0d)
+                        axialStress = 0d;
+                    requiredArea = (EENMKMJEPMOAECLPKEPBEILAMAOGOFNEDNKP - axialStress) / PKHDMAFHGBFKFONKCMINDOIPDFKPFNLFAIOP * sectionWidth * sectionHeight / 4.5;
+                    break;
+                }
+                case LoadsType.AxialForce:
+                {
+                    double modularRatio = LGJGLJOIEPGDMLIKIJLFCAGNELNNAADJNONL / (GGHMHNILBLKFIMIKACBMKLEAMJFMAHLELPIF / (1d + creepCoefficient));
+                    double stressReserve = 0.9 * PKHDMAFHGBFKFONKCMINDOIPDFKPFNLFAIOP - modularRatio * stressLimit;
+                    // When the steel stress reserve is not positive the formula has no meaning, so
+                    // the area becomes 0; a negative axial force also gives 0.
+                    requiredArea = stressReserve > 0d ? sectionWidth * sectionHeight * stressLimit / stressReserve : 0d;
+                    if ((double)ajb(ana(amu((object)loadCase))) < 0d)
+                        requiredArea = 0d;
+                    // The result is halved, presumably one half for each face.
+                    requiredArea /= 2d;
+                    break;
+                }
+                case LoadsType.SimpleBending:
+                    requiredArea = EENMKMJEPMOAECLPKEPBEILAMAOGOFNEDNKP / PKHDMAFHGBFKFONKCMINDOIPDFKPFNLFAIOP * sectionWidth * sectionHeight / 4.5;
+                    break;
+            }
+
+            double otherArea = bef((object)data, (object)loadCase);
+            // The returned area is the largest of this load-type area, the other criterion from
+            // bef and the 0.125 % floor.
+            return biq(biq(requiredArea, otherArea), minimumArea);
+        }
+    }
+}

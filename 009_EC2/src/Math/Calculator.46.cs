@@ -1,0 +1,316 @@
+using System;
+
+using BraveRex.Data;
+
+using EC2.Data;
+using EC2.Data.Core;
+
+namespace EC2.Math
+{
+    public static partial class Calculator
+    {
+        #region Methods
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private static double GetEpsU5_m(ProjectData a, LoadCase b)
+        {
+            if (a.Element.Calculation.ReinforcementType != CalculationData.ReinforcementType.Column)
+            {
+                return 0;
+            }
+            if (!((AllCalcTypeData)a.Issue.Current).IncludeMinimumReinforcement)
+            {
+                return 0;
+            }
+            double results = 0;
+            switch (a.Issue.Current.LoadType)
+            {
+                case LoadsType.AxialForce:
+                case LoadsType.AxialForceWithBending:
+                case LoadsType.AxialForceWithBiaxialBending:
+                    // The base column minimum is 0.2% of the area returned by GetD.
+                    double fccReal = 0.002 * a.Element.ShapeData.GetD();
+                    double nzz = (double)b.Loads.Nzz;
+                    double tmp;
+                    // A positive axial force gives no force-based minimum, so only the 0.2% term
+                    // applies; otherwise 10% of the force magnitude is divided by the factor
+                    // shown.
+                    if (nzz > 0)
+                    {
+                        tmp = 0;
+                    }
+                    else
+                    {
+                        tmp = 0.1 * System.Math.Abs(nzz) / IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP;
+                    }
+                    double Fcm = tmp;
+                    results = System.Math.Max(Fcm, fccReal);
+                    break;
+                case LoadsType.SimpleBending:
+                    results = 0.002 * a.Element.ShapeData.GetD();
+                    break;
+            }
+
+            // For the non-circular sections the total is split between faces: halved for uniaxial
+            // bending, quartered for biaxial bending. Other section types keep the full amount.
+            switch (a.Element.ShapeData.GetSectionType())
+            {
+                case SectionType.Rectangular:
+                case SectionType.LShape:
+                case SectionType.TShape:
+                case SectionType.HShape:
+                    {
+                        switch (a.Issue.Current.LoadType)
+                        {
+                            case LoadsType.SimpleBending:
+                            case LoadsType.AxialForceWithBending:
+                                results /= 2;
+                                break;
+                            case LoadsType.AxialForceWithBiaxialBending:
+                                results /= 4;
+                                break;
+                        }
+                    }
+                    break;
+            }
+
+            // The crack-control minimum takes over whenever it is larger.
+            return System.Math.Max(results, GetCrackMinReinforcement(a, b));
+        }
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private static double GetGEpsS1(ProjectData a, LoadCase b)
+        {
+            if (a.Element.Calculation.ReinforcementType != CalculationData.ReinforcementType.Beam)
+            {
+                return 0;
+            }
+            if (!((AllCalcTypeData)a.Issue.Current).IncludeMinimumReinforcement)
+            {
+                return 0;
+            }
+            ShapeSettings shapeData = a.Element.ShapeData;
+            double d = shapeData.GetD();
+            double rzzt = 0;
+            switch (a.Issue.Current.LoadType)
+            {
+                case LoadsType.SimpleBending:
+                    // The sign of Myy selects which face is in tension and so which cover sets the
+                    // effective depth.
+                    if ((double)b.Loads.Myy < 0)
+                    {
+                        rzzt = shapeData.GetH() - shapeData.GetCoveredTop();
+                    }
+                    else
+                    {
+                        rzzt = shapeData.GetH() - shapeData.GetCovered();
+                    }
+                    break;
+                case LoadsType.AxialForce:
+                case LoadsType.AxialForceWithBiaxialBending:
+                    rzzt = shapeData.GetH() - shapeData.GetBHn();
+                    break;
+                case LoadsType.AxialForceWithBending:
+                    // The moment is shifted by the axial force times the lever arm from mid-height
+                    // to the reinforcement; its sign selects the tension face.
+                    double tmp = (double)b.Loads.Mzz - (double)b.Loads.Nzz * (shapeData.GetH() / 2 - shapeData.GetCovered());
+                    if (tmp < 0)
+                    {
+                        rzzt = shapeData.GetH() - shapeData.GetCoveredTop();
+                    }
+                    else
+                    {
+                        rzzt = shapeData.GetH() - shapeData.GetCovered();
+                    }
+                    break;
+            }
+            double width;
+            if (shapeData.GetSectionType() == SectionType.Rectangular)
+            {
+                width = shapeData.GetW();
+            }
+            else
+            {
+                width = (d - (double)b.Area.FlangeArea) / shapeData.GetH();
+            }
+            double roT = 0.26 * (EENMKMJEPMOAECLPKEPBEILAMAOGOFNEDNKP / PKHDMAFHGBFKFONKCMINDOIPDFKPFNLFAIOP);
+            // The ratio is floored at 0.0013, so it never drops below 0.13% of width times
+            // effective depth.
+            roT = System.Math.Max(roT, 0.0013);
+            double f1 = roT * width * rzzt;
+            return System.Math.Max(f1, GetCrackMinReinforcement(a, b));
+        }
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private static double GetCrackMinReinforcement(ProjectData a, LoadCase b)
+        {
+            AllCalcTypeBase current = a.Issue.Current;
+            if (a.Element.Calculation.ReinforcementType == CalculationData.ReinforcementType.User)
+            {
+                return 0;
+            }
+            AllCalcTypeData data = (AllCalcTypeData)current;
+            if (!data.IncludeMinimumReinforcement || !data.IncludeCrackControl)
+            {
+                return 0;
+            }
+            // Only pure axial force and simple bending get a crack minimum; other load types
+            // return 0.
+            if (current.LoadType != LoadsType.AxialForce && current.LoadType != LoadsType.SimpleBending)
+            {
+                return 0;
+            }
+            ShapeSettings shape = a.Element.ShapeData;
+            double tensionArea = shape.GetD();
+            double kc = 0;
+            // For pure axial force kc stays 0, so this method returns 0 in that case; sigmaS = 1
+            // only keeps the division defined.
+            double sigmaS = 1;
+            if (current.LoadType == LoadsType.SimpleBending)
+            {
+                kc = 0.4;
+                double depth = (double)b.Results.NeutralAxisDepth;
+                double scale = UnitConverter.FromCentimeters(PGJOAFMFIENKOLAPFIACBHJIIEKEDCIMAEJM);
+                bool positiveMoment = !((double)b.Loads.Myy < 0);
+                // In bending, the compressed part above the scaled neutral-axis depth is removed
+                // so that only the tension zone remains.
+                tensionArea -= AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(shape.GetSectionType(), true, positiveMoment, scale * depth);
+                double ratio = System.Math.Max((double)b.Results.StressRatio1, (double)b.Results.StressRatio2);
+                sigmaS = ratio * (double)a.Element.MainBarsMaterial.SelectedClone.Fyk;
+            }
+            double k = shape.GetKCoefficient();
+            // A stress at or near zero would make the result unbounded, so 0 is returned instead.
+            if (System.Math.Abs(sigmaS) > zeroAccuracy)
+            {
+                return kc * k * EENMKMJEPMOAECLPKEPBEILAMAOGOFNEDNKP * tensionArea / sigmaS;
+            }
+            return 0;
+        }
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private static double GetKG(ShapeSettings a)
+        {
+            double width = 0;
+            double height = 0;
+            switch (a.GetSectionType())
+            {
+                case SectionType.Rectangular:
+                    width = a.GetW();
+                    height = a.Height;
+                    break;
+                case SectionType.LShape:
+                case SectionType.TShape:
+                    width = a.GetFlangeWidth();
+                    height = a.GetH() - a.GetFlangeThickness();
+                    break;
+                case SectionType.HShape:
+                    width = System.Math.Max(a.GetFlangeWidth(), a.GetBottomFlangeWidth());
+                    height = a.GetH() - a.GetFlangeThickness() - a.GetBottomFlangeThickness();
+                    break;
+                case SectionType.Circular:
+                case SectionType.Polygonal:
+                    width = height = a.GetDiameter();
+                    break;
+            }
+            // The governing dimension is the smaller of the chosen width and the height; flanges
+            // are left out of the height for T, L and H shapes.
+            return System.Math.Min(width, height);
+        }
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private static void SetCalcResult(ProjectData a, LoadCase b)
+        {
+            // Anchorage is computed only for section calculations or when anchorage mode is
+            // automatic; otherwise the stored results are left unchanged.
+            if (a.Issue.CalculationGroup != CalculationGroup.Section
+                && a.Issue.AnchorageMode != AnchorageMode.Automatic)
+            {
+                return;
+            }
+
+            ElementData c = a.Element;
+            AllCalcTypeData allCalcData = (AllCalcTypeData)a.Issue.Current;
+            LoadCase d = allCalcData.Case;
+            double asReq1;
+            double asReq2;
+            int count;
+            switch (a.Issue.Current.LoadType)
+            {
+                case LoadsType.SimpleBending:
+                    asReq1 = (double)b.Area.AsBottom;
+                    asReq2 = (double)b.Area.AsTop;
+                    count = d.Area.Bars.BottomCount;
+                    break;
+                case LoadsType.AxialForce:
+                    asReq1 = asReq2 = (double)b.Area.As;
+                    count = d.Area.Bars.Count;
+                    break;
+                // Only simple bending and pure axial force yield anchorage results; other load
+                // types leave the results as they were.
+                default:
+                    return;
+            }
+
+            double diameter = (double)c.MainBarsDiameter.SelectedClone;
+            // 0.7853981633974483 is pi/4, so this is the bar's cross-sectional area, pi*d^2/4; for
+            // a 20 mm bar that is about 314 mm2.
+            double barArea = 0.7853981633974483 * diameter * diameter;
+            double asProv;
+            // With no bars counted the provided area is set to 1 so the stress ratios below never
+            // divide by zero; the required areas then act as the provided area.
+            if (count == 0)
+            {
+                asProv = 1;
+            }
+            else
+            {
+                asProv = count * barArea;
+            }
+
+            AnchorageCoefficients Alpha = coefficients.Anchorage;
+            double eta1 = (double)Alpha.Eta1;
+            double diameterMm = UnitConverter.ToMillimeters(diameter);
+            double eta2;
+            if (!Alpha.Eta2.IsAuto)
+            {
+                eta2 = (double)Alpha.Eta2;
+            }
+            else if (diameterMm <= 32 - zeroAccuracy)
+            {
+                eta2 = 1;
+            }
+            else
+            {
+                eta2 = (132 - diameterMm) / 100;
+            }
+            double gammaC = (double)c.Calculation.GammaC;
+            double fctk = (double)c.ConcreteMaterial.SelectedClone.Fctk005;
+            double alphaCt = 1;
+            double fctd = alphaCt * fctk / gammaC;
+            double fbd = 2.25 * eta1 * eta2 * fctd;
+
+            double sigma1 = IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP * asReq1 / asProv;
+            double sigma2 = IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP * asReq2 / asProv;
+            // Basic required anchorage length is diameter/4 times the larger bar stress over the
+            // bond stress; both bar positions are covered by taking the larger stress.
+            double lbRqd = 0.25 * diameter * System.Math.Max(sigma1, sigma2) / fbd;
+
+            double alpha1 = (double)Alpha.Alpha1;
+            double alpha2 = (double)Alpha.Alpha2;
+            double alpha3 = (double)Alpha.Alpha3;
+            double alpha4 = (double)Alpha.Alpha4;
+            double alpha5 = (double)Alpha.Alpha5;
+            // Absolute minimum anchorage is the larger of 15 bar diameters and 100 mm; a 12 mm bar
+            // gives 180 mm.
+            double lbMin = System.Math.Max(15 * diameter, UnitConverter.FromMillimeters(100));
+            // The compression minimum uses 0.6*lbRqd, the tension minimum uses 0.3*lbRqd; each is
+            // then at least lbMin.
+            double lbMinComp = System.Math.Max(0.6 * lbRqd, lbMin);
+            double lbMinTens = System.Math.Max(0.3 * lbRqd, lbMin);
+            // The product alpha2*alpha3*alpha5 is floored at 0.7 before alpha1 and alpha4 are
+            // applied, so those three factors together cannot cut the length by more than 30%.
+            double alpha = alpha1 * System.Math.Max(alpha2 * alpha3 * alpha5, 0.7) * alpha4;
+
+            d.Results.Lbd_comp = AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(System.Math.Max(alpha * lbRqd, lbMinComp));
+            d.Results.Lbd_tens = AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(System.Math.Max(alpha * lbRqd, lbMinTens));
+        }
+        #endregion
+
+    }
+}

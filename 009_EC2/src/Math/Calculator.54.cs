@@ -1,0 +1,233 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using BraveRex.Data;
+using BraveRex.Data.Extensions;
+using EC2.Kernel;
+using EC2.Interfaces;
+using EC2.Data;
+using BraveRex.XMath;
+using System.Windows;
+
+namespace EC2.Math
+{
+    public static partial class Calculator
+    {
+        private partial class AEMBLLDAKBDDALPPGDJEOIDMIAFDFIAGEPJA
+        {
+            public AEMBLLDAKBDDALPPGDJEOIDMIAFDFIAGEPJA()
+            {
+                EDOHBIJNCCHAKPONOIBJBKCLAKILKLGPIFGP = new List<Calculator.MPGDBBIOCNKHLEPNHGCFCHBKHLPALNJNNMOI>();
+            }
+
+            public int Count
+            {
+                get { return EDOHBIJNCCHAKPONOIBJBKCLAKILKLGPIFGP.Count; }
+            }
+
+            public List<Calculator.MPGDBBIOCNKHLEPNHGCFCHBKHLPALNJNNMOI> Warnings
+            {
+                get { return EDOHBIJNCCHAKPONOIBJBKCLAKILKLGPIFGP; }
+            }
+
+            /// <summary>
+            /// Shows one exclamation box per collected warning, then returns how many there were.
+            /// The count is taken before the call that follows the loop, so that call cannot change
+            /// the returned value.
+            /// </summary>
+            public int ShowWarnings()
+            {
+                int count = EDOHBIJNCCHAKPONOIBJBKCLAKILKLGPIFGP.Count;
+                foreach (Calculator.MPGDBBIOCNKHLEPNHGCFCHBKHLPALNJNNMOI warning in EDOHBIJNCCHAKPONOIBJBKCLAKILKLGPIFGP)
+                {
+                    string caption = EC2.Properties.Resources.Warning;
+                    // A warning with a null case value gets the plain caption. Otherwise the case
+                    // value is put into the per-case caption format.
+                    if (warning.OMAAIIEELFMJPLLLFEPAPJEKIFALBCPKMECN != null)
+                        caption = string.Format(EC2.Properties.Resources.WarningForCase, warning.OMAAIIEELFMJPLLLFEPAPJEKIFALBCPKMECN);
+                    MessageBox.Show(warning.ILPCNFHBAFDDIADLGCACOBADOHDDPHOCJEKC, caption,
+                        MessageBoxButton.OK, MessageBoxImage.Exclamation, MessageBoxResult.OK);
+                }
+                // Called only after every box has been closed, since MessageBox.Show blocks until
+                // the user answers.
+                PBLDFINPEMJLOCNCPDODKEFKCEHNBBNCKHOD(true);
+                return count;
+            }
+        }
+
+        /// <summary>
+        /// Класс, содержащий статические коэффициенты II фазы напряженно-деформированного состояния сечения,
+        /// на основании которых производится расчет деформаций арматуры и бетона
+        /// </summary>
+        public class PhaseIICoeffs
+        {
+            public double x;
+            public double x0;
+            public double x0i_phaseOne;
+            public double Iii;
+            public double Aii;
+            public double A_ceff;
+            public double Ii;
+            public double Ai;
+
+            public PhaseIICoeffs()
+            {
+            }
+        }
+
+        /// <summary>
+        /// Класс, содержащий статические коэффициенты II фазы напряженно-деформированного состояния сечения,
+        /// а также результирующие напряжения, деформации и коэффициенты в сечении
+        /// </summary>
+        public partial class StressAndCrack
+        {    
+            private double accuracy;
+
+            /// <summary>
+            /// Флаг, показывающий) необходимо ли увеличивать сечение арматуры
+            /// </summary>
+            public bool isAreaIncreased { get { return AsSLS > AsULS + zeroAccuracy; } }
+
+#region Результирующие параметры
+            public double w_k;
+
+            public double σ_s;  
+            public double σ_s1;
+            public double σ_s2;
+
+            public double σ_cu;
+            public double σ_c;
+
+            public double ε_cu;
+            public double ε_s1;
+            public double ε_s2;
+
+            public double ρ_p_eff;
+#endregion
+
+            public PhaseIICoeffs coeffs;
+            public bool isMomentPositive; 
+
+            public double AsULS;
+            public double AsSLS;
+
+            public double x_min;
+
+            public StressAndCrack()
+            {
+                // Tolerance used by isLessThen, so values that differ only by rounding still count
+                // as reaching a limit.
+                accuracy = 0.000001;
+                coeffs = new PhaseIICoeffs();
+                isMomentPositive = true;
+            }
+
+            /// <summary>
+            /// Returns false as soon as one selected criterion is reached. A stress or crack width
+            /// within accuracy of its limit counts as reached, as does a compression-zone depth
+            /// under x_min plus accuracy.
+            /// </summary>
+            public bool isLessThen(LoadsType loadType, StressAndCrack maxSNC,
+            CalculationData.StrengthCriterionType strengthCriterion, bool verifyCompressionZone)
+            {
+                if (strengthCriterion.HasFlag(CalculationData.StrengthCriterionType.σ_c) &&
+                    σ_c > maxSNC.σ_c - accuracy)
+                    return false;
+                else if (strengthCriterion.HasFlag(CalculationData.StrengthCriterionType.σ_s) &&
+                    σ_s > maxSNC.σ_s - accuracy)
+                    return false;
+                else if (strengthCriterion.HasFlag(CalculationData.StrengthCriterionType.w_k) &&
+                    w_k > maxSNC.w_k - accuracy)
+                    return false;
+                else if (strengthCriterion.HasFlag(CalculationData.StrengthCriterionType.x_min) &&
+                    loadType != LoadsType.AxialForce && verifyCompressionZone &&
+                    coeffs.x < maxSNC.x_min + accuracy)
+                    return false;
+                else
+                    return true;
+            }
+
+            /// <summary>
+            /// Поменять местами результаты расчета для указанных напряжений в арматуре
+            /// </summary>
+            public void SwapSigmaS()
+            {
+                // Exchanges the two steel stresses through a temporary value; calling this twice
+                // restores the original order.
+                var temp = σ_s1;
+                σ_s1 = σ_s2;
+                σ_s2 = temp;
+            }
+
+            /// <summary>
+            /// Сохранение площади арматуры в окне площадей армирования
+            /// </summary>
+            /// <param name="SLSCase">Предельное состояние по ширине раскрытия трещин</param>
+            /// <param name="ULSCase">Предельное состояние по прочности</param>
+            /// <param name="UseSymetricalReinforcement">Флаг симметричного армирования</param>
+            public void UpdateArea(LoadCase SLSCase, LoadCase ULSCase = null, bool UseSymetricalReinforcement = false)
+            {
+                AreaData area = (AreaData)SLSCase.Area;
+                ResultData result = (ResultData)SLSCase.Result;
+                LoadsType loadType = SLSCase.Load.Type;
+
+                switch (loadType)
+                {
+                    case LoadsType.AxialForceWithBending:
+                    case LoadsType.SimpleBending:
+                        // For a positive moment the computed area goes to As1. As2 comes from the
+                        // strength case, or copies As1 when reinforcement is symmetrical.
+                        if (isMomentPositive)
+                        {
+                            area.As1 = AsSLS;
+                            if (ULSCase != null)
+                                area.As2 = UseSymetricalReinforcement ? AsSLS : ((AreaData)ULSCase.Area).As2.Value;
+                            else
+                                area.As2 = 0;
+                            result.IsOverReinforced1 = isAreaIncreased;
+                        }
+                        else
+                        {
+                            area.As2 = AsSLS;
+                            result.IsOverReinforced2 = isAreaIncreased;
+                            if (ULSCase != null)
+                                area.As1 = UseSymetricalReinforcement ? AsSLS : ((AreaData)ULSCase.Area).As1.Value;
+                        }
+                        break;
+                    case LoadsType.AxialForce:
+                        area.As = AsSLS;
+                        result.IsOverReinforced = isAreaIncreased;
+                        break;
+                    default:
+                        break;
+                }
+            }
+
+            /// <summary>
+            /// Сохранение параметров загружения в результат
+            /// </summary>
+            /// <param name="loadCase">Загружение</param>
+            public void UpdateResult(LoadCase loadCase)
+            {
+                ResultData result = (ResultData)loadCase.Result;
+                // Crack width keeps the larger of the new and stored values.
+                result.MaxCracksWidth = (DataCell)System.Math.Max(w_k, (double)result.MaxCracksWidth);
+                blm(result, (DataCell)blz(ε_cu, (double)(DataCell)bkz(result)));
+                bln(result, (DataCell)blz(ε_s1, (double)result.StrainsInSteel1));
+                blo(result, (DataCell)blz(ε_s2, (double)(DataCell)bla(result)));
+                // Steel stress keeps the value of larger magnitude, whatever its sign.
+                blp(result, (DataCell)Calculator.MaxAbs(σ_s, (double)(DataCell)blb(result)));
+                result.StressInSteel1Phase2 = (DataCell)blz(σ_s1, (double)(DataCell)blc(result));
+                blq(result, (DataCell)blz(σ_s2, (double)(DataCell)bld(result)));
+                blr(result, (DataCell)blz(σ_cu, (double)(DataCell)ble(result)));
+                bls(result, (DataCell)blz(σ_c, (double)(DataCell)blf(result)));
+                // Compression-zone depth keeps the larger of the new and stored values.
+                blt(result, (DataCell)System.Math.Max(coeffs.x, (double)(DataCell)blg(result)));
+                blu(result, (DataCell)System.Math.Max(coeffs.x, (double)(DataCell)blh(result)));
+                blv(result, (DataCell)blz(coeffs.Iii, (double)(DataCell)bli(result)));
+                // x_min is overwritten, not merged, so the last case updated sets it.
+                blw(result, (DataCell)x_min);
+            }
+        }
+    }
+}

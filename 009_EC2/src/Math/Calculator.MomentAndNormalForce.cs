@@ -1,0 +1,236 @@
+using System;
+using EC2.Data;
+using BraveRex.Data;
+
+namespace EC2.Math
+{
+    public static partial class Calculator
+    {
+        /// <summary>
+        /// interakce normala a osni sily
+        /// </summary>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public static void InteractionTensionHSection(ProjectData data, out double[] Mc, out double[] Nc)
+        {
+            var lc = (EC2.Data.LoadCase)anv(arw(akt(data.Issue)));
+            double As1 = (double)(BraveRex.Data.DataCell)anq(ane(lc));
+            double As2 = (double)ajb(anr(ane(lc)));
+            double hd = LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP - OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB;
+            Point2d[] pts = (Point2d[])asl(amw(data.Element));
+            var g = GetGravityCenterOfFigure(pts);
+            double relCover1 = OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB / LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP;
+            double relCover2 = AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE / LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP;
+            double xG = asn(g);
+
+            const int n = 100;
+            double xiMax = 0.9;
+            // With n = 100 and xiMax = 0.9, dxi = 0.009, so xi runs 0.009, 0.018, ... up to 0.9;
+            // xi = 0 is never sampled.
+            double dxi = xiMax / n;
+            double xi = 0d;
+            double[] Ncn = new double[n];
+            double[] Mcn = new double[n];
+            bool useLimit = true;
+
+            for (int i = 0; i < n; i++)
+            {
+                xi += dxi;
+                double kAs = bgj(xi);
+                double kAt = bjt(xi, EOAGAOAEIKMCCFDIBHOKMNNGCCNIELDMPHJA);
+                double eps1 = bjv(xi, relCover1, useLimit);
+                double eps2 = AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(xi, relCover1, relCover2, useLimit);
+                double sig1 = eps1 * LGJGLJOIEPGDMLIKIJLFCAGNELNNAADJNONL;
+                double sig2 = eps2 * LGJGLJOIEPGDMLIKIJLFCAGNELNNAADJNONL;
+                // Once the elastic stress reaches the cap, it is replaced by the cap with the sign
+                // taken from eps1, so the magnitude never exceeds it.
+                if (bfz(eps1) * LGJGLJOIEPGDMLIKIJLFCAGNELNNAADJNONL >= IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP)
+                {
+                    sig1 = bgk(eps1) * IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP;
+                }
+                if (bfz(eps2) * LGJGLJOIEPGDMLIKIJLFCAGNELNNAADJNONL >= IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP)
+                {
+                    sig2 = bgk(eps2) * IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP;
+                }
+                double F1 = As1 * sig1;
+                double F2 = As2 * sig2;
+                double z1 = hd - xG;
+                double z2 = xG - AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE;
+
+                double cg = 0d;
+                double ck = 0d;
+                double cm = 0d;
+                double cr = 0d;
+                // The concrete terms apply only once the relative depth xi passes this offset
+                // relative to hd; below it cg, ck, cm and cr stay zero.
+                if (xi > FBGEHIHGFPPGCJBHIOCHFNCGPPDKOHOGKNCB / hd)
+                {
+                    // Dividing by xi is safe here because xi > 0 on every pass: it starts at dxi,
+                    // since the increment comes before use.
+                    double cu = MKCPCKOKPLAEHBNPKJEJIBAFJPNHADMHDLFJ * (xi - FBGEHIHGFPPGCJBHIOCHFNCGPPDKOHOGKNCB / hd) / xi;
+                    double db = bgh(cu);
+                    double dc = bgl(cu);
+                    ck = dc * (PHGLBCGKACGGGECAICNEEMCACAECDKMKKPKH - LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA) * (xi * hd - FBGEHIHGFPPGCJBHIOCHFNCGPPDKOHOGKNCB) * EONMCEHJMFAENBIKDFOJNKJLJMMAJKIJDKIM;
+                    cg = db * (xi * hd - FBGEHIHGFPPGCJBHIOCHFNCGPPDKOHOGKNCB);
+                    // The second correction starts when xi reaches (hd - offset) / hd; it is
+                    // nested, so it applies only after the first one is active.
+                    if (xi >= (hd - DCPMANOBLMHGLEAABACGICGHNLOLIKKHBDMO) / hd)
+                    {
+                        double dg = MKCPCKOKPLAEHBNPKJEJIBAFJPNHADMHDLFJ * (xi - (hd - DCPMANOBLMHGLEAABACGICGHNLOLIKKHBDMO) / hd) / xi;
+                        double dgh = bgh(dg);
+                        double dgl = bgl(dg);
+                        cr = dgl * (HAOICEONENFLGFNIHLJFFDHLPMPAOABILIKG - LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA) * (xi * hd - (hd - DCPMANOBLMHGLEAABACGICGHNLOLIKKHBDMO)) * EONMCEHJMFAENBIKDFOJNKJLJMMAJKIJDKIM;
+                        cm = dgh * (xi * hd - (hd - DCPMANOBLMHGLEAABACGICGHNLOLIKKHBDMO));
+                    }
+                }
+
+                double y = kAs * hd - cg - cm;
+                double zc = y - z1;
+                double Fc = kAt * HAOICEONENFLGFNIHLJFFDHLPMPAOABILIKG * hd * EONMCEHJMFAENBIKDFOJNKJLJMMAJKIJDKIM - ck + cr;
+                // Resultant axial force: both steel forces minus the concrete force Fc.
+                double dx = F1 - Fc + F2;
+                // Moment of the steel forces (lever arms z1, z2 measured from xG) and of the
+                // concrete force with arm zc.
+                double dy = F1 * z1 - F2 * z2 + Fc * zc;
+                // Both outputs are divided by 1000 and the moment sign is flipped; the arrays hold
+                // n points, one per xi, in increasing xi.
+                Mcn[i] = -dy / 1000d;
+                Ncn[i] = dx / 1000d;
+            }
+            Nc = Ncn;
+            Mc = Mcn;
+        }
+
+        /// <summary>
+        /// interakce ohyb s normalovou silou
+        /// </summary>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private static void AnalysisCalcBendingWithAxForce(ProjectData a)
+        {
+            var lc = (EC2.Data.LoadCase)anv(arw(akt(a.Issue)));
+            double A_s1 = (double)ajb(anq(ane(lc)));
+            double A_s2 = (double)ajb(anr(ane(lc)));
+            double etot = (double)ajb(asa(ane(lc)));
+            // At least one reinforcement area must be non-zero, and etot must be non-zero, before
+            // iterating; otherwise an exception is thrown.
+            if (A_s1 == 0d && A_s2 == 0d) throw new Exception((string)axy());
+            if (etot == 0d) throw new Exception((string)axz());
+
+            var r = new Calculator.CalculationResult();
+            r.Buckling = (BucklingData)asi(arw(akt(a.Issue)));
+            var result = new BucklingResult();
+            bbq(((EC2.Data.LoadCase)anv(amp(akt(a.Issue)))).Result, result);
+            r.Result = result;
+            r.Parameters = asj(arw(akt(a.Issue)));
+            r.CalculationType = EC2.Data.Core.CalculationType.Analysis;
+            r.Option = Calculator.CalculationOption.GetNeededReinforcement;
+            r.IsBendingAnalysis = true;
+
+            const int nstep = 1000;
+            int i = 0;
+            double N_rd1, N_rd2, xc;
+            // The loop body always runs once, so N_rd1, N_rd2 and xc are assigned before the
+            // writes below. The loop stops when the check returns false or after 1000 passes,
+            // whichever comes first.
+            do
+            {
+                double ecc = AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(etot, r);
+                AnalysisCalcBendingWithAxForceForRectangle(A_s1, A_s2, ecc, out N_rd1, out xc);
+                // N_rd1 is negated before it is used by the loop check and written to the load
+                // case.
+                N_rd1 *= -1d;
+                // xc is overwritten here; only the value from this call survives the pass.
+                AnalysisCalcBendingWithAxForceForRectangleReverse(A_s1, A_s2, etot, out N_rd2, out xc);
+                i++;
+            }
+            while (AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(a.Element, ((BraveRex.Data.Selector<BraveRex.Data.Material>)aix(a.Element)).SelectedClone, r, r, A_s1, A_s2, 0d, 0d, N_rd1) && i < nstep);
+
+            bbi(lc.Load, AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(N_rd2));
+            // Moments are written as -N * etot, so each one uses the same total eccentricity as
+            // its force.
+            bax(amu(lc), AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(-N_rd2 * etot));
+            bbj(lc.Load, AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(N_rd1));
+            bay(lc.Load, AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(-N_rd1 * etot));
+            bae(ane(lc), AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(A_s1 + A_s2));
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private static void AnalysisCalcRectangleCompressionZoneRoots(double A_s1, double A_s2, double e, out double x1, out double x2)
+        {
+            double ka = bgm(PGJOAFMFIENKOLAPFIACBHJIIEKEDCIMAEJM);
+            double bw = bgn(PGJOAFMFIENKOLAPFIACBHJIIEKEDCIMAEJM);
+            double d = LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP - OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB;
+            double Fc = bw * ka * LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA * EONMCEHJMFAENBIKDFOJNKJLJMMAJKIJDKIM;
+            double qa = ka / 2d;
+            // ddd shifts the eccentricity e by d/2 plus the cover offset; it is the linear
+            // coefficient of the quadratic solved below.
+            double ddd = e - d / 2d - OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB;
+            // qc balances the moments of both steel areas about the shifted axis, normalised by
+            // Fc. Fc must be non-zero, or the division gives infinity or NaN.
+            double qc = IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP * (A_s2 * (ddd + AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE) - A_s1 * (ddd + d)) / Fc;
+            double[] roots = (double[])bkd(qa, ddd, qc);
+            x1 = roots[0];
+            x2 = roots[1];
+        }
+
+        /// <summary>
+        /// metoda pro analyzu interakce tlak s ohybem, obdelnik
+        /// </summary>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public static void AnalysisCalcBendingWithAxForceForRectangle_old(double A_s1, double A_s2, double e, out double N_rd, out double x)
+        {
+            double ka = bgm(PGJOAFMFIENKOLAPFIACBHJIIEKEDCIMAEJM);
+            double bw = bgn(PGJOAFMFIENKOLAPFIACBHJIIEKEDCIMAEJM);
+            double d = LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP - OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB;
+            double Fc = bw * ka * LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA * EONMCEHJMFAENBIKDFOJNKJLJMMAJKIJDKIM;
+            double qa = ka / 2d;
+            double ddd = e - d / 2d - OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB;
+            double qc = IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP * (A_s2 * (ddd + AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE) - A_s1 * (ddd + d)) / Fc;
+            double[] roots = (double[])bkd(qa, ddd, qc);
+            double x1 = roots[0];
+            double x2 = roots[1];
+
+            int z1_i = 1;
+            int z2_i = 1;
+            // A root below 0 is clamped to 0, and one above d is clamped to d; the matching steel
+            // term then changes sign.
+            if (x1 < 0d)
+            {
+                x1 = 0d;
+                z2_i = -1;
+            }
+            else if (x1 > d)
+            {
+                x1 = d;
+                z1_i = -1;
+            }
+            double Nrd_1 = IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP * (z1_i * A_s1 - z2_i * A_s2) - Fc * x1;
+
+            z1_i = 1;
+            z2_i = 1;
+            if (x2 < 0d)
+            {
+                x2 = 0d;
+                z2_i = -1;
+            }
+            else if (x2 > d)
+            {
+                x2 = d;
+                z1_i = -1;
+            }
+            double Nrd_2 = IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP * (z1_i * A_s1 - z2_i * A_s2) - Fc * x2;
+
+            // Of the two roots, the one with the smaller absolute resistance is kept; on a tie the
+            // first root wins.
+            if (bfz(Nrd_2) < bfz(Nrd_1))
+            {
+                N_rd = Nrd_2;
+                x = x2;
+            }
+            else
+            {
+                N_rd = Nrd_1;
+                x = x1;
+            }
+        }
+    }
+}

@@ -1,0 +1,13 @@
+using NationalAnnexVariants;
+using System.Xml.Serialization;
+using EC2.NationalAnnex;
+
+namespace NationalAnnexVariants
+{
+    /// <summary>
+    /// Adds no overrides, so every value comes from the base NationalAnnex.
+    /// </summary>
+    internal class RecommendedNationalAnnexA : NationalAnnex
+	{
+	}
+}

@@ -1,0 +1,272 @@
+namespace EC2.Pages
+{
+	using BraveRex.Data;
+	using EC2.Data;
+	using System.ComponentModel;
+	using System.Windows;
+	using System.Windows.Controls;
+	using System.Windows.Data;
+	using System.Windows.Media;
+
+	using Point = System.Windows.Point;
+
+	public partial class BeamLoadsPage : Page
+	{
+		#region Fields
+		private static readonly SolidColorBrush ColumnBlack;
+		private static readonly SolidColorBrush ColumnBrown;
+		private static readonly SolidColorBrush ColumnPink;
+		private static readonly SolidColorBrush ColumnViolet;
+
+		private Microsoft.Research.DynamicDataDisplay.DataSources.ObservableDataSource<Point>[] LowVFLoadLine;
+		private Microsoft.Research.DynamicDataDisplay.ChartPlotter BeamPlot;
+		private Pen HalfWhite;
+		private Pen NonLimitState;
+		private Pen ULSSingleBarLimitState;
+		private Pen ULSDoubleBarLimitState;
+		private Pen ULSSingleBarCompressiveLimitState;
+		private Microsoft.Research.DynamicDataDisplay.Charts.HorizontalLine ZeroLineInterceptor;
+		private TextBlock PN1;
+		private TextBlock PN2;
+		private TextBlock MN1;
+		private TextBlock MN2;
+		private double plotExtentX;
+		private double plotExtentY;
+		private Microsoft.Research.DynamicDataDisplay.PointMarkers.TrianglePointMarker NMin;
+		private Microsoft.Research.DynamicDataDisplay.PointMarkers.TrianglePointMarker MMin;
+		private Microsoft.Research.DynamicDataDisplay.LineAndMarker<Microsoft.Research.DynamicDataDisplay.MarkerPointsGraph> LowerCurveThin;
+		private Microsoft.Research.DynamicDataDisplay.LineAndMarker<Microsoft.Research.DynamicDataDisplay.MarkerPointsGraph> LowerCurveThick;
+		private TextBlock NxTxtRect;
+		private TextBlock NxTxtIcon;
+		private Canvas LongReina;
+		private Canvas LongitudinalBarArea;
+		private DockPanel WallBorder;
+		private StackPanel OuterSPanel;
+		private Border WarningBorder;
+		#endregion
+
+		#region Public properties
+		public DataCell MA
+		{
+			get { return (DataCell)GetValue(MAProperty); }
+			set { SetValue(MAProperty, value); }
+		}
+
+		public DataCell MC
+		{
+			get { return (DataCell)GetValue(MCProperty); }
+			set { SetValue(MCProperty, value); }
+		}
+
+		public DataCell MomentFactorA
+		{
+			get { return (DataCell)GetValue(MomentFactorAProperty); }
+			set { SetValue(MomentFactorAProperty, value); }
+		}
+
+		public DataCell MomentFactorC
+		{
+			get { return (DataCell)GetValue(MomentFactorCProperty); }
+			set { SetValue(MomentFactorCProperty, value); }
+		}
+
+		public DataCell Q
+		{
+			get { return (DataCell)GetValue(QProperty); }
+			set { SetValue(QProperty, value); }
+		}
+
+		public DataCell P
+		{
+			get { return (DataCell)GetValue(PProperty); }
+			set { SetValue(PProperty, value); }
+		}
+
+		public DataCell LengthI
+		{
+			get { return (DataCell)GetValue(LengthIProperty); }
+			set { SetValue(LengthIProperty, value); }
+		}
+
+		public DataCell Offset
+		{
+			get { return (DataCell)GetValue(OffsetProperty); }
+			set { SetValue(OffsetProperty, value); }
+		}
+
+		public Microsoft.Research.DynamicDataDisplay.ChartPlotter Plotter
+		{
+			get { return BeamPlot; }
+		}
+
+		public ReinforcementScheme Scheme
+		{
+			get { return (ReinforcementScheme)GetValue(SchemeProperty); }
+			set { SetValue(SchemeProperty, value); }
+		}
+
+		public LoadCaseType LoadType
+		{
+			get { return (LoadCaseType)GetValue(LoadTypeProperty); }
+			set { SetValue(LoadTypeProperty, value); }
+		}
+
+		public bool ConsiderSelfWeight
+		{
+			get { return (bool)GetValue(ConsiderSelfWeightProperty); }
+			set { SetValue(ConsiderSelfWeightProperty, value); }
+		}
+
+		public BeamEnvelopeType EnvelopeType
+		{
+			get { return (BeamEnvelopeType)GetValue(EnvelopeTypeProperty); }
+			set { SetValue(EnvelopeTypeProperty, value); }
+		}
+		#endregion
+
+		#region Dependency properties
+		public static readonly DependencyProperty MAProperty;
+
+		public static readonly DependencyProperty MCProperty;
+
+		public static readonly DependencyProperty MomentFactorAProperty;
+
+		public static readonly DependencyProperty MomentFactorCProperty;
+
+		public static readonly DependencyProperty QProperty;
+
+		public static readonly DependencyProperty PProperty;
+
+		public static readonly DependencyProperty LengthIProperty;
+
+		public static readonly DependencyProperty OffsetProperty;
+
+		public static readonly DependencyProperty SchemeProperty;
+
+		public static readonly DependencyProperty LoadTypeProperty;
+
+		public static readonly DependencyProperty ConsiderSelfWeightProperty;
+
+		public static readonly DependencyProperty EnvelopeTypeProperty;
+		#endregion
+
+		#region Private members
+		/// <summary>
+		/// Scales only the vertical value into canvas units. When ConversionRatio is 0 every height
+		/// collapses to 0, and a negative ratio flips the sign.
+		/// </summary>
+		double GetCanvasHeight(double a)
+		{
+			return  ConversionRatio* a;  
+		}
+
+		/// <summary>
+		/// x is passed through unchanged and only y is scaled. For example, with ConversionRatio 2,
+		/// the point (3, 5) becomes (3, 10).
+		/// </summary>
+		private Point GetCanvasCoordinates(double x, double y)
+		{
+			var py = GetCanvasHeight(y);
+			return new Point((double)x, py);
+		}
+
+		Point GetCanvasCoordinates(Point p)
+		{
+			return GetCanvasCoordinates(p.X, p.Y);
+		}
+		/// <summary>
+		/// Filter predicate for the case list. Anything that is not a BeamCase is rejected, and a
+		/// BeamCase passes only when its Type equals the current LoadType.
+		/// </summary>
+		bool IsCaseType(object value)
+		{
+			var lcase = value as BeamCase;
+			if (lcase == null) return false;
+			var type = lcase.Type;
+			return type == LoadType;
+		}
+		#region Event handling
+		/// <summary>
+		///  Преначертава страницата при промяна на някое от входните свойства.
+		/// </summary>
+		/// <param name="element">Страницата, чието свойство е променено</param>
+		/// <param name="e">Параметри на промяната</param>
+		public static void PlotDataChanged(DependencyObject element,
+			DependencyPropertyChangedEventArgs e)
+		{
+
+			// The callback is static and shared, so it ignores any element that is not a
+			// BeamLoadsPage.
+			var page = element as BeamLoadsPage;
+			if (page == null)
+				return;
+				// Every property change raises one Render call, because each property is tested
+				// once and all tests run in sequence. LoadTypeProperty is the one exception and is
+				// handled again below.
+				if (e.Property == ConsiderSelfWeightProperty)
+					page.Render();
+				if (e.Property == LengthIProperty)
+					page.Render();
+				if (e.Property == LoadTypeProperty)
+					page.Render();
+				if (e.Property == MAProperty || e.Property == MCProperty)
+					page.Render();
+				if (e.Property == MomentFactorAProperty)
+					page.Render();
+				if (e.Property == MomentFactorCProperty)
+					page.Render();
+				if (e.Property == OffsetProperty)
+					page.Render();
+				if (e.Property == PProperty)
+					page.Render();
+				if (e.Property == QProperty)
+					page.Render();
+				if (e.Property == SchemeProperty)
+					page.Render();
+				if (e.Property == EnvelopeTypeProperty)
+					page.Render();
+				// A LoadType change redraws the page and also refreshes the case list view.
+				// IsCaseType compares each case against LoadType, so the filter only reapplies
+				// once the view is refreshed.
+				if (e.Property == LoadTypeProperty)
+				{
+					// This cast requires BeamCases.ItemsSource to implement ICollectionView. A
+					// plain list there would throw InvalidCastException, and a null source would
+					// throw NullReferenceException on Refresh.
+					var collection = (ICollectionView)page.BeamCases.ItemsSource;
+					collection.Refresh();
+				}
+		}
+		#endregion
+		#region Rendering
+		/// <summary>
+		/// Binds every input property to the data context by path. Each binding that changes a
+		/// value goes through PlotDataChanged and redraws the page. Without a matching property on
+		/// the data context, the binding leaves its target unset.
+		/// </summary>
+		private void InitializeBindings()
+		{
+			SetBinding( LengthIProperty, new Binding("LengthI") { Mode = BindingMode.OneWay } );
+			SetBinding( MomentFactorAProperty, new Binding("MomentFactorA") { Mode = BindingMode.OneWay } );
+			SetBinding( MomentFactorCProperty, new Binding("MomentFactorC") { Mode = BindingMode.OneWay } );
+			SetBinding( OffsetProperty, new Binding("Offset") { Mode = BindingMode.OneWay } );
+			SetBinding( PProperty, new Binding("P") { Mode = BindingMode.OneWay } );
+			SetBinding( QProperty, new Binding("Q") { Mode = BindingMode.OneWay } );
+			SetBinding( SchemeProperty, new Binding("Scheme") { Mode = BindingMode.OneWay } );
+			// LoadType is the only two-way binding, so a selection made on this page is written
+			// back to the data context. Every other input is read-only from the page's side.
+			SetBinding( LoadTypeProperty, new Binding("LoadType") { Mode = BindingMode.TwoWay } );
+			SetBinding( ConsiderSelfWeightProperty, new Binding("ConsiderSelfWeight") { Mode = BindingMode.OneWay } );
+			SetBinding( EnvelopeTypeProperty, new Binding("EnvelopeType") { Mode = BindingMode.OneWay } );
+			// MA and MC bind to the source paths "A" and "C", not to "MA" and "MC".
+			SetBinding( MAProperty, new Binding("A") { Mode = BindingMode.OneWay } );
+			SetBinding( MCProperty, new Binding("C") { Mode = BindingMode.OneWay } );
+			
+		}
+		#endregion
+		#region Properties
+		private double ConversionRatio;
+		#endregion
+		#endregion
+	}
+}

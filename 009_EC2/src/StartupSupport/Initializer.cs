@@ -1,0 +1,32 @@
+using System.Runtime.CompilerServices;
+using BraveRex.Common;
+using System.Xml.Serialization;
+using System.Resources;
+using System.Windows;
+using EC2.Properties;
+
+namespace StartupSupport
+{	
+	internal partial class Initializer
+	{
+		private static bool initialized;
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		internal static void EnsureInitialized()
+		{
+		}
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		internal static void Notify(string value)
+		{
+		}
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public Initializer()
+		{
+			// Every instance registers itself with Register as soon as it is constructed.
+			Register(this);
+		}
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		static Initializer()
+		{
+		}
+	}
+}

@@ -1,0 +1,40 @@
+using System.Windows;
+using System.Windows.Controls;
+
+namespace EC2.Utils.Controls
+{
+    public class CanvasSelfAdjustingToContent : Canvas
+    {
+
+        protected override Size MeasureOverride(Size constraint)
+        {
+            // Children are measured unbounded, like a plain Canvas, so each reports its full
+            // natural size.
+            constraint = new Size(double.PositiveInfinity, double.PositiveInfinity);
+
+            //Same behavior as a normal Canvas except the Width and Height are determined by the children
+            var w = 0.0;
+            var h = 0.0;
+            foreach (UIElement element in this.InternalChildren)
+            {
+                if (element == null)
+                {
+                    continue;
+                }
+                element.Measure(constraint);
+                var top = Canvas.GetTop(element);
+                var left = Canvas.GetLeft(element);
+
+                var x = left + element.DesiredSize.Width;
+                // An unset Canvas.Left is NaN, which makes x NaN; the comparison is then false, so
+                // such a child adds nothing to the width.
+                w = (w < x) ? x : w;
+                var y = top + element.DesiredSize.Height;
+                h = (h < y) ? y : h;
+
+            }
+            // With no children, the panel reports zero size.
+            return new Size { Width = w, Height = h };
+        }
+    }
+}

@@ -1,0 +1,43 @@
+namespace EC2.Viewers.DiagrammaticView {
+	using BraveRex.Common.Presenters;
+	using DyplotRendering;
+	using BraveRex;
+	using BraveRex.Common.ViewModels;
+	using BraveRex.OldControls;
+	using BraveRex.OldControls.Primitives;
+	using EC2.Viewers.DiagrammaticView.ECShape;
+	using EC2.Viewers.Rendering;
+	using CommonComponents;
+	using EC2.Data;
+	using BraveRex.Kombinator;
+	using System.Windows;
+	using System.Windows.Controls;
+	using System.Windows.Input;
+	using BraveRex.Controls.Viewers;
+
+	public partial class ShapeDiagrammaticView : DiagrammaticView, ICommandSource {
+
+		/// <summary>
+		/// Initialisation is deferred to the first Loaded event so the drawing and zoom hooks are
+		/// set up only once the view is in the visual tree.
+		/// </summary>
+		public ShapeDiagrammaticView () {
+			this.Loaded += ShapeDiagrammaticView_Loaded;
+		}
+
+		private void ShapeDiagrammaticView_Loaded (object sender, RoutedEventArgs e) {
+			SetLoaded();
+		}
+
+		public void SetLoaded() {
+			// Draws the section once from the current settings before any change handler is
+			// attached.
+			Settings_PropertyHasChanged (Section);
+			FJHLDBFLELAPHKBNOCKLMPPIHKOEOIAHHEDK = Settings_PropertyHasChanged;
+			_zoomViewer.SettingsChanged +=  Zoom_SettingsChanged;
+			_zoomViewer.IsVisibleChanged += ZoomViewer_IsVisibleChanged;
+			// Unsubscribing keeps a reload from attaching the zoom handlers a second time.
+			this.Loaded -= ShapeDiagrammaticView_Loaded;
+		}
+	}
+}

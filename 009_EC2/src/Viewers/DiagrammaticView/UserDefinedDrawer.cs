@@ -1,0 +1,91 @@
+using System.Drawing;
+using System.Windows.Media;
+using BraveRex.Extensions;
+using BraveRex.Kombinator.Data;
+using EC2.Viewers.ViewerDV.Base;
+using EC2.Viewers.ViewerDV.Transformer;
+using EC2.Viewers.ViewerDV.Plate;
+using Color = System.Windows.Media.Color;
+using FontFamily = System.Windows.Media.FontFamily;
+using FontStyle = System.Windows.Media.FontStyle;
+
+namespace EC2.Viewers.DiagrammaticView
+{
+    /// <summary>
+    /// Shape drawer for user-defined shapes that suppresses the default
+    /// outline, reinforcement and dimension geometries.
+    /// </summary>
+    public class UserDefinedDrawer : ShapeDrawer
+    {
+        /// <summary>
+        /// Initializes the outline parameters.
+        /// </summary>
+        protected override void InitializeOutline()
+        {
+            // Null leaves no default outline geometry for this shape.
+            Geometries[DefaultShape.OutlineForms] = null;
+        }
+
+        /// <summary>
+        /// Initializes the reinforcement parameters.
+        /// </summary>
+        protected override void InitializeReinforcement()
+        {
+            // Both bar directions are nulled so no default reinforcement geometry remains.
+            Geometries[DefaultShape.ReinforcementLongitudinal] = null;
+            Geometries[DefaultShape.ReinforcementTransverse] = null;
+        }
+
+        /// <summary>
+        /// Initializes the rods and pens.
+        /// </summary>
+        protected override void InitializeRodsPens()
+        {
+            // An empty pen list leaves no default rod pens.
+            PenList.Clear();
+        }
+
+        /// <summary>
+        /// Initializes the labels parameters.
+        /// </summary>
+        protected override void InitializeLabels()
+        {
+            // Label lookups are still assigned, though these geometries are null.
+            Labels[DefaultShape.OutlineForms] = LabelList.GetLabelsLookup();
+            Labels[DefaultShape.ReinforcementLongitudinal] = LabelList.GetLabelsLookup();
+            Labels[DefaultShape.ReinforcementTransverse] = LabelList.GetLabelsLookup();
+        }
+
+        /// <summary>
+        /// Initializes the dimension parameters.
+        /// </summary>
+        protected override void InitializeDimensions()
+        {
+            Geometries[DefaultShape.Dimension] = null;
+            // Dimension geometry is removed, yet labels still come from dimensionDrawer.
+            Labels[DefaultShape.Dimension] = dimensionDrawer.Labels;
+        }
+
+        /// <summary>
+        /// Editing the outline parameters.
+        /// </summary>
+        protected override void EditOutline()
+        {
+        }
+        /// <summary>
+        /// These empty overrides replace the base editing steps, so editing changes nothing here.
+        /// </summary>
+        protected override void EditReinforcement()
+        {
+        }
+        protected override void EditRodsPens()
+        {
+        }
+        protected override void EditLabels()
+        {
+        }
+        protected override void EditDimensions()
+        {
+        }
+    }
+}

@@ -1,0 +1,179 @@
+using System;
+using netDxf;
+using netDxf.Header;
+using netDxf.Tables;
+using netDxf.Entities;
+using Point = System.Windows.Point;
+using System.Windows;
+using System.Windows.Media;
+using BraveRex.Controls.Draggables;
+using EC2.BusinessEntities;
+using EC2.Controls.DrawingEditor;
+using EC2.Controls.DrawingEditor.Primitives;
+using BraveRex.Controls;
+using BraveRex.Controls.Primitives;
+using BraveRex.Controls.UnitMeshing;
+using BraveRex.Controls.Utils;
+using BraveRex.Controls.Utils.Primitives;
+using BraveRex.Converters;
+using BraveRex.WidgetsOptions;
+using EC2.Data.MultispanBeam.Database.Parameters;
+using EC2.Data.MultispanBeam.Database.Rows;
+using EC2.Viewers.ReinforcementDrawViewer.Geometries;
+using EC2.Data.MultispanBeam;
+using Line = System.Windows.Media.LineGeometry;
+using nDot = netDxf.Entities.Point;
+using EC2.Viewers.ReinforcementDrawViewer.Helpers;
+
+namespace EC2.Viewers.ReinforcementDrawViewer
+{
+    public partial class ReinforcementDrawShape : DimensionableShape
+    {
+        /// <summary>
+        ///     It generate all lines and hatching
+        /// </summary>
+        /// <param name="document">DXF file</param>
+        private void DrawSupportsToDxf(DxfDocument document)
+        {
+            // When this check fails the method returns before any support geometry is added, so
+            // the document gets no support lines at all.
+            if (!OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.MNGAFBCPJCAPDECEPLLFCJPMPMMLGGEELMCL(2612))
+            {
+                return;
+            }
+            Pen color = new Pen(fna(), fkl(this));
+            // This index advances only for pinned or fixed supports, yet it is compared against
+            // the full Supports.Count. It picks out the first and last drawn support, which get no
+            // outer side line.
+            int supportId = 0;
+            foreach (SupportRow support in Supports)
+            {
+                if (fkm(support) == SupportType.Pinned)
+                {
+                    // The left side line is skipped for the first support. With three supports,
+                    // index 0 draws only its right side, index 2 only its left, and index 1 draws
+                    // both.
+                    if (supportId > 0)
+                    {
+                        // Both ends share one X, the support centre minus half of fko(support), so
+                        // this segment is vertical. It runs from
+                        // FCCDHFJLKDNOJHCONPDCAIFOKMIEBLHHEJID up by
+                        // MPCLLFKLLKNAGBKIKBDOGJADIIOIIMOLOEAK. For example, X = 100 and fko = 20
+                        // place it at 90 before conversion and offset.
+                        Point leftPoint = new Point(AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(fkn(support).X - fko(support) / 2d) + FPBNBMPMJIAJBNAKPNHEJAPICIAPJELMCJNA, BCFKGEGKIDEAEHDKJMMGHAILDJPBJFMHMMBJ.FCCDHFJLKDNOJHCONPDCAIFOKMIEBLHHEJID);
+                        Point rightPoint = new Point(AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(fkn(support).X - fko(support) / 2d) + FPBNBMPMJIAJBNAKPNHEJAPICIAPJELMCJNA, BCFKGEGKIDEAEHDKJMMGHAILDJPBJFMHMMBJ.FCCDHFJLKDNOJHCONPDCAIFOKMIEBLHHEJID + BCFKGEGKIDEAEHDKJMMGHAILDJPBJFMHMMBJ.MPCLLFKLLKNAGBKIKBDOGJADIIOIIMOLOEAK);
+                        Line simpleLine = new Line(leftPoint, rightPoint);
+                        GIAJIKBPIIFJDPDKGDCPCEMOFKDCJLBCNECA(simpleLine, color, document, OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(59604), false);
+                    }
+                    // The right side line is skipped for the last counted support. It mirrors the
+                    // left side at the centre plus half of fko(support).
+                    if (supportId < Supports.Count - 1)
+                    {
+                        Point leftPoint = new Point(AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(fkn(support).X + fko(support) / 2d) + FPBNBMPMJIAJBNAKPNHEJAPICIAPJELMCJNA, BCFKGEGKIDEAEHDKJMMGHAILDJPBJFMHMMBJ.FCCDHFJLKDNOJHCONPDCAIFOKMIEBLHHEJID);
+                        Point rightPoint = new Point(AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(fkn(support).X + fko(support) / 2d) + FPBNBMPMJIAJBNAKPNHEJAPICIAPJELMCJNA, BCFKGEGKIDEAEHDKJMMGHAILDJPBJFMHMMBJ.FCCDHFJLKDNOJHCONPDCAIFOKMIEBLHHEJID + BCFKGEGKIDEAEHDKJMMGHAILDJPBJFMHMMBJ.MPCLLFKLLKNAGBKIKBDOGJADIIOIIMOLOEAK);
+                        Line simpleLine = new Line(leftPoint, rightPoint);
+                        GIAJIKBPIIFJDPDKGDCPCEMOFKDCJLBCNECA(simpleLine, color, document, OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(59616), false);
+                    }
+
+                    // The centre line of a pinned support starts at the top of the side lines and
+                    // goes down to the negative of the same MPCLLFKLLKNAGBKIKBDOGJADIIOIIMOLOEAK
+                    // value. It is drawn with its own pen, not with color.
+                    Line hatchingSingleLine = new Line();
+                    AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(hatchingSingleLine, new Point(AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(fkn(support).X) + FPBNBMPMJIAJBNAKPNHEJAPICIAPJELMCJNA, BCFKGEGKIDEAEHDKJMMGHAILDJPBJFMHMMBJ.FCCDHFJLKDNOJHCONPDCAIFOKMIEBLHHEJID + BCFKGEGKIDEAEHDKJMMGHAILDJPBJFMHMMBJ.MPCLLFKLLKNAGBKIKBDOGJADIIOIIMOLOEAK));
+                    fne(hatchingSingleLine, new Point(AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(fkn(support).X) + FPBNBMPMJIAJBNAKPNHEJAPICIAPJELMCJNA, -BCFKGEGKIDEAEHDKJMMGHAILDJPBJFMHMMBJ.MPCLLFKLLKNAGBKIKBDOGJADIIOIIMOLOEAK));
+                    GIAJIKBPIIFJDPDKGDCPCEMOFKDCJLBCNECA(hatchingSingleLine, BKMNHPGJDBFNOCBGJEAMHNLPMPAICNFJCFFA, document, OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(59628), false);
+                    // The index is bumped only after both side checks, so those checks see this
+                    // support's own position.
+                    supportId++;
+                }
+                else if (fkm(support) == SupportType.Fixed)
+                {
+                    if (supportId > 0)
+                    {
+                        // The lower end is taken from support.LeftPoint.X, not from
+                        // fkn(support).X. The segment is therefore vertical only when the two X
+                        // values agree.
+                        Point leftPoint = new Point(AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(fkn(support).X - fko(support) / 2d) + FPBNBMPMJIAJBNAKPNHEJAPICIAPJELMCJNA, BCFKGEGKIDEAEHDKJMMGHAILDJPBJFMHMMBJ.FCCDHFJLKDNOJHCONPDCAIFOKMIEBLHHEJID);
+                        Point rightPoint = new Point(AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(support.LeftPoint.X - fko(support) / 2d) + FPBNBMPMJIAJBNAKPNHEJAPICIAPJELMCJNA, BCFKGEGKIDEAEHDKJMMGHAILDJPBJFMHMMBJ.FCCDHFJLKDNOJHCONPDCAIFOKMIEBLHHEJID + BCFKGEGKIDEAEHDKJMMGHAILDJPBJFMHMMBJ.MPCLLFKLLKNAGBKIKBDOGJADIIOIIMOLOEAK);
+                        Line simpleLine = new Line(leftPoint, rightPoint);
+                        GIAJIKBPIIFJDPDKGDCPCEMOFKDCJLBCNECA(simpleLine, color, document, OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(59642), false);
+
+                        // This fixed-support hatching is diagonal. It runs from y = 0 at one X
+                        // down to y = -MPCLLFKLLKNAGBKIKBDOGJADIIOIIMOLOEAK at the X shifted by
+                        // half of support.Width.
+                        Line hatchingSingleLine = new Line(new Point(AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(support.LeftPoint.X - fko(support) / 2d) + FPBNBMPMJIAJBNAKPNHEJAPICIAPJELMCJNA, 0d), new Point(AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(fkn(support).X - support.Width / 2d) + FPBNBMPMJIAJBNAKPNHEJAPICIAPJELMCJNA, 0d - BCFKGEGKIDEAEHDKJMMGHAILDJPBJFMHMMBJ.MPCLLFKLLKNAGBKIKBDOGJADIIOIIMOLOEAK));
+                        GIAJIKBPIIFJDPDKGDCPCEMOFKDCJLBCNECA(hatchingSingleLine, color, document, OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(59654), false);
+                    }
+                    if (supportId < Supports.Count - 1)
+                    {
+                        Point leftPoint = new Point(AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(fkn(support).X + fko(support) / 2d) + FPBNBMPMJIAJBNAKPNHEJAPICIAPJELMCJNA, BCFKGEGKIDEAEHDKJMMGHAILDJPBJFMHMMBJ.FCCDHFJLKDNOJHCONPDCAIFOKMIEBLHHEJID);
+                        Point rightPoint = new Point(AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(fkn(support).X + fko(support) / 2d) + FPBNBMPMJIAJBNAKPNHEJAPICIAPJELMCJNA, BCFKGEGKIDEAEHDKJMMGHAILDJPBJFMHMMBJ.FCCDHFJLKDNOJHCONPDCAIFOKMIEBLHHEJID + BCFKGEGKIDEAEHDKJMMGHAILDJPBJFMHMMBJ.MPCLLFKLLKNAGBKIKBDOGJADIIOIIMOLOEAK);
+                        Line simpleLine = new Line(leftPoint, rightPoint);
+                        GIAJIKBPIIFJDPDKGDCPCEMOFKDCJLBCNECA(simpleLine, color, document, OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(59666), false);
+
+                        // leftPoint and rightPoint are reused for a second, diagonal hatching
+                        // segment on the right side. It runs from y = 0 down to the negative
+                        // offset.
+                        leftPoint = new Point(AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(fkn(support).X + fko(support) / 2d) + FPBNBMPMJIAJBNAKPNHEJAPICIAPJELMCJNA, 0d);
+                        // This X is converted with Units.ValueToCenti directly, whereas the other
+                        // points go through AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL.
+                        rightPoint = new Point(BraveRex.Converters.Units.ValueToCenti(support.LeftPoint.X + support.Width / 2d) + FPBNBMPMJIAJBNAKPNHEJAPICIAPJELMCJNA, 0d - BCFKGEGKIDEAEHDKJMMGHAILDJPBJFMHMMBJ.MPCLLFKLLKNAGBKIKBDOGJADIIOIIMOLOEAK);
+                        simpleLine = new Line(leftPoint, rightPoint);
+                        GIAJIKBPIIFJDPDKGDCPCEMOFKDCJLBCNECA(simpleLine, color, document, OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(59678), false);
+                    }
+
+                    // The fixed-support centre line has the same span and pen as the pinned one.
+                    // Only its layer id differs.
+                    Line simpleSingleHatchingLine = new Line();
+                    AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(simpleSingleHatchingLine, new Point(AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(fkn(support).X) + FPBNBMPMJIAJBNAKPNHEJAPICIAPJELMCJNA, BCFKGEGKIDEAEHDKJMMGHAILDJPBJFMHMMBJ.FCCDHFJLKDNOJHCONPDCAIFOKMIEBLHHEJID + BCFKGEGKIDEAEHDKJMMGHAILDJPBJFMHMMBJ.MPCLLFKLLKNAGBKIKBDOGJADIIOIIMOLOEAK));
+                    simpleSingleHatchingLine.EndPoint = new Point(AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(fkn(support).X) + FPBNBMPMJIAJBNAKPNHEJAPICIAPJELMCJNA, -BCFKGEGKIDEAEHDKJMMGHAILDJPBJFMHMMBJ.MPCLLFKLLKNAGBKIKBDOGJADIIOIIMOLOEAK);
+                    GIAJIKBPIIFJDPDKGDCPCEMOFKDCJLBCNECA(simpleSingleHatchingLine, BKMNHPGJDBFNOCBGJEAMHNLPMPAICNFJCFFA, document, OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(59690), false);
+                    supportId++;
+                }
+            }
+        }
+
+        private void DrawEdgeLinesToDxf(DxfDocument document)
+        {
+            // Unlike the support export, this runs only when the check succeeds. Otherwise no edge
+            // lines are written.
+            if (OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.MNGAFBCPJCAPDECEPLLFCJPMPMMLGGEELMCL(2616))
+            {
+                double height = BCFKGEGKIDEAEHDKJMMGHAILDJPBJFMHMMBJ.FCCDHFJLKDNOJHCONPDCAIFOKMIEBLHHEJID;
+                double width = BCFKGEGKIDEAEHDKJMMGHAILDJPBJFMHMMBJ.DCLNEHDPENJNKHGJABGBBIABLPOINDMJAOFL;
+                double x = fjo(FHAONICCBBBJHOCGOLCKEGBMMKAHDBHPLGOC).X;
+                double y = 0d;
+
+                // The bottom edge lies on y = 0 and the top edge on y = height. Both start at the
+                // container's X and extend by width. For example, x = 5 and width = 300 give a
+                // line from 5 to 305.
+                var geometry = new Line(new Point(x, y), new Point(width + x, y));
+                var topGeometry = new Line(new Point(x, height), new Point(width + x, height));
+                // The edge lines always use a white pen, whatever the support pen colour is.
+                Pen color = new Pen(Brushes.White, fkl(this));
+
+                GIAJIKBPIIFJDPDKGDCPCEMOFKDCJLBCNECA(geometry, color, document, OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(59704), false);
+                GIAJIKBPIIFJDPDKGDCPCEMOFKDCJLBCNECA(topGeometry, color, document, OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(59716), false);
+            }
+        }
+
+        /// <summary>
+        /// Every drawing of every part goes to the single layer given. use8191 is passed through
+        /// unchanged to each call.
+        /// </summary>
+        private void AddContainerToDxf(ShapePartContainer<GeometryShapePart> container, DxfDocument document, String layerName,
+            bool use8191 = false)
+        {
+            // An empty container, or parts without drawings, adds nothing to the document.
+            foreach (GeometryShapePart part in container)
+            {
+                foreach (GeometryDrawing drawing in part.Drawings)
+                {
+                    // Each drawing keeps its own Pen, so stroke settings come from the part, not
+                    // from this method.
+                    GIAJIKBPIIFJDPDKGDCPCEMOFKDCJLBCNECA(drawing.Geometry, drawing.Pen, document, layerName, use8191);
+                }
+            }
+        }
+    }
+}

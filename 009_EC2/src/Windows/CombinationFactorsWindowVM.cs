@@ -1,0 +1,74 @@
+using System.Windows;
+using System.Windows.Documents;
+using EC2.Data;
+using System.ComponentModel;
+using BraveRex.Kombinator.Tables;
+
+namespace EC2.Windows
+{
+    /// <summary>
+    /// View model for the combination coefficients dialog: TableType selects which coefficient
+    /// table of the general data is shown.
+    /// </summary>
+    public class CombinationFactorsWindowVM : INotifyPropertyChanged
+    {
+        private CoefficientsTableType _tableType;
+        public CoefficientsTableType TableType
+        {
+            get { return _tableType; }
+            set
+            {
+                // There is no equality check, so assigning the same value still raises both
+                // notifications.
+                _tableType = value;
+                OnPropertyChanged("TableType");
+                // Table has no setter and is derived from TableType, so its change must be raised
+                // here or bindings to Table keep the old table.
+                OnPropertyChanged("Table");
+            }
+        }
+
+        private GeneralData _principalData;
+
+        public CoefficientsTable Table
+        {
+            get
+            {
+                // Only ULS and SLS cases are mapped; any other table type gives null. If
+                // _principalData was never assigned, a mapped type throws on access.
+                switch (TableType)
+                {
+                    //ULS
+                    case (CoefficientsTableType.ULS_Concrete_Eurocode2_PersistentOrTransient):
+                        return _principalData.ULSConcreteEurocode2PersistentOrTransient;
+                    case (CoefficientsTableType.ULS_Concrete_Eurocode2_Accidental):
+                        return _principalData.ULSConcreteEurocode2Accidental;
+                    case (CoefficientsTableType.ULS_Concrete_Eurocode2_SeismicLoading):
+                        return _principalData.ULSConcreteEurocode2SeismicLoading;
+
+                    //SLS
+                    case (CoefficientsTableType.SLS_Crackingconcrete_Eurocode2_QuasiPermanent):
+                        return _principalData.SLSCrackingConcreteEurocode2QuasiPermanent;
+
+                    case (CoefficientsTableType.SLS_Deflection_Concrete_Eurocode2_Characteristic):
+                        return _principalData.SLSDeflectionConcreteEurocode2Characteristic;
+                    case (CoefficientsTableType.SLS_Deflection_Concrete_Eurocode2_Frequent):
+                        return _principalData.SLSDeflectionConcreteEurocode2Frequent;
+                    case (CoefficientsTableType.SLS_Deflection_Concrete_Eurocode2_QuasiPermanent):
+                        return _principalData.SLSDeflectionConcreteEurocode2QuasiPermanent;
+
+                    default:
+                        return null;
+                }
+            }
+        }
+
+        protected void OnPropertyChanged(string propertyName)
+        {
+            // Without a subscriber the event is null, so it is checked before raising.
+            if (PropertyChanged != null) PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
+        }
+
+        public event PropertyChangedEventHandler PropertyChanged;
+    }
+}

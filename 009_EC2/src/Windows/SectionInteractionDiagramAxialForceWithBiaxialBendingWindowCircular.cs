@@ -1,0 +1,11 @@
+using System.Windows;
+
+namespace EC2.Windows
+{
+    /// <summary>
+    /// Logique d'interaction pour SectionInteractionDiagramAxialForceWithBiaxialBendingWindowCircular.xaml
+    /// </summary>
+    public partial class SectionInteractionDiagramAxialForceWithBiaxialBendingWindowCircular : Window
+    {
+    }
+}

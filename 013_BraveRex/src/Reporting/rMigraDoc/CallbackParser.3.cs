@@ -1,0 +1,6 @@
+namespace BraveRex.Reporting.rMigraDoc
+{
+    public partial class CallbackParser
+    {
+    }
+}

@@ -1,0 +1,121 @@
+using MigraDoc.DocumentObjectModel;
+using MigraDoc.DocumentObjectModel.Tables;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace BraveRex.Reporting.rMigraDoc
+{
+    public partial class ReportFactory : Reporting.ReportFactory, IEnumerable<StringReplacer>
+    {
+        Reporter reporter;
+        CallbackParser.eGenerate eGenerateMode;
+        public override void GeneratePDF(string path)
+        {
+            PathToPDF = path;
+            MigraDoc.DocumentObjectModel.Section currentSection = null;
+            Document doc = null;
+            double contentWidth=0; 
+            Table noTable=null;
+
+            eGenerateMode = CallbackParser.eGenerate.egPDF;
+            SetAllReplacersMode(!CalcNotePage.Value);
+
+            // Each call builds a fresh reporter, so any earlier one is disposed first.
+            if (reporter != null)
+            {
+                reporter.Dispose();
+                reporter = null;
+            }
+            reporter = new Reporter();
+            reporter.Code = GenerateRandomString(32);
+            reporter.Font = new Font("Consolas", 16);
+            PrepareReporter();
+            reporter.Process();
+            doc = reporter.Document;
+
+            if (doc != null)
+            {
+                // Usable width in points that the header and footer tables are fitted to. For
+                // example, 595 − 72 − 72 = 451.
+                contentWidth = (float)doc.DefaultPageSetup.PageWidth.Point - (float)doc.DefaultPageSetup.LeftMargin.Point - (float)doc.DefaultPageSetup.RightMargin.Point;
+                currentSection = (MigraDoc.DocumentObjectModel.Section)doc.AddSection(); //Создаем новую секцию
+            }
+
+            // With no document there is no section, so the header, closing text and footer are all
+            // skipped.
+            if (currentSection != null && reporter.Header != null)
+            {
+                noTable = ParseHTML(reporter.Header, contentWidth, false);
+                if (noTable != null)
+                {
+                    if (reporter.HeaderOnEachPage)
+                    {
+                        System.Windows.Point headerSize = MeasureTable(currentSection, noTable);
+                        // Grow the top margin by the measured header height so body text starts
+                        // below the repeated header. For example, a 40 pt header with a 72 pt
+                        // default margin gives 112 pt.
+                        currentSection.PageSetup.TopMargin = headerSize.Y + doc.DefaultPageSetup.TopMargin.Point;
+                        HeaderFooter header = currentSection.Headers.Primary;
+                        header.Add(noTable);
+                    }
+                    else
+                    {
+                        currentSection.Add(noTable);
+                    }
+                }
+            }
+
+            foreach (StringReplacer sr in mReplacers)
+            {
+                // curReplacer holds the replacer being processed and is cleared after the loop.
+                curReplacer = sr;
+
+                if (!string.IsNullOrEmpty(sr.PathToTemplate))
+                {
+                    ParseHTML(sr.Document, sr.PathToTemplate);
+                }
+                else
+                {
+                    SetTemplateAbsPath(sr.PathToTemplateFull);
+                }
+            }
+            curReplacer = null;
+
+            // The closing paragraph is added only for runs with fewer than three replacers.
+            if (currentSection != null && mReplacers.Count() < 3)
+            {
+                Paragraph paragraph = currentSection.AddParagraph();
+                Font font = new Font(mDefaultFontFamily, 12);
+                paragraph.AddFormattedText(mFooter, font);
+            }
+
+            // The footer is handled after the body content, so a non-repeated footer lands at the
+            // end of the text.
+            if (currentSection != null && reporter.Footer != null)
+            {
+                noTable = ParseHTML(reporter.Footer, contentWidth, false);
+                if (noTable != null)
+                {
+                    if (reporter.FooterOnEachPage)
+                    {
+                        System.Windows.Point footerSize = MeasureTable(currentSection, noTable);
+                        // Grow the bottom margin by the footer height for the same reason. It is
+                        // measured from the default margin, not the section's current one.
+                        currentSection.PageSetup.BottomMargin = footerSize.Y + doc.DefaultPageSetup.BottomMargin.Point;
+                        HeaderFooter footer = currentSection.Footers.Primary;
+                        footer.Add(noTable);
+                    }
+                    else
+                    {
+                        Paragraph paragraph = currentSection.AddParagraph();
+                        Font font = new Font(mDefaultFontFamily, 12);//Стиль создаваемого текста
+                        paragraph.AddFormattedText(mHeader, font);
+                        currentSection.Add(noTable);
+                    }
+                }
+            }
+
+            reporter.SavePDF(path);
+        }
+    }
+}

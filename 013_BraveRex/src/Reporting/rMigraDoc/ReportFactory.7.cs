@@ -1,0 +1,135 @@
+using System;
+using BraveRex.Common;
+using BraveRex.Reporting;
+using MigraDoc.RtfRendering;
+using System.Windows.Documents;
+using BraveRex.Reporting.wpfParser;
+using System.Windows;
+
+namespace BraveRex.Reporting.rMigraDoc
+{
+	/// <summary>
+	/// Основа для построения отчетов в системе BraveRex2
+	/// </summary>
+	public partial class ReportFactory : BraveRex.Reporting.ReportFactory, System.Collections.Generic.IEnumerable<StringReplacer>, System.Collections.IEnumerable
+	{
+		#region Protected Methods
+
+		/// <summary>
+		/// Parses the HTML report template at path into the document builder; imageNames stays null
+		/// when path is null or parsing throws.
+		/// </summary>
+		protected void ParseHTML(string path, string iniPath, out System.Collections.Generic.List<string> imageNames)
+		{
+			imageNames = null;
+			if (path == null)
+				return;
+
+			string fileHtml = path;
+			string fileIni = iniPath;
+
+			CallbackParser parser = new CallbackParser(this, mReporter, curReplacer, mGenerate);
+			// Only a backslash after the first character sets BasePath; a bare file name leaves
+			// the parser's base path unset.
+			int pos = fileHtml.LastIndexOf('\\');
+			if (pos > 0)
+				parser.BasePath = fileHtml.Substring(0, pos);
+
+			if (mGenerate == CallbackParser.eGenerate.egRTFPreview)
+				parser.PreviewReporter = mPreviewReporter;
+
+			ReportLocalizator localizator = new ReportLocalizator(fileHtml, fileIni);
+			HTMLParser HTMLparser;
+			// A loaded translation replaces the template file as the parser's source.
+			if (localizator.Load())
+				HTMLparser = new HTMLParser(parser.ComeElement2, curReplacer, localizator);
+			else
+				HTMLparser = new HTMLParser(fileHtml, parser.ComeElement2, curReplacer);
+
+			isArialInitialized = InitializeSystemFont("Arial");
+			try
+			{
+				HTMLparser.Parse();
+				imageNames = parser.Images;
+				// The replacer is cleared only after a successful parse; on an exception its
+				// values stay in place.
+				curReplacer.Clear();
+			}
+			catch (Exception ex)
+			{
+				// Parse errors are shown to the user instead of being rethrown, so callers must
+				// handle a null imageNames.
+				string message = Workspace.GetLanguage(LG.BraveRexLangPackLoadErrorExceptionMessage) + Environment.NewLine + ex.Message;
+				MessageBox.Show(message, AppType.BraveRexFullName, MessageBoxButton.OK);
+			}
+		}
+
+		#endregion
+
+		// языконезависимый метод получения шрифта
+		public MigraDoc.DocumentObjectModel.Font GetFont(float size, int style)
+		{
+			return GetFont(size, style, "Arial");
+		}
+
+		// языконезависимый метод получения шрифта
+		public MigraDoc.DocumentObjectModel.Font GetFont(float size, int style, string fontName)
+		{
+			MigraDoc.DocumentObjectModel.Font font;
+			FontsCash fontCash;
+			// Fonts are cached per font name, then per size and style, so repeated requests return
+			// the same Font instance.
+			if (!FontsCashes.TryGetValue(fontName, out fontCash))
+			{
+				fontCash = new FontsCash();
+				FontsCashes[fontName] = fontCash;
+			}
+
+			font = fontCash.GetFont(size, style);
+			if (font != null)
+				return font;
+
+			font = new MigraDoc.DocumentObjectModel.Font(fontName, size);
+			if (ReportFactory.FontStyle.IsBold(style))
+				font.Bold = true;
+			if (ReportFactory.FontStyle.IsItalic(style))
+				font.Italic = true;
+			if (ReportFactory.FontStyle.IsUnderline(style))
+				font.Underline = MigraDoc.DocumentObjectModel.Underline.Single;
+			if (ReportFactory.FontStyle.IsSubscript(style))
+				font.Subscript = true;
+			if (ReportFactory.FontStyle.IsSuperscript(style))
+				font.Superscript = true;
+
+			fontCash.AddFont(size, style, font);
+			return font;
+		}
+
+		/// <summary>
+		/// Always reports success, so isArialInitialized is always true.
+		/// </summary>
+		protected override bool InitializeSystemFont(string fontFileName)
+		{
+			return true;
+		}
+
+		public override void CalcNotePageOnLoad()
+		{
+		}
+
+		/// <summary>
+		/// Generate preview document.
+		/// </summary>
+		public override void GeneratePreviewPage(StringReplacer replacer)
+		{
+			mPreviewReplacer = replacer;
+			if (mPreviewReplacer == null)
+				return;
+
+			// The preview-mode flag is reset only if GeneratePreview returns normally.
+			mIsPreviewPageMode = true;
+			GeneratePreview();
+			mIsPreviewPageMode = false;
+		}
+	}
+}
