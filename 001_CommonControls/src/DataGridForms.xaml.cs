@@ -52,6 +52,13 @@ namespace CommonControls
             formHost.Child = innerDataGrid;
         }
 
+        /// <summary>
+        /// Start-up hook of the control; it has nothing to prepare.
+        /// </summary>
+        static void PrepareComponent(DataGridForms control)
+        {
+        }
+
         protected void grid_KeyUp(object sender, System.Windows.Forms.KeyEventArgs e)
         {
             if (this.innerDataGrid.CurrentRow != null)

@@ -43,5 +43,12 @@ public partial class PropertyGridForms : UserControl
 		// already hidden when it first shows.
 		propertyHost.Child = propertyGrid;
 	}
+
+	/// <summary>
+	/// Start-up hook of the control; it has nothing to prepare.
+	/// </summary>
+	static void RegisterControl(PropertyGridForms control)
+	{
+	}
 }
 }

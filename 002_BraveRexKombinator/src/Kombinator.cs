@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using BraveRex.Kombinator.Interfaces;
+using LoadCaseHelper = BraveRex.Kombinator.Controls.ILoadCaseEx;
 
 namespace BraveRex.Kombinator
 {
@@ -21,6 +22,7 @@ namespace BraveRex.Kombinator
         private HashSet<string> combinationKeys;
         private List<ICombination> combinations;
         private byte[][] simultaneityTable;
+        private bool simultaneous;
 
         public bool IsMainVariableMandatory
         {
@@ -39,6 +41,17 @@ namespace BraveRex.Kombinator
             get => simultaneityTable;
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             set => simultaneityTable = value;
+        }
+
+        /// <summary>
+        /// Switches on the simultaneity table: only then are pairs that it excludes dropped.
+        /// </summary>
+        public bool Simultaneous
+        {
+            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+            get => simultaneous;
+            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+            set => simultaneous = value;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -143,10 +156,11 @@ namespace BraveRex.Kombinator
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void CombinateTable(ICoefficientsTable table, List<ILoadCase> loadCases)
         {
-            // With useMainCoefficient false, every variable case gets its accompanying
-            // coefficient.
+            // The base pass adds the permanent-only combinations.
             GenerateCombinations(table, loadCases, true, LoadCaseNature.DeadLoad, false);
 
+            // With useMainCoefficient false, every variable case gets its accompanying
+            // coefficient.
             if (!IsMainVariableMandatory)
             {
                 GenerateCombinations(table, loadCases, false, LoadCaseNature.DeadLoad, false);
@@ -164,10 +178,10 @@ namespace BraveRex.Kombinator
         }
 
         /// <summary>
-        /// For every permanent sign pattern this adds the permanent-only combination, then one
-        /// variant for each variable sign pattern. For example, 2 permanent and 3 variable cases
-        /// give 4 permanent-only combinations plus 4 × 8 = 32 variants, before duplicates are
-        /// dropped.
+        /// For every permanent sign pattern the base pass adds the permanent-only combination, and
+        /// the other passes add one variant for each variable sign pattern. For example, 2
+        /// permanent and 3 variable cases give 4 permanent-only combinations, and 4 × 8 = 32
+        /// variants per further pass, before duplicates are dropped.
         /// </summary>
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void GenerateCombinations(ICoefficientsTable table, List<ILoadCase> loadCases, bool isBasePass, LoadCaseNature mainNature, bool useMainCoefficient = true)
@@ -203,7 +217,11 @@ namespace BraveRex.Kombinator
                     combination.FinalFactors[index] = factor;
                 }
 
-                AddCombination(combination);
+                if (isBasePass)
+                {
+                    AddCombination(combination);
+                    continue;
+                }
 
                 for (var k = 0; k < variableVariants; k++)
                 {
@@ -249,8 +267,8 @@ namespace BraveRex.Kombinator
                     }
 
                     // When the flag is set, a variant is kept only if a main coefficient was
-                    // applied and gave a nonzero factor. The permanent-only combinations are still
-                    // added either way.
+                    // applied and gave a nonzero factor. The base pass still adds the permanent-only
+                    // combinations either way.
                     if (!IsMainVariableMandatory || (IsMainVariableMandatory && hasMainVariable))
                     {
                         AddCombination(variant);
@@ -270,7 +288,7 @@ namespace BraveRex.Kombinator
                 return;
             }
 
-            if (simultaneityTable != null)
+            if (simultaneous && simultaneityTable != null)
             {
                 // Row and column i refer to positions in the full load case list. FinalFactors
                 // must have at least as many entries as the table has rows. Only entries with j >

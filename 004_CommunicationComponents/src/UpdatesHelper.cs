@@ -14,7 +14,10 @@ namespace CommunicationComponents
 {
     public class UpdatesHelper
     {
-        private static WPFHost<ContactControl> hostForm;
+        /// <summary>
+        /// Typed as the Form it is, so that the update check also loads where WPF is absent.
+        /// </summary>
+        private static Form hostForm;
 
         public static void ShowUpdatesControl(IWin32Window owner, ICommonAppSettings settings)
         {
@@ -38,10 +41,11 @@ namespace CommunicationComponents
 
             ContactControl control = new ContactControl(settings);
             ContactControl.GetAddressDelegate addressDelegate = null;
-            hostForm = new WPFHost<ContactControl>(control, Properties.Resources.UpdatesFormTitle, ico);
-            if (hostForm.HostedControl != null)
+            WPFHost<ContactControl> host = new WPFHost<ContactControl>(control, Properties.Resources.UpdatesFormTitle, ico);
+            hostForm = host;
+            if (host.HostedControl != null)
             {
-                ContactControl c = hostForm.HostedControl;
+                ContactControl c = host.HostedControl;
                 // The address is read from the settings each time the control asks, and is null
                 // when the settings are not communication settings.
                 if (addressDelegate == null) addressDelegate = delegate
@@ -80,10 +84,12 @@ namespace CommunicationComponents
                             ICommonCommunicationSettings communicationSettings = a as ICommonCommunicationSettings;
                             // UpdatesAddress is used as a format string: {0} receives the parsed
                             // version and {1} the current UI culture, then "/version.txt" is
-                            // appended.
-                            updaterversion = String.Format(communicationSettings.UpdatesAddress,
+                            // appended to its path, before the query.
+                            UriBuilder address = new UriBuilder(String.Format(communicationSettings.UpdatesAddress,
                                 CommonAppSettings.ParsedVersionString(communicationSettings.VersionInfo),
-                                CommunicationComponentsHelper.GetCurrentCultureUI().ToString()) + "/version.txt";
+                                CommunicationComponentsHelper.GetCurrentCultureUI().ToString()));
+                            address.Path = address.Path.TrimEnd('/') + "/version.txt";
+                            updaterversion = address.Uri.AbsoluteUri;
                         }
                     }
                     var request = System.Net.WebRequest.Create(updaterversion);
@@ -95,7 +101,7 @@ namespace CommunicationComponents
                     response.Close();
                     // Returns true only when the downloaded text equals this string exactly; a
                     // trailing newline or different casing in the file gives false.
-                    return result == Support.LicenseChecks.GetString(2412);
+                    return result == OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(2412);
                 }
                 catch
                 {

@@ -5,4 +5,6 @@ internal partial class ILLicenseModule {
     public ILLicenseModule() {
         Register(this);
     }
+
+    partial void Register(ILLicenseModule module);
 }

@@ -17,6 +17,17 @@ namespace BraveRex.ViewerDV2
         protected Pen gridPen;
         protected Pen axisPen;
 
+        public AxisGrid()
+        {
+            MaxSubTicks = 5;
+            axisGridDV = new DrawingVisual();
+            Children.Add(axisGridDV);
+            GridPen = new Pen(new SolidColorBrush(Color.FromRgb(225, 225, 225)), 1);
+            AxisPen = new Pen(Brushes.Gray, 1);
+            formattedTextY = new FormattedText("y", System.Globalization.CultureInfo.CurrentCulture, FlowDirection.LeftToRight, new Typeface("Helvetica"), 12, Brushes.Gray);
+            formattedTextZ = new FormattedText("z", System.Globalization.CultureInfo.CurrentCulture, FlowDirection.LeftToRight, new Typeface("Helvetica"), 12, Brushes.Gray);
+        }
+
         // Public properties
         public Pen GridPen
         {

@@ -14,6 +14,16 @@ namespace BraveRex.ViewerDV2 {
     public class Ruler : DrawingVisualsHost {
         public enum Position { Left, Right, Top, Bottom }
 
+        public Ruler() {
+            TickSubLength = 3;
+            TickMainLength = 6;
+            TextMargin = 1;
+            MaxSubTicks = 5;
+            rulerDV = new DrawingVisual();
+            Children.Add(rulerDV);
+            Pen = new Pen(Brushes.Black, 1);
+        }
+
         public IValueConverter ValueConverter {
             get => valueConverter;
             set => valueConverter = value;

@@ -6,11 +6,13 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;
 using System.Windows.Input;
+using System.Windows.Markup;
 using System.Windows.Media;
 using BraveRex.ViewerDV2.Base.Host;
 
 
 namespace BraveRex.ViewerDV2 {
+	[ContentProperty("Layers")]
 	public partial class ViewerDV2 : UserControl, INotifyPropertyChanged {
 		public const string Version = "v0.95 Emily";
 
@@ -169,7 +171,7 @@ namespace BraveRex.ViewerDV2 {
 			protected set { fps = value; OnPropertyChanged("FPS"); }
 		}
 
-		protected IValueConverter valueConverter = new ValueConverters.RulerValueConverter();
+		protected IValueConverter valueConverter = new Converters.DoubleToStringConverter();
 
 		protected List<Base.Host.Layer> layers = new List<Base.Host.Layer>();
 		public List<Base.Host.Layer> Layers {
@@ -201,6 +203,7 @@ namespace BraveRex.ViewerDV2 {
 			RulerRight.DataContext = this;
 			RulerTop.DataContext = this;
 			SettingsPanel.DataContext = this;
+			ValueConverter = valueConverter;
 		}
 
 		private void ViewerDV2_KeyDown(object sender, KeyEventArgs e) {
@@ -567,7 +570,7 @@ namespace BraveRex.ViewerDV2 {
 
 			if (_elapsedMilliseconds > 100) {
 				foreach (var layer in Layers) {
-					var animatedLayer = layer as LayerAnimated;
+					var animatedLayer = layer as Interfaces.IRefreshable;
 					if (animatedLayer != null)
 						animatedLayer.Render(_elapsedMilliseconds);
 				}

@@ -185,7 +185,7 @@ namespace BraveRex.Controls
                             // Only dimensionable providers expose hit-testable geometries; others
                             // are passed over.
                             ShapePartContainer<GeometryShapePart> container = returningProvider.GetHitTestableGeometries();
-                            foreach (DrawingVisual v in ((ContainerVisual)container.GetVisualContainer()).Children)
+                            foreach (DrawingVisual v in ((ContainerVisual)container.Container).Children)
                             {
                                 // Clicked geometry is found by identity among the container's
                                 // drawing visuals, then the matching part supplies the name
@@ -231,7 +231,7 @@ namespace BraveRex.Controls
                                     // The geometry's index in the container is used as its
                                     // position among the container's visuals, so parts and visuals
                                     // must be kept in the same order.
-                                    DrawingVisual dv = ((VisualCollection)(((ContainerVisual)container.GetVisualContainer()).Children))[clickedIndex] as DrawingVisual;
+                                    DrawingVisual dv = ((VisualCollection)(((ContainerVisual)container.Container).Children))[clickedIndex] as DrawingVisual;
                                     OnClick(dv, clickedGeometry.Name);
                                 }
                             }
@@ -283,7 +283,7 @@ namespace BraveRex.Controls
                             // provider visited, not necessarily the one that owns the hovered
                             // part.
                             hoveredPen = dimensionableShapePartProvider.DimensionPen;
-                            foreach (DrawingVisual visual in ((ContainerVisual)geometries.GetVisualContainer()).Children)
+                            foreach (DrawingVisual visual in ((ContainerVisual)geometries.Container).Children)
                             {
                                 if (visual.Equals(result.VisualHit as DrawingVisual))
                                 {
@@ -301,7 +301,7 @@ namespace BraveRex.Controls
                                     EndInit();
                                     // Labels are expected at the same index as their geometries,
                                     // each wrapped in a Decorator whose child is the TextBlock.
-                                    Decorator labelDecorator = ((ContainerVisual)labels.GetVisualContainer()).Children[geometryIndex] as Decorator;
+                                    Decorator labelDecorator = ((ContainerVisual)labels.Container).Children[geometryIndex] as Decorator;
                                     hoveredLabel = labelDecorator.Child as TextBlock;
                                     // The label's current foreground is cloned before it is
                                     // replaced, so ClearHover can restore the colour it had before
@@ -337,7 +337,7 @@ namespace BraveRex.Controls
                                     hoveredLabel.Foreground = hoverBrush;
                                     EndInit();
                                     int geometryIndex = geometries.IndexOf(geometry);
-                                    DrawingVisual dv = ((VisualCollection)(((ContainerVisual)geometries.GetVisualContainer()).Children))[geometryIndex] as DrawingVisual;
+                                    DrawingVisual dv = ((VisualCollection)(((ContainerVisual)geometries.Container).Children))[geometryIndex] as DrawingVisual;
                                     hoveredGeometry = dv;
                                     BeginInit();
                                     foreach (GeometryDrawing drawing in hoveredGeometry.Drawing.Children.OfType<GeometryDrawing>())

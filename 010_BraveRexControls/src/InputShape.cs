@@ -1021,7 +1021,7 @@ namespace BraveRex.Controls
         protected static void AddShapePart(IGrouping<string, Geometry> part, Pen pen, Brush brush, ShapePartContainer<GeometryShapePart> geometryParts)
         {
             string name = part.Key;//Actual name of the shape part
-            GeometryShapePart shapePart = new GeometryShapePart(part);//Create new shape part
+            GeometryShapePart shapePart = new GeometryShapePart(name, part);//Create new shape part
             // Only parts with a non-empty name get a brush and a pen here, and each is a clone.
             // Changing one part's brush or pen therefore leaves other parts and the passed-in
             // instances unchanged. A part whose name is null or empty gets neither from this
@@ -1054,7 +1054,7 @@ namespace BraveRex.Controls
         protected static void InsertShapePart(int index, IGrouping<string, Geometry> part, Pen pen, Brush brush, ShapePartContainer<GeometryShapePart> geometryParts)
         {
             string name = part.Key;//Actual name of the shape part
-            GeometryShapePart shapePart = new GeometryShapePart(part);//Create new shape part
+            GeometryShapePart shapePart = new GeometryShapePart(name, part);//Create new shape part
             // Same naming rule as AddShapePart: only named parts get their own cloned brush and
             // pen.
             bool nameIsNullOrEmpty = string.IsNullOrEmpty(name);

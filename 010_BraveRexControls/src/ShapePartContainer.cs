@@ -37,6 +37,18 @@ namespace BraveRex.Controls
         private readonly Dictionary<Visual, T> _visualDict;
 
 
+        /// <summary>
+        /// Creates an empty container whose visual holds the parts' visuals.
+        /// </summary>
+        public ShapePartContainer()
+        {
+            _container = new ContainerVisual();
+            _visuals = _container.Children;
+            _list = new List<T>();
+            _nameDict = new Dictionary<string, T>();
+            _visualDict = new Dictionary<Visual, T>();
+        }
+
         #region IShapePartContainer<T> 成员
         /// <summary>
         /// 图形部分组合的可视元素.

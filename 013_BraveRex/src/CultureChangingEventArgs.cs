@@ -10,10 +10,6 @@ namespace BraveRex
     /// </summary>
     public class CultureChangingEventArgs : EventArgs
     {
-        /// <summary>
-        /// No constructor assigns these fields here, so they keep their defaults unless set
-        /// elsewhere.
-        /// </summary>
         private CultureInfo PreviousCulture_Backing;
 
         private CultureInfo NextCulture_Backing;
@@ -21,6 +17,13 @@ namespace BraveRex
         private CultureType CultureType_Backing;
 
         private bool SkipChanges_Backing;
+
+        public CultureChangingEventArgs(CultureInfo previousCulture, CultureInfo nextCulture, CultureType cultureType)
+        {
+            this.PreviousCulture_Backing = previousCulture;
+            this.NextCulture_Backing = nextCulture;
+            this.CultureType_Backing = cultureType;
+        }
 
         public CultureInfo PreviousCulture
         {

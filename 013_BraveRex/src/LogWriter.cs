@@ -11,6 +11,11 @@ namespace BraveRex
         static readonly string FILE_NAME = null;
         static UnicodeEncoding Encoder;
 
+        /// <summary>
+        /// Whether Write and WriteLine append to the log file; off until the application turns it on.
+        /// </summary>
+        public static bool LogIsOn { get; set; }
+
         static LogWriter()
         {
 

@@ -75,7 +75,7 @@ namespace CommonControls.CollectionHelpers
 
             // Only Remove unhooks old items; Replace and Reset leave handlers on the items they
             // drop, and Reset carries no item lists to unhook.
-            if (args.Action == GardaRix.Remove)
+            if (args.Action == NotifyCollectionChangedAction.Remove)
             {
                 // Unsubscribe from property changed event in old items
                 ManagePropertyChangedHandlers(args.OldItems, subscribe: false);

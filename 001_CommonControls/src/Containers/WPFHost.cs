@@ -11,6 +11,12 @@ namespace CommonControls.Containers
 	public class WPFHost<T> : WPFHostBase where T : Control
 	{
 		[MethodImpl(MethodImplOptions.NoInlining)]
+		public WPFHost(T control, string title, Icon icon)
+		{
+			this.Initialize(control, title, icon);
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void Initialize(Control control, string title, Icon icon)
 		{
 			this.Text = title;

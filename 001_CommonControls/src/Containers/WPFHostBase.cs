@@ -29,6 +29,13 @@ namespace CommonControls.Containers
 		}
 
 		/// <summary>
+		/// Start-up hook of the hosting window; it has nothing to prepare.
+		/// </summary>
+		static void InitializeHost(Form host)
+		{
+		}
+
+		/// <summary>
 		/// Returning true lets the window appear without taking focus from the window that is
 		/// active.
 		/// </summary>

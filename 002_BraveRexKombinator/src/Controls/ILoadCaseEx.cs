@@ -12,9 +12,9 @@ namespace BraveRex.Kombinator.Controls
         /// </summary>
         public static bool IsPermanent(this ILoadCase loadCase)
         {
-            // Permanent, Prestress, SoilPressures and Accidental count as permanent, and every
+            // DeadLoad, Prestress, SoilPressures and Accidental count as permanent, and every
             // other nature does not. A null load case throws here.
-            if ( loadCase.CaseNature == LoadCaseNature.Permanent)
+            if ( loadCase.CaseNature == LoadCaseNature.DeadLoad)
             {
                 return true;
             }

@@ -104,16 +104,16 @@ namespace BraveRex.Kombinator.Controls
             switch (e.Action) {
                 // Only additions apply the wind defaults to the new cases; the other actions just
                 // resize the table.
-                case GardaRix.Add:
+                case NotifyCollectionChangedAction.Add:
                     AddItems(oldValues, newValues, true);
                     break;
-                case GardaRix.Remove:
-                case GardaRix.Reset:
-                case GardaRix.Replace:
+                case NotifyCollectionChangedAction.Remove:
+                case NotifyCollectionChangedAction.Reset:
+                case NotifyCollectionChangedAction.Replace:
                     AddItems(oldValues, newValues, false);
                     break;
                 // Moving items is not supported because table rows follow the order of the cases.
-                case GardaRix.Move:
+                case NotifyCollectionChangedAction.Move:
                     throw new NotSupportedException();
                 default:
                     break;
@@ -150,12 +150,12 @@ namespace BraveRex.Kombinator.Controls
         private void ItemsToAdd_PropertyChanged(object sender, PropertyChangedEventArgs e) {
             ILoadCase loadCase = sender as ILoadCase;
             switch (e.PropertyName) {
-                // A change to PROPERTY_NAME only refreshes visibility and check states; a change
-                // to IsEnabled also reapplies the wind defaults for that case.
-                case "PROPERTY_NAME":
+                // A change to CaseExType only refreshes visibility and check states; a change
+                // to CaseNature also reapplies the wind defaults for that case.
+                case "CaseExType":
                     UpdateCells();
                     break;
-                case "IsEnabled":
+                case "CaseNature":
                     RefreshGrid(loadCase);
                     UpdateCells();
                     break;
@@ -303,8 +303,7 @@ namespace BraveRex.Kombinator.Controls
                         TableCellVM cell = tableCells[row][column];
                         cell.CheckboxVisibility = Visibility.Visible;
                         cell.IsChecked = SimultaneityTable[row][column] != 0;
-                        cell.IsPermament = !LoadCasesAvailableInsimultaneityTable.IsExcluded(rowCase) &&
-                            !LoadCasesAvailableInsimultaneityTable.IsExcluded(columnCase);
+                        cell.IsPermament = !rowCase.IsPermanent() && !columnCase.IsPermanent();
 
                         // A pair that is not permanent is forced to checked, whatever the stored
                         // table holds.

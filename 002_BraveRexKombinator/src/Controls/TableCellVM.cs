@@ -33,7 +33,7 @@ namespace BraveRex.Kombinator.Controls
             set
             {
                 m_isPermament = value;
-                OnPropertyChanged("Enabled");
+                OnPropertyChanged("IsPermament");
             }
         }
 

@@ -32,19 +32,19 @@ namespace BraveRex.Kombinator.Tables
 			// assumes the members run from 0 to n-1 without gaps or duplicates.
 			this.Rows = new CoefficientsRow[names.Length];
 			// If two names share one value, GetValues yields that value twice, and the second
-			// SetRow replaces the first row.
+			// SetCoef replaces the first row.
 			foreach (LoadCaseNature value in Enum.GetValues(typeof(LoadCaseNature)))
 			{
 				// Each row starts with all four factors at 0, not NaN. An unassigned row therefore
 				// contributes nothing to a combination.
-				this.SetRow(value, 0d, 0d, 0d, 0d);
+				this.SetCoef(value, 0d, 0d, 0d, 0d);
 			}
 		}
 
 		/// <summary>
 		/// Assigns values to the specified row.
 		/// </summary>
-		[Ms(Mo.NoInlining)] internal void SetRow(LoadCaseNature x,
+		[Ms(Mo.NoInlining)] internal void SetCoef(LoadCaseNature x,
 			double d1, double d2, double d3, double d4) { this.Rows[(int)x] = new CoefficientsRow(x, d1, d2, d3, d4); }
 
 		#endregion

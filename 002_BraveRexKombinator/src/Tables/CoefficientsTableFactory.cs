@@ -1,5 +1,4 @@
 using System;
-using BraveRex.Kombinator.Configurations;
 using System.Runtime.CompilerServices;
 
 namespace BraveRex.Kombinator.Tables

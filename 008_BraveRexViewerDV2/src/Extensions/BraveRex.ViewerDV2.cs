@@ -89,7 +89,7 @@ namespace BraveRex.ViewerDV2.Extensions {
         public static double GetDeviceScale() {
             // Reads a non-public static property by reflection, so this depends on the WPF
             // internals at runtime.
-            var pi = typeof(PresentationSource).GetProperty("CompositionTarget", BindingFlags.Static | BindingFlags.NonPublic);
+            var pi = typeof(SystemParameters).GetProperty("Dpi", BindingFlags.Static | BindingFlags.NonPublic);
             var dpi = (int)pi.GetValue(null, null);
             // Turns device pixels into device-independent units, for example 96/144 = 0.667 at
             // 150%.

@@ -11,6 +11,13 @@ namespace BraveRex.ViewerDV2.Interfaces
         bool IsSelected { get; set; }
     }
 
+    /// <summary>
+    /// A section vertex: its position and selection live on the point itself.
+    /// </summary>
+    public interface ISelectablePoint : ISpatial, ISelectable
+    {
+    }
+
     public interface ISelectableValidatableRod : ISpatial, ISelectable, INotifyPropertyChanged, IValidatable
     {
         /// <summary>

@@ -7,7 +7,6 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Input;
 using System.Windows.Media;
-using BJHFKNHKKBFFMFEFDIFEGMCBOGBCNGOFEPPM;
 using BraveRex.ViewerDV2.Base.Host;
 using BraveRex.ViewerDV2.Base.Item;
 using BraveRex.ViewerDV2.Interfaces;
@@ -16,7 +15,7 @@ using BraveRex.ViewerDV2.Properties;
 
 namespace BraveRex.ViewerDV2.Layers
 {
-	public class RodLayer : LayerSelectable, LFIBNPHHKIKFDNOHBCOLJBLKHOENOGJHPFLB
+	public class RodLayer : LayerSelectable, IRefreshable
 	{
 		public static readonly DependencyProperty RodsProperty;
 
@@ -35,6 +34,19 @@ namespace BraveRex.ViewerDV2.Layers
 		private Dictionary<ISelectableValidatableRod, RodDV> rodDVs;
 
 		private ValidationDV validationDV;
+
+		public RodLayer()
+		{
+			this.backgroundDV = new BackgroundDV();
+			this.backgroundDV.Brush = Brushes.Transparent;
+			this.multiShapeDV = new MultiShapeDV();
+			this.rodDVs = new Dictionary<ISelectableValidatableRod, RodDV>();
+			this.validationDV = new ValidationDV();
+			this.CoverValidBorder = new Pen(Brushes.Green, 1);
+			this.CoverInvalidBorder = new Pen(Brushes.Red, 1);
+			this.multiShapeDV.Pen = this.CoverValidBorder;
+			this.Reload();
+		}
 
 		public event RodLayer.RodAddedEventHandler RodAdded;
 
@@ -95,11 +107,11 @@ namespace BraveRex.ViewerDV2.Layers
 			IEnumerable newItems = x.NewItems;
 			IEnumerable oldItems = x.OldItems;
 			// A Move keeps the same set of rods, so only the redraw is needed.
-			if (x.Action != GardaRix.Move)
+			if (x.Action != NotifyCollectionChangedAction.Move)
 			{
 				this.UpdateRods(oldItems, newItems);
 			}
-			base.Reload();
+			this.Reload();
 			base.Render();
 		}
 
@@ -255,7 +267,7 @@ namespace BraveRex.ViewerDV2.Layers
 		protected override void PointAddToolMouseMove(object sender, MouseEventArgs e, Point mousePositionInModel, Point snapedMousePositionInModel)
 		{
 			this.ignorePropertyChanged = true;
-			((ViewerDV2)this.Viewer).InfoText = Resources.RodsPointAddToolTip;
+			((ViewerDV2)this.Viewer).InfoText = Properties.Resources.RodsPointAddToolTip;
 			this.selectionDV.ShowCross = true;
 			this.selectionDV.CrossPosition = snapedMousePositionInModel;
 			this.selectionDV.Render();
@@ -298,7 +310,7 @@ namespace BraveRex.ViewerDV2.Layers
 					this.OnRodRemoved(((RodDV)layerItem).Rod);
 				}
 			}
-			base.Reload();
+			this.Reload();
 			base.Render();
 			this.ignorePropertyChanged = false;
 		}

@@ -14,7 +14,7 @@ using BraveRex.ViewerDV2.LayersItems;
 
 namespace BraveRex.ViewerDV2.Layers;
 
-public class SectionLayer : LayerSelectable, ILineHost
+public class SectionLayer : LayerSelectable, IRefreshable
 {
     public static readonly DependencyProperty VerticesProperty = DependencyProperty.Register(nameof(Vertices),
         typeof(IEnumerable<ISelectablePoint>), typeof(SectionLayer)
@@ -53,6 +53,21 @@ public class SectionLayer : LayerSelectable, ILineHost
     private Dictionary<ISelectablePoint, VertexDV> verticesCollection;
 
     private BarDV selectionItem;
+
+    public SectionLayer()
+    {
+        backgroundDV = new BackgroundDV();
+        backgroundDV.Brush = Brushes.Transparent;
+        lineDV = new ShapeDV();
+        lineDV.Pen = new Pen(Brushes.Black, 1);
+        SectionValidBackground = new SolidColorBrush(Color.FromRgb(210, 210, 210));
+        SectionInvalidBackground = new SolidColorBrush(Color.FromRgb(255, 180, 180));
+        lineDV.Brush = SectionValidBackground;
+        barsCollection = new Dictionary<ISelectablePoint, BarDV>();
+        barsCollectionByOffset = new Dictionary<ISelectablePoint, BarDV>();
+        verticesCollection = new Dictionary<ISelectablePoint, VertexDV>();
+        Reload();
+    }
 
     public event VertexAddedEventHandler VertexAdded;
 
@@ -135,7 +150,7 @@ public class SectionLayer : LayerSelectable, ILineHost
         IEnumerable newItems = x.NewItems;
         IEnumerable oldItems = x.OldItems;
         // A move keeps the same items, so only the bars, which depend on order, are rebuilt.
-        if (x.Action != GardaRix.Move)
+        if (x.Action != NotifyCollectionChangedAction.Move)
         {
             ProcessVerticesCollection(oldItems, newItems);
         }

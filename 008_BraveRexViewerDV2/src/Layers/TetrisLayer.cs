@@ -10,7 +10,7 @@ namespace BraveRex.ViewerDV2.Layers
     /// Board of MAX_X by MAX_Y cells, indexed [x, y]. Cell codes: 0 empty, 1 falling brick, 10..19
     /// settled colours, 20..26 row-clear fade.
     /// </summary>
-    public class TetrisLayer : LayerInteractive, ILayerRealTime
+    public class TetrisLayer : LayerInteractive, Interfaces.IRefreshable
     {
         private const int MAX_X = 13;
         private const int MAX_Y = 27;
@@ -31,6 +31,40 @@ namespace BraveRex.ViewerDV2.Layers
         private int _brickMode;
         private bool _rotate;
         private bool _MoveDown = false;
+
+        public TetrisLayer()
+        {
+            _playground = new byte[MAX_X, MAX_Y];
+            _drawingVisual = new DrawingVisual();
+            _random = new Random();
+            _bricks = new List<byte[,]>();
+            // The seven bricks as four rows of a 4x4 mask, top row first; each is stored with its
+            // four quarter turns, so a group of four holds one brick.
+            foreach (var shape in new[] { "0000111100000000", "0000011001100000", "0000111001000000", "0000011011000000", "0000110001100000", "0000111000100000", "0000111010000000" })
+            {
+                var brick = new byte[4, 4];
+                for (int i = 0; i < 16; i++)
+                    brick[i % 4, 3 - i / 4] = (byte)(shape[i] - '0');
+                for (int turn = 0; turn < 4; turn++)
+                {
+                    _bricks.Add(brick);
+                    var turned = new byte[4, 4];
+                    for (int x = 0; x < 4; x++)
+                        for (int y = 0; y < 4; y++)
+                            turned[y, 3 - x] = brick[x, y];
+                    brick = turned;
+                }
+            }
+            _brickX = 4;
+            _brickY = 23;
+            _brickMode = _random.Next(0, _bricks.Count);
+            Reload();
+        }
+
+        private static string Localize(int index)
+        {
+            return OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(index);
+        }
      
         public override void Reload()
         {
@@ -252,21 +286,21 @@ namespace BraveRex.ViewerDV2.Layers
                         }
                         // Y is offset by one cell so that row y fills the band between y·PIXEL and
                         // (y+1)·PIXEL.
-                        drawingContext.DrawRectangle(brush, null, new Rect(GetPixelX(x * PIXEL), GetPixelY(y * PIXEL + PIXEL), GetPixelLength(PIXEL), GetPixelLength(PIXEL)));
+                        drawingContext.DrawRectangle(brush, null, new Rect(GetWidth(x * PIXEL), GetHeight(y * PIXEL + PIXEL), GetScale(PIXEL), GetScale(PIXEL)));
                     }
                 }
                 // The right wall sits at 13 × 0.05 = 0.65. The pink line at 1.05 marks row 21 (21
                 // × 0.05), the game-over height.
-                drawingContext.DrawLine(new Pen(Brushes.Black, 1), GetPixel(new Point(0.65, 1.35)), GetPixel(new Point(0.65, 0)));
-                drawingContext.DrawLine(new Pen(Brushes.Pink, 1), GetPixel(new Point(0, 1.05)), GetPixel(new Point(0.65, 1.05)));
+                drawingContext.DrawLine(new Pen(Brushes.Black, 1), GetPoint(new Point(0.65, 1.35)), GetPoint(new Point(0.65, 0)));
+                drawingContext.DrawLine(new Pen(Brushes.Pink, 1), GetPoint(new Point(0, 1.05)), GetPoint(new Point(0.65, 1.05)));
                 if (_endOfGame)
                 {
                     var endText = new FormattedText(Localize(578), System.Globalization.CultureInfo.CurrentCulture, FlowDirection.LeftToRight, new Typeface(Localize(600)), 27, Brushes.Red);
-                    drawingContext.DrawText(endText, new Point(GetPixelX(0.325) - endText.Width / 2, GetPixelY(1.05) - endText.Height / 2));
+                    drawingContext.DrawText(endText, new Point(GetWidth(0.325) - endText.Width / 2, GetHeight(1.05) - endText.Height / 2));
                 }
                 var formattedText = new FormattedText(Localize(614) + _score, System.Globalization.CultureInfo.CurrentCulture, FlowDirection.LeftToRight, new Typeface(Localize(632)), 14, Brushes.Red);
                 // The score is centred in the area to the right of the board, at 0.65 + 0.325.
-                drawingContext.DrawText(formattedText, new Point(GetPixelX(0.65 + 0.325) - formattedText.Width / 2, GetPixelY(1.05) - formattedText.Height / 2));
+                drawingContext.DrawText(formattedText, new Point(GetWidth(0.65 + 0.325) - formattedText.Width / 2, GetHeight(1.05) - formattedText.Height / 2));
             }
         }
 

@@ -17,6 +17,14 @@ namespace BraveRex.ViewerDV2.Layers
             ZoneListProperty = DependencyProperty.Register(nameof(ZoneList), typeof(IEnumerable<IEnumerable<Point>>), typeof(ZoneLayer), new UIPropertyMetadata(null, new PropertyChangedCallback(OnZoneListChanged)));
         }
 
+        public ZoneLayer()
+        {
+            zonesDV = new MultiShapeDV();
+            ZoneBackground = new SolidColorBrush(Color.FromArgb(80, 0, 120, 255));
+            ZoneBorder = new Pen(Brushes.Blue, 1);
+            Reload();
+        }
+
         public IEnumerable<IEnumerable<Point>> ZoneList
         {
             get { return (IEnumerable<IEnumerable<Point>>) GetValue(ZoneListProperty); }

@@ -1,7 +1,7 @@
 using System.Windows;
 using System.Windows.Media;
 using BraveRex.ViewerDV2.Base.Item;
-using BraveRex.ViewerDV2.Helpers;
+using BraveRex.ViewerDV2.Utlis;
 
 namespace BraveRex.ViewerDV2.LayersItems
 {
@@ -9,7 +9,7 @@ namespace BraveRex.ViewerDV2.LayersItems
     {
         protected Brush brush;
 
-        public Brush Brush { get => brush; set { brush = value; FreezableHelper.Freeze(brush); } }
+        public Brush Brush { get => brush; set { brush = value; FreezableExtensions.TryFreeze(brush); } }
 
         public override void Render()
         {

@@ -1,7 +1,7 @@
 using System.Windows;
 using System.Windows.Media;
 using BraveRex.ViewerDV2.Base.Item;
-using BraveRex.ViewerDV2.Helpers;
+using BraveRex.ViewerDV2.Utlis;
 using BraveRex.ViewerDV2.Interfaces;
 
 namespace BraveRex.ViewerDV2.LayersItems
@@ -13,10 +13,16 @@ namespace BraveRex.ViewerDV2.LayersItems
         protected Pen penNormal;
         protected Pen penHovered;
 
+        public BarDV()
+        {
+            PenNormal = new Pen(Brushes.Black, 1.5);
+            PenHovered = new Pen(Brushes.Blue, 3);
+        }
+
         public ISelectablePoint VertexLeft { get => vertexLeft; set => vertexLeft = value; }
         public ISelectablePoint VertexRight { get => vertexRight; set => vertexRight = value; }
-        public Pen PenNormal { get => penNormal; set { penNormal = value; FreezableHelper.Freeze(penNormal); } }
-        public Pen PenHovered { get => penHovered; set { penHovered = value; FreezableHelper.Freeze(penHovered); } }
+        public Pen PenNormal { get => penNormal; set { penNormal = value; FreezableExtensions.TryFreeze(penNormal); } }
+        public Pen PenHovered { get => penHovered; set { penHovered = value; FreezableExtensions.TryFreeze(penHovered); } }
 
         public override void Render()
         {
@@ -31,7 +37,7 @@ namespace BraveRex.ViewerDV2.LayersItems
 
                 // Endpoints are read on every render, so moving either vertex shows up only after
                 // Render is called again.
-                dc.DrawLine(pen, ConvertCoord(SpatialHelper.GetPoint(VertexLeft)), ConvertCoord(SpatialHelper.GetPoint(VertexRight)));
+                dc.DrawLine(pen, ConvertCoord(ISpatialExtensions.GetCoord(VertexLeft)), ConvertCoord(ISpatialExtensions.GetCoord(VertexRight)));
             }
         }
 

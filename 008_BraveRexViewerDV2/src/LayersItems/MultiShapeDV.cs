@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Media;
 using BraveRex.ViewerDV2.Base.Item;
-using BraveRex.ViewerDV2.Helpers;
+using BraveRex.ViewerDV2.Utlis;
 
 namespace BraveRex.ViewerDV2.LayersItems
 {
@@ -13,8 +13,8 @@ namespace BraveRex.ViewerDV2.LayersItems
         protected IEnumerable<IEnumerable<Point>> shapeList;
         protected StreamGeometry multiShapeGeometry;
 
-        public Pen Pen { get => pen; set { pen = value; FreezableHelper.Freeze(pen); } }
-        public Brush Brush { get => brush; set { brush = value; FreezableHelper.Freeze(brush); } }
+        public Pen Pen { get => pen; set { pen = value; FreezableExtensions.TryFreeze(pen); } }
+        public Brush Brush { get => brush; set { brush = value; FreezableExtensions.TryFreeze(brush); } }
 
         public IEnumerable<IEnumerable<Point>> ShapeList { get => shapeList; set => shapeList = value; }
 

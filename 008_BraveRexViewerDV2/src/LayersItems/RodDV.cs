@@ -1,7 +1,6 @@
 using System.Windows.Media;
 using BraveRex.ViewerDV2.Interfaces;
 using BraveRex.ViewerDV2.Base.Item;
-using BraveRex.ViewerDV2.ObjectsDV;
 using System.Windows;
 
 namespace BraveRex.ViewerDV2.LayersItems
@@ -13,6 +12,12 @@ namespace BraveRex.ViewerDV2.LayersItems
     public class RodDV : LayerItemHoverable, IMovable
     {
         protected ISelectableValidatableRod rod;
+
+        public RodDV()
+        {
+            BrushNormal = new SolidColorBrush(Colors.Black);
+            BrushHovered = new SolidColorBrush(Colors.Blue);
+        }
 
         protected Brush brushNormal;
         public Brush BrushNormal
@@ -46,7 +51,7 @@ namespace BraveRex.ViewerDV2.LayersItems
 
         public override void Render()
         {
-            using (var drawingContext = DrawingVisual.RenderOpen())
+            using (var drawingContext = RenderOpen())
             {
                 var brush = brushNormal;
 

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls;
 using BraveRex.ViewerDV2.Base.Item;
-using BraveRex.ViewerDV2.ObjectsDV;
 using System.Windows.Media;
 
 namespace BraveRex.ViewerDV2.LayersItems
@@ -65,6 +64,23 @@ namespace BraveRex.ViewerDV2.LayersItems
             set { showCross = value; }
         }
 
+        public SelectionDV()
+        {
+            // An overlay: hit tests pass through it to the items beneath.
+            isVisibleForMouse = false;
+            frames = Frames;
+            speedInMilliseconds = 100;
+            dashedPens = new Pen[Frames];
+            for (int i = 0; i < Frames; i++)
+                dashedPens[i] = CreatePen(Brushes.Black, i * (DashLength + GapLength) / Frames);
+            solidPen = new Pen(Brushes.Black, DpiFactor * LineThickness);
+            solidPen.Freeze();
+            penBackground = new Pen(Brushes.White, DpiFactor * LineThickness);
+            penBackground.Freeze();
+            crossPen = new Pen(Brushes.Gray, DpiFactor);
+            crossPen.Freeze();
+        }
+
         protected Pen CreatePen(Brush brush, double offset)
         {
             Pen pen = null;
@@ -81,7 +97,7 @@ namespace BraveRex.ViewerDV2.LayersItems
 
         protected override void RenderFrame(int frame)
         {
-            using (var drawingContext = DrawingVisual.RenderOpen())
+            using (var drawingContext = RenderOpen())
             {
                 // dashedPens must hold at least Frames pens, because frame is used to index it
                 // directly.

@@ -5,6 +5,7 @@ using System.Windows;
 using System.Windows.Media;
 using BraveRex.ViewerDV2.Base.Item;
 using BraveRex.ViewerDV2.Interfaces;
+using BraveRex.ViewerDV2.Utlis;
 
 namespace BraveRex.ViewerDV2.LayersItems
 {
@@ -76,7 +77,7 @@ namespace BraveRex.ViewerDV2.LayersItems
         public override void Render()
         {
             shapeGeometry = CreateGeometry(Vertices);
-            using (DrawingContext dc = drawingVisual.RenderOpen())
+            using (DrawingContext dc = RenderOpen())
             {
                 dc.DrawGeometry(Brush, Pen, shapeGeometry);
 
@@ -85,7 +86,7 @@ namespace BraveRex.ViewerDV2.LayersItems
                     var array = Vertices.ToArray();
 
                     var vertexNumber = 0;
-                    // The label loop runs over a snapshot array so GetCyclic can wrap the
+                    // The label loop runs over a snapshot array so GetByCircularIndex can wrap the
                     // neighbours: vertex 0 uses the last vertex as its predecessor and the last
                     // vertex uses vertex 0 as its successor.
                     while (vertexNumber < array.Count())
@@ -95,9 +96,9 @@ namespace BraveRex.ViewerDV2.LayersItems
 
                         // The offset is computed from the previous, current and next corner with a
                         // distance of 12.0, matching the 12.0 font size used for the label text.
-                        Point offset = GeometryHelper.GetLabelOffset(array.GetCyclic(vertexNumber - 1).AsPoint(),
-                                                                     array.GetCyclic(vertexNumber).AsPoint(),
-                                                                     array.GetCyclic(vertexNumber + 1).AsPoint(),
+                        Point offset = LabelPositionUtil.LabelPositionForMiddlePoint(array.GetByCircularIndex(vertexNumber - 1).GetCoord(),
+                                                                     array.GetByCircularIndex(vertexNumber).GetCoord(),
+                                                                     array.GetByCircularIndex(vertexNumber + 1).GetCoord(),
                                                                      12.0);
                         // Half the text width and height are subtracted so the label is centred on
                         // the offset point rather than starting at it.
@@ -126,12 +127,12 @@ namespace BraveRex.ViewerDV2.LayersItems
                         {
                             // The figure is filled and closed, so the outline always returns from
                             // the last vertex to the first without a repeated point.
-                            ctx.BeginFigure(ConvertCoord(vertex.AsPoint()), true, true);
+                            ctx.BeginFigure(ConvertCoord(vertex.GetCoord()), true, true);
                             isFirst = false;
                         }
                         else
                         {
-                            ctx.LineTo(ConvertCoord(vertex.AsPoint()), true, false);
+                            ctx.LineTo(ConvertCoord(vertex.GetCoord()), true, false);
                         }
                     }
                 }

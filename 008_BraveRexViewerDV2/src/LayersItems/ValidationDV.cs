@@ -4,6 +4,7 @@ using System.Windows;
 using System.Windows.Media;
 using BraveRex.ViewerDV2.Base.Item;
 using BraveRex.ViewerDV2.Interfaces;
+using BraveRex.ViewerDV2.Utlis;
 
 namespace BraveRex.ViewerDV2.LayersItems
 {
@@ -26,6 +27,14 @@ namespace BraveRex.ViewerDV2.LayersItems
         protected Brush brush;
 
         #endregion // Private fields
+
+        public ValidationDV()
+        {
+            isVisibleForMouse = false;
+            frames = FramesCount;
+            speedInMilliseconds = SpeedInMilliseconds;
+            Brush = new SolidColorBrush(Color.FromArgb(160, 255, 0, 0));
+        }
 
         #region - Properties - 
 
@@ -55,7 +64,7 @@ namespace BraveRex.ViewerDV2.LayersItems
 
         protected override void RenderFrame(Int32 frame)
         {
-            using (DrawingContext dc = drawingVisual.RenderOpen())
+            using (DrawingContext dc = RenderOpen())
             {
                 // When the list is empty or the item is not interactive, the frame is still opened
                 // and closed, which clears any marker drawn before.
@@ -73,7 +82,7 @@ namespace BraveRex.ViewerDV2.LayersItems
                         if (frame % FramesCount != 1 || roddv.IsValid) { continue; }
                         // The marker is a circle whose radius is half the converted rod diameter,
                         // so it covers the rod exactly.
-                        dc.DrawEllipse(Brush, null, ConvertCoord(roddv.AsPoint()),
+                        dc.DrawEllipse(Brush, null, ConvertCoord(roddv.GetCoord()),
                             ConvertS(roddv.Rod.Diameter) / 2.0, ConvertS(roddv.Rod.Diameter) / 2);
 
                     }

@@ -1,6 +1,5 @@
 using System.Windows;
 using BraveRex.ViewerDV2.Base.Item;
-using EC2.Obfuscators.MPM;
 using System.Windows.Media;
 using BraveRex.ViewerDV2.Interfaces;
 #pragma warning disable 1591

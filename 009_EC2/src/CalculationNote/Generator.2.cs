@@ -14,6 +14,7 @@ using BraveRex;
 using BraveRex.Controls;
 using BraveRex.Data;
 using BraveRex.Reporting;
+using EncodedStrings;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -76,7 +76,7 @@ namespace EC2.CalculationNote
             {
                     // 断面図形状の画像を作成
             ViewerDV2 viewer = new ViewerDV2();
-            viewer.Mode = ViewerDV2.ViewerMode.Viewing;
+            viewer.Mode = ViewerDV2.ViewerMode.FitToView;
             viewer.ScaleVisibility = Visibility.Visible;
             viewer.GridSpacing = 0.1;
             viewer.SnapToGrid = false;

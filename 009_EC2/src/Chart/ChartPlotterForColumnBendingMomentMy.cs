@@ -1,5 +1,4 @@
 using EC2.Chart.Base;
-using OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK = PDPHLLHNKJMIDMCAEKLBNDDOBDBNNAPHNCKH.OOLGACIPNHKMMHEGJDGFLKCBAHHMBKHANPGO;
 namespace EC2.Chart {
     /// <summary>
     /// Chart plotter for the bending moment diagram about the y axis; only the localized header and

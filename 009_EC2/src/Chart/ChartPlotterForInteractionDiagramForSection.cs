@@ -3,7 +3,6 @@ using System.Text;
 using EC2.Chart.Base;
 using System.Windows;
 using System.Resources;
-using OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK = PDPHLLHNKJMIDMCAEKLBNDDOBDBNNAPHNCKH.OOLGACIPNHKMMHEGJDGFLKCBAHHMBKHANPGO;
 namespace EC2.Chart {
     /// <summary>
     /// Interaction diagram plotter for a whole section; it sets titles but contributes no points

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Windows;
 using EC2.Chart.Base;
-using OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK = PDPHLLHNKJMIDMCAEKLBNDDOBDBNNAPHNCKH.OOLGACIPNHKMMHEGJDGFLKCBAHHMBKHANPGO;
 namespace EC2.Chart {
     /// <summary>
     /// Axial force–moment interaction diagram plotter for bending about the y axis.

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Text;
 using EC2.Chart.Base;
 using System.Windows;
-using OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK = PDPHLLHNKJMIDMCAEKLBNDDOBDBNNAPHNCKH.OOLGACIPNHKMMHEGJDGFLKCBAHHMBKHANPGO;
 namespace EC2.Chart {
     /// <summary>
     /// Interaction diagram plotter for biaxial bending, combining moments in both directions with

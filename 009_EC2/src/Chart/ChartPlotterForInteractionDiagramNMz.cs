@@ -1,6 +1,5 @@
 using System.Windows;
 using EC2.Chart.Base;
-using OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK = PDPHLLHNKJMIDMCAEKLBNDDOBDBNNAPHNCKH.OOLGACIPNHKMMHEGJDGFLKCBAHHMBKHANPGO;
 namespace EC2.Chart {
     /// <summary>
     /// Axial force–moment interaction diagram plotter for bending about the z axis.

@@ -156,12 +156,12 @@ namespace EC2.Math
             var maxInterval = new Interval1d(maxResults[0].ELLBKFOCFILNGHCCPNIIOHJBJLLFNDLPJFEM, maxResults[1].ELLBKFOCFILNGHCCPNIIOHJBJLLFNDLPJFEM, true);
             var minInterval = new Interval1d(minResults[0].ELLBKFOCFILNGHCCPNIIOHJBJLLFNDLPJFEM, minResults[1].ELLBKFOCFILNGHCCPNIIOHJBJLLFNDLPJFEM, true);
 
-            var interval = maxInterval.Intersect(minInterval);
+            var interval = maxInterval * minInterval;
             // The interval is clipped to the beam length, so zone lengths cannot run past either
             // end.
-            interval = interval.Intersect(new Interval1d(0.0, (double)reinforcementState.Length, false));
+            interval = interval * new Interval1d(0.0, (double)reinforcementState.Length, false);
 
-            if (interval.IsEmpty || interval.IsPoint)
+            if (interval.IsNull || interval.IsEmpty)
             {
                 // With no usable middle interval, stirrups use constant spacing of 1/3 and the
                 // method stops before the zones are rebuilt.

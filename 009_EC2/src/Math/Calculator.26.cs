@@ -275,9 +275,9 @@ namespace EC2.Math {
 				return 0d;
 			}
 
-			AB = a.GetDistance(b);
-			BC = b.GetDistance(c);
-			CA = c.GetDistance(a);
+			AB = a.DistanceTo(b);
+			BC = b.DistanceTo(c);
+			CA = c.DistanceTo(a);
 			// P is the half perimeter; for sides 3, 4 and 5, P is 6 and the area is sqrt(6*3*2*1)
 			// = 6.
 			P = ((AB 
@@ -444,7 +444,7 @@ namespace EC2.Math {
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public static double PointsOnLineDifference(Point2d p1, Point2d p2, Point2d p3) {
 			Line2d LigneP1P2 = new Line2d(p1, p2);
-			return LigneP1P2.GetDeviationForPoint(p3);
+			return LigneP1P2.Function(p3);
 		}
 
 		#endregion

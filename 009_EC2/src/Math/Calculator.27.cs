@@ -23,7 +23,7 @@ namespace EC2.Math
             Line2d p1f = new Line2d(p3, p1);
             // All three pairings are tested, so the answer does not depend on which two points
             // build the line, including when two of them coincide.
-            return lin.IsPointOnLine(p3) || p3f.IsPointOnLine(p1) || p1f.IsPointOnLine(p2);
+            return lin.IsPointOn(p3) || p3f.IsPointOn(p1) || p1f.IsPointOn(p2);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -67,7 +67,7 @@ namespace EC2.Math
                 // A vertex is kept when the segment from the cut point to it does not cross the
                 // axis, that is, when it lies on the cut point's side; the cut point itself is
                 // kept even when it coincides with a vertex.
-                if (section[i] == udercuttingPoint || !l.IsLineIntersect(axis))
+                if (section[i] == udercuttingPoint || !l.IsIntersect(axis))
                 {
                     // Contains on the ArrayList compares boxed points with Equals, so a vertex
                     // that also equals a crossing point is added only once.
@@ -79,7 +79,7 @@ namespace EC2.Math
 
                 // Each edge crossing the axis adds its crossing point in edge order, so the result
                 // keeps the outline's winding between kept vertices and the new cut vertices.
-                if (edge.IsLineIntersect(axis))
+                if (edge.IsIntersect(axis))
                 {
                     Point2d p = edge.LineIntersect(axis);
                     if (!l2.Contains(p))

@@ -54,13 +54,13 @@ namespace EC2.Math
         new Point2d(startX, startY); // Initial point on the circumscribed circle
       Point2d current = new Point2d(startPoint);
       // Each step rotates the point by one N-th of a full turn, so N steps walk every vertex once.
-      Matrix2d withAngle = Matrix2d.withAngle(6.2831853071795862 / Calculator.IJKPAPCMOMOKHPIGPBNEKIDPIDHEGMMPNDAN);
+      Matrix2d withAngle = Matrix2d.CreateRotation(6.2831853071795862 / Calculator.IJKPAPCMOMOKHPIGPBNEKIDPIDHEGMMPNDAN);
       double limit = d - d_decenter;
       Point2d[] p = new Point2d[Calculator.IJKPAPCMOMOKHPIGPBNEKIDPIDHEGMMPNDAN];
       int count = 0;
       bool wasBelow = false;
       for (int index = 0; index < Calculator.IJKPAPCMOMOKHPIGPBNEKIDPIDHEGMMPNDAN; ++index) {
-        Point2d next = current * withAngle;
+        Point2d next = Matrix2d.Mul(current, withAngle);
         bool isBelow = next.Y < limit;
         // Where the edge crosses the limit line, only the interpolated crossing point is stored;
         // the vertex itself is dropped.

@@ -59,7 +59,7 @@ namespace EC2.Math
 			Point2d[] pointList = sectionData.GetPoints;
 
 			Point2d pointsp = new Point2d(HAOICEONENFLGFNIHLJFFDHLPMPAOABILIKG, LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP);
-			Line2d lineVertical = new Line2d(pointsp, new Point2d(pointsp.GetX(), pointsp.GetY() + 1));
+			Line2d lineVertical = new Line2d(pointsp, new Point2d(pointsp.X, pointsp.Y + 1));
 			Line2d line = new Line2d(
 				new Point2d(-1, LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP - resultData.x),
 				new Point2d(1, LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP - resultData.x));
@@ -74,7 +74,7 @@ namespace EC2.Math
 				Point2d[] x0 = cara.intersectPolyPolyLine(pointList, lineCompression, pointsp);
 				Point2d centroid = cara.centroidPoly(x0);
 				double Fc = EONMCEHJMFAENBIKDFOJNKJLJMMAJKIJDKIM * eta * cara.areaPoly(x0);
-				s = System.Math.Abs(centroid.GetY() - d1);
+				s = System.Math.Abs(centroid.Y - d1);
 				double Muom = M_sd - Fc * s;
 				// The larger of the applied and resisting moment is used as the reference, so the
 				// relative check stays finite while Fc*s is still small.
@@ -107,7 +107,7 @@ namespace EC2.Math
 				double step = -0.01 * System.Math.Sign(Muom);
 				Point2d prusecnik = cara.intersectLineLine(lineVertical, line);
 				LineSeg2d segment = new LineSeg2d(prusecnik, pointsp);
-				line.MoveTo(segment.GetPointAt(step));
+				line.MoveTo(segment.PointAtParam(step));
 			}
 
 			// Below the balanced depth, tension steel alone carries the moment; the stress comes
@@ -130,7 +130,7 @@ namespace EC2.Math
 			Point2d[] pointsCX = cara.intersectPolyPolyLine(pointList, lineLimit, pointsp);
 			Point2d centroidLimit = cara.centroidPoly(pointsCX);
 			double FcLimit = EONMCEHJMFAENBIKDFOJNKJLJMMAJKIJDKIM * eta * cara.areaPoly(pointsCX);
-			s = System.Math.Abs(centroidLimit.GetY() - d1);
+			s = System.Math.Abs(centroidLimit.Y - d1);
 			double M_Rd_low = FcLimit * s;
 
 			resultData.ε_s2 = resultData.ε_c * (resultData.x - d2) / resultData.x;

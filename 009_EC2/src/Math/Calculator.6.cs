@@ -58,13 +58,13 @@ namespace EC2.Math
             for (i = 0; i < vfIntervals.Count; i++)
             {
                 vfInt = vfIntervals[i];
-                if (VPoints[VPoints.Count - 1].CompareTo(vfInt.Start, minGap) < 0)
-                    VPoints.Add(CalculateMinMaxVerticalForceForColumn(columnBundle, vfInt.Start));
+                if (VPoints[VPoints.Count - 1].CompareTo(vfInt.Lower, minGap) < 0)
+                    VPoints.Add(CalculateMinMaxVerticalForceForColumn(columnBundle, vfInt.Lower));
                 if (i == 0)
                 {
                     // The first interval is sampled forward from its start, one step at a time,
                     // while the points stay inside it.
-                    for (currX = vfInt.Start + movemCFG; vfInt.Between(currX); currX += movemCFG)
+                    for (currX = vfInt.Lower + movemCFG; vfInt.Between(currX); currX += movemCFG)
                         VPoints.Add(CalculateMinMaxVerticalForceForColumn(columnBundle, currX));
                 }
                 else if (i == vfIntervals.Count - 1)
@@ -73,14 +73,14 @@ namespace EC2.Math
                     // The last interval is sampled backward from its end. Each point is inserted
                     // at the same index, so the smaller x lands before the larger one and the list
                     // stays ascending.
-                    for (borderX = vfInt.End - movemCFG; vfInt.Between(borderX); borderX -= movemCFG)
+                    for (borderX = vfInt.Upper - movemCFG; vfInt.Between(borderX); borderX -= movemCFG)
                         VPoints.Insert(splitIndex, CalculateMinMaxVerticalForceForColumn(columnBundle, borderX));
                 }
                 else
                 {
                     splitIndex = VPoints.Count;
-                    currX = vfInt.Start + movemCFG;
-                    borderX = vfInt.End - movemCFG;
+                    currX = vfInt.Lower + movemCFG;
+                    borderX = vfInt.Upper - movemCFG;
                     // Middle intervals are filled from both ends at once. Each start-side point
                     // goes before the insertion index and each end-side point after it, which
                     // keeps the list in order. Once the two cursors cross within one step, a
@@ -102,8 +102,8 @@ namespace EC2.Math
                 }
                 // The interval end is added only if it lies beyond the last point by more than
                 // minGap.
-                if (VPoints[VPoints.Count - 1].CompareTo(vfInt.End, minGap) < 0)
-                    VPoints.Add(CalculateMinMaxVerticalForceForColumn(columnBundle, vfInt.End));
+                if (VPoints[VPoints.Count - 1].CompareTo(vfInt.Upper, minGap) < 0)
+                    VPoints.Add(CalculateMinMaxVerticalForceForColumn(columnBundle, vfInt.Upper));
             }
             // If the last point is within minGap of the extension, it is moved onto the extension.
             // If it lies short of that, a new point is added there.

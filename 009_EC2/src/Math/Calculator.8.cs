@@ -94,17 +94,17 @@ namespace EC2.Math
 
       if ((double)Converters.Units.ValueToMilli(bundle.LengthI) < 10)
       {
-        return new EC2.Data.MinMaxPoint(range.Midpoint, results.Upper, results.Lower);
+        return new EC2.Data.MinMaxPoint(range.Mid, results.Upper, results.Lower);
       }
 
       Interval1d selectedRange = new Interval1d(0, maxPoint, true);
 
       // keep only the part of the range that lies on the beam
-      range = range.Intersect(selectedRange);
+      range = range * selectedRange;
 
       if (Converters.Units.ValueToMilli(range.Upper - range.Lower) < 1)
       {
-        return new EC2.Data.MinMaxPoint(range.Midpoint, results.Upper, results.Lower);
+        return new EC2.Data.MinMaxPoint(range.Mid, results.Upper, results.Lower);
       }
 
       // get a matrical coefficients
@@ -140,7 +140,7 @@ namespace EC2.Math
           break;
       }
 
-      return new EC2.Data.MinMaxPoint(range.Midpoint, results.Upper, results.Lower);
+      return new EC2.Data.MinMaxPoint(range.Mid, results.Upper, results.Lower);
     }
 
     /// <summary>

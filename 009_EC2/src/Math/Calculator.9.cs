@@ -564,5 +564,8 @@ namespace EC2.Math
                     porocToBeDevidedIntoEqualParts.Diameter);
             }
         }
+
+        // The protection guard under this file's name for it (DESIGN.md section 3).
+        private static bool CheckVKN(int offset) { return OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.MNGAFBCPJCAPDECEPLLFCJPMPMMLGGEELMCL(offset); }
     }
 }

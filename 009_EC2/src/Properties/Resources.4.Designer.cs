@@ -1,3 +1,4 @@
+using StringEncryption;
 namespace EC2.Properties {
     public partial class Resources {
         

@@ -13,6 +13,17 @@ namespace BraveRex.Controls.Input
         }
 
         /// <summary>
+        /// The shape raising the event is the source; the visual found under the pointer is the
+        /// original source.
+        /// </summary>
+        public ShapeElementEventArgs(RoutedEvent routedEvent, object source, object originalSource, string elementName)
+            : base(routedEvent, originalSource)
+        {
+            Source = source;
+            DrawingName = elementName;
+        }
+
+        /// <summary>
         /// With a null source, raising the event sets Source to the raising element.
         /// </summary>
         public ShapeElementEventArgs(RoutedEvent routedEvent, string elementName)

@@ -4,7 +4,7 @@ using System.Linq;
 using System.Collections;
 using System.Runtime.CompilerServices;
 
-namespace BraveRex.Controls.OldPrimitives
+namespace BraveRex.Controls.Primitives
 {
     /// <summary>
     /// Wraps a List of DimensionFigure and passes every typed and untyped list and collection

@@ -12,6 +12,13 @@ namespace BraveRex.Controls.Primitives
     public class ContainerShapePartGeneric<T> : IShapePart
         where T : class, IShapePart
     {
+        public ContainerShapePartGeneric(string name)
+        {
+            Name = name;
+            Children = new ShapePartContainer<T>();
+            Visual = Children.Container;
+        }
+
         public string Name { get; private set; }
 
         public Visual Visual { get; private set; }
@@ -43,5 +50,10 @@ namespace BraveRex.Controls.Primitives
     /// </summary>
     [ContentProperty("Children")]
     public class ContainerShapePart : ContainerShapePartGeneric<IShapePart>
-    { }
+    {
+        public ContainerShapePart(string name)
+            : base(name)
+        {
+        }
+    }
 }

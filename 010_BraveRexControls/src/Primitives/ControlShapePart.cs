@@ -140,6 +140,19 @@ namespace BraveRex.Controls.Primitives
         }
 
         /// <summary>
+        /// Recomputes the bounds and lays the control out in them.
+        /// </summary>
+        private void UpdateVisualStateAndBounds(T control, Point position, Size size, AlignmentX x, AlignmentY y)
+        {
+            Bounds = GetBounds(position, size, x, y);
+            if (control != null)
+            {
+                control.Measure(size);
+                control.Arrange(Bounds);
+            }
+        }
+
+        /// <summary>
         /// Shifts the anchor point so the rectangle sits on the requested side of it. Example:
         /// position (100, 50), size 40 x 20, centred on both axes gives a rectangle at (80, 40) of
         /// size 40 x 20.

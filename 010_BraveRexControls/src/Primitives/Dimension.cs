@@ -1,5 +1,4 @@
 namespace BraveRex.Controls.Primitives {
-    using BraveRex.Controls.Dimensioning;
     using BraveRex.Extensions;
     using System;
     using System.Collections.Generic;
@@ -43,6 +42,28 @@ namespace BraveRex.Controls.Primitives {
 
 
         public Dimension(string name, ILabel label, PinPoint pinPoint1, PinPoint pinPoint2, Vector? orientation = null) : this(name, name, label, pinPoint1, pinPoint2, orientation) { }
+
+        public Dimension(string name, ILabel label, PinPoint pinPoint1, PinPoint pinPoint2, bool isAligned) : this(name, name, label, pinPoint1, pinPoint2, null, isAligned) { }
+
+        public Dimension(string name, string text, ILabel label, PinPoint pinPoint1, PinPoint pinPoint2, bool isAligned) : this(name, text, label, pinPoint1, pinPoint2, null, isAligned) { }
+
+        /// <summary>
+        /// An aligned dimension follows its pin points; otherwise it measures along orientation,
+        /// or along the first direction of its pin points when none is given.
+        /// </summary>
+        public Dimension(string name, string text, ILabel label, PinPoint pinPoint1, PinPoint pinPoint2, Vector? orientation, bool isAligned) {
+            Name = name;
+            Text = text;
+            this.label = label;
+            this.pinPoint1 = pinPoint1;
+            this.pinPoint2 = pinPoint2;
+            this.isAligned = isAligned;
+            Orientation = (orientation ?? pinPoint2.Point - pinPoint1.Point).Normalise();
+            lineGeometry = new LineGeometry();
+            geometries = new List<KeyValuePair<string, Geometry>>(1);
+            labels = new List<KeyValuePair<string, ILabel>> { new KeyValuePair<string, ILabel>(name, label) };
+            label.Shifted += OnLabelShifted;
+        }
 
 
 
@@ -132,13 +153,13 @@ namespace BraveRex.Controls.Primitives {
 
             ExtensionLine1 = new ExtensionLine(o, g, isAligned);
             f = new ConnectionPoint(o.Point, 3d);
-            f.Register(this);
+            f.Geometry1 = this;
             ConnectionPoint1 = f;
             ExtensionLine1.ConnectionPoints.Add(ConnectionPoint1);
 
             ExtensionLine2 = new ExtensionLine(p, g, isAligned);
             f = new ConnectionPoint(p.Point, 3d);
-            f.AttachTo(this);
+            f.Geometry2 = this;
             ConnectionPoint2 = f;
             ExtensionLine2.ConnectionPoints.Add(ConnectionPoint2);
         }
@@ -199,7 +220,7 @@ namespace BraveRex.Controls.Primitives {
             return e;
         }
 
-        internal override bool AvoidGeometry(double distance) {
+        internal override bool ResolveOverlaps(double distance) {
             bool e = false;
             Rect p = GeometryToAvoid;
             // A rectangle of all zeros means no geometry has been set to avoid.

@@ -20,7 +20,7 @@ namespace BraveRex.Controls.Primitives
     {
         private readonly Pen LineDimensionPen;
         private readonly List<KeyValuePair<string, Geometry>> KeyValuePairList;
-        private List<DimensionSegment> DimensionSegments;
+        private List<IDimensionSegment> DimensionSegments;
         private readonly HashSet<ExtensionLine> ExtensionLines;
         private Boolean NeedToInitializeDimensions;
         private Duration Animationduration;
@@ -142,7 +142,7 @@ namespace BraveRex.Controls.Primitives
                     EndLineCap = PenLineCap.Flat
                 };
             this.KeyValuePairList = new List<KeyValuePair<String, Geometry>>();
-            this.DimensionSegments = new List<DimensionSegment>(0);
+            this.DimensionSegments = new List<IDimensionSegment>(0);
             this.ExtensionLines = new HashSet<ExtensionLine>();
             this.NeedToInitializeDimensions = true;
             this.Dimensions = new ObservableDimensionCollection();
@@ -150,7 +150,7 @@ namespace BraveRex.Controls.Primitives
             // a null item list falls back to the whole collection.
             this.Dimensions.CollectionChanged += delegate(Object sender, NotifyCollectionChangedEventArgs e)
                 {
-                    if (e.Action != GardaRix.Add)
+                    if (e.Action != NotifyCollectionChangedAction.Add)
                     {
                         return;
                     }
@@ -175,7 +175,7 @@ namespace BraveRex.Controls.Primitives
                 dimension.Duration = this.Duration;
                 dimension.EasingFunction = this.EasingFunction;
 
-                DimensionSegment main = dimension as DimensionSegment;
+                IDimensionSegment main = dimension as IDimensionSegment;
                 if (main == null)
                     continue;
 
@@ -211,7 +211,7 @@ namespace BraveRex.Controls.Primitives
             // Shortest segments register their extension lines first. A later segment with an
             // equal line is attached to the instance already held: its connection point is added
             // there and its reference replaced, so shared lines are laid out once.
-            foreach (DimensionSegment segment in this.Dimensions.OfType<DimensionSegment>().OrderBy(s => s.Vector.LengthSquared))
+            foreach (IDimensionSegment segment in this.Dimensions.OfType<IDimensionSegment>().OrderBy(s => s.Vector.LengthSquared))
             {
                 segment.InitializeDimensionSegment();
 
@@ -367,14 +367,14 @@ namespace BraveRex.Controls.Primitives
         /// Flattens plain segments and the segments of every multi-dimension figure. Other
         /// dimension kinds add nothing.
         /// </summary>
-        private static List<DimensionSegment> GetDimensionSegments(ISet<DimensionBase> dimensions)
+        private static List<IDimensionSegment> GetDimensionSegments(ISet<DimensionBase> dimensions)
         {
-            List<DimensionSegment> list = new List<DimensionSegment>(dimensions.Count);
+            List<IDimensionSegment> list = new List<IDimensionSegment>(dimensions.Count);
             foreach (DimensionBase dimension in dimensions)
             {
-                if (dimension is DimensionSegment)
+                if (dimension is IDimensionSegment)
                 {
-                    list.Add(dimension as DimensionSegment);
+                    list.Add(dimension as IDimensionSegment);
                 }
                 else if (dimension is MultiDimension)
                 {
@@ -387,7 +387,7 @@ namespace BraveRex.Controls.Primitives
             return list;
         }
 
-        private Boolean GetIntersectionDimensionsSegments(List<DimensionSegment> dimensionSegments)
+        private Boolean GetIntersectionDimensionsSegments(List<IDimensionSegment> dimensionSegments)
         {
             // The hit-test stroke is 10% wider than the padding, so with Padding 10 it is 11 wide.
             // Segments closer than that count as overlapping.
@@ -398,7 +398,7 @@ namespace BraveRex.Controls.Primitives
             // other, by half when they only intersect.
             for (int i = 1; i < dimensionSegments.Count; i++)
             {
-                DimensionSegment segment = dimensionSegments[i];
+                IDimensionSegment segment = dimensionSegments[i];
                 for (int j = 0; j < i; j++)
                 {
                     IntersectionDetail detail = segment.Geometry.StrokeContainsWithDetail(this.LineDimensionPen, dimensionSegments[j].Geometry);
@@ -446,7 +446,7 @@ namespace BraveRex.Controls.Primitives
         /// with ties to even. Segments of lengths 3 and 4 give 9 - 16 = -7, while differences under
         /// 0.5 compare equal. A difference outside the Int32 range throws OverflowException.
         /// </summary>
-        private static Int32 CompareByLength(DimensionSegment a, DimensionSegment b)
+        private static Int32 CompareByLength(IDimensionSegment a, IDimensionSegment b)
         {
             Vector vector = a.Vector;
             return Convert.ToInt32(vector.LengthSquared - b.Vector.LengthSquared);

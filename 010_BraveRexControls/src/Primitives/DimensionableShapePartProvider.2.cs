@@ -5,8 +5,6 @@ using System.Windows;
 using System.Windows.Media;
 using System.Windows.Shapes;
 using BraveRex.Common;
-using BraveRex.Common.Context;
-using BraveRex.Common.BraveRexProxy;
 
 namespace BraveRex.Controls.Primitives
 {

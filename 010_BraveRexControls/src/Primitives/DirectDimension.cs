@@ -8,7 +8,7 @@ using System.Windows.Media.Animation;
 
 namespace BraveRex.Controls.Primitives
 {
-	public partial class DirectDimension : DimensionBase, IGeometry
+	public partial class DirectDimension : DimensionBase, IDimensionSegment
 	{
 		protected readonly List<KeyValuePair<string, Geometry>> geometries;
 		protected readonly List<KeyValuePair<string, ILabel>> labels;
@@ -57,7 +57,7 @@ namespace BraveRex.Controls.Primitives
 
 		private ConnectionPoint _cp1;
 
-		ConnectionPoint IGeometry.ConnectionPoint1
+		ConnectionPoint IDimensionSegment.ConnectionPoint1
 		{
 			get { return ConnectionPoint1; }
 			set { ConnectionPoint1 = value; }
@@ -65,7 +65,7 @@ namespace BraveRex.Controls.Primitives
 		
 		private ConnectionPoint _cp2;
 
-		ConnectionPoint IGeometry.ConnectionPoint2
+		ConnectionPoint IDimensionSegment.ConnectionPoint2
 		{
 			get { return ConnectionPoint2; }
 			set { ConnectionPoint2 = value; }
@@ -73,7 +73,7 @@ namespace BraveRex.Controls.Primitives
 
 		private ExtensionLine _el1;
 
-		ExtensionLine IGeometry.ExtensionLine1
+		ExtensionLine IDimensionSegment.ExtensionLine1
 		{
 			get { return ExtensionLine1; }
 			set { ExtensionLine1 = value; }
@@ -81,18 +81,18 @@ namespace BraveRex.Controls.Primitives
 
 		private ExtensionLine _el2;
 
-		ExtensionLine IGeometry.ExtensionLine2
+		ExtensionLine IDimensionSegment.ExtensionLine2
 		{
 			get { return ExtensionLine2; }
 			set { ExtensionLine2 = value; }
 		}
 
-		Vector IGeometry.Vector
+		Vector IDimensionSegment.Vector
 		{
 			get { return Vector; }
 		}
 
-		LineGeometry IGeometry.Geometry
+		LineGeometry IDimensionSegment.Geometry
 		{
 			get { return _lineSegment; }
 		}
@@ -184,6 +184,38 @@ namespace BraveRex.Controls.Primitives
 		{
 		}
 
+		public DirectDimension(string name, ILabel label, PinPoint pinPoint1, PinPoint pinPoint2, bool autoOrientation)
+				: this(name, name, label, pinPoint1, pinPoint2, null, autoOrientation, false)
+		{
+		}
+
+		public DirectDimension(string name, string text, ILabel label, PinPoint pinPoint1, PinPoint pinPoint2, bool autoOrientation)
+				: this(name, text, label, pinPoint1, pinPoint2, null, autoOrientation, false)
+		{
+		}
+
+		/// <summary>
+		/// An auto-oriented dimension follows its pin points and draws no extension line; otherwise
+		/// it measures along orientation, or along the first direction of its pin points when none
+		/// is given, with one extension line unless skipExtensionLine is set.
+		/// </summary>
+		public DirectDimension(string name, string text, ILabel label, PinPoint pinPoint1, PinPoint pinPoint2,
+			Vector? orientation, bool autoOrientation, bool skipExtensionLine)
+		{
+			Name = name;
+			Text = text;
+			_label = label;
+			_defaultPinPoint1 = _pinPoint1 = pinPoint1;
+			_defaultPinPoint2 = _pinPoint2 = pinPoint2;
+			_autoOrientation = autoOrientation;
+			_skipExtensionLine = skipExtensionLine;
+			Orientation = (orientation ?? pinPoint2.Point - pinPoint1.Point).Normalise();
+			_lineSegment = new LineGeometry();
+			geometries = new List<KeyValuePair<string, Geometry>>(3);
+			labels = new List<KeyValuePair<string, ILabel>> { new KeyValuePair<string, ILabel>(name, label) };
+			label.Shifted += label_Shifted;
+		}
+
 		private Point GetExtensionLine1StartPoint(double protuberance)
 		{
 			// The line is inset by protuberance at each end. For example, with Orientation (1,0),
@@ -242,7 +274,7 @@ namespace BraveRex.Controls.Primitives
 			}
 		}
 
-		void IGeometry.InitializeDimensionSegment()
+		void IDimensionSegment.InitializeDimensionSegment()
 		{
 			if (IsInitialized)
 			{
@@ -449,12 +481,12 @@ namespace BraveRex.Controls.Primitives
 			return rearranged;
 		}
 
-		bool IGeometry.RearrangeConnectionPoints(double distance, double protuberance)
+		bool IDimensionSegment.RearrangeConnectionPoints(double distance, double protuberance)
 		{
 			return RearrangeConnectionPoints(distance, protuberance);
 		}
 
-		internal override bool ShiftEndPoint(double distance)
+		internal override bool ResolveOverlaps(double distance)
 		{
 			// An all-zero rect means there is nothing to avoid.
 			if (GeometryToAvoid.Equals(new Rect(0, 0, 0, 0)))
@@ -462,10 +494,9 @@ namespace BraveRex.Controls.Primitives
 				return false;
 			}
 
-			var startPoint = ConnectionPoint1.Point;
-			// This is a zero-height strip spanning the dimension along X. Size throws
-			// ArgumentException if ConnectionPoint2 lies left of ConnectionPoint1.
-			var geometryToAvoid = new Rect(startPoint, new Size(ConnectionPoint2.Point.X - ConnectionPoint1.Point.X, 0));
+			var startPoint = new Point(System.Math.Min(ConnectionPoint1.Point.X, ConnectionPoint2.Point.X), ConnectionPoint1.Point.Y);
+			// This is a zero-height strip spanning the dimension along X.
+			var geometryToAvoid = new Rect(startPoint, new Size(System.Math.Abs(ConnectionPoint2.Point.X - ConnectionPoint1.Point.X), 0));
 
 			if (!GeometryToAvoid.Intersects(geometryToAvoid))
 			{
@@ -500,7 +531,7 @@ namespace BraveRex.Controls.Primitives
 
 				if (ExtensionLine1 != null)
 				{
-					ExtensionLine1.Shift(distance);
+					ExtensionLine1.Extend(distance);
 				}
 			}
 			else
@@ -509,7 +540,7 @@ namespace BraveRex.Controls.Primitives
 
 				if (ExtensionLine2 != null)
 				{
-					ExtensionLine2.Shift(distance);
+					ExtensionLine2.Extend(distance);
 				}
 			}
 		}

@@ -20,6 +20,12 @@ namespace BraveRex.Controls.Primitives
         {
         }
 
+        public LabelContainerShapePart(string name, string text)
+            : base(name)
+        {
+            _text = text;
+        }
+
         public string Text
         {
             get { return _text; }

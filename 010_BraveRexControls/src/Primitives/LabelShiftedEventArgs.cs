@@ -8,6 +8,12 @@ namespace BraveRex.Controls.Primitives
     /// </summary>
     public class LabelShiftedEventArgs : EventArgs
     {
+        public LabelShiftedEventArgs(Vector shift, bool swap)
+        {
+            Shift = shift;
+            Swap = swap;
+        }
+
         /// <summary>
         /// Gets the dimensions of the shift that has been performed, in pixels.
         /// </summary>

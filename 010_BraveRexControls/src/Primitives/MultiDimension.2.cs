@@ -28,6 +28,12 @@ namespace BraveRex.Controls.Primitives
 		/// <summary>
 		/// Every member below throws when used, so this type cannot be constructed or drawn yet.
 		/// </summary>
+		private MultiDimension()
+		{
+			geometries = new List<KeyValuePair<string, System.Windows.Media.Geometry>>();
+			Figures = new DimensionFigureCollection();
+		}
+
 		public MultiDimension(Vector vector) : this()
 		{
 			throw new NotImplementedException();
@@ -37,7 +43,7 @@ namespace BraveRex.Controls.Primitives
 		{
 			throw new NotImplementedException();
 		}
-		internal override bool AlignTextVertical(double distance)
+		internal override bool ResolveOverlaps(double distance)
 		{
 			throw new NotImplementedException();
 		}

@@ -83,7 +83,7 @@ namespace BraveRex.Controls.Primitives
             // silent.
             if (result)
                 OnCollectionChanged(new NotifyCollectionChangedEventArgs(
-                    GardaRix.Add,
+                    NotifyCollectionChangedAction.Add,
                     item)
                 );
 
@@ -106,7 +106,7 @@ namespace BraveRex.Controls.Primitives
 
             if (result)
                 OnCollectionChanged(new NotifyCollectionChangedEventArgs(
-                    GardaRix.Add,
+                    NotifyCollectionChangedAction.Add,
                     items.ToList())
                 );
 
@@ -123,7 +123,7 @@ namespace BraveRex.Controls.Primitives
 
             if (originalCount != Count)
                 OnCollectionChanged(new NotifyCollectionChangedEventArgs(
-                    GardaRix.Reset)
+                    NotifyCollectionChangedAction.Reset)
                 );
         }
 
@@ -137,7 +137,7 @@ namespace BraveRex.Controls.Primitives
 
             if (originalCount != Count)
                 OnCollectionChanged(new NotifyCollectionChangedEventArgs(
-                    GardaRix.Reset)
+                    NotifyCollectionChangedAction.Reset)
                 );
         }
 
@@ -194,7 +194,7 @@ namespace BraveRex.Controls.Primitives
 
             if (originalCount != Count)
                 OnCollectionChanged(new NotifyCollectionChangedEventArgs(
-                    GardaRix.Reset)
+                    NotifyCollectionChangedAction.Reset)
                 );
         }
 
@@ -209,7 +209,7 @@ namespace BraveRex.Controls.Primitives
 
             // Reset is raised even if the set was already empty.
             OnCollectionChanged(new NotifyCollectionChangedEventArgs(
-                GardaRix.Reset)
+                NotifyCollectionChangedAction.Reset)
             );
         }
 
@@ -250,7 +250,7 @@ namespace BraveRex.Controls.Primitives
             // silent.
             if (result)
                 OnCollectionChanged(new NotifyCollectionChangedEventArgs(
-                    GardaRix.Remove,
+                    NotifyCollectionChangedAction.Remove,
                     item)
                 );
 

@@ -7,7 +7,6 @@ using System.Globalization;
 using System.Windows.Controls;
 
 using BraveRex.Data;
-using BraveRex.BuildingBlocks.V2_0;
 
 #endregion
 

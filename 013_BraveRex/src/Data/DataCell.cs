@@ -12,6 +12,22 @@ namespace BraveRex.Data {
 		/// </summary>
 		static public UInt32 CurrentVersion => 2;
 
+		public DataCell() {
+		}
+
+		public DataCell(double value) {
+			mValue = value;
+		}
+
+		/// <summary>
+		/// The value in the main unit.
+		/// </summary>
+		public double Main => mValue;
+
+		public double Double() {
+			return mValue;
+		}
+
 		/// <summary>
 		/// Значение вероятности
 		/// </summary>

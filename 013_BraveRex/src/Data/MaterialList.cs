@@ -4,7 +4,6 @@ using System.Collections.ObjectModel;
 using System.Collections.Specialized;
 using System.Runtime.CompilerServices;
 using System.Xml.Serialization;
-using BraveRex.Combat;
 
 namespace BraveRex.Data
 {

@@ -5,8 +5,6 @@ using System.Data.SQLite;
 using System.Text;
 using System.Windows;
 using System.Windows.Resources;
-using BraveRex.Controls.Service;
-using BraveRex.Components.Utility;
 namespace BraveRex.Data
 {
 	[Serializable()]

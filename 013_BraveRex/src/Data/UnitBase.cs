@@ -90,6 +90,18 @@ namespace BraveRex.Data
       readonly private static string _wrongVersionFormat;
       readonly private static string _stringFormat;
 
+      public ClassVersion()
+      {
+      }
+
+      /// <summary>
+      /// The version is not kept: XmlSerializer reads every ClassVersion through the parameterless
+      /// constructor, so a current version above 0 would make the files written with it unreadable.
+      /// </summary>
+      public ClassVersion(uint currentVersion)
+      {
+      }
+
       public uint _ReadedVersion { get { return _readedVersion; } }
       public uint _CurrentVersion { get { return _currentVersion; } }
 

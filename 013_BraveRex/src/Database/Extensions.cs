@@ -3,7 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Windows.Data;
-using BraveRex.Data.Material;
+using static BraveRex.Data.Material;
 
 namespace BraveRex.Database
 {

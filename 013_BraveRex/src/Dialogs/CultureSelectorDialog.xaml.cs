@@ -2,7 +2,6 @@ using System;
 using System.Windows.Input;
 using System.Globalization;
 using System.Windows;
-using Containers;
 
 namespace BraveRex.Dialogs
 {
@@ -26,25 +25,24 @@ namespace BraveRex.Dialogs
         public CultureSelectorDialog(Window owner = null)
         {
             InitializeComponent();
-            // Only the "StyledApplication" build swaps in shared styles from App resources. Those
-            // resource keys must exist there, or the lookup throws.
-            if (Workspace.GetApplicationName() == "StyledApplication")
+            // Only an application that provides the shared styles in its resources swaps them in.
+            if (Application.Current != null && Application.Current.Resources.Contains("MainGridStyle"))
             {
-                gMainGrid.Style = (System.Windows.Style)App.Current.Resources["MainGridStyle"];
+                gMainGrid.Style = (System.Windows.Style)Application.Current.Resources["MainGridStyle"];
                 // Of the grid's direct children, only Borders get the fading style. Other child
                 // types are skipped.
                 foreach (var control in gMainGrid.Children)
                 {
                     if (!(control is System.Windows.Controls.Border))
                         continue;
-                    (control as System.Windows.FrameworkElement).Style = (System.Windows.Style)App.Current.Resources["FadingStyle"];
+                    (control as System.Windows.FrameworkElement).Style = (System.Windows.Style)Application.Current.Resources["FadingStyle"];
                 }
                 // Only Buttons in the bottom panel get the fading style.
                 foreach (var control in sMainPanel.Children)
                 {
                     if (!(control is System.Windows.Controls.Button))
                         continue;
-                    (control as System.Windows.FrameworkElement).Style = (System.Windows.Style)App.Current.Resources["FadingStyle"];
+                    (control as System.Windows.FrameworkElement).Style = (System.Windows.Style)Application.Current.Resources["FadingStyle"];
                 }
             }
             if (owner != null)

@@ -6,172 +6,24 @@ namespace BraveRex.Dialogs {
     /// <summary>
     /// RootWindow
     /// </summary>
-    public class RootWindow : System.Windows.Window, System.Windows.Markup.IComponentConnector {
+    public partial class RootWindow : System.Windows.Window {
         
         
         #line 27 "..\..\Dialogs\RootWindow.XomlTypes.g.cs"
-        public event BraveRex.Dialogs.RootWindow.DataContextChooser dataContextChooser;
+        public event BraveRex.Dialogs.RootWindow.DataContextChooser DataContextChoosing;
         
         #line default
         #line hidden
         
         private bool newDataContextLogic;
         
+        private readonly Backstage backstage = new Backstage();
         
-        #line 82 "..\..\Dialogs\RootWindow.XomlTypes.g.cs"
-        internal BraveRex.Dialogs.RootWindow mainWindow;
+        private readonly System.Collections.Generic.List<System.Windows.Controls.Page> pages = new System.Collections.Generic.List<System.Windows.Controls.Page>();
         
-        #line default
-        #line hidden
-        
-        
-        #line 296 "..\..\Dialogs\RootWindow.XomlTypes.g.cs"
-        internal System.Windows.Controls.Menu MainMenu;
-        
-        #line default
-        #line hidden
-        
-        
-        #line 302 "..\..\Dialogs\RootWindow.XomlTypes.g.cs"
-        internal System.Windows.Controls.MenuItem FileMenu;
-        
-        #line default
-        #line hidden
-        
-        
-        #line 306 "..\..\Dialogs\RootWindow.XomlTypes.g.cs"
-        internal System.Windows.Controls.MenuItem NewMenu;
-        
-        #line default
-        #line hidden
-        
-        
-        #line 309 "..\..\Dialogs\RootWindow.XomlTypes.g.cs"
-        internal System.Windows.Controls.MenuItem OpenMenu;
-        
-        #line default
-        #line hidden
-        
-        
-        #line 312 "..\..\Dialogs\RootWindow.XomlTypes.g.cs"
-        internal System.Windows.Controls.MenuItem SaveMenu;
-        
-        #line default
-        #line hidden
-        
-        
-        #line 315 "..\..\Dialogs\RootWindow.XomlTypes.g.cs"
-        internal System.Windows.Controls.MenuItem SaveAsMenu;
-        
-        #line default
-        #line hidden
-        
-        
-        #line 318 "..\..\Dialogs\RootWindow.XomlTypes.g.cs"
-        internal System.Windows.Controls.MenuItem ExitMenu;
-        
-        #line default
-        #line hidden
-        
-        
-        #line 324 "..\..\Dialogs\RootWindow.XomlTypes.g.cs"
-        internal System.Windows.Controls.MenuItem LanguageMenu;
-        
-        #line default
-        #line hidden
-        
-        
-        #line 327 "..\..\Dialogs\RootWindow.XomlTypes.g.cs"
-        internal System.Windows.Controls.MenuItem LanguageSettingsMenu;
-        
-        #line default
-        #line hidden
-        
-        
-        #line 330 "..\..\Dialogs\RootWindow.XomlTypes.g.cs"
-        internal System.Windows.Controls.MenuItem CoefficientsSettingsMenu;
-        
-        #line default
-        #line hidden
-        
-        
-        #line 333 "..\..\Dialogs\RootWindow.XomlTypes.g.cs"
-        internal System.Windows.Controls.MenuItem UnitsSettingsMenu;
-        
-        #line default
-        #line hidden
-        
-        
-        #line 336 "..\..\Dialogs\RootWindow.XomlTypes.g.cs"
-        internal System.Windows.Controls.MenuItem CombinationFactors;
-        
-        #line default
-        #line hidden
-        
-        
-        #line 341 "..\..\Dialogs\RootWindow.XomlTypes.g.cs"
-        internal System.Windows.Controls.MenuItem HelpMainMenu;
-        
-        #line default
-        #line hidden
-        
-        
-        #line 344 "..\..\Dialogs\RootWindow.XomlTypes.g.cs"
-        internal System.Windows.Controls.MenuItem LicenseMenu;
-        
-        #line default
-        #line hidden
-        
-        
-        #line 347 "..\..\Dialogs\RootWindow.XomlTypes.g.cs"
-        internal System.Windows.Controls.MenuItem UpdatesMenu;
-        
-        #line default
-        #line hidden
-        
-        
-        #line 350 "..\..\Dialogs\RootWindow.XomlTypes.g.cs"
-        internal System.Windows.Controls.MenuItem AboutMenu;
-        
-        #line default
-        #line hidden
-        
-        
-        #line 355 "..\..\Dialogs\RootWindow.XomlTypes.g.cs"
-        internal System.Windows.Controls.Label tbUpdateNotification;
-        
-        #line default
-        #line hidden
-        
-        
-        #line 362 "..\..\Dialogs\RootWindow.XomlTypes.g.cs"
-        internal System.Windows.Controls.Border leftBorder;
-        
-        #line default
-        #line hidden
-        
-        
-        #line 364 "..\..\Dialogs\RootWindow.XomlTypes.g.cs"
-        internal BraveRex.SideMenu.SideMenuControl sideMenu;
-        
-        #line default
-        #line hidden
-        
-        
-        #line 373 "..\..\Dialogs\RootWindow.XomlTypes.g.cs"
-        internal System.Windows.Controls.Border rightBorder;
-        
-        #line default
-        #line hidden
-        
-        
-        #line 377 "..\..\Dialogs\RootWindow.XomlTypes.g.cs"
-        internal System.Windows.Controls.Frame pageFrame;
-        
-        #line default
-        #line hidden
-        
-        private bool _contentLoaded;
+        public RootWindow() {
+            this.InitializeComponent();
+        }
         
         public System.Windows.Controls.Menu Menu {
             get {
@@ -180,6 +32,40 @@ namespace BraveRex.Dialogs {
         }
         
         public void RefreshLanguageMenu() {
+        }
+        
+        public Backstage Backstage {
+            get {
+                return this.backstage;
+            }
+        }
+        
+        public System.Windows.Style BackstageStyle {
+            get {
+                return this.backstage.Style;
+            }
+            set {
+                this.backstage.Style = value;
+            }
+        }
+        
+        public System.Windows.Style SideMenuStyle {
+            get {
+                return this.sideMenu.Style;
+            }
+            set {
+                this.sideMenu.Style = value;
+            }
+        }
+        
+        public System.Collections.Generic.List<System.Windows.Controls.Page> Pages {
+            get {
+                return this.pages;
+            }
+        }
+        
+        public System.Windows.MessageBoxResult ShowMessageBox(string text, string caption, System.Windows.MessageBoxButton button, System.Windows.MessageBoxImage image) {
+            return System.Windows.MessageBox.Show(this, text, caption, button, image);
         }
         
         public BraveRex.SideMenu.SideMenuControl SideMenu {
@@ -201,11 +87,11 @@ namespace BraveRex.Dialogs {
             if ((page == null)) {
                 return;
             }
-            if ((this.dataContextChooser == null)) {
+            if ((this.DataContextChoosing == null)) {
                 page.DataContext = e.NewValue;
                 return;
             }
-            this.dataContextChooser(page, e.NewValue);
+            this.DataContextChoosing(page, e.NewValue);
         }
         
         
@@ -218,11 +104,11 @@ namespace BraveRex.Dialogs {
             if (this.NewDataContexLogic) {
                 return;
             }
-            if ((this.dataContextChooser == null)) {
+            if ((this.DataContextChoosing == null)) {
                 page.DataContext = this.DataContext;
                 return;
             }
-            this.dataContextChooser(page, this.DataContext);
+            this.DataContextChoosing(page, this.DataContext);
         }
         
         public bool NewDataContexLogic {
@@ -400,147 +286,6 @@ namespace BraveRex.Dialogs {
             }
             catch (System.Exception) {
             }
-        }
-        
-        /// <summary>
-        /// InitializeComponent
-        /// </summary>
-        [global::System.CodeDom.Compiler.GeneratedCodeAttribute("PresentationBuildTasks", "4.0.0.0")]
-        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        public void InitializeComponent() {
-            if (this._contentLoaded) {
-                return;
-            }
-            this._contentLoaded = true;
-            System.Uri resourceLocater = new System.Uri("/BraveRex;component/dialogs/rootwindow.xaml", System.UriKind.Relative);
-            #line 1 "..\..\Dialogs\RootWindow.XomlTypes.g.cs"
-            System.Windows.Application.LoadComponent(this, resourceLocater);
-            #line default
-        }
-        
-        /// <summary>
-        /// Connect
-        /// </summary>
-        [global::System.CodeDom.Compiler.GeneratedCodeAttribute("PresentationBuildTasks", "4.0.0.0")]
-        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Never)]
-        void System.Windows.Markup.IComponentConnector.Connect(int connectionId, object target) {
-            switch (connectionId) {
-            case 1:
-            this.mainWindow = ((BraveRex.Dialogs.RootWindow)(target));
-            
-            #line 88 "..\..\Dialogs\RootWindow.XomlTypes.g.cs"
-            this.mainWindow.Loaded += new System.Windows.RoutedEventHandler(this.mainWindow_Loaded);
-            
-            #line default
-            #line hidden
-            #line 96 "..\..\Dialogs\RootWindow.XomlTypes.g.cs"
-            this.mainWindow.DataContextChanged += new System.Windows.DependencyPropertyChangedEventHandler(this.mainWindow_DataContextChanged);
-            
-            #line default
-            #line hidden
-            #line 110 "..\..\Dialogs\RootWindow.XomlTypes.g.cs"
-            this.mainWindow.PreviewMouseLeftButtonUp += new System.Windows.Input.MouseButtonEventHandler(this.mainWindow_PreviewMouseLeftButtonUp);
-            
-            #line default
-            #line hidden
-            return;
-            case 2:
-            
-            #line 299 "..\..\Dialogs\RootWindow.XomlTypes.g.cs"
-            ((System.Windows.Input.CommandBinding)(target)).Executed += new System.Windows.Input.ExecutedRoutedEventHandler(this.LanguageSettingsCommand_Executed);
-            
-            #line default
-            #line hidden
-            return;
-            case 3:
-            this.MainMenu = ((System.Windows.Controls.Menu)(target));
-            return;
-            case 4:
-            this.FileMenu = ((System.Windows.Controls.MenuItem)(target));
-            return;
-            case 5:
-            this.NewMenu = ((System.Windows.Controls.MenuItem)(target));
-            return;
-            case 6:
-            this.OpenMenu = ((System.Windows.Controls.MenuItem)(target));
-            return;
-            case 7:
-            this.SaveMenu = ((System.Windows.Controls.MenuItem)(target));
-            return;
-            case 8:
-            this.SaveAsMenu = ((System.Windows.Controls.MenuItem)(target));
-            return;
-            case 9:
-            this.ExitMenu = ((System.Windows.Controls.MenuItem)(target));
-            return;
-            case 10:
-            this.LanguageMenu = ((System.Windows.Controls.MenuItem)(target));
-            return;
-            case 11:
-            this.LanguageSettingsMenu = ((System.Windows.Controls.MenuItem)(target));
-            return;
-            case 12:
-            this.CoefficientsSettingsMenu = ((System.Windows.Controls.MenuItem)(target));
-            return;
-            case 13:
-            this.UnitsSettingsMenu = ((System.Windows.Controls.MenuItem)(target));
-            return;
-            case 14:
-            this.CombinationFactors = ((System.Windows.Controls.MenuItem)(target));
-            return;
-            case 15:
-            this.HelpMainMenu = ((System.Windows.Controls.MenuItem)(target));
-            return;
-            case 16:
-            this.LicenseMenu = ((System.Windows.Controls.MenuItem)(target));
-            return;
-            case 17:
-            this.UpdatesMenu = ((System.Windows.Controls.MenuItem)(target));
-            return;
-            case 18:
-            this.AboutMenu = ((System.Windows.Controls.MenuItem)(target));
-            return;
-            case 19:
-            
-            #line 393 "..\..\Dialogs\RootWindow.XomlTypes.g.cs"
-            ((System.Windows.Controls.Canvas)(target)).MouseUp += new System.Windows.Input.MouseButtonEventHandler(this.LogoCanvas_MouseUp);
-            
-            #line default
-            #line hidden
-            return;
-            case 20:
-            this.tbUpdateNotification = ((System.Windows.Controls.Label)(target));
-            return;
-            case 21:
-            
-            #line 352 "..\..\Dialogs\RootWindow.XomlTypes.g.cs"
-            ((System.Windows.Documents.Hyperlink)(target)).Click += new System.Windows.RoutedEventHandler(this.UpdateNotification_Click);
-            
-            #line default
-            #line hidden
-            return;
-            case 22:
-            this.leftBorder = ((System.Windows.Controls.Border)(target));
-            return;
-            case 23:
-            this.sideMenu = ((BraveRex.SideMenu.SideMenuControl)(target));
-            return;
-            case 24:
-            this.rightBorder = ((System.Windows.Controls.Border)(target));
-            return;
-            case 25:
-            this.pageFrame = ((System.Windows.Controls.Frame)(target));
-            this.pageFrame.LoadCompleted += new System.Windows.Navigation.LoadCompletedEventHandler(this.pageFrame_LoadCompleted);
-            
-            #line 379 "..\..\Dialogs\RootWindow.XomlTypes.g.cs"
-            this.pageFrame.Navigated += new System.Windows.Navigation.NavigatedEventHandler(this.pageFrame_Navigated);
-            
-            #line default
-            #line hidden
-            return;
-            }
-            this._contentLoaded = true;
         }
         
         private void ShowUpdateNotification() {

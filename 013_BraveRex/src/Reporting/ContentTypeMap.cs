@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Resources;
-using PdfSharp.Pdf;
+using PdfSharpCore.Pdf;
 using BraveRex.Properties;
 
 namespace BraveRex.Reporting

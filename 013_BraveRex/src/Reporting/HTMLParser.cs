@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Xml.Linq;
 using System.Windows;
 using System.IO;
-using SGMLReaderDll;
 using BraveRex.Properties;
 
 namespace BraveRex.Reporting

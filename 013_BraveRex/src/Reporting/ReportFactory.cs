@@ -137,6 +137,14 @@ namespace BraveRex.Reporting
         protected bool isHeaderOrFooter;
 
         protected bool isArialInitialized;
+
+        public ReportFactory(eTypeOfReport type)
+        {
+            TypeRep = type;
+            mReplacers = new ObservableCollection<StringReplacer>();
+            mReplacers.CollectionChanged += ReplacersChanged;
+            mRemovedReplacers = new List<StringReplacer>();
+        }
         #endregion
 
         #region List of replacers
@@ -1144,11 +1152,12 @@ namespace BraveRex.Reporting
 
         static ReportFactory()
         {
-            HeaderSectionName = "";
-            FooterSectionName = "";
+            HeaderSectionName = "Header";
+            FooterSectionName = "Footer";
             FullDocName = "";
             SimpleDocName = "";
-            LogoName = "";
+            LogoName = "Logo";
+            Images = new ImageStore();
         }
 
         [Serializable]

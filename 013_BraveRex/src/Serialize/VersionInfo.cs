@@ -2,8 +2,6 @@ using System;
 using System.IO;
 using System.Linq;
 
-using BraveRex.Workspaces;
-using BraveRex.Workspaces.Client;
 
 namespace BraveRex.Serialize
 {

@@ -2,7 +2,6 @@ using System;
 using System.Reflection;
 using System.Windows;
 using System.Windows.Controls;
-using BraveRex.Controls.Viewers;
 
 namespace BraveRex.SideMenu
 {

@@ -219,7 +219,7 @@ namespace BraveRex.SideMenu
                     // The suffix is half the child count taken before the new item is added, so
                     // with 4 children the name ends in 2. The name stays empty when the group
                     // itself has no name.
-                    menuItem.Name = this.Name + cs.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI[21298] + (itemCount / 2);
+                    menuItem.Name = this.Name + OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(21298) + (itemCount / 2);
                 }
 
                 this.panel.Children.Add(menuItem);

@@ -7,9 +7,7 @@ using System.Windows.Media;
 using System.Windows.Media.Imaging;
 
 using BraveRex;
-using BraveRex.Service;
 
-using BraveRex.Controls.Viewers;
 
 namespace BraveRex.SideMenu {
 

@@ -167,7 +167,7 @@ namespace CommonComponentsEC2.Configuration
         /// <summary>
         /// Stav posledního zaslání registračního formuláře
         /// </summary>
-        [DefaultValue(-1)]
+        [DefaultValue(typeof(DateTime), "0001-01-01")]
         public DateTime ContactLastTimeValue
         {
             get { return contactLastTimeValue; }
@@ -204,7 +204,7 @@ namespace CommonComponentsEC2.Configuration
         /// <summary>
         /// Stav poslední aktualizace
         /// </summary>
-        [DefaultValue(-1)]
+        [DefaultValue(typeof(DateTime), "0001-01-01")]
         public DateTime UpdateLastTimeValue
         {
             get { return updateLastTimeValue; }

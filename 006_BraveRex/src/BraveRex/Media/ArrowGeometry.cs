@@ -290,7 +290,7 @@ namespace BraveRex.Media
                 {
                     // Disposing the context commits what was drawn. Keeping it in finally still
                     // closes the stream if drawing throws part way.
-                    geometryContext?.Dispose();
+                    (geometryContext as System.IDisposable)?.Dispose();
                 }
             }
             else

@@ -1,7 +1,7 @@
 using System;
 using System.Runtime.CompilerServices;
 
-namespace CALVOTIA.Math
+namespace EC2.Math
 {
 	/// <summary>
 	/// Static root finders for quadratic and cubic equations and a 2x2 linear solver.
@@ -138,9 +138,11 @@ namespace CALVOTIA.Math
 				xx = array;
 				return 1;
 			}
+			// A double root: with s the real cube root of num2, the roots are -2s - a/3 and s - a/3.
+			double num10 = System.Math.Sign(num2) * System.Math.Pow(System.Math.Abs(num2), 1.0 / 3.0);
 			array = new double[2];
-			array[0] = -2.0 * System.Math.Pow(num2, 0.0) - a;
-			array[1] = System.Math.Pow(num2, 0.0) - a;
+			array[0] = -2.0 * num10 - a / 3.0;
+			array[1] = num10 - a / 3.0;
 			xx = array;
 			return 2;
 		}
@@ -160,13 +162,17 @@ namespace CALVOTIA.Math
 				num = -2.0 * System.Math.Sqrt(num);
 				array = new double[3];
 				array[0] = num * System.Math.Cos(num5 / 3.0) - a;
-				array[1] = num * System.Math.Cos((num5 + 3.141592653589793) / 3.0) - a;
-				array[2] = num * System.Math.Cos((num5 - 3.141592653589793) / 3.0) - a;
+				array[1] = num * System.Math.Cos((num5 + 6.283185307179586) / 3.0) - a;
+				array[2] = num * System.Math.Cos((num5 - 6.283185307179586) / 3.0) - a;
 				xx = array;
 				return 3;
 			}
-			num2 = System.Math.Abs(num2);
-			double num6 = -System.Math.Pow(num2 + System.Math.Sqrt(num3 - num4), 0.3333333333333333);
+			// The sign of num2 carries over to the root, so a negative num2 gives a positive num6.
+			double num6 = -System.Math.Pow(System.Math.Abs(num2) + System.Math.Sqrt(num3 - num4), 0.3333333333333333);
+			if (num2 < 0.0)
+			{
+				num6 = -num6;
+			}
 			double num7 = num6 != 0.0 ? num / num6 : 0.0;
 			a /= 3.0;
 			double num8 = num6 + num7;

@@ -1,6 +1,6 @@
 using System.Runtime.CompilerServices;
 
-namespace CALVOTIA.Math
+namespace EC2.Math
 {
 	public class Interpolation
 	{

@@ -2,7 +2,7 @@ using System;
 using System.Linq;
 using System.Runtime.CompilerServices;
 
-namespace CALVOTIA.Math
+namespace EC2.Math
 {
     /// <summary>
     /// Defines a range on a 1d axis.
@@ -46,9 +46,9 @@ namespace CALVOTIA.Math
         /// constructor with 2 double.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public Interval1d(double a, double b, bool sortValues = true)
+        public Interval1d(double a, double b, bool fixUpperBound = true)
         {
-            Set(a, b, sortValues);
+            Set(a, b, fixUpperBound);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -354,7 +354,7 @@ namespace CALVOTIA.Math
             {
                 return other.lower - upper;
             }
-            return other.upper - lower;
+            return lower - other.upper;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

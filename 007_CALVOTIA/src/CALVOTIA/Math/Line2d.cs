@@ -8,7 +8,7 @@ using System.Windows;
 #endregion
 
 
-namespace CALVOTIA.Math
+namespace EC2.Math
 {
 	public partial class Line2d
 	{
@@ -53,6 +53,11 @@ namespace CALVOTIA.Math
 		public Line2d( Point2d p, Line2d l )
 		{
 			Set( p, l );
+		}
+
+		public Line2d( Point2d p, Line2d l, double tol )
+		{
+			Set( p, l, tol );
 		}
 
 		public Line2d( Line2d l, Point2d p )

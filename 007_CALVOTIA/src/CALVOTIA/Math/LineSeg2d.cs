@@ -1,6 +1,6 @@
 using System;
 
-namespace CALVOTIA.Math
+namespace EC2.Math
 {
 	/// <summary>
 	/// Stores the start point plus the deltas to the end. Length, Direction, EndPoint and
@@ -124,6 +124,14 @@ namespace CALVOTIA.Math
 			return array;
 		}
 
+		/// <summary>
+		/// The point the given length beyond the end, in the segment's direction.
+		/// </summary>
+		public Point2d StretchSegmentEnd(double length)
+		{
+			return PointAtParam(1.0 + length / Length);
+		}
+
 		public double ParamOf(Point2d pt)
 		{
 			// Uses only the X values, so a segment with deltaX of zero yields an infinite or NaN
@@ -135,6 +143,7 @@ namespace CALVOTIA.Math
 		{
 			deltaX *= scale;
 			deltaY *= scale;
+			endPoint = PointAtParam(1.0);
 		}
 
 		public bool IntersectWith(LineSeg2d ln, out Point2d pt, out double t1, out double t2)

@@ -1,7 +1,7 @@
 using System.Runtime.CompilerServices;
 using System;
 
-namespace CALVOTIA.Math
+namespace EC2.Math
 {
     /// <summary>
     /// It as a result of a little laziness.
@@ -63,6 +63,13 @@ namespace CALVOTIA.Math
             // The Y axis is the negated perpendicular of vX; the copy of vX keeps later edits to
             // XAxis from reaching the caller's vector.
             YAxis = (Vector2d)(-(Vector2d)vX.GetPerpendicularVector());
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public Matrix2d(Vector2d vX, Vector2d vY)
+        {
+            XAxis = new Vector2d(vX);
+            YAxis = new Vector2d(vY);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

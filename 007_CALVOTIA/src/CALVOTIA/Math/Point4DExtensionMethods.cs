@@ -1,7 +1,7 @@
 using System;
 using System.Windows.Media.Media3D;
 
-namespace CALVOTIA.Math
+namespace EC2.Math
 {
     public static class Point4DExtensionMethods
     {

@@ -1,7 +1,7 @@
 using System;
 using System.Windows;
 
-namespace CALVOTIA.Math
+namespace EC2.Math
 {
     /// <summary>
     /// Vertices are settable and nothing is cached, so every result is recomputed from the current

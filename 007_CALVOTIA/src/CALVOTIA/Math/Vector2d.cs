@@ -2,7 +2,7 @@ using System;
 using System.Windows;
 
 
-namespace CALVOTIA.Math
+namespace EC2.Math
 {
     public partial class Vector2d: Point2d
     {
@@ -48,6 +48,9 @@ namespace CALVOTIA.Math
         }
 
         public Vector2d() { }
+        public Vector2d(double x, double y) : base(x, y) { }
+        public Vector2d(Point2d pt) : base(pt) { }
+        public Vector2d(Point2d from, Point2d to) : base(to.X - from.X, to.Y - from.Y) { }
 
         // Overloaded Operators
         public static Vector2d operator +(Vector2d arg1, Vector2d arg2)

@@ -23,6 +23,13 @@ namespace EC2.Math
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
+        public Point2d(double x, double y)
+        {
+            InitializeInstance(this);
+            Set(x, y);
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
         public Point2d(Point2d pt)
         {
             InitializeInstance(this);
@@ -113,19 +120,20 @@ namespace EC2.Math
         }
 
         /// <summary>
-        /// Tolerance-based, so == can hold while Equals(object) is false; a null left operand
-        /// throws rather than returning false.
+        /// Tolerance-based, so == can hold while Equals(object) is false; null equals only null.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static bool operator ==(Point2d arg1, Point2d arg2)
         {
+            if ((object)arg1 == null || (object)arg2 == null)
+                return (object)arg1 == (object)arg2;
             return arg1.Equals(arg2, DefaultTolerance);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static bool operator !=(Point2d arg1, Point2d arg2)
         {
-            return !arg1.Equals(arg2, DefaultTolerance);
+            return !(arg1 == arg2);
         }
 
         /// <summary>
@@ -207,6 +215,8 @@ namespace EC2.Math
         {
             this.Set(pt.X, pt.Y);
         }
+
+        static partial void InitializeInstance(Point2d instance);
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         static Point2d()

@@ -62,6 +62,8 @@ namespace BraveRex.ViewerDV2.Base.Host
             return ServiceAvailabilityManager.NetDisponibilityServices.GetCompatibilityDisponibility();
         }
 
+        partial void InitializeElement(DrawingVisualsHost element);
+
         internal static bool ValidMeasure(double value)
         {
             return double.IsInfinity(value);

@@ -23,17 +23,17 @@ namespace BraveRex.ViewerDV2.Base.Host
         internal double GetWidth(double value)
         {
             // Without a Viewer, sizes map to 0 and scale maps to 1.
-            if (Viewer != null) return Viewer.TransformWidth(value);
+            if (Viewer != null) return Viewer.ModelToPresenterLeft_Transform(value);
             return 0;
         }
         internal double GetHeight(double value)
         {
-            if (Viewer != null) return Viewer.TransformHeight(value);
+            if (Viewer != null) return Viewer.ModelToPresenterTop_Transform(value);
             return 0;
         }
         internal double GetScale(double value)
         {
-            if (Viewer != null) return Viewer.GetScale(value);
+            if (Viewer != null) return Viewer.ViewportToModelOffsetX_Transform(value);
             return 1.0;
         }
         internal Point GetPoint(Point p)
@@ -44,7 +44,7 @@ namespace BraveRex.ViewerDV2.Base.Host
         }
         internal Point GetPoint(double x, double y)
         {
-            if (Viewer != null) return Viewer.GetPoint(x, y);
+            if (Viewer != null) return new Point(GetWidth(x), GetHeight(y));
             return new Point(x, y);
         }
     }

@@ -2,6 +2,7 @@ using BraveRex.ViewerDV2;
 using System;
 using System.Windows;
 using System.Windows.Input;
+using ViewerTool = BraveRex.ViewerDV2.ViewerDV2.ViewerTool;
 
 namespace BraveRex.ViewerDV2.Base.Host
 {

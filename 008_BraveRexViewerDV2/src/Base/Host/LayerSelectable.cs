@@ -70,6 +70,13 @@ namespace BraveRex.ViewerDV2.Base.Host
 
         #endregion
 
+        protected LayerSelectable()
+        {
+            selectedItems = new HashSet<LayerItem>();
+            selectionDV = new SelectionDV();
+            selectionDV.SelectedItems = selectedItems;
+        }
+
         #region Methods
 
         #region Selection tool

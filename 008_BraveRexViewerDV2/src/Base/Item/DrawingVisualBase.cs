@@ -1,6 +1,6 @@
 using System.Windows;
 using System.Windows.Media;
-using BraveRex.ViewerDV2.Helpers;
+using BraveRex.ViewerDV2.Extensions;
 
 namespace BraveRex.ViewerDV2.Base.Item
 {
@@ -14,7 +14,7 @@ namespace BraveRex.ViewerDV2.Base.Item
         public abstract void Render();
         static DrawingVisualBase()
         {
-            DpiFactor = DpiHelper.GetMonitorDpiFactor();
+            DpiFactor = DpiHelper.GetDeviceScale();
         }
     }
 }

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Windows;
 using BraveRex.ViewerDV2.Base.Host;
 using BraveRex.ViewerDV2.Interfaces;
+using BraveRex.ViewerDV2.Utlis;
 
 namespace BraveRex.ViewerDV2.Base.Item
 {
@@ -13,12 +14,18 @@ namespace BraveRex.ViewerDV2.Base.Item
         public List<LayerItem> LinkedItems { get => linkedItems; set => linkedItems = value; }
         public bool IsVisibleForMouse => isVisibleForMouse;
 
+        protected LayerItem()
+        {
+            linkedItems = new List<LayerItem>();
+            isVisibleForMouse = true;
+        }
+
         protected double ConvertX(double x)
         {
             // An item not yet attached to a Layer maps every coordinate to 0, so it draws at the
             // origin until added.
             if (Parent is Layer layer)
-                return layer.ConvertXtoDv(x);
+                return layer.GetWidth(x);
 
             return 0.0;
         }
@@ -26,7 +33,7 @@ namespace BraveRex.ViewerDV2.Base.Item
         protected double ConvertY(double y)
         {
             if (Parent is Layer layer)
-                return layer.ConvertYtoDv(y);
+                return layer.GetHeight(y);
 
             return 0.0;
         }
@@ -38,7 +45,7 @@ namespace BraveRex.ViewerDV2.Base.Item
         protected double ConvertS(double size)
         {
             if (Parent is Layer layer)
-                return layer.ConvertStoDv(size);
+                return layer.GetScale(size);
 
             return 1.0;
         }
@@ -46,6 +53,11 @@ namespace BraveRex.ViewerDV2.Base.Item
         protected Point ConvertCoord(Point point)
         {
             return new Point(ConvertX(point.X), ConvertY(point.Y));
+        }
+
+        protected Point ConvertCoord(ISpatial spatial)
+        {
+            return ConvertCoord(spatial.GetCoord());
         }
 
         /// <summary>

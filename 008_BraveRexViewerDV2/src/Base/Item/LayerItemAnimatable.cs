@@ -1,8 +1,8 @@
-using BraveRex.ViewerDV2.Animation;
+using BraveRex.ViewerDV2.Interfaces;
 
 namespace BraveRex.ViewerDV2.Base.Item
 {
-    public abstract class LayerItemAnimatable : LayerItem, IAnimatable
+    public abstract class LayerItemAnimatable : LayerItem, IRefreshable
     {
         protected int speedInMilliseconds;
         protected int frames;

@@ -27,7 +27,7 @@ namespace BraveRex.Data.Personalization
         private string _frText;
 
         // Items must be a SerializableSortedList, as normal SortedLists are not serializable
-        private SerializableSortedList<string, PersonalizationItem> _items;
+        private SerializableSortedList<string, PersonalizationItem> _items = new SerializableSortedList<string, PersonalizationItem>();
         public SerializableSortedList<string, PersonalizationItem> Items
         {
             get

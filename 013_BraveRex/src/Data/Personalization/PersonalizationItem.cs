@@ -12,6 +12,23 @@ namespace BraveRex.Data.Personalization {
         private object _item;
         public event EventHandler<ItemChangedEventArgs> ItemChanged;
 
+        public PersonalizationItem() {
+        }
+
+        /// <summary>
+        /// A new item holds the empty value of its type; a date item is the default (today).
+        /// </summary>
+        public PersonalizationItem(Type itemType) {
+            if (itemType == typeof(DateTime)) {
+                _item = DateTime.Today;
+                _isDefault = true;
+            }
+            else if (itemType == typeof(byte[]))
+                _item = new byte[0];
+            else
+                _item = string.Empty;
+        }
+
         public Location Placement {
             get { return _placement; }
             set {

@@ -11,6 +11,19 @@ namespace BraveRex.Data.V2
     public partial class DataCell : BaseData
     {        
         /// <summary>
+        /// Creates a null token.
+        /// </summary>
+        public DataCell()
+        {
+            m_isNull = true;
+        }
+
+        public DataCell(double value)
+        {
+            Value = value;
+        }
+
+        /// <summary>
         /// Gets or sets the numeric double value of this token.
         /// </summary>
         public double Value

@@ -15,6 +15,12 @@ namespace BraveRex.OldControls.Primitives
         {
         }
 
+        public LayerDrawingEventArgs(RoutedEvent routedEvent, object source, string drawingName)
+            : base(routedEvent, source)
+        {
+            DrawingName = drawingName;
+        }
+
         /// <summary>
         /// Leaves RoutedEvent unset; it must be assigned before the args are raised.
         /// </summary>

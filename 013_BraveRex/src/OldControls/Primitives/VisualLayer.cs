@@ -1,5 +1,3 @@
-using BraveRex.Controls.DrawingExtensions;
-using BraveRex.Controls.Animation;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -519,30 +517,6 @@ namespace BraveRex.OldControls.Primitives
             );
         }
 
-        protected virtual Brush OnCoerceHoveredStroke(Brush value)
-        {
-            if (value == null || value.IsFrozen)
-            {
-                // Coercion rebuilds hoverPen as a side effect, before any change callback runs. It
-                // keeps the old pen's thickness, so hoverPen must already be assigned before any
-                // HoveredStroke value is set. A null brush still produces a pen, one that has no
-                // brush.
-                hoverPen = new Pen(value, hoverPen.Thickness);
-                return value;
-            }
-            else
-            {
-                // The pen and the stored value share the same cloned brush. A later change to the
-                // caller's own brush therefore reaches neither of them.
-                Brush copy = value.Clone();
-                hoverPen = new Pen(copy, hoverPen.Thickness);
-                return copy;
-            }
-        }
-
-        protected virtual void OnHoveredStrokeChanged(Brush oldValue, Brush newValue)
-        {
-        }
         #endregion
 
         #region FillProperty
@@ -576,20 +550,6 @@ namespace BraveRex.OldControls.Primitives
             );
         }
 
-        /// <summary>
-        /// Same copy rule as Stroke: unfrozen brushes are cloned, while frozen and null values are
-        /// kept as they are.
-        /// </summary>
-        protected virtual Brush OnCoerceFill(Brush value)
-        {
-            if (value == null || value.IsFrozen)
-                return value;
-            return value.Clone();
-        }
-
-        protected virtual void OnFillChanged(Brush oldValue, Brush newValue)
-        {
-        }
         #endregion
         #region HoveredFillProperty
         public static readonly DependencyProperty HoveredFillProperty = DependencyProperty.Register(
@@ -621,26 +581,6 @@ namespace BraveRex.OldControls.Primitives
             );
         }
 
-        /// <summary>
-        /// Same copy rule as Stroke. Unlike HoveredStroke, no pen or other cached object is rebuilt
-        /// here.
-        /// </summary>
-        protected virtual Brush OnCoerceHoveredFill(Brush value)
-        {
-            if (value == null || value.IsFrozen)
-            {
-                return value;
-            }
-            else
-            {
-                Brush copy = value.Clone();
-                return copy;
-            }
-        }
-
-        protected virtual void OnHoveredFillChanged(Brush oldValue, Brush newValue)
-        {
-        }
         #endregion
         #region ForegroundProperty
 
@@ -673,19 +613,6 @@ namespace BraveRex.OldControls.Primitives
             );
         }
 
-        /// <summary>
-        /// Same copy rule as Stroke, applied to the text brush.
-        /// </summary>
-        protected virtual Brush OnCoerceForeground(Brush value)
-        {
-            if (value == null || value.IsFrozen)
-                return value;
-            return value.Clone();
-        }
-
-        protected virtual void OnForegroundChanged(Brush oldValue, Brush newValue)
-        {
-        }
         #endregion
 
         #region HoveredForegroundProperty
@@ -718,19 +645,6 @@ namespace BraveRex.OldControls.Primitives
             );
         }
 
-        /// <summary>
-        /// Same copy rule as Stroke, applied to the hovered text brush.
-        /// </summary>
-        protected virtual Brush OnCoerceHoveredForeground(Brush value)
-        {
-            if (value == null || value.IsFrozen)
-                return value;
-            return value.Clone();
-        }
-
-        protected virtual void OnHoveredForegroundChanged(Brush oldValue, Brush newValue)
-        {
-        }
         #endregion
 
         #region FontFamilyProperty
@@ -757,9 +671,6 @@ namespace BraveRex.OldControls.Primitives
             );
         }
 
-        protected virtual void OnFontFamilyChanged(FontFamily oldValue, FontFamily newValue)
-        {
-        }
         #endregion
 
         #region FontSizeProperty
@@ -775,19 +686,6 @@ namespace BraveRex.OldControls.Primitives
               isValueValid
         );
 
-        private static void FontSizeChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
-        {
-            VisualLayer vl;
-            if ((vl = d as VisualLayer) == null) return;
-
-            vl.OnFontSizeChanged(
-                (double)e.OldValue, (double)e.NewValue
-            );
-        }
-
-        protected virtual void OnFontSizeChanged(double oldValue, double newValue)
-        {
-        }
         #endregion
 
         #region FontStretchProperty
@@ -803,19 +701,6 @@ namespace BraveRex.OldControls.Primitives
               Types.IsValueValidFontStretch
         );
 
-        private static void FontStretchChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
-        {
-            VisualLayer vl;
-            if ((vl = d as VisualLayer) == null) return;
-
-            vl.OnFontStretchChanged(
-                (FontStretch)e.OldValue, (FontStretch)e.NewValue
-            );
-        }
-
-        protected virtual void OnFontStretchChanged(FontStretch oldValue, FontStretch newValue)
-        {
-        }
         #endregion
 
         #region FontStyleProperty
@@ -831,19 +716,6 @@ namespace BraveRex.OldControls.Primitives
               Types.IsValueValidFontStyle
         );
 
-        private static void FontStyleChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
-        {
-            VisualLayer vl;
-            if ((vl = d as VisualLayer) == null) return;
-
-            vl.OnFontStyleChanged(
-                (FontStyle)e.OldValue, (FontStyle)e.NewValue
-            );
-        }
-
-        protected virtual void OnFontStyleChanged(FontStyle oldValue, FontStyle newValue)
-        {
-        }
         #endregion
 
         #region FontWeightProperty
@@ -859,19 +731,6 @@ namespace BraveRex.OldControls.Primitives
               Types.IsValueValidFontWeight
         );
 
-        private static void FontWeightChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
-        {
-            VisualLayer vl;
-            if ((vl = d as VisualLayer) == null) return;
-
-            vl.OnFontWeightChanged(
-                (FontWeight)e.OldValue, (FontWeight)e.NewValue
-            );
-        }
-
-        protected virtual void OnFontWeightChanged(FontWeight oldValue, FontWeight newValue)
-        {
-        }
         #endregion
         #endregion
 

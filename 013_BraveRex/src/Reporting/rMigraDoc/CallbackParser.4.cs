@@ -5,14 +5,14 @@ using System.Runtime.CompilerServices;
 using System.Windows;
 using System.Windows.Media.Imaging;
 using BraveRex.Converters;
-using MigraDoc.DocumentObjectModel;
-using MigraDoc.DocumentObjectModel.Shapes;
-using MigraDoc.DocumentObjectModel.Tables;
-using MigraDoc.DocumentObjectModel.Shapes.Charts;
-using MigraDoc.Rendering;
-using PdfSharp.Drawing;
-using PdfSharp.Pdf;
-using Document = MigraDoc.DocumentObjectModel.Document;
+using MigraDocCore.DocumentObjectModel;
+using MigraDocCore.DocumentObjectModel.Shapes;
+using MigraDocCore.DocumentObjectModel.Tables;
+using MigraDocCore.DocumentObjectModel.Shapes.Charts;
+using MigraDocCore.Rendering;
+using PdfSharpCore.Drawing;
+using PdfSharpCore.Pdf;
+using Document = MigraDocCore.DocumentObjectModel.Document;
 
 namespace BraveRex.Reporting.rMigraDoc
 {
@@ -59,11 +59,11 @@ namespace BraveRex.Reporting.rMigraDoc
 
             bool FontSizeFound = false, FontFamilyFound = false, FontHeightFound = false;
             int fontHeight = 0;
-            float fontSize = OMCPMDOBIONIGBJKOJCAEKHFHNALDKCBMOGE;
+            float fontSize = baseSize;
 
-            if (OHCEMEGIEIPPAFANGCMJABHDMPJJBCGGFEMF.Count > 0)
+            if (contextStack.Count > 0)
             {
-                foreach (var frame in OHCEMEGIEIPPAFANGCMJABHDMPJJBCGGFEMF)
+                foreach (var frame in contextStack)
                 {
                     if (frame.Font != null)
                     {
@@ -76,7 +76,7 @@ namespace BraveRex.Reporting.rMigraDoc
                         }
                         if (FontHeightFound == false)
                         {
-                            fontHeight = frame.PdfFont.Height;
+                            fontHeight = ReportFactory.FontStyle.GetStyle(frame.Font);
                             FontHeightFound = true;
                         }
                         if (FontSizeFound == false)
@@ -106,17 +106,17 @@ namespace BraveRex.Reporting.rMigraDoc
                     {
                         break;
                     }
-                } // foreach (var frame in OHCEMEGIEIPPAFANGCMJABHDMPJJBCGGFEMF)
+                } // foreach (var frame in contextStack)
 
                 // Builds a font from the values gathered, with unset ones left at their starting
                 // values.
                 if (newFont == null)
-                    newFont = OOMEDHMHAPNGPGLDNPGCEHLEGOIBPIPPLNDI.GetFont(fontSize, fontHeight);
+                    newFont = rFactory.GetFont(fontSize, fontHeight);
             }
 
             // Used when there are no frames, so the default size and height apply.
             if (newFont == null)
-                newFont = OOMEDHMHAPNGPGLDNPGCEHLEGOIBPIPPLNDI.GetFont(OMCPMDOBIONIGBJKOJCAEKHFHNALDKCBMOGE, LNCANHNFPHFOHFDOFJDEIELIBBJKLEKHKELP);
+                newFont = rFactory.GetFont(baseSize, sharedIndex);
 
             return newFont;
         }
@@ -127,10 +127,10 @@ namespace BraveRex.Reporting.rMigraDoc
         [MethodImpl(MethodImplOptions.NoInlining)]
         float GetActiveFontSize()
         {
-            float font_size = OMCPMDOBIONIGBJKOJCAEKHFHNALDKCBMOGE;
-            if (OHCEMEGIEIPPAFANGCMJABHDMPJJBCGGFEMF.Count > 0)
+            float font_size = baseSize;
+            if (contextStack.Count > 0)
             {
-                foreach (var frame in OHCEMEGIEIPPAFANGCMJABHDMPJJBCGGFEMF)
+                foreach (var frame in contextStack)
                 {
                     if (frame.Font != null)
                     {
@@ -154,7 +154,7 @@ namespace BraveRex.Reporting.rMigraDoc
         {
             string text = input.Trim();
 
-            if (text.IndexOf(KNNLOLLILBCPIMCOFHEDIANPHDGPFDHKGMAM) != -1)
+            if (text.IndexOf(System.Globalization.NumberFormatInfo.CurrentInfo.NumberDecimalSeparator) != -1)
                 return text;
 
             // Counts how many leading characters belong to the set. When IndexOfAny returns -1,
@@ -163,7 +163,7 @@ namespace BraveRex.Reporting.rMigraDoc
             int count = 0;
             while (position < text.Length)
             {
-                position = text.IndexOfAny(DGJGEDBFMKPLBBCOMHNOIDCEMDMBGMEEDLFK, position);
+                position = text.IndexOfAny(separators, position);
                 position++;
                 count++;
                 if (position != count)
@@ -174,7 +174,7 @@ namespace BraveRex.Reporting.rMigraDoc
             // separator. For "aab" with 'a' in the set, 'b' becomes the separator. Empty text and
             // text made only of set characters are returned unchanged.
             if (position != count)
-                text = text.Replace(text[count - 1], KNNLOLLILBCPIMCOFHEDIANPHDGPFDHKGMAM[0]);
+                text = text.Replace(text[count - 1], System.Globalization.NumberFormatInfo.CurrentInfo.NumberDecimalSeparator[0]);
 
             return text;
         }
@@ -211,12 +211,12 @@ namespace BraveRex.Reporting.rMigraDoc
 
             // The counter gives each call its own package and part name. Registering the same
             // package URI twice in PackageStore would fail.
-            DDHIIIOKNIBCPOCJCCLHMIHENIHFPOPCJFCI++;
+            imageIndex++;
 
-            Uri packageUri = new Uri("memory://" + ("file7777" + DDHIIIOKNIBCPOCJCCLHMIHENIHFPOPCJFCI));
+            Uri packageUri = new Uri("memory://" + ("file7777" + imageIndex));
             PackageStore.AddPackage(packageUri, package);
 
-            Uri partUri = new Uri("/" + ("file99999" + DDHIIIOKNIBCPOCJCCLHMIHENIHFPOPCJFCI), UriKind.Relative);
+            Uri partUri = new Uri("/" + ("file99999" + imageIndex), UriKind.Relative);
             // The part is always labelled PNG, whatever the bytes hold.
             PackagePart part = package.CreatePart(partUri, "image/png");
             part.GetStream().Write(in_memory_resource, 0, Size);

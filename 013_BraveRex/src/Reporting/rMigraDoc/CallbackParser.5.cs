@@ -1,18 +1,16 @@
 namespace BraveRex.Reporting.rMigraDoc {
 	using System.Windows;
 	
-	using MigraDoc.DocumentObjectModel.Tables;
-	using MigraDoc.DocumentObjectModel.Shapes;
-	using MigraDoc.DocumentObjectModel;
-	using MigraDoc.DocumentObjectModel.Shapes.Charts;
-	using MigraDoc.Rendering;
-	using MigraDoc.RtfRendering;
-	using PdfSharp;
-	using PdfSharp.Pdf;
-	using Colores = PdfSharp.Drawing.XColors;
+	using MigraDocCore.DocumentObjectModel.Tables;
+	using MigraDocCore.DocumentObjectModel.Shapes;
+	using MigraDocCore.DocumentObjectModel;
+	using MigraDocCore.DocumentObjectModel.Shapes.Charts;
+	using MigraDocCore.Rendering;
+	using MigraDocCore.RtfRendering;
+	using PdfSharpCore;
+	using PdfSharpCore.Pdf;
+	using Colores = PdfSharpCore.Drawing.XColors;
 	
-	using BraveRex.Controls.Viewers;
-	using BraveRex.Shared;
 	using BraveRex.Reporting;
 	using BraveRex.Properties;
 	
@@ -23,10 +21,10 @@ namespace BraveRex.Reporting.rMigraDoc {
 		/// </summary>
 		static CallbackParser() {
 			scaleImage = 1.3513513513513513;
-			ODOLAIJMKBLECGNIKOILBOJEPAEKOFEAMPAA = '_';
-			LNCANHNFPHFOHFDOFJDEIELIBBJKLEKHKELP = 0;
-			OMCPMDOBIONIGBJKOJCAEKHFHNALDKCBMOGE = 10f;
-			DDHIIIOKNIBCPOCJCCLHMIHENIHFPOPCJFCI = 0;
+			CharPoint = '_';
+			sharedIndex = 0;
+			baseSize = 10f;
+			imageIndex = 0;
 		}
 	}
 }

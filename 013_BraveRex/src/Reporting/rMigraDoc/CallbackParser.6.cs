@@ -1,17 +1,12 @@
 using System.IO.Packaging;
 using System.Windows;
 using System.Windows.Controls;
-using MigraDoc.DocumentObjectModel;
+using MigraDocCore.DocumentObjectModel;
 
-using BraveRex.Controls.Viewers;
 
-using BraveRex.Common;
 using BraveRex.Converters;
-using BraveRex.CtrlData;
-using BraveRex.BraverexCtrl;
 using BraveRex.Properties;
 using BraveRex.Reporting;
-using SgmlReaderDll;
 
 namespace BraveRex.Reporting.rMigraDoc
 {
@@ -46,7 +41,7 @@ namespace BraveRex.Reporting.rMigraDoc
 			private float? width;
 			private float? height;
 			private float? fontSize;
-			private MigraDoc.DocumentObjectModel.Font font;
+			private MigraDocCore.DocumentObjectModel.Font font;
 
 			public string Name
 			{
@@ -83,7 +78,7 @@ namespace BraveRex.Reporting.rMigraDoc
 				set { fontSize = value; }
 			}
 
-			public MigraDoc.DocumentObjectModel.Font Font
+			public MigraDocCore.DocumentObjectModel.Font Font
 			{
 				get { return font; }
 				set { font = value; }

@@ -1,12 +1,9 @@
 #pragma warning disable 1591
 
-using BraveRex.Reporting.rMigraDoc.Objects;
-using BraveRex.UI.Message;
-using MigraDoc.DocumentObjectModel;
-using MigraDoc.DocumentObjectModel.Drawing;
-using MigraDoc.DocumentObjectModel.IO;
-using MigraDoc.DocumentObjectModel.Shapes;
-using MigraDoc.DocumentObjectModel.Tables;
+using MigraDocCore.DocumentObjectModel;
+using MigraDocCore.DocumentObjectModel.IO;
+using MigraDocCore.DocumentObjectModel.Shapes;
+using MigraDocCore.DocumentObjectModel.Tables;
 using System.Collections.Generic;
 using System.Windows;
 

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
 using System.Text;
-using MigraDoc.DocumentObjectModel;
+using MigraDocCore.DocumentObjectModel;
 using System.Collections;
 using BraveRex.Reporting;
 using System.Windows.Media.Imaging;
@@ -41,9 +41,9 @@ namespace BraveRex.Reporting.rMigraDoc
             paddingBetweenTabNameTable = 0.5F;
             betweenColumn = new System.Drawing.PointF();
 
-            sizeFont = new MigraDoc.DocumentObjectModel.Font(FontString.FONT_TIMES_NEW_ROMAN, 7);
-            defaultCellBorderColor = new MigraDoc.DocumentObjectModel.Color(255, 255, 255);
-            colorBorder = new MigraDoc.DocumentObjectModel.Color(200, 200, 200);
+            sizeFont = new MigraDocCore.DocumentObjectModel.Font(FontString.FONT_TIMES_NEW_ROMAN, 7);
+            defaultCellBorderColor = new MigraDocCore.DocumentObjectModel.Color(255, 255, 255);
+            colorBorder = new MigraDocCore.DocumentObjectModel.Color(200, 200, 200);
             border = 0;
             widthBorder = 0F;
             tabPadding = 0.5f;
@@ -152,7 +152,7 @@ namespace BraveRex.Reporting.rMigraDoc
         /// <summary>
         /// Returns or sets the Font type of the cells.
         /// </summary>
-        public MigraDoc.DocumentObjectModel.Font Font { get { return sizeFont; } set { sizeFont = value; } }
+        public MigraDocCore.DocumentObjectModel.Font Font { get { return sizeFont; } set { sizeFont = value; } }
         /// <summary>
         /// Returns or sets the padding of cells in the table.
         /// </summary>
@@ -164,11 +164,11 @@ namespace BraveRex.Reporting.rMigraDoc
         /// <summary>
         /// Returns or sets the table cell borders color 
         /// </summary>
-        public MigraDoc.DocumentObjectModel.Color DefaultCellBorderColor { get { return defaultCellBorderColor; } set { defaultCellBorderColor = value; } }
+        public MigraDocCore.DocumentObjectModel.Color DefaultCellBorderColor { get { return defaultCellBorderColor; } set { defaultCellBorderColor = value; } }
         /// <summary>
         /// Returns or sets the table borders color 
         /// </summary>
-        public MigraDoc.DocumentObjectModel.Color BorderColor { get { return colorBorder; } set { colorBorder = value; } }
+        public MigraDocCore.DocumentObjectModel.Color BorderColor { get { return colorBorder; } set { colorBorder = value; } }
         /// <summary>
         /// How to find a control by clue.
         /// </summary>
@@ -242,7 +242,7 @@ namespace BraveRex.Reporting.rMigraDoc
         /// Returns the document reference
         /// </summary>
         /// <returns>Table containing all the elements</returns>
-        public MigraDoc.DocumentObjectModel.Tables.Table GetAsTable(double tabWidth)
+        public MigraDocCore.DocumentObjectModel.Tables.Table GetAsTable(double tabWidth)
         {
             // The short overloads default to RTF scaling on and preview off.
             return GetAsTable(tabWidth, true);
@@ -252,7 +252,7 @@ namespace BraveRex.Reporting.rMigraDoc
         /// </summary>
         /// <param name="isRTF">Is RTF flag</param>
         /// <returns>Table containing all the elements</returns>
-        public MigraDoc.DocumentObjectModel.Tables.Table GetAsTable(double tabWidth, bool isRTF)
+        public MigraDocCore.DocumentObjectModel.Tables.Table GetAsTable(double tabWidth, bool isRTF)
         {
             return GetAsTable(tabWidth, isRTF, false);
         }
@@ -262,7 +262,7 @@ namespace BraveRex.Reporting.rMigraDoc
         /// <param name="isRTF">Is RTF flag</param>
         /// <param name="isPreview">Is preview mode flag</param>
         /// <returns>Table containing all the elements, or null when there is nothing to show</returns>
-        public MigraDoc.DocumentObjectModel.Tables.Table GetAsTable(double tabWidth, bool isRTF, bool isPreview)
+        public MigraDocCore.DocumentObjectModel.Tables.Table GetAsTable(double tabWidth, bool isRTF, bool isPreview)
         {
             // GetMaxRows returns -1 when there are no columns and 0 when every column is empty;
             // both cases make the method return null instead of an empty table.
@@ -274,7 +274,7 @@ namespace BraveRex.Reporting.rMigraDoc
             if (this.internalList.Count == 0 || count <= 0)
                 return null;
 
-            var table = new MigraDoc.DocumentObjectModel.Tables.Table();
+            var table = new MigraDocCore.DocumentObjectModel.Tables.Table();
             // Columns and rows must all exist before any cell is touched, because cells are
             // reached by row and column index.
             for (int index = 0; index < this.internalList.Count; index++)
@@ -298,7 +298,7 @@ namespace BraveRex.Reporting.rMigraDoc
                     // The outer loop runs over columns and the inner loop over rows, so cells are
                     // filled top to bottom one column at a time; the break for a merged column
                     // relies on this order.
-                    MigraDoc.DocumentObjectModel.Tables.Cell cell = table.Rows[x].Cells[index];
+                    MigraDocCore.DocumentObjectModel.Tables.Cell cell = table.Rows[x].Cells[index];
                     bool merged = false;
 
                     // In preview mode no borders are drawn at all; otherwise only the cells on the
@@ -363,7 +363,7 @@ namespace BraveRex.Reporting.rMigraDoc
                                 double dpiX = source.DpiX;
                                 double dpiY = source.DpiY;
 
-                                var image = new MigraDoc.DocumentObjectModel.Shapes.Image(aUri);
+                                var image = new MigraDocCore.DocumentObjectModel.Shapes.Image(aUri);
                                 if (isRTF)
                                 {
                                     image.ScaleHeight = CallbackParser.scaleImage;
@@ -391,7 +391,7 @@ namespace BraveRex.Reporting.rMigraDoc
                         {
                             // After a merge the loop stops, so the last row is never visited for
                             // this column; its bottom border is set here to close the outer frame.
-                            MigraDoc.DocumentObjectModel.Tables.Cell lastCell = table.Rows[count - 1].Cells[index];
+                            MigraDocCore.DocumentObjectModel.Tables.Cell lastCell = table.Rows[count - 1].Cells[index];
                             lastCell.Borders.Bottom.Color = this.BorderColor;
                             lastCell.Borders.Bottom.Width = 1;
                         }
@@ -427,11 +427,11 @@ namespace BraveRex.Reporting.rMigraDoc
         #region Atributes
         private System.Drawing.PointF betweenColumn;
         private Reporter ownerReport;
-        private MigraDoc.DocumentObjectModel.Font sizeFont;
+        private MigraDocCore.DocumentObjectModel.Font sizeFont;
         private float paddingBetweenTabNameTable;
         private float tabPadding;
-        private MigraDoc.DocumentObjectModel.Color defaultCellBorderColor;
-        private MigraDoc.DocumentObjectModel.Color colorBorder;
+        private MigraDocCore.DocumentObjectModel.Color defaultCellBorderColor;
+        private MigraDocCore.DocumentObjectModel.Color colorBorder;
         private int border;
         private float widthBorder;
         private float whidth;

@@ -5,10 +5,7 @@ using System.Runtime.Serialization.Formatters.Binary;
 using System.Windows;
 using System.Windows.Documents;
 using System.Windows.Input;
-using BraveRex.Common.Extentions;
-using BraveRex.Controls.Viewers.DbViewer;
-using BraveRex.Reporting.Properties;
-using MigraDoc.DocumentObjectModel;
+using MigraDocCore.DocumentObjectModel;
 
 namespace BraveRex.Reporting.rMigraDoc
 {
@@ -24,49 +21,49 @@ namespace BraveRex.Reporting.rMigraDoc
                 return;
             }
 
-            if (CEDOBLCLJGIMALHJCLENKFBAMEOFGGMMKFKD != null)
+            if (mReporter != null)
             {
-                CEDOBLCLJGIMALHJCLENKFBAMEOFGGMMKFKD.Dispose();
-                CEDOBLCLJGIMALHJCLENKFBAMEOFGGMMKFKD = null;
+                mReporter.Dispose();
+                mReporter = null;
             }
 
-            MigraDoc.DocumentObjectModel.Unit pageHeight = new MigraDoc.DocumentObjectModel.Unit(29.7, UnitType.Centimeter);
-            MigraDoc.DocumentObjectModel.Unit pageWidth = new MigraDoc.DocumentObjectModel.Unit(21d, UnitType.Centimeter);
+            MigraDocCore.DocumentObjectModel.Unit pageHeight = new MigraDocCore.DocumentObjectModel.Unit(29.7, UnitType.Centimeter);
+            MigraDocCore.DocumentObjectModel.Unit pageWidth = new MigraDocCore.DocumentObjectModel.Unit(21d, UnitType.Centimeter);
 
             // Header
             RemoveReplacerWithoutSection(HeaderSectionName);
             FlowDocumentExtentions.RemoveSection(CalcNotePage.FullDoc.Blocks, HeaderSectionName);
             FlowDocumentExtentions.RemoveSection(CalcNotePage.SimpleDoc.Blocks, HeaderSectionName);
 
-            CEDOBLCLJGIMALHJCLENKFBAMEOFGGMMKFKD = new Reporter();
+            mReporter = new Reporter();
             MemoryStream stream = new MemoryStream();
-            CEDOBLCLJGIMALHJCLENKFBAMEOFGGMMKFKD.CreateDocument();
-            pageHeight = CEDOBLCLJGIMALHJCLENKFBAMEOFGGMMKFKD.Document.DefaultPageSetup.PageHeight;
-            pageWidth = CEDOBLCLJGIMALHJCLENKFBAMEOFGGMMKFKD.Document.DefaultPageSetup.PageWidth;
-            CEDOBLCLJGIMALHJCLENKFBAMEOFGGMMKFKD.Document.DefaultPageSetup.PageHeight = 842;
-            CEDOBLCLJGIMALHJCLENKFBAMEOFGGMMKFKD.Document.DefaultPageSetup.PageWidth = 716;
+            mReporter.CreateDocument();
+            pageHeight = mReporter.mDocument.DefaultPageSetup.PageHeight;
+            pageWidth = mReporter.mDocument.DefaultPageSetup.PageWidth;
+            mReporter.mDocument.DefaultPageSetup.PageHeight = 842;
+            mReporter.mDocument.DefaultPageSetup.PageWidth = 716;
             IsHeader = true;
 
-            MigraDoc.DocumentObjectModel.Document document = CEDOBLCLJGIMALHJCLENKFBAMEOFGGMMKFKD.Document;
+            MigraDocCore.DocumentObjectModel.Document document = mReporter.mDocument;
             double width = 0d;
-            MigraDoc.DocumentObjectModel.Section hSection = null;
+            MigraDocCore.DocumentObjectModel.Section hSection = null;
             if (document != null)
             {
                 width = (float)document.DefaultPageSetup.PageWidth.Point - (float)document.DefaultPageSetup.LeftMargin.Point - (float)document.DefaultPageSetup.RightMargin.Point;
                 hSection = document.LastSection;
             }
 
-            if (CEDOBLCLJGIMALHJCLENKFBAMEOFGGMMKFKD.Header != null && hSection != null)
+            if (mReporter.Header != null && hSection != null)
             {
-                MigraDoc.DocumentObjectModel.Tables.Table table = (MigraDoc.DocumentObjectModel.Tables.Table)CEDOBLCLJGIMALHJCLENKFBAMEOFGGMMKFKD.Header.CreatePretty(width, true, true);
+                MigraDocCore.DocumentObjectModel.Tables.Table table = (MigraDocCore.DocumentObjectModel.Tables.Table)mReporter.Header.GetAsTable(width, true, true);
                 if (table != null)
                 {
                     hSection.Add(table);
                 }
                 else
                 {
-                    MigraDoc.DocumentObjectModel.Paragraph par = hSection.AddParagraph();
-                    MigraDoc.DocumentObjectModel.Font font = new MigraDoc.DocumentObjectModel.Font(Common.Resources.Strings.MainFileHeaderTitle, (Unit)1);
+                    MigraDocCore.DocumentObjectModel.Paragraph par = hSection.AddParagraph();
+                    MigraDocCore.DocumentObjectModel.Font font = new MigraDocCore.DocumentObjectModel.Font(Common.Resources.Strings.MainFileHeaderTitle, (Unit)1);
                     par.AddFormattedText(Common.Resources.Strings.PreviewParagraph, font);
                 }
 
@@ -78,7 +75,7 @@ namespace BraveRex.Reporting.rMigraDoc
                 InsertReplacer(0, pair);
             }
 
-            CEDOBLCLJGIMALHJCLENKFBAMEOFGGMMKFKD.Save(stream);
+            mReporter.RenderRTF(stream);
             byte[] rtf = stream.ToArray();
 
             MemoryStream baStream = new MemoryStream(rtf);
@@ -106,12 +103,12 @@ namespace BraveRex.Reporting.rMigraDoc
                 }
             }
 
-            if (CEDOBLCLJGIMALHJCLENKFBAMEOFGGMMKFKD != null)
+            if (mReporter != null)
             {
-                CEDOBLCLJGIMALHJCLENKFBAMEOFGGMMKFKD.Document.DefaultPageSetup.PageHeight = pageHeight;
-                CEDOBLCLJGIMALHJCLENKFBAMEOFGGMMKFKD.Document.DefaultPageSetup.PageWidth = pageWidth;
-                CEDOBLCLJGIMALHJCLENKFBAMEOFGGMMKFKD.Dispose();
-                CEDOBLCLJGIMALHJCLENKFBAMEOFGGMMKFKD = null;
+                mReporter.mDocument.DefaultPageSetup.PageHeight = pageHeight;
+                mReporter.mDocument.DefaultPageSetup.PageWidth = pageWidth;
+                mReporter.Dispose();
+                mReporter = null;
             }
 
             // Footer
@@ -119,18 +116,18 @@ namespace BraveRex.Reporting.rMigraDoc
             FlowDocumentExtentions.RemoveSection(CalcNotePage.FullDoc.Blocks, FooterSectionName);
             FlowDocumentExtentions.RemoveSection(CalcNotePage.SimpleDoc.Blocks, FooterSectionName);
 
-            CEDOBLCLJGIMALHJCLENKFBAMEOFGGMMKFKD = new Reporter();
+            mReporter = new Reporter();
             stream = new MemoryStream();
             try
             {
-                CEDOBLCLJGIMALHJCLENKFBAMEOFGGMMKFKD.CreateDocument();
-                pageHeight = CEDOBLCLJGIMALHJCLENKFBAMEOFGGMMKFKD.mDocument.DefaultPageSetup.PageHeight;
-                pageWidth = CEDOBLCLJGIMALHJCLENKFBAMEOFGGMMKFKD.Document.DefaultPageSetup.PageWidth;
-                CEDOBLCLJGIMALHJCLENKFBAMEOFGGMMKFKD.Document.DefaultPageSetup.PageHeight = 842;
-                CEDOBLCLJGIMALHJCLENKFBAMEOFGGMMKFKD.Document.DefaultPageSetup.PageWidth = 716;
+                mReporter.CreateDocument();
+                pageHeight = mReporter.mDocument.DefaultPageSetup.PageHeight;
+                pageWidth = mReporter.mDocument.DefaultPageSetup.PageWidth;
+                mReporter.mDocument.DefaultPageSetup.PageHeight = 842;
+                mReporter.mDocument.DefaultPageSetup.PageWidth = 716;
                 IsHeader = false;
 
-                document = CEDOBLCLJGIMALHJCLENKFBAMEOFGGMMKFKD.Document;
+                document = mReporter.mDocument;
                 width = 0d;
                 hSection = null;
                 if (document != null)
@@ -139,24 +136,24 @@ namespace BraveRex.Reporting.rMigraDoc
                     hSection = document.LastSection;
                 }
 
-                if (CEDOBLCLJGIMALHJCLENKFBAMEOFGGMMKFKD.Footer != null && document != null)
+                if (mReporter.Footer != null && document != null)
                 {
-                    MigraDoc.DocumentObjectModel.Tables.Table footer = (MigraDoc.DocumentObjectModel.Tables.Table)CEDOBLCLJGIMALHJCLENKFBAMEOFGGMMKFKD.Footer.CreatePretty(width, true, true);
+                    MigraDocCore.DocumentObjectModel.Tables.Table footer = (MigraDocCore.DocumentObjectModel.Tables.Table)mReporter.Footer.GetAsTable(width, true, true);
                     if (footer != null)
                     {
                         hSection.Add(footer);
                     }
                     else
                     {
-                        MigraDoc.DocumentObjectModel.Paragraph par2 = hSection.AddParagraph();
-                        MigraDoc.DocumentObjectModel.Font font3 = new MigraDoc.DocumentObjectModel.Font(Common.Resources.Strings.MainFileHeaderTitle, (Unit)1);
+                        MigraDocCore.DocumentObjectModel.Paragraph par2 = hSection.AddParagraph();
+                        MigraDocCore.DocumentObjectModel.Font font3 = new MigraDocCore.DocumentObjectModel.Font(Common.Resources.Strings.MainFileHeaderTitle, (Unit)1);
                         par2.AddFormattedText(Common.Resources.Strings.PreviewParagraph, font3);
                     }
                     StringReplacer pair1 = new StringReplacer() { HasSection = true, Name = FooterSectionName };
                     InsertReplacer(mReplacers.Count, pair1);
                 }
 
-                CEDOBLCLJGIMALHJCLENKFBAMEOFGGMMKFKD.Save(stream);
+                mReporter.RenderRTF(stream);
                 rtf = stream.ToArray();
 
                 baStream = new MemoryStream(rtf);
@@ -188,10 +185,10 @@ namespace BraveRex.Reporting.rMigraDoc
                 }
             }
 
-            if (CEDOBLCLJGIMALHJCLENKFBAMEOFGGMMKFKD != null)
+            if (mReporter != null)
             {
-                CEDOBLCLJGIMALHJCLENKFBAMEOFGGMMKFKD.Document.DefaultPageSetup.PageHeight = pageHeight;
-                CEDOBLCLJGIMALHJCLENKFBAMEOFGGMMKFKD.Document.DefaultPageSetup.PageWidth = pageWidth;
+                mReporter.mDocument.DefaultPageSetup.PageHeight = pageHeight;
+                mReporter.mDocument.DefaultPageSetup.PageWidth = pageWidth;
             }
 
             IsPersonalisationChanged = false;
@@ -290,7 +287,7 @@ namespace BraveRex.Reporting.rMigraDoc
                             sections[i].MouseEnter += new MouseEventHandler(MouseUnderSection);
                             sections[i].MouseLeave += new MouseEventHandler(MouseLeaveSection);
                             sections[i].MouseDown += new MouseButtonEventHandler(MouseDownSection);
-                            sections[i].Style = CalcNotePage.Resources[OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(19734)] as System.Windows.Style;
+                            sections[i].Style = CalcNotePage.Resources["section_style"] as System.Windows.Style;
 
                             if (u == 0)
                             {

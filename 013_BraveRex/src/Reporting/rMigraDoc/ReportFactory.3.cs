@@ -7,13 +7,13 @@ using System.Windows.Controls.Primitives;
 
 using BraveRex.Reporting;
 
-using PdfSharp;
-using MigraDoc.DocumentObjectModel;
-using MigraDoc.DocumentObjectModel.Tables;
-using MigraDoc.DocumentObjectModel.Shapes;
-using MigraDoc.Rendering;
-using MigraDoc.Rtf.Renderer;
-using PdfSharp.Pdf;
+using PdfSharpCore;
+using MigraDocCore.DocumentObjectModel;
+using MigraDocCore.DocumentObjectModel.Tables;
+using MigraDocCore.DocumentObjectModel.Shapes;
+using MigraDocCore.Rendering;
+using MigraDocCore.RtfRendering;
+using PdfSharpCore.Pdf;
 
 namespace BraveRex.Reporting.rMigraDoc
 {
@@ -34,22 +34,22 @@ namespace BraveRex.Reporting.rMigraDoc
             Paragraph paragraph = null;
             bool demo = false;
             PathToRTF = path;
-            HDKFBOMOEBLHFPAMHGMGDDGLGICCLOJBOKEB = CallbackParser.eGenerate.egRTF;
-            this.SetAllReplacersMode(!CalcNotePage.Hyphenate);
+            mGenerateMode = CallbackParser.eGenerate.egRTF;
+            this.SetAllReplacersMode(!CalcNotePage.IsFullMode);
 
             // A reporter left by an earlier run is disposed before being replaced, so layout from
             // that run does not carry into this document.
-            if (CEDOBLCLJGIMALHJCLENKFBAMEOFGGMMKFKD != null)
+            if (mReporter != null)
             {
-                CEDOBLCLJGIMALHJCLENKFBAMEOFGGMMKFKD.Dispose();
-                CEDOBLCLJGIMALHJCLENKFBAMEOFGGMMKFKD = null;
+                mReporter.Dispose();
+                mReporter = null;
             }
-            CEDOBLCLJGIMALHJCLENKFBAMEOFGGMMKFKD = new Reporter();
-            CEDOBLCLJGIMALHJCLENKFBAMEOFGGMMKFKD.Font = new Font("Tahoma", 36);
-            CEDOBLCLJGIMALHJCLENKFBAMEOFGGMMKFKD.Initialize();
+            mReporter = new Reporter();
+            mReporter.Font = new Font("Tahoma", 36);
+            mReporter.CreateDocument();
             PrepareReporter();
 
-            document = CEDOBLCLJGIMALHJCLENKFBAMEOFGGMMKFKD.Document;
+            document = mReporter.mDocument;
             if (document != null)
             {
                 // Usable width in points is page width minus both margins, e.g. 595 - 56 - 56 =
@@ -61,14 +61,14 @@ namespace BraveRex.Reporting.rMigraDoc
 
             // When no document or section exists, nwidth stays 0 and the header, footer and demo
             // line are all skipped; only the replacers and the save still run.
-            if (section != null && CEDOBLCLJGIMALHJCLENKFBAMEOFGGMMKFKD.Header != null)
+            if (section != null && mReporter.Header != null)
             {
-                table = CEDOBLCLJGIMALHJCLENKFBAMEOFGGMMKFKD.Header.BuildTable(nWidth);
-                AppType curEdition = Edition;
+                table = mReporter.Header.GetAsTable(nWidth);
+                AppType curEdition = Workspace.GetApplicationType();
                 demo = (curEdition == AppType.EC2RC && Workspace.IsEC2DemoMode) ||
                     (curEdition == AppType.EC3SC && Workspace.IsEC3DemoMode);
 
-                if (CEDOBLCLJGIMALHJCLENKFBAMEOFGGMMKFKD.HasHeader)
+                if (mReporter.IsHeaderOnEachPage)
                 {
                     // the header area is placed in the page header, the top margin grows with it
                     PreScreenHeight = 0;
@@ -76,15 +76,15 @@ namespace BraveRex.Reporting.rMigraDoc
                     if (demo)
                     {
                         paragraph = new Paragraph();
-                        paragraph.AddFormattedText(CEDOBLCLJGIMALHJCLENKFBAMEOFGGMMKFKD.DemoText, CEDOBLCLJGIMALHJCLENKFBAMEOFGGMMKFKD.Font);
+                        paragraph.AddFormattedText(mReporter.DemoVersionString, mReporter.Font);
                         paragraph.Format.Alignment = ParagraphAlignment.Center;
-                        System.Windows.Point valuepoint = GetTableSize(section, paragraph);
+                        System.Windows.Point valuepoint = MeasureTable(section, paragraph);
                         PreScreenHeight = valuepoint.Y;
                     }
 
                     if (table != null)
                     {
-                        System.Windows.Point pnt = GetTableSize(section, table);
+                        System.Windows.Point pnt = MeasureTable(section, table);
                         // The top margin is set to the header table height plus the demo line
                         // height, so body text starts below the page header.
                         section.PageSetup.TopMargin = pnt.Y + PreScreenHeight;
@@ -109,7 +109,7 @@ namespace BraveRex.Reporting.rMigraDoc
                         // Without a page header, the demo line and header table go into the body
                         // instead, so they appear once rather than on every page.
                         paragraph = section.AddParagraph();
-                        paragraph.AddFormattedText(CEDOBLCLJGIMALHJCLENKFBAMEOFGGMMKFKD.DemoText, CEDOBLCLJGIMALHJCLENKFBAMEOFGGMMKFKD.Font);
+                        paragraph.AddFormattedText(mReporter.DemoVersionString, mReporter.Font);
                         paragraph.Format.Alignment = ParagraphAlignment.Center;
                     }
                     if (table != null)
@@ -124,23 +124,22 @@ namespace BraveRex.Reporting.rMigraDoc
                 // curReplacer holds the replacer being applied while ParseHTML or RemoveText runs,
                 // and is cleared afterwards.
                 curReplacer = replacer;
-                // An empty or null replacement text removes the matched text instead of replacing
-                // it.
-                if (!String.IsNullOrEmpty(replacer.to))
-                    ParseHTML(replacer.from, replacer.to);
+                // Without an INI file the template is parsed on its own.
+                if (!String.IsNullOrEmpty(replacer.PathToINI))
+                    ParseHTML(replacer.PathToTemplateFull, replacer.PathToINIFull);
                 else
-                    RemoveText(replacer.from);
+                    ParseHTML(replacer.PathToTemplateFull);
             }
             curReplacer = null;
 
-            if (section != null && CEDOBLCLJGIMALHJCLENKFBAMEOFGGMMKFKD.Footer != null)
+            if (section != null && mReporter.Footer != null)
             {
-                table = CEDOBLCLJGIMALHJCLENKFBAMEOFGGMMKFKD.Footer.BuildTable(nWidth);
+                table = mReporter.Footer.GetAsTable(nWidth);
                 if (table != null)
                 {
-                    if (CEDOBLCLJGIMALHJCLENKFBAMEOFGGMMKFKD.HasFooter)
+                    if (mReporter.IsFooterOnEachPage)
                     {
-                        System.Windows.Point pnt = GetTableSize(section, table);
+                        System.Windows.Point pnt = MeasureTable(section, table);
                         // The bottom margin is set to the footer table height so the footer does
                         // not overlap the body.
                         section.PageSetup.BottomMargin = pnt.Y;
@@ -156,7 +155,7 @@ namespace BraveRex.Reporting.rMigraDoc
                 }
             }
 
-            CEDOBLCLJGIMALHJCLENKFBAMEOFGGMMKFKD.RenderRtf(path);
+            mReporter.RenderRTF(path);
         }
     }
 }

@@ -1,5 +1,5 @@
-using MigraDoc.DocumentObjectModel;
-using MigraDoc.DocumentObjectModel.Tables;
+using MigraDocCore.DocumentObjectModel;
+using MigraDocCore.DocumentObjectModel.Tables;
 using System.Collections.Generic;
 using System.Linq;
 
@@ -7,48 +7,46 @@ namespace BraveRex.Reporting.rMigraDoc
 {
     public partial class ReportFactory : Reporting.ReportFactory, IEnumerable<StringReplacer>
     {
-        Reporter reporter;
-        CallbackParser.eGenerate eGenerateMode;
         public override void GeneratePDF(string path)
         {
             PathToPDF = path;
-            MigraDoc.DocumentObjectModel.Section currentSection = null;
+            MigraDocCore.DocumentObjectModel.Section currentSection = null;
             Document doc = null;
             double contentWidth=0; 
             Table noTable=null;
 
-            eGenerateMode = CallbackParser.eGenerate.egPDF;
-            SetAllReplacersMode(!CalcNotePage.Value);
+            mGenerateMode = CallbackParser.eGenerate.egPDF;
+            SetAllReplacersMode(!CalcNotePage.IsFullMode);
 
-            // Each call builds a fresh reporter, so any earlier one is disposed first.
-            if (reporter != null)
+            // Each call builds a fresh mReporter, so any earlier one is disposed first.
+            if (mReporter != null)
             {
-                reporter.Dispose();
-                reporter = null;
+                mReporter.Dispose();
+                mReporter = null;
             }
-            reporter = new Reporter();
-            reporter.Code = GenerateRandomString(32);
-            reporter.Font = new Font("Consolas", 16);
+            mReporter = new Reporter();
+            mReporter.OwnerPassword = GenerateRandomString(32);
+            mReporter.Font = new Font("Consolas", 16);
             PrepareReporter();
-            reporter.Process();
-            doc = reporter.Document;
+            mReporter.CreateDocument();
+            doc = mReporter.mDocument;
 
             if (doc != null)
             {
                 // Usable width in points that the header and footer tables are fitted to. For
                 // example, 595 − 72 − 72 = 451.
                 contentWidth = (float)doc.DefaultPageSetup.PageWidth.Point - (float)doc.DefaultPageSetup.LeftMargin.Point - (float)doc.DefaultPageSetup.RightMargin.Point;
-                currentSection = (MigraDoc.DocumentObjectModel.Section)doc.AddSection(); //Создаем новую секцию
+                currentSection = (MigraDocCore.DocumentObjectModel.Section)doc.AddSection(); //Создаем новую секцию
             }
 
             // With no document there is no section, so the header, closing text and footer are all
             // skipped.
-            if (currentSection != null && reporter.Header != null)
+            if (currentSection != null && mReporter.Header != null)
             {
-                noTable = ParseHTML(reporter.Header, contentWidth, false);
+                noTable = mReporter.Header.GetAsTable(contentWidth, false);
                 if (noTable != null)
                 {
-                    if (reporter.HeaderOnEachPage)
+                    if (mReporter.IsHeaderOnEachPage)
                     {
                         System.Windows.Point headerSize = MeasureTable(currentSection, noTable);
                         // Grow the top margin by the measured header height so body text starts
@@ -70,13 +68,13 @@ namespace BraveRex.Reporting.rMigraDoc
                 // curReplacer holds the replacer being processed and is cleared after the loop.
                 curReplacer = sr;
 
-                if (!string.IsNullOrEmpty(sr.PathToTemplate))
+                if (!string.IsNullOrEmpty(sr.PathToINI))
                 {
-                    ParseHTML(sr.Document, sr.PathToTemplate);
+                    ParseHTML(sr.PathToTemplateFull, sr.PathToINIFull);
                 }
                 else
                 {
-                    SetTemplateAbsPath(sr.PathToTemplateFull);
+                    ParseHTML(sr.PathToTemplateFull);
                 }
             }
             curReplacer = null;
@@ -85,18 +83,18 @@ namespace BraveRex.Reporting.rMigraDoc
             if (currentSection != null && mReplacers.Count() < 3)
             {
                 Paragraph paragraph = currentSection.AddParagraph();
-                Font font = new Font(mDefaultFontFamily, 12);
-                paragraph.AddFormattedText(mFooter, font);
+                Font font = new Font("Arial", 12);
+                paragraph.AddFormattedText(FooterSectionName, font);
             }
 
             // The footer is handled after the body content, so a non-repeated footer lands at the
             // end of the text.
-            if (currentSection != null && reporter.Footer != null)
+            if (currentSection != null && mReporter.Footer != null)
             {
-                noTable = ParseHTML(reporter.Footer, contentWidth, false);
+                noTable = mReporter.Footer.GetAsTable(contentWidth, false);
                 if (noTable != null)
                 {
-                    if (reporter.FooterOnEachPage)
+                    if (mReporter.IsFooterOnEachPage)
                     {
                         System.Windows.Point footerSize = MeasureTable(currentSection, noTable);
                         // Grow the bottom margin by the footer height for the same reason. It is
@@ -108,14 +106,14 @@ namespace BraveRex.Reporting.rMigraDoc
                     else
                     {
                         Paragraph paragraph = currentSection.AddParagraph();
-                        Font font = new Font(mDefaultFontFamily, 12);//Стиль создаваемого текста
-                        paragraph.AddFormattedText(mHeader, font);
+                        Font font = new Font("Arial", 12);//Стиль создаваемого текста
+                        paragraph.AddFormattedText(HeaderSectionName, font);
                         currentSection.Add(noTable);
                     }
                 }
             }
 
-            reporter.SavePDF(path);
+            mReporter.RenderPDF(path);
         }
     }
 }

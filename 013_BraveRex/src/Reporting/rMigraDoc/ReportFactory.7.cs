@@ -1,9 +1,7 @@
 using System;
-using BraveRex.Common;
 using BraveRex.Reporting;
-using MigraDoc.RtfRendering;
+using MigraDocCore.RtfRendering;
 using System.Windows.Documents;
-using BraveRex.Reporting.wpfParser;
 using System.Windows;
 
 namespace BraveRex.Reporting.rMigraDoc
@@ -28,15 +26,15 @@ namespace BraveRex.Reporting.rMigraDoc
 			string fileHtml = path;
 			string fileIni = iniPath;
 
-			CallbackParser parser = new CallbackParser(this, mReporter, curReplacer, mGenerate);
+			CallbackParser parser = new CallbackParser(this, mReporter, curReplacer, mGenerateMode);
 			// Only a backslash after the first character sets BasePath; a bare file name leaves
 			// the parser's base path unset.
 			int pos = fileHtml.LastIndexOf('\\');
 			if (pos > 0)
 				parser.BasePath = fileHtml.Substring(0, pos);
 
-			if (mGenerate == CallbackParser.eGenerate.egRTFPreview)
-				parser.PreviewReporter = mPreviewReporter;
+			if (mGenerateMode == CallbackParser.eGenerate.egRTFPreview)
+				parser.PreviewReporter = mSimpleReporter;
 
 			ReportLocalizator localizator = new ReportLocalizator(fileHtml, fileIni);
 			HTMLParser HTMLparser;
@@ -53,55 +51,55 @@ namespace BraveRex.Reporting.rMigraDoc
 				imageNames = parser.Images;
 				// The replacer is cleared only after a successful parse; on an exception its
 				// values stay in place.
-				curReplacer.Clear();
+				curReplacer.RestoreRemovedStrings();
 			}
 			catch (Exception ex)
 			{
 				// Parse errors are shown to the user instead of being rethrown, so callers must
 				// handle a null imageNames.
-				string message = Workspace.GetLanguage(LG.BraveRexLangPackLoadErrorExceptionMessage) + Environment.NewLine + ex.Message;
-				MessageBox.Show(message, AppType.BraveRexFullName, MessageBoxButton.OK);
+				string message = BraveRex.Properties.Resources.Error + Environment.NewLine + ex.Message;
+				MessageBox.Show(message, BraveRex.Properties.Resources.Error, MessageBoxButton.OK);
 			}
 		}
 
 		#endregion
 
 		// языконезависимый метод получения шрифта
-		public MigraDoc.DocumentObjectModel.Font GetFont(float size, int style)
+		public MigraDocCore.DocumentObjectModel.Font GetFont(float size, int style)
 		{
 			return GetFont(size, style, "Arial");
 		}
 
 		// языконезависимый метод получения шрифта
-		public MigraDoc.DocumentObjectModel.Font GetFont(float size, int style, string fontName)
+		public MigraDocCore.DocumentObjectModel.Font GetFont(float size, int style, string fontName)
 		{
-			MigraDoc.DocumentObjectModel.Font font;
+			MigraDocCore.DocumentObjectModel.Font font;
 			FontsCash fontCash;
 			// Fonts are cached per font name, then per size and style, so repeated requests return
 			// the same Font instance.
-			if (!FontsCashes.TryGetValue(fontName, out fontCash))
+			if (!sFontsCash.TryGetValue(fontName, out fontCash))
 			{
 				fontCash = new FontsCash();
-				FontsCashes[fontName] = fontCash;
+				sFontsCash[fontName] = fontCash;
 			}
 
 			font = fontCash.GetFont(size, style);
 			if (font != null)
 				return font;
 
-			font = new MigraDoc.DocumentObjectModel.Font(fontName, size);
+			font = new MigraDocCore.DocumentObjectModel.Font(fontName, size);
 			if (ReportFactory.FontStyle.IsBold(style))
 				font.Bold = true;
 			if (ReportFactory.FontStyle.IsItalic(style))
 				font.Italic = true;
 			if (ReportFactory.FontStyle.IsUnderline(style))
-				font.Underline = MigraDoc.DocumentObjectModel.Underline.Single;
+				font.Underline = MigraDocCore.DocumentObjectModel.Underline.Single;
 			if (ReportFactory.FontStyle.IsSubscript(style))
 				font.Subscript = true;
 			if (ReportFactory.FontStyle.IsSuperscript(style))
 				font.Superscript = true;
 
-			fontCash.AddFont(size, style, font);
+			fontCash.PutFont(size, style, font);
 			return font;
 		}
 

@@ -6,9 +6,7 @@ using System.Windows;
 using System.Windows.Documents;
 using System.Windows.Controls;
 
-using SubstSets;
 
-using BraveRex.Controls.Viewers;
 
 namespace BraveRex.Reporting.rMigraDoc
 {
@@ -24,6 +22,78 @@ namespace BraveRex.Reporting.rMigraDoc
             : base(BraveRex.Reporting.ReportFactory.eTypeOfReport.torMigraDoc)
         {
             Initialize();
+        }
+
+        private void Initialize()
+        {
+            if (sFontsCash == null)
+                sFontsCash = new Dictionary<string, FontsCash>();
+            mGenerateMode = CallbackParser.eGenerate.egRTFPreview;
+        }
+
+        /// <summary>
+        /// Builds the whole preview again: header and footer, then every block.
+        /// </summary>
+        private void ResetPreview()
+        {
+            foreach (StringReplacer sr in mReplacers)
+                sr.HasSection = false;
+            IsPersonalisationChanged = true;
+            GeneratePreviewHeaderFooter();
+            GeneratePreviewPartialy();
+        }
+
+        /// <summary>
+        /// Takes the sections of removed blocks out of both preview documents.
+        /// </summary>
+        private void ClearPreview()
+        {
+            foreach (StringReplacer sr in mRemovedReplacers)
+            {
+                FlowDocumentExtentions.RemoveSection(CalcNotePage.FullDoc.Blocks, sr.Name);
+                FlowDocumentExtentions.RemoveSection(CalcNotePage.SimpleDoc.Blocks, sr.Name);
+            }
+            mRemovedReplacers.Clear();
+        }
+
+        private void GeneratePreview()
+        {
+            GeneratePreviewPageContent();
+        }
+
+        /// <summary>
+        /// Gives a new reporter the personalization: header and footer bands and whether they
+        /// repeat on each page.
+        /// </summary>
+        private void PrepareReporter()
+        {
+            if (Personalization != null)
+            {
+                mReporter.IsHeaderOnEachPage = Personalization.HeaderOnEachPage;
+                mReporter.IsFooterOnEachPage = Personalization.FooterOnEachPage;
+            }
+            GenerateHeaderAndFooter();
+        }
+
+        /// <summary>
+        /// Lays out a copy of the table or paragraph on a page of the section's size and returns
+        /// its width and height in points.
+        /// </summary>
+        private static Point MeasureTable(MigraDocCore.DocumentObjectModel.Section section, MigraDocCore.DocumentObjectModel.DocumentObject obj)
+        {
+            MigraDocCore.DocumentObjectModel.Document doc = new MigraDocCore.DocumentObjectModel.Document();
+            MigraDocCore.DocumentObjectModel.Section copy = doc.AddSection();
+            copy.PageSetup = section.Document.DefaultPageSetup.Clone();
+            copy.Elements.Add((MigraDocCore.DocumentObjectModel.DocumentObject)obj.Clone());
+            MigraDocCore.Rendering.DocumentRenderer renderer = new MigraDocCore.Rendering.DocumentRenderer(doc);
+            renderer.PrepareDocument();
+            double width = 0, height = 0;
+            foreach (MigraDocCore.Rendering.RenderInfo info in renderer.GetRenderInfoFromPage(1))
+            {
+                width = Math.Max(width, info.LayoutInfo.ContentArea.Width.Point);
+                height += info.LayoutInfo.ContentArea.Height.Point;
+            }
+            return new Point(width, height);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -52,7 +122,7 @@ namespace BraveRex.Reporting.rMigraDoc
             // be loaded into them.
             if (CalcNotePage.FullDoc == null || CalcNotePage.SimpleDoc == null)
             {
-                CalcNotePage.CreateDocuments();
+                CalcNotePage.CheckFullSimpleMode();
             }
 
             ClearPreview();
@@ -61,12 +131,12 @@ namespace BraveRex.Reporting.rMigraDoc
             for (int i = 0; i < count; i++)
             {
                 StringReplacer sr = mReplacers[i];
-                string secName = sr.SectionName;
+                string secName = sr.Name;
 
-                int secIdx;
+                System.Windows.Documents.Section secIdx;
                 // A section already present in the full document and already executed is skipped,
                 // so only new or not-yet-run replacers are rendered again.
-                if (FlowDocumentExtentions.ContainSection(((FlowDocument)CalcNotePage.FullDoc).Blocks, secName, out secIdx) && sr.ExecutedYet)
+                if (FlowDocumentExtentions.ContainSection(((FlowDocument)CalcNotePage.FullDoc).Blocks, secName, out secIdx) && sr.HasSection)
                 {
                     continue;
                 }
@@ -75,7 +145,7 @@ namespace BraveRex.Reporting.rMigraDoc
                 // previous one.
                 if (mReporter != null)
                 {
-                    mReporter.Close();
+                    mReporter.Dispose();
                     mReporter = null;
                 }
                 mReporter = new Reporter();
@@ -100,13 +170,13 @@ namespace BraveRex.Reporting.rMigraDoc
                     // null right after.
                     curReplacer = sr;
 
-                    if (!string.IsNullOrEmpty(sr.HTMLBlockName))
+                    if (!string.IsNullOrEmpty(sr.PathToINI))
                     {
-                        ParseHTML(sr.pqContent, sr.HTMLBlockName, out images);
+                        ParseHTML(sr.PathToTemplateFull, sr.PathToINIFull, out images);
                     }
                     else
                     {
-                        ParseHTML(sr.pqContent, out images);
+                        ParseHTML(sr.PathToTemplateFull, out images);
                     }
 
                     curReplacer = null;
@@ -114,8 +184,8 @@ namespace BraveRex.Reporting.rMigraDoc
                     // Both reporters render the same parsed content: the full reporter feeds
                     // FullDoc and the simple reporter feeds SimpleDoc, and both are loaded with
                     // the same section name and index i.
-                    mReporter.SaveAsRTF(str);
-                    mSimpleReporter.SaveAsRTF(str1);
+                    mReporter.RenderRTF(str);
+                    mSimpleReporter.RenderRTF(str1);
 
                     // The RTF bytes are copied into a fresh stream starting at position zero, so
                     // loading reads from the beginning and does not depend on where saving left
@@ -128,11 +198,11 @@ namespace BraveRex.Reporting.rMigraDoc
                     byte[] tmpSimple = str1.ToArray();
                     Stream stmpSimple = new MemoryStream(tmpSimple);
                     LoadPreviewSection(stmpSimple, secName, i, (FlowDocument)CalcNotePage.SimpleDoc);
-                    XRaiseFlowDocument.Close(stmpSimple);
+                    stmpSimple.Close();
 
                     // Marking the replacer as executed only after both documents are loaded lets
                     // the skip check at the top of the loop pass over this section next time.
-                    sr.ExecutedYet = true;
+                    sr.HasSection = true;
 
                     if (images != null && images.Count > 0)
                     {
@@ -183,9 +253,9 @@ namespace BraveRex.Reporting.rMigraDoc
             // the replacer's Name as the section name.
             mGenerateMode = CallbackParser.eGenerate.egRTFPreview;
 
-            if (Preview.BodyDoc == null || Preview.SimpleDoc == null)
+            if (Preview.FullDoc == null || Preview.SimpleDoc == null)
             {
-                Preview.CreateDocuments();
+                Preview.CheckFullSimpleMode();
             }
 
             StringReplacer curr = mPreviewReplacer;
@@ -193,7 +263,7 @@ namespace BraveRex.Reporting.rMigraDoc
 
             if (mReporter != null)
             {
-                mReporter.Close();
+                mReporter.Dispose();
                 mReporter = null;
             }
             mReporter = new Reporter();
@@ -204,7 +274,7 @@ namespace BraveRex.Reporting.rMigraDoc
 
                 if (mSimpleReporter != null)
                 {
-                    mSimpleReporter.Close();
+                    mSimpleReporter.Dispose();
                 }
                 mSimpleReporter = new Reporter();
 
@@ -216,32 +286,32 @@ namespace BraveRex.Reporting.rMigraDoc
 
                     // Without an HTML block name the whole content is parsed; with one, only that
                     // named block is parsed.
-                    if (string.IsNullOrEmpty(curr.HTMLBlockName))
+                    if (string.IsNullOrEmpty(curr.PathToINI))
                     {
-                        ParseContent(curr.pqContent);
+                        ParseHTML(curr.PathToTemplateFull);
                     }
                     else
                     {
-                        ParseHTML(curr.pqContent, curr.HTMLBlockName);
+                        ParseHTML(curr.PathToTemplateFull, curr.PathToINIFull);
                     }
 
                     curReplacer = null;
 
-                    mReporter.SaveAsRTF(str);
-                    mSimpleReporter.SaveAsRTF(str1);
+                    mReporter.RenderRTF(str);
+                    mSimpleReporter.RenderRTF(str1);
 
                     byte[] tmpRTF = str.ToArray();
                     using (Stream stmpRTF = new MemoryStream(tmpRTF))
                     {
                         LoadPreviewSection(stmpRTF, secName, 0, Preview.FullDoc);
-                        XRaiseFlowDocument.Close(stmpRTF);
+                        stmpRTF.Close();
                     }
 
                     byte[] tmpSimple = str1.ToArray();
                     using (Stream stmpSimple = new MemoryStream(tmpSimple))
                     {
                         LoadPreviewSection(stmpSimple, secName, 0, (FlowDocument)Preview.SimpleDoc);
-                        XRaiseFlowDocument.Close(stmpSimple);
+                        stmpSimple.Close();
                     }
                 }
             }
@@ -252,7 +322,7 @@ namespace BraveRex.Reporting.rMigraDoc
                 return;
             }
 
-            Section[] ss = FlowDocumentExtentions.Sections(((FlowDocument)Preview.BodyDoc).Blocks);
+            Section[] ss = FlowDocumentExtentions.Sections(((FlowDocument)Preview.FullDoc).Blocks);
             for (int i = 0; i < ss.Length; i++)
             {
                 ss[i].Style = Preview.Resources["section_style"] as Style;

@@ -2,13 +2,14 @@
 using System;
 using System.Windows;
 using System.IO;
-using MigraDoc.DocumentObjectModel;
-using MigraDoc.Rendering;
-using MigraDoc.RtfRendering;
-using PdfSharp.Drawing;
-using PdfSharp.Pdf;
-using BraveRex.Common.Assembly;
-using BraveRex.Common.Base;
+using MigraDocCore.DocumentObjectModel;
+using MigraDocCore.Rendering;
+using MigraDocCore.RtfRendering;
+using PdfSharpCore.Drawing;
+using PdfSharpCore.Pdf;
+using PdfSharpCore.Utils;
+using SixLabors.ImageSharp.PixelFormats;
+using MigraDocCore.DocumentObjectModel.MigraDoc.DocumentObjectModel.Shapes;
 #endregion
 
 namespace BraveRex.Reporting.rMigraDoc
@@ -238,6 +239,13 @@ namespace BraveRex.Reporting.rMigraDoc
         }
 
 
+        static Reporter()
+        {
+            // MigraDocCore reads pictures through this source; without it no image can be placed.
+            if (ImageSource.ImageSourceImpl == null)
+                ImageSource.ImageSourceImpl = new ImageSharpImageSource<Rgba32>();
+        }
+
         ///<summary>
         ///Default constructor of Report class.
         ///</summary>
@@ -246,7 +254,7 @@ namespace BraveRex.Reporting.rMigraDoc
             // The page setup is stored here and copied into the document by CreateDocument;
             // changes to mPageSetup made after that call do not reach the current document.
             mPageSetup = new PageSetup();
-            mPageFormat = MigraDoc.DocumentObjectModel.PageFormat.A4;
+            mPageFormat = MigraDocCore.DocumentObjectModel.PageFormat.A4;
             mPageSetup.PageFormat = mPageFormat;
             mPageSetup.TopMargin = Unit.FromInch(0.5);
             mPageSetup.BottomMargin = Unit.FromInch(0.5);
@@ -305,9 +313,9 @@ namespace BraveRex.Reporting.rMigraDoc
             PdfDocument document = null;
             bool isFullVersion;
 
-            // The Unicode and Embedding settings must be fixed before rendering, because they are
-            // passed to the renderer's constructor.
-            pdf = new PdfDocumentRenderer(this.Unicode, this.Embedding);
+            // The Unicode setting must be fixed before rendering, because it is passed to the
+            // renderer's constructor. PdfSharpCore always embeds the fonts, whatever Embedding says.
+            pdf = new PdfDocumentRenderer(this.Unicode);
             pdf.Document = mDocument;
             // The PDF document only exists after RenderDocument, so watermark and security
             // settings can only be applied after this call.
@@ -382,7 +390,7 @@ namespace BraveRex.Reporting.rMigraDoc
 
             // Writes without a watermark or security settings, whatever the application type; the
             // second argument to Save leaves the stream open for the caller.
-            PdfDocumentRenderer pdf = new PdfDocumentRenderer(Unicode, Embedding);
+            PdfDocumentRenderer pdf = new PdfDocumentRenderer(Unicode);
             pdf.Document = mDocument;
             pdf.RenderDocument();
             pdf.PdfDocument.Save(stream, true);

@@ -1,10 +1,10 @@
 using System;
 using System.Drawing;
 
-using MigraDoc.DocumentObjectModel;
-using MigraDoc.DocumentObjectModel.Tables;
+using MigraDocCore.DocumentObjectModel;
+using MigraDocCore.DocumentObjectModel.Tables;
 
-using Font = MigraDoc.DocumentObjectModel.Font;
+using Font = MigraDocCore.DocumentObjectModel.Font;
 
 namespace BraveRex.Reporting.rMigraDoc
 {

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 
-namespace CALVOTIA.Math.Algorithms
+namespace EC2.Math.Algorithms
 {
     public class ConvexHull
     {
@@ -125,7 +125,7 @@ namespace CALVOTIA.Math.Algorithms
 
                 // Counting from popCont stops the upper chain from popping points of the lower
                 // chain.
-                while (stack.Count - popCont >= 2)
+                while (stack.Count - popCont >= 1)
                 {
                     var top = stack.Pop();
                     if (IsOnLine(arr[i], stack.Peek(), top) > 0)
