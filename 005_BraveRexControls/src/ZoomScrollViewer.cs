@@ -4,6 +4,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Input;
+using System.Windows.Media;
 
 namespace BraveRex.Controls {
 	/// <summary>
@@ -429,12 +430,14 @@ namespace BraveRex.Controls {
 		}
 
 		/// <summary>
-		/// fill the screen (zoom = 1)
+		/// fill the screen
 		/// </summary>
 		protected virtual void OnZoomToFill() {
-			// ZoomToFill also sets 1.0 here, so ActualSize and FillSize currently give the same
-			// zoom; override to change this.
-			Zoom = 1.0;
+			// The zoom at which the whole content fits the viewport; the content's actual size is
+			// its size before the zoom's transform. Nothing changes before the first layout.
+			var content = Content as FrameworkElement;
+			if (content == null || content.ActualWidth <= 0 || content.ActualHeight <= 0 || ViewportWidth <= 0 || ViewportHeight <= 0) return;
+			Zoom = Math.Min(ViewportWidth / content.ActualWidth, ViewportHeight / content.ActualHeight);
 		}
 
 		/// <summary>
@@ -513,6 +516,14 @@ namespace BraveRex.Controls {
 
 
 			RegisterCommands();
+		}
+
+		public ZoomScrollViewer() {
+			// Panning: a left press on the viewer's own area starts it, moves drag the content and
+			// the release ends it, also when the content has handled the mouse event.
+			AddHandler(MouseDownEvent, new MouseButtonEventHandler(OnMouseDown), true);
+			AddHandler(MouseUpEvent, new MouseButtonEventHandler(OnMouseUp), true);
+			AddHandler(MouseMoveEvent, new MouseEventHandler(OnMouseMove), true);
 		}
 
 		public override void OnApplyTemplate() {
@@ -792,6 +803,18 @@ namespace BraveRex.Controls {
 		#region Private Methods
 
 		private void ZoomInternal(double oldZoom, double newZoom) {
+			// The content is scaled through its layout, so the extent and the scroll bars follow;
+			// the point at the centre of the view stays there.
+			var content = Content as FrameworkElement;
+			if (content == null) return;
+			content.LayoutTransform = new ScaleTransform(newZoom, newZoom);
+			if (ScrollInfo == null || oldZoom <= 0) return;
+			double factor = newZoom / oldZoom;
+			double centerX = (ScrollInfo.HorizontalOffset + ScrollInfo.ViewportWidth / 2) * factor;
+			double centerY = (ScrollInfo.VerticalOffset + ScrollInfo.ViewportHeight / 2) * factor;
+			UpdateLayout();
+			ScrollInfo.SetHorizontalOffset(centerX - ScrollInfo.ViewportWidth / 2);
+			ScrollInfo.SetVerticalOffset(centerY - ScrollInfo.ViewportHeight / 2);
 		}
 
 		/// <summary>

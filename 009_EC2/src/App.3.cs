@@ -11,6 +11,7 @@ using BraveRex.Kombinator;
 using BraveRex.Mail;
 using BraveRex.MVVM;
 using BraveRex.Serialize;
+using BraveRex.Systems;
 using BraveRex.TextContents;
 using BraveRex.ViewerDV2.Works;
 
@@ -291,10 +292,10 @@ namespace EC2
       [MethodImpl(MethodImplOptions.NoInlining)]
       get
       {
-        StringBuilder sb = new StringBuilder(OEGGOJNCICLENHNBLDCHCCOAIMCJHONBOPKB);
-        sb.Append(JKLFFFGOJNKIACJKHKLAJDNMKIFDJOONNGON).Append(BraveRex.Workspace.CompanySubfolder);
+        StringBuilder sb = new StringBuilder(constantText8);
+        sb.Append(constantText9).Append(BraveRex.Workspace.CompanySubfolder);
 
-        sb.Append(JKLFFFGOJNKIACJKHKLAJDNMKIFDJOONNGON).Append(BraveRex.Workspace.ProductSubfolder);
+        sb.Append(constantText9).Append(BraveRex.Workspace.ProductSubfolder);
         return sb.ToString();
       }
     }

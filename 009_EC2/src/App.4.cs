@@ -72,7 +72,7 @@ namespace EC2
 			// the separator.
 			if (!string.IsNullOrEmpty(projectName))
 			{
-				djm(title, CJJFGECOOJGEIKNLNOJIOKCCMLJJJKMLHALM);
+				djm(title, constantText14);
 				djm(title, projectName);
 			}
 			djn(mainWindow, title.ToString());

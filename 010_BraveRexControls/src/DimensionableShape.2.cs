@@ -49,6 +49,11 @@ namespace BraveRex.Controls {
         /// </summary>
         protected DimensionableShape(
         ) {
+            // DXF export writes the drawing at its own size, as the beam drawings' own export does.
+            coeff = 1d;
+            dimensions = CreateHitTestableContainer<GeometryShapePart>();
+            dimensionLabels = CreateHitTestableContainer<LabelShapePart>();
+            dimensionDrawer = new DimensionDrawer();
             // The pen is built from the properties' current values. During construction these are
             // their registered defaults, so the change callbacks keep it in step afterwards.
             dimensionPen = new Pen(DimensionStroke, DimensionStrokeThickness);

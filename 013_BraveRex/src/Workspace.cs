@@ -36,6 +36,7 @@ namespace BraveRex
         public static readonly string EC3AssemblyName = @"EC3";         // <EC3>  (SubFolder for AppData <Materials>)
         public static readonly string EC7AssemblyName = @"EC7";         // <EC7>  (SubFolder for AppData <Projects> (except Save) and <Templates>)
         public static readonly string HelpExtension = ".help"; // The filename extension of Help files
+        public static readonly string DataFileExtension = ".db"; // The filename extension of the material and profile databases
 
         public static readonly string WhiteSpace = " ";
         public static readonly string Underscore = "_";
@@ -223,6 +224,15 @@ namespace BraveRex
             // empty string in that case.
             String lResult = Path.GetDirectoryName(Assembly.GetEntryAssembly().Location);
             return lResult;
+        }
+
+        /// <summary>
+        /// Gets the filename extension of the SQLite databases in the data folders.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public static String GetDataFileExtension()
+        {
+            return DataFileExtension;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

@@ -201,10 +201,10 @@ namespace MigraDocCore.RtfRendering
 						for (int d = 1; d <= cell.MergeDown; d++)
 							covered.Add(((long)(r + d) << 32) | (uint)c);
 					}
-					WriteBorder(sb, @"\clbrdrt", cell.Borders.Top);
-					WriteBorder(sb, @"\clbrdrl", cell.Borders.Left);
-					WriteBorder(sb, @"\clbrdrb", cell.Borders.Bottom);
-					WriteBorder(sb, @"\clbrdrr", cell.Borders.Right);
+					WriteBorder(sb, @"\clbrdrt", cell.Borders, cell.Borders.Top, table.Borders, table.Borders.Top);
+					WriteBorder(sb, @"\clbrdrl", cell.Borders, cell.Borders.Left, table.Borders, table.Borders.Left);
+					WriteBorder(sb, @"\clbrdrb", cell.Borders, cell.Borders.Bottom, table.Borders, table.Borders.Bottom);
+					WriteBorder(sb, @"\clbrdrr", cell.Borders, cell.Borders.Right, table.Borders, table.Borders.Right);
 					sb.Append(@"\cellx").Append((int)(right * 20));
 					written.Add(covered.Contains(((long)r << 32) | (uint)c) ? null : cell);
 					c += mergeRight;
@@ -231,13 +231,19 @@ namespace MigraDocCore.RtfRendering
 			sb.Append(@"\pard");
 		}
 
-		void WriteBorder(StringBuilder sb, string keyword, Border border)
+		void WriteBorder(StringBuilder sb, string keyword, Borders cellBorders, Border cellSide, Borders tableBorders, Border tableSide)
 		{
-			if (border.Width.IsEmpty || border.Width.Point <= 0)
+			// A side without a width of its own takes the cell's, then the table's.
+			Unit width = cellSide.Width;
+			foreach (Unit other in new[] { cellBorders.Width, tableSide.Width, tableBorders.Width })
+				if (width.IsEmpty)
+					width = other;
+			if (width.IsEmpty || width.Point <= 0)
 				return;
-			sb.Append(keyword).Append(@"\brdrs\brdrw").Append((int)(border.Width.Point * 20));
-			if (!border.Color.IsEmpty)
-				sb.Append(@"\brdrcf").Append(ColorIndex(border.Color));
+			sb.Append(keyword).Append(@"\brdrs\brdrw").Append((int)(width.Point * 20));
+			Color color = cellSide.Color.IsEmpty ? tableSide.Color : cellSide.Color;
+			if (!color.IsEmpty)
+				sb.Append(@"\brdrcf").Append(ColorIndex(color));
 		}
 
 		void WriteImage(StringBuilder sb, Image image)

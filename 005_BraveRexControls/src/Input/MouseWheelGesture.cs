@@ -16,6 +16,15 @@ namespace BraveRex.Controls.Input
     #endregion//Properties
 
 
+    /// <summary>
+    /// A gesture for one turn of the wheel, such as WheelUp bound to an increase command.
+    /// </summary>
+    public MouseWheelGesture(MouseWheelDirection direction)
+      : base(MouseAction.WheelClick)
+    {
+      _mouseWheelDirection = direction;
+    }
+
     #region Override
     /// <summary>
     /// Matches only wheel events, never clicks, and ignores the mouse action and modifiers of the

@@ -9,6 +9,11 @@ namespace BraveRex
     {
         public const int RoundFactor = 6;
 
+        // The force units of UnitsHelper (BraveRex): newton, kilonewton, meganewton.
+        public const string N = "N";
+        public const string kappa = "kN";
+        public const string omega = "MN";
+
         public const string LabelText = "Text";
         public const string LabelPadding = "Padding";
         public const string LabelBackground = "Background";

@@ -46,6 +46,12 @@ namespace BraveRex.Controls.Primitives
 		/// <summary>
 		/// The <see cref="Pen"/> coresponding to the <see cref="DimensionStroke"/>.
 		/// </summary>
+		protected DimensionableShapePartProvider()
+		{
+			dimensions = CreateHitTestableContainer<GeometryShapePart>();
+			dimensionLabels = CreateHitTestableContainer<LabelShapePart>();
+		}
+
 		public Pen DimensionPen
 		{
 			get

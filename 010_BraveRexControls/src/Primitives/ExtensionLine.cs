@@ -119,7 +119,8 @@ namespace BraveRex.Controls.Primitives
         {
             var moved = false;
             var previous = 0d;
-            foreach (var connectionPoint in connectionPoints.OrderBy(GetDistance).ToList())
+            // A point shared again by a later Initialize is placed once.
+            foreach (var connectionPoint in connectionPoints.Distinct().OrderBy(GetDistance).ToList())
             {
                 var current = Math.Round(GetDistance(connectionPoint), Constants.RoundFactor);
                 var required = Math.Round(previous + distance, Constants.RoundFactor);

@@ -19,6 +19,15 @@ namespace BraveRex.Data
          PersonalizationName = "Personalization";
       }
 
+      /// <summary>
+      /// A project starts with an empty personalization, which the stored settings or the project
+      /// file replace.
+      /// </summary>
+      protected CommonData()
+      {
+         Personalization = new PersonalizationData();
+      }
+
       #region Methods
       public abstract bool IsIssueExist(string issueName);
       public abstract bool IsIssueExistExceptCurrent(string issueName);

@@ -258,7 +258,7 @@ namespace BraveRex.Data
                     return (DataCell)31e+9;
 
                 if ((double)Resistance <= 34e+6)
-                    return (DataCell)32e+9;
+                    return (DataCell)33e+9;
 
                 if ((double)Resistance <= 39e+6)
                     return (DataCell)34e+9;

@@ -17,6 +17,16 @@ namespace BraveRex.Data
 	where T : BaseData, new()
 	{
 		#region Initialization
+		public MultiSelectableCollection() : this(false, -1) { }
+		public MultiSelectableCollection(bool useClone) : this(useClone, -1) { }
+		public MultiSelectableCollection(int maxInsertions) : this(false, maxInsertions) { }
+		public MultiSelectableCollection(bool useClone, int maxInsertions)
+		{
+			this.items = new ObservableCollection<T>();
+			this.selectors = new SelectorList<T>();
+			SetMembers(useClone, maxInsertions);
+		}
+
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		void SetMembers(
 			bool useClone
@@ -312,15 +322,15 @@ namespace BraveRex.Data
 			int index = selector.Index;
 			switch (e.Action)
 			{
-				case GardaRix.Replace:
+				case NotifyCollectionChangedAction.Replace:
 					selector.Index = index;
 					break;
-				case GardaRix.Add:
+				case NotifyCollectionChangedAction.Add:
 					// An insertion at or before the selected position pushes the selection along.
 					// For example, index 4 plus 2 items added at 3 gives 6.
 					if (!(index < e.NewStartingIndex)) index += e.NewItems.Count;
 					break;
-				case GardaRix.Remove:
+				case NotifyCollectionChangedAction.Remove:
 					// Removal after the selection leaves its position unchanged, so only a redraw
 					// is needed.
 					if (index < e.OldStartingIndex)
@@ -342,7 +352,7 @@ namespace BraveRex.Data
 						index -= e.OldItems.Count;
 					}
 					break;
-				case GardaRix.Move:
+				case NotifyCollectionChangedAction.Move:
 					// A selected item inside the moved block travels with the block. For example,
 					// moving 1 item from 2 to 5 turns index 2 into 5.
 					if (index >= e.OldStartingIndex && index < e.OldStartingIndex + e.OldItems.Count)
@@ -364,7 +374,7 @@ namespace BraveRex.Data
 						}
 					}
 					break;
-				case GardaRix.Reset:
+				case NotifyCollectionChangedAction.Reset:
 					T item = default(T);
 					if (e.OldItems != null && e.OldItems.Count > 0)
 					{
@@ -394,10 +404,10 @@ namespace BraveRex.Data
 		{
 			switch (e.Action)
 			{
-				case GardaRix.Add:
-				case GardaRix.Remove:
-				case GardaRix.Replace:
-				case GardaRix.Reset:
+				case NotifyCollectionChangedAction.Add:
+				case NotifyCollectionChangedAction.Remove:
+				case NotifyCollectionChangedAction.Replace:
+				case NotifyCollectionChangedAction.Reset:
 					break;
 				// Move only reorders controls and changes no attachment, so it is ignored here.
 				default:
@@ -444,15 +454,13 @@ namespace BraveRex.Data
 	public partial class MaterialList : MultiSelectableCollection<Material>
 	{
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public MaterialList()
+		public MaterialList() : base()
 		{
-			SetMembers(this);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public MaterialList(bool useClone)
+		public MaterialList(bool useClone) : base(useClone)
 		{
-			SetMembers(this, useClone);
 		}
 	}
 }

@@ -48,6 +48,19 @@ namespace BraveRex.Data
             IndexPropertyName = FuncCaller.GetFullPropertyName<TProject, int>(_ => _.Issues.Count);
         }
 
+        protected ProjectBase()
+        {
+            issues = new IssueList();
+            elements = new ElementList();
+            issues.CollectionChanged += CALLBACK_OnIssue_CollectionChanged;
+            general = new TGeneral();
+            general.Project = (TProject)this;
+            element = new TElement();
+            element.Project = (TProject)this;
+            issue = new TIssue();
+            issue.Project = (TProject)this;
+        }
+
         #endregion
 
         #region Properties
@@ -360,6 +373,55 @@ namespace BraveRex.Data
         }
 
         /// <summary>
+        /// Stores the edited issue and its element under the given name: over the selected issue
+        /// when one is selected for update, else as a new issue (with a new element in new-element
+        /// mode). The stored issue is then selected for editing.
+        /// </summary>
+        /// <param name="newName">Имя замечания.</param>
+        /// <returns>Признак сохраненного замечания.</returns>
+        public override bool UpdateIssue(string newName)
+        {
+            if (string.IsNullOrEmpty(newName))
+            {
+                return false;
+            }
+
+            issue.Name = newName;
+            int index = IsUpdatable ? issueIndex : issues.Count;
+            int elementPosition = IsNewElement ? elements.Count : issue.ElementIndex;
+            issue.ElementIndex = elementPosition;
+            issue.Index = index;
+
+            TIssue freshIssue = DeepCloner.XMLClone<TIssue>(issue);
+            TElement freshElement = DeepCloner.XMLClone<TElement>(element);
+            if ((freshIssue == null) || (freshElement == null))
+            {
+                return false;
+            }
+
+            if (elementPosition < elements.Count)
+            {
+                elements[elementPosition] = freshElement;
+            }
+            else
+            {
+                elements.Add(freshElement);
+            }
+
+            if (index < issues.Count)
+            {
+                issues[index] = freshIssue;
+            }
+            else
+            {
+                issues.Add(freshIssue);
+            }
+
+            IssueIndex = index;
+            return true;
+        }
+
+        /// <summary>
         /// Удаляет заданное замечание.
         /// </summary>
         /// <param name="issueBase">Удаляемое замечание.</param>
@@ -402,11 +464,15 @@ namespace BraveRex.Data
                 title = issueBase.FullName;
 
                 issues.RemoveAt(index);
-                // Only the removed position is checked. If issueIndex was above index, it is not
-                // shifted and now points one issue further along.
+                // The selection is dropped with its issue, and follows its issue when that moves
+                // down by one.
                 if (issueIndex == index)
                 {
                     IsUpdatable = false;
+                }
+                else if (issueIndex > index)
+                {
+                    issueIndex--;
                 }
 
                 bool elementUnused = true;
@@ -612,10 +678,10 @@ namespace BraveRex.Data
             UnitBase unit;
             switch (e.Action)
             {
-                case GardaRix.Add:
-                case GardaRix.Remove:
-                case GardaRix.Replace:
-                case GardaRix.Reset:
+                case NotifyCollectionChangedAction.Add:
+                case NotifyCollectionChangedAction.Remove:
+                case NotifyCollectionChangedAction.Replace:
+                case NotifyCollectionChangedAction.Reset:
                     // Issues leaving the collection are detached from the project, and issues
                     // entering it are attached. Move keeps the same items, so ownership does not
                     // change.
@@ -642,7 +708,7 @@ namespace BraveRex.Data
                         }
                     }
                     break;
-                case GardaRix.Move:
+                case NotifyCollectionChangedAction.Move:
                     break;
             }
         }

@@ -967,6 +967,17 @@ namespace BraveRex.Data
         }
 
         /// <summary>
+        /// The rectangular tube types (the D shapes of the profile drawing).
+        /// </summary>
+        private int[] SectionRectTubeFilter
+        {
+            get
+            {
+                return new int[] { 31, 35, 47 };
+            }
+        }
+
+        /// <summary>
         /// Lists and bindings show the composed display name.
         /// </summary>
         override public string ToString() => FullName;

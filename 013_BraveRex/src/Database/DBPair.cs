@@ -1,5 +1,6 @@
 using System;
 using System.ComponentModel;
+using System.Globalization;
 using System.Data.SQLite;
 using System.IO;
 using System.Collections.Generic;
@@ -146,8 +147,11 @@ namespace BraveRex.Database
             {
               while (reader.Read())
               {
-                // A repeated locale overwrites the earlier one, so the last row read wins.
-                sortedHeaders[reader[LocaleField].ToString()] = reader[DescriptionField].ToString();
+                // The locale is stored as its LCID and kept under its culture name (1033 as
+                // "en-US"), the form it is looked up by. A repeated locale overwrites the earlier
+                // one, so the last row read wins.
+                string localeName = CultureInfo.GetCultureInfo(Convert.ToInt32(reader[LocaleField])).Name;
+                sortedHeaders[localeName] = reader[DescriptionField].ToString();
               }
             }
           }
@@ -215,8 +219,7 @@ namespace BraveRex.Database
       FileMaskFormat = "^\\w*_(\\w{4,16})_\\d+\\.\\w+$";
       LocaleField = "LCiD";
       DescriptionField = "DESCRIPTION_CODE_DATA";
-      // The locale column is cast to int, so the keys read back are its text form; a culture name
-      // such as DefaultCultureName matches a key only if that text equals it.
+      // The locale column is read as an int LCID.
       AllLocalesDescriptionsSQL = string.Format("select cast([{0}] as int) {0}, [{1}] from [{2}]", LocaleField, DescriptionField, Common.Settings.DatabaseLocaleTable);
     }
     #endregion

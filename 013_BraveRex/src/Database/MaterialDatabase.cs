@@ -3,12 +3,11 @@ using System.Text;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.SQLite;
+using System.IO;
 using System.Windows;
 
 using BraveRex.Converters;
 using BraveRex.Data;
-using BraveRex.UI;
-using BraveRex.UI.Dialogs;
 
 namespace BraveRex.Database
 {
@@ -61,6 +60,55 @@ namespace BraveRex.Database
 
         private static MaterialComparer comparer_ = new MaterialComparer();
         private bool isEditorDisabled_ = false;
+
+        /// <summary>
+        /// Lists the material databases that hold materials of the given types, and selects the
+        /// first type and database.
+        /// </summary>
+        public MaterialDatabase(MaterialList projectMaterials, Material.MaterialType[] filter)
+        {
+            databaseMaterials_ = new MaterialList();
+            databaseSelector_ = new MaterialSelector();
+            databaseMaterials_.Selectors.Add(databaseSelector_);
+
+            projectMaterials_ = projectMaterials;
+            if (projectMaterials_ != null)
+            {
+                projectSelector_ = new MaterialSelector();
+                projectMaterials_.Selectors.Add(projectSelector_);
+            }
+
+            foreach (Material.MaterialType type in filter)
+            {
+                typeList_[type] = type.ToString();
+            }
+
+            databaseList_ = new List<DBPair>();
+            string folder = Workspace.GetDataFolder(Workspace.SubFolderType.Materials);
+            if (Directory.Exists(folder))
+            {
+                // A file is listed only when it holds a material of one of the types.
+                string condition = GetSummary(filter);
+                foreach (string file in Directory.GetFiles(folder, "*" + DBExtension))
+                {
+                    DBPair pair = new DBPair(file, Culture.CurrentCultureName, DBExtension, condition);
+                    if (!pair.IsEmpty)
+                    {
+                        databaseList_.Add(pair);
+                    }
+                }
+                databaseList_.Sort();
+            }
+
+            if (filter.Length > 0)
+            {
+                selectedType_ = filter[0];
+            }
+            if (databaseList_.Count > 0)
+            {
+                SelectedDatabase = databaseList_[0].FullPath;
+            }
+        }
 
         public void Finish()
         {

@@ -222,7 +222,8 @@ namespace BraveRex.Database
             try
             {
                 string sPath = (string)Workspace.GetDataFolder(Workspace.SubFolderType.Profiles);
-                string[] sFiles = Directory.GetFiles(sPath, string.Format(DBPair.FileMaskFormat, DatabaseExtension, FileMaskPattern));
+                // The mask is a regular expression over the file name, not a search pattern.
+                string[] sFiles = Array.FindAll(Directory.GetFiles(sPath), f => System.Text.RegularExpressions.Regex.IsMatch(Path.GetFileName(f), DBPair.FileMaskFormat));
                 // The type filter query is built once and used for every file.
                 string query = BuildTypeQuery(dbFormat, dbText);
 

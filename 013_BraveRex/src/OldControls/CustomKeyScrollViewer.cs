@@ -220,14 +220,6 @@ public partial class CustomKeyScrollViewer : ScrollViewer {
             HorisontalScrollModifierProperty = DependencyProperty.Register((string)OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(612), typeof(ModifierKeys), typeof(CustomKeyScrollViewer), new FrameworkPropertyMetadata(DefaultHorisontalScrollModifier, new PropertyChangedCallback(OnHorisontalScrollModifierChanged), new CoerceValueCallback(CoerceHorisontalScrollModifier)));
         }
 
-        /// <summary>
-        /// Call proxy of the instance constructor; the readable twin (005's CustomKeyScrollViewer)
-        /// does no work for a new instance, so neither does this.
-        /// </summary>
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        static void dr(object b) {
-        }
-
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static void EnsureRuntime() {
             PDPHLLHNKJMIDMCAEKLBNDDOBDBNNAPHNCKH.OOLGACIPNHKMMHEGJDGFLKCBAHHMBKHANPGO.SLV0fFIsptsZtjvFft17();

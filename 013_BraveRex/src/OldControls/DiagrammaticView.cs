@@ -5,7 +5,6 @@ using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Markup;
 using System.Windows.Media.Animation;
-using BraveRex.OldControls.Input;
 using BraveRex.OldControls.Primitives;
 using BraveRex.Common;
 

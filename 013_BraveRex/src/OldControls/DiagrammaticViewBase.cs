@@ -7,7 +7,7 @@ using System.Windows.Data;
 using System.Windows.Markup;
 using System.Windows.Media;
 using System.Windows.Media.Animation;
-using BraveRex.OldControls.Input;
+using BraveRex.Controls;
 using BraveRex.OldControls.Primitives;
 using BraveRex.Common;
 

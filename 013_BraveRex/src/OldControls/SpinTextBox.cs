@@ -8,7 +8,7 @@ namespace BraveRex.OldControls
    using global::System.Windows.Controls.Primitives;
    using global::System.Windows.Data;
    using global::System.Windows.Input;
-   using BraveRex.OldControls.Input;
+   using BraveRex.Controls.Input;
 
    // Summary:
    //     Represents a control that allows numbers to be increased or decreased by

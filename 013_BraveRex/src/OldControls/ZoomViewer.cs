@@ -5,7 +5,7 @@ using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Data;
 using System.Windows.Input;
-using BraveRex.OldControls.Input;
+using BraveRex.Controls;
 
 namespace BraveRex.OldControls {
     [TemplatePart(Name = "PART_Button", Type = typeof(Button))]

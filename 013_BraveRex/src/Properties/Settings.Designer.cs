@@ -25,6 +25,48 @@ namespace BraveRex.Properties
         {
         }
 
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("")]
+        public string MaterialDescriptionPrefix
+        {
+            get => (string)this["MaterialDescriptionPrefix"];
+        }
+
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute(" EN")]
+        public string MaterialEurocodePrefix
+        {
+            get => (string)this["MaterialEurocodePrefix"];
+        }
+
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute(" BS")]
+        public string MaterialEnglishPrefix
+        {
+            get => (string)this["MaterialEnglishPrefix"];
+        }
+
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute(" PN")]
+        public string MaterialPolishPrefix
+        {
+            get => (string)this["MaterialPolishPrefix"];
+        }
+
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute(" NF")]
+        public string MaterialFrenchPrefix
+        {
+            get => (string)this["MaterialFrenchPrefix"];
+        }
+
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("  {0}")]
+        public string MaterialRemoveEnumerationFormat
+        {
+            get => (string)this["MaterialRemoveEnumerationFormat"];
+        }
+
         /// <summary>
         /// Конструктор класса
         /// </summary>

@@ -9,7 +9,6 @@ using System.Windows.Input;
 using Microsoft.Win32;
 
 using BraveRex.Data;
-using BraveRex.Localization;
 
 
 namespace BraveRex.Reporting
@@ -316,8 +315,8 @@ namespace BraveRex.Reporting
 
       dlg = new SaveFileDialog();
 
-      dlg.Filter = "Word documents (.docx)|*.docx";
-      dlg.DefaultExt = "*.docx";
+      dlg.Filter = "Rich Text documents (.rtf)|*.rtf";
+      dlg.DefaultExt = "*.rtf";
 
       bool? result = dlg.ShowDialog();
 

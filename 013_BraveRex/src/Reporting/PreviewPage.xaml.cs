@@ -10,7 +10,6 @@ using System.Drawing.Imaging;
 
 using BraveRex.Data;
 using BraveRex.Dialogs;
-using BraveRex.HtmlReport;
 
 namespace BraveRex.Reporting
 {

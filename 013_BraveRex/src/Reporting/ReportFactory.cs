@@ -20,7 +20,6 @@ using System.Windows.Controls.Primitives;
 using System.Collections;
 using System.Collections.ObjectModel;
 using System.Collections.Generic;
-using BraveRex.Controls.Reporting;
 using BraveRex.Converters;
 using BraveRex.Data;
 using BraveRex.Data.Personalization;
@@ -1166,6 +1165,12 @@ namespace BraveRex.Reporting
             private string name;
 
             private ObservableCollection<string> images;
+
+            public SectionInfo(string name)
+            {
+                this.name = name;
+                this.images = new ObservableCollection<string>();
+            }
 
             public string Name
             {

@@ -3,7 +3,6 @@ namespace BraveRex.Reporting
     using System.Collections;
     using System.Collections.Generic;
     using System.IO;
-    using BraveRex.Globalization;
 
     /// <summary>
     /// Enables the client to define the way that strings need to be replaced in the HTML-Templates
@@ -193,6 +192,12 @@ namespace BraveRex.Reporting
             }
         }
         private bool hasSection;
+
+        /// <summary>
+        /// Turns a value into the unit the template shows, rounded to decimalsCount places, as
+        /// UnitsConverters.m4TOcm4 does.
+        /// </summary>
+        public delegate double UnitsConverter(double value, int decimalsCount);
 
         /// <summary>
         /// Allows to add replacement string with its name and value

@@ -248,7 +248,7 @@ namespace BraveRex.Reporting
 
 			// The cache is keyed by the string's hash code, so a text whose hash is already
 			// present is skipped entirely, including a different string that shares that hash.
-			cached = BraveRex.Common.HTMLParser.ReplacementCash.HasKey(h);
+			cached = HTMLParser.ReplacementCash.HasKey(h);
 			if (cached)
 				return;
 
@@ -270,7 +270,7 @@ namespace BraveRex.Reporting
 				{
 					first = XExtensions.stack.Pop();
 
-					BraveRex.Common.HTMLParser.ReplacementCash.Add(h, s.Substring(first + 1, last - first - 1));
+					HTMLParser.ReplacementCash.Add(h, s.Substring(first + 1, last - first - 1));
 				}
 			}
 		}

@@ -152,8 +152,8 @@ namespace BraveRex.Serialize {
       if (t.Equals(typeof(DataCell))) {
         // Get the DataCell being deserialized
         DataCell c = (DataCell)e.ObjectBeingDeserialized;
-        // Get the version read for the DataCell
-        uint v = c._DataCellVersion._ReadedVersion;
+        // Get the version read for the DataCell; a cell with no version element is of version 0
+        uint v = c._DataCellVersion == null ? 0u : c._DataCellVersion._ReadedVersion;
         // A cell whose read version is 0 is treated as an old-format cell, and its unknown
         // elements are reported as handled. From version 1 upward, unknown elements fall through
         // to the serializer like any other type.

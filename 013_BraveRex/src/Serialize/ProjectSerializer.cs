@@ -43,6 +43,18 @@ namespace BraveRex.Serialize
 
         #endregion Fields
 
+        /// <summary>
+        /// Starts with an empty project, which a later CreateNew or Open replaces.
+        /// </summary>
+        public ProjectSerializer(string extension, string description, DeserializationReactor reactor)
+        {
+            projectExtension = extension;
+            extensionDescription = description;
+            this.reactor = reactor;
+            project = new TProject();
+            lastMD5Hash = string.Empty;
+        }
+
         public string ProjectExtension
         {
             get
@@ -406,10 +418,13 @@ namespace BraveRex.Serialize
             return result == null ? false : result.Value;
         }
 
+        /// <summary>
+        /// Opens the calculation chosen in the platform browser; false when none is chosen.
+        /// </summary>
         public bool BrowsePlatform()
         {
             PlatformElement element = PlatformEntry.BrowsePlatform();
-            return true;
+            return OpenPlatform(element) == true;
         }
 
         /// <summary>

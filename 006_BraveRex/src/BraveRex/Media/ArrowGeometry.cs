@@ -17,6 +17,18 @@ namespace BraveRex.Media
         private readonly Vector DefaultVector = new Vector(1, 0);
 
         /// <summary>
+        /// A marker point is scaled to the marker size, turned to the line direction and moved to
+        /// its end of the line.
+        /// </summary>
+        public ArrowGeometry()
+        {
+            this.transformGroup = new TransformGroup();
+            this.transformGroup.Children.Add(this.scaleTransform);
+            this.transformGroup.Children.Add(this.patternRotateTransform);
+            this.transformGroup.Children.Add(this.startPatternTransform);
+        }
+
+        /// <summary>
         /// Declared with new so this registration hides the base class's StartPointProperty.
         /// Bindings must target this one to trigger a redraw.
         /// </summary>

@@ -149,7 +149,7 @@ namespace BraveRex.Media
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		private void UpdateGeometry(Point start, Point end, double height)
 		{
-			// The result must hold at least six points, because indices 1 to 5 are read below and
+			// The result must hold at least seven points, because indices 1 to 6 are read below and
 			// index 0 is never drawn.
 			Point[] points = (Point[])GeometryCalculator.CalculateDiscontinuityLine(start, end, height);
 
@@ -158,9 +158,9 @@ namespace BraveRex.Media
 			using (StreamGeometryContext context = ((StreamGeometry)geometry).Open())
 			{
 				// The figure is neither filled nor closed, so the marker is an open stroke from
-				// points[1] to points[5].
+				// the overshoot at points[1] to the one at points[6].
 				context.BeginFigure(points[1], false, false);
-				for (int i = 2; i < 6; i++)
+				for (int i = 2; i < 7; i++)
 				{
 					// Each segment is stroked and joined smoothly to the one before it.
 					context.LineTo(points[i], true, true);

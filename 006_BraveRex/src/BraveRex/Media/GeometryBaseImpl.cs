@@ -4,7 +4,7 @@ namespace BraveRex.Media
 {
     public abstract class GeometryBaseImpl : GeometryBase
     {
-        protected readonly StreamGeometry geometry;
+        protected readonly StreamGeometry geometry = new StreamGeometry();
         /// <summary>
         /// Every inherited query and the Transform property act on this stream geometry.
         /// </summary>

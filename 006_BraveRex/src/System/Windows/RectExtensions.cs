@@ -14,9 +14,9 @@ namespace System.Windows
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static bool Intersects(this Rect self, Rect rect)
         {
-            // An empty rectangle on either side is reported as overlapping.
+            // An empty rectangle on either side overlaps nothing, as with Rect.IntersectsWith.
             if (self.IsEmpty || rect.IsEmpty)
-                return true;
+                return false;
 
             // An infinite extent on either side skips that edge check; touching edges count as
             // overlapping.

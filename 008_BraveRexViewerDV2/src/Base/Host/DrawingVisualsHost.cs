@@ -59,7 +59,7 @@ namespace BraveRex.ViewerDV2.Base.Host
 
         internal static double GetFactor()
         {
-            return ServiceAvailabilityManager.NetDisponibilityServices.GetCompatibilityDisponibility();
+            return Extensions.DpiHelper.GetDeviceScale();
         }
 
         partial void InitializeElement(DrawingVisualsHost element);

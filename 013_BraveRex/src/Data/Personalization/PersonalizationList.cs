@@ -160,6 +160,17 @@ namespace BraveRex.Data.Personalization {
 			mNewAlign = mOldAlign = align;
 		}
 
+		/// <summary>
+		/// Initializes the ItemChangedEventArgs class with a changed element; placement, alignment
+		/// and position stay as they are.
+		/// </summary>
+		public ItemChangedEventArgs(object item, Location placement, Alignment align, int position) {
+			mObject = item;
+			mOldPlacement = mNewPlacement = placement;
+			mOldAlign = mNewAlign = align;
+			mOldPosition = mNewPosition = position;
+		}
+
 		#endregion
 	}
 	/// <summary>

@@ -9,17 +9,6 @@ namespace BraveRex.OldControls.Input
     {
         private MouseWheelDirection mouseWheelDirection;
 
-        public MouseWheelGesture()
-            : base(MouseAction.WheelClick)
-        {
-        }
-
-        public MouseWheelGesture(MouseWheelDirection direction)
-            : this()
-        {
-            mouseWheelDirection = direction;
-        }
-
         public MouseWheelDirection MouseWheelDirection
         {
             get { return mouseWheelDirection; }

@@ -77,9 +77,9 @@ namespace BraveRex.OldControls.Primitives
         [MethodImpl(MethodImplOptions.NoInlining)]
         protected void label_SpaceChanged(object sender, EventArgs e)
         {
-            // Assumes this instance is a DimensionLine and the sender a LabelDescription;
+            // Assumes this instance is an IConnectedDimension and the sender a LabelDescription;
             // otherwise the casts give null.
-            var dimensionLine = this as DimensionLine;
+            var dimensionLine = this as IConnectedDimension;
             var label = sender as LabelDescription;
 
             var labelWidth = label.CurrentWidth;

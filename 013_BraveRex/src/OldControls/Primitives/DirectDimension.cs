@@ -7,7 +7,7 @@ namespace BraveRex.OldControls.Primitives
     using BraveRex.Extensions;
 
     [SuppressMessage("Microsoft.Design", "CA1020:AvoidNamespacesWithFewTypes")]
-    public partial class DirectDimension : DimensionBase, IArrangeableDimension
+    public partial class DirectDimension : DimensionBase, IConnectedDimension
     {
         private LineGeometry _geometry;
         private LineGeometry _helpLineGeometry;
@@ -122,51 +122,51 @@ namespace BraveRex.OldControls.Primitives
             protected set { _shiftAlignment = value; }
         }
 
-        LineGeometry IArrangeableDimension.Geometry
+        LineGeometry IConnectedDimension.Geometry
         {
             get { return _helpLineGeometry; }
         }
 
-        ConnectionPoint IArrangeableDimension.ConnectionPoint1
+        ConnectionPoint IConnectedDimension.ConnectionPoint1
         {
             get { return ConnectionPoint1; }
             set { ConnectionPoint1 = value; }
         }
 
-        ConnectionPoint IArrangeableDimension.ConnectionPoint2
+        ConnectionPoint IConnectedDimension.ConnectionPoint2
         {
             get { return ConnectionPoint2; }
             set { ConnectionPoint2 = value; }
         }
 
-        ExtensionLine IArrangeableDimension.ExtensionLine1
+        ExtensionLine IConnectedDimension.ExtensionLine1
         {
             get { return ExtensionLine1; }
             set { ExtensionLine1 = value; }
         }
 
-        ExtensionLine IArrangeableDimension.ExtensionLine2
+        ExtensionLine IConnectedDimension.ExtensionLine2
         {
             get { return ExtensionLine2; }
             set { ExtensionLine2 = value; }
         }
 
-        Vector IArrangeableDimension.Vector
+        Vector IConnectedDimension.Vector
         {
             get { return Vector; }
         }
 
-        ShiftOffset IArrangeableDimension.ShiftAlignment
+        ShiftOffset IConnectedDimension.ShiftAlignment
         {
             get { return ShiftAlignment; }
         }
 
-        Point IArrangeableDimension.LineStartPoint
+        Point IConnectedDimension.LineStartPoint
         {
             get { return LineStartPoint; }
         }
 
-        Point IArrangeableDimension.LineEndPoint
+        Point IConnectedDimension.LineEndPoint
         {
             get { return LineEndPoint; }
         }
@@ -265,7 +265,7 @@ namespace BraveRex.OldControls.Primitives
             _label.Edit(ConnectionPoint1.Point, ConnectionPoint2.Point, duration);
         }
 
-        bool IArrangeableDimension.RearrangeConnectionPoints(double distance)
+        bool IConnectedDimension.RearrangeConnectionPoints(double distance)
         {
             return RearrangeConnectionPoints(distance);
         }

@@ -76,6 +76,15 @@ namespace BraveRex.OldControls.Primitives
 
 		#endregion
 
+		#region Offset
+
+		/// <summary>
+		/// Gets or sets the shift of the text from the position its alignment gives it.
+		/// </summary>
+		public Vector Offset { get; set; }
+
+		#endregion
+
 		#region ShiftAlignment
 
 		/// <summary>Gets the shift alignment.</summary>

@@ -277,9 +277,9 @@ namespace BraveRex.OldControls.Primitives
 
         protected virtual void ScaleStrokeThikness()
         {
-            // The thickness is rounded to DimensionBase.RoundingDigits, and every cached pen and
+            // The thickness is rounded to DimensionBase.RoundingDecimals, and every cached pen and
             // the hover pen share this one value, so they stay in step.
-            double thikness = Math.Round(ScaleThikness(StrokeThickness), DimensionBase.RoundingDigits);
+            double thikness = Math.Round(ScaleThikness(StrokeThickness), DimensionBase.RoundingDecimals);
 
             foreach (Pen pen in _pens.Values)
             {

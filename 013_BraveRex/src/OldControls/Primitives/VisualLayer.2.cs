@@ -225,7 +225,7 @@ namespace BraveRex.OldControls.Primitives {
             // set earlier is only stored.
             if (LHELKPFPFCBGCPMKOLLECCKNMJLHJDAJHBBF==null) return;
 
-            RefreshHoveredForeground();
+            UpdateTextBrushes();
         }
 
 		public Brush HoveredForeground 

@@ -117,7 +117,7 @@ namespace BraveRex.OldControls.Primitives
             _glyphDrawingByLabel = new Dictionary<LabelDescription, DrawingGroup>();
             // The fake pen has a fixed width of 3 that is not scaled by ScaleThikness.
             fakePenThikness = 3d;
-            fakePen = new Pen(PlatformService.CrossingsBrush, fakePenThikness);
+            fakePen = new Pen(Brushes.Transparent, fakePenThikness);
             // The hover pen is created without a brush or a width and only gets round caps and
             // joins here.
             hoverPen = new Pen()
@@ -159,7 +159,7 @@ namespace BraveRex.OldControls.Primitives
 
             // The lookup is stored after all groups are added, then measure is invalidated so
             // layout is run again.
-            CKLHBOADIKMDLCJDOEKKBFOEAHPEPOLLOGEO = geometriesInfo;
+            geometries = geometriesInfo;
             InvalidateMeasure();
         }
 
@@ -312,7 +312,7 @@ namespace BraveRex.OldControls.Primitives
                 AddLabels(group);
             }
 
-            JOOJBBDAEDGMODGECAFOEFAHPHMIBPELOBLA = labelsInfo;
+            labels = labelsInfo;
             InvalidateMeasure();
         }
 

@@ -3,6 +3,7 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Input;
 using System.Windows.Media;
+using BraveRex.Extensions;
 
 namespace BraveRex.OldControls.Primitives
 {
@@ -24,10 +25,10 @@ namespace BraveRex.OldControls.Primitives
                 return;
 
             var direction = label.EndPoint - label.StartPoint;
-            // Angle to the reference vector, rounded to DimensionBase.Precision so that a
+            // Angle to the reference vector, rounded to DimensionBase.RoundingDecimals so that a
             // direction lying almost exactly on the flip boundary settles on one side instead of
             // flickering.
-            var angle = Math.Round(Vector.AngleBetween(ANCINIOPGOCOFNEPPMJGOKFODFPAINJFECHF, direction), DimensionBase.Precision);
+            var angle = Math.Round(Vector.AngleBetween(ANCINIOPGOCOFNEPPMJGOKFODFPAINJFECHF, direction), DimensionBase.RoundingDecimals);
 
             Point start;
             Point end;
@@ -81,10 +82,10 @@ namespace BraveRex.OldControls.Primitives
                 case AlignmentX.Left:
                     // Left and Right move inward from their end by LabelPadding along the
                     // normalized direction, which keeps the label inside the shape's extent.
-                    position = start + LabelPadding * Helper.CalculateNormal(direction);
+                    position = start + LabelPadding * direction.Normalise();
                     break;
                 case AlignmentX.Right:
-                    position = end - LabelPadding * Helper.CalculateNormal(direction);
+                    position = end - LabelPadding * direction.Normalise();
                     break;
                 case AlignmentX.Center:
                 default:
@@ -97,10 +98,10 @@ namespace BraveRex.OldControls.Primitives
                 case AlignmentY.Top:
                     // rotate90 turns the padded direction a quarter turn, so Top and Bottom shift
                     // the point across the floor rather than along it, in opposite senses.
-                    position = position - rotate90.Transform(LabelPadding * Helper.CalculateNormal(direction));
+                    position = position - rotate90.Transform(LabelPadding * direction.Normalise());
                     break;
                 case AlignmentY.Bottom:
-                    position += rotate90.Transform(LabelPadding * Helper.CalculateNormal(direction));
+                    position += rotate90.Transform(LabelPadding * direction.Normalise());
                     break;
                 default:
                     break;
@@ -188,7 +189,7 @@ namespace BraveRex.OldControls.Primitives
             // A hit that is not a DrawingVisual, or not held by either map, is ignored.
             if (_childrenGeometries.TryGetValue(visual, out hitTestTag) || _childrenLabels.TryGetValue(visual, out hitTestTag))
             {
-                ReportGeometryClick(visual, hitTestTag);
+                OnClick(visual, hitTestTag);
             }
         }
 
@@ -225,7 +226,7 @@ namespace BraveRex.OldControls.Primitives
         private void FindAndReportGeometryEnter(Point b)
         {
             HitTestResult hitTestResult = VisualTreeHelper.HitTest(this, b);
-            FindAndReportGeometryEnter(hitTestResult);
+            HandleHitTestResult(hitTestResult);
         }
     }
 }

@@ -682,8 +682,7 @@ namespace BraveRex.OldControls.Primitives
               new FrameworkPropertyMetadata(
                   12.0,                                            // Default value
                   FrameworkPropertyMetadataOptions.AffectsMeasure, // Options
-                  FontSizeChanged),                                // PropertyChangedCallback
-              isValueValid
+                  FontSizeChanged)                                 // PropertyChangedCallback
         );
 
         #endregion
@@ -697,8 +696,7 @@ namespace BraveRex.OldControls.Primitives
               new FrameworkPropertyMetadata(
                   FontStretches.Normal,                            // Default value
                   FrameworkPropertyMetadataOptions.AffectsMeasure, // Options
-                  FontStretchChanged),                             // PropertyChangedCallback
-              Types.IsValueValidFontStretch
+                  FontStretchChanged)                              // PropertyChangedCallback
         );
 
         #endregion
@@ -712,8 +710,7 @@ namespace BraveRex.OldControls.Primitives
               new FrameworkPropertyMetadata(
                   FontStyles.Normal,                               // Default value
                   FrameworkPropertyMetadataOptions.AffectsMeasure, // Options
-                  FontStyleChanged),                               // PropertyChangedCallback
-              Types.IsValueValidFontStyle
+                  FontStyleChanged)                                // PropertyChangedCallback
         );
 
         #endregion
@@ -727,8 +724,7 @@ namespace BraveRex.OldControls.Primitives
               new FrameworkPropertyMetadata(
                   FontWeights.Normal,                              // Default value
                   FrameworkPropertyMetadataOptions.AffectsMeasure, // Options
-                  FontWeightChanged),                              // PropertyChangedCallback
-              Types.IsValueValidFontWeight
+                  FontWeightChanged)                               // PropertyChangedCallback
         );
 
         #endregion
@@ -740,6 +736,89 @@ namespace BraveRex.OldControls.Primitives
         /// </summary>
         private ILookup<string, Geometry> geometries;
         private ILookup<string, LabelDescription> labels;
+
+        /// <summary>
+        /// The shape and label drawings under the pointer, set on enter and cleared on leave.
+        /// </summary>
+        private DrawingGroup PLNIBPPIIADPMLOLIFKNGIBLMOBGBLEPDDBM;
+        private DrawingGroup LHELKPFPFCBGCPMKOLLECCKNMJLHJDAJHBBF;
+
+        /// <summary>
+        /// The reference direction of upright labels, the X axis.
+        /// </summary>
+        private static readonly Vector ANCINIOPGOCOFNEPPMJGOKFODFPAINJFECHF = new Vector(1.0, 0.0);
+
+        /// <summary>
+        /// Where the left button went down; cleared when the pointer moves farther than the system
+        /// drag distance, so that a drag is not reported as a click.
+        /// </summary>
+        private Point? pressPoint;
+        #endregion
+
+        #region private helpers
+        private static bool isValueValid(object value)
+        {
+            double d = (double)value;
+            return !double.IsNaN(d) && !double.IsInfinity(d);
+        }
+
+        private static void OnMouseButtonDown(object sender, MouseButtonEventArgs e)
+        {
+            VisualLayer vl;
+            if ((vl = sender as VisualLayer) == null) return;
+
+            vl.pressPoint = e.GetPosition(vl);
+        }
+
+        private static void OnMouseMove(object sender, MouseEventArgs e)
+        {
+            VisualLayer vl;
+            if ((vl = sender as VisualLayer) == null || vl.pressPoint == null) return;
+
+            Vector moved = e.GetPosition(vl) - vl.pressPoint.Value;
+            if (Math.Abs(moved.X) > Math.Abs(dragVector.X) || Math.Abs(moved.Y) > Math.Abs(dragVector.Y))
+                vl.pressPoint = null;
+        }
+
+        private static void OnMouseButtonUp(object sender, MouseButtonEventArgs e)
+        {
+            VisualLayer vl;
+            if ((vl = sender as VisualLayer) == null) return;
+
+            // A release without a press on this layer, or after a drag, is no click.
+            if (vl.pressPoint == null)
+                e.Handled = true;
+            vl.pressPoint = null;
+        }
+
+        /// <summary>
+        /// Builds the glyphs of the label's text in the given font, with its origin at (0,0).
+        /// </summary>
+        protected static GlyphRun CreateGlyphRun(LabelDescription label, FontFamily fontFamily, FontStyle fontStyle, FontStretch fontStretch, FontWeight fontWeight, double fontSize)
+        {
+            GlyphTypeface glyphTypeface;
+            if (!new Typeface(fontFamily, fontStyle, fontWeight, fontStretch).TryGetGlyphTypeface(out glyphTypeface))
+                return null;
+
+            string text = string.IsNullOrEmpty(label.Text) ? " " : label.Text;
+            var glyphIndexes = new ushort[text.Length];
+            var advanceWidths = new double[text.Length];
+            for (int i = 0; i < text.Length; i++)
+            {
+                ushort glyphIndex;
+                glyphTypeface.CharacterToGlyphMap.TryGetValue(text[i], out glyphIndex);
+                glyphIndexes[i] = glyphIndex;
+                advanceWidths[i] = glyphTypeface.AdvanceWidths[glyphIndex] * fontSize;
+            }
+
+            return new GlyphRun(glyphTypeface, 0, false, fontSize, glyphIndexes, new Point(), advanceWidths, null, null, null, null, null, null);
+        }
+
+        private static void SetTransformOffset(TranslateTransform transform, double x, double y, Vector offset)
+        {
+            transform.X = x + offset.X;
+            transform.Y = y + offset.Y;
+        }
         #endregion
     }
 }

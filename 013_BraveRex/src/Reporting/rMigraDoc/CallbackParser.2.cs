@@ -28,12 +28,15 @@ namespace BraveRex.Reporting.rMigraDoc
 			public string FontFamilyName;
 		}
 
-		/// <summary>An open table with its current row and column and the container it sits in.</summary>
+		/// <summary>
+		/// An open table: its cells by row, each with the column it starts in, and the container it
+		/// sits in. MigraDoc needs every column before the first row, so the table is built at its end.
+		/// </summary>
 		private class TableFrame
 		{
-			public Table Table;
-			public Row Row;
+			public List<List<KeyValuePair<int, Cell>>> Rows = new List<List<KeyValuePair<int, Cell>>>();
 			public int Column;
+			public bool Border;
 			public DocumentElements Outer;
 		}
 
@@ -154,7 +157,7 @@ namespace BraveRex.Reporting.rMigraDoc
 					if (tableStack.Count > 0)
 					{
 						TableFrame frame = tableStack.Peek();
-						frame.Row = frame.Table.AddRow();
+						frame.Rows.Add(new List<KeyValuePair<int, Cell>>());
 						frame.Column = 0;
 					}
 					break;
@@ -319,13 +322,8 @@ namespace BraveRex.Reporting.rMigraDoc
 
 		private void StartTable(HTMLElement element)
 		{
-			TableFrame frame = new TableFrame { Outer = container };
-			frame.Table = container.AddTable();
 			string border = element["border"];
-			if (border != null && border != "0")
-				frame.Table.Borders.Width = 0.5;
-			tableStack.Push(frame);
-			currentTable = frame.Table;
+			tableStack.Push(new TableFrame { Outer = container, Border = border != null && border != "0" });
 			currentParagraph = null;
 		}
 
@@ -334,17 +332,16 @@ namespace BraveRex.Reporting.rMigraDoc
 			if (tableStack.Count == 0)
 				return;
 			TableFrame frame = tableStack.Peek();
-			if (frame.Row == null)
-				frame.Row = frame.Table.AddRow();
+			if (frame.Rows.Count == 0)
+				frame.Rows.Add(new List<KeyValuePair<int, Cell>>());
 
 			int span = 1;
 			if (element["colspan"] != null)
 				int.TryParse(element["colspan"], out span);
 			span = Math.Max(span, 1);
-			while (frame.Table.Columns.Count < frame.Column + span)
-				frame.Table.AddColumn();
 
-			currentCell = frame.Row.Cells[frame.Column];
+			currentCell = new Cell();
+			frame.Rows[frame.Rows.Count - 1].Add(new KeyValuePair<int, Cell>(frame.Column, currentCell));
 			if (span > 1)
 				currentCell.MergeRight = span - 1;
 			ParagraphAlignment? cellAlignment = GetAlignment(element);
@@ -356,22 +353,39 @@ namespace BraveRex.Reporting.rMigraDoc
 		}
 
 		/// <summary>
-		/// Shares the usable page width out over the columns once the table is complete.
+		/// Builds the table once it is complete, sharing the usable page width out over its columns;
+		/// a table inside a cell gets the width of one column of the table around it.
 		/// </summary>
 		private void EndTable()
 		{
 			if (tableStack.Count == 0)
 				return;
 			TableFrame frame = tableStack.Pop();
+			int count = 1;
+			foreach (List<KeyValuePair<int, Cell>> cells in frame.Rows)
+				foreach (KeyValuePair<int, Cell> cell in cells)
+					count = Math.Max(count, cell.Key + cell.Value.MergeRight + 1);
+
 			PageSetup page = useReporter.mDocument.DefaultPageSetup;
-			tableWidth = (float)(page.PageWidth.Point - page.LeftMargin.Point - page.RightMargin.Point);
-			if (tableStack.Count > 0)
-				tableWidth = (float)tableStack.Peek().Table.Columns[0].Width.Point;
-			int count = frame.Table.Columns.Count;
+			tableWidth = (float)(page.PageWidth.Point - page.LeftMargin.Point - page.RightMargin.Point) / (float)Math.Pow(2, tableStack.Count);
+			currentTable = frame.Outer.AddTable();
+			if (frame.Border)
+				currentTable.Borders.Width = 0.5;
 			for (int i = 0; i < count; i++)
-				frame.Table.Columns[i].Width = Unit.FromPoint(tableWidth / count);
+				currentTable.AddColumn(Unit.FromPoint(tableWidth / count));
+			foreach (List<KeyValuePair<int, Cell>> cells in frame.Rows)
+			{
+				currentRow = currentTable.AddRow();
+				foreach (KeyValuePair<int, Cell> cell in cells)
+				{
+					Cell target = currentRow.Cells[cell.Key];
+					target.MergeRight = cell.Value.MergeRight;
+					target.Format.Alignment = cell.Value.Format.Alignment;
+					foreach (DocumentObject obj in cell.Value.Elements)
+						target.Elements.Add((DocumentObject)obj.Clone());
+				}
+			}
 			container = frame.Outer;
-			currentTable = tableStack.Count > 0 ? tableStack.Peek().Table : null;
 			currentParagraph = null;
 		}
 
@@ -419,7 +433,7 @@ namespace BraveRex.Reporting.rMigraDoc
 			Section target = PreviewReporter.LastSection ?? PreviewReporter.mDocument.AddSection();
 			DocumentElements added = useReporter.LastSection.Elements;
 			for (int i = firstElement; i < added.Count; i++)
-				target.Elements.Add(added[i].Clone());
+				target.Elements.Add((DocumentObject)added[i].Clone());
 			firstElement = added.Count;
 		}
 	}

@@ -111,12 +111,12 @@ namespace BraveRex.Reporting.rMigraDoc
                 // Builds a font from the values gathered, with unset ones left at their starting
                 // values.
                 if (newFont == null)
-                    newFont = rFactory.GetFont(fontSize, fontHeight);
+                    newFont = ReportFactory.FontsCash.GetFont(fontSize, fontHeight, "Arial");
             }
 
             // Used when there are no frames, so the default size and height apply.
             if (newFont == null)
-                newFont = rFactory.GetFont(baseSize, sharedIndex);
+                newFont = ReportFactory.FontsCash.GetFont(baseSize, sharedIndex, "Arial");
 
             return newFont;
         }

@@ -29,9 +29,8 @@ namespace BraveRex.Reporting.rMigraDoc
 			// the old one without disposing it.
 			set {
 				if (value == null) {
-					// The cast to Document lets a report be treated as a disposable document here.
-					if (((Document)currentReport) != null) {
-						((Document)currentReport).Dispose();
+					if (currentReport != null) {
+						currentReport.Dispose();
 						currentReport = null;
 					}
 				}

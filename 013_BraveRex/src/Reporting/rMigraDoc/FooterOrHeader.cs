@@ -6,7 +6,6 @@ using System.Text;
 using MigraDocCore.DocumentObjectModel;
 using System.Collections;
 using BraveRex.Reporting;
-using System.Windows.Media.Imaging;
 
 namespace BraveRex.Reporting.rMigraDoc
 {
@@ -41,7 +40,7 @@ namespace BraveRex.Reporting.rMigraDoc
             paddingBetweenTabNameTable = 0.5F;
             betweenColumn = new System.Drawing.PointF();
 
-            sizeFont = new MigraDocCore.DocumentObjectModel.Font(FontString.FONT_TIMES_NEW_ROMAN, 7);
+            sizeFont = new MigraDocCore.DocumentObjectModel.Font("Times New Roman", 7);
             defaultCellBorderColor = new MigraDocCore.DocumentObjectModel.Color(255, 255, 255);
             colorBorder = new MigraDocCore.DocumentObjectModel.Color(200, 200, 200);
             border = 0;
@@ -354,16 +353,8 @@ namespace BraveRex.Reporting.rMigraDoc
                                 cell.AddParagraph("[image not found]");
                             else
                             {
-                                // The width, height and DPI read here are not used for sizing; the
-                                // image is added at its own size and scaled only for RTF output.
-                                Uri aUri = CallbackParser.CreateMemoryResourceUri(buf, buf.Length);
-                                var source = new BitmapImage(aUri);
-                                double width = source.Width;
-                                double height = source.Height;
-                                double dpiX = source.DpiX;
-                                double dpiY = source.DpiY;
-
-                                var image = new MigraDocCore.DocumentObjectModel.Shapes.Image(aUri);
+                                // The image is added at its own size and scaled only for RTF output.
+                                var image = new MigraDocCore.DocumentObjectModel.Shapes.Image { Source = MigraDocCore.DocumentObjectModel.MigraDoc.DocumentObjectModel.Shapes.ImageSource.FromBinary(element.Path, () => buf) };
                                 if (isRTF)
                                 {
                                     image.ScaleHeight = CallbackParser.scaleImage;

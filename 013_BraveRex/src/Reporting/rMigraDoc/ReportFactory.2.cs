@@ -42,7 +42,6 @@ namespace BraveRex.Reporting.rMigraDoc
             pageWidth = mReporter.mDocument.DefaultPageSetup.PageWidth;
             mReporter.mDocument.DefaultPageSetup.PageHeight = 842;
             mReporter.mDocument.DefaultPageSetup.PageWidth = 716;
-            IsHeader = true;
 
             MigraDocCore.DocumentObjectModel.Document document = mReporter.mDocument;
             double width = 0d;
@@ -63,8 +62,8 @@ namespace BraveRex.Reporting.rMigraDoc
                 else
                 {
                     MigraDocCore.DocumentObjectModel.Paragraph par = hSection.AddParagraph();
-                    MigraDocCore.DocumentObjectModel.Font font = new MigraDocCore.DocumentObjectModel.Font(Common.Resources.Strings.MainFileHeaderTitle, (Unit)1);
-                    par.AddFormattedText(Common.Resources.Strings.PreviewParagraph, font);
+                    MigraDocCore.DocumentObjectModel.Font font = new MigraDocCore.DocumentObjectModel.Font("Arial", (Unit)1);
+                    par.AddFormattedText(SectionNameToLocalized(HeaderSectionName), font);
                 }
 
                 StringReplacer repl = new StringReplacer();
@@ -125,7 +124,6 @@ namespace BraveRex.Reporting.rMigraDoc
                 pageWidth = mReporter.mDocument.DefaultPageSetup.PageWidth;
                 mReporter.mDocument.DefaultPageSetup.PageHeight = 842;
                 mReporter.mDocument.DefaultPageSetup.PageWidth = 716;
-                IsHeader = false;
 
                 document = mReporter.mDocument;
                 width = 0d;
@@ -146,8 +144,8 @@ namespace BraveRex.Reporting.rMigraDoc
                     else
                     {
                         MigraDocCore.DocumentObjectModel.Paragraph par2 = hSection.AddParagraph();
-                        MigraDocCore.DocumentObjectModel.Font font3 = new MigraDocCore.DocumentObjectModel.Font(Common.Resources.Strings.MainFileHeaderTitle, (Unit)1);
-                        par2.AddFormattedText(Common.Resources.Strings.PreviewParagraph, font3);
+                        MigraDocCore.DocumentObjectModel.Font font3 = new MigraDocCore.DocumentObjectModel.Font("Arial", (Unit)1);
+                        par2.AddFormattedText(SectionNameToLocalized(FooterSectionName), font3);
                     }
                     StringReplacer pair1 = new StringReplacer() { HasSection = true, Name = FooterSectionName };
                     InsertReplacer(mReplacers.Count, pair1);

@@ -39,12 +39,12 @@ namespace BraveRex.Reporting.rMigraDoc
 
 				// Exactly three columns per band, because alignment maps to index 0, 1 or 2 and
 				// target[column] relies on it.
-				mReporter.Header.AddColumn();
-				mReporter.Header.AddColumn();
-				mReporter.Header.AddColumn();
-				mReporter.Footer.AddColumn();
-				mReporter.Footer.AddColumn();
-				mReporter.Footer.AddColumn();
+				mReporter.Header.CreateColumn();
+				mReporter.Header.CreateColumn();
+				mReporter.Header.CreateColumn();
+				mReporter.Footer.CreateColumn();
+				mReporter.Footer.CreateColumn();
+				mReporter.Footer.CreateColumn();
 
 				PersonalizationList all = Personalization.GetData();
 				foreach (var kv in all.Values)

@@ -32,18 +32,18 @@ namespace BraveRex.Reporting.rMigraDoc
 					mReporter.Header.Font = new MigraDocCore.DocumentObjectModel.Font("Arial", 12.0);
 					mReporter.Header.BorderColor = new MigraDocCore.DocumentObjectModel.Color(128, 128, 128);
 					mReporter.Header.BorderWidth = 1.0f;
-					mReporter.Header.AddColumn();
-					mReporter.Header.AddColumn();
-					mReporter.Header.AddColumn();
+					mReporter.Header.CreateColumn();
+					mReporter.Header.CreateColumn();
+					mReporter.Header.CreateColumn();
 				}
 				else {
 					mReporter.CreateFooter();
 					mReporter.Footer.Font = new MigraDocCore.DocumentObjectModel.Font("Arial", 12.0);
 					mReporter.Footer.BorderColor = new MigraDocCore.DocumentObjectModel.Color(128, 128, 128);
 					mReporter.Footer.BorderWidth = 1.0f;
-					mReporter.Footer.AddColumn();
-					mReporter.Footer.AddColumn();
-					mReporter.Footer.AddColumn();
+					mReporter.Footer.CreateColumn();
+					mReporter.Footer.CreateColumn();
+					mReporter.Footer.CreateColumn();
 				}
 				// The cast throws when Personalization is not a PersonalizationList; the catch
 				// below then reports it.
@@ -152,7 +152,7 @@ namespace BraveRex.Reporting.rMigraDoc
 			ReportLocalizator rp = new ReportLocalizator(file);
 			HTMLParser parser;
 			// A loaded translation is parsed instead of the template file itself.
-			if (rp.IsLoaded)
+			if (rp.UseLocalizationFiles)
 				parser = new HTMLParser(new Action<HTMLElement>(cp.ComeElement2), curReplacer, rp);
 			else
 				parser = new HTMLParser(file, new Action<HTMLElement>(cp.ComeElement2), curReplacer);

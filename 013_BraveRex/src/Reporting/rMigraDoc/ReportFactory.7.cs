@@ -39,7 +39,7 @@ namespace BraveRex.Reporting.rMigraDoc
 			ReportLocalizator localizator = new ReportLocalizator(fileHtml, fileIni);
 			HTMLParser HTMLparser;
 			// A loaded translation replaces the template file as the parser's source.
-			if (localizator.Load())
+			if (localizator.UseLocalizationFiles)
 				HTMLparser = new HTMLParser(parser.ComeElement2, curReplacer, localizator);
 			else
 				HTMLparser = new HTMLParser(fileHtml, parser.ComeElement2, curReplacer);
@@ -63,45 +63,6 @@ namespace BraveRex.Reporting.rMigraDoc
 		}
 
 		#endregion
-
-		// языконезависимый метод получения шрифта
-		public MigraDocCore.DocumentObjectModel.Font GetFont(float size, int style)
-		{
-			return GetFont(size, style, "Arial");
-		}
-
-		// языконезависимый метод получения шрифта
-		public MigraDocCore.DocumentObjectModel.Font GetFont(float size, int style, string fontName)
-		{
-			MigraDocCore.DocumentObjectModel.Font font;
-			FontsCash fontCash;
-			// Fonts are cached per font name, then per size and style, so repeated requests return
-			// the same Font instance.
-			if (!sFontsCash.TryGetValue(fontName, out fontCash))
-			{
-				fontCash = new FontsCash();
-				sFontsCash[fontName] = fontCash;
-			}
-
-			font = fontCash.GetFont(size, style);
-			if (font != null)
-				return font;
-
-			font = new MigraDocCore.DocumentObjectModel.Font(fontName, size);
-			if (ReportFactory.FontStyle.IsBold(style))
-				font.Bold = true;
-			if (ReportFactory.FontStyle.IsItalic(style))
-				font.Italic = true;
-			if (ReportFactory.FontStyle.IsUnderline(style))
-				font.Underline = MigraDocCore.DocumentObjectModel.Underline.Single;
-			if (ReportFactory.FontStyle.IsSubscript(style))
-				font.Subscript = true;
-			if (ReportFactory.FontStyle.IsSuperscript(style))
-				font.Superscript = true;
-
-			fontCash.PutFont(size, style, font);
-			return font;
-		}
 
 		/// <summary>
 		/// Always reports success, so isArialInitialized is always true.

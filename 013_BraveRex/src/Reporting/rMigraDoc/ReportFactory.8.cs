@@ -12,6 +12,9 @@ namespace BraveRex.Reporting.rMigraDoc
 		{
 			private Dictionary<int, Dictionary<int, Font>> fonts;   // font_size, style, font;
 
+			// one cache per font name, shared by every report
+			private static readonly Dictionary<string, FontsCash> Caches = new Dictionary<string, FontsCash>();
+
 			public FontsCash()
 			{
 				fonts = new Dictionary<int, Dictionary<int, Font>>();
@@ -56,6 +59,39 @@ namespace BraveRex.Reporting.rMigraDoc
 					font = result;
 				}
 
+				return font;
+			}
+
+			// языконезависимый метод получения шрифта
+			public static MigraDocCore.DocumentObjectModel.Font GetFont(float size, int style, string fontName)
+			{
+				MigraDocCore.DocumentObjectModel.Font font;
+				FontsCash fontCash;
+				// Fonts are cached per font name, then per size and style, so repeated requests return
+				// the same Font instance.
+				if (!Caches.TryGetValue(fontName, out fontCash))
+				{
+					fontCash = new FontsCash();
+					Caches[fontName] = fontCash;
+				}
+
+				font = fontCash.GetFont(size, style);
+				if (font != null)
+					return font;
+
+				font = new MigraDocCore.DocumentObjectModel.Font(fontName, size);
+				if (FontStyle.IsBold(style))
+					font.Bold = true;
+				if (FontStyle.IsItalic(style))
+					font.Italic = true;
+				if (FontStyle.IsUnderline(style))
+					font.Underline = MigraDocCore.DocumentObjectModel.Underline.Single;
+				if (FontStyle.IsSubscript(style))
+					font.Subscript = true;
+				if (FontStyle.IsSuperscript(style))
+					font.Superscript = true;
+
+				fontCash.PutFont(size, style, font);
 				return font;
 			}
 		}

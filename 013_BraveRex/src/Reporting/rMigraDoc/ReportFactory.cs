@@ -15,7 +15,6 @@ namespace BraveRex.Reporting.rMigraDoc
         private Reporter mReporter;
         private Reporter mSimpleReporter;
         private CallbackParser.eGenerate mGenerateMode;
-        private static Dictionary<string, FontsCash> sFontsCash;
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public ReportFactory()
@@ -26,8 +25,6 @@ namespace BraveRex.Reporting.rMigraDoc
 
         private void Initialize()
         {
-            if (sFontsCash == null)
-                sFontsCash = new Dictionary<string, FontsCash>();
             mGenerateMode = CallbackParser.eGenerate.egRTFPreview;
         }
 

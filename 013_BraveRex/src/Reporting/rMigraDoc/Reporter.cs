@@ -7,6 +7,7 @@ using MigraDocCore.Rendering;
 using MigraDocCore.RtfRendering;
 using PdfSharpCore.Drawing;
 using PdfSharpCore.Pdf;
+using PdfSharpCore.Fonts;
 using PdfSharpCore.Utils;
 using SixLabors.ImageSharp.PixelFormats;
 using MigraDocCore.DocumentObjectModel.MigraDoc.DocumentObjectModel.Shapes;
@@ -244,6 +245,9 @@ namespace BraveRex.Reporting.rMigraDoc
             // MigraDocCore reads pictures through this source; without it no image can be placed.
             if (ImageSource.ImageSourceImpl == null)
                 ImageSource.ImageSourceImpl = new ImageSharpImageSource<Rgba32>();
+            // A font family the machine lacks is drawn with an installed one of the same kind.
+            if (!(GlobalFontSettings.FontResolver is SubstituteFontResolver))
+                GlobalFontSettings.FontResolver = new SubstituteFontResolver();
         }
 
         ///<summary>
@@ -393,7 +397,7 @@ namespace BraveRex.Reporting.rMigraDoc
             PdfDocumentRenderer pdf = new PdfDocumentRenderer(Unicode);
             pdf.Document = mDocument;
             pdf.RenderDocument();
-            pdf.PdfDocument.Save(stream, true);
+            pdf.PdfDocument.Save(stream, false);
             bResult = true;
             return bResult;
         }

@@ -105,6 +105,15 @@ namespace BraveRex.Reporting.rMigraDoc
             this.fHAlign = ParagraphAlignment.Center;
         }
 
+        public StemElement(
+            ColumnElement Owner,
+            ElementType Type,
+            string ControlMark)
+            : this(Owner, ControlMark)
+        {
+            this.fType = Type;
+        }
+
         public static StemElement CreateTextElement(
             ColumnElement Owner,
             string ControlMark,

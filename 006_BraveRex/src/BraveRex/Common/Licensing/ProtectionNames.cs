@@ -53,6 +53,12 @@ public static class EncryptedStrings
 	public static string Get(int offset) { return ProtectionRuntime.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(offset); }
 }
 
+public static class AllText
+{
+	[MethodImpl(MethodImplOptions.NoInlining)]
+	public static string GetText(int offset) { return ProtectionRuntime.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(offset); }
+}
+
 namespace restest
 {
 	public static class RESTEST
@@ -134,14 +140,5 @@ namespace Phoenix
 	{
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static string getResource(int offset) { return ProtectionRuntime.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(offset); }
-	}
-}
-
-namespace EC2.Resources
-{
-	public static class AllText
-	{
-		[MethodImpl(MethodImplOptions.NoInlining)]
-		public static string GetText(int offset) { return ProtectionRuntime.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(offset); }
 	}
 }

@@ -7,8 +7,6 @@ using EC2.Viewers.SectionDrawViewer.Geometries;
 
 using BraveRex.Controls.Primitives;
 
-using EC2.Resources;
-
 namespace EC2.Viewers.SectionDrawViewer.Reinforcement
 {
     /// <summary>
