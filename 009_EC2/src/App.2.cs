@@ -68,14 +68,14 @@ namespace EC2
                 mainWindow.CommandBindings.Add(new CommandBinding(mainWindow.SaveAsMenuCommand, SaveAsMenuExecute));
             }
             mainWindow.CommandBindings.Add(new CommandBinding(mainWindow.AboutMenuCommand, AboutMenuExecute));
-            mainWindow.CommandBindings.Add(new CommandBinding(mainWindow.SettingsMenuCommand, CoefficientsSettingsMenuExecute));
-            mainWindow.CommandBindings.Add(new CommandBinding(mainWindow.UnitsMenuCommand, UnitsSettingsMenuExecute));
+            mainWindow.CommandBindings.Add(new CommandBinding(mainWindow.CoefficientsSettingsMenuCommand, CoefficientsSettingsMenuExecute));
+            mainWindow.CommandBindings.Add(new CommandBinding(mainWindow.UnitsSettingsMenuCommand, UnitsSettingsMenuExecute));
 
             // The window is made visible here, after the side-menu bindings and the first menu
             // commands are in place; the remaining commands are added afterwards.
             mainWindow.Visibility = Visibility.Visible;
 
-            mainWindow.CommandBindings.Add(new CommandBinding(mainWindow.CombFactorsCommand, CombinationFactorsMenuExecute));
+            mainWindow.CommandBindings.Add(new CommandBinding(mainWindow.CombinationFactorsCommand, CombinationFactorsMenuExecute));
             mainWindow.CommandBindings.Add(new CommandBinding(mainWindow.ExitMenuCommand, ExitMenuExecute));
             mainWindow.CommandBindings.Add(new CommandBinding(mainWindow.LicenseMenuCommand, LicenseMenuExecute));
             mainWindow.CommandBindings.Add(new CommandBinding(mainWindow.UpdatesMenuCommand, UpdatesMenuExecute));
@@ -99,10 +99,10 @@ namespace EC2
                 firstConcrete.Database = MaterialDatabase.EurocodePrefix;
                 // Values are in base SI units: this strength is 7.5e6 Pa, that is 7.5 MPa, and the
                 // self weight 24530 is in N/m3, that is 24.53 kN/m3.
-                firstConcrete.Strength = 7.5e6;
-                firstConcrete.ElasticModulus = 2.15e10;
+                firstConcrete.Resistance = 7.5e6;
+                firstConcrete.Young = 2.15e10;
                 firstConcrete.Poissons = 0.166;
-                firstConcrete.ShearModulus = 9.22e9;
+                firstConcrete.Kirchoffs = 9.22e9;
                 firstConcrete.SelfWeight = 24530d;
                 data.General.ConcreteMaterials.Items.Add(firstConcrete);
 
@@ -111,10 +111,10 @@ namespace EC2
                 secondConcrete.Name = folderNames[1];
                 secondConcrete.Type = Material.MaterialType.Concrete;
                 secondConcrete.Database = MaterialDatabase.EurocodePrefix;
-                secondConcrete.Strength = 1e7;
-                secondConcrete.ElasticModulus = 2.2e10;
+                secondConcrete.Resistance = 1e7;
+                secondConcrete.Young = 2.2e10;
                 secondConcrete.Poissons = 0.166;
-                secondConcrete.ShearModulus = 9.434e9;
+                secondConcrete.Kirchoffs = 9.434e9;
                 secondConcrete.SelfWeight = 24530d;
                 data.General.ConcreteMaterials.Items.Add(secondConcrete);
 
@@ -131,11 +131,11 @@ namespace EC2
                 firstSteel.Type = Material.MaterialType.Steel;
                 firstSteel.Database = MaterialDatabase.EurocodePrefix;
                 // For steel, Strength 2.45e8 Pa is 245 MPa and Maximum 4.3e8 Pa is 430 MPa.
-                firstSteel.Strength = 2.45e8;
+                firstSteel.Resistance = 2.45e8;
                 firstSteel.Maximum = 4.3e8;
-                firstSteel.ElasticModulus = 2.05e11;
+                firstSteel.Young = 2.05e11;
                 firstSteel.Poissons = 0.3;
-                firstSteel.ShearModulus = 8e10;
+                firstSteel.Kirchoffs = 8e10;
                 firstSteel.SelfWeight = 77010d;
                 data.General.SteelMaterials.Items.Add(firstSteel);
 
@@ -144,11 +144,11 @@ namespace EC2
                 secondSteel.Name = fileNames[1];
                 secondSteel.Type = Material.MaterialType.Steel;
                 secondSteel.Database = MaterialDatabase.EurocodePrefix;
-                secondSteel.Strength = 4.5e8;
+                secondSteel.Resistance = 4.5e8;
                 secondSteel.Maximum = 5.5e8;
-                secondSteel.ElasticModulus = 2.05e11;
+                secondSteel.Young = 2.05e11;
                 secondSteel.Poissons = 0.3;
-                secondSteel.ShearModulus = 8e10;
+                secondSteel.Kirchoffs = 8e10;
                 secondSteel.SelfWeight = 77010d;
                 data.General.SteelMaterials.Items.Add(secondSteel);
 
@@ -203,7 +203,7 @@ namespace EC2
             // The project is refreshed after all values are written. It is then marked not dirty,
             // so these defaults alone do not count as unsaved changes.
             data.Refresh();
-            mainProject.IsDirty = false;
+            mainProject.IsModified = false;
         }
     }
 }

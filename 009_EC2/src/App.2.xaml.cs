@@ -5,15 +5,14 @@ namespace EC2
     using BraveRex.Serialize;
     using BraveRex.Systems;
     using EC2.Data;
-    using EC2.Data.LabelDescription;
     using System;
     using System.IO;
     using System.Threading;
     using System.Windows;
     using System.Windows.Input;
+    using System.Windows.Markup;
     using System.Reflection;
     using System.Globalization;
-    using EC2.Data.WoodData;
 
     public partial class App : Application
     {
@@ -30,8 +29,7 @@ namespace EC2
             Culture.CultureChanging += new EventHandler<CultureChangingEventArgs>(OnCultureChanging);
             // The splash image is chosen per culture; if no file exists for the current one,
             // startup continues without a splash.
-            string splashScreenPath = BraveRex.Environment.HelpPath.FileSystem("Resources/Splash/Splash_{0}.png", (object)Culture.CurrentCulture);
-            SplashScreen splashScreen = null;
+            string splashScreenPath = Path.Combine(BraveRex.Workspace.GetAppPath(), string.Format("Resources/Splash/Splash_{0}.png", (object)Culture.CurrentCulture));
             if (File.Exists(splashScreenPath))
             {
                 splashScreen = new SplashScreen(splashScreenPath);
@@ -62,7 +60,7 @@ namespace EC2
             }
             if (ok != true)
             {
-                Section.DefaultSection.FromType(EC2.Data.SectionType.Rectangular);
+                Initialize(EC2.Data.SectionType.Rectangular);
             }
             // ShowDialog blocks here until the main window closes, so everything after it is
             // shutdown work.
@@ -75,9 +73,52 @@ namespace EC2
             {
                 main.Close();
             }
-            SaveCulture(CultureType.Interface);
+            SaveCulture(CultureType.UICulture);
             SaveSettings();
             CleanUp();
+        }
+
+        /// <summary>
+        /// Makes the culture the language of every element, so that bindings show numbers in it.
+        /// WPF takes this only once, so a later change of language does not call it.
+        /// </summary>
+        private static void ApplyCulture(CultureInfo culture)
+        {
+            FrameworkElement.LanguageProperty.OverrideMetadata(typeof(FrameworkElement), new FrameworkPropertyMetadata(XmlLanguage.GetLanguage(culture.IetfLanguageTag)));
+        }
+
+        /// <summary>
+        /// Stores the culture of the given type that the session ends with, when a listener kept it
+        /// from being stored at its change.
+        /// </summary>
+        private static void SaveCulture(CultureType cultureType)
+        {
+            CultureInfo culture = Culture.GetNextCulture(cultureType);
+            if (!culture.Equals(Culture.GetCurrentCulture(cultureType)))
+            {
+                Culture.SetCurrentCulture(culture, cultureType);
+            }
+        }
+
+        /// <summary>
+        /// Keeps the personalization of the notes and the data path for the next start.
+        /// </summary>
+        private static void SaveSettings()
+        {
+            mainProject.Data.SaveSettings();
+            SaveDataPathToRegistry();
+        }
+
+        /// <summary>
+        /// Releases the project from its window once no window is left open; after a change of
+        /// language the new window stays bound.
+        /// </summary>
+        private static void CleanUp()
+        {
+            if (mainWindow == null || !mainWindow.IsVisible)
+            {
+                mainProject.BoundedElement = null;
+            }
         }
     }
 }

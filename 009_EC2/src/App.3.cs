@@ -1,19 +1,11 @@
 using EC2.Data;
-using EC2.Messages;
 using EC2.Windows;
-using DelaunayTriangulator;
 using BraveRex;
 using BraveRex.Controls;
 using BraveRex.Dialogs;
-using BraveRex.Expressions;
-using BraveRex.Handlers;
 using BraveRex.Kombinator;
-using BraveRex.Mail;
-using BraveRex.MVVM;
 using BraveRex.Serialize;
 using BraveRex.Systems;
-using BraveRex.TextContents;
-using BraveRex.ViewerDV2.Works;
 
 using Microsoft.Win32;
 using System;
@@ -168,7 +160,7 @@ namespace EC2
           if (opKey == null)
             return null;
 
-          string keyValue = "";
+          string keyValue = "DataPath";
 
           RegistryValueKind ri = opKey.GetValueKind(keyValue);
 
@@ -303,7 +295,6 @@ namespace EC2
     [MethodImpl(MethodImplOptions.NoInlining)] 
     public void LicenseMenuExecute(object sender, ExecutedRoutedEventArgs e)
     {
-      Logic.Report.Report.CreateReport();
       string version = Assembly.GetExecutingAssembly().GetName().Version.ToString().Substring(0, 4);
       // A message is shown only when validation fails. A successful check is silent.
       if (!LicenseValidator.Current.Validate(version, "BraveRex2", true, ""))
@@ -317,7 +308,7 @@ namespace EC2
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
-    public Forms.IWin32Window GetParentWindow()
+    public System.Windows.Forms.IWin32Window GetParentWindow()
     {
       // Wraps the WPF main window's native handle so the Windows Forms based updater can use it as
       // its owner. The window must already be shown, or there is no HwndSource.
@@ -325,10 +316,23 @@ namespace EC2
       return new HwndWrapper(hws.Handle);
     }
 
+    /// <summary>
+    /// A native window handle as a Windows Forms owner window.
+    /// </summary>
+    private sealed class HwndWrapper : System.Windows.Forms.IWin32Window
+    {
+      public HwndWrapper(IntPtr handle)
+      {
+        Handle = handle;
+      }
+
+      public IntPtr Handle { get; private set; }
+    }
+
     [MethodImpl(MethodImplOptions.NoInlining)]
     public Icon GetIcon()
     {
-      Uri uri = new Uri("pack://application:,,,/EC2;component/Resources/ambience_mech_gravitor_vent_mix_02.ico", UriKind.Relative);
+      Uri uri = new Uri("pack://application:,,,/EC2;component/Resources/ambience_mech_gravitor_vent_mix_02.ico", UriKind.Absolute);
 
       // The icon is read from an embedded resource of the EC2 assembly.
       StreamResourceInfo iconStream = Application.GetResourceStream(uri);

@@ -8,7 +8,7 @@ using BraveRex.Reporting;
 using BraveRex.Serialize;
 using BraveRex.SideMenu;
 using EC2.Utils;
-using Platform;
+using BraveRex.Platform;
 using BraveRex;
 
 namespace EC2
@@ -51,33 +51,33 @@ namespace EC2
             // This is the only item marked selected at build time, so it is what shows on startup.
             sectRect.IsSelected = true;
             sectRect.Label = EC2.Properties.Resources.Section;
-            sectRect.ImageStyle = Helpers.SectionResource.MenuSectionStyles[Data.SectionType.Rectangular];
+            sectRect.ImageStyle = Helpers.SectionStyles.Styles[Data.SectionType.Rectangular];
             item = sectRect;
             // All seven section shape items share the one selector page and differ only in their
             // icon.
             item.Pages.Add(sectionSelectorPage);
             // The rectangular section item is kept in a field so that creating a new project can
             // select it again later.
-            MHJOJLEFKGHEPFCEEIDCCFFMFBCPKAEGCODJ = item;
+            firstSideMenuItem = item;
             group.Items.Add(item);
 
             sectLshape = new SideMenuItem();
             sectLshape.Label = EC2.Properties.Resources.Section;
-            sectLshape.ImageStyle = Helpers.SectionResource.MenuSectionStyles[Data.SectionType.LShape];
+            sectLshape.ImageStyle = Helpers.SectionStyles.Styles[Data.SectionType.LShape];
             item = sectLshape;
             item.Pages.Add(sectionSelectorPage);
             group.Items.Add(item);
 
             sectTshape = new SideMenuItem();
             sectTshape.Label = EC2.Properties.Resources.Section;
-            sectTshape.ImageStyle = Helpers.SectionResource.MenuSectionStyles[Data.SectionType.TShape];
+            sectTshape.ImageStyle = Helpers.SectionStyles.Styles[Data.SectionType.TShape];
             item = sectTshape;
             item.Pages.Add(sectionSelectorPage);
             group.Items.Add(item);
 
             sectHprofile = new SideMenuItem();
             sectHprofile.Label = EC2.Properties.Resources.Section;
-            sectHprofile.ImageStyle = Helpers.SectionResource.MenuSectionStyles[Data.SectionType.HShape];
+            sectHprofile.ImageStyle = Helpers.SectionStyles.Styles[Data.SectionType.HShape];
             item = sectHprofile;
             item.Pages.Add(sectionSelectorPage);
             group.Items.Add(item);
@@ -86,21 +86,21 @@ namespace EC2
             // The circular item is labelled with the SectionType resource, while the other shape
             // items use Section.
             sectCircular.Label = EC2.Properties.Resources.SectionType;
-            sectCircular.ImageStyle = Helpers.SectionResource.MenuSectionStyles[Data.SectionType.Circular];
+            sectCircular.ImageStyle = Helpers.SectionStyles.Styles[Data.SectionType.Circular];
             item = sectCircular;
             item.Pages.Add(sectionSelectorPage);
             group.Items.Add(item);
 
             sectPolygonal = new SideMenuItem();
             sectPolygonal.Label = EC2.Properties.Resources.Section;
-            sectPolygonal.ImageStyle = Helpers.SectionResource.MenuSectionStyles[Data.SectionType.Polygonal];
+            sectPolygonal.ImageStyle = Helpers.SectionStyles.Styles[Data.SectionType.Polygonal];
             item = sectPolygonal;
             item.Pages.Add(sectionSelectorPage);
             group.Items.Add(item);
 
             sectUser = new SideMenuItem();
             sectUser.Label = EC2.Properties.Resources.Section;
-            sectUser.ImageStyle = Helpers.SectionResource.MenuSectionStyles[Data.SectionType.UserDefined];
+            sectUser.ImageStyle = Helpers.SectionStyles.Styles[Data.SectionType.UserDefined];
             item = sectUser;
             item.Pages.Add(sectionSelectorPage);
             group.Items.Add(item);
@@ -212,7 +212,7 @@ namespace EC2
             item = calcIssue;
             item.Pages.Add(issueSelectorPage);
             // The issue selector item is kept in a field so that opening a project can land on it.
-            HDNEKGBCBJBACBJEJINIIGCEPDFHBBPMHCPE = item;
+            secondSideMenuItem = item;
             group.Items.Add(item);
 
             #endregion
@@ -248,6 +248,15 @@ namespace EC2
 
         #region Implementation
 
+        /// <summary>
+        /// The project just read is shown: the window and its page take its data.
+        /// </summary>
+        static void RefreshMainWindow()
+        {
+            mainWindow.DataContext = mainProject.Data;
+            FocusedControl.Refresh(mainWindow, RefreshDirection.Vertical, 1d);
+        }
+
         public static void CanExecute(System.Object sender, System.Windows.Input.CanExecuteRoutedEventArgs e)
         {
             // Every command this handler is wired to is always enabled.
@@ -260,7 +269,7 @@ namespace EC2
             // match its data, and culture is refreshed last so every page relabels against it.
             mainProject.CreateNew(ProjectTemplateName);
             SelectCalculationGroup(CalculationGroup.Section);
-            mainWindow.SideMenu.SelectMenuItem(MHJOJLEFKGHEPFCEEIDCCFFMFBCPKAEGCODJ);
+            mainWindow.SideMenu.SelectMenuItem(firstSideMenuItem);
             Culture.RefreshCulture(CultureType.All);
         }
 
@@ -269,10 +278,10 @@ namespace EC2
             mainProject.Open();
             // The calculation group is taken from the issue just loaded, so this must run after
             // Open has replaced the project data.
-            SelectCalculationGroup(mainProject.Data.Issue.CalculationGroup);
+            SelectCalculationGroup(mainProject.Data.Issue.CalcGroup);
 
             // Opening always lands on the issue selector, whatever group the file belongs to.
-            mainWindow.SideMenu.SelectMenuItem(HDNEKGBCBJBACBJEJINIIGCEPDFHBBPMHCPE);
+            mainWindow.SideMenu.SelectMenuItem(secondSideMenuItem);
             Culture.RefreshCulture(CultureType.All);
             // The main window is refreshed only after open; the new-project path does not do this.
             RefreshMainWindow();
@@ -311,7 +320,7 @@ namespace EC2
 
         public static void BrowseePlatformMenuExecute(System.Object sender, System.Windows.Input.ExecutedRoutedEventArgs e)
         {
-            mainProject.OpenPlatformBrowser();
+            mainProject.BrowsePlatform();
         }
 
         public void ExitMenuExecute(System.Object sender, System.Windows.Input.ExecutedRoutedEventArgs e)
@@ -334,7 +343,7 @@ namespace EC2
             // six, so a title shorter than four characters or a version string shorter than six
             // throws here.
             BIMCommonUtils.About.AboutDialog dialog = new BIMCommonUtils.About.AboutDialog(
-                string.Format(EC2.Properties.Resources.AboutProductFormat, "EarthquakeZone", product.Remove(product.Length - 4)),
+                string.Format(EC2.Properties.Resources.AboutProductFormat, ProgId, product.Remove(product.Length - 4)),
                 version.Substring(0, 6));
             
             // Owning the dialog by the main window keeps it above that window while ShowDialog

@@ -8,6 +8,9 @@ namespace EC2
 	using BraveRex;
 	using BraveRex.Dialogs;
 	using BraveRex.SideMenu;
+	using BraveRex.Reporting;
+	using BraveRex.Serialize;
+	using System.Windows.Controls;
 	using EC2.Data;
 	using EC2.Data.Core;
 	using EC2.Pages;
@@ -16,13 +19,13 @@ namespace EC2
 	{
 		internal static bool SuppressSideMenuGroupChange
 		{
-			get { return MLPAKNEEFNHHNAPNEAPOALGMNJFIOGMFDEGD; }
-			set { MLPAKNEEFNHHNAPNEAPOALGMNJFIOGMFDEGD = value; }
+			get { return staticFlag; }
+			set { staticFlag = value; }
 		}
 
 		private void OnCultureChanging(object sender, CultureChangingEventArgs e)
 		{
-			if (e.CultureType != CultureType.Application)
+			if (e.CultureType != CultureType.UICulture)
 				return;
 			if (dnv(e) == null)
 				return;
@@ -30,7 +33,7 @@ namespace EC2
 			// The new window is built before the old one is handed off, so the application always
 			// has a window to show during a language switch.
 			RootWindow previousWindow = InitializeWindows((CultureInfo)dnv(e));
-			AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(dls(mainProject.Data.Issue));
+			SelectCalculationGroup(dls(mainProject.Data.Issue));
 			mainWindow.Show();
 			if (previousWindow != null)
 				dlz(previousWindow);
@@ -52,7 +55,7 @@ namespace EC2
 				return;
 
 			if (dnw(e) is SectionSelectorPage)
-				AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(false);
+				ProjectChanged(false);
 		}
 
 		private void OnMainWindowClosing(object sender, CancelEventArgs e)
@@ -86,7 +89,7 @@ namespace EC2
 		{
 			// While the flag is set, calls leave the side menu as it is, so group changes raised
 			// during a rebuild do not switch the visible group.
-			if (MLPAKNEEFNHHNAPNEAPOALGMNJFIOGMFDEGD)
+			if (staticFlag)
 				return;
 
 			// Every CalculationGroup name is hidden first and only the requested one is shown
@@ -115,10 +118,10 @@ namespace EC2
 
 			if (!doc(data))
 			{
-				MessageBoxResult result = AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(dhw(), mainWindow.Title, MessageBoxButton.YesNo);
+				MessageBoxResult result = MessageBox.Show((string)dhw(), mainWindow.Title, MessageBoxButton.YesNo);
 				if (result == MessageBoxResult.Yes)
 					dot(data, true);
-				AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(mainWindow, RefreshDirection.Down, 1d);
+				FocusedControl.Refresh(mainWindow, RefreshDirection.Vertical, 1d);
 			}
 
 			// The element is refreshed only when the type changed, after the check above has run.
@@ -128,10 +131,11 @@ namespace EC2
 
 		public void InitializeComponent()
 		{
-			if (GDPHHPAPDMMJMFFPIAIINKBEMHIKHDEKGLBF)
+			if (instanceFlag)
 				return;
-			GDPHHPAPDMMJMFFPIAIINKBEMHIKHDEKGLBF = true;
-			Startup += GFDMCODNGINJIIDMENBKJHNCOEEDHDGMMMCM;
+			instanceFlag = true;
+			Startup += OnStartup;
+			Resources = (ResourceDictionary)LoadComponent(new Uri("/EC2;component/src/App.xaml", UriKind.Relative));
 		}
 
 		[STAThread]
@@ -141,5 +145,30 @@ namespace EC2
 			app.InitializeComponent();
 			app.Run();
 		}
+
+		#region Member access helpers
+
+		private static object dnv(CultureChangingEventArgs e) { return e.NextCulture; }
+		private static CalculationGroup dls(IssueData issue) { return issue.CalcGroup; }
+		private static void dlz(Window window) { window.Close(); }
+		private static Page dnw(AttachedPageEventArgs e) { return e.NextPage; }
+		private static Page dnz(AttachedPageEventArgs e) { return e.PreviousPage; }
+		private static void doq(ReportFactory factory, bool value) { factory.PreviewModeIsPartial = value; }
+		private static CalculationNotePage dnx(ReportFactory factory) { return factory.CalcNotePage; }
+		private static void dor(CalculationNotePage page, bool value) { page.DataIsOutOfDate = value; }
+		private static void dny(ReportFactory factory) { factory.CalcNotePageOnLoad(); }
+		private static void dos(CancelEventArgs e, bool value) { e.Cancel = value; }
+		private static bool doa(ProjectSerializer<ProjectData, GeneralData, ElementData, IssueData> project) { return project.AbortClosing(); }
+		private static void don(Application application, int exitCode) { application.Shutdown(exitCode); }
+		private static object dhp() { return EC2.Properties.Resources.ApplicationTitle; }
+		private static object dob(ProjectSerializer<ProjectData, GeneralData, ElementData, IssueData> project) { return project.FileName; }
+		private static void djm(StringBuilder builder, string value) { builder.Append(value); }
+		private static void djn(Window window, string title) { window.Title = title; }
+		private static bool doc(ProjectData data) { return data.IsNewElement; }
+		private static object dhw() { return EC2.Properties.Resources.SaveChanges; }
+		private static void dot(ProjectData data, bool value) { data.IsNewElement = value; }
+		private static void dod(ElementData element) { element.Refresh(); }
+
+		#endregion
 	}
 }

@@ -1,5 +1,4 @@
 using System.Windows;
-using BraveRex.Resources.CustomMessageBox;
 using BraveRex.Serialize;
 using EC2.Data;
 using System.Resources;

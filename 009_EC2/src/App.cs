@@ -1,7 +1,6 @@
 using System;
 using System.Reflection;
 using System.Windows;
-using System.ServiceModel;
 using System.ComponentModel;
 using System.Globalization;
 using System.Runtime.CompilerServices;
@@ -11,7 +10,6 @@ using BraveRex.Serialize;
 using BraveRex.SideMenu;
 using BraveRex.Reporting;
 
-using EC2.Pov;
 using EC2.Pages;
 using EC2.Pages.IssueDetails;
 using EC2.Data;
@@ -38,12 +36,12 @@ namespace EC2
                 // window from raising page, closing or data-context events into this App once the
                 // new window takes over.
                 previousWindow.Pages.Clear();
-                previousWindow.SideMenu.PageChanged -= new EventHandler<AttachedPageEventArgs>(mainWindow_PageChanged);
-                previousWindow.Closing -= new CancelEventHandler(mainWindow_Closing);
-                previousWindow.DataContextChoosing -= new RootWindow.DataContextChooser(DGICKCDJANJINKPOOOANIAGNIKKAMEJLGENB.DataContextChooser);
+                previousWindow.SideMenu.PageChanged -= new EventHandler<AttachedPageEventArgs>(OnPageAttached);
+                previousWindow.Closing -= new CancelEventHandler(OnMainWindowClosing);
+                previousWindow.DataContextChoosing -= new RootWindow.DataContextChooser(ChooseDataContext);
                 // The project keeps only one window reference; it is cleared here and set to the
                 // new window after the project is created or reused.
-                mainProject.MainWindow = null;
+                mainProject.BoundedElement = null;
             }
 
             // The culture must be set on both resource sets before the name maps and pages below
@@ -96,7 +94,7 @@ namespace EC2
             expertiseResultsPage = new ExpertiseResultsPage();
 
             issueSelectorPage = new IssueSelector();
-            issueSelectorPage.OtherIssueContent = new IssueDetailsSelector();
+            issueSelectorPage.DetailsSelector = new IssueDetailsSelector();
 
             personalizationPage = new PersonalizationWindow();
             // The new note page is given the previous one, which is null on the first call.
@@ -109,12 +107,12 @@ namespace EC2
             mainWindow.ResizeMode = ResizeMode.CanResize;
             mainWindow.Height = 777.0;
             mainWindow.Width = 1144.0;
-            mainWindow.DataContextChoosing += new RootWindow.DataContextChooser(DGICKCDJANJINKPOOOANIAGNIKKAMEJLGENB.DataContextChooser);
+            mainWindow.DataContextChoosing += new RootWindow.DataContextChooser(ChooseDataContext);
             // The new window becomes the application's main window before the project is attached
             // to it.
             base.MainWindow = mainWindow;
-            mainWindow.SideMenu.PageChanged += new EventHandler<AttachedPageEventArgs>(mainWindow_PageChanged);
-            mainWindow.Closing += new CancelEventHandler(mainWindow_Closing);
+            mainWindow.SideMenu.PageChanged += new EventHandler<AttachedPageEventArgs>(OnPageAttached);
+            mainWindow.Closing += new CancelEventHandler(OnMainWindowClosing);
 
             ProgDesc = EC2.Properties.Resources.ProjectFileDescription;
 
@@ -124,18 +122,18 @@ namespace EC2
             {
                 mainProject = new ProjectSerializer<ProjectData, GeneralData, ElementData, IssueData>(ProgExt, ProgDesc, this.reactor);
                 mainProject.Data.ApplicationSettings = EC2.Properties.Settings.Default;
-                mainProject.FileNameChanged += new EventHandler<EventArgs>(this.mainProject_FileNameChanged);
+                mainProject.FileNameChanged += new EventHandler<EventArgs>(this.OnProjectNameChanged);
             }
             // Called directly so the new window picks up the current file name without waiting for
             // a change.
-            mainProject_FileNameChanged(null, new EventArgs());
-            mainProject.MainWindow = mainWindow;
+            OnProjectNameChanged(null, new EventArgs());
+            mainProject.BoundedElement = mainWindow;
 
-            // A reused project already has data, so only a first start creates a new empty
-            // project, tagged with the product ID in hexadecimal.
+            // A reused project already has data, so only a first start creates a new project from
+            // the template.
             if (mainProject.Data == null)
             {
-                mainProject.CreateNew(UpdatesHelper.GetProductID().ToString("x"));
+                mainProject.CreateNew(ProjectTemplateName);
             }
             ProjectData data = mainProject.Data;
             // Every page below receives the same ProjectData instance, so an edit on one page is
@@ -150,7 +148,7 @@ namespace EC2
 
             // The check reports through a callback that sets whether the update notice on the
             // window is visible.
-            CommunicationComponents.UpdatesHelper.CheckIfNewVersionIsAvailable(EC2.Properties.Settings.Default, new Action<bool>(mainWindow.SetUpdateNotificationVisibility));
+            CommunicationComponents.UpdatesHelper.CheckIfNewVersionIsAvailable(CommonComponentsEC2.Configuration.Settings.Instance(), new Action<bool>(mainWindow.SetUpdateNotificationVisibility));
             mainWindow.Backstage.AssetsRoot = "http://127.0.0.1:4626/";
 
             sectionSelectorPage.DataContext = data;
@@ -194,6 +192,72 @@ namespace EC2
         }
 
         /// <summary>
+        /// Joins the new window to the project: the report factory, the saved settings and data
+        /// path, the file association and the side menu.
+        /// </summary>
+        private void InitializeEnvironment()
+        {
+            // The factory outlives the windows; the note page of each new window is given to it.
+            if (reportFactory == null)
+            {
+                reportFactory = new BraveRex.Reporting.rMigraDoc.ReportFactory();
+            }
+            ConnectReportFactory();
+            mainProject.Data.LoadSettings();
+            LoadDataPathFromRegistry();
+            RegisterFileAssociation();
+            MakeSideMenu();
+        }
+
+        /// <summary>
+        /// Binds the side menu and the menu commands of the new window.
+        /// </summary>
+        private void InitializeCommands()
+        {
+            CreateBindings();
+        }
+
+        /// <summary>
+        /// Closes the splash once the window is built; later calls find none.
+        /// </summary>
+        private static void CloseSplashScreen()
+        {
+            if (splashScreen != null)
+            {
+                splashScreen.Close(TimeSpan.Zero);
+                splashScreen = null;
+            }
+        }
+
+        /// <summary>
+        /// Shows the side-menu group of the calculation group; the issue keeps its own group.
+        /// </summary>
+        public static void SelectCalculationGroup(EC2.Data.Core.CalculationGroup calculationGroup)
+        {
+            SideMenuShowGroup(calculationGroup);
+        }
+
+        /// <summary>
+        /// Gives a page that the main window shows the window's data.
+        /// </summary>
+        private static object ChooseDataContext(System.Windows.Controls.Page page, object mainWindowDataContext)
+        {
+            page.DataContext = mainWindowDataContext;
+            return mainWindowDataContext;
+        }
+
+        /// <summary>
+        /// The libraries' texts that the windows show follow the culture of the program.
+        /// </summary>
+        private static class CultureResources
+        {
+            public static void ChangeCulture(CultureInfo culture)
+            {
+                BraveRex.ViewerDV2.Properties.Resources.Culture = culture;
+            }
+        }
+
+        /// <summary>
         /// Associates the project file extension with the application.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -202,7 +266,7 @@ namespace EC2
             // The entry assembly path is passed twice, once as the program to run and once as the
             // icon source with index 0.
             string location = Assembly.GetEntryAssembly().Location;
-            FileAssociation.Associate(ProgExt, ProgId, ProgDesc, location, location, 0);
+            BraveRex.Workspace.Register(ProgExt, ProgId, ProgDesc, location, location, 0);
         }
     }
 }

@@ -1,6 +1,5 @@
 using System.Windows;
 using System.Runtime.InteropServices;
-using System.ServiceModel;
 
 using EC2.AppFramework;
 
@@ -10,9 +9,7 @@ using BraveRex.Controls;
 using BraveRex.Data;
 
 using EC2.Pages;
-using EC2.Logic;
 using EC2.Data;
-using EC2.Design;
 
 using EC2.Math;
 
@@ -113,6 +110,12 @@ namespace EC2
 		public readonly static string ProjectTemplateName = "EC2-Projektvorlage.ec2";
 		/// Factory object for creating reports.
 		public static BraveRex.Reporting.ReportFactory reportFactory;
+		/// Reactor that brings project files of earlier versions up to date when they are read.
+		private readonly EC2.Serialize.EC2DeserializationReactor reactor = new EC2.Serialize.EC2DeserializationReactor();
+		/// Command that the middle mouse button gives to the drawings to move their view.
+		public static readonly System.Windows.Input.RoutedCommand PanCommand = new System.Windows.Input.RoutedCommand("Pan", typeof(App));
+		/// Splash shown while the main window is built; null once it is closed.
+		private static SplashScreen splashScreen = null;
 
 		/// Application engine.
 		private static AppEngine appEngine = new AppEngine();
@@ -171,5 +174,12 @@ namespace EC2
 		/// </summary>
 		private bool instanceFlag;
 		#endregion
+
+		/// <summary>
+		/// Application engine: nothing in the program calls it.
+		/// </summary>
+		private sealed class AppEngine
+		{
+		}
 	}
 }

@@ -68,6 +68,16 @@ namespace BraveRex.Controls
             }
         }
 
+        /// <summary>
+        /// A part provider added after the scale was set takes it too.
+        /// </summary>
+        protected override void OnVisualChildrenChanged(DependencyObject visualAdded, DependencyObject visualRemoved)
+        {
+            base.OnVisualChildrenChanged(visualAdded, visualRemoved);
+            if (visualAdded is IScalable scalable && TotalScale != 0)
+                scalable.Scale = TotalScale;
+        }
+
         protected virtual double ScaleValue(double value) => value * TotalScale;
     }
 }

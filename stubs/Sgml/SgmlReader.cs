@@ -32,12 +32,19 @@ namespace Sgml
 				{
 					HtmlDocument html = new HtmlDocument();
 					html.Load(InputStream);
-					// The DOCTYPE is dropped, as SGML parsing does, so the document keeps one root.
-					foreach (HtmlNode node in html.DocumentNode.SelectNodes("//comment()") ?? new HtmlNodeCollection(null))
-						if (node.OuterHtml.StartsWith("<!DOCTYPE", System.StringComparison.OrdinalIgnoreCase))
+					// The DOCTYPE is dropped, as SGML parsing does, so the document keeps one root;
+					// entities in text and attributes are read as the characters they stand for.
+					foreach (HtmlNode node in new System.Collections.Generic.List<HtmlNode>(html.DocumentNode.Descendants()))
+					{
+						if (node.NodeType == HtmlNodeType.Comment && node.OuterHtml.StartsWith("<!DOCTYPE", System.StringComparison.OrdinalIgnoreCase))
 							node.Remove();
+						else if (node.NodeType == HtmlNodeType.Text)
+							((HtmlTextNode)node).Text = HtmlEntity.DeEntitize(((HtmlTextNode)node).Text);
+						foreach (HtmlAttribute attribute in node.Attributes)
+							attribute.Value = HtmlEntity.DeEntitize(attribute.Value);
+					}
 					StringWriter xml = new StringWriter();
-					using (XmlWriter writer = XmlWriter.Create(xml, new XmlWriterSettings { ConformanceLevel = ConformanceLevel.Fragment }))
+					using (XmlWriter writer = XmlWriter.Create(xml, new XmlWriterSettings { ConformanceLevel = ConformanceLevel.Fragment, OmitXmlDeclaration = true }))
 						html.Save(writer);
 					inner = XmlReader.Create(new StringReader(xml.ToString()), new XmlReaderSettings { ConformanceLevel = ConformanceLevel.Fragment });
 				}

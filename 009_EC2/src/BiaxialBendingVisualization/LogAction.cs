@@ -1,13 +1,6 @@
-using RS.XClipper;
-using RS.Controls.ViewerDV2;
-using RS.GdiClipper;
-using BraveRex.Diagnostics;
 using BraveRex.Common;
-using RS.Controls.ViewerDV2.Interfaces;
 using System.Windows.Controls;
-using HelixToolkit.Wpf;
 using EC2.Data;
-using RS.Controls.ViewerDV2.Interactions;
 using System.Windows;
 
 namespace EC2.BiaxialBendingVisualization

@@ -1,5 +1,4 @@
 using System.Windows;
-using BraveRex.Common.Utils;
 
 namespace EC2.Calculation
 {

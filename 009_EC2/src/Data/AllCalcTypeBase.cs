@@ -1,9 +1,6 @@
-using BraveRex.Resources;
 using BraveRex.Data;
 using System.Xml.Serialization;
-using EC2.Resources;
 using System.Windows;
-using EC2.Data.BeamReinforcement;
 
 namespace EC2.Data
 {

@@ -2,17 +2,8 @@ using System;
 using System.Xml.Serialization;
 using System.Windows;
 using Microsoft.Research.DynamicDataDisplay.DataSources;
-using Microsoft.Research.DynamicDataDisplay.PointMarkers;
 using BraveRex.Data;
 using BraveRex.Common;
-using BraveRex.Shapes;
-using EC2.Data.Materials;
-using EC2.Drawing.DataBaseTypes;
-using BraveRex.Kombinator.Entities;
-using BraveRex.Platform.Common.Controls;
-using EC2.Calculation._13.Calculator;
-using EC2.Drawing.Diagram;
-using Microsoft.Research.DynamicDataDisplay.Charts;
 
 
 

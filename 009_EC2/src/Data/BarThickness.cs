@@ -2,7 +2,6 @@ using System;
 using System.Runtime.CompilerServices;
 using BraveRex.Converters;
 using BraveRex.Data;
-using BraveRex.DevLab;
 
 namespace EC2.Data
 {
@@ -27,6 +26,12 @@ namespace EC2.Data
 		{
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get { return 1; }
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public BarThickness()
+		{
+			_BarThicknessVersion = new ClassVersion<BarThickness>();
 		}
 
 		/// <summary>

@@ -3,12 +3,6 @@ using System.Runtime.CompilerServices;
 using System.Xml.Serialization;
 using BraveRex;
 using BraveRex.Data;
-using BraveRex.DevLab;
-using FemObject;
-using FemObject.Storage;
-using FemObject.Units;
-using FemObjectCanvas;
-using FemObjectInterface;
 
 namespace EC2.Data
 {

@@ -3,12 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using BraveRex.Data;
 using BraveRex.Common;
-using BraveRex.Common.FValue;
-using BIMCommonUtils;
 using EC2.Math;
-using EC2.Math.FE;
-using EC2.Structure;
-using Fem.Lab;
 
 namespace EC2.Data {
     public class BaseCaseList<TCase> : BaseData where TCase : BaseCase, new() {

@@ -16,6 +16,47 @@ namespace EC2.Data
 			get { return 1; }
 		}
 
+		public BeamCase()
+		{
+			Initialize();
+		}
+
+		public BeamCase(LoadCaseType type, uint index)
+			: base(type, index)
+		{
+			Initialize();
+		}
+
+		/// <summary> A copy of the given case under another load type and index. </summary>
+		public BeamCase(LoadCaseType type, BeamCase source, uint index)
+			: base(type, index)
+		{
+			_BeamCaseVersion = new ClassVersion<BeamCase>();
+			m_Scheme = source.m_Scheme;
+			m_Length = (DataCell)(double)source.m_Length;
+			m_Offset = (DataCell)(double)source.m_Offset;
+			m_Q = (DataCell)(double)source.m_Q;
+			m_P = (DataCell)(double)source.m_P;
+			m_MA = (DataCell)(double)source.m_MA;
+			m_MC = (DataCell)(double)source.m_MC;
+			m_ConsiderSelfWeight = source.m_ConsiderSelfWeight;
+			m_SectionArea = source.m_SectionArea;
+			m_ConcreteSelfWeight = source.m_ConcreteSelfWeight;
+			m_SelfWeightGamma = source.m_SelfWeightGamma;
+		}
+
+		private void Initialize()
+		{
+			_BeamCaseVersion = new ClassVersion<BeamCase>();
+			m_Length = new DataCell(0.0);
+			m_Offset = new DataCell(0.0);
+			m_Q = new DataCell(0.0);
+			m_P = new DataCell(0.0);
+			m_MA = new DataCell(0.0);
+			m_MC = new DataCell(0.0);
+			m_SelfWeightGamma = 1.0;
+		}
+
         public double SelfWeightGamma1
         {
             // Reads and writes the same field as SelfWeightGamma, but without the positive check
@@ -72,7 +113,7 @@ namespace EC2.Data
 			{
 				try
 				{
-					return GuiResources.Icons.BrushDictionary.ReinforcementSchemeIcons[m_Scheme];
+					return ReinforcementSchemesHandler.SchemeIcons[m_Scheme];
 				}
 				catch
 				{

@@ -6,9 +6,7 @@ using System.Windows;
 using BraveRex;
 using BraveRex.Data;
 using BraveRex.Kombinator;
-using EC2.DAL;
 using Text = EC2.Properties.Resources;
-using static EC2.DAL.Dependency;
 using System.Xml.Serialization;
 
 namespace EC2.Data
@@ -51,6 +49,10 @@ namespace EC2.Data
         private bool m_UseCnom;
         private DataCell m_Cnom = new DataCell(-0.01);
         private CultureInfo m_ConstructionStandard;
+        private static readonly CultureInfo EN_ConstructionStandard = CultureInfo.GetCultureInfo(EC2.NationalAnnex.Strings.Standard);
+        private static readonly CultureInfo FR_ConstructionStandard = CultureInfo.GetCultureInfo(EC2.NationalAnnex.Strings.French);
+        private static readonly CultureInfo SP_ConstructionStandard = CultureInfo.GetCultureInfo(EC2.NationalAnnex.Strings.Spanish);
+        private static readonly CultureInfo PL_ConstructionStandard = CultureInfo.GetCultureInfo("pl-PL");
         private double m_SpacingWmax;
         private SpacingCollectonType m_SpacingCollecton;
         [XmlIgnore]
@@ -778,7 +780,7 @@ namespace EC2.Data
                 // environment is kept only if the new map's CultureFilter accepts it; otherwise it
                 // falls back to X0.
                 EnviromentClassMap1.Names = new EnviromentClassMap1(value);
-                Enviroment1 = EnviromentClassMap1.Names.CultureFilter(currentPair) ? currentPair.Key : EnviromentClass1.X0;
+                Enviroment1 = ((EnviromentClassMap1)EnviromentClassMap1.Names).CultureFilter(currentPair) ? currentPair.Key : EnviromentClass1.X0;
                 EnviromentClassMaterial.Names = new EnviromentClassMaterial(value);
                 // Reassigning the value makes it pass through the 0.8 to 1 clamp again and raises
                 // the change notification.

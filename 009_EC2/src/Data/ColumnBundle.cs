@@ -3,17 +3,13 @@ using System.Xml.Serialization;
 using BraveRex.Converters;
 using System.Xml;
 using System.Runtime.CompilerServices;
-using BraveRex.Localization;
 using BraveRex.Serialize;
 using BraveRex.Data;
 using System.Windows;
 using System.ComponentModel;
-using EC2.Useful;
-using EC2.Data.Models;
 using EC2.Data.Core;
 using EC2.Math;
 using EC2.Data.Column;
-using BraveRex.Useful;
 
 namespace EC2.Data
 {

@@ -43,8 +43,64 @@ namespace EC2.Data
             // The shared empty instances are created once per process; the same instances are
             // returned on every call, so changes made to one are seen by all callers.
             _EmptyULSCase = new ColumnCase(LoadCaseType.ULS, 1);
-            _EmptySLSCase = new ColumnCase(LoadCaseType.ULS, 1);
+            _EmptySLSCase = new ColumnCase(LoadCaseType.SLS, 1);
             _MINVALUE = BraveRex.Converters.Units.MilliToValue(1);
+        }
+
+        public ColumnCase()
+        {
+            Initialize();
+        }
+
+        public ColumnCase(LoadCaseType type, uint index)
+            : base(type, index)
+        {
+            Initialize();
+        }
+
+        /// <summary>
+        /// A copy of the given case under another load type and index.
+        /// </summary>
+        public ColumnCase(LoadCaseType type, ColumnCase source, uint index)
+            : base(type, index)
+        {
+            _ColumnCaseVersion = new BraveRex.Data.ClassVersion<ColumnCase>();
+            _Scheme = source._Scheme;
+            _Length = (BraveRex.Data.DataCell)(double)source._Length;
+            _Offset = (BraveRex.Data.DataCell)(double)source._Offset;
+            _Q = (BraveRex.Data.DataCell)(double)source._Q;
+            _P = (BraveRex.Data.DataCell)(double)source._P;
+            _Ma = (BraveRex.Data.DataCell)(double)source._Ma;
+            _Mc = (BraveRex.Data.DataCell)(double)source._Mc;
+            _AxialForceN = (BraveRex.Data.DataCell)(double)source._AxialForceN;
+            _Offset_z = (BraveRex.Data.DataCell)(double)source._Offset_z;
+            _Q_z = (BraveRex.Data.DataCell)(double)source._Q_z;
+            _P_z = (BraveRex.Data.DataCell)(double)source._P_z;
+            _Ma_z = (BraveRex.Data.DataCell)(double)source._Ma_z;
+            _Mc_z = (BraveRex.Data.DataCell)(double)source._Mc_z;
+            _ConsiderSelfWeight = source._ConsiderSelfWeight;
+            _SectionArea = source._SectionArea;
+            _ConcreteSelfWeight = source._ConcreteSelfWeight;
+            _GeomLength = source._GeomLength;
+            _SelfWeightGamma = source._SelfWeightGamma;
+        }
+
+        private void Initialize()
+        {
+            _ColumnCaseVersion = new BraveRex.Data.ClassVersion<ColumnCase>();
+            _Length = new BraveRex.Data.DataCell(0.0);
+            _Offset = new BraveRex.Data.DataCell(0.0);
+            _Q = new BraveRex.Data.DataCell(0.0);
+            _P = new BraveRex.Data.DataCell(0.0);
+            _Ma = new BraveRex.Data.DataCell(0.0);
+            _Mc = new BraveRex.Data.DataCell(0.0);
+            _AxialForceN = new BraveRex.Data.DataCell(0.0);
+            _Offset_z = new BraveRex.Data.DataCell(0.0);
+            _Q_z = new BraveRex.Data.DataCell(0.0);
+            _P_z = new BraveRex.Data.DataCell(0.0);
+            _Ma_z = new BraveRex.Data.DataCell(0.0);
+            _Mc_z = new BraveRex.Data.DataCell(0.0);
+            _SelfWeightGamma = 1.0;
         }
 
         /// <summary>

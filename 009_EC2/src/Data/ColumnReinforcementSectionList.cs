@@ -2,7 +2,6 @@ using System;
 using BraveRex.Data;
 using EC2.Math;
 using BraveRex.Converters;
-using BraveRex.Utility;
 
 namespace EC2.Data
 {

@@ -1,12 +1,7 @@
 using System;
 using System.Windows;
-using BIMCommonUtils;
 using EC2.Data.Core;
-using EC2.Data.Native.Beams;
-using EC2.Data.Native.Columns;
 using BraveRex.Data;
-using BraveRex.Data.IO;
-using EC2.Data.Native.Core;
 
 namespace EC2.Data
 {
@@ -192,7 +187,7 @@ namespace EC2.Data
                                 case LoadsType.AxialForce:
                                     return Math.Calculator.DesignCalcAxialForce;
                                 case LoadsType.SimpleBending:
-                                    return Math.Calculator.DesignCalcSimpleBending;
+                                    return data => Math.Calculator.DesignCalcSimpleBending(data, false);
                                 case LoadsType.AxialForceWithBending:
                                     return Math.Calculator.DesignCalcAxialForceWithBending;
                                 case LoadsType.AxialForceWithBiaxialBending:

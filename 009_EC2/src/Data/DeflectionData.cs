@@ -1,6 +1,5 @@
 using System.Xml.Serialization;
 using BraveRex.Data;
-using BraveRex.Data.Xml;
 
 namespace EC2.Data
 {

@@ -1,19 +1,11 @@
 using System;
 using System.Collections.Generic;
 using BraveRex.Data;
-using BraveRex.ViewerDV2.ViewModel;
-using Welvidex.Components.Element;
-using Welvidex.BraveRex.REC.CommonComponentsBase;
 using System.Windows;
-using Welvidex.BraveRex.REC.Utilities;
 using System.Xml.Serialization;
 using Microsoft.Win32;
-using DelaunayTriangulator2;
 using BraveRex.Common;
 using EC2.Properties;
-using EC2.ViewModel;
-using Welvidex.BraveRex.VisuFIT.Service.EN.Utility;
-using Welvidex.BraveRex.VisuFIT.Service.Common.Model.Settings;
 using EC2.Data.Core;
 
 namespace EC2.Data

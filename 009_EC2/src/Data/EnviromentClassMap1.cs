@@ -21,6 +21,15 @@ namespace EC2.Data
 
         #endregion
 
+        public EnviromentClassMap1()
+        {
+        }
+
+        public EnviromentClassMap1(System.Globalization.CultureInfo culture)
+            : base(culture)
+        {
+        }
+
         #region Protected Methods
 
         protected override void Create(ObservableCollection<EnumValuePair<CalculationData.EnviromentClass1>> strings, System.Resources.ResourceManager manager, System.Globalization.CultureInfo culture)

@@ -21,6 +21,18 @@ namespace EC2.Data
 
         #endregion
 
+        public EnviromentClassMaterial()
+            : this(null)
+        {
+        }
+
+        public EnviromentClassMaterial(System.Globalization.CultureInfo culture)
+            : base(culture)
+        {
+            // The base map keeps its one list under the culture's name; this map reads it under Pair.
+            m_Strings[Pair] = System.Linq.Enumerable.First(m_Strings.Values);
+        }
+
         #region Properties
 
         /// <summary>

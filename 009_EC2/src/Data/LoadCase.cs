@@ -15,6 +15,25 @@ namespace EC2.Data
 
         public static uint CurrentVersion { get { return 1; } }
 
+        static LoadCase()
+        {
+            // One bit per reinforcement result (indexes 0 to 4).
+            s_CriticalForAsFlags = new uint[] { 1, 2, 4, 8, 16 };
+        }
+
+        public LoadCase()
+        {
+            ClearDesignResults();
+            m_Loads = new LoadData();
+        }
+
+        public LoadCase(LoadCaseType type, uint index)
+            : base(type, index)
+        {
+            ClearDesignResults();
+            m_Loads = new LoadData();
+        }
+
         public LoadData Load
         {
             get => m_Loads;

@@ -1,5 +1,4 @@
 using System.Windows.Markup;
-using BraveRex.Attributes;
 using BraveRex.Data;
 using BraveRex.Kombinator;
 using BraveRex.Kombinator.Interfaces;

@@ -1,4 +1,3 @@
-using EC2.Model.FragmentObjects;
 using BraveRex.Converters;
 using BraveRex.Data;
 using System;

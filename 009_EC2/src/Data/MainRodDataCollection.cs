@@ -2,11 +2,8 @@ using EC2.Data.Core;
 using System;
 using System.Windows.Media.Media3D;
 using System.Xml.Serialization;
-using Fem.Lab;
 using BraveRex;
 using BraveRex.Data;
-using BraveRex.Kombinator.FemLab;
-using BraveRex.Kombinator.Viewers.Helix;
 
 namespace EC2.Data
 {

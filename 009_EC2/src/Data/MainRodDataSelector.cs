@@ -1,6 +1,5 @@
 using System.Runtime.CompilerServices;
 using System.Xml.Serialization;
-using EC2.Data.Base;
 using BraveRex.Data;
 
 namespace EC2.Data

@@ -5,7 +5,6 @@ using EC2.Data.MultispanBeam;
 using EC2.Math;
 using BraveRex;
 using BraveRex.Data;
-using SectionType = EC2.Data.Core.SectionType;
 
 namespace EC2.Data
 {

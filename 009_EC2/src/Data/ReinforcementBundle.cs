@@ -2,8 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Windows;
 using BraveRex.Data;
-using BraveRex.Data.CollectionExtensions;
-using BraveRex.Kombinator.ElementExtension;
 using BraveRex.Serialize;
 using EC2.Data.Core;
 using EC2.Math;

@@ -3,7 +3,6 @@ using System.Xml.Linq;
 using System.Xml.Serialization;
 using BraveRex.Data;
 using BraveRex.Kombinator;
-using BraveRex.Controls.Data;
 using BraveRex.Common;
 
 namespace EC2.Data

@@ -1,4 +1,3 @@
-using BraveRex.Core;
 
 namespace EC2.Data
 {

@@ -88,7 +88,7 @@ namespace EC2.Data
             set
             {
                 double maxValue = 2.5;
-                if (Culture.CurrentNationalAnnexName == NationalAnnexList.STD)
+                if (Culture.CurrentNationalAnnexName == EC2.NationalAnnex.Strings.None)
                     maxValue = 2.0;
                 // The comparisons and Math.Min rely on DataCell converting to and from double, so
                 // a plain number can be assigned here.
@@ -181,7 +181,7 @@ namespace EC2.Data
             // Uses the incoming culture because Culture.CurrentNationalAnnexName may still hold
             // the old annex while the change is in progress.
             var langName = e.NextCulture.Name;
-            if (langName == NationalAnnexList.STD)
+            if (langName == EC2.NationalAnnex.Strings.None)
                 maxValue = 2.0;
             // Passing the value through the CtgTheta setter also applies the lower bound of 1.0
             // and raises the change notification. Switching to STD with 2.5 stored gives 2.0.

@@ -7,10 +7,7 @@ using BraveRex.Data;
 namespace EC2.Math
 {
     using Data;
-    using Fem.Lab.Math.Functions;
 
-    using Stress = BraveRex.Converters.ValueFor<double, Converters.Birl.Units.Stress>;
-    using Strain = BraveRex.Converters.ValueFor<double, Converters.Birl.Units.Dimensionless>;
 
     /// <summary>
     /// Contains all the mathematical methods for the solution elements.

@@ -5,7 +5,6 @@ using EC2.Data;
 using BraveRex.Data;
 using EC2.Data.Core;
 using System.Runtime.CompilerServices;
-using Fem.Kbs;
 
 namespace EC2.Math
 {

@@ -1,9 +1,7 @@
 using System;
 using System.Collections.ObjectModel;
-using Welvidex.EC2.Math.Data;
 using BraveRex.Common;
 using BraveRex.Data;
-using Welvidex.EC2.Math;
 using BraveRex.Kombinator;
 
 namespace EC2.Math

@@ -302,7 +302,7 @@ namespace EC2.Math
 			double limit = ComputeSectionLimit(data.Element, data.Issue.Current.Section.LimitType, rhoMax);
 			StressCoefficients stressC = coefficients.Stress;
 			double rho = stressC.Rho;
-			double thinLimit = rho * PKHDMAFHGBFKFONKCMINDOIPDFKPFNLFAIOP;
+			double thinLimit = rho * Fyk;
 			double Aalias = data.Element.Main.SelectedClone.AliasArea;
 			// The tighter of the section limit and the thin-section limit applies. That value is
 			// then scaled by ζ.

@@ -11,31 +11,31 @@ namespace EC2.Math
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		private static void SetLoadValuesFromIssue(ProjectData data)
 		{
-			double issueValue = (double) (BraveRex.Data.DataCell) anf(ane(anv(ari(akt(data.Issue)))));
+			double issueValue = (double) (BraveRex.Data.DataCell) GetAs(GetCaseArea(GetCaseForCheckboxes(ari(akt(data.Issue)))));
 			// A zero value from the issue aborts the calculation with an exception before any load
 			// values are written.
 			if (issueValue == 0d)
 			{
 				throw new Exception((string) axw());
 			}
-			double shapeValue = amx(amw(data.Element));
-			double loadValue = issueValue*IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP;
+			double shapeValue = GetColumnArea(GetShapeData(data.Element));
+			double loadValue = issueValue*Fyd;
 			// The case value is negative, formed from the issue value plus the shape-minus-issue
 			// remainder, each with its own factor.
-			double caseValue = -(issueValue*IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP + (shapeValue - issueValue)*EONMCEHJMFAENBIKDFOJNKJLJMMAJKIJDKIM);
-			bbi(((LoadCase) anv(ari(data.Issue.Analysis))).Load, (BraveRex.Data.DataCell) loadValue);
-			bbj(amu(((AllCalcTypeData) ari(akt(data.Issue))).Case), AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(caseValue));
+			double caseValue = -(issueValue*Fyd + (shapeValue - issueValue)*Fcd);
+			bbi(((LoadCase) GetCaseForCheckboxes(ari(data.Issue.Analysis))).Load, (BraveRex.Data.DataCell) loadValue);
+			bbj(GetLoad(((AllCalcTypeData) ari(akt(data.Issue))).Case), AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(caseValue));
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		private static void AnalysisCalcStressAndCrack(ProjectData data)
 		{
-			ShapeSettings shapeSettings = (ShapeSettings) amw(data.Element);
+			ShapeSettings shapeSettings = (ShapeSettings) GetShapeData(data.Element);
 			EC2.Data.Core.CalculationType calculationType = arj(data.Issue);
 			LoadsType loadsType = ark(aqz(data.Issue));
 			AllCalcTypeData calcTypeData = (AllCalcTypeData) aku(aqz(data.Issue));
-			LoadCase loadCase = (LoadCase) anv(calcTypeData);
-			CalculationData calculationData = (CalculationData) aqv(data.Element);
+			LoadCase loadCase = (LoadCase) GetCaseForCheckboxes(calcTypeData);
+			CalculationData calculationData = (CalculationData) GetCalculation(data.Element);
 
 			ara(aku(aqz(data.Issue)));
 			double modularRatio = arl(aku(akt(((BraveRex.Data.UnitData<ProjectData, GeneralData, ElementData, IssueData>) data.Element).MainProject.Issue)));
@@ -51,20 +51,20 @@ namespace EC2.Math
 				// type leaves it unchanged.
 				if (ars(calculationData) == CalculationData.WaterProofType.one)
 				{
-					azq(aog(loadCase), (BraveRex.Data.DataCell) 0.00015);
+					azq(GetRoData(loadCase), (BraveRex.Data.DataCell) 0.00015);
 				}
 				else if (ars(calculationData) == CalculationData.WaterProofType.two)
 				{
-					azq(aog(loadCase), AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(0.00012));
+					azq(GetRoData(loadCase), AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(0.00012));
 				}
 			}
 
-			if ((double) ajb(anq(ane(loadCase))) < (double) ajb(anr(ane(loadCase))))
+			if ((double) ajb(GetAs1(GetCaseArea(loadCase))) < (double) ajb(GetAs2(GetCaseArea(loadCase))))
 			{
 				// This toggles the shared orientation flag instead of setting it, so it depends on
 				// the flag's prior state. AnalysisCalcSimpleBending resets it to true before later
 				// calls.
-				PINDDHMPIGCKCPGBIICBLFEEIHMFCNBABHBI = !PINDDHMPIGCKCPGBIICBLFEEIHMFCNBABHBI;
+				applyCoefficientTables = !applyCoefficientTables;
 			}
 
 			PhaseIICoeffs coeffs = new PhaseIICoeffs();
@@ -73,17 +73,17 @@ namespace EC2.Math
 
 			double diameter = art(data.Element.CircularData);
 			double cover = aru(data.Element.CircularData);
-			double barsThickness = (double) ang(data.Element.MainBarsThickness.SelectedClone);
+			double barsThickness = (double) GetBarSize(data.Element.MainBarsThickness.SelectedClone);
 			double force;
 			double moment;
 			double tensionArea;
 			double compressionArea;
 
-			if (ani(shapeSettings) == SectionType.Circular)
+			if (GetSectionType(shapeSettings) == SectionType.Circular)
 			{
-				tensionArea = (double) ajb(anf(ane(anv(arw(akt(data.Issue))))));
-				compressionArea = (double) ajb(((AreaData) ane(anv(((AllCalcTypeBundle) akt(data.Issue)).AFWithBending))).As2);
-				coeffs = CalculateSLSPhaseIICoefficients(data, ani(shapeSettings), calculationType, loadsType, loadCase, loadCase,
+				tensionArea = (double) ajb(GetAs(GetCaseArea(GetCaseForCheckboxes(arw(akt(data.Issue))))));
+				compressionArea = (double) ajb(((AreaData) GetCaseArea(GetCaseForCheckboxes(((AllCalcTypeBundle) akt(data.Issue)).AFWithBending))).As2);
+				coeffs = CalculateSLSPhaseIICoefficients(data, GetSectionType(shapeSettings), calculationType, loadsType, loadCase, loadCase,
 					tensionArea, issueParameter, true, barsThickness, compressionArea, out force, out moment);
 				if (loadsType == default(LoadsType))
 				{
@@ -116,7 +116,7 @@ namespace EC2.Math
 			else
 			{
 				double stressValue = bjd(coeffs, data, 0d);
-				steelStress = System.Math.Min(stressCoefficient*PKHDMAFHGBFKFONKCMINDOIPDFKPFNLFAIOP, bje(data.Element, aku(aqz(data.Issue)), stressValue));
+				steelStress = System.Math.Min(stressCoefficient*Fyk, bje(data.Element, aku(aqz(data.Issue)), stressValue));
 			}
 			if (calculationData.CrackCalculationStandard == CalculationData.CrackCalculationStandardType.EN1992_3 &&
 			    bbk(arq(arp(calculationData)), OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(24936)))
@@ -131,13 +131,13 @@ namespace EC2.Math
 			// forward rather than the values left by the coefficient call.
 			force = 0d;
 			moment = 0d;
-			SectionType sectionType = ani(amw(data.Element));
+			SectionType sectionType = GetSectionType(GetShapeData(data.Element));
 			LoadsType currentLoadsType = ark(aqz(data.Issue));
 			switch (currentLoadsType)
 			{
 			case LoadsType.AxialForce:
 				force = steelStress*tensionArea;
-				bbl(aog(loadCase), AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(force));
+				bbl(GetRoData(loadCase), AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(force));
 				break;
 			case LoadsType.SimpleBending:
 				{
@@ -145,15 +145,15 @@ namespace EC2.Math
 					// The lever distance is measured from the face chosen by the orientation flag,
 					// which was toggled above when the second reinforcement area is the larger
 					// one.
-					double distance = PINDDHMPIGCKCPGBIICBLFEEIHMFCNBABHBI
-						? LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP - OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB
-						: LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP - AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE;
+					double distance = applyCoefficientTables
+						? H - OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB
+						: H - AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE;
 					// Steel stress per unit moment for a cracked section: n*(d - x)/Iii. Dividing
 					// the allowed steel stress by it gives the moment at which that stress is
 					// reached.
 					double stressPerMoment = modularRatio*(distance - coeffs.x)/coeffs.Iii;
 					moment = steelStress/stressPerMoment;
-					bbm(aog(loadCase), AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(moment));
+					bbm(GetRoData(loadCase), AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(moment));
 					break;
 				}
 			case LoadsType.AxialForceWithBending:
@@ -163,19 +163,19 @@ namespace EC2.Math
 				{
 					// The orientation flag is toggled again when As1 is smaller than the other
 					// area, so after both toggles it reflects both comparisons.
-					if ((double) ajb(((AreaData) ane(loadCase)).As1) < (double) (BraveRex.Data.DataCell) anr(ane(loadCase)))
+					if ((double) ajb(((AreaData) GetCaseArea(loadCase)).As1) < (double) (BraveRex.Data.DataCell) GetAs2(GetCaseArea(loadCase)))
 					{
-						PINDDHMPIGCKCPGBIICBLFEEIHMFCNBABHBI = !PINDDHMPIGCKCPGBIICBLFEEIHMFCNBABHBI;
+						applyCoefficientTables = !applyCoefficientTables;
 					}
 					tensionArea = arx(loadCase);
 					compressionArea = ary(loadCase);
-					coeffs = CalculateSLSPhaseIICoefficients(data, ani(shapeSettings), calculationType, loadsType, loadCase, loadCase,
+					coeffs = CalculateSLSPhaseIICoefficients(data, GetSectionType(shapeSettings), calculationType, loadsType, loadCase, loadCase,
 						tensionArea, issueParameter, true, barsThickness, compressionArea, out force, out moment);
-					double eccentricity = (double) (BraveRex.Data.DataCell) asa(ane(loadCase));
+					double eccentricity = (double) (BraveRex.Data.DataCell) asa(GetCaseArea(loadCase));
 					bfz(eccentricity);
 					double leverDistance = eccentricity > 0d
-						? LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP - OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB
-						: LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP - AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE;
+						? H - OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB
+						: H - AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE;
 					asb(shapeSettings);
 					modularRatio = arl(aku(akt(((BraveRex.Data.UnitData<ProjectData, GeneralData, ElementData, IssueData>) data.Element).MainProject.Issue)));
 					// Inverts the stress at the steel level: sigma = n*(N/Aii + N*e*(d - x)/Iii),
@@ -184,19 +184,19 @@ namespace EC2.Math
 					// 333e3.
 					force = steelStress/(modularRatio*(1d/coeffs.Aii + (leverDistance - coeffs.x)*eccentricity/coeffs.Iii));
 					moment = force*eccentricity;
-					bbl(aog(loadCase), AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(force));
-					bbm(aog(loadCase), AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(moment));
+					bbl(GetRoData(loadCase), AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(force));
+					bbm(GetRoData(loadCase), AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(moment));
 				}
 				else if (sectionType == SectionType.Circular)
 				{
-					coeffs = CalculateSLSPhaseIICoefficients(data, ani(shapeSettings), calculationType, loadsType, loadCase, loadCase,
+					coeffs = CalculateSLSPhaseIICoefficients(data, GetSectionType(shapeSettings), calculationType, loadsType, loadCase, loadCase,
 						tensionArea, issueParameter, true, barsThickness, compressionArea, out force, out moment);
-					double eccentricity = (double) ajb(asa(ane(loadCase)));
+					double eccentricity = (double) ajb(asa(GetCaseArea(loadCase)));
 					bfz(eccentricity);
 					asb(shapeSettings);
 					modularRatio = ((AllCalcTypeData) aku(akt(((BraveRex.Data.UnitData<ProjectData, GeneralData, ElementData, IssueData>) data.Element).MainProject.Issue))).ConcreteEquivalent;
-					bbl(aog(loadCase), AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(force));
-					bbm(aog(loadCase), AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(moment));
+					bbl(GetRoData(loadCase), AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(force));
+					bbm(GetRoData(loadCase), AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(moment));
 				}
 				break;
 			}
@@ -210,32 +210,32 @@ namespace EC2.Math
 			}
 
 			StressAndCrack result = (StressAndCrack) AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL((object) data.Element, loadsType, (object) coeffs, force,
-				(double) ajb(asc(aog(loadCase))), tensionArea, issueParameter, modularRatio);
-			double minDepth = bis(0.05, 0.2*LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP);
+				(double) ajb(asc(GetRoData(loadCase))), tensionArea, issueParameter, modularRatio);
+			double minDepth = bis(0.05, 0.2*H);
 			// Depth floor: the larger of 0.05 and a fifth of the section height, e.g. height 0.5
 			// gives max(0.05, 0.1) = 0.1.
 			result.x_min = minDepth;
-			bbn(aog(loadCase), AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(coeffs.x));
+			bbn(GetRoData(loadCase), AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(coeffs.x));
 			bbo(result, loadCase);
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		private static double CalcLimitSteelStress(ElementData element, LoadCase loadCase, double reinforcementRatio)
 		{
-			double baseValue = (double) ajb(arn(aqv(element)));
+			double baseValue = (double) ajb(arn(GetCalculation(element)));
 			double modularRatio = arl(aku(akt(((BraveRex.Data.UnitData<ProjectData, GeneralData, ElementData, IssueData>) element).MainProject.Issue)));
 			// Tension term: 0.4 times the stored factor divided by the ratio rho, multiplied by (1
 			// + n*rho).
-			double tensionTerm = 0.4*EENMKMJEPMOAECLPKEPBEILAMAOGOFNEDNKP/reinforcementRatio*(1d + modularRatio*reinforcementRatio);
+			double tensionTerm = 0.4*Fctm/reinforcementRatio*(1d + modularRatio*reinforcementRatio);
 			double divisor = AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL((object) element, (object) loadCase, reinforcementRatio, 1d, 0d);
 			double scaledValue = baseValue/divisor;
-			double stress = scaledValue*LGJGLJOIEPGDMLIKIJLFCAGNELNNAADJNONL + tensionTerm;
+			double stress = scaledValue*Es + tensionTerm;
 			// The limit is the scaled value times the factor divided by 0.6. It is replaced by
 			// 2e+08 under EN 1992-3 with this option, and is never allowed above the element's own
 			// cap.
-			double limit = scaledValue*LGJGLJOIEPGDMLIKIJLFCAGNELNNAADJNONL/0.6;
-			if (bbk(arq(arp(aqv(element))), OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(24950)) &&
-			    aro(aqv(element)) == CalculationData.CrackCalculationStandardType.EN1992_3)
+			double limit = scaledValue*Es/0.6;
+			if (bbk(arq(arp(GetCalculation(element))), OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(24950)) &&
+			    aro(GetCalculation(element)) == CalculationData.CrackCalculationStandardType.EN1992_3)
 			{
 				limit = 2e+08;
 			}
@@ -257,7 +257,7 @@ namespace EC2.Math
 			bbf(data.Issue.Element, akt(data.Issue));
 			bhp(aku(aqz(data.Issue)), ase(data));
 
-			SectionType shapeType = ani(amw(data.Element));
+			SectionType shapeType = GetSectionType(GetShapeData(data.Element));
 			switch (shapeType)
 			{
 			case SectionType.Rectangular:
@@ -271,7 +271,7 @@ namespace EC2.Math
 			}
 			// The orientation flag is reset here, after the shape-specific analysis and before the
 			// crack restriction step, which reads it.
-			PINDDHMPIGCKCPGBIICBLFEEIHMFCNBABHBI = true;
+			applyCoefficientTables = true;
 
 			if (((AllCalcTypeData) aku(aqz(data.Issue))).UseCrackRestriction)
 			{

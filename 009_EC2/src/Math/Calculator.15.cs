@@ -26,8 +26,8 @@ namespace EC2.Math
 
             // Both the tension-only and the doubly reinforced sections are checked; the depth and
             // limit flag kept are those of the doubly reinforced call.
-            var mRdSingle = CalcBendingResistance(LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA, OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB, AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE, as1, 0, out depthPositive, out exceedsPositive);
-            var mRdDouble = CalcBendingResistance(LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA, OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB, AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE, as1, as2, out depthPositive, out exceedsPositive);
+            var mRdSingle = CalcBendingResistance(B, OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB, AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE, as1, 0, out depthPositive, out exceedsPositive);
+            var mRdDouble = CalcBendingResistance(B, OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB, AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE, as1, as2, out depthPositive, out exceedsPositive);
             var mRdPositive = Governing(mRdSingle, mRdDouble);
 
             SetPositiveLimitExceeded(GetResult(loadCase), exceedsPositive);
@@ -41,8 +41,8 @@ namespace EC2.Math
 
             // For hogging the faces swap: the top bars become the tension steel and the covers
             // change places.
-            var mRdNegativeSingle = CalcBendingResistance(LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA, AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE, OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB, as2, 0, out depthNegative, out exceedsNegative);
-            var mRdNegativeDouble = CalcBendingResistance(LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA, AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE, OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB, as2, as1, out depthNegative, out exceedsNegative);
+            var mRdNegativeSingle = CalcBendingResistance(B, AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE, OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB, as2, 0, out depthNegative, out exceedsNegative);
+            var mRdNegativeDouble = CalcBendingResistance(B, AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE, OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB, as2, as1, out depthNegative, out exceedsNegative);
             var mRdNegative = System.Math.Max(mRdNegativeSingle, mRdNegativeDouble);
 
             SetNegativeLimitExceeded(GetResult(loadCase), exceedsNegative);
@@ -64,9 +64,9 @@ namespace EC2.Math
 
             // Effective depth is measured from the compression face to the tension steel, so the
             // cover of the tension face is taken off the section height.
-            var depth = LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP - tensionCover;
+            var depth = H - tensionCover;
             var coverRatio = compressionCover / depth;
-            var concreteForce = width * depth * EONMCEHJMFAENBIKDFOJNKJLJMMAJKIJDKIM;
+            var concreteForce = width * depth * Fcd;
 
             // Compression steel beyond the tension area is ignored, so omega is never negative
             // from the area difference.
@@ -76,14 +76,14 @@ namespace EC2.Math
             // Omega is the mechanical reinforcement ratio of the net tension steel; above the
             // tabulated limit the section counts as over-reinforced and a warning is added, but
             // the resistance is still computed.
-            var omega = (tensionArea - compressionArea) * IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP / concreteForce;
+            var omega = (tensionArea - compressionArea) * Fyd / concreteForce;
             if (omega > TableDataInterpolation.ω_max_62c)
             {
                 exceedsLimit = true;
                 JPNBCNJOIONDKLNLDCNNPIOJFOHMIABPOAMO.AddWarning((string)OverReinforcedMessage(), null);
             }
 
-            FFKCGAFBKFCLKEGHKBIAHJIBCFOELMFBCENJ = IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP / LGJGLJOIEPGDMLIKIJLFCAGNELNNAADJNONL;
+            EpsilonYd = Fyd / Es;
 
             // A valid direct result ends the method here; the strain iterations below run only
             // when the direct solution is invalid.
@@ -93,13 +93,13 @@ namespace EC2.Math
 
             // A missing bar layer gets zero strain, so that layer adds no force in the later
             // stress terms.
-            var tensionStrain = tensionArea == 0 ? 0 : TensionSteelStrain(omega, EOAGAOAEIKMCCFDIBHOKMNNGCCNIELDMPHJA);
-            var compressionStrain = compressionArea == 0 ? 0 : CompressionSteelStrain(omega, coverRatio, EOAGAOAEIKMCCFDIBHOKMNNGCCNIELDMPHJA);
+            var tensionStrain = tensionArea == 0 ? 0 : TensionSteelStrain(omega, assignCombinationTypes);
+            var compressionStrain = compressionArea == 0 ? 0 : CompressionSteelStrain(omega, coverRatio, assignCombinationTypes);
 
             // Strains are rounded before comparing with the yield strain, so a value just under
             // yield by rounding noise still counts as yielding.
-            var tensionYields = Rounded(tensionStrain) >= FFKCGAFBKFCLKEGHKBIAHJIBCFOELMFBCENJ;
-            var compressionYields = Rounded(compressionStrain) >= FFKCGAFBKFCLKEGHKBIAHJIBCFOELMFBCENJ;
+            var tensionYields = Rounded(tensionStrain) >= EpsilonYd;
+            var compressionYields = Rounded(compressionStrain) >= EpsilonYd;
             var bothYield = tensionYields && compressionYields;
             var iteration = 0;
 
@@ -108,7 +108,7 @@ namespace EC2.Math
             // Yielded compression steel is capped at the yield strain, which keeps its stress at
             // the design yield value.
             if (compressionYields)
-                compressionStrain = FFKCGAFBKFCLKEGHKBIAHJIBCFOELMFBCENJ;
+                compressionStrain = EpsilonYd;
             else
             {
                 var strain = Rounded(compressionStrain);
@@ -120,18 +120,18 @@ namespace EC2.Math
                 {
                     // Once the trial strain reaches yield, the result is taken halfway between the
                     // first estimate and the yield strain instead of iterating further.
-                    if (!(Rounded(strain) < FFKCGAFBKFCLKEGHKBIAHJIBCFOELMFBCENJ))
+                    if (!(Rounded(strain) < EpsilonYd))
                     {
-                        strain = (Rounded(compressionStrain) + FFKCGAFBKFCLKEGHKBIAHJIBCFOELMFBCENJ) / 2;
+                        strain = (Rounded(compressionStrain) + EpsilonYd) / 2;
                         break;
                     }
 
-                    var yieldStress = Rounded(FFKCGAFBKFCLKEGHKBIAHJIBCFOELMFBCENJ * LGJGLJOIEPGDMLIKIJLFCAGNELNNAADJNONL);
-                    var steelStress = Rounded(strain * LGJGLJOIEPGDMLIKIJLFCAGNELNNAADJNONL);
+                    var yieldStress = Rounded(EpsilonYd * Es);
+                    var steelStress = Rounded(strain * Es);
                     // Omega is recomputed with the tension steel at yield and the compression
                     // steel at its trial stress, and the strain is solved again from it.
                     omega = (tensionArea * yieldStress - compressionArea * steelStress) / concreteForce;
-                    strain = CompressionSteelStrain(omega, coverRatio, EOAGAOAEIKMCCFDIBHOKMNNGCCNIELDMPHJA);
+                    strain = CompressionSteelStrain(omega, coverRatio, assignCombinationTypes);
                     difference = Rounded(Rounded(strain) - Rounded(previous));
 
                     // After more than 1000 passes the compression strain falls back to zero, so
@@ -154,7 +154,7 @@ namespace EC2.Math
             #region Tension steel strain
 
             if (tensionYields)
-                tensionStrain = FFKCGAFBKFCLKEGHKBIAHJIBCFOELMFBCENJ;
+                tensionStrain = EpsilonYd;
             else
             {
                 // The tension strain is iterated with the compression steel held at yield, and the
@@ -168,10 +168,10 @@ namespace EC2.Math
                 // The stop test is a relative change under 1 %, with at most 100000 passes.
                 while (difference > 0.01 && remaining > 0)
                 {
-                    var steelStress = Rounded(strain * LGJGLJOIEPGDMLIKIJLFCAGNELNNAADJNONL);
-                    var yieldStress = Rounded(FFKCGAFBKFCLKEGHKBIAHJIBCFOELMFBCENJ * LGJGLJOIEPGDMLIKIJLFCAGNELNNAADJNONL);
+                    var steelStress = Rounded(strain * Es);
+                    var yieldStress = Rounded(EpsilonYd * Es);
                     omega = (tensionArea * steelStress - compressionArea * yieldStress) / concreteForce;
-                    strain = System.Math.Abs(TensionSteelStrain(omega, EOAGAOAEIKMCCFDIBHOKMNNGCCNIELDMPHJA));
+                    strain = System.Math.Abs(TensionSteelStrain(omega, assignCombinationTypes));
                     difference = System.Math.Abs(Rounded(strain) - System.Math.Abs(previous)) / System.Math.Abs(strain);
 
                     if (difference < bestDifference)
@@ -191,19 +191,19 @@ namespace EC2.Math
 
             #endregion
 
-            var tensionStress = Rounded(tensionStrain * LGJGLJOIEPGDMLIKIJLFCAGNELNNAADJNONL);
-            var compressionStress = Rounded(compressionStrain * LGJGLJOIEPGDMLIKIJLFCAGNELNNAADJNONL);
+            var tensionStress = Rounded(tensionStrain * Es);
+            var compressionStress = Rounded(compressionStrain * Es);
             omega = (tensionArea * tensionStress - compressionArea * compressionStress) / concreteForce;
 
-            var mu = ReducedMoment(omega, EOAGAOAEIKMCCFDIBHOKMNNGCCNIELDMPHJA);
+            var mu = ReducedMoment(omega, assignCombinationTypes);
             // When both layers yield, the compression bars use the design yield stress directly,
             // not the stress from the rounded strain.
-            var compressionSteelStress = bothYield ? IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP : compressionStress;
+            var compressionSteelStress = bothYield ? Fyd : compressionStress;
             // Resistance is the concrete block moment plus the compression steel force times the
             // lever arm from the tension bars to the compression bars.
             var result = mu * depth * concreteForce + compressionArea * compressionSteelStress * (depth - compressionCover);
 
-            neutralAxisDepth = depth * RelativeDepth(omega, EOAGAOAEIKMCCFDIBHOKMNNGCCNIELDMPHJA);
+            neutralAxisDepth = depth * RelativeDepth(omega, assignCombinationTypes);
             return result;
         }
 
@@ -224,7 +224,7 @@ namespace EC2.Math
 
             #region Positive bending
 
-            var mRdPositive = CalcFlangedResistance(HAOICEONENFLGFNIHLJFFDHLPMPAOABILIKG, DCPMANOBLMHGLEAABACGICGHNLOLIKKHBDMO, OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB, AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE, as1, as2, out depthPositive, out exceedsPositive);
+            var mRdPositive = CalcFlangedResistance(FlangeWidth, FlangeThickness, OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB, AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE, as1, as2, out depthPositive, out exceedsPositive);
 
             SetLimitExceeded(GetResult(loadCase), exceedsPositive);
             SetPositiveResistance(loadCase.Load, ToDataCell(mRdPositive < 0 ? 0 : mRdPositive));
@@ -245,12 +245,12 @@ namespace EC2.Math
                 case SectionType.TShape:
                     // Rectangular, L and T sections act as plain rectangles in hogging because the
                     // flange lies on the tension side.
-                    mRdNegative = CalcBendingResistance(LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA, AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE, OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB, as2, as1, out depthNegative, out exceedsNegative);
+                    mRdNegative = CalcBendingResistance(B, AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE, OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB, as2, as1, out depthNegative, out exceedsNegative);
                     break;
                 case SectionType.HShape:
                     // H sections have a flange on both faces, so hogging uses the flanged
                     // calculation with the faces swapped.
-                    mRdNegative = CalcFlangedResistance(PHGLBCGKACGGGECAICNEEMCACAECDKMKKPKH, FBGEHIHGFPPGCJBHIOCHFNCGPPDKOHOGKNCB, AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE, OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB, as2, as1, out depthNegative, out exceedsNegative);
+                    mRdNegative = CalcFlangedResistance(BottomFlangeWidth, BottomFlangeThickness, AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE, OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB, as2, as1, out depthNegative, out exceedsNegative);
                     break;
             }
 

@@ -6,7 +6,6 @@ namespace EC2.Math
     using BraveRex;
     using BraveRex.Data;
 
-    using BraveRex.Geometry;
     using System.Runtime.CompilerServices;
 
     /// <summary>
@@ -31,14 +30,14 @@ namespace EC2.Math
 
             // Without covers, both covers take the same value, so the effective depth and both bar
             // lever arms come from that one value.
-            bool hasCovers = ask(amw(data.Element));
+            bool hasCovers = ask(GetShapeData(data.Element));
             if (!hasCovers)
             {
-                OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB = CLJNEPKIFMIOICBDCLNOEGLBEDAEABECOBNK;
-                AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE = CLJNEPKIFMIOICBDCLNOEGLBEDAEABECOBNK;
+                OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB = Cover;
+                AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE = Cover;
             }
 
-            double h = DrawInZDirection ? LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA : LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP; // višina preseka
+            double h = DrawInZDirection ? B : H; // višina preseka
             double d = h - OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB; // statična višina
             double coverRatio1 = OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB / h;
             double coverRatio2 = AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE / h;
@@ -55,11 +54,11 @@ namespace EC2.Math
             double[] M = new double[nmax];
             bool Mirror_bool = false;
 
-            double N_tension = (A_s1 + A_s2) * IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP;
-            double A_c = amx(amw(data.Element));
+            double N_tension = (A_s1 + A_s2) * Fyd;
+            double A_c = GetColumnArea(GetShapeData(data.Element));
             // Tension is positive and compression negative, matching NEd below, where the concrete
             // force is subtracted.
-            double N_compression = -(A_s1 + A_s2) * IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP - A_c * EONMCEHJMFAENBIKDFOJNKJLJMMAJKIJDKIM;
+            double N_compression = -(A_s1 + A_s2) * Fyd - A_c * Fcd;
 
             for (int i = 0; i < nmax; i++)
             {
@@ -71,18 +70,18 @@ namespace EC2.Math
                 double eps1 = bjv(xi, coverRatio1, Mirror_bool);
                 double eps2 = AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(xi, coverRatio1, coverRatio2, Mirror_bool);
 
-                double sigma1 = eps1 * LGJGLJOIEPGDMLIKIJLFCAGNELNNAADJNONL;
-                double sigma2 = eps2 * LGJGLJOIEPGDMLIKIJLFCAGNELNNAADJNONL;
+                double sigma1 = eps1 * Es;
+                double sigma2 = eps2 * Es;
                 // Each bar keeps its elastic stress until that stress reaches the limit used here.
                 // Past that, its stress is taken from bgk(eps) times the limit, for compression
                 // and tension alike.
-                if (bfz(eps1) * LGJGLJOIEPGDMLIKIJLFCAGNELNNAADJNONL >= IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP)
-                    sigma1 = bgk(eps1) * IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP;
-                if (bfz(eps2) * LGJGLJOIEPGDMLIKIJLFCAGNELNNAADJNONL >= IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP)
-                    sigma2 = bgk(eps2) * IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP;
+                if (bfz(eps1) * Es >= Fyd)
+                    sigma1 = bgk(eps1) * Fyd;
+                if (bfz(eps2) * Es >= Fyd)
+                    sigma2 = bgk(eps2) * Fyd;
 
-                double width = DrawInZDirection ? LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP : LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA; // širina preseka
-                double F_c = omega * width * d * EONMCEHJMFAENBIKDFOJNKJLJMMAJKIJDKIM;
+                double width = DrawInZDirection ? H : B; // širina preseka
+                double F_c = omega * width * d * Fcd;
                 double F_s1 = A_s1 * sigma1;
                 double F_s2 = A_s2 * sigma2;
 
@@ -129,27 +128,27 @@ namespace EC2.Math
                 return;
             }
 
-            LoadCase loadCase = (LoadCase)anv(arw(akt(data.Issue)));
-            double A_s1 = (double)ajb(anq(ane(loadCase)));
-            double A_s2 = (double)ajb(anr(ane(loadCase)));
+            LoadCase loadCase = (LoadCase)GetCaseForCheckboxes(arw(akt(data.Issue)));
+            double A_s1 = (double)ajb(GetAs1(GetCaseArea(loadCase)));
+            double A_s2 = (double)ajb(GetAs2(GetCaseArea(loadCase)));
             // Swapping keeps A_s1 as the larger of the two reinforcement areas.
             if (A_s2 > A_s1)
             {
-                A_s1 = (double)ajb(((AreaData)ane(loadCase)).As2);
-                A_s2 = (double)(DataCell)anq(ane(loadCase));
+                A_s1 = (double)ajb(((AreaData)GetCaseArea(loadCase)).As2);
+                A_s2 = (double)(DataCell)GetAs1(GetCaseArea(loadCase));
             }
 
             // Depth and cover ratios here always use the same section dimension; there is no
             // direction choice as in the rectangular case.
-            double d = LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP - OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB; // statična višina
+            double d = H - OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB; // statična višina
 
             Point2d[] points_2d = (Point2d[])asl(data.Element.ShapeData);
             // Lever arms are taken about this centroid, because a T-section is not symmetric about
             // mid-height.
             Point2d T_0 = GetGravityCenterOfFigure(points_2d); // težišče preseka
 
-            double coverRatio1 = OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB / LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP;
-            double coverRatio2 = AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE / LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP;
+            double coverRatio1 = OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB / H;
+            double coverRatio2 = AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE / H;
             double z_T = asn(T_0);
 
             int nmax = 100;
@@ -168,17 +167,17 @@ namespace EC2.Math
                 xi += delXi;
 
                 double beta = bgj(xi);
-                double alpha = bjt(xi, EOAGAOAEIKMCCFDIBHOKMNNGCCNIELDMPHJA);
+                double alpha = bjt(xi, assignCombinationTypes);
 
                 double eps1 = bjv(xi, coverRatio1, Mirror_bool);
                 double eps2 = AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(xi, coverRatio1, coverRatio2, Mirror_bool);
 
-                double sigma1 = eps1 * LGJGLJOIEPGDMLIKIJLFCAGNELNNAADJNONL;
-                double sigma2 = eps2 * LGJGLJOIEPGDMLIKIJLFCAGNELNNAADJNONL;
-                if (bfz(eps1) * LGJGLJOIEPGDMLIKIJLFCAGNELNNAADJNONL >= IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP)
-                    sigma1 = bgk(eps1) * IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP;
-                if (bfz(eps2) * LGJGLJOIEPGDMLIKIJLFCAGNELNNAADJNONL >= IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP)
-                    sigma2 = bgk(eps2) * IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP;
+                double sigma1 = eps1 * Es;
+                double sigma2 = eps2 * Es;
+                if (bfz(eps1) * Es >= Fyd)
+                    sigma1 = bgk(eps1) * Fyd;
+                if (bfz(eps2) * Es >= Fyd)
+                    sigma2 = bgk(eps2) * Fyd;
 
                 double F_s1 = A_s1 * sigma1;
                 double F_s2 = A_s2 * sigma2;
@@ -190,22 +189,22 @@ namespace EC2.Math
                 double F_c;
                 // Compare the compressed depth xi*d with the flange value. At or below it, the
                 // whole compression block acts over the flange width.
-                if (xi <= DCPMANOBLMHGLEAABACGICGHNLOLIKKHBDMO / d)
+                if (xi <= FlangeThickness / d)
                 {
                     // nevtralna os v pasnici
-                    F_c = alpha * HAOICEONENFLGFNIHLJFFDHLPMPAOABILIKG * d * EONMCEHJMFAENBIKDFOJNKJLJMMAJKIJDKIM;
+                    F_c = alpha * FlangeWidth * d * Fcd;
                 }
                 else
                 {
                     // nevtralna os v stojini
-                    double ratio = MKCPCKOKPLAEHBNPKJEJIBAFJPNHADMHDLFJ * (xi - DCPMANOBLMHGLEAABACGICGHNLOLIKKHBDMO / d) / xi;
+                    double ratio = StrainInConcrete1 * (xi - FlangeThickness / d) / xi;
                     double betaFlange = bgh(ratio);
                     double alphaFlange = bgl(ratio);
                     // The stress block is taken over the flange width, less the part outside the
                     // web width below the flange depth. shift moves the concrete force's lever to
                     // match.
-                    F_c = (alpha * HAOICEONENFLGFNIHLJFFDHLPMPAOABILIKG * d - alphaFlange * (HAOICEONENFLGFNIHLJFFDHLPMPAOABILIKG - LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA) * (xi * d - DCPMANOBLMHGLEAABACGICGHNLOLIKKHBDMO)) * EONMCEHJMFAENBIKDFOJNKJLJMMAJKIJDKIM;
-                    shift = betaFlange * (xi * d - DCPMANOBLMHGLEAABACGICGHNLOLIKKHBDMO);
+                    F_c = (alpha * FlangeWidth * d - alphaFlange * (FlangeWidth - B) * (xi * d - FlangeThickness)) * Fcd;
+                    shift = betaFlange * (xi * d - FlangeThickness);
                 }
 
                 double z = beta * d - shift;

@@ -2,10 +2,7 @@ using System;
 using System.Windows;
 using EC2.Data;
 using System.Runtime.CompilerServices;
-using EC2.Data.Kernel;
 using EC2.Data.Core;
-using EC2.Data.Issue;
-using EC2.Data.Load;
 using CommonComponentsEC2;
 
 namespace EC2.Math
@@ -46,16 +43,16 @@ namespace EC2.Math
 
             // Unless the element reports the tension case, both reinforcement offsets are set to
             // the same value, which makes the two layers symmetric.
-            bool tensionIs = ask(amw(data.Element));
+            bool tensionIs = ask(GetShapeData(data.Element));
             if (!tensionIs)
             {
-                OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB = CLJNEPKIFMIOICBDCLNOEGLBEDAEABECOBNK;
-                AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE = CLJNEPKIFMIOICBDCLNOEGLBEDAEABECOBNK;
+                OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB = Cover;
+                AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE = Cover;
             }
 
             double h = DrawInZDirection
-                ? LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA - OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB
-                : LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP - OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB;
+                ? B - OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB
+                : H - OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB;
 
             Point2d[] shape = (Point2d[])asl(data.Element.ShapeData);
             Point2d point = (Point2d)asm(shape);
@@ -63,12 +60,12 @@ namespace EC2.Math
             // r0 and alfa are the two reinforcement offsets expressed as fractions of the section
             // dimension chosen by DrawInZDirection.
             double r0 = DrawInZDirection
-                ? OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB / LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA
-                : OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB / LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP;
+                ? OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB / B
+                : OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB / H;
             double alfa;
             alfa = DrawInZDirection
-                ? AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE / LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA
-                : AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE / LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP;
+                ? AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE / B
+                : AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE / H;
 
             // The strain is stepped in nmax equal parts up to 1.35, so nmax = 100 gives a step of
             // 0.0135. The first point is one step in, not zero, and the last lands at 1.35 apart
@@ -89,23 +86,23 @@ namespace EC2.Math
                 epin += d_epsilon;
 
                 double ec = bgj(epin);
-                double es = bjt(epin, EOAGAOAEIKMCCFDIBHOKMNNGCCNIELDMPHJA);
+                double es = bjt(epin, assignCombinationTypes);
                 double eps1 = bjv(epin, r0, true);
                 double eps2 = AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(epin, r0, alfa, true);
 
-                double sigma1 = eps1 * LGJGLJOIEPGDMLIKIJLFCAGNELNNAADJNONL;
-                double sigma2 = eps2 * LGJGLJOIEPGDMLIKIJLFCAGNELNNAADJNONL;
+                double sigma1 = eps1 * Es;
+                double sigma2 = eps2 * Es;
                 // Stress is linear in strain until it reaches the design limit. Beyond that it is
                 // held at the limit with the sign of the strain, so both tension and compression
                 // are capped.
-                if (bfz(eps1) * LGJGLJOIEPGDMLIKIJLFCAGNELNNAADJNONL >= IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP)
-                    sigma1 = System.Math.Sign(eps1) * IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP;
-                if (bfz(eps2) * LGJGLJOIEPGDMLIKIJLFCAGNELNNAADJNONL >= IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP)
-                    sigma2 = System.Math.Sign(eps2) * IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP;
+                if (bfz(eps1) * Es >= Fyd)
+                    sigma1 = System.Math.Sign(eps1) * Fyd;
+                if (bfz(eps2) * Es >= Fyd)
+                    sigma2 = System.Math.Sign(eps2) * Fyd;
 
                 double Nb = DrawInZDirection
-                    ? es * LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP * h * EONMCEHJMFAENBIKDFOJNKJLJMMAJKIJDKIM
-                    : es * LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA * h * EONMCEHJMFAENBIKDFOJNKJLJMMAJKIJDKIM;
+                    ? es * H * h * Fcd
+                    : es * B * h * Fcd;
                 double fs1 = A_s1 * sigma1;
                 double fs2 = A_s2 * sigma2;
                 double xc = ec * h;
@@ -114,11 +111,11 @@ namespace EC2.Math
                 double Nti = -fs1 - Nb + fs2;
 
                 double y1 = DrawInZDirection
-                    ? LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA / 2d - OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB
-                    : LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP / 2d - OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB;
+                    ? B / 2d - OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB
+                    : H / 2d - OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB;
                 double y2 = DrawInZDirection
-                    ? LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA / 2d - AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE
-                    : LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP / 2d - AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE;
+                    ? B / 2d - AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE
+                    : H / 2d - AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE;
                 // The lever arm of the concrete resultant is measured from the same reference as
                 // y1.
                 double yb = xc - y1;
@@ -149,10 +146,10 @@ namespace EC2.Math
                 return;
             }
 
-            var loadcase = (LoadCase)anv(arw(akt(data.Issue)));
+            var loadcase = (LoadCase)GetCaseForCheckboxes(arw(akt(data.Issue)));
 
-            var b = (double)ajb(anq(ane(loadcase)));
-            var c = (double)((AreaData)ane(loadcase)).As2;
+            var b = (double)ajb(GetAs1(GetCaseArea(loadcase)));
+            var c = (double)((AreaData)GetCaseArea(loadcase)).As2;
 
             MLGFGBFOIDCGNEOLJMLNHGJLLIHNFDNBDNAO nFMt = new MLGFGBFOIDCGNEOLJMLNHGJLLIHNFDNBDNAO();
             nFMt.BFFONGGKJKAEEBPEHPIMDLDLIEIOBPBEDAPC = (BucklingData)asi(arw(akt(data.Issue)));
@@ -161,11 +158,11 @@ namespace EC2.Math
             nFMt.HLINDOPMPJFFBJHIOGFIFHHLBNMOFFKDIPAE = default(HPABGBCJJGNMNKDIMCOMKKNOPPOEAGHOOJNL);
             nFMt.MFPPGNGPBBCNBLEPPIEBELBJHJAPFBPIOENA = false;
 
-            double h = LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP - OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB;
-            Point2d[] shape = (Point2d[])asl(amw(data.Element));
+            double h = H - OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB;
+            Point2d[] shape = (Point2d[])asl(GetShapeData(data.Element));
             Point2d point = (Point2d)asm(shape);
-            double r0 = OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB / LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP;
-            double alfa = AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE / LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP;
+            double r0 = OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB / H;
+            double alfa = AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE / H;
             double fydd = asn(point);
 
             int nmax = 100;
@@ -179,9 +176,9 @@ namespace EC2.Math
             double[] N = new double[nmax];
             double[] M = new double[nmax];
 
-            double k = DCPMANOBLMHGLEAABACGICGHNLOLIKKHBDMO;
+            double k = FlangeThickness;
             // g is the flange overhang: the difference between the two widths.
-            double g = HAOICEONENFLGFNIHLJFFDHLPMPAOABILIKG - LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA;
+            double g = FlangeWidth - B;
 
             int s = 0;
             while (s < nmax)
@@ -189,16 +186,16 @@ namespace EC2.Math
                 eps += d_fcd;
 
                 double ec = bgj(eps);
-                double es = bjt(eps, EOAGAOAEIKMCCFDIBHOKMNNGCCNIELDMPHJA);
+                double es = bjt(eps, assignCombinationTypes);
                 double eps1 = bjv(eps, r0, true);
                 double eps2 = AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(eps, r0, alfa, true);
 
-                double sigma1 = eps1 * LGJGLJOIEPGDMLIKIJLFCAGNELNNAADJNONL;
-                double sigma2 = eps2 * LGJGLJOIEPGDMLIKIJLFCAGNELNNAADJNONL;
-                if (bfz(eps1) * LGJGLJOIEPGDMLIKIJLFCAGNELNNAADJNONL >= IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP)
-                    sigma1 = bgk(eps1) * IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP;
-                if (bfz(eps2) * LGJGLJOIEPGDMLIKIJLFCAGNELNNAADJNONL >= IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP)
-                    sigma2 = bgk(eps2) * IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP;
+                double sigma1 = eps1 * Es;
+                double sigma2 = eps2 * Es;
+                if (bfz(eps1) * Es >= Fyd)
+                    sigma1 = bgk(eps1) * Fyd;
+                if (bfz(eps2) * Es >= Fyd)
+                    sigma2 = bgk(eps2) * Fyd;
 
                 double Mro3 = 0d;
                 double xf = 0d;
@@ -208,16 +205,16 @@ namespace EC2.Math
                 {
                     // epf is the part of the strain beyond the flange threshold, scaled relative
                     // to the total strain.
-                    double epf = MKCPCKOKPLAEHBNPKJEJIBAFJPNHADMHDLFJ * (eps - (h - k) / h) / eps;
+                    double epf = StrainInConcrete1 * (eps - (h - k) / h) / eps;
                     double sf = bgh(epf);
                     double tf = bgl(epf);
                     // Mro3 is a force, not a moment. It is added to Nb below, so the flange adds
                     // to the concrete resultant.
-                    Mro3 = tf * g * (eps * h - (h - k)) * EONMCEHJMFAENBIKDFOJNKJLJMMAJKIJDKIM;
+                    Mro3 = tf * g * (eps * h - (h - k)) * Fcd;
                     xf = sf * (eps * h - (h - k));
                 }
 
-                double Nb = es * LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA * h * EONMCEHJMFAENBIKDFOJNKJLJMMAJKIJDKIM + Mro3;
+                double Nb = es * B * h * Fcd + Mro3;
                 double fs1 = c * sigma1;
                 double fs2 = b * sigma2;
                 double xc = ec * h;

@@ -18,10 +18,10 @@ namespace EC2.Math
         {
             double Ac, M1, M2;
 
-            anv(arw(data.Issue.Analysis));
-            Ac = (double)ajb(anf(((EC2.Data.ColumnBundle)AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(data.Issue)).Area));
+            GetCaseForCheckboxes(arw(data.Issue.Analysis));
+            Ac = (double)ajb(GetAs(((EC2.Data.ColumnBundle)AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(data.Issue)).Area));
             if (aso(data.Issue) == EC2.Data.Core.CalculationGroup.Section)
-                Ac = (double)ajb(anf(ane(arh(arw(akt(data.Issue))))));
+                Ac = (double)ajb(GetAs(GetCaseArea(arh(arw(akt(data.Issue))))));
 
             MLGFGBFOIDCGNEOLJMLNHGJLLIHNFDNBDNAO settings = default(MLGFGBFOIDCGNEOLJMLNHGJLLIHNFDNBDNAO);
             settings.BFFONGGKJKAEEBPEHPIMDLDLIEIOBPBEDAPC = (EC2.Data.BucklingData)asi(((EC2.Data.AllCalcTypeBundle)akt(data.Issue)).AFWithBending);
@@ -31,19 +31,19 @@ namespace EC2.Math
 
             // Target ratio that every curve point must reach. Each search below moves one variable
             // until the helper's result crosses it.
-            M1 = Ac / (System.Math.PI * System.Math.Pow(IOIIOMBAOEJLGFHAKHOLCIIINBALGKFJOEBE, 2)) * (IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP / EONMCEHJMFAENBIKDFOJNKJLJMMAJKIJDKIM);
+            M1 = Ac / (System.Math.PI * System.Math.Pow(Radius, 2)) * (Fyd / Fcd);
 
             int n = 200;
             double[] moments = new double[2 * n], normals = new double[2 * n];
             double nx = -3.1;
             double alven = 0.0001;
 
-            M2 = AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(nx, alven, CLJNEPKIFMIOICBDCLNOEGLBEDAEABECOBNK);
+            M2 = AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(nx, alven, Cover);
             // The while test uses the M2 computed before the increment, so nx ends one 0.0001 step
             // past the crossing. The upper branch starts from this value.
             while (M1 < M2)
             {
-                M2 = AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(nx, alven, CLJNEPKIFMIOICBDCLNOEGLBEDAEABECOBNK);
+                M2 = AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(nx, alven, Cover);
                 nx += 0.0001;
             }
 
@@ -59,12 +59,12 @@ namespace EC2.Math
                 // least once and leaves alven one step past the crossing.
                 do
                 {
-                    M2 = AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(nx, alven, CLJNEPKIFMIOICBDCLNOEGLBEDAEABECOBNK);
+                    M2 = AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(nx, alven, Cover);
                     alven += 0.0001;
                 } while (M1 > M2);
                 // Both results are scaled by the section constants and divided by 1000.
-                normals[i] = nx * (System.Math.PI * IOIIOMBAOEJLGFHAKHOLCIIINBALGKFJOEBE * IOIIOMBAOEJLGFHAKHOLCIIINBALGKFJOEBE * EONMCEHJMFAENBIKDFOJNKJLJMMAJKIJDKIM) / 1000;
-                moments[i] = alven * (2 * System.Math.PI * IOIIOMBAOEJLGFHAKHOLCIIINBALGKFJOEBE * IOIIOMBAOEJLGFHAKHOLCIIINBALGKFJOEBE * IOIIOMBAOEJLGFHAKHOLCIIINBALGKFJOEBE * EONMCEHJMFAENBIKDFOJNKJLJMMAJKIJDKIM) / 1000;
+                normals[i] = nx * (System.Math.PI * Radius * Radius * Fcd) / 1000;
+                moments[i] = alven * (2 * System.Math.PI * Radius * Radius * Radius * Fcd) / 1000;
                 i++;
             }
 
@@ -72,10 +72,10 @@ namespace EC2.Math
             // crossing.
             alven = 0;
             nx = 2;
-            M2 = AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(nx, alven, CLJNEPKIFMIOICBDCLNOEGLBEDAEABECOBNK);
+            M2 = AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(nx, alven, Cover);
             while (M1 < M2)
             {
-                M2 = AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(nx, alven, CLJNEPKIFMIOICBDCLNOEGLBEDAEABECOBNK);
+                M2 = AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(nx, alven, Cover);
                 nx -= 0.0001;
             }
 
@@ -91,11 +91,11 @@ namespace EC2.Math
                 nx -= dNx;
                 do
                 {
-                    M2 = AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(nx, alven, CLJNEPKIFMIOICBDCLNOEGLBEDAEABECOBNK);
+                    M2 = AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(nx, alven, Cover);
                     alven += 0.0001;
                 } while (M1 > M2);
-                normals[j] = nx * (System.Math.PI * IOIIOMBAOEJLGFHAKHOLCIIINBALGKFJOEBE * IOIIOMBAOEJLGFHAKHOLCIIINBALGKFJOEBE * EONMCEHJMFAENBIKDFOJNKJLJMMAJKIJDKIM) / 1000;
-                moments[j] = alven * (2 * System.Math.PI * IOIIOMBAOEJLGFHAKHOLCIIINBALGKFJOEBE * IOIIOMBAOEJLGFHAKHOLCIIINBALGKFJOEBE * IOIIOMBAOEJLGFHAKHOLCIIINBALGKFJOEBE * EONMCEHJMFAENBIKDFOJNKJLJMMAJKIJDKIM) / 1000;
+                normals[j] = nx * (System.Math.PI * Radius * Radius * Fcd) / 1000;
+                moments[j] = alven * (2 * System.Math.PI * Radius * Radius * Radius * Fcd) / 1000;
             }
 
             // The returned arrays hold 2n entries. Unfilled slots stay 0 in both.
@@ -111,9 +111,9 @@ namespace EC2.Math
         /// <param name="Nc">The normal array.</param>
         public static void InteractionCompressionHSection(EC2.Data.ProjectData data, out double[] Mc, out double[] Nc)
         {
-            EC2.Data.LoadCase LC = (EC2.Data.LoadCase)anv(arw(akt(data.Issue)));
-            double As1 = (double)ajb(anq(ane(LC)));
-            double As2 = (double)ajb(((EC2.Data.AreaData)ane(LC)).As2);
+            EC2.Data.LoadCase LC = (EC2.Data.LoadCase)GetCaseForCheckboxes(arw(akt(data.Issue)));
+            double As1 = (double)ajb(GetAs1(GetCaseArea(LC)));
+            double As2 = (double)ajb(((EC2.Data.AreaData)GetCaseArea(LC)).As2);
 
             MLGFGBFOIDCGNEOLJMLNHGJLLIHNFDNBDNAO settings = default(MLGFGBFOIDCGNEOLJMLNHGJLLIHNFDNBDNAO);
             settings.BFFONGGKJKAEEBPEHPIMDLDLIEIOBPBEDAPC = (EC2.Data.BucklingData)asi(arw(akt(data.Issue)));
@@ -122,12 +122,12 @@ namespace EC2.Math
             settings.HLINDOPMPJFFBJHIOGFIFHHLBNMOFFKDIPAE = default(HPABGBCJJGNMNKDIMCOMKKNOPPOEAGHOOJNL);
             settings.MFPPGNGPBBCNBLEPPIEBELBJHJAPFBPIOENA = false;
 
-            double d = LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP - OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB;
-            Point2d[] pointsArray = (Point2d[])asl(amw(data.Element));
+            double d = H - OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB;
+            Point2d[] pointsArray = (Point2d[])asl(GetShapeData(data.Element));
             Point2d P3 = (Point2d)asm(pointsArray);
             // Both geometric ratios are taken relative to the same reference value.
-            double h = OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB / LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP;
-            double j = AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE / LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP;
+            double h = OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB / H;
+            double j = AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE / H;
             double centroid = asn(P3);
 
             int arraySize = 100;
@@ -143,18 +143,18 @@ namespace EC2.Math
             {
                 ν += nStep;
                 double ζ = ζInterpolation(ν);
-                double ω = EC2.Data.TableDataInterpolation.OmegaFromTable62(ν, EOAGAOAEIKMCCFDIBHOKMNNGCCNIELDMPHJA);
+                double ω = EC2.Data.TableDataInterpolation.OmegaFromTable62(ν, assignCombinationTypes);
                 double εs1 = bjv(ν, h, appliesSmallStrainPrincipleForTensileReinforcement);
                 double εs2 = AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(ν, h, j, appliesSmallStrainPrincipleForTensileReinforcement);
 
                 // The elastic stress applies until the strain test times the modulus reaches the
                 // limit. At that point the value is replaced by one based on the limit.
-                double σs1 = εs1 * LGJGLJOIEPGDMLIKIJLFCAGNELNNAADJNONL;
-                double σs2 = εs2 * LGJGLJOIEPGDMLIKIJLFCAGNELNNAADJNONL;
-                if (bfz(εs1) * LGJGLJOIEPGDMLIKIJLFCAGNELNNAADJNONL >= IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP)
-                    σs1 = bgk(εs1) * IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP;
-                if (bfz(εs2) * LGJGLJOIEPGDMLIKIJLFCAGNELNNAADJNONL >= IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP)
-                    σs2 = bgk(εs2) * IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP;
+                double σs1 = εs1 * Es;
+                double σs2 = εs2 * Es;
+                if (bfz(εs1) * Es >= Fyd)
+                    σs1 = bgk(εs1) * Fyd;
+                if (bfz(εs2) * Es >= Fyd)
+                    σs2 = bgk(εs2) * Fyd;
 
                 double Fs1 = As1 * σs1;
                 double Fs2 = As2 * σs2;
@@ -164,21 +164,21 @@ namespace EC2.Math
                 double Δz1 = 0, ΔFc1 = 0, Δz2 = 0, ΔFc2 = 0;
                 // The first correction applies only when ν * d exceeds the first depth, so the
                 // compressed zone reaches past it.
-                if (!(ν <= DCPMANOBLMHGLEAABACGICGHNLOLIKKHBDMO / d))
+                if (!(ν <= FlangeThickness / d))
                 {
-                    double εc1 = MKCPCKOKPLAEHBNPKJEJIBAFJPNHADMHDLFJ * (ν - DCPMANOBLMHGLEAABACGICGHNLOLIKKHBDMO / d) / ν;
+                    double εc1 = StrainInConcrete1 * (ν - FlangeThickness / d) / ν;
                     double k1 = bgh(εc1);
-                    ΔFc1 = EC2.Data.TableDataInterpolation.OmegaXFromTable64(εc1) * (HAOICEONENFLGFNIHLJFFDHLPMPAOABILIKG - LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA) * (ν * d - DCPMANOBLMHGLEAABACGICGHNLOLIKKHBDMO) * EONMCEHJMFAENBIKDFOJNKJLJMMAJKIJDKIM;
-                    Δz1 = k1 * (ν * d - DCPMANOBLMHGLEAABACGICGHNLOLIKKHBDMO);
+                    ΔFc1 = EC2.Data.TableDataInterpolation.OmegaXFromTable64(εc1) * (FlangeWidth - B) * (ν * d - FlangeThickness) * Fcd;
+                    Δz1 = k1 * (ν * d - FlangeThickness);
 
                     // The second correction is checked only inside the first, so it never applies
                     // without the first.
-                    if (ν >= (d - FBGEHIHGFPPGCJBHIOCHFNCGPPDKOHOGKNCB) / d)
+                    if (ν >= (d - BottomFlangeThickness) / d)
                     {
-                        double εc2 = MKCPCKOKPLAEHBNPKJEJIBAFJPNHADMHDLFJ * (ν - (d - FBGEHIHGFPPGCJBHIOCHFNCGPPDKOHOGKNCB) / d) / ν;
+                        double εc2 = StrainInConcrete1 * (ν - (d - BottomFlangeThickness) / d) / ν;
                         double k2 = bgh(εc2);
-                        ΔFc2 = bgl(εc2) * (PHGLBCGKACGGGECAICNEEMCACAECDKMKKPKH - LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA) * (ν * d - (d - FBGEHIHGFPPGCJBHIOCHFNCGPPDKOHOGKNCB)) * EONMCEHJMFAENBIKDFOJNKJLJMMAJKIJDKIM;
-                        Δz2 = k2 * (ν * d - (d - FBGEHIHGFPPGCJBHIOCHFNCGPPDKOHOGKNCB));
+                        ΔFc2 = bgl(εc2) * (BottomFlangeWidth - B) * (ν * d - (d - BottomFlangeThickness)) * Fcd;
+                        Δz2 = k2 * (ν * d - (d - BottomFlangeThickness));
                     }
                 }
 
@@ -188,7 +188,7 @@ namespace EC2.Math
                 double zcs = zc - z1;
                 // The first correction is subtracted from the concrete force and the second is
                 // added.
-                double Fc = ω * HAOICEONENFLGFNIHLJFFDHLPMPAOABILIKG * d * EONMCEHJMFAENBIKDFOJNKJLJMMAJKIJDKIM - ΔFc1 + ΔFc2;
+                double Fc = ω * FlangeWidth * d * Fcd - ΔFc1 + ΔFc2;
                 // Steel forces count positive and concrete compression negative. The resulting NRd
                 // follows this sign rule.
                 double NRd = Fs1 - Fc + Fs2;

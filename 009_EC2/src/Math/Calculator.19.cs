@@ -8,16 +8,16 @@ namespace EC2.Math
         {
             // Effective depth is the section height minus the tension cover. The same expression
             // is repeated in the other two methods and must stay consistent with them.
-            double effectiveDepth = LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP - OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB;
+            double effectiveDepth = H - OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB;
             // Only the magnitude of the eccentricity is used, so a load with either sign gives the
             // same resistance.
             double absEccentricity = System.Math.Abs(eccentricity);
-            double tensionArm = absEccentricity + LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP / 2d - OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB;
-            double compressionArm = System.Math.Abs(absEccentricity - LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP / 2d + AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE);
-            double concreteForce = LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA * effectiveDepth * EONMCEHJMFAENBIKDFOJNKJLJMMAJKIJDKIM;
+            double tensionArm = absEccentricity + H / 2d - OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB;
+            double compressionArm = System.Math.Abs(absEccentricity - H / 2d + AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE);
+            double concreteForce = B * effectiveDepth * Fcd;
             double m = 1d - tensionArm / effectiveDepth;
-            double n = areaTension * tensionArm * IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP / effectiveDepth / concreteForce;
-            double o = areaCompression * compressionArm * IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP / effectiveDepth / concreteForce;
+            double n = areaTension * tensionArm * Fyd / effectiveDepth / concreteForce;
+            double o = areaCompression * compressionArm * Fyd / effectiveDepth / concreteForce;
 
             // The branch is chosen by whether the tension-side arm exceeds the lever between the
             // two bar layers. Beyond it the compression steel term o enters with a minus sign,
@@ -29,7 +29,7 @@ namespace EC2.Math
 
             // The limit relative depth is 1/(1 + a/|b|). With a = 2 and |b| = 3, the limit is 1/(1
             // + 0.667) = 0.6. Math.Abs keeps it below 1 whatever the sign of the second field.
-            double limit = 1d / (1d + FFKCGAFBKFCLKEGHKBIAHJIBCFOELMFBCENJ / System.Math.Abs(FEOLHJFPFMANOBHNEIFFJODFGBPFBCMKGKJK));
+            double limit = 1d / (1d + EpsilonYd / System.Math.Abs(StrainInConcrete2));
 
             if (relativeDepth <= limit)
             {
@@ -39,8 +39,8 @@ namespace EC2.Math
                 // general formula.
                 if (relativeDepth < 2d * AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE / effectiveDepth)
                 {
-                    compressionArm = absEccentricity - LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP / 2d + AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE;
-                    axialResistance = areaTension * IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP * (effectiveDepth - AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE) / compressionArm;
+                    compressionArm = absEccentricity - H / 2d + AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE;
+                    axialResistance = areaTension * Fyd * (effectiveDepth - AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE) / compressionArm;
                     return;
                 }
             }
@@ -59,12 +59,12 @@ namespace EC2.Math
             // moment about the tension bars, divided by the tension arm. A zero tension arm gives
             // an infinite or NaN result.
             axialResistance = (relativeDepth * (1d - 0.5 * relativeDepth) * effectiveDepth * concreteForce
-                + areaCompression * IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP * (effectiveDepth - AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE)) / tensionArm;
+                + areaCompression * Fyd * (effectiveDepth - AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE)) / tensionArm;
         }
 
         private static void FindLimitForce(double areaTension, double areaCompression, double eccentricity, out double force, out double relativeDepth)
         {
-            double effectiveDepth = LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP - OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB;
+            double effectiveDepth = H - OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB;
             relativeDepth = 0d;
             force = 0d;
             double tensionCapacity = 0d;
@@ -83,13 +83,13 @@ namespace EC2.Math
                 // A large eccentricity is one past the tension bars, measured from mid-height, and
                 // is handled with a compressed concrete zone. A smaller one is checked against the
                 // steel alone.
-                if (eccentricity > 0.5 * LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP - OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB)
+                if (eccentricity > 0.5 * H - OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB)
                 {
-                    double limit = 1d / (1d + FFKCGAFBKFCLKEGHKBIAHJIBCFOELMFBCENJ / System.Math.Abs(FEOLHJFPFMANOBHNEIFFJODFGBPFBCMKGKJK));
+                    double limit = 1d / (1d + EpsilonYd / System.Math.Abs(StrainInConcrete2));
                     // Relative depth comes from the force balance (As·fs - A's·fs - N) / (fc·d·b).
                     // It is recomputed on every iteration because the force grows each time.
-                    relativeDepth = (areaTension * IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP - areaCompression * IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP - force)
-                        / (LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA * effectiveDepth * EONMCEHJMFAENBIKDFOJNKJLJMMAJKIJDKIM);
+                    relativeDepth = (areaTension * Fyd - areaCompression * Fyd - force)
+                        / (B * effectiveDepth * Fcd);
                     double coefficient = GetMomentCoefficient(relativeDepth * effectiveDepth, false);
 
                     // In this branch only the compression check is updated. The tension capacity
@@ -98,28 +98,28 @@ namespace EC2.Math
                     {
                         relativeDepth = limit;
                         coefficient = GetMomentCoefficient(relativeDepth * effectiveDepth, false);
-                        compressionCapacity = coefficient * LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA * effectiveDepth * effectiveDepth * EONMCEHJMFAENBIKDFOJNKJLJMMAJKIJDKIM
-                            + areaCompression * IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP * (effectiveDepth - AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE);
-                        tensionArm = eccentricity - 0.5 * LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP + OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB;
+                        compressionCapacity = coefficient * B * effectiveDepth * effectiveDepth * Fcd
+                            + areaCompression * Fyd * (effectiveDepth - AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE);
+                        tensionArm = eccentricity - 0.5 * H + OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB;
                     }
                     else if (relativeDepth <= 2d * AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE / effectiveDepth)
                     {
-                        tensionCapacity = areaTension * IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP * (effectiveDepth - AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE);
-                        compressionArm = eccentricity + 0.5 * LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP - AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE;
+                        tensionCapacity = areaTension * Fyd * (effectiveDepth - AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE);
+                        compressionArm = eccentricity + 0.5 * H - AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE;
                     }
                     else
                     {
-                        compressionCapacity = coefficient * LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA * effectiveDepth * effectiveDepth * EONMCEHJMFAENBIKDFOJNKJLJMMAJKIJDKIM
-                            + areaCompression * IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP * (effectiveDepth - AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE);
-                        tensionArm = eccentricity - 0.5 * LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP + OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB;
+                        compressionCapacity = coefficient * B * effectiveDepth * effectiveDepth * Fcd
+                            + areaCompression * Fyd * (effectiveDepth - AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE);
+                        tensionArm = eccentricity - 0.5 * H + OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB;
                     }
                 }
                 else
                 {
-                    compressionCapacity = areaCompression * IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP * (effectiveDepth - AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE);
-                    tensionCapacity = areaTension * IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP * (effectiveDepth - OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB);
-                    tensionArm = 0.5 * LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP - OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB - eccentricity;
-                    compressionArm = eccentricity + 0.5 * LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP - AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE;
+                    compressionCapacity = areaCompression * Fyd * (effectiveDepth - AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE);
+                    tensionCapacity = areaTension * Fyd * (effectiveDepth - OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB);
+                    tensionArm = 0.5 * H - OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB - eccentricity;
+                    compressionArm = eccentricity + 0.5 * H - AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE;
                 }
 
                 // The force is compared before it is incremented, so the loop ends on the first
@@ -165,32 +165,32 @@ namespace EC2.Math
                 Point2d[] outline = (Point2d[])GetOutline(GetSection(data.Element));
                 Point2d firstPoint = (Point2d)GetFirstPoint(outline);
                 double ordinate = GetOrdinate(firstPoint);
-                double barArea = GetBarArea(PGJOAFMFIENKOLAPFIACBHJIIEKEDCIMAEJM);
-                double stiffness = EONMCEHJMFAENBIKDFOJNKJLJMMAJKIJDKIM * barArea;
+                double barArea = GetBarArea(Fck);
+                double stiffness = Fcd * barArea;
 
-                double p = -2d * HAOICEONENFLGFNIHLJFFDHLPMPAOABILIKG * (LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP + offset - ordinate);
-                double depth = LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP - OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB;
-                double r = IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP * ((compression - tension) * (offset - ordinate + OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB)
+                double p = -2d * FlangeWidth * (H + offset - ordinate);
+                double depth = H - OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB;
+                double r = Fyd * ((compression - tension) * (offset - ordinate + OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB)
                     - tension * (depth - AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE)) / stiffness;
-                double s = r * 2d * HAOICEONENFLGFNIHLJFFDHLPMPAOABILIKG;
+                double s = r * 2d * FlangeWidth;
                 double t = SolveQuadratic(1d, p, s);
                 VerifyQuadratic(1d, p, s);
 
                 // A root that is negative or larger than the product of the two fields falls
                 // outside the first stress region. The quadratic is then rebuilt with the other
                 // coefficients and solved again.
-                if (t < 0d || t > HAOICEONENFLGFNIHLJFFDHLPMPAOABILIKG * DCPMANOBLMHGLEAABACGICGHNLOLIKKHBDMO)
+                if (t < 0d || t > FlangeWidth * FlangeThickness)
                 {
-                    p = 2d * DCPMANOBLMHGLEAABACGICGHNLOLIKKHBDMO * (LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA - HAOICEONENFLGFNIHLJFFDHLPMPAOABILIKG)
-                        - 2d * LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA * (LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP + offset - ordinate);
-                    s = r * 2d * LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA
-                        + System.Math.Pow(DCPMANOBLMHGLEAABACGICGHNLOLIKKHBDMO, 2) * HAOICEONENFLGFNIHLJFFDHLPMPAOABILIKG * (HAOICEONENFLGFNIHLJFFDHLPMPAOABILIKG - LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA);
+                    p = 2d * FlangeThickness * (B - FlangeWidth)
+                        - 2d * B * (H + offset - ordinate);
+                    s = r * 2d * B
+                        + System.Math.Pow(FlangeThickness, 2) * FlangeWidth * (FlangeWidth - B);
                     t = SolveQuadratic(1d, p, s);
                 }
 
                 // The resultant is the net applied force scaled by the steel strength, minus the
                 // bar stiffness times the root t.
-                force = (compression - tension) * IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP - stiffness * t;
+                force = (compression - tension) * Fyd - stiffness * t;
             }
             while (CheckSection(data.Element, ((BraveRex.Data.Selector<BraveRex.Data.Material>)GetMaterialSelector(data.Element)).SelectedClone,
                 settings, settings, compression, tension, 0d, 0d, force));

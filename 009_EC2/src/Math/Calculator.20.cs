@@ -200,12 +200,12 @@ namespace EC2.Math
             {
                 // Under compression the concrete area adds to the resistance of the four bar
                 // groups. Under tension only the steel counts.
-                crossResistance = (selectedElement.GeneralArea * EONMCEHJMFAENBIKDFOJNKJLJMMAJKIJDKIM) +
-                                  (IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP * ((2 * reinforcementY) + (2 * reinforcementZ)));
+                crossResistance = (selectedElement.GeneralArea * Fcd) +
+                                  (Fyd * ((2 * reinforcementY) + (2 * reinforcementZ)));
             }
             else
             {
-                crossResistance = IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP * ((2 * reinforcementY) + (2 * reinforcementZ));
+                crossResistance = Fyd * ((2 * reinforcementY) + (2 * reinforcementZ));
             }
 
             // Compression is negative, so for a compressive force this ratio is positive. For
@@ -382,9 +382,9 @@ namespace EC2.Math
                 // The compression limit takes the smaller of the two steel contributions plus the
                 // concrete. Forces beyond it throw before any diagram is built.
                 double compressionLimit = System.Math.Min(
-                                              reinforcementY * IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP,
-                                              reinforcementZ * IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP) +
-                                          (shape.GeneralArea * EONMCEHJMFAENBIKDFOJNKJLJMMAJKIJDKIM);
+                                              reinforcementY * Fyd,
+                                              reinforcementZ * Fyd) +
+                                          (shape.GeneralArea * Fcd);
                 if (axialForce < -compressionLimit)
                 {
                     throw new Exception(GetMaxIteHasBeenReached());
@@ -396,8 +396,8 @@ namespace EC2.Math
             // A tensile force is resisted by steel only. The smaller of the two directions
             // governs.
             double tensionLimit = System.Math.Min(
-                reinforcementY * IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP,
-                reinforcementZ * IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP);
+                reinforcementY * Fyd,
+                reinforcementZ * Fyd);
             if (axialForce > tensionLimit)
             {
                 throw new Exception(GetMaxIteHasBeenReached());

@@ -18,12 +18,12 @@ namespace EC2.Math
             {
                 // The two steel terms cancel, so the relative force is the axial compression over
                 // depth·width times the concrete strength field.
-                double relativeForce = (-axialForce + barArea * IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP - barArea * IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP)
-                    / (depth * width * EONMCEHJMFAENBIKDFOJNKJLJMMAJKIJDKIM);
+                double relativeForce = (-axialForce + barArea * Fyd - barArea * Fyd)
+                    / (depth * width * Fcd);
                 double tensionStrain = bjw(relativeForce, cover / depth, option);
                 double compressionStrain = bkc(relativeForce, cover / depth, cover / depth, option);
-                double tensionStress = CalcSteelStress(tensionStrain, IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP);
-                double compressionStress = bit(compressionStrain, IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP);
+                double tensionStress = CalcSteelStress(tensionStrain, Fyd);
+                double compressionStress = bit(compressionStrain, Fyd);
 
                 double relativeHeight;
                 // At a relative force of 1.2 or more the relative height is fixed at 5, and the
@@ -42,7 +42,7 @@ namespace EC2.Math
                 // resultant acts at half that height.
                 double blockHeight = 0.8 * neutralAxis;
                 double leverArm = depth - 0.5 * blockHeight;
-                double concreteForce = relativeForce * depth * width * EONMCEHJMFAENBIKDFOJNKJLJMMAJKIJDKIM;
+                double concreteForce = relativeForce * depth * width * Fcd;
                 double compressionForce = barArea * compressionStress;
                 double tensionForce = barArea * tensionStress;
 
@@ -55,17 +55,17 @@ namespace EC2.Math
                 // exception.
                 if (moment < 0d)
                 {
-                    throw new Exception((string)aya());
+                    throw new Exception((string)GetMminMustBeNegativeText());
                 }
             }
             else
             {
-                double yieldForce = barArea * IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP;
+                double yieldForce = barArea * Fyd;
                 // Tension above the yield force of the bars cannot be carried, so an exception is
                 // raised.
                 if (axialForce > yieldForce)
                 {
-                    throw new Exception((string)aya());
+                    throw new Exception((string)GetMminMustBeNegativeText());
                 }
                 // In tension the steel yields and the capacity falls by the axial force times its
                 // eccentricity from mid-height.
@@ -100,10 +100,10 @@ namespace EC2.Math
             PrepareCalculation(data, null);
             var tData = (AllCalcTypeData)aku(aqz(data.Issue));
             // For circular sections this field is set to twice
-            // IOIIOMBAOEJLGFHAKHOLCIIINBALGKFJOEBE before the width-based formulas below use it.
+            // Radius before the width-based formulas below use it.
             if (asu(data.Element) == SectionType.Circular)
             {
-                LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA = 2d * IOIIOMBAOEJLGFHAKHOLCIIINBALGKFJOEBE;
+                B = 2d * Radius;
             }
 
             double ctgTheta = (double)ajb(tData.Shear.CtgTheta);
@@ -120,43 +120,43 @@ namespace EC2.Math
             // values entered as degrees still pass.
             if (alpha - System.Math.PI / 4d < -accuracy || alpha - System.Math.PI / 2d > accuracy)
             {
-                JPNBCNJOIONDKLNLDCNNPIOJFOHMIABPOAMO.IONDIDBIAEPBJCOJHDOHBBFCMGIGJHMHGNHF((string)ayc(), null);
+                JPNBCNJOIONDKLNLDCNNPIOJFOHMIABPOAMO.IONDIDBIAEPBJCOJHDOHBBFCMGIGJHMHGNHF((string)GetNMustBeNonZeroText(), null);
                 return;
             }
 
-            double spacing = (double)ajb(aoa(tData.Shear));
-            double stirrupDiameter = (double)ang(((Selector<BarThickness>)aps(data.Element)).SelectedClone);
-            double legs = atb(tData.Shear);
-            double axialForce = -(double)ajb(ana(amu(tData.Case)));
+            double spacing = (double)ajb(GetVrdc(tData.Shear));
+            double stirrupDiameter = (double)GetBarSize(((Selector<BarThickness>)GetStirrupsThickness(data.Element)).SelectedClone);
+            double legs = GetNumberOfArms(tData.Shear);
+            double axialForce = -(double)ajb(GetNValue(GetLoad(tData.Case)));
             double stirrupArea = 0.25 * legs * System.Math.PI * stirrupDiameter * stirrupDiameter;
             double grossArea = HHJAHBGKEEJCMBEAMMLLGMCGFALDNHOKDKIB(asu(data.Element));
-            double longitudinalArea = (double)ajb(anf(ane(tData.Case)));
+            double longitudinalArea = (double)ajb(GetAs(GetCaseArea(tData.Case)));
             double concreteArea = grossArea - longitudinalArea;
             // Axial compression is capped at 0.2 of the field
-            // EONMCEHJMFAENBIKDFOJNKJLJMMAJKIJDKIM, so a large axial force cannot raise the
+            // Fcd, so a large axial force cannot raise the
             // concrete shear term or alphaCw without limit.
-            double compressiveStress = System.Math.Min(axialForce / concreteArea, 0.2 * EONMCEHJMFAENBIKDFOJNKJLJMMAJKIJDKIM);
+            double compressiveStress = System.Math.Min(axialForce / concreteArea, 0.2 * Fcd);
             double effectiveDepth = AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(asu(data.Element));
             double leverArm = 0.9 * effectiveDepth;
-            double strengthReduction = 0.6 * (1d - PGJOAFMFIENKOLAPFIACBHJIIEKEDCIMAEJM / (250d * FONHJCMCMCFLOEAFJEAHHPPMCDINLOJDBPMG));
+            double strengthReduction = 0.6 * (1d - Fck / (250d * upperLimit));
             double alphaCw = biu(axialForce, compressiveStress);
             double cotAlpha = 1d / System.Math.Tan(alpha);
 
             // наибольший шаг поперечной арматуры
             double maxSpacing;
-            EC2.Data.CalculationData.ReinforcementType reinforcementType = atc(aqv(data.Element));
+            EC2.Data.CalculationData.ReinforcementType reinforcementType = GetReinforcement(GetCalculation(data.Element));
             if (reinforcementType == EC2.Data.CalculationData.ReinforcementType.Column)
             {
                 // For columns the spacing is the least of 40 stirrup diameters, 0.4 and the two
                 // section dimension fields; with 8 mm stirrups 40·d = 0.32 governs over 0.4.
                 maxSpacing = System.Math.Min(System.Math.Min(40d * stirrupDiameter, 0.4),
-                    System.Math.Min(LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA, LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP));
+                    System.Math.Min(B, H));
             }
             else
             {
-                var code = (string)ayd();
+                var code = (string)GetMMustBeNonZeroText();
                 if (bbk(code, OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(24964))
-                    && LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP < 0.25)
+                    && H < 0.25)
                 {
                     maxSpacing = 0.9 * effectiveDepth;
                 }
@@ -172,32 +172,32 @@ namespace EC2.Math
             // spacing.
             if (spacing > maxSpacing)
             {
-                JPNBCNJOIONDKLNLDCNNPIOJFOHMIABPOAMO.IONDIDBIAEPBJCOJHDOHBBFCMGIGJHMHGNHF((string)aye(), null);
+                JPNBCNJOIONDKLNLDCNNPIOJFOHMIABPOAMO.IONDIDBIAEPBJCOJHDOHBBFCMGIGJHMHGNHF((string)GetShearIsNotRequiredText(), null);
             }
 
-            double steelSafetyFactor = (double)ajb(atd(aqv(data.Element)));
-            double steelStrength = (double)ajb(ate(((Selector<BraveRex.Data.Material>)apr(data.Element)).SelectedClone));
+            double steelSafetyFactor = (double)ajb(GetSafetyS(GetCalculation(data.Element)));
+            double steelStrength = (double)ajb(GetResistance(((Selector<BraveRex.Data.Material>)GetStirrupsMaterial(data.Element)).SelectedClone));
             double designSteelStrength = steelStrength / steelSafetyFactor;
-            var shearCoefficients = (ShearCoefficients)aqq(coefficients);
-            double concreteSafetyFactor = (double)(DataCell)atf(aqv(data.Element));
-            double crdc = bhq(ayf(), concreteSafetyFactor);
+            var shearCoefficients = (ShearCoefficients)GetShearCoefficients(coefficients);
+            double concreteSafetyFactor = (double)(DataCell)GetSafetyC(GetCalculation(data.Element));
+            double crdc = bhq(GetTooSmallReinfAreaText(), concreteSafetyFactor);
             double k1 = (double)ajb(shearCoefficients.K1);
-            double sizeFactor = bhr(ayf(), effectiveDepth);
+            double sizeFactor = bhr(GetTooSmallReinfAreaText(), effectiveDepth);
             // The reinforcement ratio is capped at 0.02; for example 1e-3 m² over 0.3 m by 0.45 m
             // gives 0.0074, which stays as it is.
-            double reinforcementRatio = System.Math.Min(longitudinalArea / (LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA * effectiveDepth), 0.02);
+            double reinforcementRatio = System.Math.Min(longitudinalArea / (B * effectiveDepth), 0.02);
 
-            double concreteStrength = (double)ajb(atg(((Selector<BraveRex.Data.Material>)aix(data.Element)).SelectedClone));
+            double concreteStrength = (double)ajb(GetFctk005(((Selector<BraveRex.Data.Material>)aix(data.Element)).SelectedClone));
             double alphaCc = 1d;
             double designConcreteStrength = alphaCc * concreteStrength / concreteSafetyFactor;
 
             // сопротивление срезу без поперечной арматуры
             double concreteShear = (crdc * sizeFactor * 10000d
-                * System.Math.Pow(100d * reinforcementRatio * PGJOAFMFIENKOLAPFIACBHJIIEKEDCIMAEJM, 1d / 3d)
-                + k1 * compressiveStress) * LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA * effectiveDepth;
-            double minShearStress = AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(ayf(), sizeFactor, PGJOAFMFIENKOLAPFIACBHJIIEKEDCIMAEJM, concreteSafetyFactor, effectiveDepth);
+                * System.Math.Pow(100d * reinforcementRatio * Fck, 1d / 3d)
+                + k1 * compressiveStress) * B * effectiveDepth;
+            double minShearStress = AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(GetTooSmallReinfAreaText(), sizeFactor, Fck, concreteSafetyFactor, effectiveDepth);
             concreteShear = System.Math.Max(concreteShear,
-                (minShearStress + k1 * compressiveStress) * LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA * effectiveDepth);
+                (minShearStress + k1 * compressiveStress) * B * effectiveDepth);
             bbu(tData.Shear, AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(concreteShear));
 
             // кручение
@@ -211,32 +211,32 @@ namespace EC2.Math
             double stirrupShear = stirrupArea / spacing * leverArm * designSteelStrength * (ctgTheta + cotAlpha) * sinAlpha;
             // The strut term falls as ctgTheta rises; at ctgTheta = 2.5 the divisor is 7.25,
             // against 2 at ctgTheta = 1.
-            double strutShear = alphaCw * LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA * leverArm * strengthReduction
-                * EONMCEHJMFAENBIKDFOJNKJLJMMAJKIJDKIM * (ctgTheta + cotAlpha) / (1d + ctgTheta * ctgTheta);
+            double strutShear = alphaCw * B * leverArm * strengthReduction
+                * Fcd * (ctgTheta + cotAlpha) / (1d + ctgTheta * ctgTheta);
             // The resistance is the smaller of the stirrup and strut limits, so whichever of the
             // two fails first governs.
             double shearResistance = System.Math.Min(stirrupShear, strutShear);
-            ((LoadData)amu(tData.Case)).V = (DataCell)AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(shearResistance);
+            ((LoadData)GetLoad(tData.Case)).V = (DataCell)AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(shearResistance);
 
             double torsionStrut = AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(torsion, data.Element);
             double torsionStirrups = 2d * torsion.EffectiveAreaOfTorsionModel * designSteelStrength * (stirrupArea / spacing) * ctgTheta;
-            bbv(amu(tData.Case), AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(System.Math.Min(torsionStrut, torsionStirrups)));
+            bbv(GetLoad(tData.Case), AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(System.Math.Min(torsionStrut, torsionStirrups)));
             bbw(tData.Shear, AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(maxSpacing));
 
             // коэффициент поперечного армирования
             double stirrupRatio = spacing < zeroAccuracy
                 ? double.NaN
-                : stirrupArea / (spacing * LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA * System.Math.Sin(alpha));
-            bbx(aog(tData.Case), AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(stirrupRatio));
+                : stirrupArea / (spacing * B * System.Math.Sin(alpha));
+            bbx(GetRoData(tData.Case), AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(stirrupRatio));
             bby(tData.Shear, AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(
-                0.08 * System.Math.Sqrt(PGJOAFMFIENKOLAPFIACBHJIIEKEDCIMAEJM / FONHJCMCMCFLOEAFJEAHHPPMCDINLOJDBPMG)
-                / (PKHDMAFHGBFKFONKCMINDOIPDFKPFNLFAIOP / FONHJCMCMCFLOEAFJEAHHPPMCDINLOJDBPMG)));
+                0.08 * System.Math.Sqrt(Fck / upperLimit)
+                / (Fyk / upperLimit)));
 
             // диаграмма взаимодействия
             double diagramFactor = 1d;
             var generator = new EC2.Calculation.DiagramForBABAnalysisGenerator();
-            double torsionMoment = (double)ajb(ath(amu(tData.Case)));
-            ((AllCalcTypeData)ant(akt(data.Issue))).InteractionDiagramForSection = generator.GenerateInteractionPoint(
+            double torsionMoment = (double)ajb(GetLoadT(GetLoad(tData.Case)));
+            ((AllCalcTypeData)GetShearAndTorsionFlag(akt(data.Issue))).InteractionDiagramForSection = generator.GenerateInteractionPoint(
                 -shearResistance / 1000d, torsionMoment / 1000d, shearResistance / 1000d, -torsionMoment / 1000d, diagramFactor);
         }
 
@@ -249,23 +249,23 @@ namespace EC2.Math
             // Shear-and-torsion loads take a different setup path from other load types.
             if (ark(akt(data.Issue)) == LoadsType.ShearAndTorsion)
             {
-                ati(data);
+                InvokePrepareProject(data);
             }
             else
             {
-                atj(data);
+                InvokeProcessProject(data);
             }
 
             object shape = shapeSettings;
             // With no shape passed, the element's own shape is used.
             if (shapeSettings == null)
             {
-                shape = amw(data.Element);
+                shape = GetShapeData(data.Element);
             }
-            atk(shape);
-            atl(data);
+            InvokeGetSectionData(shape);
+            InvokeGetMaterialsData(data);
             GetIssueCalcData(data);
-            coefficients = (Coefficients)aqp(data.General);
+            coefficients = (Coefficients)GetCurrentCoefficients(data.General);
         }
 
         /// <summary>
@@ -277,10 +277,10 @@ namespace EC2.Math
             bbz(loadCase, new ResultData());
             // The load type is read before LoadData is replaced and is then restored, so a reset
             // keeps the type.
-            LoadsType loadType = ((LoadData)amu(loadCase)).Type;
+            LoadsType loadType = ((LoadData)GetLoad(loadCase)).Type;
             bca(loadCase, new LoadData());
-            bjp(amu(loadCase), loadType);
-            bcb(ane(loadCase), AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(double.NaN));
+            bjp(GetLoad(loadCase), loadType);
+            bcb(GetCaseArea(loadCase), AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(double.NaN));
         }
 
         /// <summary>
@@ -288,10 +288,10 @@ namespace EC2.Math
         /// </summary>
         private static void ClearShearResults(ProjectData data)
         {
-            var calcData = (AllCalcTypeData)ant(akt(data.Issue));
+            var calcData = (AllCalcTypeData)GetShearAndTorsionFlag(akt(data.Issue));
             bbw(calcData.Shear, new DataCell());
             bbu(calcData.Shear, new DataCell());
-            bbx(aog(calcData.Case), (DataCell)double.NaN);
+            bbx(GetRoData(calcData.Case), (DataCell)double.NaN);
         }
 
         /// <summary>
@@ -300,7 +300,7 @@ namespace EC2.Math
         private static ShapeSettings ToPolygonalShape(ShapeSettings shape)
         {
             // Only circular sections are converted; every other shape is returned unchanged.
-            if (ani(shape) != SectionType.Circular)
+            if (GetSectionType(shape) != SectionType.Circular)
             {
                 return shape;
             }

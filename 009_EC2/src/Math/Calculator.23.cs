@@ -19,29 +19,29 @@ namespace EC2.Math
 				return;
 
 			// Buckling data for both directions
-			var hasNegativeForce = (double)ajb(ana(amu(lc))) < 0d;
+			var hasNegativeForce = (double)ajb(GetNValue(GetLoad(lc))) < 0d;
 			MLGFGBFOIDCGNEOLJMLNHGJLLIHNFDNBDNAO bucklingData, antibucklingData;
 			PrepareBuckling(data, lc, hasNegativeForce, out bucklingData, out antibucklingData);
 
 			// Shortcuts
 			double lowerY, upperY, lowerZ, upperZ, factorY, factorZ, unusedA, unusedB, unusedC;
-			double normalForce = (double)ajb(((LoadData)amu(lc)).N);
+			double normalForce = (double)ajb(((LoadData)GetLoad(lc)).N);
 			// A zero normal force is replaced by a tiny compression, because the eccentricities
 			// below divide the moments by it. This keeps the division finite and makes the load
 			// take the compressive branch.
 			if (normalForce == 0d)
 				normalForce = -1e-08;
 
-			double momentY = bfz((double)ajb(anp(amu(lc))));
-			double momentZ = bfz((double)ajb(atn(amu(lc))));
+			double momentY = bfz((double)ajb(GetExternalMz(GetLoad(lc))));
+			double momentZ = bfz((double)ajb(GetLoadMz(GetLoad(lc))));
 			if (!ask(s))
 			{
-				OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB = CLJNEPKIFMIOICBDCLNOEGLBEDAEABECOBNK;
-				AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE = CLJNEPKIFMIOICBDCLNOEGLBEDAEABECOBNK;
+				OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB = Cover;
+				AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE = Cover;
 			}
 
-			JBBEOMLHHCCKIKEIHNKEOMKDHFCHLLLGPBEH(LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA, LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP, OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB, OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB, momentY, normalForce, bucklingData, out lowerY, out upperY, out unusedA, out unusedB, out factorY, out unusedC);
-			JBBEOMLHHCCKIKEIHNKEOMKDHFCHLLLGPBEH(LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP, LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA, OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB, OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB, momentZ, normalForce, antibucklingData, out lowerZ, out upperZ, out unusedA, out unusedB, out factorZ, out unusedC);
+			JBBEOMLHHCCKIKEIHNKEOMKDHFCHLLLGPBEH(B, H, OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB, OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB, momentY, normalForce, bucklingData, out lowerY, out upperY, out unusedA, out unusedB, out factorY, out unusedC);
+			JBBEOMLHHCCKIKEIHNKEOMKDHFCHLLLGPBEH(H, B, OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB, OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB, momentZ, normalForce, antibucklingData, out lowerZ, out upperZ, out unusedA, out unusedB, out factorZ, out unusedC);
 
 			// Initial estimate of both reinforcement areas
 			var areaAs1 = 0d;
@@ -55,12 +55,12 @@ namespace EC2.Math
 
 			// Helper variables that do not change
 			double barArea = AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(aiz(data.Element.MainBarsThickness.SelectedClone), 2d) * System.Math.PI / 4d;
-			// An empty starting face gets a tiny positive area scaled from amx(s), so later steps
+			// An empty starting face gets a tiny positive area scaled from GetColumnArea(s), so later steps
 			// never see a zero area.
 			if (areaAs1 <= 0d)
-				areaAs1 = 1e-09 * amx(s);
+				areaAs1 = 1e-09 * GetColumnArea(s);
 			if (areaAs2 <= 0d)
-				areaAs2 = 1e-09 * amx(s);
+				areaAs2 = 1e-09 * GetColumnArea(s);
 
 			var tolerance = 0.04;
 			// Only compressive loads, with N below zero, get five passes, because the
@@ -72,8 +72,8 @@ namespace EC2.Math
 				// The section is rebuilt with the current areas before the eccentricities are
 				// recomputed, so each pass uses the reinforcement from the previous pass.
 				AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL((object)data.Element, (object)((BraveRex.Data.Selector<BraveRex.Data.Material>)aix(data.Element)).SelectedClone, bucklingData, antibucklingData, areaAs1, areaAs1, areaAs2, areaAs2, normalForce);
-				double eccentricityY = AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(bfz((double)ajb(anp(amu(lc))) / normalForce), bucklingData);
-				double eccentricityZ = AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(bfz((double)ajb(atn(amu(lc))) / normalForce), antibucklingData);
+				double eccentricityY = AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(bfz((double)ajb(GetExternalMz(GetLoad(lc))) / normalForce), bucklingData);
+				double eccentricityZ = AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(bfz((double)ajb(GetLoadMz(GetLoad(lc))) / normalForce), antibucklingData);
 				// The design moments are rebuilt as N times the eccentricity, so their sign
 				// follows N.
 				momentY = normalForce * eccentricityY;
@@ -82,15 +82,15 @@ namespace EC2.Math
 				// The section counts as symmetric only when the two values agree within 0.04 and
 				// the moment ratio lies strictly between 0.96 and 1.04. Then only the Third layout
 				// is tried. Otherwise six more layouts are compared.
-				var isSymmetric = LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP >= LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA - tolerance
-					&& LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP <= LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA + tolerance
+				var isSymmetric = H >= B - tolerance
+					&& H <= B + tolerance
 					&& momentY / momentZ > 0.96 & momentY / momentZ < 1.04;
 
 				// Container for results
 				var listOfOptimizedResults = new List<double[]>();
 				// The Third layout gets the load case's own force, not the adjusted normalForce.
 				// That matters when N was zero and was replaced.
-				listOfOptimizedResults.Add((double[])AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(areaAs1, areaAs2, factorY, factorZ, momentY, momentZ, (double)ajb(ana(amu(lc))), (object)s, GCHDANBGLOJKPDIOHPIEDEGINCBBOCLEDLGN.Third, (object)data));
+				listOfOptimizedResults.Add((double[])AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(areaAs1, areaAs2, factorY, factorZ, momentY, momentZ, (double)ajb(GetNValue(GetLoad(lc))), (object)s, GCHDANBGLOJKPDIOHPIEDEGINCBBOCLEDLGN.Third, (object)data));
 				if (!isSymmetric)
 				{
 					listOfOptimizedResults.Add((double[])AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(areaAs1, areaAs2, factorY, factorZ, momentY, momentZ, normalForce, (object)s, GCHDANBGLOJKPDIOHPIEDEGINCBBOCLEDLGN.First, (object)data));
@@ -109,12 +109,12 @@ namespace EC2.Math
 				// Round to whole bars and store
 				var barCountAs1 = (int)bgb(areaAs1 / barArea);
 				var barCountAs2 = (int)bgb(areaAs2 / barArea);
-				baf(ane(lc), AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(barCountAs1 * barArea));
-				((AreaData)ane(lc)).As2 = (BraveRex.Data.DataCell)AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(barCountAs2 * barArea);
+				baf(GetCaseArea(lc), AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(barCountAs1 * barArea));
+				((AreaData)GetCaseArea(lc)).As2 = (BraveRex.Data.DataCell)AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(barCountAs2 * barArea);
 				// Read the stored areas back from the load case so the next pass starts from the
 				// rounded whole-bar layout, not from the raw optimum.
-				areaAs1 = (double)ajb(anq(lc.Area));
-				areaAs2 = (double)ajb(anr(lc.Area));
+				areaAs1 = (double)ajb(GetAs1(lc.Area));
+				areaAs2 = (double)ajb(GetAs2(lc.Area));
 			}
 		}
 
@@ -142,11 +142,11 @@ namespace EC2.Math
 			if (aso(data.Issue) == CalculationGroup.Section)
 			{
 				var bucklingResult = new BucklingResult();
-				bbq(aog(lc), bucklingResult);
+				bbq(GetRoData(lc), bucklingResult);
 				bucklingData = new MLGFGBFOIDCGNEOLJMLNHGJLLIHNFDNBDNAO
 					{
-						BFFONGGKJKAEEBPEHPIMDLDLIEIOBPBEDAPC = ((AllCalcTypeData)amp(amq(data.Issue))).BucklingY,
-						NBHAEEBJEIFPIJDEOMILPKDONKMIPMPJANBF = asj(amp(amq(data.Issue))),
+						BFFONGGKJKAEEBPEHPIMDLDLIEIOBPBEDAPC = ((AllCalcTypeData)GetAFWithBABending(GetIssueNumber(data.Issue))).BucklingY,
+						NBHAEEBJEIFPIJDEOMILPKDONKMIPMPJANBF = asj(GetAFWithBABending(GetIssueNumber(data.Issue))),
 						CFPALHBOJLPNFLCJBNILFMHPCOGPNNHDFNCD = bucklingResult,
 						BCCNKGDBLBKMHOKAHEBHELPOJGCDFHOJPDKF = CalculationType.Design,
 						HLINDOPMPJFFBJHIOGFIFHHLBNMOFFKDIPAE = HPABGBCJJGNMNKDIMCOMKKNOPPOEAGHOOJNL.Shape,
@@ -154,11 +154,11 @@ namespace EC2.Math
 					};
 
 				var antibucklingResult = new BucklingResult();
-				bcr(aog(lc), antibucklingResult);
+				bcr(GetRoData(lc), antibucklingResult);
 				antibucklingData = new MLGFGBFOIDCGNEOLJMLNHGJLLIHNFDNBDNAO
 					{
-						BFFONGGKJKAEEBPEHPIMDLDLIEIOBPBEDAPC = (BucklingData)att(amp(amq(data.Issue))),
-						NBHAEEBJEIFPIJDEOMILPKDONKMIPMPJANBF = asj(((AllCalcTypeBundle)amq(data.Issue)).AFWithBABending),
+						BFFONGGKJKAEEBPEHPIMDLDLIEIOBPBEDAPC = (BucklingData)GetBucklingZ(GetAFWithBABending(GetIssueNumber(data.Issue))),
+						NBHAEEBJEIFPIJDEOMILPKDONKMIPMPJANBF = asj(((AllCalcTypeBundle)GetIssueNumber(data.Issue)).AFWithBABending),
 						CFPALHBOJLPNFLCJBNILFMHPCOGPNNHDFNCD = antibucklingResult,
 						BCCNKGDBLBKMHOKAHEBHELPOJGCDFHOJPDKF = CalculationType.Design,
 						HLINDOPMPJFFBJHIOGFIFHHLBNMOFFKDIPAE = HPABGBCJJGNMNKDIMCOMKKNOPPOEAGHOOJNL.Section,
@@ -169,11 +169,11 @@ namespace EC2.Math
 			{
 				antibucklingData = new MLGFGBFOIDCGNEOLJMLNHGJLLIHNFDNBDNAO
 					{
-						BFFONGGKJKAEEBPEHPIMDLDLIEIOBPBEDAPC = (BucklingData)att(arw(amq(data.Issue))),
-						CFPALHBOJLPNFLCJBNILFMHPCOGPNNHDFNCD = (BucklingResult)asy(aog(lc)),
+						BFFONGGKJKAEEBPEHPIMDLDLIEIOBPBEDAPC = (BucklingData)GetBucklingZ(arw(GetIssueNumber(data.Issue))),
+						CFPALHBOJLPNFLCJBNILFMHPCOGPNNHDFNCD = (BucklingResult)asy(GetRoData(lc)),
 						BCCNKGDBLBKMHOKAHEBHELPOJGCDFHOJPDKF = CalculationType.Design,
-						MFPPGNGPBBCNBLEPPIEBELBJHJAPFBPIOENA = (double)(BraveRex.Data.DataCell)ana(amu(lc)) < 0d,
-						NBHAEEBJEIFPIJDEOMILPKDONKMIPMPJANBF = amr(alw(AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL((object)data.Issue))),
+						MFPPGNGPBBCNBLEPPIEBELBJHJAPFBPIOENA = (double)(BraveRex.Data.DataCell)GetNValue(GetLoad(lc)) < 0d,
+						NBHAEEBJEIFPIJDEOMILPKDONKMIPMPJANBF = CheckForGeometricalImperfection(alw(AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL((object)data.Issue))),
 						HLINDOPMPJFFBJHIOGFIFHHLBNMOFFKDIPAE = HPABGBCJJGNMNKDIMCOMKKNOPPOEAGHOOJNL.Section
 					};
 				bcs(antibucklingData.BFFONGGKJKAEEBPEHPIMDLDLIEIOBPBEDAPC, aub(AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL((object)data.Issue)));
@@ -183,11 +183,11 @@ namespace EC2.Math
 
 				bucklingData = new MLGFGBFOIDCGNEOLJMLNHGJLLIHNFDNBDNAO
 					{
-						BFFONGGKJKAEEBPEHPIMDLDLIEIOBPBEDAPC = (BucklingData)asi(arw(amq(data.Issue))),
-						CFPALHBOJLPNFLCJBNILFMHPCOGPNNHDFNCD = (BucklingResult)asp(aog(lc)),
+						BFFONGGKJKAEEBPEHPIMDLDLIEIOBPBEDAPC = (BucklingData)asi(arw(GetIssueNumber(data.Issue))),
+						CFPALHBOJLPNFLCJBNILFMHPCOGPNNHDFNCD = (BucklingResult)asp(GetRoData(lc)),
 						BCCNKGDBLBKMHOKAHEBHELPOJGCDFHOJPDKF = CalculationType.Design,
-						MFPPGNGPBBCNBLEPPIEBELBJHJAPFBPIOENA = (double)ajb(ana(amu(lc))) < 0d,
-						NBHAEEBJEIFPIJDEOMILPKDONKMIPMPJANBF = amr(alw(AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL((object)data.Issue))),
+						MFPPGNGPBBCNBLEPPIEBELBJHJAPFBPIOENA = (double)ajb(GetNValue(GetLoad(lc))) < 0d,
+						NBHAEEBJEIFPIJDEOMILPKDONKMIPMPJANBF = CheckForGeometricalImperfection(alw(AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL((object)data.Issue))),
 						HLINDOPMPJFFBJHIOGFIFHHLBNMOFFKDIPAE = HPABGBCJJGNMNKDIMCOMKKNOPPOEAGHOOJNL.Shape
 					};
 				bcs(bucklingData.BFFONGGKJKAEEBPEHPIMDLDLIEIOBPBEDAPC, data.Issue.ColumnReinforcement.ManualBucklingOnY);

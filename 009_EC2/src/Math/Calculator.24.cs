@@ -4,8 +4,6 @@ using System.Linq;
 using System.Windows;
 using EC2.Data;
 using BraveRex.Common;
-using GardeVia;
-using CommonUtills;
 
 namespace EC2.Math
 {
@@ -52,8 +50,8 @@ namespace EC2.Math
                 // the net concrete area (section area minus total steel) and the steel, while zero
                 // or positive N_b counts the steel alone.
                 var N_Rd = N_b < 0 ?
-                    (settings.Area - As_tot) * EONMCEHJMFAENBIKDFOJNKJLJMMAJKIJDKIM + IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP * As_tot :
-                    IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP * As_tot;
+                    (settings.Area - As_tot) * Fcd + Fyd * As_tot :
+                    Fyd * As_tot;
                 // The exponent grows with the force utilisation. For example, with ExponentFactor
                 // 2 and |N_b/N_Rd| = 0.5, r = 2^0.5 ≈ 1.414.
                 r = System.Math.Pow(settings.ExponentFactor, System.Math.Abs(N_b / N_Rd));
@@ -203,12 +201,12 @@ namespace EC2.Math
             // The resistance adds the steel couple of two layers and the concrete compression
             // part. Each part uses its own lever arm measured from mid-height.
             var F_c = 0.8095238095238095 * x;
-            var z_s = LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP / 2 - CLJNEPKIFMIOICBDCLNOEGLBEDAEABECOBNK;
-            var z_c = LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP / 2 - GetCompressionZoneCentroid(sect_type, centroidParameter);
+            var z_s = H / 2 - Cover;
+            var z_c = H / 2 - GetCompressionZoneCentroid(sect_type, centroidParameter);
 
-            return As * IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP * 2 * z_s
-                + F_c * LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA * (LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP - e)
-                * EONMCEHJMFAENBIKDFOJNKJLJMMAJKIJDKIM * z_c;
+            return As * Fyd * 2 * z_s
+                + F_c * B * (H - e)
+                * Fcd * z_c;
         }
 
         /// <summary>
@@ -227,22 +225,22 @@ namespace EC2.Math
             // relative moment comes from Mmax instead.
             if (System.Math.Abs(N) <= zeroAccuracy)
                 mi = Mmax /
-                    (2 * System.Math.PI * IOIIOMBAOEJLGFHAKHOLCIIINBALGKFJOEBE * IOIIOMBAOEJLGFHAKHOLCIIINBALGKFJOEBE
-                    * IOIIOMBAOEJLGFHAKHOLCIIINBALGKFJOEBE * EONMCEHJMFAENBIKDFOJNKJLJMMAJKIJDKIM);
+                    (2 * System.Math.PI * Radius * Radius
+                    * Radius * Fcd);
             else
                 mi = System.Math.Abs(N) * System.Math.Abs(e_tot) /
-                    (2 * System.Math.PI * IOIIOMBAOEJLGFHAKHOLCIIINBALGKFJOEBE * IOIIOMBAOEJLGFHAKHOLCIIINBALGKFJOEBE
-                    * IOIIOMBAOEJLGFHAKHOLCIIINBALGKFJOEBE * EONMCEHJMFAENBIKDFOJNKJLJMMAJKIJDKIM);
+                    (2 * System.Math.PI * Radius * Radius
+                    * Radius * Fcd);
 
             // The relative force keeps the sign of N, while the relative moment above always uses
             // absolute values.
             ni = N /
-                (System.Math.PI * IOIIOMBAOEJLGFHAKHOLCIIINBALGKFJOEBE * IOIIOMBAOEJLGFHAKHOLCIIINBALGKFJOEBE
-                * EONMCEHJMFAENBIKDFOJNKJLJMMAJKIJDKIM);
+                (System.Math.PI * Radius * Radius
+                * Fcd);
 
             // This ratio picks the band of coefficient rows, in steps of 0.05. A value of 0.2 or
             // more has no band and throws.
-            ratio = d1 / (2 * IOIIOMBAOEJLGFHAKHOLCIIINBALGKFJOEBE - d1);
+            ratio = d1 / (2 * Radius - d1);
 
             // Each band uses a pair of rows. The first result wins when it exceeds 1; otherwise
             // the second one is returned.
@@ -296,7 +294,7 @@ namespace EC2.Math
         {
             // The band limits and row pairs here match Circular_Biaxial_bending and must stay in
             // step with them. Unlike that method, ni and mi arrive already relative.
-            var ratio = d1 / (2 * IOIIOMBAOEJLGFHAKHOLCIIINBALGKFJOEBE - d1);
+            var ratio = d1 / (2 * Radius - d1);
 
             if (ratio < 0.05)
             {
@@ -347,27 +345,27 @@ namespace EC2.Math
             // This is a full two-variable polynomial up to degree 5 in 21 terms, so each row of
             // the table needs at least 21 columns. Terms are ordered by total degree, with powers
             // of ni falling as powers of mi rise.
-            double val = EPODJOJELJILICLAJELBOHBLEHEAEKLOBKNI[i, 0]
-                + EPODJOJELJILICLAJELBOHBLEHEAEKLOBKNI[i, 1] * ni
-                + EPODJOJELJILICLAJELBOHBLEHEAEKLOBKNI[i, 2] * mi
-                + EPODJOJELJILICLAJELBOHBLEHEAEKLOBKNI[i, 3] * System.Math.Pow(ni, 2.0)
-                + EPODJOJELJILICLAJELBOHBLEHEAEKLOBKNI[i, 4] * ni * mi
-                + EPODJOJELJILICLAJELBOHBLEHEAEKLOBKNI[i, 5] * System.Math.Pow(mi, 2)
-                + EPODJOJELJILICLAJELBOHBLEHEAEKLOBKNI[i, 6] * System.Math.Pow(ni, 3)
-                + EPODJOJELJILICLAJELBOHBLEHEAEKLOBKNI[i, 7] * System.Math.Pow(ni, 2) * mi
-                + EPODJOJELJILICLAJELBOHBLEHEAEKLOBKNI[i, 8] * ni * System.Math.Pow(mi, 2)
-                + EPODJOJELJILICLAJELBOHBLEHEAEKLOBKNI[i, 9] * System.Math.Pow(mi, 3)
-                + EPODJOJELJILICLAJELBOHBLEHEAEKLOBKNI[i, 10] * System.Math.Pow(ni, 4)
-                + EPODJOJELJILICLAJELBOHBLEHEAEKLOBKNI[i, 11] * System.Math.Pow(ni, 3) * mi
-                + EPODJOJELJILICLAJELBOHBLEHEAEKLOBKNI[i, 12] * System.Math.Pow(ni, 2) * System.Math.Pow(mi, 2)
-                + EPODJOJELJILICLAJELBOHBLEHEAEKLOBKNI[i, 13] * ni * System.Math.Pow(mi, 3)
-                + EPODJOJELJILICLAJELBOHBLEHEAEKLOBKNI[i, 14] * System.Math.Pow(mi, 4)
-                + EPODJOJELJILICLAJELBOHBLEHEAEKLOBKNI[i, 15] * System.Math.Pow(ni, 5)
-                + EPODJOJELJILICLAJELBOHBLEHEAEKLOBKNI[i, 16] * System.Math.Pow(ni, 4.0) * mi
-                + EPODJOJELJILICLAJELBOHBLEHEAEKLOBKNI[i, 17] * System.Math.Pow(ni, 3) * System.Math.Pow(mi, 2)
-                + EPODJOJELJILICLAJELBOHBLEHEAEKLOBKNI[i, 18] * System.Math.Pow(ni, 2) * System.Math.Pow(mi, 3)
-                + EPODJOJELJILICLAJELBOHBLEHEAEKLOBKNI[i, 19] * ni * System.Math.Pow(mi, 4)
-                + EPODJOJELJILICLAJELBOHBLEHEAEKLOBKNI[i, 20] * System.Math.Pow(mi, 5);
+            double val = interpolationTable[i, 0]
+                + interpolationTable[i, 1] * ni
+                + interpolationTable[i, 2] * mi
+                + interpolationTable[i, 3] * System.Math.Pow(ni, 2.0)
+                + interpolationTable[i, 4] * ni * mi
+                + interpolationTable[i, 5] * System.Math.Pow(mi, 2)
+                + interpolationTable[i, 6] * System.Math.Pow(ni, 3)
+                + interpolationTable[i, 7] * System.Math.Pow(ni, 2) * mi
+                + interpolationTable[i, 8] * ni * System.Math.Pow(mi, 2)
+                + interpolationTable[i, 9] * System.Math.Pow(mi, 3)
+                + interpolationTable[i, 10] * System.Math.Pow(ni, 4)
+                + interpolationTable[i, 11] * System.Math.Pow(ni, 3) * mi
+                + interpolationTable[i, 12] * System.Math.Pow(ni, 2) * System.Math.Pow(mi, 2)
+                + interpolationTable[i, 13] * ni * System.Math.Pow(mi, 3)
+                + interpolationTable[i, 14] * System.Math.Pow(mi, 4)
+                + interpolationTable[i, 15] * System.Math.Pow(ni, 5)
+                + interpolationTable[i, 16] * System.Math.Pow(ni, 4.0) * mi
+                + interpolationTable[i, 17] * System.Math.Pow(ni, 3) * System.Math.Pow(mi, 2)
+                + interpolationTable[i, 18] * System.Math.Pow(ni, 2) * System.Math.Pow(mi, 3)
+                + interpolationTable[i, 19] * ni * System.Math.Pow(mi, 4)
+                + interpolationTable[i, 20] * System.Math.Pow(mi, 5);
 
             // Negative fitted values are clipped to 0, so callers never receive a negative ratio.
             if (val >= 0)

@@ -9,6 +9,16 @@ namespace EC2.Math
 {
     public static partial class Calculator
     {
+        // Section and material data of the current calculation, set by GetSectionData and
+        // GetMaterialsData and read by the section routines.
+        public static double H, B, Cover, BarDiameter, Radius, FlangeWidth, FlangeThickness, BottomFlangeWidth, BottomFlangeThickness;
+        public static int NumBars;
+        public static double Fyk, Fyd, Fck, Fcd, Fctm, Es, Ecm, EpsilonYd, StrainInConcrete1, StrainInConcrete2;
+        // Cover to the first and the second reinforcement layer.
+        private static double OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB, AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE;
+        // Warnings collected during a calculation (set in the static constructor).
+        private static AEMBLLDAKBDDALPPGDJEOIDMIAFDFIAGEPJA JPNBCNJOIONDKLNLDCNNPIOJFOHMIABPOAMO;
+
         /// <summary> 
         /// Method main calculations.
         /// </summary>
@@ -41,7 +51,7 @@ namespace EC2.Math
                 // adds one more, so a failed run always reports at least one warning.
                 warnings += data.Warnings;
 
-                MessageBox.Show(ex.Message, UI.StringTable.ApplicationName, MessageBoxButton.OK, MessageBoxImage.Warning, MessageBoxResult.OK);
+                MessageBox.Show(ex.Message, Workspace.GetApplicationName(), MessageBoxButton.OK, MessageBoxImage.Warning, MessageBoxResult.OK);
 
                 warnings++;
             }
@@ -51,7 +61,7 @@ namespace EC2.Math
                 // icon; the count still grows by one.
                 warnings += data.Warnings;
 
-                MessageBox.Show(ex.ToString(), UI.StringTable.ApplicationName, MessageBoxButton.OK, MessageBoxImage.Error, MessageBoxResult.OK);
+                MessageBox.Show(ex.ToString(), Workspace.GetApplicationName(), MessageBoxButton.OK, MessageBoxImage.Error, MessageBoxResult.OK);
 
                 warnings++;
             }
@@ -70,55 +80,52 @@ namespace EC2.Math
             // Reads the selected concrete and steel clones and the partial safety factors into the
             // shared static fields used by the rest of the calculation.
             CalculationData calcularionData = data.Element.Calculation;
-            BraveRex.Data.Material conc = data.Element.Concrete.SelectedClone;
-            BraveRex.Data.Material steel = data.Element.Steel.SelectedClone;
+            BraveRex.Data.Material conc = data.Element.ConcreteMaterial.SelectedClone;
+            BraveRex.Data.Material steel = data.Element.MainBarsMaterial.SelectedClone;
 
-            Fyk = steel.Resistance.Double();
-            double gammaS = calcularionData.GammaS.Double();
+            Fyk = (double)steel.Resistance;
+            double gammaS = (double)calcularionData.SafetyS;
             // Design yield strength is the characteristic value over the steel factor, e.g. 500 /
             // 1.15 gives about 434.8.
             Fyd = Fyk / gammaS;
 
-            double redFactor = calcularionData.AlphaCC.Double();
-            Fck = conc.Resistance.Double();
-            double gammaC = calcularionData.GammaC.Double();
+            double redFactor = (double)calcularionData.AlphaCC;
+            Fck = (double)conc.Resistance;
+            double gammaC = (double)calcularionData.SafetyC;
             // Design concrete strength applies the reduction factor, e.g. 1.0 * 30 / 1.5 gives 20.
             Fcd = redFactor * Fck / gammaC;
 
-            Es = steel.Young.Double();
-            Ecm = conc.Young.Double();
-            DeltaInferior = conc.DeltaInferior.Double();
-            DeltaSuperior = conc.DeltaSuperior.Double();
+            Es = (double)steel.Young;
+            Ecm = (double)conc.Young;
+            Fctm = (double)conc.f_ctm;
             // Yield strain follows from the design strength, so Fyd must be set before this line;
             // e.g. 434.8 / 200000 gives about 0.00217.
             EpsilonYd = Fyd / Es;
-            ConcreteMaterialCoeff = conc.MaterialCoeff.Double();
-            StrainInConcrete1 = conc.StrainInConcrete1.Double();
-            StrainInConcrete2 = conc.StrainInConcrete2.Double();
+            StrainInConcrete1 = (double)conc.MaxAllowableStrain1;
+            StrainInConcrete2 = (double)conc.StrainInConcrete2;
         }
 
         public static void GetSectionData(ShapeSettings shape)
         {
             H = shape.Height;
-            BarDiameter = shape.BarDiameter;
+            BarDiameter = shape.RodDiameter;
             Cover = shape.DistanceToEdge;
-            DS = shape.DS;
             B = shape.Width;
-            THShape = shape.THshape;
-            AStrs = shape.AStrs;
-            FlangeWidth = shape.FlangeWidth;
-            FlangeThickness = shape.FlangeThickness;
+            FlangeWidth = shape.TopFlangeWidth;
+            FlangeThickness = shape.TopFlangeHeight;
+            BottomFlangeWidth = shape.BottomFlangeWidth;
+            BottomFlangeThickness = shape.BottomFlangeHeight;
             // The section stores a diameter, while the circular calculations use the radius.
             Radius = shape.Diameter / 2;
             // Bar count is capped at 20; larger counts from the section settings are silently
             // reduced.
-            if (shape.NumBars > 20)
+            if (shape.RodCount > 20)
             {
                 NumBars = 20;
             }
             else
             {
-                NumBars = shape.NumBars;
+                NumBars = shape.RodCount;
             }
         }
         public static void GetIssueCalcData(ProjectData data)

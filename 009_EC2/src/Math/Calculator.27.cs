@@ -114,7 +114,7 @@ namespace EC2.Math
             // Up to 50 plus the tolerance the factor stays at 0.8, then it falls by 1/400 per
             // unit; a ratio of 90 gives 0.8 - 40/400 = 0.7, and nothing stops it going negative
             // above 370.
-            return a / FONHJCMCMCFLOEAFJEAHHPPMCDINLOJDBPMG <= 50 + zeroAccuracy ? 0.8 : 0.8 - ((a / FONHJCMCMCFLOEAFJEAHHPPMCDINLOJDBPMG) - 50) / 400;
+            return a / upperLimit <= 50 + zeroAccuracy ? 0.8 : 0.8 - ((a / upperLimit) - 50) / 400;
         }
 
         /// <summary>
@@ -127,7 +127,7 @@ namespace EC2.Math
         {
             // Same threshold as the reduction factor but starting at 1.0 with slope 1/300; a ratio
             // of 80 gives 1 - 30/300 = 0.9, and it reaches zero at 350.
-            return a / FONHJCMCMCFLOEAFJEAHHPPMCDINLOJDBPMG <= 50 + zeroAccuracy ? 1.0 : 1 - ((a / FONHJCMCMCFLOEAFJEAHHPPMCDINLOJDBPMG) - 50) / 300;
+            return a / upperLimit <= 50 + zeroAccuracy ? 1.0 : 1 - ((a / upperLimit) - 50) / 300;
         }
 
         /// <summary>
@@ -235,15 +235,15 @@ namespace EC2.Math
                         // Vertex count and step angle come from the same field, so the loop visits
                         // every vertex once and the last rotation returns to the start direction;
                         // a count of zero gives an infinite angle and an empty array.
-                        double angle = 6.283185307179586 / IJKPAPCMOMOKHPIGPBNEKIDPIDHEGMMPNDAN;
+                        double angle = 6.283185307179586 / NumBars;
                         Vector2d cV = new Vector2d(0d, 1d) * radius;
                         // Starting at pi minus half a step puts the first vertex half a step off
                         // the downward axis, so for a square the bottom edge is horizontal: with 4
                         // vertices the step is pi/2 and the start is 3pi/4.
                         cV.Rotate(3.141592653589793 - angle / 2);
 
-                        Point2d[] polygonPoints = new Point2d[IJKPAPCMOMOKHPIGPBNEKIDPIDHEGMMPNDAN];
-                        for (int i = 0; i < IJKPAPCMOMOKHPIGPBNEKIDPIDHEGMMPNDAN; i++)
+                        Point2d[] polygonPoints = new Point2d[NumBars];
+                        for (int i = 0; i < NumBars; i++)
                         {
                             polygonPoints[i] = new Point2d(cV.X, cV.Y);
                             // Negative rotation walks the vertices in the opposite sense to the

@@ -15,28 +15,28 @@ namespace EC2.Math
 				case SectionType.Rectangular:
                     // Every section type returns its full depth minus t, so a t above the full
                     // depth gives a negative result.
-                    return (isShear ? LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP : LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA) - t;
+                    return (isShear ? H : B) - t;
 				case SectionType.LShape:
 				case SectionType.TShape:
-                    return (isShear ? LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP : HAOICEONENFLGFNIHLJFFDHLPMPAOABILIKG) - t;
+                    return (isShear ? H : FlangeWidth) - t;
 				case SectionType.HShape:
                     if (isShear)
                     {
-                        return LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP - t;
+                        return H - t;
                     }
                     // Without shear, the larger of the two values is used as the full depth.
-                    return (PHGLBCGKACGGGECAICNEEMCACAECDKMKKPKH > HAOICEONENFLGFNIHLJFFDHLPMPAOABILIKG ? PHGLBCGKACGGGECAICNEEMCACAECDKMKKPKH : HAOICEONENFLGFNIHLJFFDHLPMPAOABILIKG) - t;
+                    return (BottomFlangeWidth > FlangeWidth ? BottomFlangeWidth : FlangeWidth) - t;
 				case SectionType.Circular:
-                    return 2 * IOIIOMBAOEJLGFHAKHOLCIIINBALGKFJOEBE - t;
+                    return 2 * Radius - t;
 				case SectionType.Polygonal:
                     {
-                        double v = IOIIOMBAOEJLGFHAKHOLCIIINBALGKFJOEBE - t;
+                        double v = Radius - t;
                         // The offset goes on the first coordinate for bending and on the second
                         // for shear. isM sets which side it falls on through its sign.
                         double h = isShear ? 0 : (isM ? v : -v);
                         double w = isShear ? (isM ? v : -v) : 0;
                         Point2d p = new Point2d(h, w);
-                        Matrix2d r = bgu(2 * System.Math.PI / IJKPAPCMOMOKHPIGPBNEKIDPIDHEGMMPNDAN);
+                        Matrix2d r = bgu(2 * System.Math.PI / NumBars);
                         // m starts at positive infinity so the first vertex always sets it. If
                         // IJKP is zero the loop never runs, and the method returns IOII minus
                         // infinity, which is negative infinity.
@@ -44,7 +44,7 @@ namespace EC2.Math
 
 			            // p is turned by 2π/IJKP on each pass, so every one of the IJKP positions
 			            // is tested exactly once.
-			            for (int i = 0; i < IJKPAPCMOMOKHPIGPBNEKIDPIDHEGMMPNDAN; i++)
+			            for (int i = 0; i < NumBars; i++)
                         {
                             if (asn(p) < m)
                             {
@@ -55,7 +55,7 @@ namespace EC2.Math
 
                         // The remaining depth is measured from the smallest value found over all
                         // positions.
-                        return IOIIOMBAOEJLGFHAKHOLCIIINBALGKFJOEBE - m;
+                        return Radius - m;
                     }
 				default:
                     // Unlisted section types give zero remaining depth.
@@ -67,30 +67,30 @@ namespace EC2.Math
 		private static double GetClampedDepth(SectionType k, bool isShear, bool isM, double n)
         {
             // Any section type not listed below keeps this starting value of t.
-            double t = LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP;
+            double t = H;
 
 			switch (k)
             {
 				case SectionType.Rectangular:
-                    t = isShear ? LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP : LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA;
+                    t = isShear ? H : B;
                     break;
 				case SectionType.LShape:
 				case SectionType.TShape:
-                    t = isShear ? LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP : HAOICEONENFLGFNIHLJFFDHLPMPAOABILIKG;
+                    t = isShear ? H : FlangeWidth;
                     break;
 				case SectionType.HShape:
-                    t = isShear ? LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP : biq(HAOICEONENFLGFNIHLJFFDHLPMPAOABILIKG, PHGLBCGKACGGGECAICNEEMCACAECDKMKKPKH);
+                    t = isShear ? H : biq(FlangeWidth, BottomFlangeWidth);
                     break;
 				case SectionType.Polygonal:
 				case SectionType.Circular:
-                    t = 2 * IOIIOMBAOEJLGFHAKHOLCIIINBALGKFJOEBE;
+                    t = 2 * Radius;
                     break;
             }
 
-            // Depth is n times (t minus CLJNEPKIFMIOICBDCLNOEGLBEDAEABECOBNK), then held inside
+            // Depth is n times (t minus Cover), then held inside
             // 0..t. For example, t = 500, C = 50 and n = 0.4 give 180, while n = 1.2 gives 540,
             // which is held at 500.
-            double x = n * (t - CLJNEPKIFMIOICBDCLNOEGLBEDAEABECOBNK);
+            double x = n * (t - Cover);
             if (x > t)
             {
                 x = t;
@@ -114,74 +114,74 @@ namespace EC2.Math
 				case SectionType.Rectangular:
                     // Shear and bending use the two sides in opposite roles: the width for one is
                     // the depth for the other.
-                    t = n * (isShear ? LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA : LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP);
+                    t = n * (isShear ? B : H);
                     break;
 				case SectionType.LShape:
                     // Each branch starts from the width at the edge that n is measured from. Once
                     // n passes the step depth, it corrects for the width change across the step.
                     if (isShear && isM)
                     {
-                        t = n * HAOICEONENFLGFNIHLJFFDHLPMPAOABILIKG;
-                        if (n > DCPMANOBLMHGLEAABACGICGHNLOLIKKHBDMO)
+                        t = n * FlangeWidth;
+                        if (n > FlangeThickness)
                         {
-                            t -= (HAOICEONENFLGFNIHLJFFDHLPMPAOABILIKG - LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA) * (n - DCPMANOBLMHGLEAABACGICGHNLOLIKKHBDMO);
+                            t -= (FlangeWidth - B) * (n - FlangeThickness);
                         }
                     }
                     else if (isShear)
                     {
-                        t = n * LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA;
+                        t = n * B;
                         // This threshold is measured from the far edge, so the wide part is
                         // counted only in the last DCPM of depth.
-                        if (n > LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP - DCPMANOBLMHGLEAABACGICGHNLOLIKKHBDMO)
+                        if (n > H - FlangeThickness)
                         {
-                            t += (HAOICEONENFLGFNIHLJFFDHLPMPAOABILIKG - LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA) * (n - LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP + DCPMANOBLMHGLEAABACGICGHNLOLIKKHBDMO);
+                            t += (FlangeWidth - B) * (n - H + FlangeThickness);
                         }
                     }
                     else if (isM)
                     {
-                        t = n * HAOICEONENFLGFNIHLJFFDHLPMPAOABILIKG;
-                        if (n > LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA)
+                        t = n * FlangeWidth;
+                        if (n > B)
                         {
-                            t -= (n - LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA) * (LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP - DCPMANOBLMHGLEAABACGICGHNLOLIKKHBDMO);
+                            t -= (n - B) * (H - FlangeThickness);
                         }
                     }
                     else
                     {
-                        t = n * DCPMANOBLMHGLEAABACGICGHNLOLIKKHBDMO;
-                        if (n > HAOICEONENFLGFNIHLJFFDHLPMPAOABILIKG - LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA)
+                        t = n * FlangeThickness;
+                        if (n > FlangeWidth - B)
                         {
-                            t += (LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP - DCPMANOBLMHGLEAABACGICGHNLOLIKKHBDMO) * (n - HAOICEONENFLGFNIHLJFFDHLPMPAOABILIKG + LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA);
+                            t += (H - FlangeThickness) * (n - FlangeWidth + B);
                         }
                     }
                     break;
 				case SectionType.TShape:
                     if (isShear && isM)
                     {
-                        t = n * HAOICEONENFLGFNIHLJFFDHLPMPAOABILIKG;
-                        if (n > DCPMANOBLMHGLEAABACGICGHNLOLIKKHBDMO)
+                        t = n * FlangeWidth;
+                        if (n > FlangeThickness)
                         {
-                            t -= (HAOICEONENFLGFNIHLJFFDHLPMPAOABILIKG - LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA) * (n - DCPMANOBLMHGLEAABACGICGHNLOLIKKHBDMO);
+                            t -= (FlangeWidth - B) * (n - FlangeThickness);
                         }
                     }
                     else if (isShear)
                     {
-                        t = n * LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA;
-                        if (n > LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP - DCPMANOBLMHGLEAABACGICGHNLOLIKKHBDMO)
+                        t = n * B;
+                        if (n > H - FlangeThickness)
                         {
-                            t += (HAOICEONENFLGFNIHLJFFDHLPMPAOABILIKG - LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA) * (n - LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP + DCPMANOBLMHGLEAABACGICGHNLOLIKKHBDMO);
+                            t += (FlangeWidth - B) * (n - H + FlangeThickness);
                         }
                     }
                     else
                     {
-                        t = n * DCPMANOBLMHGLEAABACGICGHNLOLIKKHBDMO;
-                        if (n > (HAOICEONENFLGFNIHLJFFDHLPMPAOABILIKG - LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA) / 2)
+                        t = n * FlangeThickness;
+                        if (n > (FlangeWidth - B) / 2)
                         {
                             // Past the lower threshold, o grows with n and stops at LPIO... once n
                             // passes the upper threshold. For example, with HAOI = 10 and LPIO = 4
                             // the thresholds are 3 and 7, so n = 5 gives o = 2 and n = 9 gives o =
                             // 4.
-                            double o = n > (HAOICEONENFLGFNIHLJFFDHLPMPAOABILIKG + LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA) / 2 ? LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA : n - (HAOICEONENFLGFNIHLJFFDHLPMPAOABILIKG - LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA) / 2;
-                            t += o * (LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP - DCPMANOBLMHGLEAABACGICGHNLOLIKKHBDMO);
+                            double o = n > (FlangeWidth + B) / 2 ? B : n - (FlangeWidth - B) / 2;
+                            t += o * (H - FlangeThickness);
                         }
                     }
                     break;
@@ -190,19 +190,19 @@ namespace EC2.Math
                     {
                         // isM swaps the roles of the two sides, so the same formula serves both
                         // bending directions.
-                        double cj = isM ? DCPMANOBLMHGLEAABACGICGHNLOLIKKHBDMO : FBGEHIHGFPPGCJBHIOCHFNCGPPDKOHOGKNCB;
-                        double ck = isM ? HAOICEONENFLGFNIHLJFFDHLPMPAOABILIKG : PHGLBCGKACGGGECAICNEEMCACAECDKMKKPKH;
-                        double cl = isM ? FBGEHIHGFPPGCJBHIOCHFNCGPPDKOHOGKNCB : DCPMANOBLMHGLEAABACGICGHNLOLIKKHBDMO;
-                        double cm = isM ? PHGLBCGKACGGGECAICNEEMCACAECDKMKKPKH : HAOICEONENFLGFNIHLJFFDHLPMPAOABILIKG;
+                        double cj = isM ? FlangeThickness : BottomFlangeThickness;
+                        double ck = isM ? FlangeWidth : BottomFlangeWidth;
+                        double cl = isM ? BottomFlangeThickness : FlangeThickness;
+                        double cm = isM ? BottomFlangeWidth : FlangeWidth;
                         t = n * ck;
                         // The area is piecewise linear in n. After cj it drops to the narrower
                         // width, and after LKCI-cl it widens again by cm-LPIO.
                         if (n > cj)
                         {
-                            t -= (ck - LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA) * (n - cj);
-                            if (n > LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP - cl)
+                            t -= (ck - B) * (n - cj);
+                            if (n > H - cl)
                             {
-                                t += (cm - LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA) * (n - LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP + cl);
+                                t += (cm - B) * (n - H + cl);
                             }
                         }
                     }
@@ -210,18 +210,18 @@ namespace EC2.Math
                     {
                         // m picks the larger of HAOI and PHGL. That ordering makes ck the larger
                         // value, and cj, cl and cm follow the same side.
-                        bool m = HAOICEONENFLGFNIHLJFFDHLPMPAOABILIKG > PHGLBCGKACGGGECAICNEEMCACAECDKMKKPKH;
-                        double cj = m ? DCPMANOBLMHGLEAABACGICGHNLOLIKKHBDMO : FBGEHIHGFPPGCJBHIOCHFNCGPPDKOHOGKNCB;
-                        double ck = m ? HAOICEONENFLGFNIHLJFFDHLPMPAOABILIKG : PHGLBCGKACGGGECAICNEEMCACAECDKMKKPKH;
-                        double cl = m ? FBGEHIHGFPPGCJBHIOCHFNCGPPDKOHOGKNCB : DCPMANOBLMHGLEAABACGICGHNLOLIKKHBDMO;
-                        double cm = m ? PHGLBCGKACGGGECAICNEEMCACAECDKMKKPKH : HAOICEONENFLGFNIHLJFFDHLPMPAOABILIKG;
+                        bool m = FlangeWidth > BottomFlangeWidth;
+                        double cj = m ? FlangeThickness : BottomFlangeThickness;
+                        double ck = m ? FlangeWidth : BottomFlangeWidth;
+                        double cl = m ? BottomFlangeThickness : FlangeThickness;
+                        double cm = m ? BottomFlangeWidth : FlangeWidth;
                         t = n * cj;
                         // This is the same capped band rule as the T section, measured against ck
                         // here.
-                        if (n > (ck - LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA) / 2)
+                        if (n > (ck - B) / 2)
                         {
-                            double o = n > (ck + LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA) / 2 ? LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA : n - (ck - LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA) / 2;
-                            t += o * (LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP - cj - cl);
+                            double o = n > (ck + B) / 2 ? B : n - (ck - B) / 2;
+                            t += o * (H - cj - cl);
                         }
                         // A second band uses cm, so the outer part adds width cl between (ck-cm)/2
                         // and (ck+cm)/2.
@@ -236,19 +236,19 @@ namespace EC2.Math
                     {
                         // The polygon area is taken from the points built for depth n and the
                         // chosen direction.
-                        Point2d[] u = AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(IOIIOMBAOEJLGFHAKHOLCIIINBALGKFJOEBE, n, isShear, isM);
-                        t = aty(u);
+                        Point2d[] u = AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(Radius, n, isShear, isM);
+                        t = InvokeGetAreaOfContour(u);
                     }
                     break;
 				case SectionType.Circular:
                     {
                         // n is first held within 0..2·IOII before it is used in the expression
                         // below.
-                        n = bis(biq(n, 0), 2 * IOIIOMBAOEJLGFHAKHOLCIIINBALGKFJOEBE);
-                        double a = bgv(n / IOIIOMBAOEJLGFHAKHOLCIIINBALGKFJOEBE - 1);
+                        n = bis(biq(n, 0), 2 * Radius);
+                        double a = bgv(n / Radius - 1);
                         // a depends on n relative to IOII, and the area follows from a through
                         // this expression.
-                        t = IOIIOMBAOEJLGFHAKHOLCIIINBALGKFJOEBE * IOIIOMBAOEJLGFHAKHOLCIIINBALGKFJOEBE * (System.Math.PI - a + 0.5 * bgr(2 * a));
+                        t = Radius * Radius * (System.Math.PI - a + 0.5 * bgr(2 * a));
                     }
                     break;
             }

@@ -7,7 +7,6 @@ using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Windows;
 using BraveRex.Converters;
-using BraveRex.WPF.Algorithms;
 using Data = EC2.Data;
 
 namespace EC2.Math

@@ -10,19 +10,19 @@ namespace EC2.Math
       switch (sectionType) {
         case SectionType.Circular:
           // Zero depth returns the full value itself as the offset.
-          if (d <= Calculator.zeroAccuracy) { return Calculator.IOIIOMBAOEJLGFHAKHOLCIIINBALGKFJOEBE; }
+          if (d <= Calculator.zeroAccuracy) { return Calculator.Radius; }
           // Depth at or beyond twice the value means the whole shape is compressed, so the offset
           // is zero.
-          if (d > 2.0 * Calculator.IOIIOMBAOEJLGFHAKHOLCIIINBALGKFJOEBE - Calculator.zeroAccuracy) { return 0; }
+          if (d > 2.0 * Calculator.Radius - Calculator.zeroAccuracy) { return 0; }
           // For the circular case, acos(d/v - 1) gives the half-angle of the compressed segment.
           // Worked example: with d equal to v, the angle is π/2, the chord is 2v and the area is
           // v²·π/2, so the offset is 8v³/(12·v²·π/2) = 4v/(3π), about 0.424v.
-          double num1 = Trig.acos(d / Calculator.IOIIOMBAOEJLGFHAKHOLCIIINBALGKFJOEBE - 1.0);
-          double chord = 2.0 * Calculator.IOIIOMBAOEJLGFHAKHOLCIIINBALGKFJOEBE * Trig.sin(num1);
-          double area = Calculator.IOIIOMBAOEJLGFHAKHOLCIIINBALGKFJOEBE * Calculator.IOIIOMBAOEJLGFHAKHOLCIIINBALGKFJOEBE * (System.Math.PI - num1 + 0.5 * Trig.sin(2.0 * num1));
+          double num1 = Trig.acos(d / Calculator.Radius - 1.0);
+          double chord = 2.0 * Calculator.Radius * Trig.sin(num1);
+          double area = Calculator.Radius * Calculator.Radius * (System.Math.PI - num1 + 0.5 * Trig.sin(2.0 * num1));
           return chord * chord * chord / (12.0 * area);
         case SectionType.Polygonal:
-          Point2d[] fbpPoints = Calculator.AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(Calculator.IOIIOMBAOEJLGFHAKHOLCIIINBALGKFJOEBE, d, true, true);
+          Point2d[] fbpPoints = Calculator.AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(Calculator.Radius, d, true, true);
           // The polygonal offset is taken from the Y of the first point returned.
           Point2d firstPoint = fbpPoints[0];
           return firstPoint.Y;
@@ -54,12 +54,12 @@ namespace EC2.Math
         new Point2d(startX, startY); // Initial point on the circumscribed circle
       Point2d current = new Point2d(startPoint);
       // Each step rotates the point by one N-th of a full turn, so N steps walk every vertex once.
-      Matrix2d withAngle = Matrix2d.CreateRotation(6.2831853071795862 / Calculator.IJKPAPCMOMOKHPIGPBNEKIDPIDHEGMMPNDAN);
+      Matrix2d withAngle = Matrix2d.CreateRotation(6.2831853071795862 / Calculator.NumBars);
       double limit = d - d_decenter;
-      Point2d[] p = new Point2d[Calculator.IJKPAPCMOMOKHPIGPBNEKIDPIDHEGMMPNDAN];
+      Point2d[] p = new Point2d[Calculator.NumBars];
       int count = 0;
       bool wasBelow = false;
-      for (int index = 0; index < Calculator.IJKPAPCMOMOKHPIGPBNEKIDPIDHEGMMPNDAN; ++index) {
+      for (int index = 0; index < Calculator.NumBars; ++index) {
         Point2d next = Matrix2d.Mul(current, withAngle);
         bool isBelow = next.Y < limit;
         // Where the edge crosses the limit line, only the interpolated crossing point is stored;
@@ -77,7 +77,7 @@ namespace EC2.Math
       }
       // The remaining slots are padded with the start point, so the array always has exactly N
       // entries and never holds nulls.
-      for (; count < Calculator.IJKPAPCMOMOKHPIGPBNEKIDPIDHEGMMPNDAN; ++count) {
+      for (; count < Calculator.NumBars; ++count) {
         p[count] = startPoint;
       }
       return p;
@@ -103,14 +103,14 @@ namespace EC2.Math
         // Circular and polygonal shapes double the final value and use twice the value as their
         // size.
         factor = 2.0;
-        sectionSize = 2.0 * Calculator.IOIIOMBAOEJLGFHAKHOLCIIINBALGKFJOEBE;
+        sectionSize = 2.0 * Calculator.Radius;
       }
       double cover;
       if (Calculator.ask(shapeSetting)) {
         cover = isPositiveAxialForce ? Calculator.OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB : Calculator.AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE;
       }
       else {
-        cover = Calculator.CLJNEPKIFMIOICBDCLNOEGLBEDAEABECOBNK;
+        cover = Calculator.Cover;
       }
       double eccentricity = d / myHeight;
       if (reinforceConcrete.NBHAEEBJEIFPIJDEOMILPKDONKMIPMPJANBF) {
@@ -124,14 +124,14 @@ namespace EC2.Math
       double lever = eccentricity + sectionSize / 2.0 - cover;
       double depth = Calculator.bkj(sectionType, isPositiveAxialForce, isPositive, cover);
       double capacity = Calculator.AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(sectionType, isPositiveAxialForce, isPositive, depth);
-      double resistance = capacity * Calculator.EONMCEHJMFAENBIKDFOJNKJLJMMAJKIJDKIM;
+      double resistance = capacity * Calculator.Fcd;
       outYNeg = absHeight / resistance;
-      double limitValue = Calculator.MGLNDNOMPFKLNMLBEGGCEHPDDKIKFJPKLDAI(Calculator.PGJOAFMFIENKOLAPFIACBHJIIEKEDCIMAEJM);
-      double limitRatio = limitValue / (1.0 + Calculator.FFKCGAFBKFCLKEGHKBIAHJIBCFOELMFBCENJ / System.Math.Abs(Calculator.FEOLHJFPFMANOBHNEIFFJODFGBPFBCMKGKJK));
+      double limitValue = Calculator.MGLNDNOMPFKLNMLBEGGCEHPDDKIKFJPKLDAI(Calculator.Fck);
+      double limitRatio = limitValue / (1.0 + Calculator.EpsilonYd / System.Math.Abs(Calculator.StrainInConcrete2));
 
       if (myHeight > 0.0) {
-        double first = myHeight * lever / Calculator.IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP / (depth - cover);
-        double second = myHeight * (nodeZ_axis - lever) / Calculator.IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP / (depth - cover);
+        double first = myHeight * lever / Calculator.Fyd / (depth - cover);
+        double second = myHeight * (nodeZ_axis - lever) / Calculator.Fyd / (depth - cover);
         // The larger of the two sides governs.
         outYPos = first >= second ? first : second;
       }
@@ -164,7 +164,7 @@ namespace EC2.Math
             outYNeg = roots[index];
             // A ratio of 1 or more falls back to the simpler form without the compression term.
             if (outYNeg >= 1.0) {
-              outYPos = (absHeight - resistance) / 2.0 / Calculator.IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP;
+              outYPos = (absHeight - resistance) / 2.0 / Calculator.Fyd;
             }
             else {
               double compression = 0.0;
@@ -180,17 +180,17 @@ namespace EC2.Math
                   compression = Calculator.AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(sectionType, isPositiveAxialForce, isPositive, depth * outYNeg);
                   break;
               }
-              outYPos = 0.5 * (absHeight - compression * Calculator.EONMCEHJMFAENBIKDFOJNKJLJMMAJKIJDKIM) * (1.0 - limitRatio)
-                / ((outYNeg - limitRatio) * Calculator.IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP);
+              outYPos = 0.5 * (absHeight - compression * Calculator.Fcd) * (1.0 - limitRatio)
+                / ((outYNeg - limitRatio) * Calculator.Fyd);
             }
             solved = true;
           }
         }
         if (!solved) {
-          double denominator = Calculator.IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP * (depth - cover);
+          double denominator = Calculator.Fyd * (depth - cover);
           // Below this ratio, the compression term is ignored and only the eccentric height term
           // is kept.
-          if (outYNeg < 2.0 * Calculator.CLJNEPKIFMIOICBDCLNOEGLBEDAEABECOBNK / depth) {
+          if (outYNeg < 2.0 * Calculator.Cover / depth) {
             outYPos = absHeight * (eccentricity - nodeZ_axis / 2.0 + cover) / denominator;
           }
           else {
@@ -207,7 +207,7 @@ namespace EC2.Math
                 compression = Calculator.AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(sectionType, isPositiveAxialForce, isPositive, depth * outYNeg);
                 break;
             }
-            outYPos = factor * (absHeight * lever - compression * (1.0 - outYNeg / 2.0) * depth * Calculator.EONMCEHJMFAENBIKDFOJNKJLJMMAJKIJDKIM) / denominator;
+            outYPos = factor * (absHeight * lever - compression * (1.0 - outYNeg / 2.0) * depth * Calculator.Fcd) / denominator;
           }
         }
       }

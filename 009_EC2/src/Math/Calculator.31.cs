@@ -31,14 +31,14 @@ namespace EC2.Math
             {
                 case LoadsType.AxialForce: return area.As;
                 case LoadsType.SimpleBending:
-                    // For bending load types, PINDDHMPIGCKCPGBIICBLFEEIHMFCNBABHBI chooses between
+                    // For bending load types, applyCoefficientTables chooses between
                     // As2 and As; axial force alone always uses As.
-                    if (PINDDHMPIGCKCPGBIICBLFEEIHMFCNBABHBI)
+                    if (applyCoefficientTables)
                         return area.As2;
                     else
                         return area.As;
                 case LoadsType.AxialForceWithBending:
-                    if (PINDDHMPIGCKCPGBIICBLFEEIHMFCNBABHBI)
+                    if (applyCoefficientTables)
                         return area.As2;
                     else
                         return area.As;

@@ -1,7 +1,6 @@
 using System;
 using EC2.Data;
 using EC2.Data.Core;
-using EC2.Sections;
 
 namespace EC2.Math
 {
@@ -38,10 +37,10 @@ namespace EC2.Math
 				alpha_e = data.Issue.DefaultParameters.Concrete.ModularRatio;
 
 			if (sectionType == SectionType.Rectangular)
-				DCPMANOBLMHGLEAABACGICGHNLOLIKKHBDMO = 0;
+				FlangeThickness = 0;
 
-			phaseIICoeffs.Ai = HAOICEONENFLGFNIHLJFFDHLPMPAOABILIKG * DCPMANOBLMHGLEAABACGICGHNLOLIKKHBDMO
-				+ LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA * (LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP - DCPMANOBLMHGLEAABACGICGHNLOLIKKHBDMO)
+			phaseIICoeffs.Ai = FlangeWidth * FlangeThickness
+				+ B * (H - FlangeThickness)
 				+ alpha_e * A_s_ceff;
 
 			// A pure axial load returns early with only axial coefficients. Other unknown load
@@ -97,18 +96,18 @@ namespace EC2.Math
 			}
 
 			double A_s1 = A_s_ceff;
-			double A_s2 = PINDDHMPIGCKCPGBIICBLFEEIHMFCNBABHBI
+			double A_s2 = applyCoefficientTables
 				? (double)ULSCase.AreaData.AsTop
 				: (double)ULSCase.AreaData.AsBottom;
 
-			double d = LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP
-				- (PINDDHMPIGCKCPGBIICBLFEEIHMFCNBABHBI ? OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB : AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE);
+			double d = H
+				- (applyCoefficientTables ? OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB : AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE);
 			// k is the compression-steel distance over d, rho are modular-scaled steel ratios, and
 			// n is the height over d.
-			double k = (PINDDHMPIGCKCPGBIICBLFEEIHMFCNBABHBI ? AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE : OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB) / d;
-			double rho1 = alpha_e * A_s1 / (LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA * d);
-			double rho2 = alpha_e * A_s2 / (LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA * d);
-			double n = LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP / d;
+			double k = (applyCoefficientTables ? AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE : OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB) / d;
+			double rho1 = alpha_e * A_s1 / (B * d);
+			double rho2 = alpha_e * A_s2 / (B * d);
+			double n = H / d;
 
 			switch (sectionType)
 			{
@@ -121,7 +120,7 @@ namespace EC2.Math
 						double xi1 = (0.5 * n * n + rho1 + k * rho2) / (n + rho1 + rho2);
 
 						phaseIICoeffs.x0i_phaseOne = xi1 * d;
-						phaseIICoeffs.Ii = LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA * d * d * d
+						phaseIICoeffs.Ii = B * d * d * d
 							* (n * n * n / 12.0 + n * Sqr(0.5 * n - xi1) + rho1 * Sqr(1.0 - xi1) + rho2 * Sqr(xi1 - k));
 
 						// Cracked neutral axis from the quadratic for zero first moment. For rho1
@@ -130,7 +129,7 @@ namespace EC2.Math
 
 						phaseIICoeffs.x = xi2 * d;
 						phaseIICoeffs.x0 = xi2 * d;
-						phaseIICoeffs.Iii = LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA * d * d * d
+						phaseIICoeffs.Iii = B * d * d * d
 							* (xi2 * xi2 * xi2 / 3.0 + rho1 * Sqr(1.0 - xi2) + rho2 * Sqr(xi2 - k));
 
 						if (loadType == LoadsType.AxialForceWithBending)
@@ -144,8 +143,8 @@ namespace EC2.Math
 							// moment, the loop is skipped and x stays 0.
 							while (data.Issue.CalculationGroup != CalculationGroup.Reinforcement || M_Ed != 0)
 							{
-								converged = IterativeCalculationRangeCompresionZone_x(LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP, d, 0,
-									LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA, 0, alpha_e, A_s1, A_s2, N_Ed, System.Math.Abs(M_Ed), e, out x, phaseIICoeffs);
+								converged = IterativeCalculationRangeCompresionZone_x(H, d, 0,
+									B, 0, alpha_e, A_s1, A_s2, N_Ed, System.Math.Abs(M_Ed), e, out x, phaseIICoeffs);
 
 								if (!checkCompressionSLSZone)
 									break;
@@ -161,12 +160,12 @@ namespace EC2.Math
 
 						// Overwrites the gross transformed area set before the switch, now that
 						// both steel layers are known.
-						phaseIICoeffs.Ai = LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA * LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP + alpha_e * (A_s1 + A_s2);
+						phaseIICoeffs.Ai = B * H + alpha_e * (A_s1 + A_s2);
 
 						// The effective tension height is 2.5 times the distance on the tension
 						// side.
-						double h_ceff = 2.5 * (PINDDHMPIGCKCPGBIICBLFEEIHMFCNBABHBI ? OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB : AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE);
-						phaseIICoeffs.A_ceff = LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA * h_ceff;
+						double h_ceff = 2.5 * (applyCoefficientTables ? OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB : AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE);
+						phaseIICoeffs.A_ceff = B * h_ceff;
 						break;
 					}
 				case SectionType.LShape:
@@ -175,18 +174,18 @@ namespace EC2.Math
 					{
 						// The bottom flange governs only for H sections with the flag off. L and T
 						// sections always use the top values.
-						bool bottomFlange = !PINDDHMPIGCKCPGBIICBLFEEIHMFCNBABHBI && sectionType == SectionType.HShape;
+						bool bottomFlange = !applyCoefficientTables && sectionType == SectionType.HShape;
 
-						double h_f = bottomFlange ? FBGEHIHGFPPGCJBHIOCHFNCGPPDKOHOGKNCB : DCPMANOBLMHGLEAABACGICGHNLOLIKKHBDMO;
-						double b_f = bottomFlange ? PHGLBCGKACGGGECAICNEEMCACAECDKMKKPKH : HAOICEONENFLGFNIHLJFFDHLPMPAOABILIKG;
+						double h_f = bottomFlange ? BottomFlangeThickness : FlangeThickness;
+						double b_f = bottomFlange ? BottomFlangeWidth : FlangeWidth;
 
 						double y = h_f / d;
-						double z = (b_f - LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA) / LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA;
+						double z = (b_f - B) / B;
 
 						double s = rho1 + rho2 + z * y;
 						double t = rho1 + k * rho2 + 0.5 * z * y * y;
 
-						phaseIICoeffs.Ai = b_f * h_f + LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA * (LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP - h_f) + alpha_e * (A_s1 + A_s2);
+						phaseIICoeffs.Ai = b_f * h_f + B * (H - h_f) + alpha_e * (A_s1 + A_s2);
 
 						double flangeMoment = 0.5 * z * y * y;
 						double flangeArea = z * y;
@@ -195,12 +194,12 @@ namespace EC2.Math
 						phaseIICoeffs.x0i_phaseOne = xi1 * d;
 
 						double flangeInertiaI = z * y * y * y / 12.0 + z * y * Sqr(xi1 - 0.5 * y);
-						phaseIICoeffs.Ii = LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA * d * d * d
+						phaseIICoeffs.Ii = B * d * d * d
 							* (n * n * n / 12.0 + n * Sqr(0.5 * n - xi1) + rho1 * Sqr(1.0 - xi1) + rho2 * Sqr(xi1 - k) + flangeInertiaI);
 
 						double xi2 = System.Math.Sqrt(Sqr(s) + 2.0 * t) - s;
 						double flangeInertiaII = 0;
-						double width = LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA;
+						double width = B;
 
 						// If the cracked neutral axis lies inside the flange, the section acts as
 						// a rectangle of flange width. The steel ratios and the depth are then
@@ -231,13 +230,13 @@ namespace EC2.Math
 
 							// The x from this flanged call is overwritten by the loop below. Only
 							// the loop's web-only result is kept.
-							IterativeCalculationRangeCompresionZone_x(LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP, d, h_f,
-								LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA, b_f, alpha_e, A_s1, A_s2, N_Ed, System.Math.Abs(M_Ed), e, out x, phaseIICoeffs);
+							IterativeCalculationRangeCompresionZone_x(H, d, h_f,
+								B, b_f, alpha_e, A_s1, A_s2, N_Ed, System.Math.Abs(M_Ed), e, out x, phaseIICoeffs);
 
 							do
 							{
-								converged = IterativeCalculationRangeCompresionZone_x(LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP, d, 0,
-									LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA, 0, alpha_e, A_s1, A_s2, N_Ed, System.Math.Abs(M_Ed), e, out x, phaseIICoeffs);
+								converged = IterativeCalculationRangeCompresionZone_x(H, d, 0,
+									B, 0, alpha_e, A_s1, A_s2, N_Ed, System.Math.Abs(M_Ed), e, out x, phaseIICoeffs);
 
 								if (!checkCompressionSLSZone)
 									break;
@@ -251,16 +250,16 @@ namespace EC2.Math
 
 						if (sectionType == SectionType.HShape)
 						{
-							double h_ceff = 2.5 * (PINDDHMPIGCKCPGBIICBLFEEIHMFCNBABHBI ? OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB : AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE);
+							double h_ceff = 2.5 * (applyCoefficientTables ? OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB : AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE);
 							// For H sections, the effective tension height is capped by the depth
 							// of the flange on that side.
-							h_ceff = System.Math.Min(h_ceff, PINDDHMPIGCKCPGBIICBLFEEIHMFCNBABHBI ? FBGEHIHGFPPGCJBHIOCHFNCGPPDKOHOGKNCB : DCPMANOBLMHGLEAABACGICGHNLOLIKKHBDMO);
+							h_ceff = System.Math.Min(h_ceff, applyCoefficientTables ? BottomFlangeThickness : FlangeThickness);
 							phaseIICoeffs.A_ceff = b_f * h_ceff;
 						}
 						else
 						{
 							double h_ceff = 2.5 * OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB;
-							phaseIICoeffs.A_ceff = LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA * h_ceff;
+							phaseIICoeffs.A_ceff = B * h_ceff;
 						}
 
 						break;
@@ -270,11 +269,11 @@ namespace EC2.Math
 					{
 						// The effective depth is the diameter minus the distance on the tension
 						// side.
-						d = 2.0 * IOIIOMBAOEJLGFHAKHOLCIIINBALGKFJOEBE - OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB;
+						d = 2.0 * Radius - OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB;
 
 						var shape = new ShapeSettings();
 						shape.SectionType = sectionType;
-						shape.Diameter = 2.0 * IOIIOMBAOEJLGFHAKHOLCIIINBALGKFJOEBE;
+						shape.Diameter = 2.0 * Radius;
 
 						if (sectionType == SectionType.Polygonal)
 						{
@@ -293,7 +292,7 @@ namespace EC2.Math
 						while (true)
 						{
 							double residual;
-							bool converged = solver.Solve(data, shape, fi, out residual, 2.0 * IOIIOMBAOEJLGFHAKHOLCIIINBALGKFJOEBE,
+							bool converged = solver.Solve(data, shape, fi, out residual, 2.0 * Radius,
 								d, alpha_e, A_s, M_Ed, N_Ed, e, out circularCoeffs, checkCompressionSLSZone);
 
 							if (!checkCompressionSLSZone || calcType != CalculationType.Analysis)
@@ -334,8 +333,8 @@ namespace EC2.Math
 			double E_ceff = ComputeEffectiveModulusWithCreep(data);
 			bool eurocode = data.Element.ComputeEurocode;
 
-			double ratioWithCreep = LGJGLJOIEPGDMLIKIJLFCAGNELNNAADJNONL / E_ceff;
-			double ratio = LGJGLJOIEPGDMLIKIJLFCAGNELNNAADJNONL / (double)data.Element.ConcreteMaterial.SelectedClone.E_cm;
+			double ratioWithCreep = Es / E_ceff;
+			double ratio = Es / (double)data.Element.ConcreteMaterial.SelectedClone.E_cm;
 
 			// Without the Eurocode option, the plain ratio to E_cm is returned and creep is
 			// ignored.

@@ -26,62 +26,62 @@ namespace EC2.Math
         private static void SetEffectiveTensionArea(SectionType sectionType, PhaseIICoeffs phaseIICoeffs)
         {
             // Each band depth below is bounded through bis by this doubled
-            // CLJNEPKIFMIOICBDCLNOEGLBEDAEABECOBNK and by half the matching dimension.
-            double effectiveDepth = 2 * CLJNEPKIFMIOICBDCLNOEGLBEDAEABECOBNK;
+            // Cover and by half the matching dimension.
+            double effectiveDepth = 2 * Cover;
             double depth1, depth2, depth3, depth4, depth5, flangeOverhang, webLength, halfAngle, polygonSize;
 
             switch (sectionType)
             {
                 case SectionType.Rectangular:
-                    depth1 = bis(effectiveDepth, LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP / 2);
-                    depth2 = bis(effectiveDepth, LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA / 2);
+                    depth1 = bis(effectiveDepth, H / 2);
+                    depth2 = bis(effectiveDepth, B / 2);
                     // Gross area minus the inner core left after trimming both sides of each
                     // dimension; for 500 × 300 with both depths at 60, 150000 − 380·180 = 81600.
-                    phaseIICoeffs.A_ceff = LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA * LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP - (LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP - 2 * depth1) * (LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA - 2 * depth2);
+                    phaseIICoeffs.A_ceff = B * H - (H - 2 * depth1) * (B - 2 * depth2);
                     break;
 
                 case SectionType.LShape:
-                    depth1 = bis(effectiveDepth, LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP / 2);
-                    depth2 = bis(effectiveDepth, LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA / 2);
-                    depth3 = bis(effectiveDepth, DCPMANOBLMHGLEAABACGICGHNLOLIKKHBDMO / 2);
-                    depth4 = bis(effectiveDepth, HAOICEONENFLGFNIHLJFFDHLPMPAOABILIKG / 2);
-                    flangeOverhang = HAOICEONENFLGFNIHLJFFDHLPMPAOABILIKG - LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA;
+                    depth1 = bis(effectiveDepth, H / 2);
+                    depth2 = bis(effectiveDepth, B / 2);
+                    depth3 = bis(effectiveDepth, FlangeThickness / 2);
+                    depth4 = bis(effectiveDepth, FlangeWidth / 2);
+                    flangeOverhang = FlangeWidth - B;
                     // Web band plus the band of the overhanging leg, each as outer area minus
                     // trimmed core.
-                    phaseIICoeffs.A_ceff = LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA * LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP - (LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA - 2 * depth2) * (LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP - depth1 - depth3) + (DCPMANOBLMHGLEAABACGICGHNLOLIKKHBDMO * flangeOverhang - (flangeOverhang - depth4 + depth2) * (DCPMANOBLMHGLEAABACGICGHNLOLIKKHBDMO - 2 * depth3));
+                    phaseIICoeffs.A_ceff = B * H - (B - 2 * depth2) * (H - depth1 - depth3) + (FlangeThickness * flangeOverhang - (flangeOverhang - depth4 + depth2) * (FlangeThickness - 2 * depth3));
                     break;
 
                 case SectionType.TShape:
-                    depth1 = bis(effectiveDepth, LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP / 2);
-                    depth2 = bis(effectiveDepth, LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA / 2);
-                    depth3 = System.Math.Min(effectiveDepth, DCPMANOBLMHGLEAABACGICGHNLOLIKKHBDMO / 2);
-                    depth4 = bis(effectiveDepth, HAOICEONENFLGFNIHLJFFDHLPMPAOABILIKG / 2);
-                    webLength = LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP - DCPMANOBLMHGLEAABACGICGHNLOLIKKHBDMO;
+                    depth1 = bis(effectiveDepth, H / 2);
+                    depth2 = bis(effectiveDepth, B / 2);
+                    depth3 = System.Math.Min(effectiveDepth, FlangeThickness / 2);
+                    depth4 = bis(effectiveDepth, FlangeWidth / 2);
+                    webLength = H - FlangeThickness;
                     // Flange band first, then the remaining web length with its own band.
-                    phaseIICoeffs.A_ceff = HAOICEONENFLGFNIHLJFFDHLPMPAOABILIKG * DCPMANOBLMHGLEAABACGICGHNLOLIKKHBDMO - (HAOICEONENFLGFNIHLJFFDHLPMPAOABILIKG - 2 * depth4) * (DCPMANOBLMHGLEAABACGICGHNLOLIKKHBDMO - 2 * depth3) + (webLength * LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA - (webLength - depth1 + depth3) * (LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA - 2 * depth2));
+                    phaseIICoeffs.A_ceff = FlangeWidth * FlangeThickness - (FlangeWidth - 2 * depth4) * (FlangeThickness - 2 * depth3) + (webLength * B - (webLength - depth1 + depth3) * (B - 2 * depth2));
                     break;
 
                 case SectionType.HShape:
-                    depth2 = bis(effectiveDepth, LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA / 2);
-                    depth4 = bis(effectiveDepth, HAOICEONENFLGFNIHLJFFDHLPMPAOABILIKG / 2);
-                    depth3 = bis(effectiveDepth, DCPMANOBLMHGLEAABACGICGHNLOLIKKHBDMO / 2);
-                    depth5 = bis(effectiveDepth, FBGEHIHGFPPGCJBHIOCHFNCGPPDKOHOGKNCB / 2);
+                    depth2 = bis(effectiveDepth, B / 2);
+                    depth4 = bis(effectiveDepth, FlangeWidth / 2);
+                    depth3 = bis(effectiveDepth, FlangeThickness / 2);
+                    depth5 = bis(effectiveDepth, BottomFlangeThickness / 2);
                     // Both flanges and the web between them are summed first, then all three
                     // trimmed cores are subtracted together.
-                    phaseIICoeffs.A_ceff = HAOICEONENFLGFNIHLJFFDHLPMPAOABILIKG * DCPMANOBLMHGLEAABACGICGHNLOLIKKHBDMO + FBGEHIHGFPPGCJBHIOCHFNCGPPDKOHOGKNCB * PHGLBCGKACGGGECAICNEEMCACAECDKMKKPKH + LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA * (LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP - DCPMANOBLMHGLEAABACGICGHNLOLIKKHBDMO - FBGEHIHGFPPGCJBHIOCHFNCGPPDKOHOGKNCB) - ((DCPMANOBLMHGLEAABACGICGHNLOLIKKHBDMO - 2 * depth3) * HAOICEONENFLGFNIHLJFFDHLPMPAOABILIKG + (FBGEHIHGFPPGCJBHIOCHFNCGPPDKOHOGKNCB - 2 * depth5) * PHGLBCGKACGGGECAICNEEMCACAECDKMKKPKH + (LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA - 2 * depth2) * (LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP - DCPMANOBLMHGLEAABACGICGHNLOLIKKHBDMO - FBGEHIHGFPPGCJBHIOCHFNCGPPDKOHOGKNCB + depth3 + depth5));
+                    phaseIICoeffs.A_ceff = FlangeWidth * FlangeThickness + BottomFlangeThickness * BottomFlangeWidth + B * (H - FlangeThickness - BottomFlangeThickness) - ((FlangeThickness - 2 * depth3) * FlangeWidth + (BottomFlangeThickness - 2 * depth5) * BottomFlangeWidth + (B - 2 * depth2) * (H - FlangeThickness - BottomFlangeThickness + depth3 + depth5));
                     break;
 
                 case SectionType.Circular:
-                    phaseIICoeffs.A_ceff = 3.1415926535897931 * (bgo(IOIIOMBAOEJLGFHAKHOLCIIINBALGKFJOEBE) - bgo(IOIIOMBAOEJLGFHAKHOLCIIINBALGKFJOEBE - CLJNEPKIFMIOICBDCLNOEGLBEDAEABECOBNK)) / 2;
+                    phaseIICoeffs.A_ceff = 3.1415926535897931 * (bgo(Radius) - bgo(Radius - Cover)) / 2;
                     break;
 
                 case SectionType.Polygonal:
                     // The per-side term is multiplied back by
-                    // IJKPAPCMOMOKHPIGPBNEKIDPIDHEGMMPNDAN, which must be non-zero.
-                    halfAngle = 3.141592653589793 / IJKPAPCMOMOKHPIGPBNEKIDPIDHEGMMPNDAN;
-                    polygonSize = IOIIOMBAOEJLGFHAKHOLCIIINBALGKFJOEBE * bgt(halfAngle);
+                    // NumBars, which must be non-zero.
+                    halfAngle = 3.141592653589793 / NumBars;
+                    polygonSize = Radius * bgt(halfAngle);
                     depth1 = bis(effectiveDepth, polygonSize / 2);
-                    phaseIICoeffs.A_ceff = IJKPAPCMOMOKHPIGPBNEKIDPIDHEGMMPNDAN * (bgo(polygonSize) - bgo(polygonSize - depth1)) * bgq(halfAngle) / 2;
+                    phaseIICoeffs.A_ceff = NumBars * (bgo(polygonSize) - bgo(polygonSize - depth1)) * bgq(halfAngle) / 2;
                     break;
             }
         }
@@ -140,13 +140,13 @@ namespace EC2.Math
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static double Get_k2(EC2.Data.LoadsType loadType, double ε_s1, double ε_s2)
         {
-            EC2.Data.CrackCoefficients crackCoefficients = (EC2.Data.CrackCoefficients)auy(coefficients);
+            EC2.Data.CrackCoefficients crackCoefficients = (EC2.Data.CrackCoefficients)GetCrackCoefficients(coefficients);
 
             // A value held in the coefficients is returned in place of the load-type rule unless
             // aqs accepts it.
-            if (!aqs(auz(crackCoefficients)))
+            if (!GetIsAuto(GetK2(crackCoefficients)))
             {
-                return aiz(auz(crackCoefficients));
+                return aiz(GetK2(crackCoefficients));
             }
 
             switch (loadType)
@@ -170,11 +170,11 @@ namespace EC2.Math
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static double GetS_r_max(ElementData element, LoadCase SLSCase, double ρ_p_eff, double ε1, double ε2)
         {
-            double barDiameter = (double)ang(((BraveRex.Data.Selector<BarThickness>)amm(element)).SelectedClone);
-            LoadData loadData = (LoadData)amu(SLSCase);
+            double barDiameter = (double)GetBarSize(((BraveRex.Data.Selector<BarThickness>)GetTensionBarsThicknesses(element)).SelectedClone);
+            LoadData loadData = (LoadData)GetLoad(SLSCase);
             double cover = 0d;
-            bool useElementCover = ava(aqv(element));
-            double elementCover = (double)ajb(avb(aqv(element)));
+            bool useElementCover = GetUseCnom(GetCalculation(element));
+            double elementCover = (double)ajb(GetCnom(GetCalculation(element)));
 
             if (useElementCover)
             {
@@ -182,19 +182,19 @@ namespace EC2.Math
             }
             else
             {
-                LoadsType loadsType = aup(loadData);
+                LoadsType loadsType = GetLoadType(loadData);
                 double moment = 0d;
 
                 switch (loadsType)
                 {
                     case LoadsType.AxialForce:
-                        cover = CLJNEPKIFMIOICBDCLNOEGLBEDAEABECOBNK;
+                        cover = Cover;
                         break;
                     case LoadsType.SimpleBending:
                     case LoadsType.AxialForceWithBending:
                         if (loadsType == LoadsType.SimpleBending)
                         {
-                            moment = (double)ajb(avc(loadData));
+                            moment = (double)ajb(GetMmin(loadData));
                         }
                         else
                         {
@@ -202,8 +202,8 @@ namespace EC2.Math
                         }
 
                         // The sign of the moment, matched against
-                        // PINDDHMPIGCKCPGBIICBLFEEIHMFCNBABHBI, picks which face distance applies.
-                        cover = (moment < 0d == PINDDHMPIGCKCPGBIICBLFEEIHMFCNBABHBI) ? AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE : OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB;
+                        // applyCoefficientTables, picks which face distance applies.
+                        cover = (moment < 0d == applyCoefficientTables) ? AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE : OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB;
                         break;
                 }
 
@@ -212,17 +212,17 @@ namespace EC2.Math
                 cover -= barDiameter / 2d;
             }
 
-            CrackCoefficients crackCoefficients = (CrackCoefficients)auy(coefficients);
+            CrackCoefficients crackCoefficients = (CrackCoefficients)GetCrackCoefficients(coefficients);
             double k1 = (double)ajb(avd(crackCoefficients));
-            double k2 = AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(aup(loadData), ε1, ε2);
+            double k2 = AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(GetLoadType(loadData), ε1, ε2);
             // k3 is taken from both the element cover and the cover actually used.
             double k3 = AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(EC2.NationalAnnex.NationalAnnexContext.GetAnnex(), elementCover, cover);
-            double k4 = (double)ajb(ave(crackCoefficients));
+            double k4 = (double)ajb(GetK4(crackCoefficients));
 
             // For this culture with the EN1992_3 standard, fixed coefficients replace those read
             // above.
-            if (bbk(((CultureInfo)arp(aqv(element))).Name, OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(24988))
-                && aro(aqv(element)) == EC2.Data.CalculationData.CrackCalculationStandardType.EN1992_3)
+            if (bbk(((CultureInfo)arp(GetCalculation(element))).Name, OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(24988))
+                && aro(GetCalculation(element)) == EC2.Data.CalculationData.CrackCalculationStandardType.EN1992_3)
             {
                 k1 = 1d;
                 k2 = 1d;
@@ -240,8 +240,8 @@ namespace EC2.Math
         {
             double function = 0.4;
             // For divisor 2 and factor 5 the result is
-            // 0.4·EENMKMJEPMOAECLPKEPBEILAMAOGOFNEDNKP/2·11; divisor must be non-zero.
-            return function * EENMKMJEPMOAECLPKEPBEILAMAOGOFNEDNKP / divisor * (1d + factor * divisor);
+            // 0.4·Fctm/2·11; divisor must be non-zero.
+            return function * Fctm / divisor * (1d + factor * divisor);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

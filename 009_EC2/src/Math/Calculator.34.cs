@@ -18,19 +18,19 @@ namespace EC2.Math {
           double M_kα = bfz(M_k) * at;
           // α_e of exactly zero means it was not supplied, so it is taken from the project issue;
           // any other value, including a negative one, is used as passed.
-          if (α_e == 0) α_e = arl(aku(amq(element.MainProject.Issue)));
-          double q = PINDDHMPIGCKCPGBIICBLFEEIHMFCNBABHBI
-            ? LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP - OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB
-            : LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP - AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE;
+          if (α_e == 0) α_e = arl(aku(GetIssueNumber(element.MainProject.Issue)));
+          double q = applyCoefficientTables
+            ? H - OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB
+            : H - AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE;
           // Positive root of the quadratic for the cracked neutral-axis depth x, with the
           // width-like term as the leading coefficient; only the root with the added square root
           // is kept.
-          double x = 1 / LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA * (-α_e * A_s_ceff +
-            bgp(α_e * α_e * A_s_ceff * A_s_ceff + 2 * LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA * α_e * A_s_ceff * q));
+          double x = 1 / B * (-α_e * A_s_ceff +
+            bgp(α_e * α_e * A_s_ceff * A_s_ceff + 2 * B * α_e * A_s_ceff * q));
           Result.σ_s = Result.σ_s1 = α_e * M_kα * (q - x) / coeffs.Iii;
           Result.σ_s2 = -α_e * M_kα * (x - AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE) / coeffs.Iii;
           Result.σ_cu = -coeffs.x0 * M_kα / coeffs.Iii;
-          Result.σ_c = M_kα * (LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP - coeffs.x0i_phaseOne) / coeffs.Ii;
+          Result.σ_c = M_kα * (H - coeffs.x0i_phaseOne) / coeffs.Ii;
           break;
         case LoadsType.AxialForceWithBending:
           double M_ка = bfz(M_k) * at;
@@ -40,22 +40,22 @@ namespace EC2.Math {
           if (coeffs.x <= 0) {
             Sigmas(A_s_ceff, Result, Shape, N_k, значение_c);
           } else {
-            double Різниця = PINDDHMPIGCKCPGBIICBLFEEIHMFCNBABHBI
-              ? LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP - OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB
-              : LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP - AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE;
+            double Різниця = applyCoefficientTables
+              ? H - OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB
+              : H - AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE;
             Result.σ_s = Result.σ_s1 = α_e * (значение_c / coeffs.Aii + M_ка * (Різниця - coeffs.x0) / coeffs.Iii);
             Result.σ_s2 = α_e * (значение_c / coeffs.Aii - M_ка * (coeffs.x0 - AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE) / coeffs.Iii);
             Result.σ_cu = значение_c / coeffs.Aii - coeffs.x0 * M_ка / coeffs.Iii;
-            Result.σ_c = значение_c / coeffs.Ai + M_ка * (LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP - coeffs.x0i_phaseOne) / coeffs.Ii;
+            Result.σ_c = значение_c / coeffs.Ai + M_ка * (H - coeffs.x0i_phaseOne) / coeffs.Ii;
           }
           break;
       }
       // Runs after every load case, including the axial branch, so σ_s1 and σ_s2 are exchanged
       // whenever the flag is false; the strains below are derived from the values after the swap.
-      if (!PINDDHMPIGCKCPGBIICBLFEEIHMFCNBABHBI) Result.SwapSigmaS();
-      Result.ε_s1 = Result.σ_s1 / LGJGLJOIEPGDMLIKIJLFCAGNELNNAADJNONL;
-      Result.ε_s2 = Result.σ_s2 / LGJGLJOIEPGDMLIKIJLFCAGNELNNAADJNONL;
-      Result.ε_cu = Result.σ_cu / GGHMHNILBLKFIMIKACBMKLEAMJFMAHLELPIF;
+      if (!applyCoefficientTables) Result.SwapSigmaS();
+      Result.ε_s1 = Result.σ_s1 / Es;
+      Result.ε_s2 = Result.σ_s2 / Es;
+      Result.ε_cu = Result.σ_cu / Ecm;
       return Result;
     }
 
@@ -64,42 +64,42 @@ namespace EC2.Math {
       double f = 0;
       double предел = 0;
       double высота = 0;
-      double второй = PINDDHMPIGCKCPGBIICBLFEEIHMFCNBABHBI
-        ? LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP - OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB
-        : LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP - AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE;
+      double второй = applyCoefficientTables
+        ? H - OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB
+        : H - AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE;
       switch (loadsType) {
         case LoadsType.AxialForce:
           предел = 1;
-          высота = LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP;
+          высота = H;
           f = 8;
           break;
         case LoadsType.SimpleBending:
           предел = 0.4;
-          высота = LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP - coeffs.x0i_phaseOne;
+          высота = H - coeffs.x0i_phaseOne;
           f = 2;
           break;
         case LoadsType.AxialForceWithBending:
           // strain is the height capped at 1, so kk equals two thirds whenever the height is at
           // least 1.
-          double strain = LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP > 1 ? 1 : LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP;
-          double kk = 0.6666666666666666 * strain / LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP;
+          double strain = H > 1 ? 1 : H;
+          double kk = 0.6666666666666666 * strain / H;
           // The limit is bounded by 1 through bis.
-          предел = bis(0.4 * (1 + at / kk * (LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP / strain) * EENMKMJEPMOAECLPKEPBEILAMAOGOFNEDNKP), 1);
-          высота = LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP - coeffs.x0i_phaseOne;
+          предел = bis(0.4 * (1 + at / kk * (H / strain) * Fctm), 1);
+          высота = H - coeffs.x0i_phaseOne;
           f = 2;
           break;
       }
       // For the EN1992_3 crack standard under simple bending, the bending values set above are
       // overridden with limit 1, factor 10 and the full height.
-      if (((CalculationData) aqv(project.Element)).CrackCalculationStandard == CalculationData.CrackCalculationStandardType.EN1992_3
+      if (((CalculationData) GetCalculation(project.Element)).CrackCalculationStandard == CalculationData.CrackCalculationStandardType.EN1992_3
           && loadsType == LoadsType.SimpleBending)
       {
         предел = 1;
         f = 10;
-        высота = LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP;
+        высота = H;
       }
-      return EENMKMJEPMOAECLPKEPBEILAMAOGOFNEDNKP * предел * высота /
-        (2.9e+06 * f * (LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP - второй));
+      return Fctm * предел * высота /
+        (2.9e+06 * f * (H - второй));
     }
 
     private static double СвойстваСечения(SectionType shape) {
@@ -109,14 +109,14 @@ namespace EC2.Math {
         case SectionType.HShape:
         case SectionType.TShape:
         case SectionType.LShape:
-          Result = LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA * LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP;
+          Result = B * H;
           break;
         case SectionType.Circular:
-          Result = System.Math.PI * Sqr(IOIIOMBAOEJLGFHAKHOLCIIINBALGKFJOEBE);
+          Result = System.Math.PI * Sqr(Radius);
           break;
         case SectionType.Polygonal:
-          Result = IJKPAPCMOMOKHPIGPBNEKIDPIDHEGMMPNDAN / 2d * bgo(IOIIOMBAOEJLGFHAKHOLCIIINBALGKFJOEBE) *
-            bgr(6.283185307179586 / IJKPAPCMOMOKHPIGPBNEKIDPIDHEGMMPNDAN);
+          Result = NumBars / 2d * bgo(Radius) *
+            bgr(6.283185307179586 / NumBars);
           break;
         // Unknown section types yield 0, so callers that divide by this value must guard against
         // zero.
@@ -134,18 +134,18 @@ namespace EC2.Math {
         case SectionType.LShape:
         case SectionType.TShape:
         case SectionType.HShape:
-          Result = LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP - CLJNEPKIFMIOICBDCLNOEGLBEDAEABECOBNK;
+          Result = H - Cover;
           break;
         case SectionType.Polygonal:
           // An odd polygon uses twice the radius, while an even one uses the flat-to-flat distance
           // 2r·cos(π/n); cover is subtracted in both cases.
-          if (IJKPAPCMOMOKHPIGPBNEKIDPIDHEGMMPNDAN % 2 != 0)
-            Result = 2 * IOIIOMBAOEJLGFHAKHOLCIIINBALGKFJOEBE - CLJNEPKIFMIOICBDCLNOEGLBEDAEABECOBNK;
+          if (NumBars % 2 != 0)
+            Result = 2 * Radius - Cover;
           else
-            Result = 2 * IOIIOMBAOEJLGFHAKHOLCIIINBALGKFJOEBE * System.Math.Cos(System.Math.PI / IJKPAPCMOMOKHPIGPBNEKIDPIDHEGMMPNDAN) - CLJNEPKIFMIOICBDCLNOEGLBEDAEABECOBNK;
+            Result = 2 * Radius * System.Math.Cos(System.Math.PI / NumBars) - Cover;
           break;
         case SectionType.Circular:
-          Result = 2 * IOIIOMBAOEJLGFHAKHOLCIIINBALGKFJOEBE - CLJNEPKIFMIOICBDCLNOEGLBEDAEABECOBNK;
+          Result = 2 * Radius - Cover;
           break;
         default:
           Result = 0;
@@ -159,9 +159,9 @@ namespace EC2.Math {
       // A non-positive α1 short-circuits to the neutral factor 1 before ρ is examined.
       if (α1 <= 0) return Result;
       double ρ_abs = bfz(ρ);
-      if (ρ <= 0.25 * EONMCEHJMFAENBIKDFOJNKJLJMMAJKIJDKIM) Result = 1 + ρ_abs / EONMCEHJMFAENBIKDFOJNKJLJMMAJKIJDKIM;
-      else if (ρ <= 0.5 * EONMCEHJMFAENBIKDFOJNKJLJMMAJKIJDKIM) Result = 1.25;
-      else if (ρ < EONMCEHJMFAENBIKDFOJNKJLJMMAJKIJDKIM) Result = 2.5 * (1 - ρ_abs / EONMCEHJMFAENBIKDFOJNKJLJMMAJKIJDKIM);
+      if (ρ <= 0.25 * Fcd) Result = 1 + ρ_abs / Fcd;
+      else if (ρ <= 0.5 * Fcd) Result = 1.25;
+      else if (ρ < Fcd) Result = 2.5 * (1 - ρ_abs / Fcd);
       return Result;
     }
   }

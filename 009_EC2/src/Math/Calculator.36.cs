@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using EC2.Data;
-using BraveRex.Common.Extensions;
 using BraveRex.Data;
 
 namespace EC2.Math
@@ -60,7 +59,7 @@ namespace EC2.Math
 
             // Direction 0 takes the first section dimension and any other value takes the second,
             // so only two directions are expected.
-            double height = (int)forces.Direction == 0 ? LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA : LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP;
+            double height = (int)forces.Direction == 0 ? B : H;
             double minimalEccentricity = System.Math.Max(height / 30.0, BraveRex.Converters.Units.ValueFromMilli(20.0));
 
             double returnedValue = 0.0;
@@ -195,12 +194,12 @@ namespace EC2.Math
             double secondArea = As2;
 
             bool useD1D2 = shapeSettings.UseD1D2;
-            double d1 = useD1D2 ? OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB : CLJNEPKIFMIOICBDCLNOEGLBEDAEABECOBNK;
-            double d2 = useD1D2 ? AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE : CLJNEPKIFMIOICBDCLNOEGLBEDAEABECOBNK;
+            double d1 = useD1D2 ? OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB : Cover;
+            double d2 = useD1D2 ? AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE : Cover;
 
             // This is the relative normal force n. A zero area or a zero material value gives
             // infinity or NaN here, and NaN makes every later comparison false.
-            double relativeForce = Math.Numeric.Abs(NEdTotal) / (area * EONMCEHJMFAENBIKDFOJNKJLJMMAJKIJDKIM);
+            double relativeForce = Math.Numeric.Abs(NEdTotal) / (area * Fcd);
             // The factors A = 0.7, B = 1.1 and C = 0.7 are fixed. For n = 0.25 this gives
             // 20*0.539/0.5 = 10.78.
             double lambdaLim = 20.0 * A * B * C / System.Math.Sqrt(relativeForce);
@@ -240,7 +239,7 @@ namespace EC2.Math
                 return false;
             }
 
-            double omega = totalArea * IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP / (area * EONMCEHJMFAENBIKDFOJNKJLJMMAJKIJDKIM);
+            double omega = totalArea * Fyd / (area * Fcd);
             double nu = 1.0 + omega;
             double nBal = 0.4;
             // Kr is capped at 1 but has no lower bound, so it can turn negative when n is greater
@@ -254,11 +253,11 @@ namespace EC2.Math
             if (!isFirstNotSlender)
             {
                 firstLambda = firstLambda > lambdaMax ? lambdaMax : firstLambda;
-                double beta = 0.35 + BraveRex.Converters.Units.ValueToMega(PGJOAFMFIENKOLAPFIACBHJIIEKEDCIMAEJM) / 200.0 - firstLambda / 150.0;
+                double beta = 0.35 + BraveRex.Converters.Units.ValueToMega(Fck) / 200.0 - firstLambda / 150.0;
                 double Kphi = 1.0 + beta * creepRatio;
                 // Kphi is never below 1, so a negative beta cannot reduce the curvature.
                 Kphi = Kphi < 1.0 ? 1.0 : Kphi;
-                double curvature = Kr * Kphi * FFKCGAFBKFCLKEGHKBIAHJIBCFOELMFBCENJ / (0.45 * (LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA - OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB));
+                double curvature = Kr * Kphi * EpsilonYd / (0.45 * (B - OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB));
                 // This is the added eccentricity from curvature times l0²/10. For example, a
                 // curvature of 0.01 with l0 = 3 gives 0.009.
                 forces1.Forces.E2 = ToDataCell(curvature * (firstLength * firstLength / 10.0));
@@ -269,10 +268,10 @@ namespace EC2.Math
                 // Each slender direction is handled alone, so a direction under the limit keeps
                 // whatever E2 it already holds instead of having it reset to zero here.
                 secondLambda = secondLambda > lambdaMax ? lambdaMax : secondLambda;
-                double beta = 0.35 + BraveRex.Converters.Units.ValueToMega(PGJOAFMFIENKOLAPFIACBHJIIEKEDCIMAEJM) / 200.0 - secondLambda / 150.0;
+                double beta = 0.35 + BraveRex.Converters.Units.ValueToMega(Fck) / 200.0 - secondLambda / 150.0;
                 double Kphi = 1.0 + beta * creepRatio;
                 Kphi = Kphi < 1.0 ? 1.0 : Kphi;
-                double curvature = Kr * Kphi * FFKCGAFBKFCLKEGHKBIAHJIBCFOELMFBCENJ / (0.45 * (LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP - OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB));
+                double curvature = Kr * Kphi * EpsilonYd / (0.45 * (H - OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB));
                 forces2.Forces.E2 = ToDataCell(curvature * (secondLength * secondLength / 10.0));
             }
 

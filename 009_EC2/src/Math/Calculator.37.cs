@@ -17,23 +17,23 @@ namespace EC2.Math
                 case SectionType.Rectangular:
                     // The radius of a solid rectangle is its depth over root 12, so a depth of 300
                     // gives about 86.6.
-                    radius = LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA / Sqrt(12.0);
+                    radius = B / Sqrt(12.0);
                     break;
 
                 case SectionType.LShape:
                 {
                     // The first moment of each part about the reference edge, divided by the total
                     // area, gives the centroid distance g used in the parallel-axis terms below.
-                    var moment = LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA * (LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP - DCPMANOBLMHGLEAABACGICGHNLOLIKKHBDMO) * (LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA / 2.0) +
-                                 HAOICEONENFLGFNIHLJFFDHLPMPAOABILIKG * DCPMANOBLMHGLEAABACGICGHNLOLIKKHBDMO * HAOICEONENFLGFNIHLJFFDHLPMPAOABILIKG / 2.0;
+                    var moment = B * (H - FlangeThickness) * (B / 2.0) +
+                                 FlangeWidth * FlangeThickness * FlangeWidth / 2.0;
                     var g = moment / AreaOfConcreteSection(section);
 
                     // Each part adds its own second moment plus area times its offset from g
                     // squared.
-                    var Iweb = DCPMANOBLMHGLEAABACGICGHNLOLIKKHBDMO * Pow(HAOICEONENFLGFNIHLJFFDHLPMPAOABILIKG, 3.0) / 12.0 +
-                               DCPMANOBLMHGLEAABACGICGHNLOLIKKHBDMO * HAOICEONENFLGFNIHLJFFDHLPMPAOABILIKG * System.Math.Pow(HAOICEONENFLGFNIHLJFFDHLPMPAOABILIKG / 2.0 - g, 2.0);
-                    var Iflange = (LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP - DCPMANOBLMHGLEAABACGICGHNLOLIKKHBDMO) * Pow(LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA, 3.0) / 12.0 +
-                                  (LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP - DCPMANOBLMHGLEAABACGICGHNLOLIKKHBDMO) * LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA * Pow(g - LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA / 2.0, 2.0);
+                    var Iweb = FlangeThickness * Pow(FlangeWidth, 3.0) / 12.0 +
+                               FlangeThickness * FlangeWidth * System.Math.Pow(FlangeWidth / 2.0 - g, 2.0);
+                    var Iflange = (H - FlangeThickness) * Pow(B, 3.0) / 12.0 +
+                                  (H - FlangeThickness) * B * Pow(g - B / 2.0, 2.0);
 
                     radius = System.Math.Sqrt((Iweb + Iflange) / AreaOfConcreteSection(section));
                     break;
@@ -42,8 +42,8 @@ namespace EC2.Math
                 case SectionType.TShape:
                 {
                     // Each rectangle adds only its own centroidal term here.
-                    var I = Pow(LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA, 3.0) * overhang / 12.0 +
-                            Pow(HAOICEONENFLGFNIHLJFFDHLPMPAOABILIKG, 3.0) * DCPMANOBLMHGLEAABACGICGHNLOLIKKHBDMO / 12.0;
+                    var I = Pow(B, 3.0) * overhang / 12.0 +
+                            Pow(FlangeWidth, 3.0) * FlangeThickness / 12.0;
 
                     radius = Sqrt(I / AreaOfConcreteSection(section));
                     break;
@@ -51,9 +51,9 @@ namespace EC2.Math
 
                 case SectionType.HShape:
                 {
-                    var Iweb = DCPMANOBLMHGLEAABACGICGHNLOLIKKHBDMO * Pow(HAOICEONENFLGFNIHLJFFDHLPMPAOABILIKG, 3.0) / 12.0;
-                    var Itop = (LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP - DCPMANOBLMHGLEAABACGICGHNLOLIKKHBDMO - FBGEHIHGFPPGCJBHIOCHFNCGPPDKOHOGKNCB) * Pow(LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA, 3.0) / 12.0;
-                    var Ibottom = FBGEHIHGFPPGCJBHIOCHFNCGPPDKOHOGKNCB * Pow(PHGLBCGKACGGGECAICNEEMCACAECDKMKKPKH, 3.0);
+                    var Iweb = FlangeThickness * Pow(FlangeWidth, 3.0) / 12.0;
+                    var Itop = (H - FlangeThickness - BottomFlangeThickness) * Pow(B, 3.0) / 12.0;
+                    var Ibottom = BottomFlangeThickness * Pow(BottomFlangeWidth, 3.0);
 
                     radius = Sqrt((Iweb + Itop + Ibottom) / AreaOfConcreteSection(section));
                     break;
@@ -68,12 +68,12 @@ namespace EC2.Math
         {
             // The effective depth is the overall depth minus the cover to the tension steel. All
             // ratios below are taken relative to this depth and to the web width.
-            var d = LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP - cover1;
+            var d = H - cover1;
             // Steel areas are scaled by alpha into equivalent concrete. The ratios are
             // dimensionless, and both are zero when there is no steel.
             var rho1 = alpha * As1 / (width * d);
             var rho2 = alpha * As2 / (width * d);
-            var hd = LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP / d;
+            var hd = H / d;
             var d2 = cover2 / d;
 
             // For the uncracked section, the neutral axis ratio is the first moment of the
@@ -93,7 +93,7 @@ namespace EC2.Math
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private static void RectangularCracked(double alpha, double width, double cover1, double cover2, double As1, double As2, out double inertia, out double staticMoment)
         {
-            var d = LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP - cover1;
+            var d = H - cover1;
             var rho1 = alpha * As1 / (width * d);
             var rho2 = alpha * As2 / (width * d);
             var rho = rho1 + rho2;
@@ -118,10 +118,10 @@ namespace EC2.Math
         private static void FlangedUncracked(double alpha, double width, double flangeDepth, double flangeWidth, double cover1, double cover2, double As1, double As2,
                                              out double inertia, out double staticMoment, out double xi)
         {
-            var d = LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP - cover1;
+            var d = H - cover1;
             var rho1 = alpha * As1 / (width * d);
             var rho2 = alpha * As2 / (width * d);
-            var hd = LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP / d;
+            var hd = H / d;
             var d2 = cover2 / d;
             var hf = flangeDepth / d;
             // The flange overhang is treated as an extra rectangle of width (flangeWidth - width).
@@ -144,7 +144,7 @@ namespace EC2.Math
         private static void FlangedCracked(double alpha, double width, double flangeDepth, double flangeWidth, double cover1, double cover2, double As1, double As2,
                                            out double inertia, out double staticMoment)
         {
-            var d = LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP - cover1;
+            var d = H - cover1;
             var rho1 = alpha * As1 / (width * d);
             var rho2 = alpha * As2 / (width * d);
             var rho = rho1 + rho2;
@@ -204,34 +204,34 @@ namespace EC2.Math
             double inertia, staticMoment, xi;
             // Multiplying by (1 + creepCoefficient) raises the steel-to-concrete ratio for
             // sustained loading. A creep coefficient of 0 gives the short-term ratio.
-            var alpha = LGJGLJOIEPGDMLIKIJLFCAGNELNNAADJNONL * (1.0 + creepCoefficient) / (double)GetValue(GetElasticMaterial(material));
+            var alpha = Es * (1.0 + creepCoefficient) / (double)GetValue(GetElasticMaterial(material));
 
             switch (type)
             {
                 case SectionType.Rectangular:
-                    RectangularUncracked(alpha, LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA, cover1, cover2, As1, As2, out inertia, out staticMoment, out xi);
+                    RectangularUncracked(alpha, B, cover1, cover2, As1, As2, out inertia, out staticMoment, out xi);
                     break;
 
                 case SectionType.LShape:
                 case SectionType.TShape:
                 case SectionType.HShape:
-                    FlangedUncracked(alpha, LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA, DCPMANOBLMHGLEAABACGICGHNLOLIKKHBDMO, HAOICEONENFLGFNIHLJFFDHLPMPAOABILIKG,
+                    FlangedUncracked(alpha, B, FlangeThickness, FlangeWidth,
                                      cover1, cover2, As1, As2, out inertia, out staticMoment, out xi);
                     break;
 
                 case SectionType.Circular:
                     // For a solid circle, I = pi r^4 / 4.
-                    inertia = System.Math.PI * IOIIOMBAOEJLGFHAKHOLCIIINBALGKFJOEBE * IOIIOMBAOEJLGFHAKHOLCIIINBALGKFJOEBE *
-                              IOIIOMBAOEJLGFHAKHOLCIIINBALGKFJOEBE * IOIIOMBAOEJLGFHAKHOLCIIINBALGKFJOEBE / 4.0;
+                    inertia = System.Math.PI * Radius * Radius *
+                              Radius * Radius / 4.0;
                     break;
 
                 case SectionType.Polygonal:
                 {
                     // The angle is half the angle subtended by one side of a regular polygon with
                     // that number of sides.
-                    var angle = System.Math.PI / IJKPAPCMOMOKHPIGPBNEKIDPIDHEGMMPNDAN;
-                    inertia = IOIIOMBAOEJLGFHAKHOLCIIINBALGKFJOEBE * IOIIOMBAOEJLGFHAKHOLCIIINBALGKFJOEBE * IOIIOMBAOEJLGFHAKHOLCIIINBALGKFJOEBE * IOIIOMBAOEJLGFHAKHOLCIIINBALGKFJOEBE *
-                              IJKPAPCMOMOKHPIGPBNEKIDPIDHEGMMPNDAN * Cos(angle) * Pow(Sin(angle), 3.0) * (1.0 + 3.0 * Pow(Tan(angle), -2.0)) / 12.0;
+                    var angle = System.Math.PI / NumBars;
+                    inertia = Radius * Radius * Radius * Radius *
+                              NumBars * Cos(angle) * Pow(Sin(angle), 3.0) * (1.0 + 3.0 * Pow(Tan(angle), -2.0)) / 12.0;
                     break;
                 }
 

@@ -7,16 +7,16 @@ public static partial class Calculator
     [MethodImpl(MethodImplOptions.NoInlining)]
     public static void CalcDeflection(ProjectData data)
     {
-        avr(data);
+        ProcessProject(data);
         JPNBCNJOIONDKLNLDCNNPIOJFOHMIABPOAMO.PBLDFINPEMJLOCNCPDODKEFKCEHNBBNCKHOD(false);
-        atl(data);
-        atk(amw(data.Element));
+        InvokeGetMaterialsData(data);
+        InvokeGetSectionData(GetShapeData(data.Element));
 
-        var deflection = (DeflectionData)avt(avs(data.Issue));
-        double M = (double)ajb(arv(amu(avu(deflection))));
-        PINDDHMPIGCKCPGBIICBLFEEIHMFCNBABHBI = M > 0d;
+        var deflection = (DeflectionData)GetCurrentDeflection(GetIssueDeflection(data.Issue));
+        double M = (double)ajb(arv(GetLoad(GetDeflectionCase(deflection))));
+        applyCoefficientTables = M > 0d;
 
-        bool calculateExactly = avv(deflection);
+        bool calculateExactly = GetSkipVerificationCheck(deflection);
         double d_eff, A_c;
         bool conditionSatisfied = ConditionForDeflectionIsSatisfied(data, out d_eff, out A_c);
         // The stored simplified-check result is forced to false whenever exact calculation is
@@ -26,32 +26,32 @@ public static partial class Calculator
         // requested; the detailed deflection path below is then skipped.
         if (!calculateExactly && conditionSatisfied)
         {
-            PINDDHMPIGCKCPGBIICBLFEEIHMFCNBABHBI = true;
+            applyCoefficientTables = true;
             return;
         }
 
-        DeflectionType deflectionType = avw(avs(data.Issue));
-        bool useAnnexFormula = bbk(ayd(), OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(25002));
-        double t = (double)ajb(avx(deflection));
-        double t_0 = (double)ajb(avy(deflection));
-        double RH = (double)ajb(avz(deflection));
+        DeflectionType deflectionType = GetSchemeType(GetIssueDeflection(data.Issue));
+        bool useAnnexFormula = bbk(GetMMustBeNonZeroText(), OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(25002));
+        double t = (double)ajb(GetConcreteAge(deflection));
+        double t_0 = (double)ajb(GetFirstLoadAge(deflection));
+        double RH = (double)ajb(GetDeflectionRH(deflection));
         // The 2.0 creep coefficient stays in force when the annex formula is selected; the
         // detailed creep calculation replaces it only otherwise.
         double φ = 2d;
         if (!useAnnexFormula)
-            φ = AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(amw(data.Element), ((BraveRex.Data.Selector<BraveRex.Data.Material>)aix(data.Element)).SelectedClone, A_c, RH, t, t_0);
+            φ = AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(GetShapeData(data.Element), ((BraveRex.Data.Selector<BraveRex.Data.Material>)aix(data.Element)).SelectedClone, A_c, RH, t, t_0);
         double f_cm = bgi((double)ajb(((BraveRex.Data.Selector<BraveRex.Data.Material>)aix(data.Element)).SelectedClone.f_cm));
-        double E_ceff = GGHMHNILBLKFIMIKACBMKLEAMJFMAHLELPIF / (1d + φ);
-        double α_e = LGJGLJOIEPGDMLIKIJLFCAGNELNNAADJNONL / E_ceff;
+        double E_ceff = Ecm / (1d + φ);
+        double α_e = Es / E_ceff;
 
-        var area = (AreaData)ane(avu(deflection));
+        var area = (AreaData)GetCaseArea(GetDeflectionCase(deflection));
         double x, ξ1, I1, I2, S1, S2;
         CalculateGeometryCoeff(data, area, d_eff, out x, out ξ1, out I1, out I2, out S1, out S2, α_e);
         // The neutral axis depth from the geometry routine is replaced here by ξ1 times the
         // effective depth, so later steps use d_eff rather than the full section depth.
         x = ξ1 * d_eff;
-        double W1 = I1 / (LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP - x);
-        double M_cr = EENMKMJEPMOAECLPKEPBEILAMAOGOFNEDNKP * W1;
+        double W1 = I1 / (H - x);
+        double M_cr = Fctm * W1;
         double M_Ed = M * (double)ajb(awa(deflection));
         const double β = 0.5;
         // A zero design moment makes this ratio infinite or NaN, so ζ and the final deflection are
@@ -61,7 +61,7 @@ public static partial class Calculator
         // M_cr/M_Ed = 0.6, ζ = 1 − 0.5·0.36 = 0.82.
         double ζ = 1d - (useAnnexFormula ? bgp(crackRatio) : β * crackRatio * crackRatio);
 
-        double u = avq(amw(data.Element));
+        double u = GetLoadStyle(GetShapeData(data.Element));
         double h_0 = bga(2d * A_c / u);
         double k_h;
         // Notional size bands give stepwise k_h values: 150 gives 1.0, 250 gives 0.85, 400 gives
@@ -82,7 +82,7 @@ public static partial class Calculator
         double ε_cd0 = biv(f_cm, RH);
         double ε_cd = β_ds * k_h * ε_cd0;
         double β_as = 1d - bgw(-0.2 * bgp(t));
-        double ε_ca_inf = 2.5 * (PGJOAFMFIENKOLAPFIACBHJIIEKEDCIMAEJM / FONHJCMCMCFLOEAFJEAHHPPMCDINLOJDBPMG - 10d) * 1e-06;
+        double ε_ca_inf = 2.5 * (Fck / upperLimit - 10d) * 1e-06;
         double ε_ca = β_as * ε_ca_inf;
         // Drying and autogenous parts are summed and negated, so the total shrinkage strain is
         // negative whenever both parts are positive.
@@ -97,7 +97,7 @@ public static partial class Calculator
             case DeflectionType.CanFdist:
                 // For the point-load and partial-load cases, fi is the load position as a fraction
                 // of the span and must not exceed 1; the small tolerance absorbs rounding.
-                fi = (double)ajb(awb(deflection)) / L;
+                fi = (double)ajb(GetXLo(deflection)) / L;
                 if (fi > 1.0000001)
                     JPNBCNJOIONDKLNLDCNNPIOJFOHMIABPOAMO.IONDIDBIAEPBJCOJHDOHBBFCMGIGJHMHGNHF(EC2.Properties.Resources.XL0MustBeLessThanL0, null);
                 break;
@@ -124,8 +124,8 @@ public static partial class Calculator
                 β_l = 0.125;
                 break;
             case DeflectionType.SsbUni2M:
-                double M_A = (double)ajb(awd(awc(deflection)));
-                double M_B = (double)ajb(anp(awc(deflection)));
+                double M_A = (double)ajb(GetMx(GetSchemeLoad(deflection)));
+                double M_B = (double)ajb(GetExternalMz(GetSchemeLoad(deflection)));
                 // End moments raise the mid-span coefficient by (M_A + M_B)/(10·M_Ed); for
                 // example, end moments summing to 2·M_Ed give 5/48 · 1.2 = 0.125.
                 β_a = 0.10416666666666667 * (1d + (M_A + M_B) / (10d * M_Ed));
@@ -148,7 +148,7 @@ public static partial class Calculator
         }
 
         double loadTerm = β_a * M_Ed * bgo(L);
-        double shrinkageTerm = -β_l * LGJGLJOIEPGDMLIKIJLFCAGNELNNAADJNONL * ε_cs * Sqr(L);
+        double shrinkageTerm = -β_l * Es * ε_cs * Sqr(L);
         double EI_1 = E_ceff * I1;
         double EI_2 = E_ceff * I2;
         double δ_1 = loadTerm / EI_1 + S1 * shrinkageTerm / EI_1;
@@ -164,9 +164,9 @@ public static partial class Calculator
             δ += ζ * δ_2;
         }
 
-        double δ_lim = (double)(BraveRex.Data.DataCell)awe(deflection);
+        double δ_lim = (double)(BraveRex.Data.DataCell)GetMaxDeflection(deflection);
         bdo(deflection, AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(δ));
-        ((LoadData)amu(avu(deflection))).M = (BraveRex.Data.DataCell)AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(M_cr);
+        ((LoadData)GetLoad(GetDeflectionCase(deflection))).M = (BraveRex.Data.DataCell)AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(M_cr);
         bdp(deflection, (BraveRex.Data.DataCell)φ);
         deflection.AlphaE = (BraveRex.Data.DataCell)AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(α_e);
         bdq(deflection, AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(ε_cs));
@@ -180,22 +180,22 @@ public static partial class Calculator
         else
             JPNBCNJOIONDKLNLDCNNPIOJFOHMIABPOAMO.IONDIDBIAEPBJCOJHDOHBBFCMGIGJHMHGNHF((string)ayv(), null);
 
-        PINDDHMPIGCKCPGBIICBLFEEIHMFCNBABHBI = true;
+        applyCoefficientTables = true;
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
     public static void CalculateGeometryCoeff(ProjectData data, AreaData area, double d_eff, out double x,
         out double ξ1, out double I1, out double I2, out double S1, out double S2, double α_e)
     {
-        // The flag held in PINDDHMPIGCKCPGBIICBLFEEIHMFCNBABHBI, set from the sign of M, selects
+        // The flag held in applyCoefficientTables, set from the sign of M, selects
         // which reinforcement, flange and cover values count as tension side.
-        double As1 = PINDDHMPIGCKCPGBIICBLFEEIHMFCNBABHBI ? ((BraveRex.Data.DataCell)anq(area)).Value : aiz(area.As2);
-        double As2 = PINDDHMPIGCKCPGBIICBLFEEIHMFCNBABHBI ? aiz(anr(area)) : aiz(anq(area));
-        double b_f = PINDDHMPIGCKCPGBIICBLFEEIHMFCNBABHBI ? HAOICEONENFLGFNIHLJFFDHLPMPAOABILIKG : PHGLBCGKACGGGECAICNEEMCACAECDKMKKPKH;
-        double h_f = PINDDHMPIGCKCPGBIICBLFEEIHMFCNBABHBI ? DCPMANOBLMHGLEAABACGICGHNLOLIKKHBDMO : FBGEHIHGFPPGCJBHIOCHFNCGPPDKOHOGKNCB;
-        double a_1 = PINDDHMPIGCKCPGBIICBLFEEIHMFCNBABHBI ? OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB : AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE;
-        double a_2 = PINDDHMPIGCKCPGBIICBLFEEIHMFCNBABHBI ? AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE : OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB;
-        SectionType sectionType = ani(amw(data.Element));
+        double As1 = applyCoefficientTables ? ((BraveRex.Data.DataCell)GetAs1(area)).Value : aiz(area.As2);
+        double As2 = applyCoefficientTables ? aiz(GetAs2(area)) : aiz(GetAs1(area));
+        double b_f = applyCoefficientTables ? FlangeWidth : BottomFlangeWidth;
+        double h_f = applyCoefficientTables ? FlangeThickness : BottomFlangeThickness;
+        double a_1 = applyCoefficientTables ? OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB : AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE;
+        double a_2 = applyCoefficientTables ? AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE : OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB;
+        SectionType sectionType = GetSectionType(GetShapeData(data.Element));
 
         bool flanged;
         switch (sectionType)
@@ -208,7 +208,7 @@ public static partial class Calculator
             case SectionType.HShape:
                 // L and T sections are treated as flanged only when that flag is set, while H
                 // sections are always flanged.
-                flanged = PINDDHMPIGCKCPGBIICBLFEEIHMFCNBABHBI || sectionType == SectionType.HShape;
+                flanged = applyCoefficientTables || sectionType == SectionType.HShape;
                 break;
             default:
                 // Unsupported section types return NaN for every output instead of throwing an
@@ -224,56 +224,56 @@ public static partial class Calculator
 
         if (!flanged)
         {
-            HGPBDELDMBAHKGHKBFPGJKEEANMKODBAMAGP(α_e, LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA, a_1, a_2, As1, As2, out I1, out S1, out ξ1);
-            HNCBHPGHJKJOPLLBKIEDEAJMKDMCEIJEINIH(α_e, LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA, a_1, a_2, As1, As2, out I2, out S2);
-            x = ξ1 * LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP;
+            HGPBDELDMBAHKGHKBFPGJKEEANMKODBAMAGP(α_e, B, a_1, a_2, As1, As2, out I1, out S1, out ξ1);
+            HNCBHPGHJKJOPLLBKIEDEAJMKDMCEIJEINIH(α_e, B, a_1, a_2, As1, As2, out I2, out S2);
+            x = ξ1 * H;
             return;
         }
 
-        ADAMHNJGLOPKPCPKEOPPCFOCDMDJOIMMJJFM(α_e, LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA, h_f, b_f, a_1, a_2, As1, As2, out I1, out S1, out ξ1);
-        x = (As1 * IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP - As2 * IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP) / (b_f * EONMCEHJMFAENBIKDFOJNKJLJMMAJKIJDKIM);
+        ADAMHNJGLOPKPCPKEOPPCFOCDMDJOIMMJJFM(α_e, B, h_f, b_f, a_1, a_2, As1, As2, out I1, out S1, out ξ1);
+        x = (As1 * Fyd - As2 * Fyd) / (b_f * Fcd);
         // When the neutral axis lies within the flange, the cracked section is treated as
         // rectangular with the flange width.
         if (x <= h_f)
             HNCBHPGHJKJOPLLBKIEDEAJMKDMCEIJEINIH(α_e, b_f, a_1, a_2, As1, As2, out I2, out S2);
         else
-            KPMMIDIFJJILPLBJDNABMKOLFHFKIMIJFGON(α_e, LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA, h_f, b_f, a_1, a_2, As1, As2, out I2, out S2);
+            KPMMIDIFJJILPLBJDNABMKOLFHFKIMIJFGON(α_e, B, h_f, b_f, a_1, a_2, As1, As2, out I2, out S2);
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
     public static bool ConditionForDeflectionIsSatisfied(ProjectData data, out double d_eff, out double A_c)
     {
-        d_eff = PINDDHMPIGCKCPGBIICBLFEEIHMFCNBABHBI
-            ? LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP - OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB
-            : LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP - AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE;
-        var deflection = (DeflectionData)avt(data.Issue.Deflection);
-        double sqrt_fck = bgp(PGJOAFMFIENKOLAPFIACBHJIIEKEDCIMAEJM / FONHJCMCMCFLOEAFJEAHHPPMCDINLOJDBPMG);
+        d_eff = applyCoefficientTables
+            ? H - OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB
+            : H - AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE;
+        var deflection = (DeflectionData)GetCurrentDeflection(data.Issue.Deflection);
+        double sqrt_fck = bgp(Fck / upperLimit);
         double ρ_0 = sqrt_fck * 0.001;
 
-        var area = (AreaData)ane(avu(deflection));
-        double As1 = PINDDHMPIGCKCPGBIICBLFEEIHMFCNBABHBI ? aiz(anq(area)) : aiz(anr(area));
-        double As2 = PINDDHMPIGCKCPGBIICBLFEEIHMFCNBABHBI ? aiz(anr(area)) : ((BraveRex.Data.DataCell)anq(area)).Value;
+        var area = (AreaData)GetCaseArea(GetDeflectionCase(deflection));
+        double As1 = applyCoefficientTables ? aiz(GetAs1(area)) : aiz(GetAs2(area));
+        double As2 = applyCoefficientTables ? aiz(GetAs2(area)) : ((BraveRex.Data.DataCell)GetAs1(area)).Value;
         // The concrete area excludes both reinforcement areas; the reinforcement ratios below are
         // taken against this net area.
-        A_c = amx(amw(data.Element)) - (As1 + As2);
+        A_c = GetColumnArea(GetShapeData(data.Element)) - (As1 + As2);
         double ρ = As1 / A_c;
         double ρ_2 = As2 / A_c;
         bdr(deflection, AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(ρ));
 
         double la = 1d;
-        SectionType section = ani(amw(data.Element));
+        SectionType section = GetSectionType(GetShapeData(data.Element));
         if (section == SectionType.LShape ||
             section == SectionType.TShape ||
             section == SectionType.HShape)
         {
             // For flanged sections, the span-to-depth ratio is reduced by 0.8 when the flange is
             // more than three times the web width.
-            if (HAOICEONENFLGFNIHLJFFDHLPMPAOABILIKG / LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA > 3d)
+            if (FlangeWidth / B > 3d)
                 la = 0.8;
         }
 
-        double span = (double)ajb(awf(deflection));
-        double K = (double)ajb(awg(deflection));
+        double span = (double)ajb(GetDeflectionLo(deflection));
+        double K = (double)ajb(GetDeflectionK(deflection));
         // The first expression is used when the reference ratio ρ_0 is at least the tension ratio
         // ρ; the second is used otherwise and takes compression reinforcement into account.
         if (ρ_0 >= ρ)

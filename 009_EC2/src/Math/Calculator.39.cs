@@ -118,13 +118,13 @@ namespace EC2.Math
                 throw new Exception(Lang.MissingLoadData);
             if (N >= 0)
             {
-                sigma_c = N / IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP;
+                sigma_c = N / Fyd;
             }
             else
             {
-                sigma_c = N + A_c * EONMCEHJMFAENBIKDFOJNKJLJMMAJKIJDKIM;
+                sigma_c = N + A_c * Fcd;
                 if (sigma_c < 0)
-                    return -sigma_c / (IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP - EONMCEHJMFAENBIKDFOJNKJLJMMAJKIJDKIM);
+                    return -sigma_c / (Fyd - Fcd);
                 return 0;
             }
             return sigma_c;
@@ -138,16 +138,16 @@ namespace EC2.Math
 
             // A ρ_p_eff of zero makes this term infinite, so the reinforcement ratio must be
             // positive before crack widths are computed.
-            double sigma_c = k_t * (EENMKMJEPMOAECLPKEPBEILAMAOGOFNEDNKP / stressAndCrack.ρ_p_eff) * (1 + alpha_e * stressAndCrack.ρ_p_eff);
+            double sigma_c = k_t * (Fctm / stressAndCrack.ρ_p_eff) * (1 + alpha_e * stressAndCrack.ρ_p_eff);
 
             // Maximum crack spacing depends on the strain ratio of both steel layers as well as on
             // ρ_p_eff.
             double s_r_max = GetS_r_max(mainData, lc, stressAndCrack.ρ_p_eff, stressAndCrack.ε_s1, stressAndCrack.ε_s2);
 
-            double eps_sm = (stressAndCrack.σ_s - sigma_c) / LGJGLJOIEPGDMLIKIJLFCAGNELNNAADJNONL;
+            double eps_sm = (stressAndCrack.σ_s - sigma_c) / Es;
             // Mean strain is floored at 0.6 σ_s divided by the same modulus, so the concrete term
             // can never push the crack width below that share.
-            double eps_min = 0.6 * stressAndCrack.σ_s / LGJGLJOIEPGDMLIKIJLFCAGNELNNAADJNONL;
+            double eps_min = 0.6 * stressAndCrack.σ_s / Es;
 
             // For the characteristic combination under EN 1992-3 the floor is dropped, and only a
             // negative mean strain is then clipped, to zero.
@@ -179,7 +179,7 @@ namespace EC2.Math
                 case LoadsType.AxialForceWithBending:
                     // For bending loads only one layer, A_s1 or A_s2, receives the applied area,
                     // chosen by this flag.
-                    if (PINDDHMPIGCKCPGBIICBLFEEIHMFCNBABHBI)
+                    if (applyCoefficientTables)
                     {
                         asMin.A_s1 = appliedAs;
                         res.IsOverReinforced1 = isOverReinforced;

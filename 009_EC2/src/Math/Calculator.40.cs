@@ -14,7 +14,7 @@ namespace EC2.Math
 			switch (loadsType)
 			{
 			case LoadsType.SimpleBending:
-				forceValue = (double)(PINDDHMPIGCKCPGBIICBLFEEIHMFCNBABHBI ? secondLoadCase.Load.Mmax : secondLoadCase.Load.Mmin);
+				forceValue = (double)(applyCoefficientTables ? secondLoadCase.Load.Mmax : secondLoadCase.Load.Mmin);
 				break;
 			case LoadsType.AxialForceWithBending:
 				forceValue = (double)secondLoadCase.Load.N;
@@ -43,11 +43,11 @@ namespace EC2.Math
 			{
 				// For reinforcement design the moment's magnitude is used, and for section checks
 				// its sign is kept.
-				forceValue = System.Math.Abs((double)(PINDDHMPIGCKCPGBIICBLFEEIHMFCNBABHBI ? ((LoadData)secondLoadCase.Load).Mmax : secondLoadCase.Load.Mmin));
+				forceValue = System.Math.Abs((double)(applyCoefficientTables ? ((LoadData)secondLoadCase.Load).Mmax : secondLoadCase.Load.Mmin));
 			}
 			else if (project.Issue.CalcGroup == CalculationGroup.Section)
 			{
-				forceValue = (double)(PINDDHMPIGCKCPGBIICBLFEEIHMFCNBABHBI ? secondLoadCase.Load.Mmax : secondLoadCase.Load.Mmin);
+				forceValue = (double)(applyCoefficientTables ? secondLoadCase.Load.Mmax : secondLoadCase.Load.Mmin);
 			}
 			StressAndCrack result = CalculateStresses(element, loadsType, phaseII.coeffs, momentValue, forceValue, area, crackWidthLimit, 0.0);
 			// Effective reinforcement ratio, for example 6e-4 / 0.03 = 0.02.
@@ -76,7 +76,7 @@ namespace EC2.Math
 			LoadsType loadsType = ((AllCalcTypeBase)project.Issue.Base).LoadType;
 			bool symmetric = project.Issue.Element.Reinforcement.IsSymmetric;
 			// Lower bound on compression depth: 0.2 of the shown factor, but never below 0.05.
-			double xMin = System.Math.Max(0.05, 0.2 * LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP);
+			double xMin = System.Math.Max(0.05, 0.2 * H);
 			double crackWidthLimit = (double)project.Issue.Base.Settings.Wmax;
 			double area = firstLoadCase.As1;
 			double secondArea = firstLoadCase.As2;
@@ -92,15 +92,15 @@ namespace EC2.Math
 				double k3 = (double)stressCoefficients.K3;
 				allowable.w_k = (double)project.Element.Calculation.Wmax;
 				// The concrete limit is negative because compression is stored as negative stress.
-				allowable.σ_cu = -k1 * PGJOAFMFIENKOLAPFIACBHJIIEKEDCIMAEJM;
-				allowable.σ_s = k3 * PKHDMAFHGBFKFONKCMINDOIPDFKPFNLFAIOP;
+				allowable.σ_cu = -k1 * Fck;
+				allowable.σ_s = k3 * Fyk;
 				allowable.x_min = xMin;
 				CalculationData.StrengthCriterionType criterion = calculation.StrengthCriterion;
 				// Under EN 1992-3 with no construction standard named, steel stress is capped at
 				// 2e+08. With crack control on, the water-proof class overrides the crack width.
 				if (calculation.CrackCalculationStandard == CalculationData.CrackCalculationStandardType.EN1992_3 && object.Equals(calculation.ConstructionStandard.Name, ""))
 				{
-					allowable.σ_s = System.Math.Min(k3 * PKHDMAFHGBFKFONKCMINDOIPDFKPFNLFAIOP, 2e+08);
+					allowable.σ_s = System.Math.Min(k3 * Fyk, 2e+08);
 					if (project.Issue.Base.Settings.IsCrackControl)
 					{
 						if (calculation.WaterProof == CalculationData.WaterProofType.one)
@@ -141,7 +141,7 @@ namespace EC2.Math
 				result.AsULS = area;
 			}
 			result.x_min = xMin;
-			result.isMomentPositive = PINDDHMPIGCKCPGBIICBLFEEIHMFCNBABHBI;
+			result.isMomentPositive = applyCoefficientTables;
 			return result;
 		}
 
@@ -194,15 +194,15 @@ namespace EC2.Math
 			// comparison. Any other value leaves the result at zero and throws.
 			if ((double)calculationData.Wmax == 0.0001)
 			{
-				result = 0.7 * EENMKMJEPMOAECLPKEPBEILAMAOGOFNEDNKP;
+				result = 0.7 * Fctm;
 			}
 			else if ((double)calculationData.Wmax == 0.00015)
 			{
-				result = EENMKMJEPMOAECLPKEPBEILAMAOGOFNEDNKP;
+				result = Fctm;
 			}
 			else if ((double)calculationData.Wmax == 0.0002)
 			{
-				result = 1.5 * EENMKMJEPMOAECLPKEPBEILAMAOGOFNEDNKP;
+				result = 1.5 * Fctm;
 			}
 			if (result == 0.0)
 			{

@@ -60,9 +60,9 @@ namespace EC2.Math
 						// The flag is cleared only for the negative-moment stress check and set
 						// back right after; the positive check runs with it set, so this order
 						// must hold.
-						PINDDHMPIGCKCPGBIICBLFEEIHMFCNBABHBI = false;
+						applyCoefficientTables = false;
 						b = CalcStressSimpleBending(data, maxCase, loadCase);
-						PINDDHMPIGCKCPGBIICBLFEEIHMFCNBABHBI = true;
+						applyCoefficientTables = true;
 					}
 
 					StressAndCrack amaxCase;
@@ -203,9 +203,9 @@ namespace EC2.Math
 				case SectionType.LShape:
 				case SectionType.TShape:
 				case SectionType.HShape:
-					positive = ULSDesignCalcSimpleBendingGeneral(LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA, HAOICEONENFLGFNIHLJFFDHLPMPAOABILIKG, DCPMANOBLMHGLEAABACGICGHNLOLIKKHBDMO, shape,
+					positive = ULSDesignCalcSimpleBendingGeneral(B, FlangeWidth, FlangeThickness, shape,
 						OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB, AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE, positiveMoment, axialForce);
-					negative = ULSDesignCalcSimpleBendingGeneral(LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA, HAOICEONENFLGFNIHLJFFDHLPMPAOABILIKG, DCPMANOBLMHGLEAABACGICGHNLOLIKKHBDMO, shape,
+					negative = ULSDesignCalcSimpleBendingGeneral(B, FlangeWidth, FlangeThickness, shape,
 						OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB, AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE, -negativeMoment, axialForce);
 					break;
 			}
@@ -216,7 +216,7 @@ namespace EC2.Math
 			ULSCase.Area.As1 = System.Math.Max(positive.A_s1, negative.A_s1);
 			ULSCase.Area.As2 = System.Math.Max(positive.A_s2, negative.A_s2);
 
-			double zoneWidth = GetCompressedZoneWidth(PGJOAFMFIENKOLAPFIACBHJIIEKEDCIMAEJM);
+			double zoneWidth = GetCompressedZoneWidth(Fck);
 			// The larger of the two compressed-zone depths is kept, so the stored x stays on the
 			// safe side for either sign.
 			double x = System.Math.Max(positive.x, negative.x);
@@ -236,13 +236,13 @@ namespace EC2.Math
 			if (System.Math.Abs(M_sd) < zeroAccuracy)
 				return sbData;
 
-			sbData.ε_c = FEOLHJFPFMANOBHNEIFFJODFGBPFBCMKGKJK;
+			sbData.ε_c = StrainInConcrete2;
 			// Limiting relative depth from the strain ratio; for example, with a concrete strain
 			// magnitude of 0.0035 and a second strain value of 0.00174, ξ_lim = 1 / (1 +
 			// 0.00174/0.0035) ≈ 0.668.
-			double ξ_lim = 1d / (1d + FFKCGAFBKFCLKEGHKBIAHJIBCFOELMFBCENJ / System.Math.Abs(FEOLHJFPFMANOBHNEIFFJODFGBPFBCMKGKJK));
-			double h0 = LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP - d1;
-			double rigidity = LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA * h0 * EONMCEHJMFAENBIKDFOJNKJLJMMAJKIJDKIM;
+			double ξ_lim = 1d / (1d + EpsilonYd / System.Math.Abs(StrainInConcrete2));
+			double h0 = H - d1;
+			double rigidity = B * h0 * Fcd;
 			double μ_c = System.Math.Abs(M_sd) / (h0 * rigidity);
 
 			double ξ;
@@ -251,7 +251,7 @@ namespace EC2.Math
 			if (μ_c >= TableDataInterpolation.μ_cs_max_62c)
 				ξ = ξ_lim * 1.0001;
 			else
-				ξ = TableDataInterpolation.KsiFromTable62FromCapacityCoeff(μ_c, EOAGAOAEIKMCCFDIBHOKMNNGCCNIELDMPHJA);
+				ξ = TableDataInterpolation.KsiFromTable62FromCapacityCoeff(μ_c, assignCombinationTypes);
 
 			if (double.IsNaN(ξ))
 				throw new Exception(Text.Exception_Needed_reinforcement_square_exceeding_possible_rebar_count_factor);

@@ -11,11 +11,11 @@ namespace EC2.Math
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static void CommonCalcSimpleBendingDesignCalcForRect(double ξ, double ξ_lim, double d_eff, double bdaf, double μ_cs, double d1, double d2, SBData sbData)
         {
-            sbData.ε_s1 = bju(ξ, EOAGAOAEIKMCCFDIBHOKMNNGCCNIELDMPHJA);
+            sbData.ε_s1 = bju(ξ, assignCombinationTypes);
             // Enter the single-reinforcement path when the tension steel has reached the threshold
             // strain or the neutral axis is within the limit; the inner test returns only when
             // both hold.
-            if (sbData.ε_s1 >= FFKCGAFBKFCLKEGHKBIAHJIBCFOELMFBCENJ || ξ <= ξ_lim)
+            if (sbData.ε_s1 >= EpsilonYd || ξ <= ξ_lim)
             {
                 // Lever arm factor ζ = 1 − 0.416·ξ, the centroid of the rectangular-parabolic
                 // stress block; for ξ = 0.25, ζ ≈ 0.896.
@@ -23,13 +23,13 @@ namespace EC2.Math
                 // Mechanical reinforcement ratio from the moment coefficient and lever arm; for μ
                 // = 0.15 and ζ = 0.896, ω ≈ 0.167.
                 double ω = μ_cs / ζ;
-                sbData.A_s1 = ω * bdaf / IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP;
+                sbData.A_s1 = ω * bdaf / Fyd;
                 sbData.A_s2 = 0.0;
-                if (sbData.ε_s1 >= FFKCGAFBKFCLKEGHKBIAHJIBCFOELMFBCENJ && ξ <= ξ_lim)
+                if (sbData.ε_s1 >= EpsilonYd && ξ <= ξ_lim)
                 {
                     // Concrete strain is recomputed only when x exceeds the stored value;
                     // otherwise the strain set by the caller stays.
-                    if (sbData.x > LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP)
+                    if (sbData.x > H)
                     {
                         sbData.ε_c = biw(ξ, d1 / d_eff);
                     }
@@ -43,20 +43,20 @@ namespace EC2.Math
             double ω_lim = 0.0;
             // Tension strain below the threshold means the steel would not be stressed enough, so
             // ξ is rederived from that strain and μ_lim, ω_lim come from table 6.
-            if (sbData.ε_s1 < FFKCGAFBKFCLKEGHKBIAHJIBCFOELMFBCENJ)
+            if (sbData.ε_s1 < EpsilonYd)
             {
-                sbData.ε_s1 = FFKCGAFBKFCLKEGHKBIAHJIBCFOELMFBCENJ;
-                ξ = bjy(sbData.ε_s1, d1 / d_eff, EOAGAOAEIKMCCFDIBHOKMNNGCCNIELDMPHJA);
-                μ_lim = EC2.Data.TableDataInterpolation.CapacityCoeffFromTable6(ξ, d1 / d_eff, EOAGAOAEIKMCCFDIBHOKMNNGCCNIELDMPHJA);
-                ω_lim = bjz(ξ, d1 / d_eff, EOAGAOAEIKMCCFDIBHOKMNNGCCNIELDMPHJA);
+                sbData.ε_s1 = EpsilonYd;
+                ξ = bjy(sbData.ε_s1, d1 / d_eff, assignCombinationTypes);
+                μ_lim = EC2.Data.TableDataInterpolation.CapacityCoeffFromTable6(ξ, d1 / d_eff, assignCombinationTypes);
+                ω_lim = bjz(ξ, d1 / d_eff, assignCombinationTypes);
             }
             // Depth is capped at ξ_lim; this overrides the values set by the strain branch when it
             // also applies.
             if (ξ > ξ_lim)
             {
                 ξ = ξ_lim;
-                μ_lim = bka(ξ, d1 / d_eff, EOAGAOAEIKMCCFDIBHOKMNNGCCNIELDMPHJA);
-                ω_lim = bjz(ξ, d1 / d_eff, EOAGAOAEIKMCCFDIBHOKMNNGCCNIELDMPHJA);
+                μ_lim = bka(ξ, d1 / d_eff, assignCombinationTypes);
+                ω_lim = bjz(ξ, d1 / d_eff, assignCombinationTypes);
             }
 
             // The moment left over above the singly reinforced capacity is carried by a steel
@@ -64,20 +64,20 @@ namespace EC2.Math
             double Δμ = μ_cs - μ_lim;
             double δ2 = d2 / d_eff;
             double ω2 = Δμ / (1.0 - δ2);
-            sbData.A_s1 = (ω_lim + ω2) * bdaf / IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP;
+            sbData.A_s1 = (ω_lim + ω2) * bdaf / Fyd;
             // Compression steel strain from a 0.0035 concrete strain at ξ_lim by similar
             // triangles; negative means compression. For ξ_lim = 0.45 and δ2 = 0.1, ε_s2 ≈
             // −0.00272.
             sbData.ε_s2 = -0.0035 * (ξ_lim - δ2) / ξ_lim;
             // Stress is elastic E·|ε| below the threshold strain and the design yield stress above
             // it.
-            double σ_s2 = bfz(sbData.ε_s2) < FFKCGAFBKFCLKEGHKBIAHJIBCFOELMFBCENJ
-                ? bfz(sbData.ε_s2) * LGJGLJOIEPGDMLIKIJLFCAGNELNNAADJNONL
-                : IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP;
+            double σ_s2 = bfz(sbData.ε_s2) < EpsilonYd
+                ? bfz(sbData.ε_s2) * Es
+                : Fyd;
             // Abs keeps the area positive because ε_s2, and so σ_s2 sign handling, may be
             // negative.
             sbData.A_s2 = System.Math.Abs(ω2 * bdaf / σ_s2);
-            if (sbData.x > LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP)
+            if (sbData.x > H)
             {
                 sbData.ε_c = biw(ξ, d1 / d_eff);
             }
@@ -97,13 +97,13 @@ namespace EC2.Math
             }
             sBData.ε_c = AGPLFGDFIJFKECOLCMCOONFJBJDPAPFKDBAO;
 
-            double ξ_lim = 1.0 / (1.0 + FFKCGAFBKFCLKEGHKBIAHJIBCFOELMFBCENJ / bfz(FEOLHJFPFMANOBHNEIFFJODFGBPFBCMKGKJK));
-            double d = LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP - d1;
-            double flangeCapacity = Bf * d * EONMCEHJMFAENBIKDFOJNKJLJMMAJKIJDKIM;
+            double ξ_lim = 1.0 / (1.0 + EpsilonYd / bfz(StrainInConcrete2));
+            double d = H - d1;
+            double flangeCapacity = Bf * d * Fcd;
             // μ is normalised to the full flange width, assuming at first that compression stays
             // within the flange.
             double μ = bfz(M_sd) / (d * flangeCapacity);
-            double ξ = bkb(μ, d1 / d, EOAGAOAEIKMCCFDIBHOKMNNGCCNIELDMPHJA);
+            double ξ = bkb(μ, d1 / d, assignCombinationTypes);
             sBData.x = ξ * d;
             // A ξ rejected by bge aborts the design with an exception.
             if (bge(ξ))
@@ -127,15 +127,15 @@ namespace EC2.Math
             double webCentroid;
             while (true)
             {
-                ω = EC2.Data.TableDataInterpolation.OmegaFromTable62(ξ, EOAGAOAEIKMCCFDIBHOKMNNGCCNIELDMPHJA);
-                α = bjs(ξ, EOAGAOAEIKMCCFDIBHOKMNNGCCNIELDMPHJA);
+                ω = EC2.Data.TableDataInterpolation.OmegaFromTable62(ξ, assignCombinationTypes);
+                α = bjs(ξ, assignCombinationTypes);
                 // The web correction subtracts the part of the flange-width block lying beside the
                 // web below Hf, weighted by the depth fraction below the flange.
-                double webRatio = MKCPCKOKPLAEHBNPKJEJIBAFJPNHADMHDLFJ * (ξ - Hf / d) / ξ;
+                double webRatio = StrainInConcrete1 * (ξ - Hf / d) / ξ;
                 webFactor = bgl(webRatio);
                 webCentroid = bgh(webRatio);
-                double moment = α * Bf * d * d * EONMCEHJMFAENBIKDFOJNKJLJMMAJKIJDKIM
-                    - webFactor * (Bf - b) * (ξ * d - Hf) * (d - Hf - webCentroid * (ξ * d - Hf)) * EONMCEHJMFAENBIKDFOJNKJLJMMAJKIJDKIM;
+                double moment = α * Bf * d * d * Fcd
+                    - webFactor * (Bf - b) * (ξ * d - Hf) * (d - Hf - webCentroid * (ξ * d - Hf)) * Fcd;
                 if (!(moment - M_sd < -0.001 && ξ < 5.0))
                 {
                     break;
@@ -147,32 +147,32 @@ namespace EC2.Math
             // force.
             if (ξ <= ξ_lim)
             {
-                sBData.A_s1 = (ω * Bf * d - webFactor * (Bf - b) * (ξ * d - Hf)) * EONMCEHJMFAENBIKDFOJNKJLJMMAJKIJDKIM / IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP;
+                sBData.A_s1 = (ω * Bf * d - webFactor * (Bf - b) * (ξ * d - Hf)) * Fcd / Fyd;
                 return sBData;
             }
 
             // Beyond the limit, concrete is held at ξ_lim and the extra moment goes to a
             // compression steel couple.
             ξ = ξ_lim;
-            α = bjs(ξ, EOAGAOAEIKMCCFDIBHOKMNNGCCNIELDMPHJA);
-            ω = bjt(ξ, EOAGAOAEIKMCCFDIBHOKMNNGCCNIELDMPHJA);
-            double limitRatio = MKCPCKOKPLAEHBNPKJEJIBAFJPNHADMHDLFJ * (ξ - Hf / d) / ξ;
+            α = bjs(ξ, assignCombinationTypes);
+            ω = bjt(ξ, assignCombinationTypes);
+            double limitRatio = StrainInConcrete1 * (ξ - Hf / d) / ξ;
             webFactor = bgl(limitRatio);
             webCentroid = bgh(limitRatio);
-            double limitMoment = α * Bf * AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(d, 2.0) * EONMCEHJMFAENBIKDFOJNKJLJMMAJKIJDKIM
-                - webFactor * (Bf - b) * (ξ * d - Hf) * EONMCEHJMFAENBIKDFOJNKJLJMMAJKIJDKIM * (d - Hf - webCentroid * (ξ * d - Hf));
-            double concreteArea = (ω * Bf * d * EONMCEHJMFAENBIKDFOJNKJLJMMAJKIJDKIM
-                - webFactor * (Bf - b) * (ξ * d - Hf) * EONMCEHJMFAENBIKDFOJNKJLJMMAJKIJDKIM) / IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP;
+            double limitMoment = α * Bf * AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(d, 2.0) * Fcd
+                - webFactor * (Bf - b) * (ξ * d - Hf) * Fcd * (d - Hf - webCentroid * (ξ * d - Hf));
+            double concreteArea = (ω * Bf * d * Fcd
+                - webFactor * (Bf - b) * (ξ * d - Hf) * Fcd) / Fyd;
             sBData.x = ξ * d;
 
-            double depthToTension = LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP - d1;
-            double depthToCompression = LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP - d2;
+            double depthToTension = H - d1;
+            double depthToCompression = H - d2;
             double ε_s2 = AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(ξ, depthToTension, depthToCompression, true);
-            double σ_s2 = ε_s2 * LGJGLJOIEPGDMLIKIJLFCAGNELNNAADJNONL;
+            double σ_s2 = ε_s2 * Es;
             // Compression area = excess moment / lever arm d − d2 / stress; the same force is
             // added to tension steel at design yield.
             double compressionArea = (M_sd - limitMoment) / (d - d2) / σ_s2;
-            double additionalTensionArea = compressionArea * σ_s2 / IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP;
+            double additionalTensionArea = compressionArea * σ_s2 / Fyd;
             sBData.A_s1 = additionalTensionArea + concreteArea;
             sBData.A_s2 = System.Math.Abs(compressionArea);
             sBData.ε_s2 = ε_s2;
@@ -193,13 +193,13 @@ namespace EC2.Math
             }
             sBData.ε_c = AGPLFGDFIJFKECOLCMCOONFJBJDPAPFKDBAO;
 
-            double ξ_lim = 1.0 / (1.0 + FFKCGAFBKFCLKEGHKBIAHJIBCFOELMFBCENJ / bfz(FEOLHJFPFMANOBHNEIFFJODFGBPFBCMKGKJK));
-            double d = LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP - d1;
+            double ξ_lim = 1.0 / (1.0 + EpsilonYd / bfz(StrainInConcrete2));
+            double d = H - d1;
             double hfRatio = Hf / d;
             // Moment capacity of a block filling the flange depth, m = h_f/d·(1 − h_f/2d), times
             // d².
-            double flangeMoment = hfRatio * (1.0 - 0.5 * hfRatio) * bgo(d) * EONMCEHJMFAENBIKDFOJNKJLJMMAJKIJDKIM;
-            double flangeCapacity = HAOICEONENFLGFNIHLJFFDHLPMPAOABILIKG * d * EONMCEHJMFAENBIKDFOJNKJLJMMAJKIJDKIM;
+            double flangeMoment = hfRatio * (1.0 - 0.5 * hfRatio) * bgo(d) * Fcd;
+            double flangeCapacity = FlangeWidth * d * Fcd;
             double δ1 = d1 / d;
             double μ_max = EC2.Data.TableDataInterpolation.CapacityCoeffMaxFromTable63(δ1);
             double ξ;
@@ -215,47 +215,47 @@ namespace EC2.Math
                 }
                 else
                 {
-                    ξ = bkb(μ, δ1, EOAGAOAEIKMCCFDIBHOKMNNGCCNIELDMPHJA);
+                    ξ = bkb(μ, δ1, assignCombinationTypes);
                 }
                 if (!(ξ <= ξ_lim))
                 {
                     AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(ξ, ξ_lim, d, flangeCapacity, μ, d1, d2, (object)sBData);
                     return sBData;
                 }
-                double ω = bjz(ξ, δ1, EOAGAOAEIKMCCFDIBHOKMNNGCCNIELDMPHJA);
-                sBData.A_s1 = ω * HAOICEONENFLGFNIHLJFFDHLPMPAOABILIKG * d * EONMCEHJMFAENBIKDFOJNKJLJMMAJKIJDKIM / IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP;
+                double ω = bjz(ξ, δ1, assignCombinationTypes);
+                sBData.A_s1 = ω * FlangeWidth * d * Fcd / Fyd;
                 sBData.A_s2 = 0.0;
             }
             else
             {
                 // Flange overhang beyond the web is taken as fully compressed over Hf, with its
                 // own tension steel and moment.
-                double overhangArea = hfRatio * d * (HAOICEONENFLGFNIHLJFFDHLPMPAOABILIKG - b) * EONMCEHJMFAENBIKDFOJNKJLJMMAJKIJDKIM / IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP;
-                double overhangMoment = hfRatio * (1.0 - 0.5 * hfRatio) * bgo(d) * (HAOICEONENFLGFNIHLJFFDHLPMPAOABILIKG - b) * EONMCEHJMFAENBIKDFOJNKJLJMMAJKIJDKIM;
-                double μ_web = bfz(M_sd - overhangMoment) / (bgo(d) * b * EONMCEHJMFAENBIKDFOJNKJLJMMAJKIJDKIM);
+                double overhangArea = hfRatio * d * (FlangeWidth - b) * Fcd / Fyd;
+                double overhangMoment = hfRatio * (1.0 - 0.5 * hfRatio) * bgo(d) * (FlangeWidth - b) * Fcd;
+                double μ_web = bfz(M_sd - overhangMoment) / (bgo(d) * b * Fcd);
                 if (μ_web >= μ_max)
                 {
                     ξ = ξ_lim * 1.0001;
                 }
                 else
                 {
-                    ξ = bkb(μ_web, δ1, EOAGAOAEIKMCCFDIBHOKMNNGCCNIELDMPHJA);
+                    ξ = bkb(μ_web, δ1, assignCombinationTypes);
                 }
                 if (ξ <= ξ_lim)
                 {
-                    double webArea = ξ * d * b * EONMCEHJMFAENBIKDFOJNKJLJMMAJKIJDKIM / IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP;
+                    double webArea = ξ * d * b * Fcd / Fyd;
                     sBData.A_s1 = overhangArea + webArea;
                     sBData.A_s2 = 0.0;
                 }
                 else
                 {
-                    double webArea = ξ_lim * d * b * EONMCEHJMFAENBIKDFOJNKJLJMMAJKIJDKIM / IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP;
+                    double webArea = ξ_lim * d * b * Fcd / Fyd;
                     // Web moment at ξ_lim using a 0.8095 block factor and 0.3367 lever
                     // coefficient, so m = ξ(0.8095 − 0.3367ξ).
-                    double webMoment = ξ_lim * (0.8095238095238095 - 0.336734693877551 * ξ_lim) * b * bgo(d) * EONMCEHJMFAENBIKDFOJNKJLJMMAJKIJDKIM;
+                    double webMoment = ξ_lim * (0.8095238095238095 - 0.336734693877551 * ξ_lim) * b * bgo(d) * Fcd;
                     // Compression steel is taken at design yield here, so the same area is added
                     // to tension steel.
-                    double compressionArea = (M_sd - overhangMoment - webMoment) / (d - d2) / IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP;
+                    double compressionArea = (M_sd - overhangMoment - webMoment) / (d - d2) / Fyd;
                     sBData.A_s2 = compressionArea;
                     sBData.A_s1 = overhangArea + webArea + compressionArea;
                 }

@@ -21,9 +21,9 @@ namespace EC2.Math
 			resultData.ε_c = AGPLFGDFIJFKECOLCMCOONFJBJDPAPFKDBAO;
 			// Balanced relative depth from the strain ratio, alpha = 1 / (1 + a/|b|); for example,
 			// a = 3.5 and |b| = 1.75 give 1/3.
-			double alphab_bal = 1.0 / (1.0 + FFKCGAFBKFCLKEGHKBIAHJIBCFOELMFBCENJ / System.Math.Abs(FEOLHJFPFMANOBHNEIFFJODFGBPFBCMKGKJK));
-			double d = LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP - d1; // efektivni vyska pruřezu
-			double bdfcd = b * d * EONMCEHJMFAENBIKDFOJNKJLJMMAJKIJDKIM;
+			double alphab_bal = 1.0 / (1.0 + EpsilonYd / System.Math.Abs(StrainInConcrete2));
+			double d = H - d1; // efektivni vyska pruřezu
+			double bdfcd = b * d * Fcd;
 			double m1 = System.Math.Abs(M_sd) / (d * bdfcd);
 			double alpha;
 
@@ -54,15 +54,15 @@ namespace EC2.Math
 				return resultData;
 			}
 
-			double lambda = GetLambda(PGJOAFMFIENKOLAPFIACBHJIIEKEDCIMAEJM);
-			double eta = GetEta(PGJOAFMFIENKOLAPFIACBHJIIEKEDCIMAEJM);
+			double lambda = GetLambda(Fck);
+			double eta = GetEta(Fck);
 			Point2d[] pointList = sectionData.GetPoints;
 
-			Point2d pointsp = new Point2d(HAOICEONENFLGFNIHLJFFDHLPMPAOABILIKG, LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP);
+			Point2d pointsp = new Point2d(FlangeWidth, H);
 			Line2d lineVertical = new Line2d(pointsp, new Point2d(pointsp.X, pointsp.Y + 1));
 			Line2d line = new Line2d(
-				new Point2d(-1, LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP - resultData.x),
-				new Point2d(1, LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP - resultData.x));
+				new Point2d(-1, H - resultData.x),
+				new Point2d(1, H - resultData.x));
 			double s;
 
 			// Iterates the neutral axis for a T-section until concrete force times lever arm
@@ -73,7 +73,7 @@ namespace EC2.Math
 				Line2d lineCompression = new Line2d(line, cara.pointToLine(pointsp, line, lambda));
 				Point2d[] x0 = cara.intersectPolyPolyLine(pointList, lineCompression, pointsp);
 				Point2d centroid = cara.centroidPoly(x0);
-				double Fc = EONMCEHJMFAENBIKDFOJNKJLJMMAJKIJDKIM * eta * cara.areaPoly(x0);
+				double Fc = Fcd * eta * cara.areaPoly(x0);
 				s = System.Math.Abs(centroid.Y - d1);
 				double Muom = M_sd - Fc * s;
 				// The larger of the applied and resisting moment is used as the reference, so the
@@ -89,12 +89,12 @@ namespace EC2.Math
 					break;
 				}
 
-				if (lineCompression.GetY() >= LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP - 2 * zeroAccuracy)
+				if (lineCompression.GetY() >= H - 2 * zeroAccuracy)
 				{
 					throw new Exception("");
 				}
 
-				if (System.Math.Abs(Muom) / momentReference <= KPOLLBAKEAENKNHDKAGGKBNICIEJKCDPJCMN)
+				if (System.Math.Abs(Muom) / momentReference <= lowerLimit)
 				{
 					resultData.x = line.DistanceToPoint(pointsp);
 					alpha = resultData.x / d;
@@ -116,7 +116,7 @@ namespace EC2.Math
 			if (alpha <= alphab_bal)
 			{
 				resultData.ε_s1 = -resultData.ε_c * (d - resultData.x) / resultData.x;
-				double sigma_s1 = resultData.ε_s1 * LGJGLJOIEPGDMLIKIJLFCAGNELNNAADJNONL;
+				double sigma_s1 = resultData.ε_s1 * Es;
 				resultData.A_s1 = M_sd * s / sigma_s1;
 				return resultData;
 			}
@@ -125,23 +125,23 @@ namespace EC2.Math
 			// takes M_Rd_low, and compression steel A_s2 carries the excess over the lever arm d -
 			// d2.
 			resultData.x = alphab_bal * d;
-			line.MoveTo(new Point2d(0, LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP - resultData.x));
+			line.MoveTo(new Point2d(0, H - resultData.x));
 			Line2d lineLimit = new Line2d(line, cara.pointToLine(pointsp, line, lambda));
 			Point2d[] pointsCX = cara.intersectPolyPolyLine(pointList, lineLimit, pointsp);
 			Point2d centroidLimit = cara.centroidPoly(pointsCX);
-			double FcLimit = EONMCEHJMFAENBIKDFOJNKJLJMMAJKIJDKIM * eta * cara.areaPoly(pointsCX);
+			double FcLimit = Fcd * eta * cara.areaPoly(pointsCX);
 			s = System.Math.Abs(centroidLimit.Y - d1);
 			double M_Rd_low = FcLimit * s;
 
 			resultData.ε_s2 = resultData.ε_c * (resultData.x - d2) / resultData.x;
-			double sigma_s2 = resultData.ε_s2 * LGJGLJOIEPGDMLIKIJLFCAGNELNNAADJNONL;
+			double sigma_s2 = resultData.ε_s2 * Es;
 			resultData.A_s2 = (M_sd - M_Rd_low) / (d - d2) / sigma_s2;
 
 			resultData.ε_s1 = -resultData.ε_c * (d - resultData.x) / resultData.x;
-			double sigmastoST1 = resultData.ε_s1 * LGJGLJOIEPGDMLIKIJLFCAGNELNNAADJNONL;
+			double sigmastoST1 = resultData.ε_s1 * Es;
 			// Tension steel must balance both the concrete force and the compression steel force,
 			// so the A_s2 force is added after conversion by the divisor.
-			resultData.A_s1 = M_sd * s / sigmastoST1 + resultData.A_s2 * sigma_s2 / IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP;
+			resultData.A_s1 = M_sd * s / sigmastoST1 + resultData.A_s2 * sigma_s2 / Fyd;
 
 			return resultData;
 		}
@@ -199,12 +199,12 @@ namespace EC2.Math
 				{
                     // This flag follows the sign of each SLS moment only while stress and crack
                     // areas are updated, and is set back to true afterwards.
-                    PINDDHMPIGCKCPGBIICBLFEEIHMFCNBABHBI = (double)loadcase.Forces.Moment >= 0d;
+                    applyCoefficientTables = (double)loadcase.Forces.Moment >= 0d;
 
                     StressAndCrack stressAndCrack = GetStressAndCrack(data, decisiveLoadCaseULS, loadcase);
                     stressAndCrack.UpdateArea(loadcase, decisiveLoadCaseULS, symetricReinforcement);
 
-                    PINDDHMPIGCKCPGBIICBLFEEIHMFCNBABHBI = true;
+                    applyCoefficientTables = true;
 
                     stressAndCrack.SetResults(loadcase);
 				}
@@ -253,7 +253,7 @@ namespace EC2.Math
 							loadCase.Result.As2 = (DataCell)RoundReinforcementArea(System.Math.Max((double)loadCase.Result.As2, symetricReinforcemntValue));
 						}
 
-						if (ast < LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP - OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB)
+						if (ast < H - OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB)
 						{
 							loadCase.Result.As1 = (DataCell)RoundReinforcementArea(System.Math.Max((double)loadCase.Result.As1, symetricReinforcemntValue));
 						}
@@ -265,7 +265,7 @@ namespace EC2.Math
 							loadCase.Result.As1 = (DataCell)RoundReinforcementArea(System.Math.Max((double)loadCase.Result.As1, symetricReinforcemntValue));
 						}
 
-						if (ast < LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP - AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE)
+						if (ast < H - AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE)
 						{
 							loadCase.Result.As2 = (DataCell)RoundReinforcementArea(System.Math.Max((double)loadCase.Result.As2, symetricReinforcemntValue));
 						}

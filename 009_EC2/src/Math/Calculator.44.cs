@@ -3,11 +3,8 @@ using System.Collections.ObjectModel;
 using System.Runtime.CompilerServices;
 using BraveRex.Common;
 using BraveRex.Data;
-using BraveRex.Data.Core;
-using EC2.Resources;
 using EC2.Data;
 using EC2.Data.Core;
-using Point2d = BraveRex.Common.Point;
 
 namespace EC2.Math
 {
@@ -31,10 +28,10 @@ namespace EC2.Math
             // The shape is cloned first so this call and the cover choices below can work on the
             // copy without touching the element's own shape.
             LBLAACMJDAIFGBLKLHEHNFABDCHCFHACGKPD(data, designShape);
-            // Unreinforced shapes fall back to the value in CLJNEPKIFMIOICBDCLNOEGLBEDAEABECOBNK
+            // Unreinforced shapes fall back to the value in Cover
             // for both covers.
-            OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB = designShape.IsReinforced ? OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB : CLJNEPKIFMIOICBDCLNOEGLBEDAEABECOBNK;
-            AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE = designShape.IsReinforced ? AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE : CLJNEPKIFMIOICBDCLNOEGLBEDAEABECOBNK;
+            OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB = designShape.IsReinforced ? OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB : Cover;
+            AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE = designShape.IsReinforced ? AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE : Cover;
 
             Collection<LoadCase> cases = IFKOGPKINNILPGOLGMFOAKMAGCGLJPKPGNFD(data, LoadCaseType.ULS);
             // Each ultimate case is designed, then given rod counts and reinforcement ratio
@@ -151,7 +148,7 @@ namespace EC2.Math
                 if (symmetricReinforcement)
                 {
                     double secondArea;
-                    LACDGCNJIEFCHDNOGOKCEOOFAKEGHDNOFGPN(shape, System.Math.Abs(moment), axialForce, settings, true, LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP, out areaTension, out secondArea);
+                    LACDGCNJIEFCHDNOGOKCEOOFAKEGHDNOFGPN(shape, System.Math.Abs(moment), axialForce, settings, true, H, out areaTension, out secondArea);
                     // With symmetric reinforcement both faces get the same area, so only the
                     // tension result of the call is kept and the second output is discarded.
                     areaCompression = areaTension;
@@ -165,12 +162,12 @@ namespace EC2.Math
                         switch (shape.SectionType)
                         {
                             case SectionType.Rectangular:
-                                JBBEOMLHHCCKIKEIHNKEOMKDHFCHLLLGPBEH(LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA, LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP, OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB, AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE, moment, axialForce, settings, out areaTension, out areaCompression, out steelStrain1, out steelStrain2, out compressionZone, out concreteStrain);
+                                JBBEOMLHHCCKIKEIHNKEOMKDHFCHLLLGPBEH(B, H, OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB, AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE, moment, axialForce, settings, out areaTension, out areaCompression, out steelStrain1, out steelStrain2, out compressionZone, out concreteStrain);
                                 break;
                             case SectionType.LShape:
                             case SectionType.TShape:
                             case SectionType.HShape:
-                                DesignReinforcementWithAxialForce(LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA, HAOICEONENFLGFNIHLJFFDHLPMPAOABILIKG, DCPMANOBLMHGLEAABACGICGHNLOLIKKHBDMO, shape, OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB, AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE, moment, axialForce, settings, out areaTension, out areaCompression);
+                                DesignReinforcementWithAxialForce(B, FlangeWidth, FlangeThickness, shape, OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB, AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE, moment, axialForce, settings, out areaTension, out areaCompression);
                                 break;
                         }
                     }
@@ -185,10 +182,10 @@ namespace EC2.Math
                                 // all paired outputs are swapped, so the layer on the other face
                                 // is treated as the tension layer; the results still land in the
                                 // tension and compression variables by their physical role.
-                                JBBEOMLHHCCKIKEIHNKEOMKDHFCHLLLGPBEH(LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA, LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP, AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE, OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB, -moment, axialForce, settings, out areaCompression, out areaTension, out steelStrain2, out steelStrain1, out compressionZone, out concreteStrain);
+                                JBBEOMLHHCCKIKEIHNKEOMKDHFCHLLLGPBEH(B, H, AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE, OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB, -moment, axialForce, settings, out areaCompression, out areaTension, out steelStrain2, out steelStrain1, out compressionZone, out concreteStrain);
                                 break;
                             case SectionType.HShape:
-                                acc = FEOAAJHFONNGAOMMHHNHIHCFDMJNNLPECADA(HAOICEONENFLGFNIHLJFFDHLPMPAOABILIKG, DCPMANOBLMHGLEAABACGICGHNLOLIKKHBDMO, shape, AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE, OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB, -moment, axialForce, settings, out areaCompression, out areaTension, out steelStrain2, out steelStrain1, out compressionZone, out concreteStrain);
+                                acc = FEOAAJHFONNGAOMMHHNHIHCFDMJNNLPECADA(FlangeWidth, FlangeThickness, shape, AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE, OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB, -moment, axialForce, settings, out areaCompression, out areaTension, out steelStrain2, out steelStrain1, out compressionZone, out concreteStrain);
                                 break;
                         }
                         // The Etot value of the buckling result is negated after each
@@ -208,10 +205,10 @@ namespace EC2.Math
             ((AreaData)ULSCase.Areas).As2 = (DataCell)areaCompression;
             ((AreaData)ULSCase.Areas).Acc = (DataCell)acc;
             results.StrainInConcrete = (DataCell)concreteStrain;
-            // A zone deeper than the value in LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP is stored as
+            // A zone deeper than the value in H is stored as
             // positive infinity, and a negative zone is clamped to zero, so the stored height
             // never falls between below zero and that bound without being one of these cases.
-            results.CompressionZoneHeight = (DataCell)(compressionZone > LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP ? double.PositiveInfinity : compressionZone < 0d ? 0d : compressionZone);
+            results.CompressionZoneHeight = (DataCell)(compressionZone > H ? double.PositiveInfinity : compressionZone < 0d ? 0d : compressionZone);
             results.StrainsInSteel1 = (DataCell)steelStrain1;
             results.StrainsInSteel2 = (DataCell)steelStrain2;
         }
@@ -228,11 +225,11 @@ namespace EC2.Math
             // 500·0.2 − 500·0.25 = −25 if the adjustment leaves e unchanged.
             double eccentricity = AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(moment / axialForce, settings);
             double momentToReinforcement = axialForce * eccentricity - axialForce * (centroidDistance - tensionCover);
-            double effectiveDepth = LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP - tensionCover;
+            double effectiveDepth = H - tensionCover;
             double coverRatio = tensionCover / effectiveDepth;
-            double resistance = concreteStrength * effectiveDepth * EONMCEHJMFAENBIKDFOJNKJLJMMAJKIJDKIM;
+            double resistance = concreteStrength * effectiveDepth * Fcd;
             double relativeMoment = System.Math.Abs(momentToReinforcement) / (effectiveDepth * resistance);
-            double relativeZone = CalcRelativeCompressionZone(relativeMoment, coverRatio, EOAGAOAEIKMCCFDIBHOKMNNGCCNIELDMPHJA);
+            double relativeZone = CalcRelativeCompressionZone(relativeMoment, coverRatio, assignCombinationTypes);
             double compressionZone = relativeZone * effectiveDepth;
 
             // A zone shallower than the limit is handed to the general routine with the given
@@ -240,7 +237,7 @@ namespace EC2.Math
             if (compressionZone < compressionZoneLimit)
             {
                 double steelStrain1, steelStrain2, concreteStrain;
-                JBBEOMLHHCCKIKEIHNKEOMKDHFCHLLLGPBEH(concreteStrength, LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP, tensionCover, compressionCover, moment, axialForce, settings, out areaTension, out areaCompression, out steelStrain1, out steelStrain2, out compressionZone, out concreteStrain);
+                JBBEOMLHHCCKIKEIHNKEOMKDHFCHLLLGPBEH(concreteStrength, H, tensionCover, compressionCover, moment, axialForce, settings, out areaTension, out areaCompression, out steelStrain1, out steelStrain2, out compressionZone, out concreteStrain);
                 return;
             }
             // A positive moment about the reinforcement goes to the section routine; a
@@ -254,8 +251,8 @@ namespace EC2.Math
             }
             // Both areas share the same lever arm, and the axial force is added only to the
             // tension layer.
-            areaTension = (momentToReinforcement / (effectiveDepth - compressionCover) + axialForce) / IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP;
-            areaCompression = momentToReinforcement / (effectiveDepth - compressionCover) / IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP;
+            areaTension = (momentToReinforcement / (effectiveDepth - compressionCover) + axialForce) / Fyd;
+            areaCompression = momentToReinforcement / (effectiveDepth - compressionCover) / Fyd;
         }
     }
 }

@@ -9,11 +9,11 @@ namespace EC2.Math
         public static void DesignCalcShearAndTorsion(ProjectData data, bool VrdcAndMaxSpacingOnly)
         {
             LBLAACMJDAIFGBLKLHEHNFABDCHCFHACGKPD(data, null);
-            var current = (AllCalcTypeData)ant(amq((object)data.Issue));
+            var current = (AllCalcTypeData)GetShearAndTorsionFlag(GetIssueNumber((object)data.Issue));
             if (data.Element.Type == SectionType.Circular)
-                LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA = LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP = 2d * IOIIOMBAOEJLGFHAKHOLCIIINBALGKFJOEBE;
+                B = H = 2d * Radius;
 
-            double cotTheta = (double)ajb((object)((ShearData)any((object)current)).CtgTheta);
+            double cotTheta = (double)ajb((object)((ShearData)GetForShearCheckbox((object)current)).CtgTheta);
             // The strut angle is limited to 1 <= cot(theta) <= 2.5, that is about 21.8 to 45
             // degrees; outside this range nothing is calculated.
             if (cotTheta < 1d || cotTheta > 2.5)
@@ -23,7 +23,7 @@ namespace EC2.Math
             }
 
             double tolerance = 1e-10;
-            double alpha = (double)ajb((object)((Selector<DataCell>)aka(any((object)current))).Selected);
+            double alpha = (double)ajb((object)((Selector<DataCell>)aka(GetForShearCheckbox((object)current))).Selected);
             // Stirrup inclination must lie between 45 and 90 degrees; the tolerance lets exact
             // pi/4 and pi/2 pass despite rounding.
             if (alpha - System.Math.PI / 4 < -tolerance || alpha - System.Math.PI / 2 > tolerance)
@@ -32,64 +32,64 @@ namespace EC2.Math
                 return;
             }
 
-            double fctk = (double)(DataCell)atg((object)((Selector<Material>)aix((object)data.Element)).SelectedClone);
+            double fctk = (double)(DataCell)GetFctk005((object)((Selector<Material>)aix((object)data.Element)).SelectedClone);
             double alphaCt = 1d;
-            double gammaC = (double)ajb(atf(aqv((object)data.Element)));
+            double gammaC = (double)ajb(GetSafetyC(GetCalculation((object)data.Element)));
             double fctd = alphaCt * fctk / gammaC;
 
             double grossArea = bki(asu((object)data.Element));
-            double longitudinalArea = (double)ajb(anf(ane(anv((object)current))));
+            double longitudinalArea = (double)ajb(GetAs(GetCaseArea(GetCaseForCheckboxes((object)current))));
             double concreteArea = grossArea - longitudinalArea;
 
-            var shearCoefficients = (ShearCoefficients)aqq((object)coefficients);
-            bbb(any((object)current), AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL((double)(aqs(aqr((object)shearCoefficients)) ? 0.18 : aiz(aqr((object)shearCoefficients)))));
+            var shearCoefficients = (ShearCoefficients)GetShearCoefficients((object)coefficients);
+            bbb(GetForShearCheckbox((object)current), AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL((double)(GetIsAuto(GetCRdc((object)shearCoefficients)) ? 0.18 : aiz(GetCRdc((object)shearCoefficients)))));
 
-            double cRdc = bhq(ayf(), gammaC);
-            double axialForce = -(double)ajb(ana(amu(anv((object)current))));
+            double cRdc = bhq(GetTooSmallReinfAreaText(), gammaC);
+            double axialForce = -(double)ajb(GetNValue(GetLoad(GetCaseForCheckboxes((object)current))));
             // Axial stress is capped at 0.2 times the value passed to bis; axial force is negated
             // so compression becomes positive here.
-            double sigmaCp = bis(axialForce / concreteArea, 0.2 * EONMCEHJMFAENBIKDFOJNKJLJMMAJKIJDKIM);
+            double sigmaCp = bis(axialForce / concreteArea, 0.2 * Fcd);
             double effectiveDepth = AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(asu((object)data.Element));
             // The longitudinal reinforcement ratio is capped at 0.02, so heavier reinforcement
             // adds no further concrete shear resistance.
-            double rhoL = bis(longitudinalArea / (LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA * effectiveDepth), 0.02);
+            double rhoL = bis(longitudinalArea / (B * effectiveDepth), 0.02);
             double k1 = (double)ajb(awx((object)shearCoefficients));
-            double sizeFactor = bhr(ayf(), effectiveDepth);
+            double sizeFactor = bhr(GetTooSmallReinfAreaText(), effectiveDepth);
 
-            double vRdc = (cRdc * sizeFactor * 10000d * System.Math.Pow(100d * rhoL * PGJOAFMFIENKOLAPFIACBHJIIEKEDCIMAEJM, 1d / 3d) + k1 * sigmaCp) *
-                LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA * effectiveDepth;
-            double partialFactor = aiz(atf(aqv((object)data.Element)));
-            double vMin = AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(ayf(), sizeFactor, PGJOAFMFIENKOLAPFIACBHJIIEKEDCIMAEJM, partialFactor, effectiveDepth);
+            double vRdc = (cRdc * sizeFactor * 10000d * System.Math.Pow(100d * rhoL * Fck, 1d / 3d) + k1 * sigmaCp) *
+                B * effectiveDepth;
+            double partialFactor = aiz(GetSafetyC(GetCalculation((object)data.Element)));
+            double vMin = AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(GetTooSmallReinfAreaText(), sizeFactor, Fck, partialFactor, effectiveDepth);
             // Concrete shear resistance never falls below the minimum term (vMin + k1 * sigmaCp)
             // times the width and depth product.
-            vRdc = biq(vRdc, (vMin + k1 * sigmaCp) * LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA * effectiveDepth);
-            bbu(any((object)current), AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(vRdc));
+            vRdc = biq(vRdc, (vMin + k1 * sigmaCp) * B * effectiveDepth);
+            bbu(GetForShearCheckbox((object)current), AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(vRdc));
 
-            double shearForce = bfz((double)ajb(aoi(amu(anv((object)current)))));
+            double shearForce = bfz((double)ajb(GetShearForce(GetLoad(GetCaseForCheckboxes((object)current)))));
             var torsion = KFJDMENKNGEPNLAFBOJINCGFNJONEDJKJAOM(data.Element);
             double torsionResistanceMax = AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(torsion, (object)data.Element);
-            double torsionMoment = (double)ajb(ath(amu(anv(ant(amq((object)data.Issue))))));
-            double stirrupDiameter = (double)ang((object)data.Element.StirrupsThickness.SelectedClone);
+            double torsionMoment = (double)ajb(GetLoadT(GetLoad(GetCaseForCheckboxes(GetShearAndTorsionFlag(GetIssueNumber((object)data.Issue))))));
+            double stirrupDiameter = (double)GetBarSize((object)data.Element.StirrupsThickness.SelectedClone);
             double cotAlpha = 1d / bgq(alpha);
 
             double maxSpacing;
-            CalculationData.ReinforcementType reinforcementType = atc(aqv((object)data.Element));
+            CalculationData.ReinforcementType reinforcementType = GetReinforcement(GetCalculation((object)data.Element));
             // For columns the stirrup spacing limit is the least of 40 stirrup diameters, 0.4 and
             // the smaller section dimension.
             if (reinforcementType == CalculationData.ReinforcementType.Column)
-                maxSpacing = bis(bis(40d * stirrupDiameter, 0.4), bis(LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA, LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP));
+                maxSpacing = bis(bis(40d * stirrupDiameter, 0.4), bis(B, H));
             else
             {
-                var elementKind = (string)ayd();
+                var elementKind = (string)GetMMustBeNonZeroText();
                 if (bbk((object)elementKind, (object)OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(25132)) &&
-                    LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP < 0.25)
+                    H < 0.25)
                     maxSpacing = 0.9 * effectiveDepth;
                 else
                     maxSpacing = bis(0.75 * effectiveDepth * (1d + cotAlpha), 0.6);
             }
 
-            bbw(any((object)current), AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(maxSpacing));
-            beb(any((object)current), AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(2d * torsion.EffectiveAreaOfTorsionModel * torsion.EffectiveWidthOfPipeModel * fctd));
+            bbw(GetForShearCheckbox((object)current), AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(maxSpacing));
+            beb(GetForShearCheckbox((object)current), AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(2d * torsion.EffectiveAreaOfTorsionModel * torsion.EffectiveWidthOfPipeModel * fctd));
             // When only VRd,c and the spacing limit are wanted, the method stops once those values
             // and the torsion cracking resistance are stored.
             if (VrdcAndMaxSpacingOnly)
@@ -101,21 +101,21 @@ namespace EC2.Math
             // from dividing by zero and makes that term huge instead.
             if (shearForce / (vRdc + zeroAccuracy) + torsionMoment / (torsionResistanceConcrete + zeroAccuracy) < 1d)
             {
-                bfh(any((object)current), true);
+                bfh(GetForShearCheckbox((object)current), true);
                 JPNBCNJOIONDKLNLDCNNPIOJFOHMIABPOAMO.IONDIDBIAEPBJCOJHDOHBBFCMGIGJHMHGNHF((string)azd(), null);
                 return;
             }
 
-            uint legs = atb(any((object)current));
+            uint legs = GetNumberOfArms(GetForShearCheckbox((object)current));
             // Total stirrup area is legs times the bar area pi * d^2 / 4; for example 2 legs of
             // 0.01 give about 1.571e-4.
             double stirrupArea = 0.25 * legs * System.Math.PI * stirrupDiameter * stirrupDiameter;
             double designShear = shearForce;
             double leverArm = 0.9 * effectiveDepth;
-            double nu = 0.6 * (1d - PGJOAFMFIENKOLAPFIACBHJIIEKEDCIMAEJM / (250d * FONHJCMCMCFLOEAFJEAHHPPMCDINLOJDBPMG));
+            double nu = 0.6 * (1d - Fck / (250d * upperLimit));
             double alphaCw = biu(axialForce, sigmaCp);
-            double gammaS = (double)ajb(atd(aqv((object)data.Element)));
-            double fyk = (double)ajb(ate((object)((Selector<Material>)apr((object)data.Element)).SelectedClone));
+            double gammaS = (double)ajb(GetSafetyS(GetCalculation((object)data.Element)));
+            double fyk = (double)ajb(GetResistance((object)((Selector<Material>)GetStirrupsMaterial((object)data.Element)).SelectedClone));
             double fywd = fyk / gammaS;
 
             double stirrupSpacing = StirrupSpacing(current, cotTheta, tolerance, alpha, shearForce, cotAlpha, stirrupArea, designShear, leverArm, nu, alphaCw, fywd,
@@ -124,25 +124,25 @@ namespace EC2.Math
             // only just above the limit may be rounded back onto it.
             stirrupSpacing = AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(stirrupSpacing, 3);
             if (stirrupSpacing > maxSpacing)
-                JPNBCNJOIONDKLNLDCNNPIOJFOHMIABPOAMO.IONDIDBIAEPBJCOJHDOHBBFCMGIGJHMHGNHF((string)aye(), null);
+                JPNBCNJOIONDKLNLDCNNPIOJFOHMIABPOAMO.IONDIDBIAEPBJCOJHDOHBBFCMGIGJHMHGNHF((string)GetShearIsNotRequiredText(), null);
 
             // A spacing of near zero would make the ratio infinite, so NaN is reported instead.
             double shearReinforcementRatio = stirrupSpacing < zeroAccuracy
                 ? double.NaN
-                : stirrupArea / (stirrupSpacing * LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA * bgr(alpha));
+                : stirrupArea / (stirrupSpacing * B * bgr(alpha));
 
             // Required longitudinal torsion steel is T * cot(theta) * uk / (2 * Ak * fyd); a
             // shortfall only raises a warning.
             double requiredLongitudinalArea = torsionMoment * cotTheta * torsion.EffectiveCircuitOfTorsionModel /
-                (2d * torsion.EffectiveAreaOfTorsionModel * IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP);
+                (2d * torsion.EffectiveAreaOfTorsionModel * Fyd);
             if (longitudinalArea < requiredLongitudinalArea)
                 JPNBCNJOIONDKLNLDCNNPIOJFOHMIABPOAMO.IONDIDBIAEPBJCOJHDOHBBFCMGIGJHMHGNHF((string)aze(), null);
 
             bec((object)current.Shear, AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(stirrupSpacing));
-            ((ShearData)any((object)current)).Trdc = (DataCell)AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(2d * torsion.EffectiveAreaOfTorsionModel * torsion.EffectiveWidthOfPipeModel * fctd);
-            bbx(aog(anv((object)current)), AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(shearReinforcementRatio));
-            bby(any((object)current), AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(0.08 * bgp(PGJOAFMFIENKOLAPFIACBHJIIEKEDCIMAEJM / FONHJCMCMCFLOEAFJEAHHPPMCDINLOJDBPMG) /
-                (PKHDMAFHGBFKFONKCMINDOIPDFKPFNLFAIOP / FONHJCMCMCFLOEAFJEAHHPPMCDINLOJDBPMG)));
+            ((ShearData)GetForShearCheckbox((object)current)).Trdc = (DataCell)AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(2d * torsion.EffectiveAreaOfTorsionModel * torsion.EffectiveWidthOfPipeModel * fctd);
+            bbx(GetRoData(GetCaseForCheckboxes((object)current)), AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(shearReinforcementRatio));
+            bby(GetForShearCheckbox((object)current), AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(0.08 * bgp(Fck / upperLimit) /
+                (Fyk / upperLimit)));
         }
 
         private static double StirrupSpacing(AllCalcTypeData current, double cotTheta, double tolerance, double alpha, double shearForce, double cotAlpha,
@@ -159,13 +159,13 @@ namespace EC2.Math
                 // as "no shear demand" rather than as a spacing.
                 spacingShear = designShear != 0d ? stirrupArea / designShear * leverArm * fywd * cotTheta : 0d;
                 spacingTorsion = torsionMoment != 0d ? 2d * stirrupArea * enclosedArea * fywd * cotTheta / torsionMoment : 0d;
-                shearResistanceMax = alphaCw * LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA * leverArm * nu * EONMCEHJMFAENBIKDFOJNKJLJMMAJKIJDKIM / (cotTheta + tanTheta);
+                shearResistanceMax = alphaCw * B * leverArm * nu * Fcd / (cotTheta + tanTheta);
                 // Crushing check of the compression strut: the shear and torsion utilisations
                 // against their maximum resistances must sum to at most 1, otherwise a flag and a
                 // warning are set and the spacing is still returned.
                 if (shearForce / shearResistanceMax + torsionMoment / torsionResistanceMax > 1d)
                 {
-                    bfi(any((object)current), true);
+                    bfi(GetForShearCheckbox((object)current), true);
                     JPNBCNJOIONDKLNLDCNNPIOJFOHMIABPOAMO.IONDIDBIAEPBJCOJHDOHBBFCMGIGJHMHGNHF((string)azf(), null);
                 }
             }
@@ -173,11 +173,11 @@ namespace EC2.Math
             {
                 // Maximum shear resistance for inclined stirrups: the (cot(theta) + cot(alpha)) /
                 // (1 + cot^2(theta)) form, assuming bgo returns the square.
-                shearResistanceMax = alphaCw * LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA * leverArm * nu * EONMCEHJMFAENBIKDFOJNKJLJMMAJKIJDKIM * (cotTheta + cotAlpha) /
+                shearResistanceMax = alphaCw * B * leverArm * nu * Fcd * (cotTheta + cotAlpha) /
                     (1d + bgo(cotTheta));
                 if (shearForce / shearResistanceMax + torsionMoment / torsionResistanceMax > 1d)
                 {
-                    bfi(any((object)current), true);
+                    bfi(GetForShearCheckbox((object)current), true);
                     JPNBCNJOIONDKLNLDCNNPIOJFOHMIABPOAMO.IONDIDBIAEPBJCOJHDOHBBFCMGIGJHMHGNHF(PC.StressInConcreteTooBig, null);
                 }
                 spacingShear = designShear != 0d ? stirrupArea / designShear * leverArm * fywd * (cotTheta + cotAlpha) * bgr(alpha) : 0d;
@@ -199,7 +199,7 @@ namespace EC2.Math
         private static double LoadCaseValue(ProjectData data, LoadCase loadCase)
         {
             double result = 0d;
-            switch (atc(aqv((object)data.Element)))
+            switch (GetReinforcement(GetCalculation((object)data.Element)))
             {
                 case CalculationData.ReinforcementType.Beam:
                     result = KHGAAFJPOHNPBACPIBPEIDCNMLDKEKMDFDJO(data, loadCase);
@@ -209,7 +209,7 @@ namespace EC2.Math
                     break;
             }
 
-            var calculationData = (CalculationData)aqv((object)data.Element);
+            var calculationData = (CalculationData)GetCalculation((object)data.Element);
             if (aro((object)calculationData) == CalculationData.CrackCalculationStandardType.EN1992_3 &&
                 bbk(arq(arp((object)calculationData)), (object)OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(25146)))
                 result = bee((object)data, (object)loadCase);
@@ -218,55 +218,55 @@ namespace EC2.Math
 
         private static double MinimumReinforcementArea(ProjectData data, LoadCase loadCase)
         {
-            var shape = (ShapeSettings)amw((object)data.Element);
+            var shape = (ShapeSettings)GetShapeData((object)data.Element);
             // Only rectangular sections under the current calculation type get a minimum area;
             // every other case returns 0.
-            if (!atq((object)((AllCalcTypeBase)aqz((object)data.Issue)).Current) || ani((object)shape) != SectionType.Rectangular)
+            if (!atq((object)((AllCalcTypeBase)aqz((object)data.Issue)).Current) || GetSectionType((object)shape) != SectionType.Rectangular)
                 return 0d;
 
-            double sectionArea = amx((object)shape);
+            double sectionArea = GetColumnArea((object)shape);
             double sectionWidth = asb((object)shape);
-            double sectionHeight = aoq((object)shape);
+            double sectionHeight = GetLocalProjLength((object)shape);
             double requiredArea = 0d;
             // The floor of the result is 0.125 % of the section area.
             double minimumArea = 0.00125 * sectionArea;
-            double stressLimit = 0.7 * EENMKMJEPMOAECLPKEPBEILAMAOGOFNEDNKP;
+            double stressLimit = 0.7 * Fctm;
             double notionalSize = avn((object)data.Element);
             // The creep coefficient is taken at 36500 days, about 100 years, so long-term creep is
             // used.
             double days = 36500d;
             double humidity = 0.01 * avl((object)data.Element);
-            double creepCoefficient = AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(amw((object)data.Element),
+            double creepCoefficient = AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(GetShapeData((object)data.Element),
                 (object)((Selector<Material>)aix((object)data.Element)).SelectedClone, sectionArea, humidity, days, notionalSize);
 
             switch (ark(aqz((object)data.Issue)))
             {
                 case LoadsType.AxialForceWithBending:
                 {
-                    double axialForce = (double)ajb(ana(amu((object)loadCase)));
+                    double axialForce = (double)ajb(GetNValue(GetLoad((object)loadCase)));
                     double axialStress = axialForce / sectionArea;
                     // Negative axial force gives no relief, so the axial stress is set to 0 and
                     // the full tensile strength term is used.
                     if (axialForce < 0d)
                         axialStress = 0d;
-                    requiredArea = (EENMKMJEPMOAECLPKEPBEILAMAOGOFNEDNKP - axialStress) / PKHDMAFHGBFKFONKCMINDOIPDFKPFNLFAIOP * sectionWidth * sectionHeight / 4.5;
+                    requiredArea = (Fctm - axialStress) / Fyk * sectionWidth * sectionHeight / 4.5;
                     break;
                 }
                 case LoadsType.AxialForce:
                 {
-                    double modularRatio = LGJGLJOIEPGDMLIKIJLFCAGNELNNAADJNONL / (GGHMHNILBLKFIMIKACBMKLEAMJFMAHLELPIF / (1d + creepCoefficient));
-                    double stressReserve = 0.9 * PKHDMAFHGBFKFONKCMINDOIPDFKPFNLFAIOP - modularRatio * stressLimit;
+                    double modularRatio = Es / (Ecm / (1d + creepCoefficient));
+                    double stressReserve = 0.9 * Fyk - modularRatio * stressLimit;
                     // When the steel stress reserve is not positive the formula has no meaning, so
                     // the area becomes 0; a negative axial force also gives 0.
                     requiredArea = stressReserve > 0d ? sectionWidth * sectionHeight * stressLimit / stressReserve : 0d;
-                    if ((double)ajb(ana(amu((object)loadCase))) < 0d)
+                    if ((double)ajb(GetNValue(GetLoad((object)loadCase))) < 0d)
                         requiredArea = 0d;
                     // The result is halved, presumably one half for each face.
                     requiredArea /= 2d;
                     break;
                 }
                 case LoadsType.SimpleBending:
-                    requiredArea = EENMKMJEPMOAECLPKEPBEILAMAOGOFNEDNKP / PKHDMAFHGBFKFONKCMINDOIPDFKPFNLFAIOP * sectionWidth * sectionHeight / 4.5;
+                    requiredArea = Fctm / Fyk * sectionWidth * sectionHeight / 4.5;
                     break;
             }
 

@@ -41,7 +41,7 @@ namespace EC2.Math
                     }
                     else
                     {
-                        tmp = 0.1 * System.Math.Abs(nzz) / IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP;
+                        tmp = 0.1 * System.Math.Abs(nzz) / Fyd;
                     }
                     double Fcm = tmp;
                     results = System.Math.Max(Fcm, fccReal);
@@ -132,7 +132,7 @@ namespace EC2.Math
             {
                 width = (d - (double)b.Area.FlangeArea) / shapeData.GetH();
             }
-            double roT = 0.26 * (EENMKMJEPMOAECLPKEPBEILAMAOGOFNEDNKP / PKHDMAFHGBFKFONKCMINDOIPDFKPFNLFAIOP);
+            double roT = 0.26 * (Fctm / Fyk);
             // The ratio is floored at 0.0013, so it never drops below 0.13% of width times
             // effective depth.
             roT = System.Math.Max(roT, 0.0013);
@@ -168,7 +168,7 @@ namespace EC2.Math
             {
                 kc = 0.4;
                 double depth = (double)b.Results.NeutralAxisDepth;
-                double scale = UnitConverter.FromCentimeters(PGJOAFMFIENKOLAPFIACBHJIIEKEDCIMAEJM);
+                double scale = UnitConverter.FromCentimeters(Fck);
                 bool positiveMoment = !((double)b.Loads.Myy < 0);
                 // In bending, the compressed part above the scaled neutral-axis depth is removed
                 // so that only the tension zone remains.
@@ -180,7 +180,7 @@ namespace EC2.Math
             // A stress at or near zero would make the result unbounded, so 0 is returned instead.
             if (System.Math.Abs(sigmaS) > zeroAccuracy)
             {
-                return kc * k * EENMKMJEPMOAECLPKEPBEILAMAOGOFNEDNKP * tensionArea / sigmaS;
+                return kc * k * Fctm * tensionArea / sigmaS;
             }
             return 0;
         }
@@ -285,8 +285,8 @@ namespace EC2.Math
             double fctd = alphaCt * fctk / gammaC;
             double fbd = 2.25 * eta1 * eta2 * fctd;
 
-            double sigma1 = IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP * asReq1 / asProv;
-            double sigma2 = IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP * asReq2 / asProv;
+            double sigma1 = Fyd * asReq1 / asProv;
+            double sigma2 = Fyd * asReq2 / asProv;
             // Basic required anchorage length is diameter/4 times the larger bar stress over the
             // bond stress; both bar positions are covered by taking the larger stress.
             double lbRqd = 0.25 * diameter * System.Math.Max(sigma1, sigma2) / fbd;

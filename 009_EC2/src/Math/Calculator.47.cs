@@ -3,18 +3,12 @@ namespace EC2.Math
     using BraveRex;
     using BraveRex.Converters;
     using BraveRex.Controls.Viewers;
-    using BraveRex.Core.Extensions;
     using BraveRex.Data;
     using BraveRex.ViewerDV2;
     using EC2.Data;
     using EC2.Data.Core;
-    using EC2.Data.Core.Localization;
-    using EC2.Data.Core.Materials;
     using EC2.Data.MultispanBeam;
     using EC2.Data.MultispanBeam.Database.Rows;
-    using EC2.Math.Shapes;
-    using EC2.Math.Shapes.Polygons;
-    using EC2.Math.Shapes.Rectangulars;
     using System;
     using System.Collections.Generic;
     using System.Collections.ObjectModel;
@@ -29,16 +23,16 @@ namespace EC2.Math
         {
             azh();
             drawInteractionDiagram = null;
-            ELOMNGKGIGBLJEJNLGDNNGONBJJBMPKFHGFN = new DoubleDataToStringConverter(BraveRex.Properties.Resources.NoLocDef, 3);
-            FNKNPALJABMOLEHODJAGJFPBFIANBIPHLAND = "I3 1";
-            EPODJOJELJILICLAJELBOHBLEHEAEKLOBKNI = new double[,] { { 0.07543, 0.5502, 0.6382, 0.5045, 1.101, 13.81, -0.08699, 1.035, -5.606, -33.96, -0.03778, -0.3757, -2.716, 5.791, 40.3, 0.001138, -0.2026, 0.5184, 2.143, -0.9693, -18.01 }, { 0.02399, 0.7335, 1.441, 0.6085, 2.51, 7.034, -0.2591, 1.368, -12.41, 14.0, -0.1217, -3.083, -4.484, -1.415, -128.4, 0.002593, -1.609, 4.17, -3.965, 26.76, 191.9 }, { 0.05211, 0.4162, 2.0, 0.5482, 1.465, 2.0, 0.0, 0.6747, 0.0, 2.0, -0.04865, -0.9045, 1.34, -22.15, 14.8, -0.009884, -0.3175, 1.354, -5.685, 30.09, -29.12 }, { 0.0277, 0.7047, 1.179, 0.585, 3.679, 11.66, -0.2323, 2.038, -22.41, 1.513, -0.1032, -3.774, -11.05, 21.66, -126.1, 0.004643, -1.898, 5.864, 14.59, 23.33, 221.6 }, { 0.07424, 0.5315, -0.07919, 0.4882, 2.205, 24.67, -0.08173, 1.799, -13.24, -55.74, -0.03385, -0.7146, -6.409, 16.46, 47.39, 0.001581, -0.3347, 1.502, 8.025, -0.8643, -1.761 }, { 0.02673, -0.7355, 1.323, 0.5953, -5.497, 9.115, 0.2375, 2.569, 29.46, 71.01, -0.08796, 6.082, -13.26, 9.557, -417.1, -0.01146, -2.932, -10.61, 7.009, -123.0, 573.4 }, { 0.09228, 0.5141, -0.3878, 0.4567, 2.671, 24.09, -0.07741, 2.31, -16.75, 1.565, -0.02854, -0.8208, -7.979, 18.67, -161.4, 0.002092, -0.3946, 1.986, 7.239, 2.964, 225.7 }, { 0.03595, 0.6755, 1.265, 0.5414, 5.599, 3.774, -0.209, 2.541, -28.65, 168.9, -0.06152, -6.02, -7.987, -25.05, -789.6, 0.01654, -2.854, 11.86, -23.15, 114.9, 966.2 } };
-            FONHJCMCMCFLOEAFJEAHHPPMCDINLOJDBPMG = 1000000.0;
-            KPOLLBAKEAENKNHDKAGGKBNICIEJKCDPJCMN = 0.01;
+            doubleConverter = new DoubleDataToStringConverter(BraveRex.Properties.Resources.NoLocDef, 3);
+            numberFormat = "I3 1";
+            interpolationTable = new double[,] { { 0.07543, 0.5502, 0.6382, 0.5045, 1.101, 13.81, -0.08699, 1.035, -5.606, -33.96, -0.03778, -0.3757, -2.716, 5.791, 40.3, 0.001138, -0.2026, 0.5184, 2.143, -0.9693, -18.01 }, { 0.02399, 0.7335, 1.441, 0.6085, 2.51, 7.034, -0.2591, 1.368, -12.41, 14.0, -0.1217, -3.083, -4.484, -1.415, -128.4, 0.002593, -1.609, 4.17, -3.965, 26.76, 191.9 }, { 0.05211, 0.4162, 2.0, 0.5482, 1.465, 2.0, 0.0, 0.6747, 0.0, 2.0, -0.04865, -0.9045, 1.34, -22.15, 14.8, -0.009884, -0.3175, 1.354, -5.685, 30.09, -29.12 }, { 0.0277, 0.7047, 1.179, 0.585, 3.679, 11.66, -0.2323, 2.038, -22.41, 1.513, -0.1032, -3.774, -11.05, 21.66, -126.1, 0.004643, -1.898, 5.864, 14.59, 23.33, 221.6 }, { 0.07424, 0.5315, -0.07919, 0.4882, 2.205, 24.67, -0.08173, 1.799, -13.24, -55.74, -0.03385, -0.7146, -6.409, 16.46, 47.39, 0.001581, -0.3347, 1.502, 8.025, -0.8643, -1.761 }, { 0.02673, -0.7355, 1.323, 0.5953, -5.497, 9.115, 0.2375, 2.569, 29.46, 71.01, -0.08796, 6.082, -13.26, 9.557, -417.1, -0.01146, -2.932, -10.61, 7.009, -123.0, 573.4 }, { 0.09228, 0.5141, -0.3878, 0.4567, 2.671, 24.09, -0.07741, 2.31, -16.75, 1.565, -0.02854, -0.8208, -7.979, 18.67, -161.4, 0.002092, -0.3946, 1.986, 7.239, 2.964, 225.7 }, { 0.03595, 0.6755, 1.265, 0.5414, 5.599, 3.774, -0.209, 2.541, -28.65, 168.9, -0.06152, -6.02, -7.987, -25.05, -789.6, 0.01654, -2.854, 11.86, -23.15, 114.9, 966.2 } };
+            upperLimit = 1000000.0;
+            lowerLimit = 0.01;
             // This tolerance is shared by the load case filters and the critical case search, so
             // changing it changes which cases count as zero.
             zeroAccuracy = 1.0e-06;
-            PINDDHMPIGCKCPGBIICBLFEEIHMFCNBABHBI = true;
-            EOAGAOAEIKMCCFDIBHOKMNNGCCNIELDMPHJA = false;
+            applyCoefficientTables = true;
+            assignCombinationTypes = false;
             coefficients = null;
             JPNBCNJOIONDKLNLDCNNPIOJFOHMIABPOAMO = new AEMBLLDAKBDDALPPGDJEOIDMIAFDFIAGEPJA();
         }
@@ -369,14 +363,14 @@ namespace EC2.Math
 
             // Shear and torsion take their own path; every other load type needs at least one ULS
             // case first.
-            if (ark(amq(project.Issue)) == LoadsType.ShearAndTorsion)
+            if (ark(GetIssueNumber(project.Issue)) == LoadsType.ShearAndTorsion)
             {
                 axj(project);
             }
             else
             {
                 var current = (AllCalcTypeData)aku(project.Issue.Design);
-                var ulsCase = ((BaseCaseList<LoadCase>)aqi(current))[LoadCaseType.ULS, 0];
+                var ulsCase = ((BaseCaseList<LoadCase>)GetLoadCases(current))[LoadCaseType.ULS, 0];
 
                 // The exception is thrown before any load case is calculated, so a project with no
                 // ULS case leaves results untouched.
@@ -392,10 +386,10 @@ namespace EC2.Math
             object settings = shapeSettings;
             if (shapeSettings == null)
             {
-                settings = amw(project.Element);
+                settings = GetShapeData(project.Element);
             }
 
-            atk(settings);
+            InvokeGetSectionData(settings);
             GetMaterialsData(project);
             axk(project);
 
@@ -407,12 +401,12 @@ namespace EC2.Math
         [MethodImpl(MethodImplOptions.NoInlining)]
         private static void CalculateAllLoadCases(ProjectData project)
         {
-            var allCalc = (AllCalcTypeData)aku(amq(project.Issue));
+            var allCalc = (AllCalcTypeData)aku(GetIssueNumber(project.Issue));
 
             // The combined case is calculated before the individual cases in the list.
-            axl(anv(allCalc));
+            axl(GetCaseForCheckboxes(allCalc));
 
-            foreach (var loadCase in ((BaseCaseList<LoadCase>)aqi(allCalc)).Cases.Items)
+            foreach (var loadCase in ((BaseCaseList<LoadCase>)GetLoadCases(allCalc)).Cases.Items)
             {
                 axl(loadCase);
             }
@@ -421,22 +415,22 @@ namespace EC2.Math
         [MethodImpl(MethodImplOptions.NoInlining)]
         private static void ResetShearResults(ProjectData project)
         {
-            var allCalc = (AllCalcTypeData)aku(amq(project.Issue));
+            var allCalc = (AllCalcTypeData)aku(GetIssueNumber(project.Issue));
 
             // Fresh empty cells replace the old shear values instead of clearing them in place.
-            bbw(any(allCalc), new DataCell());
+            bbw(GetForShearCheckbox(allCalc), new DataCell());
 
-            bec(any(allCalc), new DataCell());
+            bec(GetForShearCheckbox(allCalc), new DataCell());
 
-            bbu(any(allCalc), new DataCell());
+            bbu(GetForShearCheckbox(allCalc), new DataCell());
 
-            ((ShearData)any(allCalc)).IsNotRequired = false;
+            ((ShearData)GetForShearCheckbox(allCalc)).IsNotRequired = false;
 
-            bfi(any(allCalc), false);
+            bfi(GetForShearCheckbox(allCalc), false);
 
             // The combined case result gets a NaN value, so it cannot be confused with a real zero
             // result.
-            bbx(((LoadCase)anv(allCalc)).Result, AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(double.NaN));
+            bbx(((LoadCase)GetCaseForCheckboxes(allCalc)).Result, AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(double.NaN));
 
             _ = new Interpolation();
         }
@@ -450,13 +444,13 @@ namespace EC2.Math
         [MethodImpl(MethodImplOptions.NoInlining)]
         private static DataCell GetSectionPrimaryValue(ColumnReinforcementSection section)
         {
-            return (DataCell)anq(anc(section));
+            return (DataCell)GetAs1(GetSectionArea(section));
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private static DataCell GetSectionSecondaryValue(ColumnReinforcementSection section)
         {
-            return (DataCell)atr(anc(section));
+            return (DataCell)GetAs3(GetSectionArea(section));
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -474,7 +468,7 @@ namespace EC2.Math
         [MethodImpl(MethodImplOptions.NoInlining)]
         private static MainRodType GetMainRodType(MainRodData mainRodData)
         {
-            return apy(mainRodData);
+            return GetRodNumber(mainRodData);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

@@ -5,7 +5,6 @@ using System.Windows;
 using System.Resources;
 using System.Collections.ObjectModel;
 using BraveRex.Data;
-using DelaunayTriangulator;
 using EC2.Data.Core;
 using System.Runtime.CompilerServices;
 
@@ -757,7 +756,7 @@ namespace EC2.Math
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static void SetShear(object data, object shear)
+        internal static void SetCalcTypeShear(object data, object shear)
         {
             ((AllCalcTypeData)data).Shear = (ShearData)shear;
         }

@@ -10,9 +10,7 @@ using EC2.BiaxialBendingVisualization;
 using BraveRex;
 using BraveRex.Converters;
 using BraveRex.Data;
-using EC2.Data.Conversion;
 using EC2.Properties;
-using EC2.Math.Maths;
 
 namespace EC2.Math
 {
@@ -289,7 +287,7 @@ namespace EC2.Math
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
-    internal static void SetLoadType(object load, LoadsType value)
+    internal static void SetLoadDataType(object load, LoadsType value)
     {
       ((LoadData)load).Type = value;
     }
@@ -371,7 +369,7 @@ namespace EC2.Math
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
-    internal static bool GetIncludeMinimumReinforcement(object data)
+    internal static bool GetCalcTypeIncludeMinimumReinforcement(object data)
     {
       return ((AllCalcTypeData)data).IncludeMinimumReinforcement;
     }
@@ -473,7 +471,7 @@ namespace EC2.Math
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
-    internal static double GetPointX(object point)
+    internal static double GetPoint2dX(object point)
     {
       return ((Point2d)point).X;
     }

@@ -36,7 +36,7 @@ namespace EC2.Math
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static void SetPointX(object point, double x)
+        internal static void SetPoint2dX(object point, double x)
         {
             ((Point2d)point).X = x;
         }
@@ -692,7 +692,7 @@ namespace EC2.Math
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object GetLongTermParticipation(object deflectionData)
+        internal static object GetDeflectionLongTermParticipation(object deflectionData)
         {
             return ((EC2.Data.DeflectionData)deflectionData).LongTermParticipation;
         }

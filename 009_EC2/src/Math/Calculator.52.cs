@@ -102,9 +102,9 @@ namespace EC2.Math
         /// Only positive infinity is detected; NaN and negative infinity return false.
         /// </summary>
         internal static bool IsPositiveInfinityValue(double value) { return double.IsPositiveInfinity(value); }
-        internal static double GetRodDiameter(object shape) { return ((ShapeSettings)shape).RodDiameter; }
+        internal static double GetShapeRodDiameter(object shape) { return ((ShapeSettings)shape).RodDiameter; }
         internal static double GetSectionTypeCoefficient(SectionType sectionType) { return sectionTypeCoefficient(sectionType); }
-        internal static object GetK1(object coefficients) { return ((ShearCoefficients)coefficients).K1; }
+        internal static object GetShearK1(object coefficients) { return ((ShearCoefficients)coefficients).K1; }
         internal static object GetVmin(object coefficients) { return ((ShearCoefficients)coefficients).Vmin; }
         internal static void SetTrdc(object shear, object value) { ((ShearData)shear).Trdc = (BraveRex.Data.DataCell)value; }
         internal static void SetIsNotRequired(object shear, bool value) { ((ShearData)shear).IsNotRequired = value; }

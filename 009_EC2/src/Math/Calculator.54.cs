@@ -2,11 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using BraveRex.Data;
-using BraveRex.Data.Extensions;
-using EC2.Kernel;
-using EC2.Interfaces;
 using EC2.Data;
-using BraveRex.XMath;
 using System.Windows;
 
 namespace EC2.Math

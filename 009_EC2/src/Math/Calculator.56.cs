@@ -4,7 +4,6 @@ using BraveRex.Data;
 using EC2.Data;
 using EC2.Data.MultispanBeam;
 using EC2.Data.Expertise;
-using EC2.Data.CrossSection;
 
 namespace EC2.Math
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.ObjectModel;
 using EC2.Data;
 using BraveRex.Data;
-using BraveRex.DataUtilities;
 namespace EC2.Math
 {
     public static partial class Calculator 

@@ -4,13 +4,12 @@ using System.Windows;
 using EC2.Data;
 using BraveRex.Data;
 using System.Collections.Generic;
-using BraveRex.ComTypes;
 using BraveRex.Converters;
 using BraveRex;
 
 namespace EC2.Math
 {
-    public static class Calculator
+    public static partial class Calculator
     {
         public static readonly double zeroAccuracy = 1e-5d;
 

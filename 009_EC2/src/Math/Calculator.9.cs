@@ -321,13 +321,13 @@ namespace EC2.Math
             double extension = bm.ShiftMomentCurve ? CalculateCurveExtension(data.Element.ShapeData, bundle, isVFReady) : 0;
 
             BraveRex.Data.Material.SteelClass steelType = data.Element.MainBarsMaterial.SelectedClone.SteelType;
-            double fyk = Units.ValueToMega(PGJOAFMFIENKOLAPFIACBHJIIEKEDCIMAEJM);
+            double fyk = Units.ValueToMega(Fck);
 
             RedistributionCoefficients redistributionCoefficients = data.General.CurrentCoefficients.RedistributionCoefficients;
             double normalK1 = redistributionCoefficients.K1;
             double normalK3 = redistributionCoefficients.K3;
-            double normalK6 = NationalAnnexContext.GetAnnex().Get_k6_ForRedistributionFactor(PGJOAFMFIENKOLAPFIACBHJIIEKEDCIMAEJM);
-            double d = LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP - System.Math.Max(OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB, AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE);
+            double normalK6 = NationalAnnexContext.GetAnnex().Get_k6_ForRedistributionFactor(Fck);
+            double d = H - System.Math.Max(OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB, AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE);
 
             JPNBCNJOIONDKLNLDCNNPIOJFOHMIABPOAMO.StartGroup();
             foreach (ReinforcementSection section in bm.SectionList.Items)
@@ -391,7 +391,7 @@ namespace EC2.Math
                         stuffCase.LoadCases.Add(loadCase1, LoadsType.SimpleBending, true);
                     }
 
-                    DesignCalcSimpleBending(tempData);
+                    DesignCalcSimpleBending(tempData, false);
 
                     // Results are cloned because the shared case is overwritten by the next
                     // section's design.

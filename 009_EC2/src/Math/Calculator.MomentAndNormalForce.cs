@@ -12,14 +12,14 @@ namespace EC2.Math
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static void InteractionTensionHSection(ProjectData data, out double[] Mc, out double[] Nc)
         {
-            var lc = (EC2.Data.LoadCase)anv(arw(akt(data.Issue)));
-            double As1 = (double)(BraveRex.Data.DataCell)anq(ane(lc));
-            double As2 = (double)ajb(anr(ane(lc)));
-            double hd = LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP - OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB;
-            Point2d[] pts = (Point2d[])asl(amw(data.Element));
+            var lc = (EC2.Data.LoadCase)GetCaseForCheckboxes(arw(akt(data.Issue)));
+            double As1 = (double)(BraveRex.Data.DataCell)GetAs1(GetCaseArea(lc));
+            double As2 = (double)ajb(GetAs2(GetCaseArea(lc)));
+            double hd = H - OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB;
+            Point2d[] pts = (Point2d[])asl(GetShapeData(data.Element));
             var g = GetGravityCenterOfFigure(pts);
-            double relCover1 = OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB / LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP;
-            double relCover2 = AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE / LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP;
+            double relCover1 = OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB / H;
+            double relCover2 = AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE / H;
             double xG = asn(g);
 
             const int n = 100;
@@ -36,20 +36,20 @@ namespace EC2.Math
             {
                 xi += dxi;
                 double kAs = bgj(xi);
-                double kAt = bjt(xi, EOAGAOAEIKMCCFDIBHOKMNNGCCNIELDMPHJA);
+                double kAt = bjt(xi, assignCombinationTypes);
                 double eps1 = bjv(xi, relCover1, useLimit);
                 double eps2 = AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(xi, relCover1, relCover2, useLimit);
-                double sig1 = eps1 * LGJGLJOIEPGDMLIKIJLFCAGNELNNAADJNONL;
-                double sig2 = eps2 * LGJGLJOIEPGDMLIKIJLFCAGNELNNAADJNONL;
+                double sig1 = eps1 * Es;
+                double sig2 = eps2 * Es;
                 // Once the elastic stress reaches the cap, it is replaced by the cap with the sign
                 // taken from eps1, so the magnitude never exceeds it.
-                if (bfz(eps1) * LGJGLJOIEPGDMLIKIJLFCAGNELNNAADJNONL >= IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP)
+                if (bfz(eps1) * Es >= Fyd)
                 {
-                    sig1 = bgk(eps1) * IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP;
+                    sig1 = bgk(eps1) * Fyd;
                 }
-                if (bfz(eps2) * LGJGLJOIEPGDMLIKIJLFCAGNELNNAADJNONL >= IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP)
+                if (bfz(eps2) * Es >= Fyd)
                 {
-                    sig2 = bgk(eps2) * IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP;
+                    sig2 = bgk(eps2) * Fyd;
                 }
                 double F1 = As1 * sig1;
                 double F2 = As2 * sig2;
@@ -62,30 +62,30 @@ namespace EC2.Math
                 double cr = 0d;
                 // The concrete terms apply only once the relative depth xi passes this offset
                 // relative to hd; below it cg, ck, cm and cr stay zero.
-                if (xi > FBGEHIHGFPPGCJBHIOCHFNCGPPDKOHOGKNCB / hd)
+                if (xi > BottomFlangeThickness / hd)
                 {
                     // Dividing by xi is safe here because xi > 0 on every pass: it starts at dxi,
                     // since the increment comes before use.
-                    double cu = MKCPCKOKPLAEHBNPKJEJIBAFJPNHADMHDLFJ * (xi - FBGEHIHGFPPGCJBHIOCHFNCGPPDKOHOGKNCB / hd) / xi;
+                    double cu = StrainInConcrete1 * (xi - BottomFlangeThickness / hd) / xi;
                     double db = bgh(cu);
                     double dc = bgl(cu);
-                    ck = dc * (PHGLBCGKACGGGECAICNEEMCACAECDKMKKPKH - LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA) * (xi * hd - FBGEHIHGFPPGCJBHIOCHFNCGPPDKOHOGKNCB) * EONMCEHJMFAENBIKDFOJNKJLJMMAJKIJDKIM;
-                    cg = db * (xi * hd - FBGEHIHGFPPGCJBHIOCHFNCGPPDKOHOGKNCB);
+                    ck = dc * (BottomFlangeWidth - B) * (xi * hd - BottomFlangeThickness) * Fcd;
+                    cg = db * (xi * hd - BottomFlangeThickness);
                     // The second correction starts when xi reaches (hd - offset) / hd; it is
                     // nested, so it applies only after the first one is active.
-                    if (xi >= (hd - DCPMANOBLMHGLEAABACGICGHNLOLIKKHBDMO) / hd)
+                    if (xi >= (hd - FlangeThickness) / hd)
                     {
-                        double dg = MKCPCKOKPLAEHBNPKJEJIBAFJPNHADMHDLFJ * (xi - (hd - DCPMANOBLMHGLEAABACGICGHNLOLIKKHBDMO) / hd) / xi;
+                        double dg = StrainInConcrete1 * (xi - (hd - FlangeThickness) / hd) / xi;
                         double dgh = bgh(dg);
                         double dgl = bgl(dg);
-                        cr = dgl * (HAOICEONENFLGFNIHLJFFDHLPMPAOABILIKG - LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA) * (xi * hd - (hd - DCPMANOBLMHGLEAABACGICGHNLOLIKKHBDMO)) * EONMCEHJMFAENBIKDFOJNKJLJMMAJKIJDKIM;
-                        cm = dgh * (xi * hd - (hd - DCPMANOBLMHGLEAABACGICGHNLOLIKKHBDMO));
+                        cr = dgl * (FlangeWidth - B) * (xi * hd - (hd - FlangeThickness)) * Fcd;
+                        cm = dgh * (xi * hd - (hd - FlangeThickness));
                     }
                 }
 
                 double y = kAs * hd - cg - cm;
                 double zc = y - z1;
-                double Fc = kAt * HAOICEONENFLGFNIHLJFFDHLPMPAOABILIKG * hd * EONMCEHJMFAENBIKDFOJNKJLJMMAJKIJDKIM - ck + cr;
+                double Fc = kAt * FlangeWidth * hd * Fcd - ck + cr;
                 // Resultant axial force: both steel forces minus the concrete force Fc.
                 double dx = F1 - Fc + F2;
                 // Moment of the steel forces (lever arms z1, z2 measured from xG) and of the
@@ -104,21 +104,21 @@ namespace EC2.Math
         /// interakce ohyb s normalovou silou
         /// </summary>
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        private static void AnalysisCalcBendingWithAxForce(ProjectData a)
+        private static void ODKOIJKHNJNOEFJBCGAOHJPOJCGDBKIIGHLG(ProjectData a)
         {
-            var lc = (EC2.Data.LoadCase)anv(arw(akt(a.Issue)));
-            double A_s1 = (double)ajb(anq(ane(lc)));
-            double A_s2 = (double)ajb(anr(ane(lc)));
-            double etot = (double)ajb(asa(ane(lc)));
+            var lc = (EC2.Data.LoadCase)GetCaseForCheckboxes(arw(akt(a.Issue)));
+            double A_s1 = (double)ajb(GetAs1(GetCaseArea(lc)));
+            double A_s2 = (double)ajb(GetAs2(GetCaseArea(lc)));
+            double etot = (double)ajb(asa(GetCaseArea(lc)));
             // At least one reinforcement area must be non-zero, and etot must be non-zero, before
             // iterating; otherwise an exception is thrown.
             if (A_s1 == 0d && A_s2 == 0d) throw new Exception((string)axy());
-            if (etot == 0d) throw new Exception((string)axz());
+            if (etot == 0d) throw new Exception((string)GetMmaxMustBePositiveText());
 
             var r = new Calculator.CalculationResult();
             r.Buckling = (BucklingData)asi(arw(akt(a.Issue)));
             var result = new BucklingResult();
-            bbq(((EC2.Data.LoadCase)anv(amp(akt(a.Issue)))).Result, result);
+            bbq(((EC2.Data.LoadCase)GetCaseForCheckboxes(GetAFWithBABending(akt(a.Issue)))).Result, result);
             r.Result = result;
             r.Parameters = asj(arw(akt(a.Issue)));
             r.CalculationType = EC2.Data.Core.CalculationType.Analysis;
@@ -147,26 +147,26 @@ namespace EC2.Math
             bbi(lc.Load, AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(N_rd2));
             // Moments are written as -N * etot, so each one uses the same total eccentricity as
             // its force.
-            bax(amu(lc), AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(-N_rd2 * etot));
+            bax(GetLoad(lc), AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(-N_rd2 * etot));
             bbj(lc.Load, AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(N_rd1));
             bay(lc.Load, AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(-N_rd1 * etot));
-            bae(ane(lc), AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(A_s1 + A_s2));
+            bae(GetCaseArea(lc), AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(A_s1 + A_s2));
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private static void AnalysisCalcRectangleCompressionZoneRoots(double A_s1, double A_s2, double e, out double x1, out double x2)
         {
-            double ka = bgm(PGJOAFMFIENKOLAPFIACBHJIIEKEDCIMAEJM);
-            double bw = bgn(PGJOAFMFIENKOLAPFIACBHJIIEKEDCIMAEJM);
-            double d = LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP - OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB;
-            double Fc = bw * ka * LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA * EONMCEHJMFAENBIKDFOJNKJLJMMAJKIJDKIM;
+            double ka = bgm(Fck);
+            double bw = bgn(Fck);
+            double d = H - OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB;
+            double Fc = bw * ka * B * Fcd;
             double qa = ka / 2d;
             // ddd shifts the eccentricity e by d/2 plus the cover offset; it is the linear
             // coefficient of the quadratic solved below.
             double ddd = e - d / 2d - OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB;
             // qc balances the moments of both steel areas about the shifted axis, normalised by
             // Fc. Fc must be non-zero, or the division gives infinity or NaN.
-            double qc = IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP * (A_s2 * (ddd + AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE) - A_s1 * (ddd + d)) / Fc;
+            double qc = Fyd * (A_s2 * (ddd + AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE) - A_s1 * (ddd + d)) / Fc;
             double[] roots = (double[])bkd(qa, ddd, qc);
             x1 = roots[0];
             x2 = roots[1];
@@ -178,13 +178,13 @@ namespace EC2.Math
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static void AnalysisCalcBendingWithAxForceForRectangle_old(double A_s1, double A_s2, double e, out double N_rd, out double x)
         {
-            double ka = bgm(PGJOAFMFIENKOLAPFIACBHJIIEKEDCIMAEJM);
-            double bw = bgn(PGJOAFMFIENKOLAPFIACBHJIIEKEDCIMAEJM);
-            double d = LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP - OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB;
-            double Fc = bw * ka * LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA * EONMCEHJMFAENBIKDFOJNKJLJMMAJKIJDKIM;
+            double ka = bgm(Fck);
+            double bw = bgn(Fck);
+            double d = H - OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB;
+            double Fc = bw * ka * B * Fcd;
             double qa = ka / 2d;
             double ddd = e - d / 2d - OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB;
-            double qc = IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP * (A_s2 * (ddd + AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE) - A_s1 * (ddd + d)) / Fc;
+            double qc = Fyd * (A_s2 * (ddd + AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE) - A_s1 * (ddd + d)) / Fc;
             double[] roots = (double[])bkd(qa, ddd, qc);
             double x1 = roots[0];
             double x2 = roots[1];
@@ -203,7 +203,7 @@ namespace EC2.Math
                 x1 = d;
                 z1_i = -1;
             }
-            double Nrd_1 = IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP * (z1_i * A_s1 - z2_i * A_s2) - Fc * x1;
+            double Nrd_1 = Fyd * (z1_i * A_s1 - z2_i * A_s2) - Fc * x1;
 
             z1_i = 1;
             z2_i = 1;
@@ -217,7 +217,7 @@ namespace EC2.Math
                 x2 = d;
                 z1_i = -1;
             }
-            double Nrd_2 = IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP * (z1_i * A_s1 - z2_i * A_s2) - Fc * x2;
+            double Nrd_2 = Fyd * (z1_i * A_s1 - z2_i * A_s2) - Fc * x2;
 
             // Of the two roots, the one with the smaller absolute resistance is kept; on a tie the
             // first root wins.

@@ -40,8 +40,8 @@ namespace EC2.Math
             double effectiveDepth = height - coverTension;
             // Limit depth ratio from strain compatibility: with the two strain values 0.00175 and
             // 0.0035 it gives 1/(1+0.5) = 0.667.
-            double xiLim = 1.0 / (1.0 + FFKCGAFBKFCLKEGHKBIAHJIBCFOELMFBCENJ / System.Math.Abs (FEOLHJFPFMANOBHNEIFFJODFGBPFBCMKGKJK));
-            double bdFcd = width * effectiveDepth * EONMCEHJMFAENBIKDFOJNKJLJMMAJKIJDKIM;
+            double xiLim = 1.0 / (1.0 + EpsilonYd / System.Math.Abs (StrainInConcrete2));
+            double bdFcd = width * effectiveDepth * Fcd;
             double delta1 = coverTension / effectiveDepth;
             double delta2 = coverCompression / effectiveDepth;
             double xi = 0.0;
@@ -56,13 +56,13 @@ namespace EC2.Math
 
                 if (!needsIteration)
                 {
-                    xi = bkb (mu, delta1, EOAGAOAEIKMCCFDIBHOKMNNGCCNIELDMPHJA);
+                    xi = bkb (mu, delta1, assignCombinationTypes);
                     // Below the limit depth only tension steel is needed; a negative computed area
                     // is clipped to zero.
                     if (xi <= xiLim)
                     {
-                        double omega = bjz (xi, delta1, EOAGAOAEIKMCCFDIBHOKMNNGCCNIELDMPHJA);
-                        areaTension = omega * bdFcd / IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP + axialForce / IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP;
+                        double omega = bjz (xi, delta1, assignCombinationTypes);
+                        areaTension = omega * bdFcd / Fyd + axialForce / Fyd;
                         areaCompression = 0.0;
                         if (areaTension < 0.0)
                             areaTension = 0.0;
@@ -72,20 +72,20 @@ namespace EC2.Math
                         // Above the limit depth the concrete is capped at the limit moment and the
                         // excess deltaMu is carried by compression steel on a lever arm of (1 -
                         // delta2) times d.
-                        double muAtLimit = bka (xiLim, delta1, EOAGAOAEIKMCCFDIBHOKMNNGCCNIELDMPHJA);
-                        double omegaAtLimit = bjz (xiLim, delta1, EOAGAOAEIKMCCFDIBHOKMNNGCCNIELDMPHJA);
+                        double muAtLimit = bka (xiLim, delta1, assignCombinationTypes);
+                        double omegaAtLimit = bjz (xiLim, delta1, assignCombinationTypes);
                         double deltaMu = mu - muAtLimit;
                         double omegaCompression = deltaMu / (1.0 - delta2);
-                        areaTension = (omegaAtLimit + omegaCompression) * bdFcd / IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP + axialForce / IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP;
+                        areaTension = (omegaAtLimit + omegaCompression) * bdFcd / Fyd + axialForce / Fyd;
                         // Compression steel strain follows the linear strain profile from the
                         // 0.0035 concrete strain at the limit depth ratio, for example xiLim 0.6
                         // and delta2 0.1 give -0.0035*0.5/0.6 = -0.00292.
                         strainCompression = -0.0035 * (xiLim - delta2) / xiLim;
                         // Steel stress is the design yield value once the strain exceeds the yield
                         // strain, otherwise strain times the elastic modulus.
-                        double stressCompression = bfz (strainCompression) > FFKCGAFBKFCLKEGHKBIAHJIBCFOELMFBCENJ
-                            ? IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP
-                            : bfz (strainCompression) * LGJGLJOIEPGDMLIKIJLFCAGNELNNAADJNONL;
+                        double stressCompression = bfz (strainCompression) > EpsilonYd
+                            ? Fyd
+                            : bfz (strainCompression) * Es;
                         areaCompression = omegaCompression * bdFcd / stressCompression;
                         // A negative tension area with compression steel means the direct
                         // closed-form split fails, so the iterative search below takes over.
@@ -99,7 +99,7 @@ namespace EC2.Math
                     double forceRatio = bfz (axialForce) / bdFcd;
                     double compressionCoverRatio = coverCompression / effectiveDepth;
 
-                    xi = bjx (forceRatio, delta1, EOAGAOAEIKMCCFDIBHOKMNNGCCNIELDMPHJA);
+                    xi = bjx (forceRatio, delta1, assignCombinationTypes);
                     // The starting depth ratio is rounded to three decimals before the search so
                     // the stepping works on a fixed grid.
                     xi = bgd (xi * 1000.0) / 1000.0;
@@ -115,14 +115,14 @@ namespace EC2.Math
                         // Each pass re-evaluates the section at the current xi; after converged is
                         // set, one extra pass runs at the rounded xi so the outputs match the
                         // final depth.
-                        double muConcrete = bka (xi, delta1, EOAGAOAEIKMCCFDIBHOKMNNGCCNIELDMPHJA);
-                        double omegaConcrete = bjz (xi, delta1, EOAGAOAEIKMCCFDIBHOKMNNGCCNIELDMPHJA);
-                        strainTension = bjv (xi, delta1, EOAGAOAEIKMCCFDIBHOKMNNGCCNIELDMPHJA);
-                        strainCompression = TableDataInterpolation.Es2FromTable6 (xi, delta1, delta2, EOAGAOAEIKMCCFDIBHOKMNNGCCNIELDMPHJA);
+                        double muConcrete = bka (xi, delta1, assignCombinationTypes);
+                        double omegaConcrete = bjz (xi, delta1, assignCombinationTypes);
+                        strainTension = bjv (xi, delta1, assignCombinationTypes);
+                        strainCompression = TableDataInterpolation.Es2FromTable6 (xi, delta1, delta2, assignCombinationTypes);
 
-                        double stressTension = bfz (strainTension) > FFKCGAFBKFCLKEGHKBIAHJIBCFOELMFBCENJ
-                            ? IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP
-                            : bfz (strainTension) * LGJGLJOIEPGDMLIKIJLFCAGNELNNAADJNONL;
+                        double stressTension = bfz (strainTension) > EpsilonYd
+                            ? Fyd
+                            : bfz (strainTension) * Es;
                         double deltaMu = mu - muConcrete;
                         omegaCompression = deltaMu / (1.0 - compressionCoverRatio);
                         double force = (omegaConcrete + omegaCompression) * bdFcd + axialForce;
@@ -161,9 +161,9 @@ namespace EC2.Math
                         }
                     }
 
-                    double stressCompressionFinal = System.Math.Abs (strainCompression) > FFKCGAFBKFCLKEGHKBIAHJIBCFOELMFBCENJ
-                        ? IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP
-                        : System.Math.Abs (strainCompression) * LGJGLJOIEPGDMLIKIJLFCAGNELNNAADJNONL;
+                    double stressCompressionFinal = System.Math.Abs (strainCompression) > EpsilonYd
+                        ? Fyd
+                        : System.Math.Abs (strainCompression) * Es;
                     areaCompression = omegaCompression * bdFcd / stressCompressionFinal;
 
                     // Minimum reinforcement is applied for small sections with any tension area,
@@ -173,18 +173,18 @@ namespace EC2.Math
                     {
                         // Half of the larger of 0.2 percent of the gross area and 10 percent of
                         // the axial force over design yield stress goes to each face.
-                        double minArea = 0.5 * biq (0.002 * width * height, 0.1 * System.Math.Abs (axialForce) / IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP);
+                        double minArea = 0.5 * biq (0.002 * width * height, 0.1 * System.Math.Abs (axialForce) / Fyd);
                         double armTension = 0.5 * height - eccentricity - coverCompression;
                         double armCompression = 0.5 * height + eccentricity - coverTension;
                         // Compression zone depth from moment equilibrium of a rectangular stress
                         // block about the tension arm, solved as a square root.
-                        double depth = coverCompression + bgp (coverCompression * coverCompression + 2.0 * bfz (axialForce) * armTension / (width * EONMCEHJMFAENBIKDFOJNKJLJMMAJKIJDKIM));
+                        double depth = coverCompression + bgp (coverCompression * coverCompression + 2.0 * bfz (axialForce) * armTension / (width * Fcd));
 
                         // If the compression zone stays inside the section, tension steel is set
                         // to the minimum and compression steel carries the rest.
                         if (depth < height)
                         {
-                            areaCompression = (System.Math.Abs (axialForce) * armCompression - depth * (effectiveDepth - 0.5 * depth) * width * EONMCEHJMFAENBIKDFOJNKJLJMMAJKIJDKIM) / ((effectiveDepth - coverCompression) * IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP);
+                            areaCompression = (System.Math.Abs (axialForce) * armCompression - depth * (effectiveDepth - 0.5 * depth) * width * Fcd) / ((effectiveDepth - coverCompression) * Fyd);
                             areaCompression = bfz (areaCompression) < minArea ? minArea : areaCompression;
                             areaTension = minArea;
                         }
@@ -192,8 +192,8 @@ namespace EC2.Math
                         {
                             // When the zone reaches past the full height, both faces are sized
                             // from equilibrium and raised to the minimum if smaller.
-                            areaCompression = (bfz (axialForce) * armCompression - 0.5 * effectiveDepth * effectiveDepth * width * EONMCEHJMFAENBIKDFOJNKJLJMMAJKIJDKIM) / ((effectiveDepth - coverCompression) * IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP);
-                            areaTension = (bfz (axialForce) * armTension - width * height * (0.5 * height - coverCompression) * EONMCEHJMFAENBIKDFOJNKJLJMMAJKIJDKIM) / ((effectiveDepth - coverCompression) * IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP);
+                            areaCompression = (bfz (axialForce) * armCompression - 0.5 * effectiveDepth * effectiveDepth * width * Fcd) / ((effectiveDepth - coverCompression) * Fyd);
+                            areaTension = (bfz (axialForce) * armTension - width * height * (0.5 * height - coverCompression) * Fcd) / ((effectiveDepth - coverCompression) * Fyd);
                             areaCompression = bfz (areaCompression) < minArea ? minArea : areaCompression;
                             areaTension = bfz (areaTension) < minArea ? minArea : areaTension;
                         }
@@ -206,34 +206,34 @@ namespace EC2.Math
                 // so the force is split between both layers by lever rule.
                 if (momentAboutTension < 0.0)
                 {
-                    areaTension = (momentAboutTension / (effectiveDepth - coverCompression) + axialForce) / IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP;
-                    areaCompression = momentAboutTension / (effectiveDepth - coverCompression) / IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP;
-                    strainCompression = strainTension = FFKCGAFBKFCLKEGHKBIAHJIBCFOELMFBCENJ;
+                    areaTension = (momentAboutTension / (effectiveDepth - coverCompression) + axialForce) / Fyd;
+                    areaCompression = momentAboutTension / (effectiveDepth - coverCompression) / Fyd;
+                    strainCompression = strainTension = EpsilonYd;
                 }
                 else
                 {
                     double muTension = bfz (momentAboutTension) / (effectiveDepth * bdFcd);
-                    xi = bkb (muTension, delta1, EOAGAOAEIKMCCFDIBHOKMNNGCCNIELDMPHJA);
-                    double omega = bjz (xi, delta1, EOAGAOAEIKMCCFDIBHOKMNNGCCNIELDMPHJA);
-                    strainTension = bjv (xi, delta1, EOAGAOAEIKMCCFDIBHOKMNNGCCNIELDMPHJA);
+                    xi = bkb (muTension, delta1, assignCombinationTypes);
+                    double omega = bjz (xi, delta1, assignCombinationTypes);
+                    strainTension = bjv (xi, delta1, assignCombinationTypes);
 
                     // Tension steel at or beyond yield means no compression steel is needed.
-                    if (strainTension >= FFKCGAFBKFCLKEGHKBIAHJIBCFOELMFBCENJ)
+                    if (strainTension >= EpsilonYd)
                     {
-                        areaTension = (omega * bdFcd + axialForce) / IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP;
+                        areaTension = (omega * bdFcd + axialForce) / Fyd;
                         areaCompression = 0.0;
                     }
                     else
                     {
-                        double muAtLimit = bka (xiLim, delta1, EOAGAOAEIKMCCFDIBHOKMNNGCCNIELDMPHJA);
-                        double omegaAtLimit = bjz (xiLim, delta1, EOAGAOAEIKMCCFDIBHOKMNNGCCNIELDMPHJA);
+                        double muAtLimit = bka (xiLim, delta1, assignCombinationTypes);
+                        double omegaAtLimit = bjz (xiLim, delta1, assignCombinationTypes);
                         double deltaMu = muTension - muAtLimit;
                         double omegaCompression = deltaMu / (1.0 - delta2);
-                        areaTension = (omegaAtLimit + omegaCompression) * bdFcd / IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP + axialForce / IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP;
+                        areaTension = (omegaAtLimit + omegaCompression) * bdFcd / Fyd + axialForce / Fyd;
                         strainCompression = -0.0035 * (xiLim - delta2) / xiLim;
-                        double stressCompression = bfz (strainCompression) > FFKCGAFBKFCLKEGHKBIAHJIBCFOELMFBCENJ
-                            ? IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP
-                            : bfz (strainCompression) * LGJGLJOIEPGDMLIKIJLFCAGNELNNAADJNONL;
+                        double stressCompression = bfz (strainCompression) > EpsilonYd
+                            ? Fyd
+                            : bfz (strainCompression) * Es;
                         areaCompression = omegaCompression * bdFcd / stressCompression;
                     }
                 }
@@ -246,7 +246,7 @@ namespace EC2.Math
             // outside the section, and otherwise the constant ultimate value.
             strainConcrete = neutralAxisDepth == 0.0
                 ? 0.0
-                : neutralAxisDepth > height ? biw (xi, delta1) : FEOLHJFPFMANOBHNEIFFJODFGBPFBCMKGKJK;
+                : neutralAxisDepth > height ? biw (xi, delta1) : StrainInConcrete2;
         }
 
         #endregion S_R_A Calculation code
@@ -267,67 +267,67 @@ namespace EC2.Math
             double wallThickness = parameters.EffectiveWidthOfPipeModel;
             // Torsional capacity from the thin-walled tube model: twice the enclosed area times
             // wall thickness times the design yield value.
-            return 2.0 * area * wallThickness * IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP;
+            return 2.0 * area * wallThickness * Fyd;
         }
 
         [MethodImpl (MethodImplOptions.NoInlining)]
         private static TorsionParameters GetTorsionParameters (ElementData element)
         {
             TorsionParameters parameters = default (TorsionParameters);
-            ShapeSettings shape = (ShapeSettings)amw (element);
+            ShapeSettings shape = (ShapeSettings)GetShapeData(element);
             double areaPerCircuit;
             double edgeDistance;
-            SectionType sectionType = ani (amw (element));
+            SectionType sectionType = GetSectionType(GetShapeData(element));
 
             switch (sectionType)
             {
                 case SectionType.Rectangular:
-                    parameters.EffectiveCircuitOfTorsionModel = 2.0 * aoq (shape) + 2.0 * asb (shape);
-                    areaPerCircuit = amx (amw (element)) / parameters.EffectiveCircuitOfTorsionModel;
-                    edgeDistance = (aos (shape) + aor (shape)) / 2.0;
+                    parameters.EffectiveCircuitOfTorsionModel = 2.0 * GetLocalProjLength(shape) + 2.0 * asb (shape);
+                    areaPerCircuit = GetColumnArea(GetShapeData(element)) / parameters.EffectiveCircuitOfTorsionModel;
+                    edgeDistance = (GetBottomDistanceToEdge(shape) + GetTopDistanceToEdge(shape)) / 2.0;
                     // Wall thickness is the larger of twice the mean cover distance and area over
                     // perimeter.
                     parameters.EffectiveWidthOfPipeModel = biq (2.0 * edgeDistance, areaPerCircuit);
                     // The enclosed area is measured along the wall centreline, so each outer
                     // dimension is reduced by one wall thickness.
-                    parameters.EffectiveAreaOfTorsionModel = (asb (shape) - parameters.EffectiveWidthOfPipeModel) * (aoq (shape) - parameters.EffectiveWidthOfPipeModel);
+                    parameters.EffectiveAreaOfTorsionModel = (asb (shape) - parameters.EffectiveWidthOfPipeModel) * (GetLocalProjLength(shape) - parameters.EffectiveWidthOfPipeModel);
                     break;
 
                 case SectionType.LShape:
-                    parameters.EffectiveCircuitOfTorsionModel = 2.0 * shape.Height + 2.0 * auj (shape);
-                    areaPerCircuit = amx (amw (element)) / parameters.EffectiveCircuitOfTorsionModel;
+                    parameters.EffectiveCircuitOfTorsionModel = 2.0 * shape.Height + 2.0 * GetTopFlangeWidth(shape);
+                    areaPerCircuit = GetColumnArea(GetShapeData(element)) / parameters.EffectiveCircuitOfTorsionModel;
                     edgeDistance = aru (shape);
                     parameters.EffectiveWidthOfPipeModel = biq (2.0 * edgeDistance, areaPerCircuit);
                     // The section is split into two rectangles; the second adds half a wall
                     // thickness where it meets the first to avoid a gap at the joint.
-                    parameters.EffectiveAreaOfTorsionModel = (auj (shape) - parameters.EffectiveWidthOfPipeModel) * (auk (shape) - parameters.EffectiveWidthOfPipeModel)
-                        + (shape.Width - parameters.EffectiveWidthOfPipeModel) * (aoq (shape) - auk (shape) + 0.5 * parameters.EffectiveWidthOfPipeModel);
+                    parameters.EffectiveAreaOfTorsionModel = (GetTopFlangeWidth(shape) - parameters.EffectiveWidthOfPipeModel) * (GetTopFlangeHeight(shape) - parameters.EffectiveWidthOfPipeModel)
+                        + (shape.Width - parameters.EffectiveWidthOfPipeModel) * (GetLocalProjLength(shape) - GetTopFlangeHeight(shape) + 0.5 * parameters.EffectiveWidthOfPipeModel);
                     break;
 
                 case SectionType.TShape:
-                    parameters.EffectiveCircuitOfTorsionModel = 2.0 * aoq (shape) + 2.0 * auj (shape);
-                    areaPerCircuit = ((ShapeSettings)amw (element)).Area / parameters.EffectiveCircuitOfTorsionModel;
-                    edgeDistance = (aos (shape) + aor (shape)) / 2.0;
+                    parameters.EffectiveCircuitOfTorsionModel = 2.0 * GetLocalProjLength(shape) + 2.0 * GetTopFlangeWidth(shape);
+                    areaPerCircuit = ((ShapeSettings)GetShapeData(element)).Area / parameters.EffectiveCircuitOfTorsionModel;
+                    edgeDistance = (GetBottomDistanceToEdge(shape) + GetTopDistanceToEdge(shape)) / 2.0;
                     parameters.EffectiveWidthOfPipeModel = biq (2.0 * edgeDistance, areaPerCircuit);
-                    parameters.EffectiveAreaOfTorsionModel = (auj (shape) - parameters.EffectiveWidthOfPipeModel) * (auk (shape) - parameters.EffectiveWidthOfPipeModel)
-                        + (asb (shape) - parameters.EffectiveWidthOfPipeModel) * (aoq (shape) - auk (shape) + 0.5 * parameters.EffectiveWidthOfPipeModel);
+                    parameters.EffectiveAreaOfTorsionModel = (GetTopFlangeWidth(shape) - parameters.EffectiveWidthOfPipeModel) * (GetTopFlangeHeight(shape) - parameters.EffectiveWidthOfPipeModel)
+                        + (asb (shape) - parameters.EffectiveWidthOfPipeModel) * (GetLocalProjLength(shape) - GetTopFlangeHeight(shape) + 0.5 * parameters.EffectiveWidthOfPipeModel);
                     break;
 
                 case SectionType.HShape:
-                    parameters.EffectiveCircuitOfTorsionModel = aul (shape) + 2.0 * (aul (shape) - asb (shape)) + 2.0 * (auj (shape) - asb (shape)) + auj (shape) + shape.Height;
-                    areaPerCircuit = amx (amw (element)) / parameters.EffectiveCircuitOfTorsionModel;
+                    parameters.EffectiveCircuitOfTorsionModel = GetBottomFlangeWidth(shape) + 2.0 * (GetBottomFlangeWidth(shape) - asb (shape)) + 2.0 * (GetTopFlangeWidth(shape) - asb (shape)) + GetTopFlangeWidth(shape) + shape.Height;
+                    areaPerCircuit = GetColumnArea(GetShapeData(element)) / parameters.EffectiveCircuitOfTorsionModel;
                     edgeDistance = aru (shape);
                     parameters.EffectiveWidthOfPipeModel = biq (2.0 * edgeDistance, areaPerCircuit);
-                    parameters.EffectiveAreaOfTorsionModel = (auj (shape) - parameters.EffectiveWidthOfPipeModel) * (auk (shape) - parameters.EffectiveWidthOfPipeModel)
-                        + (asb (shape) - parameters.EffectiveWidthOfPipeModel) * (aoq (shape) - auk (shape) - shape.BottomFlangeHeight + 0.5 * parameters.EffectiveWidthOfPipeModel)
-                        + (aul (shape) - parameters.EffectiveWidthOfPipeModel) * (aum (shape) - parameters.EffectiveWidthOfPipeModel);
+                    parameters.EffectiveAreaOfTorsionModel = (GetTopFlangeWidth(shape) - parameters.EffectiveWidthOfPipeModel) * (GetTopFlangeHeight(shape) - parameters.EffectiveWidthOfPipeModel)
+                        + (asb (shape) - parameters.EffectiveWidthOfPipeModel) * (GetLocalProjLength(shape) - GetTopFlangeHeight(shape) - shape.BottomFlangeHeight + 0.5 * parameters.EffectiveWidthOfPipeModel)
+                        + (GetBottomFlangeWidth(shape) - parameters.EffectiveWidthOfPipeModel) * (GetBottomFlangeHeight(shape) - parameters.EffectiveWidthOfPipeModel);
                     break;
 
                 case SectionType.Circular:
                     // Perimeter of a circle, pi times diameter, written as 2*pi*r with r =
                     // diameter/2.
                     parameters.EffectiveCircuitOfTorsionModel = 2.0 * System.Math.PI * aww (shape) / 2.0;
-                    areaPerCircuit = amx (amw (element)) / parameters.EffectiveCircuitOfTorsionModel;
+                    areaPerCircuit = GetColumnArea(GetShapeData(element)) / parameters.EffectiveCircuitOfTorsionModel;
                     edgeDistance = aru (shape);
                     parameters.EffectiveWidthOfPipeModel = biq (2.0 * edgeDistance, areaPerCircuit);
                     // Enclosed area is a circle of diameter reduced by twice the wall thickness.
@@ -335,13 +335,13 @@ namespace EC2.Math
                     break;
 
                 case SectionType.Polygonal:
-                    double sectorAngle = 2.0 * System.Math.PI / aun (shape);
+                    double sectorAngle = 2.0 * System.Math.PI / GetVertexCount(shape);
                     double radius = aww (shape) / 2.0;
                     // Chord length from the law of cosines: sqrt(2r^2(1 - cos theta)); for a
                     // hexagon with r = 1, theta = 60 degrees gives 1.
                     double sideLength = bgp (2.0 * radius * radius * (1.0 - bgt (sectorAngle)));
                     parameters.EffectiveCircuitOfTorsionModel = shape.VertexCount * sideLength;
-                    areaPerCircuit = amx (amw (element)) / parameters.EffectiveCircuitOfTorsionModel;
+                    areaPerCircuit = GetColumnArea(GetShapeData(element)) / parameters.EffectiveCircuitOfTorsionModel;
                     edgeDistance = aru (shape);
                     parameters.EffectiveWidthOfPipeModel = biq (2.0 * edgeDistance, areaPerCircuit);
                     // The polygon's enclosed area is approximated as a circle, here reduced by one

@@ -40,9 +40,9 @@ namespace EC2.Math
                 }
             };
             StressAndCrack stressAndCrackSlsLoadCaseA = new StressAndCrack();
-            double h = PINDDHMPIGCKCPGBIICBLFEEIHMFCNBABHBI
-                ? LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP - OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB
-                : LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP - AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE;
+            double h = applyCoefficientTables
+                ? H - OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB
+                : H - AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE;
             double I = reinforcementSection.Result.MomentOfInertia;
             double MomentCrack, MomentCrack_negative;
             double IiA = 0;
@@ -82,12 +82,12 @@ namespace EC2.Math
             // σ_s1 and σ_s2 hold divisors here, not stresses. Dividing a moment by them gives the
             // uncracked steel stress on each face, and MomentCrack is their product with a common
             // factor.
-            var σ_s1 = IiA / (LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP - p_eff_negLoadB);
+            var σ_s1 = IiA / (H - p_eff_negLoadB);
             var σ_s2 = IiA / p_eff_negLoadB;
-            MomentCrack = EENMKMJEPMOAECLPKEPBEILAMAOGOFNEDNKP * σ_s1;
-            MomentCrack_negative = EENMKMJEPMOAECLPKEPBEILAMAOGOFNEDNKP * σ_s2;
-            double εsm_εcm = 2.5 * (PINDDHMPIGCKCPGBIICBLFEEIHMFCNBABHBI ? OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB : AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE);
-            double Acr = LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA * εsm_εcm;
+            MomentCrack = Fctm * σ_s1;
+            MomentCrack_negative = Fctm * σ_s2;
+            double εsm_εcm = 2.5 * (applyCoefficientTables ? OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB : AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE);
+            double Acr = B * εsm_εcm;
 
 
             stressAndCrackSlsLoadCaseA = GetStresses(projectData.Element, LoadsType.SimpleBending,

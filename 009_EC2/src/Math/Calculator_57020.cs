@@ -11,10 +11,7 @@ using EC2.Data.Core;
 using EC2.Calculation;
 using EC2.Calculation.FEM;
 using EC2.Data.MultispanBeam.Database.Rows;
-using BraveRex.Kombinator.BasicCalculators;
-using EC2.Data.Mats;
 using BraveRex.Common;
-using BraveRex.Common.Debug;
 
 namespace EC2.Math
 {
@@ -29,7 +26,6 @@ namespace EC2.Math
 		#region Properties
 		private static readonly Double lowerLimit;
         private static readonly Double upperLimit;
-        public static readonly Double zeroAccuracy = 5;
         private static double stepFactor =2d;
         private static double maxIterations =30d;
         private static double iterationDivisions =10d;

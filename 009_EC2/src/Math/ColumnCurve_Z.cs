@@ -5,7 +5,6 @@ using System.Windows;
 using BraveRex.Data;
 using EC2.Data;
 using BraveRex.Controls.Viewers;
-using Fem.Geometry;
 using System.Runtime.CompilerServices;
 
 

@@ -4,19 +4,8 @@ using BraveRex.Common;
 using EC2.Data;
 using System.Windows;
 using EC2.Data.Core;
-using EC2.Data.Calculate;
 using EC2.Utils.Extensions;
-using EC2.Utils.DelaunayTriangulation;
 using BraveRex.Kombinator;
-using BraveRex.Kombinator.Algorithms;
-using BraveRex.Kombinator.Analysis;
-using BraveRex.Kombinator.Backend;
-using BraveRex.Kombinator.Design;
-using BraveRex.KombinatorXC.Analysis;
-using BraveRex.KombinatorXC.Design.RebarsCover;
-using BraveRex.KombinatorXC.Backend;
-using BraveRex.KombinatorXC.Backend.Core;
-using BraveRex.KombinatorXC.Design;
 
 namespace EC2.Math
 {
@@ -41,9 +30,9 @@ namespace EC2.Math
 		private static double MNkxxC1(double flangeWidth, double flangeDepth, double tensionCover, double compressionCover, double tensionArea, double compressionArea, out double compressionDepth, out bool state)
 		{
 			state = false;
-			double effectiveDepth = LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP - tensionCover;
-			double flangeCapacity = flangeWidth * EONMCEHJMFAENBIKDFOJNKJLJMMAJKIJDKIM;
-			double steelForce = (tensionArea - compressionArea) * IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP;
+			double effectiveDepth = H - tensionCover;
+			double flangeCapacity = flangeWidth * Fcd;
+			double steelForce = (tensionArea - compressionArea) * Fyd;
 			compressionDepth = steelForce / flangeCapacity;
 			// If the zone computed with the full flange width fits inside the flange depth, the
 			// section acts as a rectangle of flange width and the rectangular routine decides both
@@ -52,7 +41,7 @@ namespace EC2.Math
 				return BDEEILNEMEPFEMNPBIGDLMGFLLLHKBPLAKBF(flangeWidth, tensionCover, compressionCover, tensionArea, compressionArea, out compressionDepth, out state);
 			}
 
-			double concreteStrength = BraveRex.Converters.Units.ValueToMega(PGJOAFMFIENKOLAPFIACBHJIIEKEDCIMAEJM);
+			double concreteStrength = BraveRex.Converters.Units.ValueToMega(Fck);
 			double ultimateStrain = 0.0035;
 			double blockFactor = 0.8;
 			// Above 50 MPa the ultimate strain and the stress-block factor both drop. For example,
@@ -64,7 +53,7 @@ namespace EC2.Math
 				blockFactor = 0.8 - (concreteStrength - 50d) / 400d;
 			}
 
-			double yieldStrain = -IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP / LGJGLJOIEPGDMLIKIJLFCAGNELNNAADJNONL;
+			double yieldStrain = -Fyd / Es;
 			// Relative zone depth at which the steel just reaches yield together with the concrete
 			// ultimate strain, scaled by the block factor. Dividing by 0.8 turns it back into a
 			// neutral-axis ratio.
@@ -82,7 +71,7 @@ namespace EC2.Math
 
 			while (true) {
 				double usedRatio = ratio > limitRatio ? limitRatio : ratio;
-				double flangeFactor = EC2.Data.TableDataInterpolation.OmegaFromTable62(usedRatio, EOAGAOAEIKMCCFDIBHOKMNNGCCNIELDMPHJA);
+				double flangeFactor = EC2.Data.TableDataInterpolation.OmegaFromTable62(usedRatio, assignCombinationTypes);
 				// This is the strain at the flange-web junction, found by linear interpolation
 				// from the compressed edge strain down to the neutral axis. At ratio =
 				// flangeDepth/effectiveDepth it is zero.
@@ -98,7 +87,7 @@ namespace EC2.Math
 
 				// Concrete force is the full flange-width block minus the part of the web zone
 				// that lies outside the web width.
-				double concreteForce = flangeFactor * flangeWidth * effectiveDepth * EONMCEHJMFAENBIKDFOJNKJLJMMAJKIJDKIM - webFactor * (flangeWidth - LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA) * (ratio * effectiveDepth - flangeDepth) * EONMCEHJMFAENBIKDFOJNKJLJMMAJKIJDKIM;
+				double concreteForce = flangeFactor * flangeWidth * effectiveDepth * Fcd - webFactor * (flangeWidth - B) * (ratio * effectiveDepth - flangeDepth) * Fcd;
 				double imbalance = concreteForce - steelForce;
 				// A tolerance of ±0.001 on the force difference ends the loop. There is no
 				// iteration cap, so the loop relies on the halving to converge.
@@ -122,13 +111,13 @@ namespace EC2.Math
 			}
 
 			double webLever = bgh(webStrain);
-			double momentFactor = bjs(ratio, EOAGAOAEIKMCCFDIBHOKMNNGCCNIELDMPHJA);
+			double momentFactor = bjs(ratio, assignCombinationTypes);
 			// The moment is taken about the tension reinforcement: the flange block, minus the
 			// removed web strip at its own lever arm, plus the compression steel at lever d −
 			// compressionCover.
-			return momentFactor * flangeWidth * effectiveDepth * effectiveDepth * EONMCEHJMFAENBIKDFOJNKJLJMMAJKIJDKIM
-				- webFactor * (flangeWidth - LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA) * (ratio * effectiveDepth - flangeDepth) * EONMCEHJMFAENBIKDFOJNKJLJMMAJKIJDKIM * (effectiveDepth - flangeDepth - webLever * (ratio * effectiveDepth - flangeDepth))
-				+ compressionArea * IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP * (effectiveDepth - compressionCover);
+			return momentFactor * flangeWidth * effectiveDepth * effectiveDepth * Fcd
+				- webFactor * (flangeWidth - B) * (ratio * effectiveDepth - flangeDepth) * Fcd * (effectiveDepth - flangeDepth - webLever * (ratio * effectiveDepth - flangeDepth))
+				+ compressionArea * Fyd * (effectiveDepth - compressionCover);
 		}
 
 		/// <summary>
@@ -143,16 +132,16 @@ namespace EC2.Math
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		private static double MNkxzC1(double effectiveDepth, double tensionArea, double compressionArea, double width, out double compressionDepth)
 		{
-			double yieldStrain = FFKCGAFBKFCLKEGHKBIAHJIBCFOELMFBCENJ;
+			double yieldStrain = EpsilonYd;
 			// Neutral-axis depth when the concrete reaches 0.0035 while the steel reaches
 			// yieldStrain. The part of the zone strained beyond 0.0015 is the constant-stress
 			// part; the rest is parabolic with mean factor 2/3.
 			compressionDepth = 0.0035 * effectiveDepth / (0.0035 + yieldStrain);
 			double constantPart = effectiveDepth * 0.0015 / (0.0035 + yieldStrain);
 			double parabolicPart = compressionDepth - constantPart;
-			double concreteForce = width * EONMCEHJMFAENBIKDFOJNKJLJMMAJKIJDKIM * (constantPart + 0.6666666666666666 * parabolicPart);
-			double moment = width * EONMCEHJMFAENBIKDFOJNKJLJMMAJKIJDKIM * (constantPart * (effectiveDepth - constantPart / 2d) + 0.6666666666666666 * parabolicPart * (0.625 * parabolicPart + effectiveDepth - constantPart - parabolicPart)) + compressionArea * effectiveDepth * IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP;
-			double requiredArea = concreteForce / IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP;
+			double concreteForce = width * Fcd * (constantPart + 0.6666666666666666 * parabolicPart);
+			double moment = width * Fcd * (constantPart * (effectiveDepth - constantPart / 2d) + 0.6666666666666666 * parabolicPart * (0.625 * parabolicPart + effectiveDepth - constantPart - parabolicPart)) + compressionArea * effectiveDepth * Fyd;
+			double requiredArea = concreteForce / Fyd;
 			// The resistance is returned only when the net tension steel can balance the concrete
 			// force at this limit depth. Otherwise the result is NaN, and callers must test for
 			// it.
@@ -179,7 +168,7 @@ namespace EC2.Math
 			asg(((EC2.Data.AllCalcTypeData)arw(akt(data.Issue))).InteractionDiagramForSection.Collection);
 			((EC2.Data.AllCalcTypeData)arw(akt(data.Issue))).InteractionDiagramPoints.Collection.Clear();
 
-			EC2.Data.SectionType sectionType = ani(amw(data.Element));
+			EC2.Data.SectionType sectionType = GetSectionType(GetShapeData(data.Element));
 			switch (sectionType) {
 				// This combined flag value is matched explicitly so that it skips both the
 				// rectangular and the flanged routines.
@@ -199,15 +188,15 @@ namespace EC2.Math
 					break;
 			}
 
-			EC2.Data.SectionType currentType = ani(amw(data.Element));
+			EC2.Data.SectionType currentType = GetSectionType(GetShapeData(data.Element));
 			if (currentType == EC2.Data.SectionType.Rectangular || currentType == EC2.Data.SectionType.Circular || currentType == EC2.Data.SectionType.Polygonal) {
-				reinforcementArea1 = (double)ajb(anq(ane(anv(arw(akt(data.Issue))))));
-				reinforcementArea2 = (double)ajb(anr(ane(anv(arw(akt(data.Issue))))));
-				ajb(anf(ane(anv(arw(akt(data.Issue))))));
+				reinforcementArea1 = (double)ajb(GetAs1(GetCaseArea(GetCaseForCheckboxes(arw(akt(data.Issue))))));
+				reinforcementArea2 = (double)ajb(GetAs2(GetCaseArea(GetCaseForCheckboxes(arw(akt(data.Issue))))));
+				ajb(GetAs(GetCaseArea(GetCaseForCheckboxes(arw(akt(data.Issue))))));
 
 				// The column interaction diagram is rebuilt only for non-rectangular sections, for
 				// symmetric reinforcement, or when either area is zero.
-				if (ani(amw(data.Issue.Element)) != EC2.Data.SectionType.Rectangular
+				if (GetSectionType(GetShapeData(data.Issue.Element)) != EC2.Data.SectionType.Rectangular
 					|| reinforcementArea1 == reinforcementArea2
 					|| reinforcementArea1 == 0d
 					|| reinforcementArea2 == 0d) {
@@ -265,18 +254,18 @@ namespace EC2.Math
 				A_s1 = swap;
 			}
 
-			bool keepCovers = ask(amw(data.Element));
+			bool keepCovers = ask(GetShapeData(data.Element));
 			// When the covers are not kept, both covers are overwritten with one shared value
 			// before any depth is derived.
 			if (!keepCovers) {
-				OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB = CLJNEPKIFMIOICBDCLNOEGLBEDAEABECOBNK;
-				AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE = CLJNEPKIFMIOICBDCLNOEGLBEDAEABECOBNK;
+				OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB = Cover;
+				AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE = Cover;
 			}
 
-			double effectiveDepth = (DrawInZDirection ? LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA : LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP) - OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB;
-			Point2d referencePoint = (Point2d)asm(asl(amw(data.Element)));
-			double relativeCover1 = OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB / (DrawInZDirection ? LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA : LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP);
-			double relativeCover2 = AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE / (DrawInZDirection ? LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA : LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP);
+			double effectiveDepth = (DrawInZDirection ? B : H) - OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB;
+			Point2d referencePoint = (Point2d)asm(asl(GetShapeData(data.Element)));
+			double relativeCover1 = OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB / (DrawInZDirection ? B : H);
+			double relativeCover2 = AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE / (DrawInZDirection ? B : H);
 			asn(referencePoint);
 
 			double maxRatio = 0.9;
@@ -290,23 +279,23 @@ namespace EC2.Math
 			for (int index = 0; index < nmax; index++) {
 				ratio += step;
 				double leverFactor = bgj(ratio);
-				double forceFactor = bjt(ratio, EOAGAOAEIKMCCFDIBHOKMNNGCCNIELDMPHJA);
+				double forceFactor = bjt(ratio, assignCombinationTypes);
 				double strain1 = bjv(ratio, relativeCover1, true);
 				double strain2 = AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(ratio, relativeCover1, relativeCover2, true);
-				double stress1 = strain1 * LGJGLJOIEPGDMLIKIJLFCAGNELNNAADJNONL;
-				double stress2 = strain2 * LGJGLJOIEPGDMLIKIJLFCAGNELNNAADJNONL;
+				double stress1 = strain1 * Es;
+				double stress2 = strain2 * Es;
 				// Stress is elastic until its magnitude reaches the design yield stress, then it
 				// is capped at ±yield with the sign of the strain.
-				if (bfz(strain1) * LGJGLJOIEPGDMLIKIJLFCAGNELNNAADJNONL >= IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP) {
-					stress1 = bgk(strain1) * IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP;
+				if (bfz(strain1) * Es >= Fyd) {
+					stress1 = bgk(strain1) * Fyd;
 				}
-				if (bfz(strain2) * LGJGLJOIEPGDMLIKIJLFCAGNELNNAADJNONL >= IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP) {
-					stress2 = bgk(strain2) * IMNMMONEGLPOBIIAJDLOLOGPLGJBONKJDGPP;
+				if (bfz(strain2) * Es >= Fyd) {
+					stress2 = bgk(strain2) * Fyd;
 				}
 
 				double concreteForce = !DrawInZDirection
-					? forceFactor * LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA * effectiveDepth * EONMCEHJMFAENBIKDFOJNKJLJMMAJKIJDKIM
-					: forceFactor * LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP * effectiveDepth * EONMCEHJMFAENBIKDFOJNKJLJMMAJKIJDKIM;
+					? forceFactor * B * effectiveDepth * Fcd
+					: forceFactor * H * effectiveDepth * Fcd;
 				double force1 = A_s1 * stress1;
 				double force2 = A_s2 * stress2;
 				double concreteLever = leverFactor * effectiveDepth;
@@ -315,8 +304,8 @@ namespace EC2.Math
 				double normalForce = force1 - concreteForce + force2;
 
 				// Steel lever arms are measured from the section mid-depth.
-				double lever1 = (DrawInZDirection ? LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA : LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP) / 2d - OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB;
-				double lever2 = (DrawInZDirection ? LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA : LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP) / 2d - AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE;
+				double lever1 = (DrawInZDirection ? B : H) / 2d - OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB;
+				double lever2 = (DrawInZDirection ? B : H) / 2d - AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE;
 				double concreteArm = concreteLever - lever1;
 				double moment = force1 * lever1 - force2 * lever2 + concreteForce * concreteArm;
 

@@ -1,7 +1,6 @@
 using System;
 using BraveRex.Data;
 using EC2.Data;
-using BraveRex.Data.Materials;
 
 namespace EC2.Math
 {

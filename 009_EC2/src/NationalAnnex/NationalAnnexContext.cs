@@ -61,7 +61,7 @@ namespace EC2.NationalAnnex
                 case 1:
                     return annex01;
                 case 2:
-                    return frenchNew2019NationalAnnex;
+                    return swedishNationalAnnex;
                 case 3:
                     return annex03;
                 case 4:
@@ -81,7 +81,7 @@ namespace EC2.NationalAnnex
                 case 11:
                     return annex11;
                 case 12:
-                    return annex11;
+                    return annex12;
             }
 
             // Reached only if an index with no case is added to the table.
@@ -117,6 +117,8 @@ namespace EC2.NationalAnnex
         private static Annex10 annex10 = new Annex10();
 
         private static Annex11 annex11 = new Annex11();
+
+        private static Annex12 annex12 = new Annex12();
 
         private static SwedishNationalAnnex swedishNationalAnnex = new SwedishNationalAnnex();
 

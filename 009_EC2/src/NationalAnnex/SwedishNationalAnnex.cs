@@ -1,4 +1,3 @@
-using Fem.Lab;
 using NationalAnnexVariants;
 using System.Windows;
 using System.Windows.Forms;

@@ -372,5 +372,13 @@ namespace EC2.Properties {
                 return (string)obj;
             }
         }
+        
+        private static object GetResourceManagerProxy() {
+            return ResourceManager;
+        }
+        
+        private static object GetStringProxy(object resourceManager, string name, global::System.Globalization.CultureInfo culture) {
+            return ((global::System.Resources.ResourceManager)resourceManager).GetString(name, culture);
+        }
     }
 }

@@ -62,6 +62,36 @@ namespace EC2.Properties {
             }
         }
         
+        public static string AboutProductFormat {
+            get {
+                return ResourceManager.GetString("AboutProductFormat", resourceCulture);
+            }
+        }
+        
+        public static string Documents {
+            get {
+                return ResourceManager.GetString("Documents", resourceCulture);
+            }
+        }
+        
+        public static string MultispanBeam {
+            get {
+                return ResourceManager.GetString("MultispanBeam", resourceCulture);
+            }
+        }
+        
+        public static string ProjectFileDescription {
+            get {
+                return ResourceManager.GetString("ProjectFileDescription", resourceCulture);
+            }
+        }
+        
+        public static string SectionCheck {
+            get {
+                return ResourceManager.GetString("SectionCheck", resourceCulture);
+            }
+        }
+        
         public static string AboutTitle {
             get {
                 return ResourceManager.GetString("AboutTitle", resourceCulture);

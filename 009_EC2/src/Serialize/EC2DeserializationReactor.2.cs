@@ -12,6 +12,18 @@ namespace EC2.Serialize
     public partial class EC2DeserializationReactor : DeserializationReactor
     {
         /// <summary>
+        /// Filled while the elements of an old beam file are read, consumed in AfterDeserialization.
+        /// </summary>
+        private BeamCaseList legacyBeamCases;
+        private double[] legacyMidMoments;
+        private double[] legacyShearForces;
+
+        public EC2DeserializationReactor()
+            : base(null)
+        {
+        }
+
+        /// <summary>
         /// Migrates data after loading. It cleans up old load cases in every issue, rebuilds the
         /// current issue's reinforcement envelopes from the legacy values gathered in
         /// UnknownElement, stamps self-weights and areas, and raises old steel self-weights.

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Windows;
-using BraveRex.Data.IO;
 using EC2.Data.Core;
 
 namespace EC2.Startup

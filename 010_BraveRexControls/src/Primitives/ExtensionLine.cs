@@ -19,6 +19,7 @@ namespace BraveRex.Controls.Primitives
         {
             Point = point;
             Radius = radius;
+            Geometry = Geometry.Empty;
         }
 
         public Point Point { get; set; }
@@ -30,7 +31,7 @@ namespace BraveRex.Controls.Primitives
 
         public IDimensionSegment Geometry2 { get; set; }
 
-        /// <summary>Gets the mark drawn at the point when no extension line holds it.</summary>
+        /// <summary>Gets the mark drawn at the point when no extension line holds it, else nothing.</summary>
         public Geometry Geometry { get; private set; }
 
         public void InitializeGeometry(double protuberance)

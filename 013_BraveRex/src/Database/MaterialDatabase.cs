@@ -452,6 +452,7 @@ namespace BraveRex.Database
                     using (SQLiteCommand cmd = new SQLiteCommand(string.Format(TableSqlite, (int)SelectedType), conn))
                     {
                         cmd.CommandType = CommandType.Text;
+                        cmd.Parameters.AddWithValue("@type", (int)SelectedType);
                         SQLiteDataReader reader = cmd.ExecuteReader();
                         Material newItem;
 

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Xml;
 using System.Xml.Linq;
 using System.Windows;
 using System.IO;
@@ -262,9 +263,9 @@ namespace BraveRex.Reporting
             tagName = elem.Name.ToString();
 
             #region Обычный элемент: рекурсивный обход дочерних узлов
-            // Only elements named exactly "DIV" are checked for dynamic blocks. The comparison is
-            // case-sensitive, so a lowercase div is walked as an ordinary element.
-            if (tagName != "DIV")
+            // Only DIV elements are checked for dynamic blocks. The template is read with its names
+            // folded to lower case, so names are compared without regard to case.
+            if (tagName.ToUpperInvariant() != "DIV")
             {
                 tagName = GetTagName(elem);
 
@@ -294,9 +295,9 @@ namespace BraveRex.Reporting
                 {
                     attrName = attr.Name.ToString();
 
-                    if (attrName == "BLOCKNAME")
+                    if (attrName.ToUpperInvariant() == "BLOCKNAME")
                         blockName = attr.Value;
-                    else if (attrName == "BLOCKTYPE")
+                    else if (attrName.ToUpperInvariant() == "BLOCKTYPE")
                         blockType = attr.Value;
                 }
             }
@@ -375,7 +376,8 @@ namespace BraveRex.Reporting
         /// <returns>Имя тега</returns>
         private String GetTagName(XElement cXElement)
         {
-            string tagName = cXElement.Name.ToString();
+            // Decodes the names XExtensions had to encode, such as "#text".
+            string tagName = XmlConvert.DecodeName(cXElement.Name.ToString());
 
             HTMLElement element = new HTMLElement(tagName);
 

@@ -24,6 +24,7 @@ using BraveRex.Converters;
 using BraveRex.Data;
 using BraveRex.Data.Personalization;
 using Microsoft.Win32;
+using Section = System.Windows.Documents.Section;
 
 namespace BraveRex.Reporting
 {
@@ -1156,7 +1157,6 @@ namespace BraveRex.Reporting
             FullDocName = "";
             SimpleDocName = "";
             LogoName = "Logo";
-            Images = new ImageStore();
         }
 
         [Serializable]

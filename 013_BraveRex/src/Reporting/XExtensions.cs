@@ -95,14 +95,14 @@ namespace BraveRex.Reporting
 					case XmlNodeType.CDATA:
 						if (includeCDATA)
 						{
-							XElement xelementcdata = new XElement(XName.Get("#cdata"));
+							XElement xelementcdata = new XElement(XName.Get(XmlConvert.EncodeLocalName("#cdata")));
 							xcontainer.Add(xelementcdata);
 							xelementcdata.Add(new XCData((string)reader.Value));
 						}
 
 						continue;
 					case XmlNodeType.Comment:
-						XElement xelementcomment = new XElement(XName.Get("#comment"));
+						XElement xelementcomment = new XElement(XName.Get(XmlConvert.EncodeLocalName("#comment")));
 						xcontainer.Add(xelementcomment);
 						xelementcomment.Add(new XAttribute(XName.Get("value"), (string)(string.IsNullOrEmpty((string)reader.Value) ? string.Empty : reader.Value)));
 						continue;
@@ -212,7 +212,7 @@ namespace BraveRex.Reporting
 					case XmlNodeType.Text:
 						if (includeText)
 						{
-							XElement xelementstext = new XElement(XName.Get("#text"));
+							XElement xelementstext = new XElement(XName.Get(XmlConvert.EncodeLocalName("#text")));
 							xcontainer.Add(xelementstext);
 							string value1 = (string)(string.IsNullOrEmpty((string)reader.Value) ? string.Empty : reader.Value);
 							value1 = (string)value1.Replace(Environment.NewLine, string.Empty);

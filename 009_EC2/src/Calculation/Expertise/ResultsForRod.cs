@@ -3,7 +3,7 @@ using System.Windows;
 namespace EC2.Calculation.Expertise
 {
     /// <summary>
-    /// Per-bar ultimate limit state result; Diam, Coord, Strain and Stress are members required by
+    /// Per-bar result; Coord, Stress and IsExceededMaximumAllowableStress are the members of
     /// IStressResult.
     /// </summary>
     public class ResultsForRod : IStressResult

@@ -5,12 +5,6 @@ using System.Windows;
 using System.Windows.Controls;
 using BraveRex;
 using FemObject;
-using FemObject.Canvas;
-using FemObject.Canvas.AnalysisCanvases;
-using FemObject.Storage;
-using FemObjectCanvas;
-using FemObjectInterface;
-using GraphVisuals;
 
 namespace EC2.Data.Core
 {

@@ -1,10 +1,7 @@
-using BIMCommonUtils;
 namespace EC2.Data.Expertise
 {
-	using BraveRex.Global;
 	using BraveRex.Data;
 	using BraveRex.Serialize;
-	using BraveRex.Units;
 	using System;
 	using System.Windows;
 	using System.Xml.Serialization;

@@ -6,7 +6,6 @@ using System.Xml.Serialization;
 using System.Windows;
 using System.Collections;
 using BraveRex.Data;
-using EC2.Data.Interfaces;
 using EC2.Data.Expertise.Database;
 using EC2.Data.Expertise.Database.Tables;
 using EC2.Data.Expertise.Database.Rows;

@@ -1,7 +1,6 @@
 namespace EC2.Data.Expertise
 {
     using EC2.Data;
-    using EC2.Data.Code;
 
     /// <summary>
     /// Plain settings holder with no change notification; the view model wraps it through SetData,

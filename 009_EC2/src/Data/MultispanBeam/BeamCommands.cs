@@ -2,7 +2,6 @@ using EC2.AppFramework;
 using EC2.Data.Core;
 using BraveRex;
 using BraveRex.Dialogs;
-using BraveRex.Utilities;
 using System;
 
 

@@ -6,7 +6,6 @@ using System.Collections.Generic;
 using System.Xml.Serialization;
 
 using BraveRex.Data;
-using BraveRex.Validation;
 using EC2.Converters;
 using EC2.Data.MultispanBeam.Database;
 using EC2.Data.MultispanBeam.Database.Rows;
@@ -260,7 +259,7 @@ namespace EC2.Data.MultispanBeam
 		/// Dodaje nowy przypadek obciążeń
 		/// </summary>
 		/// <param name="caseType">Typ przypadku. Zobacz <see cref="LoadCaseType"/></param>
-		public int AddCase(LoadCaseType caseType, string userName = null, LoadCaseExType caseExType = LoadCaseExType.Static, LoadCaseNature caseNature = LoadCaseNature.Life)
+		public int AddCase(LoadCaseType caseType, string userName = null, LoadCaseExType caseExType = LoadCaseExType.DesignCase, LoadCaseNature caseNature = LoadCaseNature.LiveLoadA)
 		{
 			CaseRow newRow;
 
@@ -574,7 +573,7 @@ namespace EC2.Data.MultispanBeam
             Supports[0].Type = SupportType.Fixed;
 
             case0 = AddCase(LoadCaseType.ULS);
-            case1 = AddCase(LoadCaseType.ULS, null, LoadCaseExType.Static, LoadCaseNature.Life);
+            case1 = AddCase(LoadCaseType.ULS, null, LoadCaseExType.DesignCase, LoadCaseNature.LiveLoadA);
 
             CalculateGeometry();
 

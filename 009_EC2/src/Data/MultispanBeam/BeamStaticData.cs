@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Windows;
 using System.Xml.Serialization;
 using EC2.Calculation;
-using EC2.Code.Common;
 using EC2.Data.MultispanBeam.Database.Rows;
 
 namespace EC2.Data.MultispanBeam

@@ -1,5 +1,4 @@
 using System;
-using EC2.Code.Common;
 
 namespace EC2.Data.MultispanBeam
 {

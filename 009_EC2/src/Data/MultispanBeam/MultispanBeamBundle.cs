@@ -1,11 +1,7 @@
 using System;
 using System.Xml.Serialization;
-using EC2.Common;
-using EC2.Data.Results;
 using BraveRex.Serialize;
 using BraveRex.Data;
-using EC2.UI.ViewModels;
-using EC2.UI.ViewModels.Reinforcement;
 
 namespace EC2.Data.MultispanBeam
 {

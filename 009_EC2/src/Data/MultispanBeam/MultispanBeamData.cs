@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 
-using ECDomain;
 
 using EC2.NationalAnnex;
 

@@ -1,5 +1,6 @@
 using BraveRex.Data;
 using BraveRex.Data.V2;
+using DataCell = BraveRex.Data.V2.DataCell;
 
 namespace EC2.Data.V2
 {

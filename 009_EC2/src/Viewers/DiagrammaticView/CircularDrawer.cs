@@ -1,6 +1,5 @@
 using BraveRex.Extensions;
 using EC2.Data;
-using EC2.Viewers.Extensions;
 using System;
 
 using System.Windows.Media;

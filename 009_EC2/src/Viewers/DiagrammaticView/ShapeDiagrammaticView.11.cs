@@ -6,7 +6,6 @@ namespace EC2.Viewers.DiagrammaticView
     using System.Windows;
     using System.Windows.Controls;
     using System.Windows.Media;
-    using EC2.Data.Shapes;
     using BraveRex.Common;
     using netDxf;
     using netDxf.Entities;

@@ -6,10 +6,8 @@ using System.Windows.Media;
 using System.ComponentModel;
 using BraveRex.OldControls.Primitives;
 using BraveRex.OldControls;
-using BraveRex.Collections.ObjectModel;
 using System.Runtime.CompilerServices;
 using EC2.Data;
-using EC2.Viewers.DiagrammaticView.PartsLayers;
 
 namespace EC2.Viewers.DiagrammaticView
 {

@@ -11,10 +11,7 @@ using BraveRex.OldControls;
 using BraveRex.OldControls.Primitives;
 using EC2.Data;
 using EC2.Data.Core;
-using WelvidexInfo.Util;
-using EC2.Geometry;
 
-using ecComp = BraveRex.Compatibility;
 
 namespace EC2.Viewers.DiagrammaticView
 {

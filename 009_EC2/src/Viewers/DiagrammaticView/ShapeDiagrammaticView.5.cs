@@ -1,13 +1,7 @@
 namespace EC2.Viewers.DiagrammaticView {
-	using BraveRex.Common.Presenters;
-	using DyplotRendering;
 	using BraveRex;
-	using BraveRex.Common.ViewModels;
 	using BraveRex.OldControls;
 	using BraveRex.OldControls.Primitives;
-	using EC2.Viewers.DiagrammaticView.ECShape;
-	using EC2.Viewers.Rendering;
-	using CommonComponents;
 	using EC2.Data;
 	using BraveRex.Kombinator;
 	using System.Windows;

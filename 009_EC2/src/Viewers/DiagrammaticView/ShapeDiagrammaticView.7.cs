@@ -2,10 +2,8 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Media;
 using System.Windows.Controls;
-using BraveRex.Controls.Viewers.Utilities;
 using BraveRex.OldControls.Primitives;
 using EC2.Data;
-using BraveRex.Common.ComponentModel;
 using System.Windows.Input;
 using System.Runtime.CompilerServices;
 

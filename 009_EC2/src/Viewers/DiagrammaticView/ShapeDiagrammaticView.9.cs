@@ -6,7 +6,6 @@ using System.Windows.Controls;
 using System.Windows.Media;
 using BraveRex.OldControls;
 using BraveRex.OldControls.Primitives;
-using EC2.MainDataStd;
 using System.Windows.Input;
 using System.Runtime.CompilerServices;
 using netDxf;
@@ -16,7 +15,6 @@ using netDxf.Tables;
 using System.Windows.Media.Effects;
 using System.Windows.Threading;
 using EC2.Data;
-using BraveRex.Kombinator.Panama;
 
 namespace EC2.Viewers.DiagrammaticView
 {

@@ -1,13 +1,9 @@
 using System.Drawing;
 using System.Windows.Media;
 using BraveRex.Extensions;
-using BraveRex.Kombinator.Data;
 using EC2.Viewers.ViewerDV.Base;
-using EC2.Viewers.ViewerDV.Transformer;
-using EC2.Viewers.ViewerDV.Plate;
 using Color = System.Windows.Media.Color;
 using FontFamily = System.Windows.Media.FontFamily;
-using FontStyle = System.Windows.Media.FontStyle;
 
 namespace EC2.Viewers.DiagrammaticView
 {

@@ -5,15 +5,12 @@ namespace EC2.Viewers.ReinforcementDrawViewer
     using System.Collections.Generic;
     using System.Windows;
     using System.Windows.Media;
-    using clipper;
     using EC2.Data;
     using EC2.Data.MultispanBeam.Database.Rows;
-    using BraveRex.Common.CommonServices;
     using BraveRex.Controls;
     using BraveRex.Converters;
     using BraveRex.Data;
     using Math = System.Math;
-    using ROU = EC2.ShearReinforcementRoutineSpace;
 
     /// <summary>
     /// Dessine une poutre et son ferraillage en long (simplifié) coupée à une abscisse.
@@ -37,7 +34,7 @@ namespace EC2.Viewers.ReinforcementDrawViewer
                     new FrameworkPropertyMetadata(
                         100.0,
                         FrameworkPropertyMetadataOptions.AffectsMeasure,
-                        OnBeamLengthChanged));
+                        OnBeamLengthPropertyChanged));
 
             // BarThickness and Brush settings default to null, so their change handlers and any
             // drawing code must accept a null value until a binding supplies one.
@@ -45,7 +42,7 @@ namespace EC2.Viewers.ReinforcementDrawViewer
                     "ShearStrokeThickness",
                     typeof(BarThickness),
                     typeof(ReinforcementDrawShape),
-                    new UIPropertyMetadata(null, OnShearStrokeThicknessChanged));
+                    new UIPropertyMetadata(null, OnShearStrokeThicknessPropertyChanged));
 
             // Collection settings register with a null default rather than an empty list. A
             // default list instance would be shared by every ReinforcementDrawShape. Consumers
@@ -54,7 +51,7 @@ namespace EC2.Viewers.ReinforcementDrawViewer
                 "MainRods",
                 typeof(IList<MainRodData>),
                 typeof(ReinforcementDrawShape),
-                new PropertyMetadata(null, OnMainRodsChanged));
+                new PropertyMetadata(null, OnMainRodsPropertyChanged));
 
             // The top and bottom cover distances both default to 2.0, in the same units as
             // BeamHeight, whose default is 10.0.
@@ -62,25 +59,25 @@ namespace EC2.Viewers.ReinforcementDrawViewer
                     "DistanceToTopRod",
                     typeof(double),
                     typeof(ReinforcementDrawShape),
-                    new UIPropertyMetadata(2.0, OnDistanceToTopRodChanged));
+                    new UIPropertyMetadata(2.0, OnDistanceToTopRodPropertyChanged));
 
             DistanceToBottomRodProperty = DependencyProperty.Register(
                     "DistanceToBottomRod",
                     typeof(double),
                     typeof(ReinforcementDrawShape),
-                    new UIPropertyMetadata(2.0, OnDistanceToBottomRodChanged));
+                    new UIPropertyMetadata(2.0, OnDistanceToBottomRodPropertyChanged));
 
             StirrupsThicknessProperty = DependencyProperty.Register(
                     "StirrupsThickness",
                     typeof(BarThickness),
                     typeof(ReinforcementDrawShape),
-                    new UIPropertyMetadata(null, OnStirrupsThicknessChanged));
+                    new UIPropertyMetadata(null, OnStirrupsThicknessPropertyChanged));
 
             ZoneListProperty = DependencyProperty.Register(
                     "ZoneList",
                     typeof(IList<ReinforcementZone>),
                     typeof(ReinforcementDrawShape),
-                    new PropertyMetadata(null, OnZoneListChanged));
+                    new PropertyMetadata(null, OnZoneListPropertyChanged));
 
             // The three calculation flags default to false, so none of the calculations is drawn
             // until a flag is set.
@@ -88,19 +85,19 @@ namespace EC2.Viewers.ReinforcementDrawViewer
                         "IsVFCalculated",
                         typeof(bool),
                         typeof(ReinforcementDrawShape),
-                        new UIPropertyMetadata(false, OnIsVFCalculatedChanged));
+                        new UIPropertyMetadata(false, OnIsVFCalculatedPropertyChanged));
 
             IsRDCalculatedProperty = DependencyProperty.Register(
                        "IsRDCalculated",
                        typeof(bool),
                        typeof(ReinforcementDrawShape),
-                       new UIPropertyMetadata(false, OnIsRDCalculatedChanged));
+                       new UIPropertyMetadata(false, OnIsRDCalculatedPropertyChanged));
 
             IsBMCalculatedProperty = DependencyProperty.Register(
                        "IsBMCalculated",
                        typeof(bool),
                        typeof(ReinforcementDrawShape),
-                       new PropertyMetadata(false, OnIsBMCalculatedChanged));
+                       new PropertyMetadata(false, OnIsBMCalculatedPropertyChanged));
 
             // Unlike BeamLength, height only sets AffectsRender: a height change redraws the shape
             // but does not re-run measure, so the layout size is not recomputed from it.
@@ -108,33 +105,32 @@ namespace EC2.Viewers.ReinforcementDrawViewer
                 "BeamHeight",
                 typeof(double),
                 typeof(ReinforcementDrawShape),
-                new FrameworkPropertyMetadata(10.0, FrameworkPropertyMetadataOptions.AffectsRender, OnBeamHeightChanged));
+                new FrameworkPropertyMetadata(10.0, FrameworkPropertyMetadataOptions.AffectsRender, OnBeamHeightPropertyChanged));
 
             SectionLinesStrokeProperty = DependencyProperty.Register(
                     "SectionLinesStroke",
                     typeof(Brush),
                     typeof(ReinforcementDrawShape),
-                    new UIPropertyMetadata(null, OnSectionLinesStrokeChanged));
+                    new UIPropertyMetadata(null, OnSectionLinesStrokePropertyChanged));
 
             ShearStrokeProperty = DependencyProperty.Register(
                     "ShearStroke",
                     typeof(Brush),
                     typeof(ReinforcementDrawShape),
-                    new UIPropertyMetadata(null, OnShearStrokeChanged));
+                    new UIPropertyMetadata(null, OnShearStrokePropertyChanged));
 
-            // This is the only setting here bound to the shared OnPropertyChanged callback instead
-            // of a handler of its own. Its default is 0.0.
+            // Its default is 0.0.
             ExtremeStirrupsPositionProperty = DependencyProperty.Register(
                 "ExtremeStirrupsPosition",
                 typeof(double),
                 typeof(ReinforcementDrawShape),
-                new UIPropertyMetadata(0.0, OnPropertyChanged));
+                new UIPropertyMetadata(0.0, OnExtremeStirrupsPositionPropertyChanged));
 
             BeamSectionsProperty = DependencyProperty.Register(
                     "BeamSections",
                     typeof(IList<ReinforcementSection>),
                     typeof(ReinforcementDrawShape),
-                    new PropertyMetadata(null, OnBeamSectionChanged));
+                    new PropertyMetadata(null, OnBeamSectionsPropertyChanged));
 
             // The callback fires only when the Supports list instance itself is replaced. Adding
             // or removing rows in the same list does not raise it.
@@ -142,20 +138,20 @@ namespace EC2.Viewers.ReinforcementDrawViewer
                 "Supports",
                 typeof(IList<SupportRow>),
                 typeof(ReinforcementDrawShape),
-                new PropertyMetadata(null, OnSupportsCollectionChanged));
+                new PropertyMetadata(null, OnSupportsPropertyChanged));
 
             // Both support positions default to 0.0.
             SupportLeftProperty = DependencyProperty.Register(
                 "SupportLeft",
                 typeof(double),
                 typeof(ReinforcementDrawShape),
-                new UIPropertyMetadata(0.0, OnSupportLeftChanged));
+                new UIPropertyMetadata(0.0, OnSupportLeftPropertyChanged));
 
             SupportRightProperty = DependencyProperty.Register(
                 "SupportRight",
                 typeof(double),
                 typeof(ReinforcementDrawShape),
-                new UIPropertyMetadata(0.0, OnSupportRightChanged));
+                new UIPropertyMetadata(0.0, OnSupportRightPropertyChanged));
 
             // The section line thickness defaults to 1.0, whereas the shear and stirrup
             // thicknesses are nullable BarThickness values.
@@ -163,7 +159,7 @@ namespace EC2.Viewers.ReinforcementDrawViewer
                 "SectionLinesStrokeThickness",
                 typeof(double),
                 typeof(ReinforcementDrawShape),
-                new UIPropertyMetadata(1.0, OnSectionLinesStrokeThicknessChanged));
+                new UIPropertyMetadata(1.0, OnSectionLinesStrokeThicknessPropertyChanged));
         }
 
         #endregion

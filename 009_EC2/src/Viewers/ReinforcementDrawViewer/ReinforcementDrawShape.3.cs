@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
-using EC2.Constants;
 using EC2.Data;
 using BraveRex.Controls;
 

@@ -6,10 +6,7 @@ using EC2.Data;
 using EC2.Data.MultispanBeam.Database.Rows;
 using BraveRex.Controls;
 using BraveRex.Controls.Primitives;
-using BraveRex.Common.AttachedProperties;
-using EC2.Data.Context;
 using System;
-using EC2.Data.Codes.EN1992;
 
 namespace EC2.Viewers.ReinforcementDrawViewer
 {

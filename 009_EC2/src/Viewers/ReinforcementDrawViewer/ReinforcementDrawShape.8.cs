@@ -6,24 +6,13 @@ using netDxf.Entities;
 using Point = System.Windows.Point;
 using System.Windows;
 using System.Windows.Media;
-using BraveRex.Controls.Draggables;
-using EC2.BusinessEntities;
-using EC2.Controls.DrawingEditor;
-using EC2.Controls.DrawingEditor.Primitives;
 using BraveRex.Controls;
 using BraveRex.Controls.Primitives;
-using BraveRex.Controls.UnitMeshing;
-using BraveRex.Controls.Utils;
-using BraveRex.Controls.Utils.Primitives;
 using BraveRex.Converters;
-using BraveRex.WidgetsOptions;
-using EC2.Data.MultispanBeam.Database.Parameters;
 using EC2.Data.MultispanBeam.Database.Rows;
-using EC2.Viewers.ReinforcementDrawViewer.Geometries;
 using EC2.Data.MultispanBeam;
 using Line = System.Windows.Media.LineGeometry;
 using nDot = netDxf.Entities.Point;
-using EC2.Viewers.ReinforcementDrawViewer.Helpers;
 
 namespace EC2.Viewers.ReinforcementDrawViewer
 {

@@ -3,17 +3,10 @@ namespace EC2.Viewers.ReinforcementDrawViewer
   using System.Collections.Generic;
   using System.Windows;
   using System.Windows.Media;
-  using DelaunayTriangulator;
   using EC2.Data;
-  using EC2.Data.Recipes;
-  using EC2Kernel.Reinforcement;
-  using EC2Kernel.Reinforcement.ReinforcementHandlers;
 
-  using BraveRex.Common.Kernel;
-  using BraveRex.Common.Utils;
   using BraveRex.Controls;
   using BraveRex.Controls.Primitives;
-  using BraveRex.Controls.Utils;
   using BraveRex.Converters;
 
   /// <summary>
@@ -178,12 +171,7 @@ namespace EC2.Viewers.ReinforcementDrawViewer
     /// <summary>
     /// ShearStrokeProperty property.
     /// </summary>
-    public static readonly DependencyProperty ShearStrokeProperty
-        = DependencyProperty.Register(
-        "ShearStroke",
-        typeof(Brush),
-        typeof(ReinforcementDrawShape),
-        new FrameworkPropertyMetadata(OnShearStrokePropertyChanged));
+    public static readonly DependencyProperty ShearStrokeProperty;
 
     /// <summary>
     /// Gets or sets shape shear stroke.
@@ -234,12 +222,7 @@ namespace EC2.Viewers.ReinforcementDrawViewer
     /// <summary>
     /// ShearStrokeThicknessProperty property.
     /// </summary>
-    public static readonly DependencyProperty ShearStrokeThicknessProperty
-        = DependencyProperty.Register(
-        "ShearStrokeThickness",
-        typeof(BarThickness),
-        typeof(ReinforcementDrawShape),
-        new FrameworkPropertyMetadata(OnShearStrokeThicknessPropertyChanged));
+    public static readonly DependencyProperty ShearStrokeThicknessProperty;
 
     /// <summary>
     /// Gets or sets shape shear stroke thickness.
@@ -286,12 +269,7 @@ namespace EC2.Viewers.ReinforcementDrawViewer
     /// <summary>
     /// SectionLinesStrokeProperty property.
     /// </summary>
-    public static readonly DependencyProperty SectionLinesStrokeProperty
-        = DependencyProperty.Register(
-        "SectionLinesStroke",
-        typeof(Brush),
-        typeof(ReinforcementDrawShape),
-        new FrameworkPropertyMetadata(OnSectionLinesStrokePropertyChanged));
+    public static readonly DependencyProperty SectionLinesStrokeProperty;
 
     /// <summary>
     /// Gets or sets shape section lines stroke.
@@ -330,12 +308,7 @@ namespace EC2.Viewers.ReinforcementDrawViewer
     /// <summary>
     /// SectionLinesStrokeThicknessProperty property.
     /// </summary>
-    public static readonly DependencyProperty SectionLinesStrokeThicknessProperty
-        = DependencyProperty.Register(
-        "SectionLinesStrokeThickness",
-        typeof(double),
-        typeof(ReinforcementDrawShape),
-        new FrameworkPropertyMetadata(OnSectionLinesStrokeThicknessPropertyChanged));
+    public static readonly DependencyProperty SectionLinesStrokeThicknessProperty;
 
     /// <summary>
     /// Gets or sets shape section lines stroke thickness.
@@ -376,12 +349,7 @@ namespace EC2.Viewers.ReinforcementDrawViewer
     /// <summary>
     /// StirrupsThicknessProperty property.
     /// </summary>
-    public static readonly DependencyProperty StirrupsThicknessProperty
-        = DependencyProperty.Register(
-        "StirrupsThickness",
-        typeof(BarThickness),
-        typeof(ReinforcementDrawShape),
-        new FrameworkPropertyMetadata(OnStirrupsThicknessPropertyChanged));
+    public static readonly DependencyProperty StirrupsThicknessProperty;
 
     /// <summary>
     /// Gets or sets shape stirrups thickness.
@@ -428,12 +396,7 @@ namespace EC2.Viewers.ReinforcementDrawViewer
     /// <summary>
     /// BeamHeightProperty property.
     /// </summary>
-    public static readonly DependencyProperty BeamHeightProperty
-        = DependencyProperty.Register(
-        "BeamHeight",
-        typeof(double),
-        typeof(ReinforcementDrawShape),
-        new FrameworkPropertyMetadata(OnBeamHeightPropertyChanged));
+    public static readonly DependencyProperty BeamHeightProperty;
 
     /// <summary>
     /// Gets or sets the beam height.
@@ -475,12 +438,7 @@ namespace EC2.Viewers.ReinforcementDrawViewer
     /// <summary>
     /// BeamLengthProperty property.
     /// </summary>
-    public static readonly DependencyProperty BeamLengthProperty
-        = DependencyProperty.Register(
-        "BeamLength",
-        typeof(double),
-        typeof(ReinforcementDrawShape),
-        new FrameworkPropertyMetadata(OnBeamLengthPropertyChanged));
+    public static readonly DependencyProperty BeamLengthProperty;
 
     /// <summary>
     /// Gets or sets the beam length.
@@ -532,80 +490,59 @@ namespace EC2.Viewers.ReinforcementDrawViewer
     /// <summary>
     /// SupportLeftProperty property.
     /// </summary>
-    public static readonly DependencyProperty SupportLeftProperty
-        = DependencyProperty.Register(
-                                      "SupportLeft",
-                                      typeof(SupportType),
-                                      typeof(ReinforcementDrawShape));
+    public static readonly DependencyProperty SupportLeftProperty;
 
     /// <summary>
     /// SupportsProperty property.
     /// </summary>
-    public static readonly DependencyProperty SupportsProperty
-        = DependencyProperty.Register(
-                                      "Supports",
-                                      typeof(SupportType),
-                                      typeof(ReinforcementDrawShape));
+    public static readonly DependencyProperty SupportsProperty;
     /// <summary>
     /// SupportRightProperty property.
     /// </summary>
-    public static readonly DependencyProperty SupportRightProperty
-        = DependencyProperty.Register(
-                                      "SupportRight",
-                                      typeof(SupportType),
-                                      typeof(ReinforcementDrawShape));
+    public static readonly DependencyProperty SupportRightProperty;
     /// <summary>
     /// DistanceToTopRodProperty property.
     /// </summary>
-    public static readonly DependencyProperty DistanceToTopRodProperty =
-      DependencyProperty.Register("DistanceToTopRod", typeof(double), typeof(ReinforcementDrawShape));
+    public static readonly DependencyProperty DistanceToTopRodProperty;
 
     /// <summary>
     /// DistanceToBottomRodProperty property.
     /// </summary>
-    public static readonly DependencyProperty DistanceToBottomRodProperty =
-      DependencyProperty.Register("DistanceToBottomRod", typeof(double), typeof(ReinforcementDrawShape));
+    public static readonly DependencyProperty DistanceToBottomRodProperty;
 
     /// <summary>
     /// BeamSectionsProperty property.
     /// </summary>
-    public static readonly DependencyProperty BeamSectionsProperty =
-      DependencyProperty.Register("BeamSections", typeof(IEnumerable<ReinforcementSection>), typeof(ReinforcementDrawShape));
+    public static readonly DependencyProperty BeamSectionsProperty;
 
     /// <summary>
     /// ZoneListProperty property.
     /// </summary>
-    public static readonly DependencyProperty ZoneListProperty =
-      DependencyProperty.Register("ZoneList", typeof(ICollection<ReinforcementZone>), typeof(ReinforcementDrawShape));
+    public static readonly DependencyProperty ZoneListProperty;
 
     /// <summary>
     /// MainRodsProperty property.
     /// </summary>
-    public static readonly DependencyProperty MainRodsProperty =
-      DependencyProperty.Register("MainRods", typeof(ICollection<MainRodData>), typeof(ReinforcementDrawShape));
+    public static readonly DependencyProperty MainRodsProperty;
 
     /// <summary>
     /// IsBMCalculatedProperty property.
     /// </summary>
-    public static readonly DependencyProperty IsBMCalculatedProperty =
-        DependencyProperty.Register("IsBMCalculated", typeof(bool), typeof(ReinforcementDrawShape));
+    public static readonly DependencyProperty IsBMCalculatedProperty;
 
     /// <summary>
     /// IsVFCalculatedProperty property.
     /// </summary>
-    public static readonly DependencyProperty IsVFCalculatedProperty =
-        DependencyProperty.Register("IsVFCalculated", typeof(bool), typeof(ReinforcementDrawShape));
+    public static readonly DependencyProperty IsVFCalculatedProperty;
 
     /// <summary>
     /// IsRDCalculatedProperty property.
     /// </summary>
-    public static readonly DependencyProperty IsRDCalculatedProperty =
-        DependencyProperty.Register("IsRDCalculated", typeof(bool), typeof(ReinforcementDrawShape));
+    public static readonly DependencyProperty IsRDCalculatedProperty;
 
     /// <summary>
     /// ExtremeStirrupsPositionProperty property.
     /// </summary>
-    public static readonly DependencyProperty ExtremeStirrupsPositionProperty =
-        DependencyProperty.Register("ExtremeStirrupsPosition", typeof(double), typeof(ReinforcementDrawShape));
+    public static readonly DependencyProperty ExtremeStirrupsPositionProperty;
   }
 }

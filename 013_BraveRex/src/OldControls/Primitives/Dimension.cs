@@ -158,8 +158,8 @@ namespace BraveRex.OldControls.Primitives
             this.Vector = DimensionBase.GetVector(PinPoint1, PinPoint2, Orientation);
 
             // Compares the actual offset between the connection points with Vector after rounding
-            // to DimensionBase.Precision, so differences below that precision count as unchanged.
-            var positionsChanged = !((this.ConnectionPoint2.GetPosition() - this.ConnectionPoint1.GetPosition() - this.Vector).Round(DimensionBase.Precision) == default(Vector));
+            // to DimensionBase.RoundingDecimals, so differences below that precision count as unchanged.
+            var positionsChanged = !((this.ConnectionPoint2.GetPosition() - this.ConnectionPoint1.GetPosition() - this.Vector).Round(DimensionBase.RoundingDecimals) == default(Vector));
 
             if (positionsChanged)
             {

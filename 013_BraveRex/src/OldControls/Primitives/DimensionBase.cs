@@ -149,8 +149,8 @@ namespace BraveRex.OldControls.Primitives
         #endregion
 
         internal abstract bool RearrangeConnectionPoints(double distance);
-        protected internal abstract void UpdateProtuberance(double protuberance);
-        protected internal abstract void AnimateProtuberance(Duration duration, double protuberance);
+        protected internal abstract void BuildGeometries(double protuberance);
+        protected internal abstract void UpdateGeometries(Duration duration, double protuberance);
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         static DimensionBase()

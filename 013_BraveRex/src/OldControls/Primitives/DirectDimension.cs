@@ -190,7 +190,7 @@ namespace BraveRex.OldControls.Primitives
         /// protuberance has to be stored before the line points are read, because LineStartPoint
         /// and LineEndPoint depend on it. The connection points must already be assigned.
         /// </summary>
-        protected internal override void InitializeGeometry(double protuberance)
+        protected internal override void BuildGeometries(double protuberance)
         {
             this.protuberance = protuberance;
 
@@ -240,7 +240,7 @@ namespace BraveRex.OldControls.Primitives
         /// The help line jumps straight to the new end points, while the drawn line and the label
         /// animate over duration.
         /// </summary>
-        protected internal override void EnlargeGeometry(Duration duration, double protuberance)
+        protected internal override void UpdateGeometries(Duration duration, double protuberance)
         {
             this.protuberance = protuberance;
 
@@ -298,7 +298,7 @@ namespace BraveRex.OldControls.Primitives
             // lines when they exist. It must be set before GetMoveVektor, which reads it.
             Vector = GetVector(PinPoint1, PinPoint2, Orientation);
 
-            var connectionVektor = (ConnectionPoint2.Point - ConnectionPoint1.Point - Vector).Round(Decimals);
+            var connectionVektor = (ConnectionPoint2.Point - ConnectionPoint1.Point - Vector).Round(RoundingDecimals);
 
             bool result;
 

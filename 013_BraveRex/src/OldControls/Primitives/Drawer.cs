@@ -42,6 +42,16 @@ namespace BraveRex.OldControls.Primitives
 
         public Dictionary<string, IDictionary<string, GuidelineSet>> Guidelines { get; protected set; }
 
+        /// <summary>
+        /// Gives a new drawer its empty geometry, label and guideline dictionaries.
+        /// </summary>
+        protected static void InitializeDrawer(Drawer drawer)
+        {
+            drawer.Geometries = new Dictionary<string, ILookup<string, Geometry>>();
+            drawer.Labels = new Dictionary<string, ILookup<string, LabelDescription>>();
+            drawer.Guidelines = new Dictionary<string, IDictionary<string, GuidelineSet>>();
+        }
+
         protected virtual void OnLayerInvalidated(LayerChangedEventArgs e)
         {
             LayerInvalidated?.Invoke(this, e);

@@ -179,8 +179,8 @@ namespace BraveRex.OldControls.Primitives {
 			foreach (var item in SharedPoints) {
 				Point reference = previous == null ? this.PinPoint.Point : previous.Point;
 				// The first point is measured from the pin and rounded to 12 digits. Later points
-				// use DimensionBase.RoundingDigits.
-				int digits = previous == null ? 12 : DimensionBase.RoundingDigits;
+				// use DimensionBase.RoundingDecimals.
+				int digits = previous == null ? 12 : DimensionBase.RoundingDecimals;
 				Vector offset = ((item.Point - reference) + (Direction * distance)).Round(digits);
 				// With a unit direction (1,0), distance 5 and an item lying on the reference
 				// point, the offset is (5,0). Its squared length 25 is below 2*25 = 50, so the

@@ -69,6 +69,7 @@ namespace BraveRex.Reporting.rMigraDoc
 			images = new List<string>();
 			contextStack = new Stack<ParseContext>();
 			tableStack = new Stack<TableFrame>();
+			boolStackFirst = new Stack<bool>();
 			separators = "0123456789+-".ToCharArray();
 			trimChars = new char[] { '[', ']' };
 		}
@@ -108,8 +109,10 @@ namespace BraveRex.Reporting.rMigraDoc
 				case "#text":
 					AddText(Replace(element["value"]));
 					break;
-				case "p":
 				case "div":
+					StartBlock(element);
+					goto case "p";
+				case "p":
 				case "h1":
 				case "h2":
 				case "h3":
@@ -124,7 +127,7 @@ namespace BraveRex.Reporting.rMigraDoc
 					PushBlock(tag, element);
 					break;
 				case "br":
-					Paragraph().AddLineBreak();
+					CurrentParagraph().AddLineBreak();
 					break;
 				case "b":
 				case "strong":
@@ -174,8 +177,11 @@ namespace BraveRex.Reporting.rMigraDoc
 		{
 			switch (tag)
 			{
-				case "p":
 				case "div":
+					if (boolStackFirst.Count > 0 && boolStackFirst.Pop())
+						rReplacers.Pop();
+					goto case "p";
+				case "p":
 				case "h1":
 				case "h2":
 				case "h3":
@@ -219,7 +225,36 @@ namespace BraveRex.Reporting.rMigraDoc
 			}
 		}
 
-		private Paragraph Paragraph()
+		/// <summary>
+		/// HTMLParser repeats a dynamic block once for every entry of its replacer and numbers each
+		/// pass in QDSQUERY (a HEADER block starts at -1). Inside a pass the [name] marks are that
+		/// entry's values; a STATIC block and a pass without an entry keep the enclosing values.
+		/// </summary>
+		private void StartBlock(HTMLElement element)
+		{
+			StringReplacer entry = null;
+			int index;
+			string blockName = Attribute(element, "BLOCKNAME") ?? string.Empty;
+			if (rReplacers.Peek() != null && Attribute(element, "BLOCKTYPE") != "STATIC" && int.TryParse(Attribute(element, "QDSQUERY"), out index))
+			{
+				StringReplacer block = rReplacers.Peek().GetDynamicBlockByName(blockName);
+				if (block != null)
+					entry = block.GetDynamicBlockByNum(index);
+			}
+			if (entry != null)
+				rReplacers.Push(entry);
+			boolStackFirst.Push(entry != null);
+		}
+
+		private static string Attribute(HTMLElement element, string name)
+		{
+			foreach (KeyValuePair<string, string> attribute in element.Attributes)
+				if (string.Equals(attribute.Key, name, StringComparison.OrdinalIgnoreCase))
+					return attribute.Value;
+			return null;
+		}
+
+		private Paragraph CurrentParagraph()
 		{
 			if (currentParagraph == null)
 			{
@@ -234,18 +269,16 @@ namespace BraveRex.Reporting.rMigraDoc
 		{
 			if (string.IsNullOrEmpty(text) || (currentParagraph == null && text.Trim().Length == 0))
 				return;
-			currentText = text;
-			Paragraph().AddFormattedText(text, GetActiveFont().Clone());
+			CurrentParagraph().AddFormattedText(text, GetActiveFont().Clone());
 		}
 
 		/// <summary>
-		/// Puts the value of every [name] the replacer on top of the stack holds in place of the mark;
-		/// a mark with no value stays as it is.
+		/// Puts the value of every [name] in place of the mark, taken from the innermost replacer
+		/// that holds it (a block's entry, then the blocks around it); a mark with no value stays.
 		/// </summary>
 		private string Replace(string text)
 		{
-			StringReplacer replacer = rReplacers.Peek();
-			if (text == null || replacer == null)
+			if (text == null)
 				return text;
 
 			StringBuilder result = new StringBuilder();
@@ -259,7 +292,13 @@ namespace BraveRex.Reporting.rMigraDoc
 					result.Append(text, pos, text.Length - pos);
 					break;
 				}
-				ColoredString value = replacer[text.Substring(open + 1, close - open - 1)];
+				string name = text.Substring(open + 1, close - open - 1);
+				ColoredString value = null;
+				foreach (StringReplacer replacer in rReplacers)
+				{
+					if (replacer != null && (value = replacer[name]) != null)
+						break;
+				}
 				result.Append(text, pos, open - pos);
 				result.Append(value != null ? value.Text : text.Substring(open, close - open + 1));
 				pos = close + 1;
@@ -415,7 +454,7 @@ namespace BraveRex.Reporting.rMigraDoc
 				return;
 
 			images.Add(stored ?? StaticImage);
-			Image image = Paragraph().AddImage(ImageSource.FromBinary(name + imageIndex++, () => data));
+			Image image = CurrentParagraph().AddImage(ImageSource.FromBinary(name + imageIndex++, () => data));
 			float size;
 			if (element["width"] != null && float.TryParse(element["width"], out size))
 				image.Width = Unit.FromPoint(size * 0.75);

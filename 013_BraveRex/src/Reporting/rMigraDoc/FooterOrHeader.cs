@@ -343,11 +343,11 @@ namespace BraveRex.Reporting.rMigraDoc
                         else if (element.Type == StemElement.ElementType.etImage)
                         {
                             byte[] buf = null;
-                            // Image bytes are read from the report factory's image collection only
+                            // Image bytes are read from the image store only
                             // when the image store reports the path; a missing path or null data
                             // produces a text placeholder instead of an image.
                             if (ImageStore.Contains(element.Path))
-                                buf = BraveRex.Reporting.ReportFactory.Images[element.Path];
+                                buf = new ImageStore()[element.Path];
 
                             if (buf == null)
                                 cell.AddParagraph("[image not found]");

@@ -38,6 +38,7 @@ namespace BraveRex.Reporting.rMigraDoc
             mReporter = new Reporter();
             MemoryStream stream = new MemoryStream();
             mReporter.CreateDocument();
+            PrepareReporter();
             pageHeight = mReporter.mDocument.DefaultPageSetup.PageHeight;
             pageWidth = mReporter.mDocument.DefaultPageSetup.PageWidth;
             mReporter.mDocument.DefaultPageSetup.PageHeight = 842;
@@ -120,6 +121,7 @@ namespace BraveRex.Reporting.rMigraDoc
             try
             {
                 mReporter.CreateDocument();
+                PrepareReporter();
                 pageHeight = mReporter.mDocument.DefaultPageSetup.PageHeight;
                 pageWidth = mReporter.mDocument.DefaultPageSetup.PageWidth;
                 mReporter.mDocument.DefaultPageSetup.PageHeight = 842;

@@ -56,11 +56,12 @@ namespace BraveRex.Reporting.rMigraDoc
                 // 483; header and footer tables are built to this width.
                 nWidth = document.DefaultPageSetup.PageWidth.Point - document.DefaultPageSetup.LeftMargin.Point -
                     document.DefaultPageSetup.RightMargin.Point;
-                section = document.LastSection;
+                // A new document has no section yet; the body goes into the one made here.
+                section = document.LastSection ?? document.AddSection();
             }
 
-            // When no document or section exists, nwidth stays 0 and the header, footer and demo
-            // line are all skipped; only the replacers and the save still run.
+            // When no document exists, nwidth stays 0 and the header, footer and demo line are all
+            // skipped; only the replacers and the save still run.
             if (section != null && mReporter.Header != null)
             {
                 table = mReporter.Header.GetAsTable(nWidth);

@@ -93,7 +93,7 @@ namespace BraveRex.Reporting.rMigraDoc
 					{
 						DateTimeToStringConverter converter = new DateTimeToStringConverter();
 						// "d" is the short date pattern of the converter's culture.
-						converter.Format = "d";
+						converter.FormatString = "d";
 						string v = (string)converter.Convert(item.Item, typeof(string), null, null);
 						target[column].AddText(kv.Key, v);
 					}

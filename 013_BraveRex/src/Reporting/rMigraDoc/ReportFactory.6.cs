@@ -85,7 +85,7 @@ namespace BraveRex.Reporting.rMigraDoc
 						DateTimeToStringConverter dtConv = new BraveRex.Converters.DateTimeToStringConverter();
 						// "d" is the short date pattern, so only the date part of the value is
 						// printed.
-						dtConv.Format = "d";
+						dtConv.FormatString = "d";
 						string text = (string)dtConv.Convert(pI.Item, typeof(string), null, null);
 						fh[column].AddText(kvp.Key, text);
 					}
@@ -148,7 +148,10 @@ namespace BraveRex.Reporting.rMigraDoc
 			if (curs > 0)
 				cp.BasePath = file.Substring(0, curs);
 			if (mGenerateMode == CallbackParser.eGenerate.egRTFPreview)
+			{
 				cp.HeaderAndFooter = isHeaderOrFooter;
+				cp.PreviewReporter = mSimpleReporter;
+			}
 			ReportLocalizator rp = new ReportLocalizator(file);
 			HTMLParser parser;
 			// A loaded translation is parsed instead of the template file itself.

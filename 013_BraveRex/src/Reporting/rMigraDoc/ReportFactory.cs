@@ -6,8 +6,6 @@ using System.Windows;
 using System.Windows.Documents;
 using System.Windows.Controls;
 
-
-
 namespace BraveRex.Reporting.rMigraDoc
 {
     public partial class ReportFactory : BraveRex.Reporting.ReportFactory, IEnumerable<StringReplacer>

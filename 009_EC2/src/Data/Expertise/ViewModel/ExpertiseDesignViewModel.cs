@@ -4,14 +4,9 @@ using System.Windows;
 
 
 using EC2.Data.Expertise;
-using EC2.Data.Expertise.Model;
 using BraveRex.Kombinator;
-using EC2.Data.Expertise.Control;
-using BraveRex.Binding;
-using Fem.Lab;
 using System.Xml.Serialization;
 using EC2.Math;
-using EC2.Data.Expertise.Code;
 
 
 

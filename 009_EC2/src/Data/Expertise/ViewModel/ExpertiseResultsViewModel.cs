@@ -5,10 +5,6 @@ using System.Windows;
 using System.Windows.Data;
 using EC2.Calculation;
 using EC2.Calculation.Expertise;
-using EC2.Calculation.Geometry;
-using EC2.Common;
-using EC2.Common.Math;
-using EC2.Controls.Expertise.Meshing;
 using BraveRex.Data;
 
 namespace EC2.Data.Expertise.ViewModel

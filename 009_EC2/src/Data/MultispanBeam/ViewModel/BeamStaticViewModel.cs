@@ -9,12 +9,9 @@ namespace EC2.Data.MultispanBeam.ViewModel
     using System.Windows;
     using System.Windows.Data;
 
-    using BraveRex.Kombinator.Application;
     using BraveRex.Kombinator.Interfaces;
 
     using EC2.Calculation;
-    using EC2.Utilities;
-    using EC2.Utilities.Commands;
 
     /// <summary>
     /// This class represents one multispan beam data.

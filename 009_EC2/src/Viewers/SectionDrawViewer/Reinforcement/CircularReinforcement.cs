@@ -5,7 +5,6 @@ namespace EC2.Viewers.SectionDrawViewer.Reinforcement {
     using System.Windows;
     using System.Windows.Media;
     using System.Windows.Shapes;
-    using BraveRex.Controls.Interfaces;
     using BraveRex.Controls;
 
     public class CircularReinforcement : ScalableShapePartProvider, IHorizontalReinforcement {

@@ -1,8 +1,6 @@
 using BraveRex.Data;
 using BraveRex.Common;
 using EC2.Data.MultispanBeam.Database.Tables;
-using EC2.Data.MultispanBeam.Database.Views;
-using BraveRex.RodCutting;
 
 namespace EC2.Data.MultispanBeam.Database.Rows
 {

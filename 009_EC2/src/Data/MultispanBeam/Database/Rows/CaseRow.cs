@@ -1,8 +1,6 @@
 using BraveRex.Data;
 using BraveRex.Kombinator.Interfaces;
 using EC2.Data.MultispanBeam.Database.Rows.Base;
-using EC2.Data.MultispanBeam.Interfaces;
-using EC2.MultispanBeam.Helpers;
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Serialization;

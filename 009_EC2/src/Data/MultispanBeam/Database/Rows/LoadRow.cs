@@ -5,7 +5,6 @@ using System.Windows;
 using EC2.Data.MultispanBeam.Database.Tables;
 using EC2.Data.MultispanBeam.Database.Rows.Base;
 using System.Xml.Serialization;
-using BraveRex.Data.GeometricPrimitives;
 
 namespace EC2.Data.MultispanBeam.Database.Rows
 {

@@ -2,14 +2,12 @@ using System;
 using System.Globalization;
 using System.Windows;
 using System.Windows.Media;
-using EC2.Data.Common;
 using EC2.Data.MultispanBeam.Database.Rows;
 using EC2.Viewers.ViewerDV.Base;
 using EC2.Viewers.ViewerDV.Beam.Base;
 using BraveRex.Converters;
 using System.ComponentModel;
 using BraveRex.Data;
-using BraveRex.Utils;
 using EC2.Utils;
 
 namespace EC2.Viewers.ViewerDV.Beam.DrawingVisual
