@@ -120,7 +120,7 @@ namespace EC2
 
                 // The first default concrete is selected, so the self weight read further down
                 // comes from it.
-                data.Element.ConcreteMaterial.SelectedIndex = 0;
+                data.Element.ConcreteMaterial.Index = 0;
             }
             //Default STEEL
             if (data.General.SteelMaterials.Items.Count == 0)
@@ -153,38 +153,38 @@ namespace EC2
                 data.General.SteelMaterials.Items.Add(secondSteel);
 
                 // Longitudinal and transversal reinforcement both start on the first steel grade.
-                data.Element.LongitudinalSteelMaterial.SelectedIndex = 0;
-                data.Element.TransversalSteelMaterial.SelectedIndex = 0;
+                data.Element.MainBarsMaterial.Index = 0;
+                data.Element.StirrupsMaterial.Index = 0;
             }
             //Default BARS
-            data.Element.ColumnLongitudinalReinforcement.SelectedIndex = 0;
+            data.Element.MainBarsThickness.Index = 0;
             // The bar selections are reset on every call, even when the material lists already had
             // items, so the first bar size is always selected afterwards.
-            data.Element.ColumnTransversalReinforcement.SelectedIndex = 0;
+            data.Element.StirrupsThickness.Index = 0;
 
             data.Element.Type = value;
             // The beam and column reinforcement both take the thickness of the first column
             // longitudinal bar selected above.
-            data.Issue.Reinforcement.Longitudinal.Thickness = (double)data.Element.ColumnLongitudinalReinforcement.SelectedClone.Thickness;
-            data.Issue.ColumnReinforcement.Longitudinal.Thickness = (double)data.Element.ColumnLongitudinalReinforcement.SelectedClone.Thickness;
+            data.Issue.Reinforcement.BendingMoment.RodThickness = (double)data.Element.MainBarsThickness.SelectedClone;
+            data.Issue.ColumnReinforcement.Area.Rods.RodThickness = data.Element.MainBarsThickness.SelectedClone;
 
             //Self weight
-            double selfWeight = data.Element.ConcreteMaterial.SelectedClone.SelfWeight.Value;
+            double selfWeight = (double)data.Element.ConcreteMaterial.SelectedClone.SelfWeight;
             // The single working case and every stored beam case and column case all receive the
             // same self weight, so they start out consistent.
-            data.Issue.Reinforcement.Case.SelfWeight = selfWeight;
-            data.Issue.ColumnReinforcement.Case.SelfWeight = selfWeight;
+            data.Issue.Reinforcement.Case.ConcreteSelfWeight = selfWeight;
+            data.Issue.ColumnReinforcement.Case.ConcreteSelfWeight = selfWeight;
             foreach (BeamCase beamCase in data.Issue.Reinforcement.BeamCases.Cases.Items)
             {
-                beamCase.SelfWeight = selfWeight;
+                beamCase.ConcreteSelfWeight = selfWeight;
             }
             foreach (ColumnCase columnCase in data.Issue.ColumnReinforcement.ColumnCases.Cases.Items)
             {
-                columnCase.SelfWeight = selfWeight;
+                columnCase.ConcreteSelfWeight = selfWeight;
             }
 
             //Section area
-            double sectionArea = data.Element.Section.Area;
+            double sectionArea = data.Element.ShapeData.Area;
             // The section area is read after the section type has been set, and then copied to the
             // working cases and every stored case.
             data.Issue.Reinforcement.Case.SectionArea = sectionArea;

@@ -97,53 +97,49 @@ namespace EC2
 
       // Each selected case and curve is refreshed on its own, apart from the case and point lists
       // below, because the selection holds its own values that the list refresh does not reach.
-      id.Beams.SelectedCase.UnitUpDate();
-      id.Beams.BMCurve.UpdatePointsUnit();
-      id.Beams.VFCurve.UpdatePointsUnit();
-      UpdateUnits(id.Beams.Cases.Cases.Items);
-      UpdateUnits(id.Beams.DeflectionCurve.Points.Items);
-      UpdateUnits(id.Reinforcement.BMCenter.Points.Items);
-      UpdateUnits(id.Beams.Reinforcement.ReinforcementSection.Items);
-      UpdateUnits(id.Beams.ShearReinforcement.ReinforcementZone.Items);
+      id.Reinforcement.Case.UnitUpDate();
+      id.Reinforcement.BMCurve.UnitUpDate();
+      id.Reinforcement.VFCurve.UnitUpDate();
+      UpdateUnits(id.Reinforcement.BeamCases.Cases.Items);
+      UpdateUnits(id.Reinforcement.BMCurve.Points.Items);
+      UpdateUnits(id.Reinforcement.VFCurve.Points.Items);
+      UpdateUnits(id.Reinforcement.BendingMoment.SectionList.Items);
+      UpdateUnits(id.Reinforcement.VerticalForce.ZoneList.Items);
 
-      id.Columns.Section.UnitUpDate();
-      id.Columns.NormalForcePM.UpdatePointsUnit();
-      id.Columns.NormalForceNM.UpdatePointsUnit();
-      UpdateUnits(id.ColumnReinforcement.Cases.Cases.Items);
-      UpdateUnits(id.Columns.BMCurve.Points.Items);
-      UpdateUnits(id.Columns.VFCurve.Points.Items);
-      UpdateUnits(id.Columns.Reinforcement.ColumnReinforcementSection.Items);
-      UpdateUnits(id.ColumnReinforcement.ShearReinforcement.ReinforcementZone.Items);
-
-      id.General.UnitUpDate();
-      id.Element.UnitUpDate();
+      id.ColumnReinforcement.Case.UnitUpDate();
+      id.ColumnReinforcement.BMCurve.UnitUpDate();
+      id.ColumnReinforcement.VFCurve.UnitUpDate();
+      UpdateUnits(id.ColumnReinforcement.ColumnCases.Cases.Items);
+      UpdateUnits(id.ColumnReinforcement.BMCurve.Points.Items);
+      UpdateUnits(id.ColumnReinforcement.VFCurve.Points.Items);
+      UpdateUnits(id.ColumnReinforcement.ColumnBendingMoment.SectionList.Items);
+      UpdateUnits(id.ColumnReinforcement.ColumnVerticalForce.ZoneList.Items);
 
       // For the design sections both the selected load and the whole load case list are refreshed.
       // The analysis sections below refresh only the selected case's load and result.
-      id.Design.AxialForce.SelectedCase.Load.UnitUpDate();
+      id.Design.AxialForce.Case.Load.UnitUpDate();
       UpdateLoadUnits(id.Design.AxialForce.LoadCases.Cases.Items);
-      id.Design.SimpleBending.SelectedCase.Load.UnitUpDate();
+      id.Design.SimpleBending.Case.Load.UnitUpDate();
       UpdateLoadUnits(id.Design.SimpleBending.LoadCases.Cases.Items);
-      id.Design.AFWithBending.SelectedCase.Load.UnitUpDate();
+      id.Design.AFWithBending.Case.Load.UnitUpDate();
       UpdateLoadUnits(id.Design.AFWithBending.LoadCases.Cases.Items);
-      id.Design.Torsion.SelectedCase.Load.UnitUpDate();
-      UpdateLoadUnits(id.Design.Torsion.LoadCases.Cases.Items);
-      id.Design.ShearAndTorsion.SelectedCase.Load.UnitUpDate();
+      id.Design.AFWithBABending.Case.Load.UnitUpDate();
+      UpdateLoadUnits(id.Design.AFWithBABending.LoadCases.Cases.Items);
+      id.Design.ShearAndTorsion.Case.Load.UnitUpDate();
       UpdateLoadUnits(id.Design.ShearAndTorsion.LoadCases.Cases.Items);
 
-      id.Analysis.AxialForce.SelectedCase.Load.UnitUpDate();
-      id.Analysis.SimpleBending.SelectedCase.Load.UnitUpDate();
-      id.Analysis.AFWithBending.SelectedCase.Load.UnitUpDate();
-      id.Analysis.Torsion.SelectedCase.Load.UnitUpDate();
-      id.Analysis.ShearAndTorsion.SelectedCase.Load.UnitUpDate();
+      id.Analysis.AxialForce.Case.Load.UnitUpDate();
+      id.Analysis.SimpleBending.Case.Load.UnitUpDate();
+      id.Analysis.AFWithBending.Case.Load.UnitUpDate();
+      id.Analysis.AFWithBABending.Case.Load.UnitUpDate();
+      id.Analysis.ShearAndTorsion.Case.Load.UnitUpDate();
 
-      id.Analysis.AxialForce.SelectedCase.Result.UnitUpDate();
-      id.Analysis.SimpleBending.SelectedCase.Result.UnitUpDate();
-      id.Analysis.AFWithBending.SelectedCase.Result.UnitUpDate();
-      id.Analysis.Torsion.SelectedCase.Result.UnitUpDate();
-      id.Analysis.ShearAndTorsion.SelectedCase.Result.UnitUpDate();
+      id.Analysis.AxialForce.Case.Result.UnitUpDate();
+      id.Analysis.SimpleBending.Case.Result.UnitUpDate();
+      id.Analysis.AFWithBending.Case.Result.UnitUpDate();
+      id.Analysis.AFWithBABending.Case.Result.UnitUpDate();
+      id.Analysis.ShearAndTorsion.Case.Result.UnitUpDate();
 
-      id.LoadCases.SelectedCase.Load.UnitUpDate();
     }
 
     /// <summary>
@@ -206,7 +202,7 @@ namespace EC2
               // never written at the root of the hive.
               if (newKey != Registry.CurrentUser)
               {
-                newKey.SetValue(keyValue, data.Issue.Element.Settings.Paths.DataPath, RegistryValueKind.String);
+                newKey.SetValue(keyValue, EC2.Properties.Settings.Default.DataPath, RegistryValueKind.String);
               }
               else
                 return false;
@@ -214,7 +210,7 @@ namespace EC2
           }
           else
           {
-            opKey.SetValue(keyValue, data.Issue.Element.Settings.Paths.DataPath, RegistryValueKind.String);
+            opKey.SetValue(keyValue, EC2.Properties.Settings.Default.DataPath, RegistryValueKind.String);
           }
 
           return true;
@@ -236,7 +232,7 @@ namespace EC2
       string keyValue = ReadDataPathFromRegistry();
       if (keyValue != null)
       {
-        mainProject.Data.Issue.Element.Settings.Paths.DataPath = keyValue;
+        EC2.Properties.Settings.Default.DataPath = keyValue;
       }
     }
 
@@ -287,7 +283,7 @@ namespace EC2
         StringBuilder sb = new StringBuilder(constantText8);
         sb.Append(constantText9).Append(BraveRex.Workspace.CompanySubfolder);
 
-        sb.Append(constantText9).Append(BraveRex.Workspace.ProductSubfolder);
+        sb.Append(constantText9).Append(BraveRex.Workspace.GetApplicationSubfolder());
         return sb.ToString();
       }
     }

@@ -34,7 +34,7 @@ namespace EC2
             SideMenuItem sectRect, sectTshape, sectLshape, sectPolygonal, sectHprofile, sectUser, sectCircular, sectParameters;
             SideMenuItem calcIssue, calcNote, calcPersonalization;
 
-            ((SideMenuControl)mainWindow.SideMenu).SelectionMode = SideMenuControl.ProjectSelection.Single;
+            ((SideMenuControl)mainWindow.SideMenu).ProjectSelector = SideMenuControl.ProjectSelection.TypeNone;
             // The main window binds to the current project data object; anything that replaces
             // that object has to reset this context again.
             mainWindow.DataContext = mainProject.Data;
@@ -59,28 +59,28 @@ namespace EC2
             // The rectangular section item is kept in a field so that creating a new project can
             // select it again later.
             firstSideMenuItem = item;
-            group.Items.Add(item);
+            group.InsertMenuItem(item);
 
             sectLshape = new SideMenuItem();
             sectLshape.Label = EC2.Properties.Resources.Section;
             sectLshape.ImageStyle = Helpers.SectionStyles.Styles[Data.SectionType.LShape];
             item = sectLshape;
             item.Pages.Add(sectionSelectorPage);
-            group.Items.Add(item);
+            group.InsertMenuItem(item);
 
             sectTshape = new SideMenuItem();
             sectTshape.Label = EC2.Properties.Resources.Section;
             sectTshape.ImageStyle = Helpers.SectionStyles.Styles[Data.SectionType.TShape];
             item = sectTshape;
             item.Pages.Add(sectionSelectorPage);
-            group.Items.Add(item);
+            group.InsertMenuItem(item);
 
             sectHprofile = new SideMenuItem();
             sectHprofile.Label = EC2.Properties.Resources.Section;
             sectHprofile.ImageStyle = Helpers.SectionStyles.Styles[Data.SectionType.HShape];
             item = sectHprofile;
             item.Pages.Add(sectionSelectorPage);
-            group.Items.Add(item);
+            group.InsertMenuItem(item);
 
             sectCircular = new SideMenuItem();
             // The circular item is labelled with the SectionType resource, while the other shape
@@ -89,28 +89,28 @@ namespace EC2
             sectCircular.ImageStyle = Helpers.SectionStyles.Styles[Data.SectionType.Circular];
             item = sectCircular;
             item.Pages.Add(sectionSelectorPage);
-            group.Items.Add(item);
+            group.InsertMenuItem(item);
 
             sectPolygonal = new SideMenuItem();
             sectPolygonal.Label = EC2.Properties.Resources.Section;
             sectPolygonal.ImageStyle = Helpers.SectionStyles.Styles[Data.SectionType.Polygonal];
             item = sectPolygonal;
             item.Pages.Add(sectionSelectorPage);
-            group.Items.Add(item);
+            group.InsertMenuItem(item);
 
             sectUser = new SideMenuItem();
             sectUser.Label = EC2.Properties.Resources.Section;
             sectUser.ImageStyle = Helpers.SectionStyles.Styles[Data.SectionType.UserDefined];
             item = sectUser;
             item.Pages.Add(sectionSelectorPage);
-            group.Items.Add(item);
+            group.InsertMenuItem(item);
 
             sectParameters = new SideMenuItem();
             sectParameters.Label = EC2.Properties.Resources.Reinforcement;
             sectParameters.ImageStyle = Resources[constantText10] as Style;
             item = sectParameters;
             item.Pages.Add(sectionParametersPage);
-            group.Items.Add(item);
+            group.InsertMenuItem(item);
 
             // Groups appear in the order they are inserted: geometry, beam, section check, column,
             // multispan beam, expertise, then documents.
@@ -213,7 +213,7 @@ namespace EC2
             item.Pages.Add(issueSelectorPage);
             // The issue selector item is kept in a field so that opening a project can land on it.
             secondSideMenuItem = item;
-            group.Items.Add(item);
+            group.InsertMenuItem(item);
 
             #endregion
 
@@ -224,7 +224,7 @@ namespace EC2
             calcNote.ImageStyle = Resources[constantText12] as Style;
             item = calcNote;
             item.Pages.Add(calcNotePage);
-            group.Items.Add(item);
+            group.InsertMenuItem(item);
 
             #endregion
 
@@ -235,7 +235,7 @@ namespace EC2
             calcPersonalization.ImageStyle = Resources[constantText13] as Style;
             item = calcPersonalization;
             item.Pages.Add(personalizationPage);
-            group.Items.Add(item);
+            group.InsertMenuItem(item);
 
             #endregion
 
@@ -269,7 +269,7 @@ namespace EC2
             // match its data, and culture is refreshed last so every page relabels against it.
             mainProject.CreateNew(ProjectTemplateName);
             SelectCalculationGroup(CalculationGroup.Section);
-            mainWindow.SideMenu.SelectMenuItem(firstSideMenuItem);
+            mainWindow.SideMenu.SelectedItem = firstSideMenuItem;
             Culture.RefreshCulture(CultureType.All);
         }
 
@@ -281,7 +281,7 @@ namespace EC2
             SelectCalculationGroup(mainProject.Data.Issue.CalcGroup);
 
             // Opening always lands on the issue selector, whatever group the file belongs to.
-            mainWindow.SideMenu.SelectMenuItem(secondSideMenuItem);
+            mainWindow.SideMenu.SelectedItem = secondSideMenuItem;
             Culture.RefreshCulture(CultureType.All);
             // The main window is refreshed only after open; the new-project path does not do this.
             RefreshMainWindow();

@@ -200,11 +200,10 @@ namespace EC2
             // The factory outlives the windows; the note page of each new window is given to it.
             if (reportFactory == null)
             {
-                reportFactory = new BraveRex.Reporting.rMigraDoc.ReportFactory();
+                reportFactory = BraveRex.Reporting.ReportFactory.CreateMigraDocReport();
             }
             ConnectReportFactory();
             mainProject.Data.LoadSettings();
-            LoadDataPathFromRegistry();
             RegisterFileAssociation();
             MakeSideMenu();
         }

@@ -29,6 +29,9 @@ namespace EC2
 
 		/// Main window.
 		public static BraveRex.Dialogs.RootWindow mainWindow = null;
+
+		/// <summary>True while a project calculation runs (ProjectData.Calculate).</summary>
+		public bool IsCalculating { get; set; }
 		/// Main project.
 		public static BraveRex.Serialize.ProjectSerializer<ProjectData, GeneralData, ElementData, IssueData> mainProject = null;
 

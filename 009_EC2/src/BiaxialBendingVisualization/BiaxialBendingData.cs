@@ -12,7 +12,7 @@ namespace EC2.BiaxialBendingVisualization
         /// Zero in a default-built record means no iteration has been recorded.
         /// </summary>
         public int count; // Счетчик итераций
-        public LogAction action; // Действие, которое выполняется в итерации
+        public LogAction? action; // Действие, которое выполняется в итерации
 
 
         public Point AstPoint; // Точка розтягнутой арматуры

@@ -21,6 +21,18 @@ namespace EC2.BiaxialBendingVisualization
 
         public Collection<BiaxialBendingData> Data;
 
+        /// <summary>
+        /// An empty log that writes nothing (no file name); Deserialize fills it from a file.
+        /// </summary>
+        public BiaxialBendingLog()
+        {
+            readSettings = new XmlReaderSettings();
+            readSettings.ConformanceLevel = ConformanceLevel.Fragment;
+            this.Section = new SectionData();
+            this.Data = new Collection<BiaxialBendingData>();
+            this.logFileName = string.Empty;
+        }
+
         public BiaxialBendingLog(SectionType secType, EC2.Math.Point2d[] sp, EC2.Math.Point2d[] rp, string fileName)
         {
             writeSettings = new XmlWriterSettings();

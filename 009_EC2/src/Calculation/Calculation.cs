@@ -7,6 +7,7 @@ using EC2.Data.MultispanBeam;
 using EC2.Data.MultispanBeam.Database.Rows;
 namespace EC2.Calculation
 {
+	using Math = System.Math;
 	/// <summary>
 	/// Merges several diagrams, each sorted by X, into an upper and a lower envelope sampled at the
 	/// union of all their X values.
@@ -124,9 +125,84 @@ namespace EC2.Calculation
 			}
 		}
 	}
+	/// <summary>
+	/// Builds the diagram of each load combination from the diagrams of the load cases: at every
+	/// point the sum of each case's value times the combination's factor for that case.
+	/// </summary>
+	public class ConectedDiagramCalculator
+	{
+		private const double Tolerance = 1e-9;
+
+		/// <summary>
+		/// Factor i belongs to diagram i. The case diagrams run over the same beam but not always
+		/// through the same points, since each case adds its own extremes: the sum is taken at every
+		/// X of any case, a case without a point there read linearly between its neighbours. Where a
+		/// case has two points at one X (a jump), the combination gets the value from the left and
+		/// the one from the right.
+		/// </summary>
+		public static List<List<Point>> CalculateForCombinations(List<Combination> combinations, List<List<Point>> diagrams)
+		{
+			List<double> grid = new List<double>();
+			foreach (double x in diagrams.SelectMany(d => d.Select(p => p.X)).OrderBy(x => x))
+			{
+				if (grid.Count == 0 || x - grid[grid.Count - 1] > Tolerance)
+				{
+					grid.Add(x);
+				}
+			}
+			List<List<Point>> result = new List<List<Point>>(combinations.Count);
+			foreach (Combination combination in combinations)
+			{
+				List<Point> diagram = new List<Point>(grid.Count);
+				int[] indices = new int[diagrams.Count];
+				foreach (double x in grid)
+				{
+					double left = 0.0;
+					double right = 0.0;
+					for (int i = 0; i < diagrams.Count && i < combination.FinalFactors.Length; i++)
+					{
+						List<Point> d = diagrams[i];
+						while (indices[i] < d.Count && d[indices[i]].X < x - Tolerance)
+						{
+							indices[i]++;
+						}
+						double fromLeft, fromRight;
+						if (indices[i] < d.Count && d[indices[i]].X <= x + Tolerance)
+						{
+							fromLeft = d[indices[i]].Y;
+							while (indices[i] + 1 < d.Count && d[indices[i] + 1].X <= x + Tolerance)
+							{
+								indices[i]++;
+							}
+							fromRight = d[indices[i]].Y;
+						}
+						else if (indices[i] == 0 || indices[i] == d.Count)
+						{
+							fromLeft = fromRight = d.Count == 0 ? 0.0 : d[System.Math.Min(indices[i], d.Count - 1)].Y;
+						}
+						else
+						{
+							Point a = d[indices[i] - 1], b = d[indices[i]];
+							fromLeft = fromRight = a.Y + (b.Y - a.Y) * (x - a.X) / (b.X - a.X);
+						}
+						left += combination.FinalFactors[i] * fromLeft;
+						right += combination.FinalFactors[i] * fromRight;
+					}
+					diagram.Add(new Point(x, left));
+					if (right != left)
+					{
+						diagram.Add(new Point(x, right));
+					}
+				}
+				result.Add(diagram);
+			}
+			return result;
+		}
+	}
 }
 namespace EC2.Calculation.FEM
 {
+	using Math = System.Math;
 	public class LinearStaticCalculator
 	{
 		public const int PrecisionForNewton = 2;

@@ -13,6 +13,7 @@ using ClipperLib;
 
 namespace EC2.Calculation
 {
+    using Math = System.Math;
     public class CommonCalculation
     {
         /// <summary>

@@ -35,7 +35,7 @@ namespace EC2.Calculation
             {
                 points.RemoveAt(points.Count - 1);
             }
-            double orientation = Math.Sign(SignedArea(points));
+            double orientation = System.Math.Sign(SignedArea(points));
             while (points.Count > 3)
             {
                 int ear = -1;

@@ -5,6 +5,7 @@ using EC2.Data;
 
 namespace EC2.Calculation
 {
+    using Math = System.Math;
     public class SectionParametersCalculator
     {
         /// <summary>

@@ -6,6 +6,7 @@ using EC2.Data;
 
 namespace EC2.Calculation
 {
+    using Math = System.Math;
     /// <summary>
     /// Provádí výpočet průhybů vnitřních a vnějších polí svislého zatížení.
     /// </summary>
@@ -36,10 +37,10 @@ namespace EC2.Calculation
 
                 // Only an outer end is checked for a cantilever. With a single span, both checks
                 // apply to the same span, and either end being a cantilever gives 1/150.
-                if (firstSpan && spans[i].LeftSupport.Type == Data.MultispanBeam.Database.Enums.SupportType.Cantilever)
+                if (firstSpan && spans[i].LeftSupport.Type == Data.MultispanBeam.Database.Rows.SupportType.Cantilever)
                     deflection.AllowableDeflectionFactor = 150; // povolený průhyb pro konzoly je 1/150
 
-                if (lastSpan && spans[i].RightSupport.Type == Data.MultispanBeam.Database.Enums.SupportType.Cantilever)
+                if (lastSpan && spans[i].RightSupport.Type == Data.MultispanBeam.Database.Rows.SupportType.Cantilever)
                     deflection.AllowableDeflectionFactor = 150; // povolený průhyb pro konzoly je 1/150
 
                 // maximální povolený průhyb

@@ -4,16 +4,11 @@ using BraveRex.Converters;
 using BraveRex;
 using BraveRex.Common;
 using BraveRex.Data;
-using BraveRex.Mathematics;
 using EC2.Data;
-using EC2.Generator;
 using System.Runtime.CompilerServices;
 using System.Windows;
-using EC2.UI;
 using Guid = System.String;
-using EC2.Data.SimpleBending;
 using EC2.Data.MultispanBeam.Database.Rows;
-using EC2.Data.Deflection;
 using BraveRex.Controls;
 using EC2.Data.MultispanBeam;
 
@@ -25,6 +20,16 @@ namespace EC2.CalculationNote
         /// Both case filters compare the same gzd result, so a case counts as ULS, SLS or neither,
         /// never both.
         /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private static LoadCaseType gzd(CaseRow a)
+        {
+            return a.CaseType;
+        }
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private static double gtq(SpanDeflection a)
+        {
+            return a.Deflection;
+        }
         [MethodImpl(MethodImplOptions.NoInlining)]
         private static bool IsUlsCase(CaseRow a)
         {

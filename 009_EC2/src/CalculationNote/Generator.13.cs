@@ -116,19 +116,19 @@ namespace EC2.CalculationNote
 			((Data.ElementData)a).StirrupsMaterial;
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static void ProcessReplacer(object a) =>
-			EENAEALJEPBCOCJGEOBOADNIOOPLMEDJLGOH((BraveRex.Reporting.StringReplacer)a);
+			AddUnits((BraveRex.Reporting.StringReplacer)a);
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static void ProcessReplacerPair(object a, object b) =>
-			PKDGJIFCKIKIIPOHCAGGCHDJBAEIJCKGPPIN((BraveRex.Reporting.StringReplacer)a, (BraveRex.Reporting.StringReplacer)b);
+			CopyValues((BraveRex.Reporting.StringReplacer)a, (BraveRex.Reporting.StringReplacer)b);
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static void AppendElementTable1(object a, object b, object c, object d) =>
-			MNNIMNNJKEJCOKNJCNOKLMNHOANBCFFGGOCM((Data.IssueData)a, (Data.ElementData)b, (BraveRex.Reporting.StringReplacer)c, (BraveRex.Reporting.StringReplacer)d);
+			AddDesignResults((Data.IssueData)a, (Data.ElementData)b, (BraveRex.Reporting.StringReplacer)c, (BraveRex.Reporting.StringReplacer)d);
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static void AppendElementTable2(object a, object b, object c, object d) =>
-			PMIEPLICFINOIHCKOEOANPLFKINDJCENCPEF((Data.IssueData)a, (Data.ElementData)b, (BraveRex.Reporting.StringReplacer)c, (BraveRex.Reporting.StringReplacer)d);
+			AddAnalysisResults((Data.IssueData)a, (Data.ElementData)b, (BraveRex.Reporting.StringReplacer)c, (BraveRex.Reporting.StringReplacer)d);
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static void AppendElementTable3(object a, object b, object c, object d) =>
-			OEPMMAJBILBFGLOHGFFIOJMPGCEIGJGFCGOF((Data.IssueData)a, (Data.ElementData)b, (BraveRex.Reporting.StringReplacer)c, (BraveRex.Reporting.StringReplacer)d);
+			AddDeflectionResults((Data.IssueData)a, (Data.ElementData)b, (BraveRex.Reporting.StringReplacer)c, (BraveRex.Reporting.StringReplacer)d);
 		/// <summary>
 		/// The second replacer is added as a dynamic block of the first. Both must be
 		/// StringReplacer instances.
@@ -244,13 +244,13 @@ namespace EC2.CalculationNote
 			((BraveRex.Data.UnitsHelper)a).ForceUnit;
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static void AppendIssueBlock1(object a, object b) =>
-			JFIGEHHIDCFNMGAOLKKPAHPCFOACKGJCBJDK((Data.IssueData)a, (BraveRex.Reporting.StringReplacer)b);
+			AddIssueValues((Data.IssueData)a, (BraveRex.Reporting.StringReplacer)b);
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static void AppendIssueBlock2(object a, object b) =>
-			AGHLKPOFIELNNLDFMFKHNNFPAJGDIPLCMOLP((Data.IssueData)a, (BraveRex.Reporting.StringReplacer)b);
+			AddProjectValues((Data.IssueData)a, (BraveRex.Reporting.StringReplacer)b);
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static void AppendIssueBlock3(object a, object b) =>
-			JIIKLCLBKEGLADGNPMCHCCENGCKBJDNIHMMF((Data.IssueData)a, (BraveRex.Reporting.StringReplacer)b);
+			AddElementValues((Data.IssueData)a, (BraveRex.Reporting.StringReplacer)b);
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static object GetElementName(object a) =>
 			((BraveRex.Data.ElementBase<EC2.Data.ProjectData, Data.GeneralData, Data.ElementData, Data.IssueData>)a).Name;
@@ -417,7 +417,7 @@ namespace EC2.CalculationNote
 			System.Math.Abs(a);
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static void AppendIssueBlock4(object a, object b) =>
-			ANCOIJEKLDKBGDLKKDHOHKMFMNBLHHNNGPIN((Data.IssueData)a, (BraveRex.Reporting.StringReplacer)b);
+			AddColumnValues((Data.IssueData)a, (BraveRex.Reporting.StringReplacer)b);
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static object GetDeflectionCase(object a) =>
 			((Data.DeflectionData)a).Case;

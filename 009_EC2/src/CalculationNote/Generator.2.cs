@@ -10,6 +10,7 @@ using EC2.Pages.DiagramImage;
 using EC2.Properties;
 using EC2.Viewers.DiagrammaticView;
 using EC2.Viewers.ReinforcementDrawViewer;
+using EC2RC.Helper;
 using BraveRex;
 using BraveRex.Controls;
 using BraveRex.Data;
@@ -26,6 +27,8 @@ using System.Windows.Media.Imaging;
 
 namespace EC2.CalculationNote
 {
+	using Math = System.Math;
+
 	public static partial class Generator
 	{
 		/// <summary>
@@ -46,28 +49,26 @@ namespace EC2.CalculationNote
 			{
 				ElementData element = issueData.Element;
 				GeneralData general = issueData.MainProject.General;
-				ShearCoefficients shearCoefficients = (ShearCoefficients)general.ShearCoefficients.Selected;
-				ShapeSettings shapeSettings = (ShapeSettings)element.Settings;
+				ShearCoefficients shearCoefficients = (ShearCoefficients)general.CurrentCoefficients.ShearCoefficients;
+				ShapeSettings shapeSettings = (ShapeSettings)element.ShapeData;
 				RodsData rodsData = null;
 				if (issueData.CalcGroup == CalculationGroup.Reinforcement)
 				{
 					// In the reinforcement group the settings are XML-cloned, so forcing
 					// SimpleBending here leaves the element's own settings untouched. In every
-					// other group shapeSettings is element.Settings itself, so the LoadsType
+					// other group shapeSettings is element.ShapeData itself, so the LoadsType
 					// assignments further down write to the element.
-					shapeSettings = DeepCloner.XMLClone<ShapeSettings>((ShapeSettings)element.Settings);
-					shapeSettings.LoadsType = LoadsType.SimpleBending;
+					shapeSettings = DeepCloner.XMLClone<ShapeSettings>((ShapeSettings)element.ShapeData);
+					shapeSettings.LoadStyle = LoadsType.SimpleBending;
 					// Only the first reinforcement section's rods feed the general section
 					// picture. An empty section list throws here, and the outer catch turns that
 					// into a null result.
-					rodsData = DeepCloner.XMLClone<RodsData>(issueData.Reinforcement.BendingMoment.ReinforcementSections.Items[0].Area.Rods);
-					// When provided rods are hidden, every rod-number array is emptied and
-					// IsVisible is cleared, so the section picture shows the bare outline with no
-					// bars. This acts on the clone, so the section data is unchanged.
+					rodsData = DeepCloner.XMLClone<RodsData>(issueData.Reinforcement.BendingMoment.SectionList.Items[0].Area.Rods);
+					// When provided rods are hidden, every rod-number array is emptied, so the
+					// section picture shows the bare outline with no bars. This acts on the clone, so the section data is unchanged.
 					if (HideProvidedRods())
 					{
-						rodsData.IsVisible = false;
-						rodsData.RodsNumbers3 = rodsData.RodsNumbers5 = rodsData.RodsNumbers2 = rodsData.RodsNumbers1 = rodsData.RodsNumbers4 = new int[0];
+						rodsData.RodsNumbers3 = rodsData.RodsNumbers = rodsData.RodsNumbers2 = rodsData.RodsNumbers1 = rodsData.RodsNumbers4 = new int[0];
 					}
 				}
 				else
@@ -77,79 +78,45 @@ namespace EC2.CalculationNote
 					CalculationType calcType = issueData.CalcType;
 					if (calcType == CalculationType.Deflection)
 					{
-						rodsData = issueData.Deflection.Data.Case.Area.Rods;
+						rodsData = issueData.Deflection.Current.Case.Area.Rods;
 					}
 					else
 					{
-						rodsData = issueData.AllCalcType.Selected.Case.Area.Rods;
+						rodsData = issueData.Current.Current.Case.Area.Rods;
 					}
 				}
 				// This runs after the branch above, so for columns the column reinforcement rods
 				// replace whatever that branch picked.
 				if (issueData.CalcGroup == CalculationGroup.Column)
 				{
-					shapeSettings.LoadsType = LoadsType.AxialForceWithBiaxialBending;
+					shapeSettings.LoadStyle = LoadsType.AxialForceWithBiaxialBending;
 					rodsData = issueData.ColumnReinforcement.Area.Rods;
 				}
 				if (issueData.CalcGroup == CalculationGroup.MultispanBeam)
 				{
-					shapeSettings.LoadsType = LoadsType.SimpleBending;
+					shapeSettings.LoadStyle = LoadsType.SimpleBending;
 					// A multispan beam has no single set of provided rods for the section picture.
-					// It gets a fresh, invisible rod set with empty arrays, carrying only the
+					// It gets a fresh rod set with empty arrays, carrying only the
 					// selected bar diameter.
 					rodsData = new RodsData();
-					rodsData.IsVisible = false;
-					rodsData.RodsNumbers3 = rodsData.RodsNumbers5 = rodsData.RodsNumbers2 = rodsData.RodsNumbers1 = rodsData.RodsNumbers4 = new int[0];
-					rodsData.RodDiameter = element.BarThickness.Selected.Value;
-				}
-				ShapeDiagrammaticView shapeDiagrammaticView = new ShapeDiagrammaticView();
-				shapeDiagrammaticView.Width = 206.0;
-				shapeDiagrammaticView.Height = 174.0;
-				shapeDiagrammaticView.Rods = rodsData;
-				shapeDiagrammaticView.ShapeSettings = shapeSettings;
-				shapeDiagrammaticView.StirrupDiameter = element.StirrupsThickness.SelectedClone.Value;
-				shapeDiagrammaticView.CalcGroup = issueData.CalcGroup;
-				// Only the drawer for the element's own geometry is registered. A geometry type
-				// not listed here gets no drawer at all.
-				switch (element.Settings.GeometryType)
-				{
-					case SectionType.Rectangular:
-						shapeDiagrammaticView.Drawers.Add(SectionType.Rectangular, new RectangleDrawer());
-						break;
-					case SectionType.LShape:
-						shapeDiagrammaticView.Drawers.Add(SectionType.LShape, new LShapeDrawer());
-						break;
-					case SectionType.TShape:
-						shapeDiagrammaticView.Drawers.Add(SectionType.TShape, new TShapeDrawer());
-						break;
-					case SectionType.HShape:
-						shapeDiagrammaticView.Drawers.Add(SectionType.HShape, new HShapeDrawer());
-						break;
-					case SectionType.Circular:
-						shapeDiagrammaticView.Drawers.Add(SectionType.Circular, new CircularDrawer());
-						break;
-					case SectionType.Polygonal:
-						shapeDiagrammaticView.Drawers.Add(SectionType.Polygonal, new PolygonalDrawer());
-						break;
+					rodsData.RodsNumbers3 = rodsData.RodsNumbers = rodsData.RodsNumbers2 = rodsData.RodsNumbers1 = rodsData.RodsNumbers4 = new int[0];
+					rodsData.RodDiameter = element.MainBarsThickness.Selected.Value;
 				}
 				bool showReferenceDocImages = IncludeImages(issueData, issueData.MainProject.Issue);
 				// Expertise is left out because that group adds its own section image later,
 				// through AddExpertiseImage.
-				if (showReferenceDocImages && shapeDiagrammaticView != null && issueData.CalcGroup != CalculationGroup.Expertise)
+				if (showReferenceDocImages && issueData.CalcGroup != CalculationGroup.Expertise)
 				{
-					// Section pictures are rendered at 300 by 300 at 96 dpi, so one WPF unit
-					// becomes one pixel.
-					byte[] sectionImage = bitmapGenerator.GenerateBitmap(shapeDiagrammaticView, 300.0, 300.0, 96.0, 96.0, false);
-					text.AddReplacementImage(StringTable.Get(92718), ImageStore.PutImage(sectionImage));
+					AddSectionImage(text, StringTable.Get(92718), bitmapGenerator, rodsData, shapeSettings, element, issueData.CalcGroup);
 				}
-				SetTemplateName(text, issueData.TemplateName);
-				string title = issueData.Title;
+				SetTemplateName(text, PCDTable.TemplateName(issueData));
+				string title = issueData.FullName;
 				AddTitle(text, title);
 				StringReplacer summary = new StringReplacer();
 				SetTemplateName(summary, element.Type.ToString());
 				StringReplacer values = new StringReplacer();
-				AddObjectValues(element.Dimensions, values, StringTable.Get(92742), false);
-				AddCalcTypeValues(issueData.AllCalcType, values);
+				AddObjectValues(element.ShapeData, values, StringTable.Get(92742), false);
+				AddCalcTypeValues(issueData.Current, values);
 				// Issue values go onto the root replacer for every group before the group-specific
 				// blocks are added.
 				AddIssueValues(issueData, text);
@@ -161,7 +128,7 @@ namespace EC2.CalculationNote
 						// block. The shared block is copied into text again near the end.
 						AddElementValues(issueData, text);
 						AddElementValues(issueData, values);
-						if (issueData.Reinforcement.CalcBending)
+						if (issueData.Reinforcement.IsBMCalculated)
 						{
 							if (issueData.Reinforcement.EnvelopeType == BeamEnvelopeType.LoadCases)
 							{
@@ -176,11 +143,11 @@ namespace EC2.CalculationNote
 									StringReplacer caseRow = new StringReplacer();
 									BeamCase beamCase = issueData.Reinforcement.BeamCases.Cases.Items[i];
 									caseRow.AddReplacementString(StringTable.Get(92756), beamCase.Name);
-									caseRow.AddReplacementString(StringTable.Get(92778), beamCase.Moment.ToString());
-									caseRow.AddReplacementString(StringTable.Get(92796), beamCase.Shear.ToString());
-									caseRow.AddReplacementString(StringTable.Get(92814), beamCase.Torsion.ToString());
-									caseRow.AddReplacementString(StringTable.Get(92830), beamCase.AxialForce.ToString());
-									caseRow.AddReplacementString(StringTable.Get(92846), beamCase.Position.ToString());
+									caseRow.AddReplacementString(StringTable.Get(92778), beamCase.MA.ToString());
+									caseRow.AddReplacementString(StringTable.Get(92796), beamCase.Q.ToString());
+									caseRow.AddReplacementString(StringTable.Get(92814), beamCase.MC.ToString());
+									caseRow.AddReplacementString(StringTable.Get(92830), beamCase.P.ToString());
+									caseRow.AddReplacementString(StringTable.Get(92846), beamCase.Offset.ToString());
 									AddUnits(caseRow);
 									if (beamCase.LoadType == LoadCaseType.ULS)
 									{
@@ -199,14 +166,14 @@ namespace EC2.CalculationNote
 							if (issueData.Reinforcement.EnvelopeType == BeamEnvelopeType.Manual)
 							{
 								StringReplacer momentPoints = new StringReplacer();
-								// In the manual envelope the moment, axial and, optionally, shear
+								// In the manual envelope the ULS moment, SLS moment and, optionally, shear
 								// curves each become their own table of position, max and min
 								// rows.
-								for (int j = 0; j < issueData.Reinforcement.MomentCurve.Points.Items.Count; j++)
+								for (int j = 0; j < issueData.Reinforcement.BMCurveULS.Points.Items.Count; j++)
 								{
 									StringReplacer pointRow = new StringReplacer();
-									MinMaxPoint minMaxPoint = issueData.Reinforcement.MomentCurve.Points.Items[j];
-									pointRow.AddReplacementString(StringTable.Get(92962), minMaxPoint.Position.ToString());
+									MinMaxPoint minMaxPoint = issueData.Reinforcement.BMCurveULS.Points.Items[j];
+									pointRow.AddReplacementString(StringTable.Get(92962), minMaxPoint.X.ToString());
 									pointRow.AddReplacementString(StringTable.Get(92986), minMaxPoint.Max.ToString());
 									pointRow.AddReplacementString(StringTable.Get(93016), minMaxPoint.Min.ToString());
 									AddUnits(pointRow);
@@ -214,11 +181,11 @@ namespace EC2.CalculationNote
 								}
 								text.AddDynamicBlock(StringTable.Get(93088), momentPoints);
 								StringReplacer axialPoints = new StringReplacer();
-								for (int k = 0; k < issueData.Reinforcement.NFCurve.Points.Items.Count; k++)
+								for (int k = 0; k < issueData.Reinforcement.BMCurveSLS.Points.Items.Count; k++)
 								{
 									StringReplacer pointRow2 = new StringReplacer();
-									MinMaxPoint minMaxPoint2 = issueData.Reinforcement.NFCurve.Points.Items[k];
-									pointRow2.AddReplacementString(StringTable.Get(93120), minMaxPoint2.Position.ToString());
+									MinMaxPoint minMaxPoint2 = issueData.Reinforcement.BMCurveSLS.Points.Items[k];
+									pointRow2.AddReplacementString(StringTable.Get(93120), minMaxPoint2.X.ToString());
 									pointRow2.AddReplacementString(StringTable.Get(93144), minMaxPoint2.Max.ToString());
 									pointRow2.AddReplacementString(StringTable.Get(93174), minMaxPoint2.Min.ToString());
 									AddUnits(pointRow2);
@@ -226,15 +193,15 @@ namespace EC2.CalculationNote
 								}
 								text.AddDynamicBlock(StringTable.Get(93246), axialPoints);
 								// The shear curve table is only written when shear and torsion are
-								// calculated. The moment and axial tables are always written.
-								if (issueData.Reinforcement.CalcShearAndTorsion)
+								// calculated. The two moment tables are always written.
+								if (issueData.Reinforcement.IsVFCalculated)
 								{
 									StringReplacer shearPoints = new StringReplacer();
 									for (int l = 0; l < issueData.Reinforcement.VFCurve.Points.Items.Count; l++)
 									{
 										StringReplacer pointRow3 = new StringReplacer();
 										MinMaxPoint minMaxPoint3 = issueData.Reinforcement.VFCurve.Points.Items[l];
-										pointRow3.AddReplacementString(StringTable.Get(93278), minMaxPoint3.Position.ToString());
+										pointRow3.AddReplacementString(StringTable.Get(93278), minMaxPoint3.X.ToString());
 										pointRow3.AddReplacementString(StringTable.Get(93300), minMaxPoint3.Max.ToString());
 										pointRow3.AddReplacementString(StringTable.Get(93328), minMaxPoint3.Min.ToString());
 										AddUnits(pointRow3);
@@ -248,15 +215,14 @@ namespace EC2.CalculationNote
 							if (issueData.Reinforcement.EnvelopeType == BeamEnvelopeType.LoadCases)
 							{
 								StringReplacer momentDiagram = new StringReplacer();
-								BendingMomentDiagramImage diagramImage = new BendingMomentDiagramImage();
+								BeamStressDiagram diagramImage = new BeamStressDiagram();
 								diagramImage.UpdatePlot(issueData, LoadCaseType.ULS);
-								diagramImage.DrawEnvelope();
 								// Plots are always built and drawn, but they are only rasterised
 								// and stored when images are wanted. The block itself is added
 								// either way, without an image.
 								if (showReferenceDocImages)
 								{
-									byte[] diagramBytes = bitmapGenerator.GenerateBitmap(diagramImage.Plotter, 600.0, 400.0, 96.0, 96.0, false);
+									byte[] diagramBytes = bitmapGenerator.GenerateBitmap(diagramImage.ChartPlotter, 600.0, 400.0, 96.0, 96.0, false);
 									momentDiagram.AddReplacementImage(StringTable.Get(93406), ImageStore.PutImage(diagramBytes));
 								}
 								text.AddDynamicBlock(StringTable.Get(93450), momentDiagram);
@@ -266,20 +232,18 @@ namespace EC2.CalculationNote
 								StringReplacer envelopeDiagrams = new StringReplacer();
 								// The manual envelope gets two pictures in one block: the ULS
 								// envelope and the SLS serviceability envelope.
-								BendingMomentDiagramImage ultimateImage = new BendingMomentDiagramImage();
+								BeamStressDiagram ultimateImage = new BeamStressDiagram();
 								ultimateImage.UpdatePlot(issueData, LoadCaseType.ULS);
-								ultimateImage.DrawEnvelope();
 								if (showReferenceDocImages)
 								{
-									byte[] ultimateBytes = bitmapGenerator.GenerateBitmap(ultimateImage.Plotter, 600.0, 400.0, 96.0, 96.0, false);
+									byte[] ultimateBytes = bitmapGenerator.GenerateBitmap(ultimateImage.ChartPlotter, 600.0, 400.0, 96.0, 96.0, false);
 									envelopeDiagrams.AddReplacementImage(StringTable.Get(93472), ImageStore.PutImage(ultimateBytes));
 								}
-								BendingMomentDiagramImage serviceabilityImage = new BendingMomentDiagramImage();
+								BeamStressDiagram serviceabilityImage = new BeamStressDiagram();
 								serviceabilityImage.UpdatePlot(issueData, LoadCaseType.SLS);
-								serviceabilityImage.DrawServiceabilityEnvelope();
 								if (showReferenceDocImages)
 								{
-									byte[] serviceabilityBytes = bitmapGenerator.GenerateBitmap(serviceabilityImage.Plotter, 600.0, 400.0, 96.0, 96.0, false);
+									byte[] serviceabilityBytes = bitmapGenerator.GenerateBitmap(serviceabilityImage.ChartPlotter, 600.0, 400.0, 96.0, 96.0, false);
 									envelopeDiagrams.AddReplacementImage(StringTable.Get(93522), ImageStore.PutImage(serviceabilityBytes));
 								}
 								text.AddDynamicBlock(StringTable.Get(93572), envelopeDiagrams);
@@ -287,23 +251,23 @@ namespace EC2.CalculationNote
 							// The selector index is saved here and put back after the section
 							// loop, so the user's selected section in the list is the same after
 							// the note is built.
-							int selectedIndex = issueData.Reinforcement.BendingMoment.RDListSelector.SelectedIndex;
+							int selectedIndex = issueData.Reinforcement.BendingMoment.RDListSelector.Index;
 							StringReplacer sectionRows = new StringReplacer();
 							AddIssueValues(issueData, sectionRows);
-							for (int m = 0; m < issueData.Reinforcement.BendingMoment.ReinforcementSections.Items.Count; m++)
+							for (int m = 0; m < issueData.Reinforcement.BendingMoment.SectionList.Items.Count; m++)
 							{
 								StringReplacer sectionRow = new StringReplacer();
-								ReinforcementSection reinforcementSection = issueData.Reinforcement.BendingMoment.ReinforcementSections.Items[m];
+								ReinforcementSection reinforcementSection = issueData.Reinforcement.BendingMoment.SectionList.Items[m];
 								sectionRow.AddReplacementString(StringTable.Get(93606), reinforcementSection.Name);
 								// Positions are rounded to 3 decimals, for example 2.34567 prints
 								// as 2.346.
 								sectionRow.AddReplacementString(StringTable.Get(93638), Math.Round((double)reinforcementSection.Position.Main, 3).ToString());
-								sectionRow.AddReplacementString(StringTable.Get(93672), reinforcementSection.MEd.ToString());
-								sectionRow.AddReplacementString(StringTable.Get(93694), reinforcementSection.Moment.ToString());
+								sectionRow.AddReplacementString(StringTable.Get(93672), reinforcementSection.M1.ToString());
+								sectionRow.AddReplacementString(StringTable.Get(93694), reinforcementSection.M2.ToString());
 								sectionRow.AddReplacementString(StringTable.Get(93716), reinforcementSection.Area.As1.ToString());
 								sectionRow.AddReplacementString(StringTable.Get(93746), reinforcementSection.Area.As2.ToString());
-								sectionRow.AddReplacementString(StringTable.Get(93776), reinforcementSection.Area.Rods.RodsCount.ToString());
-								sectionRow.AddReplacementString(StringTable.Get(93808), reinforcementSection.Area.Rods.RowsCount.ToString());
+								sectionRow.AddReplacementString(StringTable.Get(93776), reinforcementSection.Area.Rods.RodsProvided1.ToString());
+								sectionRow.AddReplacementString(StringTable.Get(93808), reinforcementSection.Area.Rods.RodsProvided2.ToString());
 								sectionRow.AddReplacementString(StringTable.Get(93840), reinforcementSection.Area.Rods.RodDiameter.ToString());
 								AddUnits(sectionRow);
 								sectionRows.AddDynamicBlock(StringTable.Get(93880), sectionRow);
@@ -312,9 +276,9 @@ namespace EC2.CalculationNote
 							// This is a second pass over the same sections. The first pass built
 							// the summary table; this one builds a full sheet per section, with a
 							// picture, moments, areas and checks.
-							for (int n = 0; n < issueData.Reinforcement.BendingMoment.ReinforcementSections.Items.Count; n++)
+							for (int n = 0; n < issueData.Reinforcement.BendingMoment.SectionList.Items.Count; n++)
 							{
-								ReinforcementSection reinforcementSection2 = issueData.Reinforcement.BendingMoment.ReinforcementSections.Items[n];
+								ReinforcementSection reinforcementSection2 = issueData.Reinforcement.BendingMoment.SectionList.Items[n];
 								StringReplacer sectionBlock = new StringReplacer();
 								StringReplacer diagramSr = new StringReplacer();
 								StringReplacer resultSr = new StringReplacer();
@@ -323,65 +287,36 @@ namespace EC2.CalculationNote
 								diagramSr.AddReplacementString(StringTable.Get(93926), reinforcementSection2.Name);
 								diagramSr.AddReplacementString(StringTable.Get(93952), reinforcementSection2.Name);
 								diagramSr.AddReplacementString(StringTable.Get(93988), Math.Round(reinforcementSection2.Position.Value, 3).ToString());
-								ShapeDiagrammaticView sectionView = new ShapeDiagrammaticView();
-								sectionView.Width = 206.0;
-								sectionView.Height = 174.0;
-								sectionView.Rods = reinforcementSection2.Area.Rods;
 								// Every section picture shares the same shapeSettings instance.
 								// Only the rods differ per section.
-								sectionView.ShapeSettings = shapeSettings;
-								sectionView.StirrupDiameter = element.StirrupsThickness.SelectedClone.Value;
-								sectionView.CalcGroup = issueData.CalcGroup;
-								switch (element.Settings.GeometryType)
-								{
-									case SectionType.Rectangular:
-										sectionView.Drawers.Add(SectionType.Rectangular, new RectangleDrawer());
-										break;
-									case SectionType.LShape:
-										sectionView.Drawers.Add(SectionType.LShape, new LShapeDrawer());
-										break;
-									case SectionType.TShape:
-										sectionView.Drawers.Add(SectionType.TShape, new TShapeDrawer());
-										break;
-									case SectionType.HShape:
-										sectionView.Drawers.Add(SectionType.HShape, new HShapeDrawer());
-										break;
-									case SectionType.Circular:
-										sectionView.Drawers.Add(SectionType.Circular, new CircularDrawer());
-										break;
-									case SectionType.Polygonal:
-										sectionView.Drawers.Add(SectionType.Polygonal, new PolygonalDrawer());
-										break;
-								}
 								if (showReferenceDocImages)
 								{
-									byte[] sectionBytes = bitmapGenerator.GenerateBitmap(sectionView, 300.0, 300.0, 96.0, 96.0, false);
-									diagramSr.AddReplacementImage(StringTable.Get(94022), ImageStore.PutImage(sectionBytes));
+									AddSectionImage(diagramSr, StringTable.Get(94022), bitmapGenerator, reinforcementSection2.Area.Rods, shapeSettings, element, issueData.CalcGroup);
 								}
 								StringReplacer momentSr = new StringReplacer();
-								// The positive value is the larger of MEd and the moment, clamped
-								// at zero. For example, MEd = -5 and moment 12 gives 12; if both
+								// The positive value is the larger of M1 and M2, clamped
+								// at zero. For example, M1 = -5 and M2 12 gives 12; if both
 								// are negative it prints 0.
-								momentSr.AddReplacementString(StringTable.Get(94054), Math.Max(Math.Max((double)reinforcementSection2.MEd, (double)reinforcementSection2.Moment.Main), 0.0).ToString());
-								// The negative value is the smaller of M1 and the moment, clamped
-								// at zero. For example, M1 = 4 and moment -7 gives -7; if both are
+								momentSr.AddReplacementString(StringTable.Get(94054), Math.Max(Math.Max((double)reinforcementSection2.M1, (double)reinforcementSection2.M2.Main), 0.0).ToString());
+								// The negative value is the smaller of M1 and M2, clamped
+								// at zero. For example, M1 = 4 and M2 -7 gives -7; if both are
 								// positive it prints 0.
-								momentSr.AddReplacementString(StringTable.Get(94072), Math.Min(Math.Min((double)reinforcementSection2.M1.Main, (double)reinforcementSection2.Moment.Main), 0.0).ToString());
-								// M2 and M3 are reduced the same way into one non-negative maximum
+								momentSr.AddReplacementString(StringTable.Get(94072), Math.Min(Math.Min((double)reinforcementSection2.M1.Main, (double)reinforcementSection2.M2.Main), 0.0).ToString());
+								// Mk1 and Mk2 are reduced the same way into one non-negative maximum
 								// and one non-positive minimum.
-								momentSr.AddReplacementString(StringTable.Get(94090), Math.Max(Math.Max((double)reinforcementSection2.M2.Main, (double)reinforcementSection2.M3.Main), 0.0).ToString());
-								momentSr.AddReplacementString(StringTable.Get(94108), Math.Min(Math.Min((double)reinforcementSection2.M2.Main, (double)reinforcementSection2.M3.Main), 0.0).ToString());
-								momentSr.AddReplacementString(StringTable.Get(94126), issueData.Reinforcement.BendingMoment.MaxMoment.Value.ToString());
+								momentSr.AddReplacementString(StringTable.Get(94090), Math.Max(Math.Max((double)reinforcementSection2.Mk1.Main, (double)reinforcementSection2.Mk2.Main), 0.0).ToString());
+								momentSr.AddReplacementString(StringTable.Get(94108), Math.Min(Math.Min((double)reinforcementSection2.Mk1.Main, (double)reinforcementSection2.Mk2.Main), 0.0).ToString());
+								momentSr.AddReplacementString(StringTable.Get(94126), reinforcementSection2.Result.MaximumMoment.Value.ToString());
 								AddIssueValues(issueData, momentSr);
 								StringReplacer areaSr = new StringReplacer();
-								AddObjectValues(reinforcementSection2.SectionData, areaSr, StringTable.Get(94146), false);
+								AddObjectValues(reinforcementSection2.Result, areaSr, StringTable.Get(94146), false);
 								AddObjectValues(reinforcementSection2.Area, areaSr, StringTable.Get(94158), false);
 								// Rods are added with the last flag set to true, unlike the
 								// section data and area entries above.
 								AddObjectValues(reinforcementSection2.Area.Rods, areaSr, StringTable.Get(94170), true);
 								// The reinforcement ratio is scaled by 1E+08 and rounded to 3
 								// decimals. For example, 1.23456E-06 prints as 123.456.
-								areaSr.AddReplacementString(StringTable.Get(94184), Math.Round(reinforcementSection2.SectionData.ReinforcementRatio.Value * 1E+08, 3).ToString());
+								areaSr.AddReplacementString(StringTable.Get(94184), Math.Round(reinforcementSection2.Result.Ro.Value * 1E+08, 3).ToString());
 								// Both over-reinforcement flags can be true at once. Each flag
 								// attaches the shared values block under its own key.
 								if (reinforcementSection2.Result.IsOverReinforced)
@@ -402,7 +337,7 @@ namespace EC2.CalculationNote
 								// blocks below, so they come first in the sheet.
 								AddSectionChecks(issueData, element, sectionBlock, areaSr);
 								StringReplacer checkSr = new StringReplacer();
-								checkSr.AddReplacementString(StringTable.Get(94482), reinforcementSection2.CheckText);
+								checkSr.AddReplacementString(StringTable.Get(94482), reinforcementSection2.Section);
 								// Each condition that holds attaches the same check text under its
 								// own key. Several can appear on one sheet, or none.
 								if (reinforcementSection2.Condition1)
@@ -423,16 +358,16 @@ namespace EC2.CalculationNote
 								}
 								text.AddDynamicBlock(StringTable.Get(94604), sectionBlock);
 							}
-							issueData.Reinforcement.BendingMoment.RDListSelector.SelectedIndex = selectedIndex;
+							issueData.Reinforcement.BendingMoment.RDListSelector.Index = selectedIndex;
 						}
-						if (issueData.Reinforcement.CalcShearAndTorsion)
+						if (issueData.Reinforcement.IsVFCalculated)
 						{
 							StringReplacer shearDiagram = new StringReplacer();
 							VerticalForceDiagramImage verticalForceDiagramImage = new VerticalForceDiagramImage();
 							verticalForceDiagramImage.UpdatePlot(issueData, LoadCaseType.ULS);
 							if (showReferenceDocImages)
 							{
-								byte[] shearBytes = bitmapGenerator.GenerateBitmap(verticalForceDiagramImage.Plotter, 600.0, 400.0, 96.0, 96.0, false);
+								byte[] shearBytes = bitmapGenerator.GenerateBitmap(verticalForceDiagramImage.ChartPlotter, 600.0, 400.0, 96.0, 96.0, false);
 								shearDiagram.AddReplacementImage(StringTable.Get(94648), ImageStore.PutImage(shearBytes));
 							}
 							text.AddDynamicBlock(StringTable.Get(94676), shearDiagram);
@@ -444,13 +379,11 @@ namespace EC2.CalculationNote
 							{
 								StringReplacer zoneRow = new StringReplacer();
 								zoneRow.AddReplacementString(StringTable.Get(94698), zone.Zone);
-								zoneRow.AddReplacementString(StringTable.Get(94722), zone.Start.ToString());
 								zoneRow.AddReplacementString(StringTable.Get(94740), Math.Round((double)zone.Length.Main, 3).ToString());
-								zoneRow.AddReplacementString(StringTable.Get(94768), zone.NumberOfStirrups.ToString());
+								zoneRow.AddReplacementString(StringTable.Get(94768), zone.Number.ToString());
 								// The stirrup diameter is the element's selected stirrup thickness
 								// and is the same in every zone row.
 								zoneRow.AddReplacementString(StringTable.Get(94796), element.StirrupsThickness.SelectedClone.Value.ToString());
-								zoneRow.AddReplacementString(StringTable.Get(94828), zone.End.ToString());
 								AddUnits(zoneRow);
 								zoneRows.AddDynamicBlock(StringTable.Get(94874), zoneRow);
 							}
@@ -466,23 +399,21 @@ namespace EC2.CalculationNote
 								// header and then add the zone's own angle, area, ratio and
 								// spacing.
 								AddReinforcementHeader(issueData, shearValues);
-								shearValues.AddReplacementString(StringTable.Get(94940), zone2.Shear.Angle.Value.ToString());
-								shearValues.AddReplacementString(StringTable.Get(94958), zone2.Shear.Asw.Value.ToString());
-								shearValues.AddReplacementString(StringTable.Get(94982), zone2.Shear.Ratio.ToString());
-								shearValues.AddReplacementString(StringTable.Get(95002), shearCoefficients.Theta.ToString());
-								shearValues.AddReplacementString(StringTable.Get(95020), issueData.Reinforcement.VerticalForce.Stirrups.Angle.ToString());
-								shearValues.AddReplacementString(StringTable.Get(95040), issueData.Reinforcement.VerticalForce.Stirrups.NumberOfArms.ToString());
-								shearValues.AddReplacementString(StringTable.Get(95058), zone2.Start.Value.ToString());
+								shearValues.AddReplacementString(StringTable.Get(94940), zone2.Shear.CtgTheta.Value.ToString());
+								shearValues.AddReplacementString(StringTable.Get(94958), zone2.AsI.Value.ToString());
+								shearValues.AddReplacementString(StringTable.Get(94982), zone2.Ro.ToString());
+								shearValues.AddReplacementString(StringTable.Get(95002), shearCoefficients.CtgFiMax.ToString());
+								shearValues.AddReplacementString(StringTable.Get(95020), issueData.Reinforcement.VerticalForce.Shear.Inclination.Selected.ToString());
+								shearValues.AddReplacementString(StringTable.Get(95040), issueData.Reinforcement.VerticalForce.Shear.NumberOfArms.ToString());
 								shearValues.AddReplacementString(StringTable.Get(95070), StringTable.Get(95082));
-								shearValues.AddReplacementString(StringTable.Get(95088), issueData.Reinforcement.VerticalForce.Stirrups.Spacing.Selected.Value.ToString());
+								shearValues.AddReplacementString(StringTable.Get(95088), issueData.Reinforcement.VerticalForce.ConstantSpacing.Value.ToString());
 								StringReplacer stirrupValues = new StringReplacer();
 								AddIssueValues(issueData, stirrupValues);
 								stirrupValues.AddReplacementString(StringTable.Get(95114), zone2.Shear.Spacing.Value.ToString());
 								stirrupValues.AddReplacementString(StringTable.Get(95126), zone2.Shear.NumberOfArms.ToString());
 								stirrupValues.AddReplacementString(StringTable.Get(95144), element.StirrupsThickness.SelectedClone.Value.ToString());
 								stirrupValues.AddReplacementString(StringTable.Get(95174), zone2.Length.Value.ToString());
-								stirrupValues.AddReplacementString(StringTable.Get(95198), zone2.End.Value.ToString());
-								stirrupValues.AddReplacementString(StringTable.Get(95232), zone2.NumberOfStirrups.ToString());
+								stirrupValues.AddReplacementString(StringTable.Get(95232), zone2.Number.ToString());
 								// Zone properties are copied into both the stirrup values and the
 								// shear values, under different prefixes.
 								AddObjectValues(zone2, stirrupValues, StringTable.Get(95264), true);
@@ -515,27 +446,20 @@ namespace EC2.CalculationNote
 						// Only the width is fixed. The height follows from the scale binding and
 						// the content.
 						reinforcementDrawShape.Width = 700.0;
-						reinforcementDrawShape.StirrupStroke = StirrupBrush();
-						reinforcementDrawShape.StirrupStrokeThickness = 1.0;
-						reinforcementDrawShape.MomentDiagramStroke = MainBrush();
-						reinforcementDrawShape.MomentDiagramStrokeThickness = 1.0;
-						reinforcementDrawShape.ExtraRodsStroke = ExtraRodsBrush();
-						reinforcementDrawShape.BarThickness = element.BarThickness.SelectedClone;
-						reinforcementDrawShape.StirrupThickness = element.StirrupsThickness.SelectedClone;
-						reinforcementDrawShape.Cover = issueData.Reinforcement.Cover.Value;
-						reinforcementDrawShape.SectionHeight = element.Settings.Height;
-						reinforcementDrawShape.SupportWidthLeft = (double)issueData.Reinforcement.SupportLeft.Main;
-						reinforcementDrawShape.SupportWidthRight = (double)issueData.Reinforcement.SupportRight.Main;
-						reinforcementDrawShape.SectionTypeName = element.Settings.TypeName;
-						reinforcementDrawShape.DistanceToBottomRod = element.Settings.BottomDistance;
-						reinforcementDrawShape.BeamSections = issueData.Reinforcement.BendingMoment.ReinforcementSections.Items;
+						reinforcementDrawShape.ShearStroke = StirrupBrush();
+						reinforcementDrawShape.SectionLinesStroke = MainBrush();
+						reinforcementDrawShape.SectionLinesStrokeThickness = 1.0;
+						reinforcementDrawShape.StirrupsThickness = element.StirrupsThickness.SelectedClone;
+						reinforcementDrawShape.BeamHeight = element.ShapeData.Height;
+						reinforcementDrawShape.SupportLeft = (double)issueData.Reinforcement.SupportLeft.Main;
+						reinforcementDrawShape.SupportRight = (double)issueData.Reinforcement.SupportRight.Main;
+						reinforcementDrawShape.DistanceToBottomRod = element.ShapeData.BottomDistanceToEdge;
+						reinforcementDrawShape.BeamSections = issueData.Reinforcement.BendingMoment.SectionList.Items;
 						reinforcementDrawShape.ZoneList = issueData.Reinforcement.VerticalForce.ZoneList.Items;
 						reinforcementDrawShape.MainRods = issueData.Reinforcement.ReinforcementDraw.MainRodDataCollection.Items;
-						reinforcementDrawShape.CalcBending = issueData.Reinforcement.CalcBending;
-						reinforcementDrawShape.CalcShearAndTorsion = issueData.Reinforcement.CalcShearAndTorsion;
-						// HasDiagrams is always true here, so the moment diagram stroke set above
-						// is used in the picture.
-						reinforcementDrawShape.HasDiagrams = true;
+						reinforcementDrawShape.IsBMCalculated = issueData.Reinforcement.IsBMCalculated;
+						reinforcementDrawShape.IsVFCalculated = issueData.Reinforcement.IsVFCalculated;
+						reinforcementDrawShape.IsRDCalculated = issueData.Reinforcement.IsRDCalculated;
 						reinforcementDrawShape.ExtremeStirrupsPosition = issueData.Reinforcement.VerticalForce.ExtremeStirrupsPosition.Value;
 						// Redraw runs after every property is set, so the bitmap rendered next
 						// reflects all of them.
@@ -549,16 +473,15 @@ namespace EC2.CalculationNote
 						{
 							StringReplacer mainRodRow = new StringReplacer();
 							mainRodRow.AddReplacementString(StringTable.Get(95552), mainRodData.Index.ToString());
-							mainRodRow.AddReplacementString(StringTable.Get(95586), mainRodData.Location);
-							mainRodRow.AddReplacementString(StringTable.Get(95624), mainRodData.Layer);
+							mainRodRow.AddReplacementString(StringTable.Get(95586), mainRodData.Text);
+							mainRodRow.AddReplacementString(StringTable.Get(95624), mainRodData.TypeName);
 							mainRodRow.AddReplacementString(StringTable.Get(95674), mainRodData.Diameter.ToString());
 							// Rod lengths are rounded to 3 decimals before printing.
 							mainRodRow.AddReplacementString(StringTable.Get(95720), Math.Round(mainRodData.Length, 3).ToString());
-							mainRodRow.AddReplacementString(StringTable.Get(95768), mainRodData.SteelArea.ToString());
-							mainRodRow.AddReplacementString(StringTable.Get(95812), mainRodData.LeftPosition.ToString());
-							mainRodRow.AddReplacementString(StringTable.Get(95858), mainRodData.RightPosition.ToString());
-							mainRodRow.AddReplacementString(StringTable.Get(95916), mainRodData.AnchorageLength.ToString());
-							mainRodRow.AddReplacementString(StringTable.Get(95970), mainRodData.Count.ToString());
+							mainRodRow.AddReplacementString(StringTable.Get(95812), mainRodData.StartXPosition.ToString());
+							mainRodRow.AddReplacementString(StringTable.Get(95858), mainRodData.EndXPosition.ToString());
+							mainRodRow.AddReplacementString(StringTable.Get(95916), mainRodData.Right_Lbd.ToString());
+							mainRodRow.AddReplacementString(StringTable.Get(95970), mainRodData.Number.ToString());
 							AddUnits(mainRodRow);
 							mainRodRows.AddDynamicBlock(StringTable.Get(96012), mainRodRow);
 						}
@@ -571,44 +494,46 @@ namespace EC2.CalculationNote
 						// type lists case values, the optional SLS case, area and rods.
 						if (calcType == CalculationType.Deflection)
 						{
-							AddObjectValues(issueData.Deflection.Data, values, StringTable.Get(96102), false);
+							// Plain values only: the deflection data carries its scheme's WPF style,
+							// which the recursive walk cannot read.
+							AddObjectValues(issueData.Deflection.Current, values, StringTable.Get(96102), true);
 						}
 						else
 						{
-							AddObjectValues(issueData.AllCalcType.Selected.Case.Values, values, StringTable.Get(96114), false);
+							AddObjectValues(issueData.Current.Current.Case.Load, values, StringTable.Get(96114), false);
 							// This takes the first SLS load case. If there is none, the SLS values
 							// and the quasi-permanent factor are left out.
-							LoadCase loadCase = issueData.AllCalcType.Selected.LoadCases[LoadCaseType.SLS, 0];
+							LoadCase loadCase = issueData.Current.Current.LoadCases[LoadCaseType.SLS, 0];
 							if (loadCase != null)
 							{
-								AddObjectValues(loadCase.Values, values, StringTable.Get(96126), false);
-								string quasiPermanentFactor = issueData.AllCalcType.Selected.QuasiPermanentFactor.ToString(StringTable.Get(96144));
+								AddObjectValues(loadCase.Load, values, StringTable.Get(96126), false);
+								string quasiPermanentFactor = issueData.Current.Current.LongTermParticipation.Value.ToString(StringTable.Get(96144));
 								values.AddReplacementString(StringTable.Get(96156), quasiPermanentFactor);
 							}
-							AddObjectValues(issueData.AllCalcType.Selected.Case.Area, values, StringTable.Get(96196), false);
-							AddObjectValues(issueData.AllCalcType.Selected.Case.Area.Rods, values, StringTable.Get(96208), true);
+							AddObjectValues(issueData.Current.Current.Case.Area, values, StringTable.Get(96196), false);
+							AddObjectValues(issueData.Current.Current.Case.Area.Rods, values, StringTable.Get(96208), true);
 							// The N-M interaction diagram is only produced for rectangular
 							// elements under axial force with bending.
-							if (issueData.AllCalcType.LoadsType == LoadsType.AxialForceWithBending && element.Type == SectionType.Rectangular)
+							if (issueData.Current.LoadType == LoadsType.AxialForceWithBending && element.Type == SectionType.Rectangular)
 							{
-								AddInteractionDiagram(text, StringTable.Get(96222), false, showReferenceDocImages, bitmapGenerator, issueData.AllCalcType.AFWithBending.InteractionDiagramForSection, null);
+								AddInteractionDiagram(text, StringTable.Get(96222), false, showReferenceDocImages, bitmapGenerator, ((AllCalcTypeBundle)issueData.Current).AFWithBending.InteractionDiagramForSection, null);
 							}
-							if (issueData.AllCalcType.LoadsType == LoadsType.ShearAndTorsion)
+							if (issueData.Current.LoadType == LoadsType.ShearAndTorsion)
 							{
-								AddShearDiagram(text, StringTable.Get(96282), showReferenceDocImages, bitmapGenerator, issueData.AllCalcType.ShearAndTorsion.InteractionDiagramForSection);
+								AddTorsionShearDiagram(text, StringTable.Get(96282), showReferenceDocImages, bitmapGenerator, ((AllCalcTypeBundle)issueData.Current).ShearAndTorsion.InteractionDiagramForSection);
 							}
 							bool isCircular = element.Type == SectionType.Circular;
 							// Circular sections get no name suffix and pass false for the flag, so
 							// their biaxial diagram is requested differently from rectangular and
 							// polygonal ones.
 							string diagramSuffix = isCircular ? "" : StringTable.Get(96358);
-							if (issueData.AllCalcType.LoadsType == LoadsType.AxialForceWithBiaxialBending)
+							if (issueData.Current.LoadType == LoadsType.AxialForceWithBiaxialBending)
 							{
 								// Biaxial interaction diagrams are drawn for rectangular, circular
 								// and polygonal elements only. Other shapes get none.
 								if (element.Type == SectionType.Rectangular || isCircular || element.Type == SectionType.Polygonal)
 								{
-									AddInteractionDiagram(text, string.Concat(StringTable.Get(96366), diagramSuffix), !isCircular, showReferenceDocImages, bitmapGenerator, issueData.AllCalcType.AFWithBABending.InteractionDiagramForSection, issueData.AllCalcType.AFWithBABending.InteractionDiagramPoints);
+									AddInteractionDiagram(text, string.Concat(StringTable.Get(96366), diagramSuffix), !isCircular, showReferenceDocImages, bitmapGenerator, ((AllCalcTypeBundle)issueData.Current).AFWithBABending.InteractionDiagramForSection, ((AllCalcTypeBundle)issueData.Current).AFWithBABending.InteractionDiagramPoints);
 								}
 							}
 						}
@@ -622,9 +547,7 @@ namespace EC2.CalculationNote
 						StringReplacer slendernessSr = new StringReplacer();
 						// The slenderness block carries the buckling length, the slenderness and
 						// the limit slenderness. It is added without any image.
-						slendernessSr.AddReplacementString(StringTable.Get(96426), issueData.ColumnReinforcement.BucklingLength.ToString());
-						slendernessSr.AddReplacementString(StringTable.Get(96450), issueData.ColumnReinforcement.Slenderness.ToString());
-						slendernessSr.AddReplacementString(StringTable.Get(96482), issueData.ColumnReinforcement.LimitSlenderness.ToString());
+						slendernessSr.AddReplacementString(StringTable.Get(96426), issueData.ColumnReinforcement.LengthIonY.ToString());
 						AddUnits(slendernessSr);
 						text.AddDynamicBlock(StringTable.Get(96516), slendernessSr);
 						// A failure to load or convert this image is swallowed, so the note is
@@ -650,16 +573,10 @@ namespace EC2.CalculationNote
 							// Column moments are printed with their sign flipped. For example,
 							// Ma.Main = 15 prints as -15.
 							columnCaseRow.AddReplacementString(StringTable.Get(96694), (-(double)columnCase.Ma.Main).ToString());
-							columnCaseRow.AddReplacementString(StringTable.Get(96712), (-(double)columnCase.M1y.Main).ToString());
-							columnCaseRow.AddReplacementString(StringTable.Get(96730), (-(double)columnCase.M1z.Main).ToString());
-							columnCaseRow.AddReplacementString(StringTable.Get(96752), (-(double)columnCase.M2y.Main).ToString());
-							columnCaseRow.AddReplacementString(StringTable.Get(96774), (-(double)columnCase.M2z.Main).ToString());
-							columnCaseRow.AddReplacementString(StringTable.Get(96790), columnCase.Phi.ToString());
-							columnCaseRow.AddReplacementString(StringTable.Get(96806), columnCase.Psi1y.ToString());
-							columnCaseRow.AddReplacementString(StringTable.Get(96826), columnCase.Psi1z.ToString());
-							columnCaseRow.AddReplacementString(StringTable.Get(96842), columnCase.Psi2y.ToString());
-							columnCaseRow.AddReplacementString(StringTable.Get(96862), columnCase.Psi2z.ToString());
-							columnCaseRow.AddReplacementString(StringTable.Get(96878), columnCase.Nb.ToString());
+							columnCaseRow.AddReplacementString(StringTable.Get(96712), (-(double)columnCase.Mc.Main).ToString());
+							columnCaseRow.AddReplacementString(StringTable.Get(96730), (-(double)columnCase.Ma_z.Main).ToString());
+							columnCaseRow.AddReplacementString(StringTable.Get(96774), (-(double)columnCase.Mc_z.Main).ToString());
+							columnCaseRow.AddReplacementString(StringTable.Get(96878), columnCase.AxialForceN.ToString());
 							AddUnits(columnCaseRow);
 							// Column cases are split like beam cases. Types other than ULS and SLS
 							// appear in neither block.
@@ -676,13 +593,13 @@ namespace EC2.CalculationNote
 						text.AddDynamicBlock(StringTable.Get(96978), serviceabilityColumnCases);
 						StringReplacer myCurvesImage = new StringReplacer();
 						ChartPlotterForColumnBendingMomentMy chartPlotterForColumnBendingMomentMy = new ChartPlotterForColumnBendingMomentMy();
-						// Charts use the invariant culture, so numbers in the pictures do not
+						// Charts use the report culture, so numbers in the pictures do not
 						// depend on the user's regional settings.
-						chartPlotterForColumnBendingMomentMy.Culture = CultureType.Invariant;
+						chartPlotterForColumnBendingMomentMy.CultureType = CultureType.ReportCulture;
 						chartPlotterForColumnBendingMomentMy.EnvelopeDiagramPositive = issueData.ColumnReinforcement.ColumnReinforcementDraw.BendingMomentEnvelopeDiagramPositiveOnY;
 						chartPlotterForColumnBendingMomentMy.EnvelopeDiagramNegative = issueData.ColumnReinforcement.ColumnReinforcementDraw.BendingMomentEnvelopeDiagramNegativeOnY;
 						chartPlotterForColumnBendingMomentMy.BendingMomentDiagram = issueData.ColumnReinforcement.ColumnReinforcementDraw.BendingMomentDiagramOnY;
-						chartPlotterForColumnBendingMomentMy.Sections = issueData.ColumnReinforcement.ColumnBendingMoment.SectionList;
+						chartPlotterForColumnBendingMomentMy.SectionList = issueData.ColumnReinforcement.ColumnBendingMoment.SectionList;
 						if (showReferenceDocImages)
 						{
 							// The My chart is built even when images are off, but it is only
@@ -696,21 +613,21 @@ namespace EC2.CalculationNote
 						if (showReferenceDocImages)
 						{
 							ChartPlotterForColumnBendingMomentMz chartPlotterForColumnBendingMomentMz = new ChartPlotterForColumnBendingMomentMz();
-							chartPlotterForColumnBendingMomentMz.Culture = CultureType.Invariant;
+							chartPlotterForColumnBendingMomentMz.CultureType = CultureType.ReportCulture;
 							chartPlotterForColumnBendingMomentMz.EnvelopeDiagramPositive = issueData.ColumnReinforcement.ColumnReinforcementDraw.BendingMomentEnvelopeDiagramPositiveOnZ;
 							chartPlotterForColumnBendingMomentMz.EnvelopeDiagramNegative = issueData.ColumnReinforcement.ColumnReinforcementDraw.BendingMomentEnvelopeDiagramNegativeOnZ;
 							chartPlotterForColumnBendingMomentMz.BendingMomentDiagram = issueData.ColumnReinforcement.ColumnReinforcementDraw.BendingMomentDiagramOnZ;
-							chartPlotterForColumnBendingMomentMz.Sections = issueData.ColumnReinforcement.ColumnBendingMoment.SectionList;
+							chartPlotterForColumnBendingMomentMz.SectionList = issueData.ColumnReinforcement.ColumnBendingMoment.SectionList;
 							byte[] mzBytes = bitmapGenerator.GenerateBitmap(chartPlotterForColumnBendingMomentMz, 300.0, 400.0, 96.0, 96.0);
 							mzCurvesImage.AddReplacementImage(StringTable.Get(97092), ImageStore.PutImage(mzBytes));
 						}
 						text.AddDynamicBlock(StringTable.Get(97138), mzCurvesImage);
 						// The selected column section index is saved here and restored after the
 						// diagrams are added.
-						int index = issueData.ColumnReinforcement.ColumnBendingMoment.RDListSelector.SelectedIndex;
+						int index = issueData.ColumnReinforcement.ColumnBendingMoment.RDListSelector.Index;
 						// Rectangular columns list rods per side, capacity and area limits. Other
 						// shapes list rod counts and use the result units instead.
-						if (shapeSettings.GeometryType == SectionType.Rectangular)
+						if (shapeSettings.SectionType == SectionType.Rectangular)
 						{
 							StringReplacer columnSections = new StringReplacer();
 							AddIssueValues(issueData, columnSections);
@@ -720,29 +637,29 @@ namespace EC2.CalculationNote
 								ColumnReinforcementSection columnReinforcementSection = issueData.ColumnReinforcement.ColumnBendingMoment.SectionList.Items[j];
 								columnSectionRow.AddReplacementString(StringTable.Get(97186), columnReinforcementSection.Name);
 								columnSectionRow.AddReplacementString(StringTable.Get(97218), Math.Round((double)columnReinforcementSection.Position.Main, 3).ToString());
-								columnSectionRow.AddReplacementString(StringTable.Get(97252), columnReinforcementSection.RodsInSideY.ToString());
-								columnSectionRow.AddReplacementString(StringTable.Get(97274), columnReinforcementSection.RodsInSideZ.ToString());
+								columnSectionRow.AddReplacementString(StringTable.Get(97252), columnReinforcementSection.Area.Rods.NumRods1.ToString());
+								columnSectionRow.AddReplacementString(StringTable.Get(97274), columnReinforcementSection.Area.Rods.NumRods2.ToString());
 								columnSectionRow.AddReplacementString(StringTable.Get(97296), columnReinforcementSection.M1_z.ToString());
-								columnSectionRow.AddReplacementString(StringTable.Get(97322), columnReinforcementSection.MomentCapacity.ToString());
-								columnSectionRow.AddReplacementString(StringTable.Get(97348), columnReinforcementSection.Area.AsTotal.ToString());
+								columnSectionRow.AddReplacementString(StringTable.Get(97322), columnReinforcementSection.Result.MaximumMoment.ToString());
+								columnSectionRow.AddReplacementString(StringTable.Get(97348), columnReinforcementSection.Area.As.ToString());
 								columnSectionRow.AddReplacementString(StringTable.Get(97378), columnReinforcementSection.Area.As2.ToString());
-								columnSectionRow.AddReplacementString(StringTable.Get(97408), columnReinforcementSection.Area.AsMin.ToString());
-								columnSectionRow.AddReplacementString(StringTable.Get(97438), columnReinforcementSection.Area.AsMax.ToString());
-								columnSectionRow.AddReplacementString(StringTable.Get(97468), columnReinforcementSection.Area.Rods.BarDiameter.ToString());
+								columnSectionRow.AddReplacementString(StringTable.Get(97408), columnReinforcementSection.Area.Asmin.ToString());
+								columnSectionRow.AddReplacementString(StringTable.Get(97438), columnReinforcementSection.Area.Asmax.ToString());
+								columnSectionRow.AddReplacementString(StringTable.Get(97468), columnReinforcementSection.Area.Rods.RodDiameter.ToString());
 								AddUnits(columnSectionRow);
 								columnSections.AddDynamicBlock(StringTable.Get(97508), columnSectionRow);
 							}
 							text.AddDynamicBlock(StringTable.Get(97536), columnSections);
 							StringReplacer shearArms = new StringReplacer();
-							shearArms.AddReplacementString(StringTable.Get(97554), issueData.ColumnReinforcement.Area.AsTotal.ToString());
+							shearArms.AddReplacementString(StringTable.Get(97554), issueData.ColumnReinforcement.Area.As.ToString());
 							shearArms.AddReplacementString(StringTable.Get(97572), issueData.ColumnReinforcement.Area.As2.ToString());
-							shearArms.AddReplacementString(StringTable.Get(97590), issueData.ColumnReinforcement.Area.AsMin.ToString());
-							shearArms.AddReplacementString(StringTable.Get(97608), issueData.ColumnReinforcement.Area.AsMax.ToString());
+							shearArms.AddReplacementString(StringTable.Get(97590), issueData.ColumnReinforcement.Area.Asmin.ToString());
+							shearArms.AddReplacementString(StringTable.Get(97608), issueData.ColumnReinforcement.Area.Asmax.ToString());
 							shearArms.AddReplacementString(StringTable.Get(97626), issueData.ColumnReinforcement.Area.Rods.NumRods1.ToString());
 							shearArms.AddReplacementString(StringTable.Get(97644), issueData.ColumnReinforcement.Area.Rods.NumRods2.ToString());
 							shearArms.AddReplacementString(StringTable.Get(97662), issueData.ColumnReinforcement.Area.Rods.NumRods3.ToString());
 							shearArms.AddReplacementString(StringTable.Get(97680), issueData.ColumnReinforcement.Area.Rods.NumRods4.ToString());
-							shearArms.AddReplacementString(StringTable.Get(97698), issueData.Element.BarThickness.SelectedClone.Value.ToString());
+							shearArms.AddReplacementString(StringTable.Get(97698), issueData.Element.MainBarsThickness.SelectedClone.Value.ToString());
 							AddUnits(shearArms);
 							text.AddDynamicBlock(StringTable.Get(97716), shearArms);
 						}
@@ -756,20 +673,20 @@ namespace EC2.CalculationNote
 								ColumnReinforcementSection columnSection = issueData.ColumnReinforcement.ColumnBendingMoment.SectionList.Items[j];
 								oneSectionRow.AddReplacementString(StringTable.Get(97770), columnSection.Name);
 								oneSectionRow.AddReplacementString(StringTable.Get(97802), Math.Round((double)columnSection.Position.Main, 3).ToString());
-								oneSectionRow.AddReplacementString(StringTable.Get(97836), columnSection.RodsInSideY.ToString());
-								oneSectionRow.AddReplacementString(StringTable.Get(97858), columnSection.RodsInSideZ.ToString());
-								oneSectionRow.AddReplacementString(StringTable.Get(97880), columnSection.NumberOfRods.ToString());
+								oneSectionRow.AddReplacementString(StringTable.Get(97836), columnSection.Area.Rods.NumRods1.ToString());
+								oneSectionRow.AddReplacementString(StringTable.Get(97858), columnSection.Area.Rods.NumRods2.ToString());
+								oneSectionRow.AddReplacementString(StringTable.Get(97880), columnSection.Area.Rods.NumRods.ToString());
 								oneSectionRow.AddReplacementString(StringTable.Get(97906), columnSection.M2_z.ToString());
-								oneSectionRow.AddReplacementString(StringTable.Get(97932), columnSection.Area.RodsCount.ToString());
+								oneSectionRow.AddReplacementString(StringTable.Get(97932), columnSection.Area.Rods.RodsProvided.ToString());
 								oneSectionRow.AddReplacementString(StringTable.Get(97960), columnSection.Area.Rods.RodDiameter.ToString());
 								AddResultUnits(oneSectionRow);
 								oneSection.AddDynamicBlock(StringTable.Get(98000), oneSectionRow);
 							}
 							text.AddDynamicBlock(StringTable.Get(98072), oneSection);
 							StringReplacer armCount = new StringReplacer();
-							armCount.AddReplacementString(StringTable.Get(98146), issueData.ColumnReinforcement.Area.RodsCount.ToString());
+							armCount.AddReplacementString(StringTable.Get(98146), issueData.ColumnReinforcement.Area.Rods.RodsProvided.ToString());
 							armCount.AddReplacementString(StringTable.Get(98162), issueData.ColumnReinforcement.Area.Rods.NumRods.ToString());
-							armCount.AddReplacementString(StringTable.Get(98178), issueData.Element.BarThickness.SelectedClone.Value.ToString());
+							armCount.AddReplacementString(StringTable.Get(98178), issueData.Element.MainBarsThickness.SelectedClone.Value.ToString());
 							AddUnits(armCount);
 							text.AddDynamicBlock(StringTable.Get(98196), armCount);
 						}
@@ -777,7 +694,7 @@ namespace EC2.CalculationNote
 						if (showReferenceDocImages)
 						{
 							ChartPlotterForInteractionDiagramNMy chartPlotterForInteractionDiagramNMy = new ChartPlotterForInteractionDiagramNMy();
-							chartPlotterForInteractionDiagramNMy.Culture = CultureType.Invariant;
+							chartPlotterForInteractionDiagramNMy.CultureType = CultureType.ReportCulture;
 							chartPlotterForInteractionDiagramNMy.Diagram = issueData.ColumnReinforcement.ColumnReinforcementDraw.InteractionDiagramNMy;
 							chartPlotterForInteractionDiagramNMy.Points = issueData.ColumnReinforcement.ColumnReinforcementDraw.StrenghtIssueOnYDirection;
 							byte[] nmyBytes = bitmapGenerator.GenerateBitmap(chartPlotterForInteractionDiagramNMy, 300.0, 400.0, 96.0, 96.0);
@@ -788,7 +705,7 @@ namespace EC2.CalculationNote
 						if (showReferenceDocImages)
 						{
 							ChartPlotterForInteractionDiagramNMz chartPlotterForInteractionDiagramNMz = new ChartPlotterForInteractionDiagramNMz();
-							chartPlotterForInteractionDiagramNMz.Culture = CultureType.Invariant;
+							chartPlotterForInteractionDiagramNMz.CultureType = CultureType.ReportCulture;
 							chartPlotterForInteractionDiagramNMz.Diagram = issueData.ColumnReinforcement.ColumnReinforcementDraw.InteractionDiagramNMz;
 							chartPlotterForInteractionDiagramNMz.Points = issueData.ColumnReinforcement.ColumnReinforcementDraw.StrenghtIssueOnZDirection;
 							byte[] nmzBytes = bitmapGenerator.GenerateBitmap(chartPlotterForInteractionDiagramNMz, 300.0, 400.0, 96.0, 96.0);
@@ -799,14 +716,14 @@ namespace EC2.CalculationNote
 						if (showReferenceDocImages)
 						{
 							ChartPlotterForInteractionDiagramNMyMz chartPlotterForInteractionDiagramNMyMz = new ChartPlotterForInteractionDiagramNMyMz();
-							chartPlotterForInteractionDiagramNMyMz.Culture = CultureType.Invariant;
-							chartPlotterForInteractionDiagramNMyMz.Diagram = issueData.ColumnReinforcement.ColumnReinforcementDraw.InteractionDiagramNMyMz;
+							chartPlotterForInteractionDiagramNMyMz.CultureType = CultureType.ReportCulture;
+							chartPlotterForInteractionDiagramNMyMz.Diagrams = issueData.ColumnReinforcement.ColumnReinforcementDraw.InteractionDiagramNMyMz;
 							chartPlotterForInteractionDiagramNMyMz.Points = issueData.ColumnReinforcement.ColumnReinforcementDraw.StrenghtIssueInBothDirection;
 							byte[] nmymzBytes = bitmapGenerator.GenerateBitmap(chartPlotterForInteractionDiagramNMyMz, 600.0, 400.0, 96.0, 96.0);
 							interactionDiagramMyMz.AddReplacementImage(StringTable.Get(98528), ImageStore.PutImage(nmymzBytes));
 						}
 						text.AddDynamicBlock(StringTable.Get(98598), interactionDiagramMyMz);
-						issueData.ColumnReinforcement.ColumnBendingMoment.RDListSelector.SelectedIndex = index;
+						issueData.ColumnReinforcement.ColumnBendingMoment.RDListSelector.Index = index;
 						break;
 					}
 					case CalculationGroup.MultispanBeam:
@@ -814,9 +731,9 @@ namespace EC2.CalculationNote
 						IEnumerable<CaseRow> cases = issueData.MultispanBeam.DesignData.Cases;
 						// Multispan cases are split once into a ULS list and an SLS list. Each
 						// non-empty list produces its envelope, its combinations and its diagram.
-						List<CaseRow> ultimateCaseRows = cases.Where(IsUltimateCase).ToList();
+						List<CaseRow> ultimateCaseRows = cases.Where(IsUlsCase).ToList();
 						IEnumerable<CaseRow> cases2 = issueData.MultispanBeam.DesignData.Cases;
-						List<CaseRow> serviceabilityCaseRows = cases2.Where(IsServiceabilityCase).ToList();
+						List<CaseRow> serviceabilityCaseRows = cases2.Where(IsSlsCase).ToList();
 						AddProjectValues(issueData, text);
 						AddElementValues(issueData, values);
 						bool hasUltimateCases = false;
@@ -862,9 +779,9 @@ namespace EC2.CalculationNote
 							AddEnvelopeDiagram(serviceabilityCombinations, issueData, LoadCaseType.SLS);
 							text.AddDynamicBlock(StringTable.Get(98900), serviceabilityCombinations);
 							StringReplacer deflectionEnvelopeSheet = new StringReplacer();
-							// The deflection limit text depends on whether the element is a
-							// cantilever.
-							if (!element.IsCantilever)
+							// The deflection limit text depends on whether the beam has a
+							// cantilever end.
+							if (!issueData.MultispanBeam.DesignData.Supports.Any(support => support.Type == SupportType.Cantilever))
 							{
 								deflectionEnvelopeSheet.AddReplacementString(StringTable.Get(98952), Resources.DeflectionLimitSpan);
 							}
@@ -878,19 +795,19 @@ namespace EC2.CalculationNote
 							foreach (SpanDeflection spanDeflection in issueData.MultispanBeam.StaticData.DeflectionSls)
 							{
 								StringReplacer deflectionRow = new StringReplacer();
-								deflectionRow.AddReplacementString(StringTable.Get(99148), spanDeflection.Position.ToString());
+								deflectionRow.AddReplacementString(StringTable.Get(99148), spanDeflection.SpanNumber.ToString());
 								// The maximum deflection is rounded to a whole number before
 								// formatting. For example, 12.6 becomes 13.
-								deflectionRow.AddReplacementString(StringTable.Get(99162), Math.Round(spanDeflection.Fmax).ToString(StringTable.Get(99194)));
+								deflectionRow.AddReplacementString(StringTable.Get(99162), Math.Round(spanDeflection.Deflection).ToString(StringTable.Get(99194)));
 								// The limit column joins the span length, the ratio and the
 								// rounded limit deflection into one string.
 								deflectionRow.AddReplacementString(StringTable.Get(99206), string.Concat(new string[]
 								{
 									spanDeflection.SpanLength.ToString(),
 									StringTable.Get(99256),
-									spanDeflection.Ratio.ToString(),
+									spanDeflection.AllowableDeflectionFactor.ToString(),
 									StringTable.Get(99262),
-									Math.Round(spanDeflection.Flim).ToString(StringTable.Get(99272))
+									Math.Round(spanDeflection.MaxDeflection).ToString(StringTable.Get(99272))
 								}));
 								// Usage is printed as an absolute value, so a negative usage
 								// prints as positive.
@@ -904,12 +821,12 @@ namespace EC2.CalculationNote
 							foreach (CrackResultsForProvidedReinforcementArea crackResult in issueData.MultispanBeam.ReinforcementData.CrackResultForProvidedReinfo)
 							{
 								StringReplacer crackRow = new StringReplacer();
-								crackRow.AddReplacementString(StringTable.Get(99392), crackResult.Location);
+								crackRow.AddReplacementString(StringTable.Get(99392), crackResult.Name);
 								// Steel stress is printed as an absolute value, and crack width is
 								// rounded to a whole number, for both moment signs.
-								crackRow.AddReplacementString(StringTable.Get(99410), Math.Abs(crackResult.ResultForPositiveMoment.SteelStress).ToString(StringTable.Get(99422)));
+								crackRow.AddReplacementString(StringTable.Get(99410), Math.Abs(crackResult.ResultForPositiveMoment.StressInAs1).ToString(StringTable.Get(99422)));
 								crackRow.AddReplacementString(StringTable.Get(99434), Math.Round(crackResult.ResultForPositiveMoment.CrackWidth).ToString(StringTable.Get(99464)));
-								crackRow.AddReplacementString(StringTable.Get(99476), Math.Abs(crackResult.ResultForNegativeMoment.SteelStress).ToString(StringTable.Get(99488)));
+								crackRow.AddReplacementString(StringTable.Get(99476), Math.Abs(crackResult.ResultForNegativeMoment.StressInAs1).ToString(StringTable.Get(99488)));
 								crackRow.AddReplacementString(StringTable.Get(99500), Math.Round(crackResult.ResultForNegativeMoment.CrackWidth).ToString(StringTable.Get(99526)));
 								AddResultUnits(crackRow);
 								crackRows.AddDynamicBlock(StringTable.Get(99538), crackRow);
@@ -925,12 +842,12 @@ namespace EC2.CalculationNote
 							ReinforcementSection beamSection = issueData.MultispanBeam.ReinforcementData.SectionList[i];
 							beamSectionRow.AddReplacementString(StringTable.Get(99658), beamSection.Name);
 							beamSectionRow.AddReplacementString(StringTable.Get(99690), Math.Round((double)beamSection.Position.Main, 3).ToString());
-							beamSectionRow.AddReplacementString(StringTable.Get(99724), beamSection.MEd.ToString());
-							beamSectionRow.AddReplacementString(StringTable.Get(99746), beamSection.Moment.ToString());
-							beamSectionRow.AddReplacementString(StringTable.Get(99768), beamSection.Area.AsTotal.ToString());
+							beamSectionRow.AddReplacementString(StringTable.Get(99724), beamSection.M1.ToString());
+							beamSectionRow.AddReplacementString(StringTable.Get(99746), beamSection.M2.ToString());
+							beamSectionRow.AddReplacementString(StringTable.Get(99768), beamSection.Area.As.ToString());
 							beamSectionRow.AddReplacementString(StringTable.Get(99798), beamSection.Area.As2.ToString());
-							beamSectionRow.AddReplacementString(StringTable.Get(99828), beamSection.Area.Rods.RodsCount.ToString());
-							beamSectionRow.AddReplacementString(StringTable.Get(99860), beamSection.Area.Rods.RowsCount.ToString());
+							beamSectionRow.AddReplacementString(StringTable.Get(99828), beamSection.Area.Rods.RodsProvided1.ToString());
+							beamSectionRow.AddReplacementString(StringTable.Get(99860), beamSection.Area.Rods.RodsProvided2.ToString());
 							beamSectionRow.AddReplacementString(StringTable.Get(99892), beamSection.Area.Rods.RodDiameter.ToString());
 							AddUnits(beamSectionRow);
 							beamSections.AddDynamicBlock(StringTable.Get(99932), beamSectionRow);
@@ -951,8 +868,8 @@ namespace EC2.CalculationNote
 							{
 								StringReplacer combinationRow = new StringReplacer();
 								Combination combination = issueData.MultispanBeam.StaticData.Combinations[j];
-								combinationRow.AddReplacementString(StringTable.Get(100072), combination.Name);
-								combinationRow.AddReplacementString(StringTable.Get(100106), combination.Formula);
+								combinationRow.AddReplacementString(StringTable.Get(100072), combination.ExtendedName);
+								combinationRow.AddReplacementString(StringTable.Get(100106), combination.FinalFactorsAsString);
 								combinationRows.AddDynamicBlock(StringTable.Get(100152), combinationRow);
 							}
 							text.AddDynamicBlock(StringTable.Get(100198), combinationRows);
@@ -963,11 +880,9 @@ namespace EC2.CalculationNote
 						{
 							StringReplacer beamZoneRow = new StringReplacer();
 							beamZoneRow.AddReplacementString(StringTable.Get(100234), beamZone.Zone);
-							beamZoneRow.AddReplacementString(StringTable.Get(100258), beamZone.Start.ToString());
 							beamZoneRow.AddReplacementString(StringTable.Get(100276), Math.Round((double)beamZone.Length.Main, 3).ToString());
-							beamZoneRow.AddReplacementString(StringTable.Get(100304), beamZone.NumberOfStirrups.ToString());
+							beamZoneRow.AddReplacementString(StringTable.Get(100304), beamZone.Number.ToString());
 							beamZoneRow.AddReplacementString(StringTable.Get(100332), element.StirrupsThickness.SelectedClone.Value.ToString());
-							beamZoneRow.AddReplacementString(StringTable.Get(100364), beamZone.End.ToString());
 							AddUnits(beamZoneRow);
 							beamZones.AddDynamicBlock(StringTable.Get(100410), beamZoneRow);
 						}
@@ -985,10 +900,10 @@ namespace EC2.CalculationNote
 							rodRow.AddReplacementString(StringTable.Get(100578), rod.Diameter.ToString());
 							rodRow.AddReplacementString(StringTable.Get(100624), Math.Round(rod.Length, 3).ToString());
 							rodRow.AddReplacementString(StringTable.Get(100672), rod.Left_Lbd.ToString());
-							rodRow.AddReplacementString(StringTable.Get(100716), rod.LeftPosition.ToString());
-							rodRow.AddReplacementString(StringTable.Get(100762), rod.RightPosition.ToString());
-							rodRow.AddReplacementString(StringTable.Get(100820), rod.AnchorageLength.ToString());
-							rodRow.AddReplacementString(StringTable.Get(100874), rod.Count.ToString());
+							rodRow.AddReplacementString(StringTable.Get(100716), rod.StartXPosition.ToString());
+							rodRow.AddReplacementString(StringTable.Get(100762), rod.EndXPosition.ToString());
+							rodRow.AddReplacementString(StringTable.Get(100820), rod.Right_Lbd.ToString());
+							rodRow.AddReplacementString(StringTable.Get(100874), rod.Number.ToString());
 							AddUnits(rodRow);
 							rodRows.AddDynamicBlock(StringTable.Get(100916), rodRow);
 						}
@@ -1009,7 +924,7 @@ namespace EC2.CalculationNote
 						{
 							StringReplacer vertexRowSr = new StringReplacer();
 							VertexRow vertexRow = expertiseDesignData.Vertices[i];
-							vertexRowSr.AddReplacementString(StringTable.Get(101030), vertexRow.Number.ToString());
+							vertexRowSr.AddReplacementString(StringTable.Get(101030), vertexRow.Index.ToString());
 							vertexRowSr.AddReplacementString(StringTable.Get(101038), vertexRow.X.ToString());
 							vertexRowSr.AddReplacementString(StringTable.Get(101054), vertexRow.Y.ToString());
 							AddUnits(vertexRowSr);
@@ -1021,7 +936,7 @@ namespace EC2.CalculationNote
 						{
 							StringReplacer rodRowSr = new StringReplacer();
 							RodRow rodRow = expertiseDesignData.Rods[i];
-							rodRowSr.AddReplacementString(StringTable.Get(101120), rodRow.Number.ToString());
+							rodRowSr.AddReplacementString(StringTable.Get(101120), rodRow.Index.ToString());
 							rodRowSr.AddReplacementString(StringTable.Get(101128), rodRow.Diameter.ToString());
 							rodRowSr.AddReplacementString(StringTable.Get(101148), rodRow.X.ToString());
 							rodRowSr.AddReplacementString(StringTable.Get(101164), rodRow.Y.ToString());
@@ -1035,13 +950,13 @@ namespace EC2.CalculationNote
 						for (int i = 0; i < expertiseDesignData.Loads.Count; i++)
 						{
 							ComplexLoadRow complexLoadRow = expertiseDesignData.Loads[i];
-							if (complexLoadRow.LoadType == LoadCaseType.ULS)
+							if (complexLoadRow.CaseType == LoadCaseType.ULS)
 							{
 								StringReplacer ultimateLoad = new StringReplacer();
 								AddIssueValues(issueData, ultimateLoad);
 								// The load label is the ULS resource text, a separator and the
 								// load number.
-								ultimateLoad.AddReplacementString(StringTable.Get(101230), string.Concat(Resources.ULS, StringTable.Get(101250), complexLoadRow.Number));
+								ultimateLoad.AddReplacementString(StringTable.Get(101230), string.Concat(Resources.ULS, StringTable.Get(101250), complexLoadRow.Index));
 								ultimateLoad.AddReplacementString(StringTable.Get(101256), complexLoadRow.N.ToString());
 								ultimateLoad.AddReplacementString(StringTable.Get(101270), complexLoadRow.My.ToString());
 								ultimateLoad.AddReplacementString(StringTable.Get(101284), complexLoadRow.Mz.ToString());
@@ -1069,7 +984,7 @@ namespace EC2.CalculationNote
 							{
 								StringReplacer serviceabilityLoad = new StringReplacer();
 								AddIssueValues(issueData, serviceabilityLoad);
-								serviceabilityLoad.AddReplacementString(StringTable.Get(101508), string.Concat(Resources.SLS, StringTable.Get(101528), complexLoadRow.Number));
+								serviceabilityLoad.AddReplacementString(StringTable.Get(101508), string.Concat(Resources.SLS, StringTable.Get(101528), complexLoadRow.Index));
 								serviceabilityLoad.AddReplacementString(StringTable.Get(101534), complexLoadRow.N.ToString());
 								serviceabilityLoad.AddReplacementString(StringTable.Get(101548), complexLoadRow.My.ToString());
 								serviceabilityLoad.AddReplacementString(StringTable.Get(101562), complexLoadRow.Mz.ToString());
@@ -1119,7 +1034,6 @@ namespace EC2.CalculationNote
 								serviceabilityLoad.AddReplacementString(StringTable.Get(102208), serviceabilityResults.SectionCharacteristicsForPhaseII.RotationAngleOfCoordinate.ToString());
 								serviceabilityLoad.AddReplacementString(StringTable.Get(102272), serviceabilityResults.SectionCharacteristicsForPhaseII.COGcoordinates.X.ToString());
 								serviceabilityLoad.AddReplacementString(StringTable.Get(102294), serviceabilityResults.SectionCharacteristicsForPhaseII.COGcoordinates.Y.ToString());
-								serviceabilityLoad.AddReplacementString(StringTable.Get(102316), serviceabilityResults.NeutralAxisDepth.ToString());
 								StringReplacer phaseTwoRods = new StringReplacer();
 								for (int j = 0; j < serviceabilityResults.ResultsForRodsInPhaseII.Count; j++)
 								{
@@ -1148,10 +1062,10 @@ namespace EC2.CalculationNote
 				}
 				// These values are added after the group switch, so the settings and material
 				// values join what the groups already wrote.
-				AddObjectValues(element.Settings, values, StringTable.Get(102522), true);
-				AddObjectValues(element.Concrete.SelectedClone, values, StringTable.Get(102538), false);
-				AddObjectValues(element.Rebar.SelectedClone, values, StringTable.Get(102560), false);
-				AddObjectValues(element.StirrupsRebar.SelectedClone, values, StringTable.Get(102590), false);
+				AddObjectValues(element.ShapeData, values, StringTable.Get(102522), true);
+				AddObjectValues(element.ConcreteMaterial.SelectedClone, values, StringTable.Get(102538), false);
+				AddObjectValues(element.MainBarsMaterial.SelectedClone, values, StringTable.Get(102560), false);
+				AddObjectValues(element.StirrupsMaterial.SelectedClone, values, StringTable.Get(102590), false);
 				AddCodeValues(issueData, values);
 				StringReplacer appendix;
 				// The appendix is built from the static AppendixSettings and added as an unnamed
@@ -1166,7 +1080,7 @@ namespace EC2.CalculationNote
 				summary.AddDynamicBlock(values);
 				// The values block goes under one key for shear and torsion and under another key
 				// for every other loads type.
-				if (issueData.AllCalcType.LoadsType == LoadsType.ShearAndTorsion)
+				if (issueData.Current.LoadType == LoadsType.ShearAndTorsion)
 				{
 					text.AddDynamicBlock(StringTable.Get(102622), values);
 				}
@@ -1176,7 +1090,7 @@ namespace EC2.CalculationNote
 				}
 				// Only the reinforcement, analysis and deflection calculation types add a results
 				// section. Any other type adds none.
-				if (issueData.CalcType == CalculationType.Reinforcement)
+				if (issueData.CalcType == CalculationType.Design)
 				{
 					AddDesignResults(issueData, element, text, values);
 				}

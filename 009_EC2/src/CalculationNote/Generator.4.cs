@@ -13,6 +13,7 @@ using EC2.Utils;
 using EC2.Utils.Extensions;
 using EC2.Viewers.ViewerDV.Base;
 using EC2.Viewers.ViewerDV.Beam.VisualHost;
+using EC2RC.Helper;
 using BraveRex;
 using BraveRex.Reporting;
 using BraveRex.ViewerDV2;
@@ -24,7 +25,7 @@ namespace EC2.CalculationNote
     public static partial class Generator
     {
         /// <summary>
-        /// Renders the elevation of the whole beam but shows only the loads of the given span, as a
+        /// Renders the elevation of the whole beam but shows only the loads whose case id is spanIndex, as a
         /// 640 x 220 report image; runs only when Protection.Runtime.Check(2972) returns false.
         /// </summary>
         private static void AddBeamScreenshot(BraveRex.Reporting.StringReplacer replacer, BeamDesignData beam, ElementData element, Int32 spanIndex)
@@ -48,9 +49,9 @@ namespace EC2.CalculationNote
                 // stay changed after the screenshot is taken.
                 foreach (LoadRow load in beam.Loads)
                 {
-                    // A load is shown only when its span index equals spanIndex; every other load
+                    // A load is shown only when its case id equals spanIndex; every other load
                     // is hidden.
-                    load.IsVisible = spanIndex == load.SpanIndex;
+                    load.IsVisible = spanIndex == load.CaseId;
                     load.IsSelected = false;
                 }
                 // Spans are deselected so no selection highlight is drawn in the report image.
@@ -58,10 +59,10 @@ namespace EC2.CalculationNote
                 {
                     span.IsSelected = false;
                 }
-                beamControl.Padding = new Thickness(0.4, 0, 0.4, 0);
-                beamControl.Beam = beam;
-                beamControl.Section = element.Section;
-                beamControl.IsInteractive = false;
+                beamControl.Margin = new Thickness(0.4, 0, 0.4, 0);
+                beamControl.BeamData = beam;
+                beamControl.ShapeData = element.ShapeData;
+                beamControl.AreColorizedCases = false;
                 replacer.AddScreenshot(Protection.Runtime.GetString(103084), viewer, 640.0, 220.0, false);
             }
         }
@@ -70,7 +71,7 @@ namespace EC2.CalculationNote
         /// Renders the section outline, optional zones and rebars as a 640 x 400 image under key;
         /// runs only when Protection.Runtime.Check(2976) returns false.
         /// </summary>
-        private static void AddSectionScreenshot(BraveRex.Reporting.StringReplacer replacer, ExpertiseDesignData section, string key, List<System.Collections.Generic.List<Point>> zone = null)
+        private static void AddExpertiseImage(BraveRex.Reporting.StringReplacer replacer, ExpertiseDesignData section, string key, List<System.Collections.Generic.List<Point>> zone = null)
         {
             if (!Protection.Runtime.Check(2976))
             {
@@ -122,7 +123,7 @@ namespace EC2.CalculationNote
             }
         }
 
-        private static void AddInteractionDiagram(BraveRex.Reporting.StringReplacer replacer, System.String key, System.Boolean isMyMz, System.Boolean show, ReportCharts.ImageRenderer renderer, ObservableDataSource<Point> diagram, ObservableDataSource<Point> points)
+        private static void AddInteractionDiagram(BraveRex.Reporting.StringReplacer replacer, System.String key, System.Boolean isMyMz, System.Boolean show, BitmapGenerator renderer, ObservableDataSource<Point> diagram, ObservableDataSource<Point> points)
         {
             // Unlike the torsion diagram, this one also needs Check(2980) to be true; a null or
             // empty diagram adds no block at all.
@@ -138,13 +139,13 @@ namespace EC2.CalculationNote
                     if (isMyMz)
                     {
                         var chartMyMz = new EC2.Chart.ChartPlotterForInteractionDiagramForSectionMyMz();
-                        chartMyMz.CultureType = BraveRex.CultureType.Report;
+                        chartMyMz.CultureType = BraveRex.CultureType.ReportCulture;
                         chart = chartMyMz;
                     }
                     else
                     {
                         var chartSection = new EC2.Chart.ChartPlotterForInteractionDiagramForSection();
-                        chartSection.CultureType = BraveRex.CultureType.Report;
+                        chartSection.CultureType = BraveRex.CultureType.ReportCulture;
                         chart = chartSection;
                     }
 
@@ -153,7 +154,7 @@ namespace EC2.CalculationNote
                     chart.Points = points;
 
                     // 600 x 400 pixels at 96 dpi on both axes.
-                    Byte[] image = renderer.Render(chart, 600, 400, 96, 96);
+                    Byte[] image = renderer.GenerateBitmap(chart, 600, 400, 96, 96);
 
                     block.AddReplacementImage(key, ImageStore.PutImage(image));
                 }
@@ -162,7 +163,7 @@ namespace EC2.CalculationNote
             }
         }
 
-        private static void AddTorsionShearDiagram(BraveRex.Reporting.StringReplacer replacer, System.String key, System.Boolean show, ReportCharts.ImageRenderer renderer, ObservableDataSource<Point> diagram)
+        private static void AddTorsionShearDiagram(BraveRex.Reporting.StringReplacer replacer, System.String key, System.Boolean show, BitmapGenerator renderer, ObservableDataSource<Point> diagram)
         {
             // A null or empty diagram adds no block, so the key is left without a replacement.
             if (diagram != null && diagram.Collection.Count > 0)
@@ -171,12 +172,12 @@ namespace EC2.CalculationNote
                 if (show)
                 {
                     var chart = new EC2.Chart.ChartPlotterForInteractionDiagramTorsionAndShearForce();
-                    chart.CultureType = BraveRex.CultureType.Report;
+                    chart.CultureType = BraveRex.CultureType.ReportCulture;
 
                     // 外部参照用のデータ
                     chart.Diagram = diagram;
 
-                    Byte[] image = renderer.Render(chart, 600, 400, 96, 96);
+                    Byte[] image = renderer.GenerateBitmap(chart, 600, 400, 96, 96);
 
                     block.AddReplacementImage(key, ImageStore.PutImage(image));
                 }

@@ -93,14 +93,6 @@ namespace EC2.CalculationNote
             }
         }
 
-        private static void UpdateFixedValues(StringReplacer rep, StringReplacer rep2)
-        {
-            // Entries are copied without colour, so any colour already set on rep2 for the same
-            // name is not carried over from rep.
-            foreach (var kv in rep)
-                rep2.AddReplacementString(kv.First, kv.Second.Text, null);
-        }
-
         private static void ExportFixedValuesAsTxt(StringReplacer rep)
         {
             // Nothing is written unless this flag is set.
@@ -124,58 +116,6 @@ namespace EC2.CalculationNote
                 sw.Close();
                 fs.Close();
             }
-        }
-
-        private static List<string> RecursiveGetStrings(object obj, StringReplacer stringReplacer, string prefix, bool useDoubleValues)
-        {
-            List<string> fixedReportVariables = new List<string>();
-            var props = obj.GetType().GetProperties();
-            foreach (var info in props)
-            {
-                // Indexed properties are skipped because GetValue with null index arguments cannot
-                // read them.
-                if (info.GetIndexParameters().Length > 0)
-                    continue;
-                object val = info.GetValue(obj, null);
-                if (val == null || info.PropertyType == typeof(object))
-                    continue;
-                var name = prefix + info.Name;
-                string value = null;
-                double doubleValue = 0d;
-                // DataCell properties always contribute their numeric Value, whichever mode is
-                // used.
-                if (info.PropertyType == typeof(DataCell))
-                    doubleValue = ((DataCell)val).Value;
-                else
-                {
-                    if (useDoubleValues)
-                    {
-                        if (info.PropertyType == typeof(double))
-                            doubleValue = (double)val;
-                        else value = val.ToString();
-                    }
-                    else
-                    {
-                        // In non-double mode, properties whose type name starts with "EC2" are
-                        // skipped; other non-DataCell properties are recursed into with a "Name_"
-                        // prefix and are not added themselves.
-                        if (info.PropertyType.FullName.StartsWith("EC2"))
-                            continue;
-                        var newName = prefix + info.Name + ("_");
-                        // Names found in the recursive call are added to stringReplacer but not to
-                        // the returned list.
-                        RecursiveGetStrings(val, stringReplacer, newName, false);
-                        continue;
-                    }
-                }
-
-                // Non-double properties in double mode keep their ToString text; everything else
-                // is written from doubleValue.
-                if (value == null) value = doubleValue.ToString();
-                stringReplacer.AddReplacementString(name, value, null);
-                fixedReportVariables.Add(name);
-            }
-            return fixedReportVariables;
         }
 
         private static void UpdateFoundWarnings(StringReplacer propSr)

@@ -8,7 +8,6 @@ using EC2.Chart.Graph;
 using EC2.Chart.Elements;
 using EC2.Chart.Base;
 using EC2.Chart.ViewportRestrictions;
-using Microsoft.Research.DynamicDataDisplay.Charts.Shapes;
 using Microsoft.Research.DynamicDataDisplay.DataSources;
 
 namespace EC2.Chart
@@ -23,6 +22,19 @@ namespace EC2.Chart
     /// Omezeni maximalniho svisleho rozsahu grafu
     /// </summary>
     private YAxisViewportRestriction yAxisViewportRestriction = null;
+
+    public ChartPlotterForMultispanBeamDeflection() : this(false)
+    {
+    }
+
+    /// <summary>
+    /// The viewport keeps the restriction that ties the vertical range to the allowed deflection.
+    /// </summary>
+    public ChartPlotterForMultispanBeamDeflection(bool forScreenshot = false) : base(forScreenshot)
+    {
+      yAxisViewportRestriction = new YAxisViewportRestriction();
+      plotter.Viewport.Restrictions.Add(yAxisViewportRestriction);
+    }
 
     /// <summary>
     /// Allowed deflection that bounds the vertical range; default 1.0. Each change passes through

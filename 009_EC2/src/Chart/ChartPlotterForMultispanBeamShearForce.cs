@@ -10,7 +10,6 @@ using EC2.Chart.Graph;
 using EC2.Chart.Elements;
 using EC2.Chart.Base;
 using EC2.Chart.ViewportRestrictions;
-using Microsoft.Research.DynamicDataDisplay.Charts.Shapes;
 using Microsoft.Research.DynamicDataDisplay.DataSources;
 using System.Collections;
 

@@ -1,5 +1,4 @@
 using EC2.Data;
-using BraveRex.Globalization;
 using System;
 using System.Globalization;
 using System.Windows;

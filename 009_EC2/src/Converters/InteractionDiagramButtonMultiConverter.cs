@@ -1,6 +1,5 @@
 using EC2.Data;
 using EC2.Data.Core;
-using BraveRex.Globalization;
 using System;
 using System.Windows;
 using System.Windows.Data;

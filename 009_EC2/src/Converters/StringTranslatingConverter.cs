@@ -37,7 +37,7 @@ namespace EC2.Converters
                 _currentCultureResourceSet.TryGetValue(BraveRex.Culture.CurrentCulture.ToString(), out resources);
             else
             {
-                resources = BraveRex.Culture.GetLocalizedResourcesSet(EC2.Properties.Resources.ResourceManager, BraveRex.CultureType.Current);
+                resources = BraveRex.Culture.GetLocalizedResourcesSet(EC2.Properties.Resources.ResourceManager, BraveRex.Culture.CurrentCulture);
                 _currentCultureResourceSet.Add(BraveRex.Culture.CurrentCulture.ToString(), resources);
             }
                                           

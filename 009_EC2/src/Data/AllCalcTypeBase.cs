@@ -16,10 +16,10 @@ namespace EC2.Data
             set
             {
                 this._LoadType = value;
-                this.OnPropertyChanged(ClassBase.GetPropertyName(() => this.LoadType));
+                this.OnPropertyChanged(nameof(LoadType));
                 // Current depends on the load type, so bindings on Current are told to re-read
                 // whenever LoadType is set, even if the value did not change.
-                this.OnPropertyChanged(ClassBase.GetPropertyName(() => this.Current));
+                this.OnPropertyChanged(nameof(Current));
             }
         }
         private DeflectionType _SchemeType;
@@ -29,8 +29,8 @@ namespace EC2.Data
             set
             {
                 this._SchemeType = value;
-                this.OnPropertyChanged(ClassBase.GetPropertyName(() => this.SchemeType));
-                this.OnPropertyChanged(ClassBase.GetPropertyName(() => this.Current));
+                this.OnPropertyChanged(nameof(SchemeType));
+                this.OnPropertyChanged(nameof(Current));
             }
         }
         protected AllCalcTypeBase()

@@ -11,6 +11,11 @@ namespace EC2.Data
 {
     public partial class AllCalcTypeData : BaseData
     {
+        /// <summary>
+        /// Hook for defaults set by another part of this class; none is, so the call does nothing.
+        /// </summary>
+        partial void InitializeDefaults(AllCalcTypeData data);
+
         // Enumerators.
         public enum AnalysisType
         {

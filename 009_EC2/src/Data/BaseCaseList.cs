@@ -13,6 +13,17 @@ namespace EC2.Data {
 
         public static uint CurrentVersion { get { return 1; } }
 
+        public BaseCaseList() {
+            Init();
+        }
+
+        /// <summary>
+        /// Gives the list its case collection (with this list's selector) when it has none yet.
+        /// </summary>
+        protected void Init() {
+            if (m_Cases == null) Cases = new MultiSelectableCollection<TCase>();
+        }
+
         public MultiSelectableCollection<TCase> Cases {
             get { return m_Cases; }
             set {

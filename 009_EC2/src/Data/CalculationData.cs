@@ -151,7 +151,7 @@ namespace EC2.Data
             {
                 // The value is clamped to the range 0.8 to 1, so 0.7 is stored as 0.8 and 1.2 as
                 // 1.
-                m_AlphaCC = (DataCell)Math.Max(0.8, Math.Min((double)value, 1d));
+                m_AlphaCC = (DataCell)System.Math.Max(0.8, System.Math.Min((double)value, 1d));
                 OnPropertyChanged(nameof(AlphaCC));
             }
         }
@@ -653,7 +653,7 @@ namespace EC2.Data
             if (constructionClass == 6 && enviromentClass == EnviromentClass1.XS2 &&
                 nationalName.IndexOf(SP_ConstructionStandard.TwoLetterISOLanguageName) == 0)
                 valMin += 0.005;
-            return Math.Max(valMin, m_BarDiameter);
+            return System.Math.Max(valMin, m_BarDiameter);
         }
 
         /// <summary>

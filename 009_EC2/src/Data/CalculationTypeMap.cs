@@ -4,9 +4,9 @@ namespace EC2.Data
     public class CalculationTypeMap : BraveRex.Data.EnumToValueMap<EC2.Data.Core.CalculationType>
     {
         /// <summary>
-        /// Private so that the instance in Names stays the only one.
+        /// Names holds the map in use; the program makes a new one when the language changes.
         /// </summary>
-        private CalculationTypeMap()
+        internal CalculationTypeMap()
         {
 
         }

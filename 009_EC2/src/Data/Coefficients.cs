@@ -7,6 +7,11 @@ namespace EC2.Data
     /// </summary>
     public partial class Coefficients : BaseData
     {
+        /// <summary>
+        /// Hook for another part of this class; none implements it, so the call does nothing.
+        /// </summary>
+        partial void LoadCoefficientsLib();
+
         #region Attributs
         /// <summary>
         /// This starts at the enum's default value until the setter is called.

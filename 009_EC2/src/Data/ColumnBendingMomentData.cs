@@ -7,6 +7,11 @@ namespace EC2.Data
 {
     public partial class ColumnBendingMomentData : BaseData
     {
+        /// <summary>
+        /// Hook for another part of this class; none implements it, so the call does nothing.
+        /// </summary>
+        partial void InitializeData();
+
         public ClassVersion<ColumnBendingMomentData> _ColumnBendingMomentData;
         #region Constructors
         public ColumnBendingMomentData()

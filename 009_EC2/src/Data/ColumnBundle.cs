@@ -881,7 +881,7 @@ namespace EC2.Data
                 // so the binding shows no icon instead of throwing.
                 try
                 {
-                    return DesignWindowVM.Instance.ColumnStyles[_columnScheme];
+                    return ReinforcementSchemesHandler.SchemeIcons[_columnScheme];
                 }
                 catch { return null; }
             }

@@ -10,6 +10,11 @@ namespace EC2.Data
       IComparable <ColumnReinforcementSection>, ICloneable, 
       IUnitUpDate
     {
+      /// <summary>
+      /// Hook for another part of this class; none implements it, so the call does nothing.
+      /// </summary>
+      partial void Initialize(ColumnReinforcementSection section);
+
       public ClassVersion<ColumnReinforcementSection> _ReinforcementSectionVersion;
 
       public static readonly Reason NoReason = 0;
@@ -81,6 +86,32 @@ namespace EC2.Data
         // Backing store for Condition1 to Condition4, so its length must stay at 4.
         _conditions = new bool[4];
         Initialize(this);
+      }
+
+      /// <summary>
+      /// Copy of another section (Clone): its own cells, area and results.
+      /// </summary>
+      public ColumnReinforcementSection(ColumnReinforcementSection other)
+      {
+        _ReinforcementSectionVersion = new ClassVersion <
+          ColumnReinforcementSection > ();
+        _index = other._index;
+        _reasons = other._reasons;
+        _position = DeepCloner.XMLClone(other._position);
+        _m1 = DeepCloner.XMLClone(other._m1);
+        _m1_z = DeepCloner.XMLClone(other._m1_z);
+        _m2 = DeepCloner.XMLClone(other._m2);
+        _m_circ = DeepCloner.XMLClone(other._m_circ);
+        _m2_z = DeepCloner.XMLClone(other._m2_z);
+        _mk1 = DeepCloner.XMLClone(other._mk1);
+        _mk1_z = DeepCloner.XMLClone(other._mk1_z);
+        _mk2 = DeepCloner.XMLClone(other._mk2);
+        _mk2_z = DeepCloner.XMLClone(other._mk2_z);
+        _area = DeepCloner.XMLClone(other._area);
+        _n = DeepCloner.XMLClone(other._n);
+        _result = DeepCloner.XMLClone(other._result);
+        _result_z = DeepCloner.XMLClone(other._result_z);
+        _conditions = (bool[])other._conditions.Clone();
       }
 
       public ColumnReinforcementSection(int sectionIndex, double position,

@@ -44,9 +44,9 @@ namespace EC2.Data
 
             // Scans the list once to find the thickest rod already present, plus any section
             // sharing this position or this index.
-            for (int j = Count - 1; j >= 0; j--)
+            for (int j = Items.Count - 1; j >= 0; j--)
             {
-                var item = this[j];
+                var item = Items[j];
                 if (item.Area.Rods.RodThickness > maxThickness)
                     maxThickness = item.Area.Rods.RodThickness;
                 // Positions closer than 1e-7 count as the same point, so sections produced by
@@ -61,9 +61,9 @@ namespace EC2.Data
             for (int h = 0; h < int.MaxValue; h++)
             {
                 freeIndex = h;
-                for (int i = Count - 1; i >= 0; i--)
+                for (int i = Items.Count - 1; i >= 0; i--)
                 {
-                    if (this[i].Index == h)
+                    if (Items[i].Index == h)
                     {
                         freeIndex = -1;
                         break;
@@ -83,12 +83,12 @@ namespace EC2.Data
             {
                 if (samePosition >= 0)
                 {
-                    var existing = this[samePosition];
+                    var existing = Items[samePosition];
                     existing.AddReason(reason);
                     existing.Index = index;
                     if (sameIndex >= 0 && samePosition != sameIndex)
                     {
-                        var other = this[sameIndex];
+                        var other = Items[sameIndex];
                         if (other.IsCharacteristic)
                             other.RemoveReasons(ColumnReinforcementSection.Reason.CharExtremum);
                         else
@@ -102,7 +102,7 @@ namespace EC2.Data
                 }
                 else
                 {
-                    var other = this[sameIndex];
+                    var other = Items[sameIndex];
                     // A second ending with the same index moves the existing ending to the new
                     // position instead of adding a section.
                     if (other.HasReason(ColumnReinforcementSection.Reason.CharEnding) &&
@@ -125,7 +125,7 @@ namespace EC2.Data
             }
             else
             {
-                this[samePosition].AddReason(reason);
+                Items[samePosition].AddReason(reason);
             }
 
             // New sections thinner than 1 mm inherit the thickest rod in the list, but only when
@@ -199,9 +199,9 @@ namespace EC2.Data
             int ret = 0;
             tmpAborted = _aborted;
             _aborted = false;
-            for (int i = Count - 1; i >= 0; i--)
+            for (int i = Items.Count - 1; i >= 0; i--)
             {
-                ret += this[i].RemoveReasons(filter) ? 1 : 0;
+                ret += Items[i].RemoveReasons(filter) ? 1 : 0;
             }
             _aborted = tmpAborted;
             if (_aborted && ListChanged != null)
@@ -215,15 +215,15 @@ namespace EC2.Data
             _aborted = false;
             var ret = 0;
             // Iterates backwards so that RemoveAt does not shift the entries still to be visited.
-            for (int i = Count - 1; i >= 0; i--)
+            for (int i = Items.Count - 1; i >= 0; i--)
             {
-                if (this[i].CombinedReason == (int)ColumnReinforcementSection.NoReason)
+                if (Items[i].CombinedReason == (int)ColumnReinforcementSection.NoReason)
                 {
                     ret++;
 
-                    var index = this[i].Index;
+                    var index = Items[i].Index;
 
-                    RemoveAt(i);
+                    Items.RemoveAt(i);
 
                     // Closes the gap left by the removed index, so the remaining indices stay
                     // contiguous.

@@ -1,6 +1,7 @@
 using System;
 using System.Windows;
 using EC2.Data.Core;
+using EC2.Properties;
 using BraveRex.Data;
 
 namespace EC2.Data
@@ -223,9 +224,9 @@ namespace EC2.Data
                     issue.ColumnReinforcement.ColumnBendingMoment.RodThickness = (double)issue.Element.MainBarsThickness.SelectedClone;
                     return Math.Calculator.CalcColumnReinforcement;
                 case CalculationGroup.MultispanBeam:
-                    return MultispanBeam.Calculator.CalcBeam;
+                    return Math.Calculator.CalcConcreteBeams;
                 case CalculationGroup.Expertise:
-                    return MultispanBeam.Calculator.CalcExpertise;
+                    return Math.Calculator.CalcConcreteBeamsExpertise;
             }
             throw new NotSupportedException();
         }

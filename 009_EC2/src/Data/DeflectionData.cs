@@ -332,7 +332,7 @@ namespace EC2.Data
                 // shows no icon instead of throwing.
                 try
                 {
-                    return Icons.GetSchemeStyles()[schemeType_];
+                    return EC2RC.Classes.DeflectionStyles.Styles[schemeType_];
                 }
                 catch
                 {

@@ -72,7 +72,7 @@ namespace EC2.Data
 			//Calculation data
 			_Calculation = new CalculationData();
             UseCreepCoefficientForSLS = true;
-            SelectedWayOfDefinedConcretEq = WaysOfDefinedConcreteEquivalent.By_EC2;
+            SelectedWayOfDefinedConcretEq = WaysOfDefinedConcreteEquivalent.CalculationFromEnviromentCharacteristic;
             _DefinedByUserConcreteEquivalent = 16;
             _AgeOfConcrete = 365;
             _AgeConcreteFirstLoading = 28;
@@ -109,11 +109,11 @@ namespace EC2.Data
                         // except circular and polygonal.
                         if (elementType != SectionType.Circular && elementType != SectionType.Polygonal)
                         {
-                            App.SideMenuItemVisibiliteVisibilite(nameof(EC2.Data.Core.CalculationGroup.Section), new int[] { (int)Operation.General_PostDimLim }, true);
+                            App.SideMenuItemVisibiliteVisibilite(nameof(EC2.Data.Core.CalculationGroup.Section), new int[] { (int)CalculationType.Deflection }, true);
                         }
                         else
                         {
-                            App.SideMenuItemVisibiliteVisibilite(nameof(EC2.Data.Core.CalculationGroup.Section), new int[] { (int)Operation.General_PostDimLim }, false);
+                            App.SideMenuItemVisibiliteVisibilite(nameof(EC2.Data.Core.CalculationGroup.Section), new int[] { (int)CalculationType.Deflection }, false);
                         }
 					}
 				}

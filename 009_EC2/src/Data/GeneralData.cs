@@ -8,6 +8,11 @@ using System.Windows;
 namespace EC2.Data {
     public partial class GeneralData : GeneralBase<ProjectData, GeneralData, ElementData, IssueData> {
         /// <summary>
+        /// Hook for defaults set by another part of this class; none is, so the call does nothing.
+        /// </summary>
+        partial void InitializeDefaults(GeneralData data);
+
+        /// <summary>
         /// Each list is created before InitializeDefaults runs, so that call always has instances
         /// to fill, and the empty-list fallbacks below always have a list to test.
         /// </summary>
@@ -317,43 +322,43 @@ CurrentNationalAnnex = CurrentCoefficientsEnum.Swedish };
         /// </summary>
         public void SetCurrentNationalAnnex(string CultureName) {
             switch (CultureName) {
-                case "es-ES":
+                case "en-US":
                     this.CurrCoeficientsAnnex = CurrentCoefficientsEnum.CEN;
                     break;
-                case "it-IT":
+                case "pl-PL":
                     this.CurrCoeficientsAnnex = CurrentCoefficientsEnum.Polish;
                     break;
-                case "ro-RO":
+                case "fr-FR":
                     this.CurrCoeficientsAnnex = CurrentCoefficientsEnum.French;
                     break;
-                case "bg-BG":
+                case "nl-BE":
                     this.CurrCoeficientsAnnex = CurrentCoefficientsEnum.Belgium;
                     break;
-                case "cs-CZ":
+                case "bg-BG":
                     this.CurrCoeficientsAnnex = CurrentCoefficientsEnum.Bulgarian;
                     break;
                 case "da-DK":
                     this.CurrCoeficientsAnnex = CurrentCoefficientsEnum.Danish;
                     break;
-                case "de-CH":
+                case "fi-FI":
                     this.CurrCoeficientsAnnex = CurrentCoefficientsEnum.Finish;
                     break;
-                case "de-DE":
+                case "es-ES":
                     this.CurrCoeficientsAnnex = CurrentCoefficientsEnum.Spanish;
                     break;
-                case "en-GB":
+                case "de-DE":
                     this.CurrCoeficientsAnnex = CurrentCoefficientsEnum.German;
                     break;
-                case "en-US":
+                case "pt-PT":
                     this.CurrCoeficientsAnnex = CurrentCoefficientsEnum.Portugal;
                     break;
-                case "et-EE":
+                case "ro-RO":
                     this.CurrCoeficientsAnnex = CurrentCoefficientsEnum.Romania;
                     break;
-                case "eu-ES":
+                case "en-GB":
                     this.CurrCoeficientsAnnex = CurrentCoefficientsEnum.GreatBritain;
                     break;
-                case "fr-FR":
+                case "it-IT":
                     this.CurrCoeficientsAnnex = CurrentCoefficientsEnum.Italy;
                     break;
                 default:

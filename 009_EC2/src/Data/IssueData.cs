@@ -10,8 +10,13 @@ using EC2.Data.Expertise;
 
 namespace EC2.Data
 {
-    public class IssueData : IssueBase<ProjectData, GeneralData, ElementData, IssueData>
+    public partial class IssueData : IssueBase<ProjectData, GeneralData, ElementData, IssueData>
     {
+        /// <summary>
+        /// Hook for another part of this class; none implements it, so the call does nothing.
+        /// </summary>
+        partial void Create(IssueData issue);
+
         protected bool isClone = false;
         public bool IsClone
         {
@@ -526,12 +531,12 @@ namespace EC2.Data
                                 continue;
 
                             double moment;
-                            if (Math.Abs((double)loadCase.Load.Mmax) > 1e-7)
+                            if (System.Math.Abs((double)loadCase.Load.Mmax) > 1e-7)
                                 moment = (double)loadCase.Load.Mmax;
                             else
                                 moment = (double)loadCase.Load.Mmin;
 
-                            if (Math.Abs(moment) > Math.Abs(momentMax))
+                            if (System.Math.Abs(moment) > System.Math.Abs(momentMax))
                                 momentMax = moment;
                         }
 

@@ -27,7 +27,7 @@ namespace EC2.Data
             m_Loads = new LoadData();
         }
 
-        public LoadCase(LoadCaseType type, uint index)
+        public LoadCase(LoadCaseType type, uint index = 1)
             : base(type, index)
         {
             ClearDesignResults();

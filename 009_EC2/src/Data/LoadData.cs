@@ -361,7 +361,7 @@ namespace  EC2.Data
             // The tolerance is absolute, so it depends on the unit the stored value uses. For
             // example, 100.4 and 101.2 are close (difference 0.8), while 100.0 and 101.0 are not,
             // because the difference is not strictly less than 1.
-            return Math.Abs((double)first - (double)second) < 1d;
+            return System.Math.Abs((double)first - (double)second) < 1d;
         }
 
         #endregion Методы

@@ -3,7 +3,7 @@ namespace EC2.Data
 {
     public class LoadsTypeMap : BraveRex.Data.EnumToValueMap<LoadsType>
     {
-        private LoadsTypeMap()
+        internal LoadsTypeMap()
         {
 
         }

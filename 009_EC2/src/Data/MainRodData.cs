@@ -95,7 +95,7 @@ namespace EC2.Data
         /// </summary>
         public string Text
         {
-            get { return string.Format("Φ{0}-{1}-L{2}-{3}-{4}cm", Index, Number, Units.KiloToValue(Diameter), TypeName, Math.Round(Units.ValueToCenti(Length), 2)); }
+            get { return string.Format("Φ{0}-{1}-L{2}-{3}-{4}cm", Index, Number, Units.KiloToValue(Diameter), TypeName, System.Math.Round(Units.ValueToCenti(Length), 2)); }
         }
 
         public double StartXPosition
@@ -223,7 +223,7 @@ namespace EC2.Data
 		{
 			// Two rods count as equal when start and end match to two decimals and the type
 			// matches; index, grade, diameter, count and anchorages are ignored.
-			return Math.Round(StartXPosition, 2) == Math.Round(other.StartXPosition, 2) && Math.Round(EndXPosition, 2) == Math.Round(other.EndXPosition, 2) && Type == other.Type;
+			return System.Math.Round(StartXPosition, 2) == System.Math.Round(other.StartXPosition, 2) && System.Math.Round(EndXPosition, 2) == System.Math.Round(other.EndXPosition, 2) && Type == other.Type;
 		}
 
 		public object Clone()

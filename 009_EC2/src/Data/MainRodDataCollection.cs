@@ -15,7 +15,7 @@ namespace EC2.Data
     {
       // Anchorage lengths are rounded to two decimals before comparing, so values that differ only
       // beyond that merge into one entry. Each new bar starts with a count of 1.
-      MainRodData mainrod = new MainRodData(type, steelGrade, diameter, startXPos, endXPos, Math.Round(left_lbd, 2), Math.Round(right_lbd, 2), 1);
+      MainRodData mainrod = new MainRodData(type, steelGrade, diameter, startXPos, endXPos, System.Math.Round(left_lbd, 2), System.Math.Round(right_lbd, 2), 1);
 
       // Identical data exists?
       for (int i = 0; i < this.Items.Count; i++)

@@ -23,6 +23,12 @@ namespace EC2.Data
             set { isClone = value; }
         }
 
+        /// <summary>
+        /// The number of warnings the last calculation recorded (added to the count Calculate reports).
+        /// </summary>
+        [XmlIgnore]
+        public int Warnings { get; set; }
+
         private bool _isDemoVersionExpertise;
       
         [XmlIgnore]
@@ -105,10 +111,23 @@ namespace EC2.Data
         {
             // The busy flag is cleared only when the calculator returns; if it throws,
             // IsCalculating stays true.
-            App.Current.IsCalculating = true;
+            ((App)App.Current).IsCalculating = true;
             IsCalculated = Calculator.Calculate(this, out warnings);
-            App.Current.IsCalculating = false;
+            ((App)App.Current).IsCalculating = false;
             return IsCalculated;
+        }
+
+        /// <summary>
+        /// The edited element is renamed through its binding; the stored copy the project's issues
+        /// point at takes the new name too (SectionDataForm calls this).
+        /// </summary>
+        public void RenameElement(string oldName, string newName)
+        {
+            foreach (ElementData stored in Elements)
+            {
+                if (stored.Name == oldName)
+                    stored.Name = newName;
+            }
         }
 
         public override IssueData Issue

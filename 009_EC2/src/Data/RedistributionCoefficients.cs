@@ -73,6 +73,16 @@ namespace EC2.Data
             m_k6 = new DataCell();
         }
 
+        /// <summary>
+        /// The k1 and k3 factors of the redistribution limit of an annex.
+        /// </summary>
+        public RedistributionCoefficients(double k1, double k3)
+            : this()
+        {
+            m_k1 = new DataCell(k1);
+            m_k3 = new DataCell(k3);
+        }
+
         #endregion
     }
 }

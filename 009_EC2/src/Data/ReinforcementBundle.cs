@@ -20,9 +20,55 @@ namespace EC2.Data
 
     private const string HashKey = "HASH_KEY_PLACEHOLDER";
 
+    /// <summary>
+    /// The names that keep the hashes of the three design types apart.
+    /// </summary>
+    private static class ConstStrings
+    {
+      public const string BendingMomentHash = "BendingMoment";
+      public const string VerticalForceHash = "VerticalForce";
+      public const string DrawHash = "Draw";
+    }
+
     #endregion
 
     #region constructor
+
+    public ReinforcementBundle()
+    {
+      _ReinforcementBundleVersion = new ClassVersion<ReinforcementBundle>();
+      this._DesignType = ReinforcementDesignType.BendingMoment;
+      this._ReinforcementScheme = ReinforcementScheme.UniformSupportedSupported;
+      this._Case = new BeamCase(LoadCaseType.ULS, 1);
+      this._BeamCases = new BeamCaseList();
+      this._BMPoint = new MinMaxPoint();
+      this._VFPoint = new MinMaxPoint();
+      this._BMCurve = new MinMaxCurve[] { new MinMaxCurve(), new MinMaxCurve() };
+      this._VFCurve = new MinMaxCurve();
+      this._BendingMoment = new BendingMomentData();
+      this._VerticalForce = new VerticalForceData();
+      this._ReinforcementDraw = new ReinforcementDrawData();
+      this._Length = new DataCell(6.0);
+      this._Distance = new DataCell(0.0);
+      this._SupportLeft = new DataCell(0.0);
+      this._SupportRight = new DataCell(0.0);
+      AssignEventHandlers();
+    }
+
+    /// <summary>
+    /// Listens to the parts that are set; their setters move the handlers when a part is replaced.
+    /// </summary>
+    private void AssignEventHandlers()
+    {
+      if (this._Case != null)
+        this._Case.PropertyChanged += OnCaseChanged;
+      if (this._BendingMoment != null)
+        this._BendingMoment.PropertyChanged += OnBMChanged;
+      if (this._VerticalForce != null)
+        this._VerticalForce.PropertyChanged += OnVFChanged;
+      if (this._ReinforcementDraw != null)
+        this._ReinforcementDraw.PropertyChanged += OnRDChanged;
+    }
 
     /// <summary>
     /// Builds a reduced copy that is used only for hashing. Fields are shared by reference, not
@@ -607,7 +653,7 @@ namespace EC2.Data
         {
           // Indexed by the numeric scheme value. If the style storage or window is not available,
           // or the index is out of range, this returns null.
-          return StyleStorage.Instance.MainWindow.ResourceManager.VisualStyles.ReinforcementScheme8Types[(int)this._ReinforcementScheme];
+          return ReinforcementSchemesHandler.SchemeIcons[this._ReinforcementScheme];
         }
         catch
         {

@@ -91,6 +91,23 @@ namespace EC2.Data
 		/// <param name="sectionIndex"></param>
 		/// <param name="position"></param>
 		/// <param name="reason"></param>
+		/// <summary>
+		/// Copy of another section (Clone): its own cells, area and result.
+		/// </summary>
+		public ReinforcementSection(ReinforcementSection other)
+		{
+			this._sectionIndex = other._sectionIndex;
+			this._reason = other._reason;
+			this._Position = DeepCloner.XMLClone(other._Position);
+			this._M1 = DeepCloner.XMLClone(other._M1);
+			this._M2 = DeepCloner.XMLClone(other._M2);
+			this._Mk1 = DeepCloner.XMLClone(other._Mk1);
+			this._Mk2 = DeepCloner.XMLClone(other._Mk2);
+			this._Area = DeepCloner.XMLClone(other._Area);
+			this._Result = DeepCloner.XMLClone(other._Result);
+			this._Conditions = (Boolean[])other._Conditions.Clone();
+		}
+
 		public ReinforcementSection(int sectionIndex, Double position, Reason reason)
 		{
 			this._sectionIndex = sectionIndex;

@@ -10,6 +10,11 @@ namespace EC2.Data
 	/// </summary>
 	public partial class ReinforcementSectionList : MultiSelectableCollection<ReinforcementSection>
 	{
+		/// <summary>
+		/// Hook for another part of this class; none implements it, so the call does nothing.
+		/// </summary>
+		partial void InitializeList(ReinforcementSectionList list);
+
 		#region Public, reinforcement controls
 
 		/// <summary>

@@ -3,7 +3,7 @@ namespace EC2.Data
 {
     public class ResultCaseMap : BraveRex.Data.EnumToValueMap<ResultCase>
     {
-        private ResultCaseMap()
+        internal ResultCaseMap()
         {
 
         }

@@ -5,6 +5,11 @@ namespace EC2.Data;
 public partial class ResultData : BaseData, IUnitUpDate
 {
     /// <summary>
+    /// Hook for another part of this class; none implements it, so the call does nothing.
+    /// </summary>
+    partial void CompleteInitialization(ResultData data);
+
+    /// <summary>
     /// Class: result holder for one cross-section check. Most setters raise OnPropertyChanged so
     /// bound views refresh. The eight properties from here through StressInAs2Negative raise
     /// nothing, so a view bound to them does not see a replaced cell until some other notification

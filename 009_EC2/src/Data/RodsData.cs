@@ -451,6 +451,22 @@ namespace EC2.Data
         }
 
         /// <summary>
+        /// Sets in every area the number of bars that stand at a corner of two faces, i.e. the bars
+        /// that its layers count twice (the layer sum less the installed count).
+        /// </summary>
+        public void PatchSharedCorners(SectionType sectionType, LoadsType loadType)
+        {
+            foreach (RodsAreaData area in _rodArea)
+            {
+                int sum = 0;
+                if (area.RodsNumbers != null)
+                    foreach (int rods in area.RodsNumbers)
+                        sum += rods;
+                area.SharedCorners = sum - area.RodsInstalled;
+            }
+        }
+
+        /// <summary>
         /// Installed and provided counts are computed by the area object. They are notified by the
         /// NumRods, RodsNumbers and SharedCorners setters of the same index.
         /// </summary>

@@ -4,9 +4,9 @@ namespace EC2.Data
     public class SectionTypeMap : BraveRex.Data.EnumToValueMap<SectionType>
     {
         /// <summary>
-        /// Private so no instance exists apart from the one in Names.
+        /// Names holds the map in use; the program makes a new one when the language changes.
         /// </summary>
-        private SectionTypeMap()
+        internal SectionTypeMap()
         {
 
         }

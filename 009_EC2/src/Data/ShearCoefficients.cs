@@ -92,6 +92,17 @@ namespace EC2.Data
             _Ctg_Fi_min = new DataCell();
             _Ctg_Fi_max = new DataCell();
         }
+
+        /// <summary>
+        /// CRd,c and the limits of the strut inclination (cot θ) of an annex.
+        /// </summary>
+        public ShearCoefficients(double cRdc, double ctgFiMin, double ctgFiMax)
+            : this()
+        {
+            _CRd_c = new DataCell(cRdc);
+            _Ctg_Fi_min = new DataCell(ctgFiMin);
+            _Ctg_Fi_max = new DataCell(ctgFiMax);
+        }
     #endregion
     }
 }

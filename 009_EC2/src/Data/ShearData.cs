@@ -185,7 +185,7 @@ namespace EC2.Data
                 maxValue = 2.0;
             // Passing the value through the CtgTheta setter also applies the lower bound of 1.0
             // and raises the change notification. Switching to STD with 2.5 stored gives 2.0.
-            CtgTheta = Math.Min(mCtgTheta, maxValue);
+            CtgTheta = System.Math.Min(mCtgTheta, maxValue);
         }
 
         /// <summary>

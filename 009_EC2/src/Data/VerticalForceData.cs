@@ -10,6 +10,11 @@ namespace EC2.Data
 
     public partial class VerticalForceData : BaseData
     {
+        /// <summary>
+        /// Hook for another part of this class; none implements it, so the call does nothing.
+        /// </summary>
+        partial void InitializeData(VerticalForceData data);
+
         public ClassVersion<VerticalForceData> _VerticalForceDataVersion;
 
         private ShearData shear;

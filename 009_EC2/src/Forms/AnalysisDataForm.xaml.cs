@@ -5,17 +5,13 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;
 using System.Windows.Input;
-using Structure.Data;
 using EC2.Data;
 using BraveRex.Data;
 using BraveRex;
 using EC2.Windows;
-using EC2.Data.Kombinator;
 using BraveRex.OldControls;
 using System.Windows.Threading;
-using EC2.Calculations;
 using EC2.Utils;
-using BraveRex.CodeSnippets;
 
 namespace EC2.Forms
 {
@@ -24,6 +20,9 @@ namespace EC2.Forms
     /// </summary>
     public partial class AnalysisDataForm : UserControl
     {
+        // Per-instance hook of the protection runtime; no readable form exists, so a partial method without body (no-op).
+        static partial void PrepareForm(AnalysisDataForm instance);
+
         public AnalysisDataForm()
         {
             PrepareForm(this);
@@ -137,7 +136,7 @@ namespace EC2.Forms
         /// </summary>
         private double CircleArea(double diameter, int number)
         {
-            return number * Math.PI * diameter * diameter / 4;
+            return number * System.Math.PI * diameter * diameter / 4;
         }
 
 

@@ -8,6 +8,9 @@ namespace EC2.Forms
     public partial class AnalysisResultsForm : UserControl
     {
         ProjectData projectData;
+        // Called before InitializeComponent like the other forms' per-instance hooks; no readable
+        // form of it exists, so a partial method without body (no-op).
+        partial void LoadDataExcel();
         public AnalysisResultsForm()
         {
             LoadDataExcel();

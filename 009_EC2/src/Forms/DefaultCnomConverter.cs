@@ -12,7 +12,7 @@ namespace EC2.Forms
 
             set
             {
-                // Math.Round accepts only 0 to 15 digits. Values outside that range are ignored,
+                // System.Math.Round accepts only 0 to 15 digits. Values outside that range are ignored,
                 // so the previous setting stays.
                 if (value < 0)
                 {
@@ -76,7 +76,7 @@ namespace EC2.Forms
             // Half the bar diameter is subtracted before unit conversion. For example, 0.03 and a
             // 0.012 pivot give 0.03 - 0.006 = 0.024.
             double val = BraveRex.Converters.Units.ValueToMilli(BraveRex.Converters.Units.ValueToMilli(avalue - avaluePivot / 2.0));
-            val = Math.Round(val, this.DecimalDigits);
+            val = System.Math.Round(val, this.DecimalDigits);
 
             return val.ToString();
         }

@@ -10,9 +10,6 @@ using TreeView = System.Windows.Controls.TreeView;
 using EC2.Data;
 using BraveRex.Controls;
 using BraveRex.Data;
-using BraveRex.Kombinator.Common;
-using BraveRex.Kombinator.Format_Provider;
-using BraveRex.Kombinator.Constants;
 
 namespace EC2.Forms
 {

@@ -3,7 +3,6 @@ using System.Globalization;
 using System.Windows;
 using System.Windows.Data;
 using BraveRex.Converters;
-using BraveRex.Graphics;
 
 namespace EC2.Forms
 {

@@ -5,7 +5,6 @@ namespace EC2.Forms
 	using BraveRex;
 	using BraveRex.Common;
 	using BraveRex.Data;
-	using BraveRex.Data.Material;
 	using BraveRex.Database;
 	using System;
 	using System.Windows;
@@ -16,6 +15,9 @@ namespace EC2.Forms
 
 	public partial class MaterialsForm : UserControl
 	{
+		// Per-instance hook of the protection runtime; no readable form exists, so a partial method without body (no-op).
+		static partial void PrepareForm(MaterialsForm instance);
+
 		private static readonly string TextBoxPartName;
 
 		private static readonly DependencyPropertyKey IsEditorDisabledPropertyKey;
@@ -133,7 +135,7 @@ namespace EC2.Forms
 		{
 			MaterialsDialog materialsDialog;
 			ProjectData projectData;
-			MaterialType[] materialTypes;
+			BraveRex.Data.Material.MaterialType[] materialTypes;
 			projectData = (this.DataContext as ProjectData);
 			if (projectData == null)
 				return;
@@ -151,7 +153,7 @@ namespace EC2.Forms
 		{
 			MaterialsDialog materialsDialog;
 			ProjectData projectData;
-			MaterialType[] materialTypes;
+			BraveRex.Data.Material.MaterialType[] materialTypes;
 			projectData = (this.DataContext as ProjectData);
 			if (projectData == null)
 				return;

@@ -11,13 +11,9 @@ using System.Windows.Controls.DataVisualization.Charting;
 using System.Windows.Controls.DataVisualization;
 using System.Windows.Data;
 
-using EC2.Viewers;
 using EC2.Viewers.SectionDrawViewer;
 
 using System.Reflection;
-using BraveRex.Preferences;
-using EC2.Data.Preferences;
-using EC2.Utilities;
 
 using System.Windows.Threading;
 
@@ -27,7 +23,6 @@ using System.Security.Permissions;
 using System.Windows.Markup;
 using System.Windows.Media.Animation;
 
-using EC2.Utilities.ConstructionsTools.PropertiesComputation;
 
 namespace EC2.Forms
 {

@@ -128,7 +128,7 @@ namespace EC2.Math
 
 				// Only ultimate cases feed the diagrams and envelopes; GeomLength is still copied
 				// to every case first.
-				if (currentCase.LoadType != LoadCaseType.Ultimate)
+				if (currentCase.LoadType != LoadCaseType.ULS)
 					continue;
 
 				// A case with both P and Q zero on either axis gets Double_Precision added to Ma,

@@ -7,6 +7,8 @@ namespace EC2.Math
 {
     using Data;
 
+    using Stress = BraveRex.Converters.ValueFor<double, Converters.Birl.Units.Stress>;
+    using Strain = BraveRex.Converters.ValueFor<double, Converters.Birl.Units.Dimensionless>;
 
     /// <summary>
     /// Contains mathematical methods for stress-strain diagram.

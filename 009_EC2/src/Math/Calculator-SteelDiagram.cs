@@ -6,6 +6,7 @@ namespace EC2.Math
 {
     using Converters.Birl;
     using Data;
+    using Fem.Lab.Math.Functions;
     using Stress = BraveRex.Converters.ValueFor<double, Units.Stress>;
     using Strain = BraveRex.Converters.ValueFor<double, Units.Dimensionless>;
 

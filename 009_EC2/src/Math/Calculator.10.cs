@@ -27,7 +27,7 @@ namespace EC2.Math
             // The selector delegate is created once and cached in the static field, then reused on
             // later calls.
             if (EGMKJCOAAODJJHNIPBJPGFBJMFJGLGBFKNBJ == null)
-                EGMKJCOAAODJJHNIPBJPGFBJMFJGLGBFKNBJ = new Func<AreaNums, int>(SelectNumRods1);
+                EGMKJCOAAODJJHNIPBJPGFBJMFJGLGBFKNBJ = new Func<AreaNums, int>(GetRodCount1);
             int maxRods = areas.Max(EGMKJCOAAODJJHNIPBJPGFBJMFJGLGBFKNBJ);
             int count = GetAreaCount(areas);
 
@@ -58,7 +58,7 @@ namespace EC2.Math
                         if (end + endLap - (start - startLap) > 12d)
                             start = AddSplitRod(rods, steelGrade, diameter, offset, start, end, startLap, endLap, MainRodType.MainBottom, areas);
                         else
-                            AddRod(rods, MainRodType.MainBottom, start, end, startLap, endLap, offset, steelGrade, diameter);
+                            AddMainRodToCollection(rods, MainRodType.MainBottom, start, end, startLap, endLap, offset, steelGrade, diameter);
 
                         // Marks the run as emitted, so the closing add after the loop is skipped
                         // if no later area matches this level.
@@ -111,7 +111,7 @@ namespace EC2.Math
             }
 
             if (IFDGCEEAILDNGFCMICALMFIHAJGHCIKHPOEM == null)
-                IFDGCEEAILDNGFCMICALMFIHAJGHCIKHPOEM = new Func<AreaNums, int>(SelectNumRods2);
+                IFDGCEEAILDNGFCMICALMFIHAJGHCIKHPOEM = new Func<AreaNums, int>(GetRodCount2);
             maxRods = areas.Max(IFDGCEEAILDNGFCMICALMFIHAJGHCIKHPOEM);
             // Top bars reuse count, start, end and the laps left over from the bottom pass. The
             // first search of each level overwrites start and startLap.
@@ -139,7 +139,7 @@ namespace EC2.Math
                         if (end + endLap - (start - startLap) > 12d)
                             start = AddSplitRod(rods, steelGrade, diameter, offset, start, end, startLap, endLap, MainRodType.MainTop, areas);
                         else
-                            AddRod(rods, MainRodType.MainTop, start, end, startLap, endLap, offset, steelGrade, diameter);
+                            AddMainRodToCollection(rods, MainRodType.MainTop, start, end, startLap, endLap, offset, steelGrade, diameter);
 
                         pending = true;
                         bool found = false;
@@ -174,7 +174,7 @@ namespace EC2.Math
                     if (end + endLap - (start - startLap) > 12d)
                         start = AddSplitRod(rods, steelGrade, diameter, offset, start, end, startLap, endLap, topType, areas);
                     else
-                        AddRod(rods, topType, start, end, startLap, endLap, offset, steelGrade, diameter);
+                        AddMainRodToCollection(rods, topType, start, end, startLap, endLap, offset, steelGrade, diameter);
                 }
                 pending = false;
             }
@@ -199,12 +199,12 @@ namespace EC2.Math
                 // element.
                 startLap = GetOverlapAt(areas, start);
                 endLap = GetOverlapAt(areas, start + 12d - startLap - endLap);
-                AddRod(rods, type, start, start + 12d - startLap - endLap, startLap, endLap, offset, steelGrade, diameter);
+                AddMainRodToCollection(rods, type, start, start + 12d - startLap - endLap, startLap, endLap, offset, steelGrade, diameter);
                 start += 12d - startLap;
             }
 
             // The remainder piece runs from the last start up to the run end minus both laps.
-            AddRod(rods, type, start, end - startLap - endLap, startLap, endLap, offset, steelGrade, diameter);
+            AddMainRodToCollection(rods, type, start, end - startLap - endLap, startLap, endLap, offset, steelGrade, diameter);
             return start;
         }
 
@@ -232,7 +232,7 @@ namespace EC2.Math
             for (int i = 0; i < rods.Items.Count(); i++)
             {
                 MainRodData rod = rods.Items[i];
-                rodCount = GetRodCount(rod);
+                rodCount = GetRodNumber(rod);
                 start = 0d;
                 end = 0d;
                 flip = true;
@@ -248,19 +248,19 @@ namespace EC2.Math
                 // Pieces are estimated over the full length plus laps, with each bar counted as 12
                 // m less 30 diameters. Example: a length of 20, laps of 0.5 each and diameter 0.02
                 // give ceil(21 / 11.4) = 2.
-                pieces = ToInt(System.Math.Ceiling((GetRodLength(rod) + GetLeftLap(rod) + GetRightLap(rod)) / (12d - GetDiameter(rod) * 30d)));
+                pieces = ToInt32(System.Math.Ceiling((GetRodLength(rod) + GetRodLeftLbd(rod) + GetRodRightLbd(rod)) / (12d - GetRodDiameter(rod) * 30d)));
 
                 // First piece, starting at the bottom
-                end = 12d - endLap - GetLeftLap(rod);
+                end = 12d - endLap - GetRodLeftLbd(rod);
                 endLap = GetOverlapAt(areas, end);
-                startLap = GetLeftLap(rod);
+                startLap = GetRodLeftLbd(rod);
                 // One bar is added per rod in the group. flip alternates each one between the 12 m
                 // and 11 m patterns.
                 for (int q = 0; q < rodCount; q++)
                 {
                     end = NextSegmentEnd(endLap, startLap, start, end, areas, flip);
                     flip = !flip;
-                    AddRod(rods, GetRodType(rod), 0d, end, rod.Left_Lbd, endLap, offset, rod.SteelGrade, GetDiameter(rod));
+                    AddMainRodToCollection(rods, GetRodType(rod), 0d, end, rod.Left_Lbd, endLap, offset, rod.SteelGrade, GetRodDiameter(rod));
                 }
 
                 // Exactly two pieces skip the intermediate loop and take a bottom piece plus one
@@ -289,7 +289,7 @@ namespace EC2.Math
                         {
                             flip = true;
                             shift = flip ? 0d : 1d;
-                            endLap = GetOverlapAt(areas, barLength - 2d * endLap - GetLeftLap(rod));
+                            endLap = GetOverlapAt(areas, barLength - 2d * endLap - GetRodLeftLbd(rod));
                             start = end;
                         }
                         end = start + barLength - startLap - endLap + shift;
@@ -303,46 +303,46 @@ namespace EC2.Math
                             start = flip ? start : start + 1d;
                             end = NextSegmentEnd(endLap, startLap, start, end, areas, flip) + shift;
                             flip = !flip;
-                            AddRod(rods, GetRodType(rod), start + startLap, end, startLap, endLap, offset, GetSteelGrade(rod), GetDiameter(rod));
+                            AddMainRodToCollection(rods, GetRodType(rod), start + startLap, end, startLap, endLap, offset, GetRodSteelGrade(rod), GetRodDiameter(rod));
                         }
                     }
 
                     // Last piece, up to the rod's end
                     start = end;
-                    end = GetRodEnd(rod) - GetRightLap(rod);
+                    end = GetRodEndXPosition(rod) - GetRodRightLbd(rod);
                     startLap = GetOverlapAt(areas, start);
-                    endLap = GetRightLap(rod);
+                    endLap = GetRodRightLbd(rod);
                     for (int x = 0; x < rodCount; x++)
                     {
                         barLength = flip ? 12d : 11d;
                         start = flip ? start : start + 1d;
                         flip = !flip;
-                        AddRod(rods, GetRodType(rod), start + startLap, end, startLap, GetRightLap(rod), offset, GetSteelGrade(rod), GetDiameter(rod));
+                        AddMainRodToCollection(rods, GetRodType(rod), start + startLap, end, startLap, GetRodRightLbd(rod), offset, GetRodSteelGrade(rod), GetRodDiameter(rod));
                     }
                 }
                 else
                 {
-                    end = GetRodEnd(rod);
+                    end = GetRodEndXPosition(rod);
                     startLap = GetOverlapAt(areas, start);
                     for (int r = 0; r < rodCount; r++)
                     {
                         double length = flip ? 12d : 11d;
-                        start = length - endLap - GetLeftLap(rod);
+                        start = length - endLap - GetRodLeftLbd(rod);
                         end = NextSegmentEnd(endLap, startLap, start, end, areas, flip);
-                        AddRod(rods, GetRodType(rod), start, end, startLap, GetRightLap(rod), offset, GetSteelGrade(rod), GetDiameter(rod));
+                        AddMainRodToCollection(rods, GetRodType(rod), start, end, startLap, GetRodRightLbd(rod), offset, GetRodSteelGrade(rod), GetRodDiameter(rod));
                         flip = !flip;
                     }
                 }
 
                 // If the last added piece stops more than 5 cm short of the rod's end less its
                 // lap, one extra closing piece is added.
-                if (GetRodEnd(rods.Items[GetItemCount(rods.Items) - 1]) + 0.05 < GetRodEnd(rod) - GetRightLap(rod))
+                if (GetRodEndXPosition(rods.Items[GetRodCollectionCount(rods.Items) - 1]) + 0.05 < GetRodEndXPosition(rod) - GetRodRightLbd(rod))
                 {
                     start = end - 1d + endLap;
-                    end = GetRodEnd(rod);
-                    startLap = GetRightLap(rod);
-                    endLap = GetRightLap(rod);
-                    AddRod(rods, rod.Type, start + startLap, end, startLap, rod.Right_Lbd, offset, GetSteelGrade(rod), GetDiameter(rod));
+                    end = GetRodEndXPosition(rod);
+                    startLap = GetRodRightLbd(rod);
+                    endLap = GetRodRightLbd(rod);
+                    AddMainRodToCollection(rods, rod.Type, start + startLap, end, startLap, rod.Right_Lbd, offset, GetRodSteelGrade(rod), GetRodDiameter(rod));
                 }
             }
         }

@@ -110,10 +110,10 @@ namespace EC2.Math
 			redist.IncludeMinimumReinforcement = bendMom.IncludeMinimumReinforcement;
 			redist.LongTermParticipation = (DataCell)bendMom.LongTermParticipation;
 			redist.Redistribution = bendMom.Redistribution;
-			platesInTension = reinf.PlatesInTension;
+			platesInTension = reinf.IsBMCalculated;
 			new Interval1d(0, (double)reinf.LengthI, true);
 			// Curve extension shifts the moment envelopes; 0.0 leaves them unshifted.
-			curveExtension = bendMom.IncludeCurveExtension ? CalculateCurveExtension((ShapeSettings)data.Element.Shape, reinf, (bool?)null) : 0.0;
+			curveExtension = bendMom.ShiftMomentCurve ? CalculateCurveExtension((ShapeSettings)data.Element.ShapeData, reinf, (bool?)null) : 0.0;
 
 			tempBastsULS = new ObservableCollection<MinMaxPoint>();
 			CalculateBendingMoments(reinf, step, tempBastsULS, LoadCaseType.ULS, curveExtension);
@@ -138,11 +138,11 @@ namespace EC2.Math
 				// or one-signed.
 				maxElongation = System.Math.Max(maxElongation, zeroAccuracy * 2);
 				minElongation = System.Math.Min(minElongation, -zeroAccuracy * 2);
-				curLoadCase.Load.MEdMax = (DataCell)maxElongation;
-				curLoadCase.Load.MEdMin = (DataCell)minElongation;
+				curLoadCase.Load.Mmax = (DataCell)maxElongation;
+				curLoadCase.Load.Mmin = (DataCell)minElongation;
 				// MEd takes whichever extreme has the larger magnitude; on a tie it takes the
 				// minimum.
-				curLoadCase.Load.MEd = (DataCell)(System.Math.Abs(maxElongation) > System.Math.Abs(minElongation) ? maxElongation : minElongation);
+				curLoadCase.Load.M = (DataCell)(System.Math.Abs(maxElongation) > System.Math.Abs(minElongation) ? maxElongation : minElongation);
 				redist.LoadCases.Add(curLoadCase, LoadsType.SimpleBending, true);
 
 				maxElongationSLS = System.Math.Max(tempBastsSLS[i].Max, tempBastsSLS[i - 1].Max);
@@ -150,8 +150,8 @@ namespace EC2.Math
 				curLoadCase = new LoadCase(LoadCaseType.SLS, 1);
 				maxElongationSLS = System.Math.Max(maxElongationSLS, zeroAccuracy * 2);
 				minElongationSLS = System.Math.Min(minElongationSLS, -zeroAccuracy * 2);
-				curLoadCase.Load.MEdMax = (DataCell)maxElongationSLS;
-				curLoadCase.Load.MEdMin = (DataCell)minElongationSLS;
+				curLoadCase.Load.Mmax = (DataCell)maxElongationSLS;
+				curLoadCase.Load.Mmin = (DataCell)minElongationSLS;
 				redist.LoadCases.Add(curLoadCase, LoadsType.SimpleBending, true);
 
 				JPNBCNJOIONDKLNLDCNNPIOJFOHMIABPOAMO.Begin();
@@ -169,11 +169,11 @@ namespace EC2.Math
 				// The set keeps the largest area seen over all segments in addition to the
 				// per-segment entries.
 				curArea.UpdateMaxArea(reinfArea);
-				areaNums.numRods1 = System.Math.Round(((LoadCase)redist.Case).Area.Reinforcement.NumRods1, 2);
-				areaNums.numRods2 = System.Math.Round(((LoadCase)redist.Case).Area.Reinforcement.NumRods2, 2);
+				areaNums.numRods1 = System.Math.Round(((LoadCase)redist.Case).Area.Rods.NumRods1, 2);
+				areaNums.numRods2 = System.Math.Round(((LoadCase)redist.Case).Area.Rods.NumRods2, 2);
 				// The segment is recorded under its starting position, which FindMaxLbdIntXcoord
 				// compares against.
-				areaNums.pos = tempBastsULS[i - 1].pos;
+				areaNums.pos = tempBastsULS[i - 1].X;
 				curArea.Add(areaNums);
 			}
 			return curArea;
@@ -276,13 +276,13 @@ namespace EC2.Math
 			// calculation.
 			if (xcoord < 0)
 				return false;
-			if (xcoord > length - (double)zone.SearchingArea + zeroAccuracy)
+			if (xcoord > length - (double)zone.Length + zeroAccuracy)
 				return false;
 
 			issue = data.Issue;
 			design = (AllCalcTypeData)issue.Design.ShearAndTorsion;
 			ReportProgress(1);
-			interval = new Interval1d(xcoord, xcoord + (double)zone.SearchingArea, true);
+			interval = new Interval1d(xcoord, xcoord + (double)zone.Length, true);
 			point = (MinMaxPoint)reinf.GetMinMaxPoint(interval);
 			((LoadData)((LoadCase)design.Case).Load).V = (DataCell)System.Math.Max(System.Math.Abs(point.Max), System.Math.Abs(point.Min));
 			JPNBCNJOIONDKLNLDCNNPIOJFOHMIABPOAMO.Begin();

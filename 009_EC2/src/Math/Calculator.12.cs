@@ -14,16 +14,16 @@ namespace EC2.Math
             EC2.Data.ProjectData tempData)
         {
             var reinforcement = data.Issue.Reinforcement;
-            var vfData = (EC2.Data.VerticalForceData)reinforcement.Verticalforceellipsedata;
+            var vfData = (EC2.Data.VerticalForceData)reinforcement.VerticalForce;
             var shearCoef = data.General.Shearcoefficients;
 
             // An empty CRdc coefficient falls back to 0.18 before the shear data is copied into
             // the design calculation.
-            vfData.Sheardata.CRdc = (BraveRex.Data.DataCell)(shearCoef.CRdc.IsEmpty ? 0.18 : (double)shearCoef.CRdc);
+            vfData.Shear.Crd = (BraveRex.Data.DataCell)(shearCoef.CRdc.IsEmpty ? 0.18 : (double)shearCoef.CRdc);
 
             // At least one source of minimum area must exist: a user value, an earlier vertical
             // force result or a finished bending calculation; otherwise the method throws.
-            if (!vfData.IsUserMinimumReinforcement && !reinforcement.IsVFCalculated
+            if (!vfData.OverrideMinimumReinforcement && !reinforcement.IsVFCalculated
                 && !reinforcement.Calculations[(int)EC2.Data.Core.ReinforcementDesignType.BendingMoment].IsCalculated)
             {
                 throw new Exception();
@@ -31,7 +31,7 @@ namespace EC2.Math
 
             double minForce = (double)vfData.MinimumReinforcement;    //minimalne pole zbrojenia podłużnego na jednym boku
 
-            if (!vfData.IsUserMinimumReinforcement)
+            if (!vfData.OverrideMinimumReinforcement)
             {
                 //wyznaczenie pola zbrojenia podłużnego, minimalnego, maksymalnego i obliczeniowego na 1m długości 
                 var calc = CalcReinforcementMainBars1(data, 0.1, true, tempData);
@@ -42,8 +42,8 @@ namespace EC2.Math
                 {
                     // Stirrup area is arms * pi * r^2; for example two arms of diameter 8 give 2 *
                     // pi * 16, about 100.5 in the diameter's units squared.
-                    double radius = (double)data.Element.StirrupThickness.SelectedClone.Diameter / 2.0;
-                    area = vfData.Sheardata.NumberOfArms * System.Math.PI * radius * radius;
+                    double radius = (double)data.Element.StirrupsThickness.SelectedClone.Diameter / 2.0;
+                    area = vfData.Shear.NumberOfArms * System.Math.PI * radius * radius;
                 }
 
                 // The minimum is the larger of the stirrup area and the longitudinal minimum;
@@ -58,8 +58,8 @@ namespace EC2.Math
             var issue = tempData.Issue;
 
             tempData.Element.ElementReinforcementType = EC2.Data.CalculationData.ReinforcementType.Beam;
-            issue.CalculationGroup = EC2.Data.Core.CalculationGroup.Section;
-            issue.CalculationType = EC2.Data.Core.CalculationType.Design;
+            issue.CalcGroup = EC2.Data.Core.CalculationGroup.Section;
+            issue.CalcType = EC2.Data.Core.CalculationType.Design;
             issue.Calculation.LoadsType = EC2.Data.LoadsType.ShearAndTorsion;
 
             var allCalcType = (EC2.Data.AllCalcTypeData)issue.Calculation.Allcalctypedata;
@@ -69,7 +69,7 @@ namespace EC2.Math
             allCalcType.Longitudinaldata.MinimumArea = (BraveRex.Data.DataCell)minForce;
             // The shear data is cloned so the design calculation cannot write back into
             // vfData.Sheardata.
-            allCalcType.Shearcalctypedata = BraveRex.Data.DeepCloner.XMLClone<EC2.Data.ShearData>(vfData.Sheardata);
+            allCalcType.Shearcalctypedata = BraveRex.Data.DeepCloner.XMLClone<EC2.Data.ShearData>(vfData.Shear);
 
             //obliczenia podłużnego zbrojenia na ścinanie
             switch (vfData.StirrupsPositions)
@@ -87,7 +87,7 @@ namespace EC2.Math
             }
 
             double position = 0.0;
-            var zones = vfData.ReinforcementZoneCollection.Items;
+            var zones = vfData.ZoneList.Items;
             int zonesCount = zones.Count;
 
             // Zones are processed in order because position accumulates zone lengths, giving each
@@ -102,7 +102,7 @@ namespace EC2.Math
                 {
                     // The first zone gets one extra stirrup, so a stirrup is also placed at the
                     // start of the beam.
-                    zone.NumberOfStirrups = zone.NumberOfStirrups + 1;
+                    zone.Number = zone.Number + 1;
                 }
 
                 position += (double)zone.Length;
@@ -121,7 +121,7 @@ namespace EC2.Math
         /// </summary>
         private static void CalcVerticalForceZones(EC2.Data.ProjectData data, EC2.Data.ReinforcementBundle reinforcementState)
         {
-            var vfData = (EC2.Data.VerticalForceData)reinforcementState.Verticalforceellipsedata;
+            var vfData = (EC2.Data.VerticalForceData)reinforcementState.VerticalForce;
 
             double calcTop = (double)vfData.Top;
             double calcBottom = (double)vfData.Bottom;
@@ -129,13 +129,13 @@ namespace EC2.Math
             var startPoint = (EC2.Data.MinMaxPoint)GPOBCECLKJKMKJBJHPPMMMGNBKPEEFLAMGFU(reinforcementState, 0.0);
             var endPoint = (EC2.Data.MinMaxPoint)GPOBCECLKJKMKJBJHPPMMMGNBKPEEFLAMGFU(reinforcementState, (double)reinforcementState.LengthI);
 
-            double startMax = startPoint.MaxValue;
-            double endMax = endPoint.MaxValue;
-            double startMin = startPoint.MinValue;
-            double endMin = endPoint.MinValue;
+            double startMax = startPoint.Max;
+            double endMax = endPoint.Max;
+            double startMin = startPoint.Min;
+            double endMin = endPoint.Min;
 
-            var maxResults = GOCMIIFJCMKKHHPEEGJEIDCNEEFKNOMHCLFO(data, reinforcementState, EC2.Data.MinMaxPoint.CurveType.Max, startMax, endMax);
-            var minResults = GOCMIIFJCMKKHHPEEGJEIDCNEEFKNOMHCLFO(data, reinforcementState, EC2.Data.MinMaxPoint.CurveType.Min, startMin, endMin);
+            var maxResults = EvaluateShearRange(data, reinforcementState, EC2.Data.MinMaxPoint.CurveType.Max, startMax, endMax);
+            var minResults = EvaluateShearRange(data, reinforcementState, EC2.Data.MinMaxPoint.CurveType.Min, startMin, endMin);
 
             // When the maximum values at both ends are equal, the max curve does not limit the
             // interval, so its bounds are opened to infinity.
@@ -192,18 +192,18 @@ namespace EC2.Math
             // The flag is reset before the zones are rebuilt, so the vertical force results must
             // be recalculated.
             reinforcementState.IsVFCalculated = false;
-            vfData.ReinforcementZoneCollection.Items.Clear();
+            vfData.ZoneList.Items.Clear();
 
             if (left.HGGKPGAJJFABEGDPAHIAAEGMIDKOKPBFCOBA)
             {
-                vfData.ReinforcementZoneCollection.Items.Add(left.ToReinforcementZone(zoneNumber++));
+                vfData.ZoneList.Items.Add(left.ToReinforcementZone(zoneNumber++));
             }
 
-            vfData.ReinforcementZoneCollection.Items.Add(middle.ToReinforcementZone(zoneNumber++));
+            vfData.ZoneList.Items.Add(middle.ToReinforcementZone(zoneNumber++));
 
             if (right.HGGKPGAJJFABEGDPAHIAAEGMIDKOKPBFCOBA)
             {
-                vfData.ReinforcementZoneCollection.Items.Add(right.ToReinforcementZone(zoneNumber++));
+                vfData.ZoneList.Items.Add(right.ToReinforcementZone(zoneNumber++));
             }
         }
 
@@ -213,7 +213,7 @@ namespace EC2.Math
         /// </summary>
         private static void CalcVerticalForcePoints(EC2.Data.ProjectData data, EC2.Data.ReinforcementBundle reinforcementState)
         {
-            var vfData = (EC2.Data.VerticalForceData)reinforcementState.Verticalforceellipsedata;
+            var vfData = (EC2.Data.VerticalForceData)reinforcementState.VerticalForce;
 
             double length = (double)reinforcementState.Length;
 
@@ -247,11 +247,11 @@ namespace EC2.Math
                 JPNBCNJOIONDKLNLDCNNPIOJFOHMIABPOAMO.IONDIDBIAEPBJCOJHDOHBBFCMGIGJHMHGNHF(string.Empty, null);
             }
 
-            var height = (EC2.Data.ShapeSettings)data.Element.ElementShapeSettings;
+            var height = (EC2.Data.ShapeSettings)data.Element.ShapeData;
             var span = height.Height - System.Math.Max(height.TopDistanceToEdge, height.BottomDistanceToEdge);
             // Point spacing is 0.9 * span * cot(theta); for example a span of 0.5 and cot(theta) =
             // 2.0 gives a step of 0.9.
-            double step = 0.9 * span * (double)vfData.Sheardata.CotTheta;
+            double step = 0.9 * span * (double)vfData.Shear.CtgTheta;
 
             var points = new ObservableCollection<EC2.Data.MinMaxPoint>();
             points.Add((EC2.Data.MinMaxPoint)GPOBCECLKJKMKJBJHPPMMMGNBKPEEFLAMGFU(reinforcementState, 0.0));

@@ -300,18 +300,18 @@ namespace EC2.Math
 
 			double rhoMax = data.Issue.Current.Section.Input.Limits.RhoMax;
 			double limit = ComputeSectionLimit(data.Element, data.Issue.Current.Section.LimitType, rhoMax);
-			StressCoefficients stressC = coefficients.Stress;
+			StressCoefficients stressC = coefficients.StressCoefficients;
 			double rho = stressC.Rho;
 			double thinLimit = rho * Fyk;
 			double Aalias = data.Element.Main.SelectedClone.AliasArea;
 			// The tighter of the section limit and the thin-section limit applies. That value is
 			// then scaled by ζ.
 			limit = System.Math.Min(thinLimit, limit);
-			PhaseIICoeffs k = PhaseIICalc(data, data.Element.ShapeSettings.SectionType, CalculationType.Analysis, LoadsType.AxialForce, null, null, 0, 0, Aalias, 0);
+			PhaseIICoeffs k = PhaseIICalc(data, data.Element.ShapeData.SectionType, CalculationType.Analysis, LoadsType.AxialForce, null, null, 0, 0, Aalias, 0);
 			double ζ = k.Zeta(data, 0d);
 			limit *= ζ;
-			data.Issue.Current.Section.Output.Limits.RhoMax = ToCell(limit);
-			data.Issue.Current.Section.PMRoas = ToCell(limit);
+			data.Issue.Current.Section.Output.Limits.RhoMax = ToDataCell(limit);
+			data.Issue.Current.Section.PMRoas = ToDataCell(limit);
 			}
 		}
 	}

@@ -16,7 +16,7 @@ namespace EC2.Math
 			// values are written.
 			if (issueValue == 0d)
 			{
-				throw new Exception((string) axw());
+				throw new Exception((string) GetNshouldBeNonZeroText());
 			}
 			double shapeValue = GetColumnArea(GetShapeData(data.Element));
 			double loadValue = issueValue*Fyd;
@@ -31,7 +31,7 @@ namespace EC2.Math
 		private static void AnalysisCalcStressAndCrack(ProjectData data)
 		{
 			ShapeSettings shapeSettings = (ShapeSettings) GetShapeData(data.Element);
-			EC2.Data.Core.CalculationType calculationType = arj(data.Issue);
+			EC2.Data.Core.CalculationType calculationType = GetIssueCalcType(data.Issue);
 			LoadsType loadsType = ark(aqz(data.Issue));
 			AllCalcTypeData calcTypeData = (AllCalcTypeData) aku(aqz(data.Issue));
 			LoadCase loadCase = (LoadCase) GetCaseForCheckboxes(calcTypeData);
@@ -124,7 +124,7 @@ namespace EC2.Math
 				// Under EN 1992-3 with this option selected, the steel stress is set against 2e+08
 				// through bis. The 2e+08 value is the same one CalcLimitSteelStress assigns as its
 				// limit.
-				steelStress = bis(steelStress, 2e+08);
+				steelStress = GetMinimum(steelStress, 2e+08);
 			}
 
 			// Force and moment are reset so that a load type without a matching branch passes zero
@@ -211,7 +211,7 @@ namespace EC2.Math
 
 			StressAndCrack result = (StressAndCrack) AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL((object) data.Element, loadsType, (object) coeffs, force,
 				(double) ajb(asc(GetRoData(loadCase))), tensionArea, issueParameter, modularRatio);
-			double minDepth = bis(0.05, 0.2*H);
+			double minDepth = GetMinimum(0.05, 0.2*H);
 			// Depth floor: the larger of 0.05 and a fifth of the section height, e.g. height 0.5
 			// gives max(0.05, 0.1) = 0.1.
 			result.x_min = minDepth;
@@ -275,7 +275,7 @@ namespace EC2.Math
 
 			if (((AllCalcTypeData) aku(aqz(data.Issue))).UseCrackRestriction)
 			{
-				arb(data);
+				AnalysisCalcStressAndCrack(data);
 			}
 			// Reinforcement ratio and area bounds are computed last so they see the results of the
 			// earlier steps.

@@ -14,8 +14,8 @@ namespace EC2.Math
         {
             var loadCase = (LoadCase)ResolveLoadCase(project.Issue.Analysis.SimpleBending);
 
-            var as1 = (double)GetValue(GetAs1(GetArea(loadCase)));
-            var as2 = (double)GetValue(GetAs2(GetArea(loadCase)));
+            var as1 = (double)ajb(GetAs1(GetCaseArea(loadCase)));
+            var as2 = (double)ajb(GetAs2(GetCaseArea(loadCase)));
             if (as1 == 0 && as2 == 0)
                 throw new Exception(Properties.Resources.ValueOfAs1OrAs2ShouldBeNonZero);
 
@@ -30,7 +30,7 @@ namespace EC2.Math
             var mRdDouble = CalcBendingResistance(B, OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB, AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE, as1, as2, out depthPositive, out exceedsPositive);
             var mRdPositive = Governing(mRdSingle, mRdDouble);
 
-            SetPositiveLimitExceeded(GetResult(loadCase), exceedsPositive);
+            SetPositiveLimitExceeded(GetRoData(loadCase), exceedsPositive);
             // Without bottom steel, or with a negative result, the positive resistance is recorded
             // as zero.
             SetPositiveResistance(loadCase.Load, (BraveRex.Data.DataCell)(mRdPositive < 0 || as1 == 0 ? 0 : mRdPositive));
@@ -45,14 +45,14 @@ namespace EC2.Math
             var mRdNegativeDouble = CalcBendingResistance(B, AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE, OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB, as2, as1, out depthNegative, out exceedsNegative);
             var mRdNegative = System.Math.Max(mRdNegativeSingle, mRdNegativeDouble);
 
-            SetNegativeLimitExceeded(GetResult(loadCase), exceedsNegative);
+            SetNegativeLimitExceeded(GetRoData(loadCase), exceedsNegative);
             // Negative resistance is stored with a negative sign.
             SetNegativeResistance(loadCase.Load, ToDataCell(mRdNegative < 0 || as2 == 0 ? 0 : -mRdNegative));
 
             #endregion
 
-            SetAs(GetArea(loadCase), ToDataCell(as1 + as2));
-            SetNeutralAxisDepth(GetResult(loadCase), ToDataCell(Governing(depthPositive, depthNegative)));
+            SetAs(GetCaseArea(loadCase), ToDataCell(as1 + as2));
+            SetNeutralAxisDepth(GetRoData(loadCase), ToDataCell(Governing(depthPositive, depthNegative)));
         }
 
         /// <summary>
@@ -214,8 +214,8 @@ namespace EC2.Math
         {
             var loadCase = (LoadCase)ResolveLoadCase(GetBendingCase(GetAnalysis(project.Issue)));
 
-            var as1 = (double)GetValue(GetAs1(GetArea(loadCase)));
-            var as2 = (double)GetValue(GetAs2(GetArea(loadCase)));
+            var as1 = (double)ajb(GetAs1(GetCaseArea(loadCase)));
+            var as2 = (double)ajb(GetAs2(GetCaseArea(loadCase)));
             if (as1 == 0 && as2 == 0)
                 throw new Exception((string)MissingReinforcementMessage());
 
@@ -226,7 +226,7 @@ namespace EC2.Math
 
             var mRdPositive = CalcFlangedResistance(FlangeWidth, FlangeThickness, OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB, AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE, as1, as2, out depthPositive, out exceedsPositive);
 
-            SetLimitExceeded(GetResult(loadCase), exceedsPositive);
+            SetLimitExceeded(GetRoData(loadCase), exceedsPositive);
             SetPositiveResistance(loadCase.Load, ToDataCell(mRdPositive < 0 ? 0 : mRdPositive));
 
             #endregion
@@ -256,13 +256,13 @@ namespace EC2.Math
 
             // One flag records the limit for both directions, so it is rewritten with either
             // direction exceeding.
-            SetLimitExceeded(GetResult(loadCase), exceedsPositive || exceedsNegative);
+            SetLimitExceeded(GetRoData(loadCase), exceedsPositive || exceedsNegative);
             SetNegativeResistance(loadCase.Load, (BraveRex.Data.DataCell)(mRdNegative < 0 || as2 == 0 ? 0 : -mRdNegative));
 
             #endregion
 
-            ((AreaData)GetArea(loadCase)).As = (BraveRex.Data.DataCell)ToDataCell(as1 + as2);
-            SetNeutralAxisDepth(GetResult(loadCase), ToDataCell(Governing(depthPositive, depthNegative)));
+            ((AreaData)GetCaseArea(loadCase)).As = (BraveRex.Data.DataCell)ToDataCell(as1 + as2);
+            SetNeutralAxisDepth(GetRoData(loadCase), ToDataCell(Governing(depthPositive, depthNegative)));
         }
 
         #endregion

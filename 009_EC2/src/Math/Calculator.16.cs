@@ -67,7 +67,7 @@ namespace EC2.Math
                 double beta = bgj(xi);
                 double omega = TableDataInterpolation.OmegaFromTable62(xi, Mirror_bool);
 
-                double eps1 = bjv(xi, coverRatio1, Mirror_bool);
+                double eps1 = GetEs1FromTable6(xi, coverRatio1, Mirror_bool);
                 double eps2 = AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(xi, coverRatio1, coverRatio2, Mirror_bool);
 
                 double sigma1 = eps1 * Es;
@@ -142,7 +142,7 @@ namespace EC2.Math
             // direction choice as in the rectangular case.
             double d = H - OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB; // statična višina
 
-            Point2d[] points_2d = (Point2d[])asl(data.Element.ShapeData);
+            Point2d[] points_2d = (Point2d[])InputSectionPointsShapes((EC2.Data.ShapeSettings)data.Element.ShapeData);
             // Lever arms are taken about this centroid, because a T-section is not symmetric about
             // mid-height.
             Point2d T_0 = GetGravityCenterOfFigure(points_2d); // težišče preseka
@@ -167,9 +167,9 @@ namespace EC2.Math
                 xi += delXi;
 
                 double beta = bgj(xi);
-                double alpha = bjt(xi, assignCombinationTypes);
+                double alpha = GetOmegaFromTable62(xi, assignCombinationTypes);
 
-                double eps1 = bjv(xi, coverRatio1, Mirror_bool);
+                double eps1 = GetEs1FromTable6(xi, coverRatio1, Mirror_bool);
                 double eps2 = AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(xi, coverRatio1, coverRatio2, Mirror_bool);
 
                 double sigma1 = eps1 * Es;

@@ -34,12 +34,12 @@ namespace EC2.Math
                 swapped = true;
             }
 
-            MLGFGBFOIDCGNEOLJMLNHGJLLIHNFDNBDNAO NMt = new MLGFGBFOIDCGNEOLJMLNHGJLLIHNFDNBDNAO();
-            NMt.BFFONGGKJKAEEBPEHPIMDLDLIEIOBPBEDAPC = (BucklingData)asi(arw(akt(data.Issue)));
-            NMt.NBHAEEBJEIFPIJDEOMILPKDONKMIPMPJANBF = asj(arw(akt(data.Issue)));
-            NMt.BCCNKGDBLBKMHOKAHEBHELPOJGCDFHOJPDKF = CalculationType.Analysis;
-            NMt.HLINDOPMPJFFBJHIOGFIFHHLBNMOFFKDIPAE = default(HPABGBCJJGNMNKDIMCOMKKNOPPOEAGHOOJNL);
-            NMt.MFPPGNGPBBCNBLEPPIEBELBJHJAPFBPIOENA = false;
+            BucklingContext NMt = new BucklingContext();
+            NMt.Data = (BucklingData)GetBucklingY(arw(akt(data.Issue)));
+            NMt.IsEnabled = asj(arw(akt(data.Issue)));
+            NMt.CalculationType = CalculationType.Analysis;
+            NMt.Options = default(BucklingOptions);
+            NMt.IsCalculated = false;
 
             // Unless the element reports the tension case, both reinforcement offsets are set to
             // the same value, which makes the two layers symmetric.
@@ -54,8 +54,8 @@ namespace EC2.Math
                 ? B - OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB
                 : H - OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB;
 
-            Point2d[] shape = (Point2d[])asl(data.Element.ShapeData);
-            Point2d point = (Point2d)asm(shape);
+            Point2d[] shape = (Point2d[])InputSectionPointsShapes((EC2.Data.ShapeSettings)data.Element.ShapeData);
+            Point2d point = (Point2d)InvokeGetCentroidOfContour(shape);
 
             // r0 and alfa are the two reinforcement offsets expressed as fractions of the section
             // dimension chosen by DrawInZDirection.
@@ -86,8 +86,8 @@ namespace EC2.Math
                 epin += d_epsilon;
 
                 double ec = bgj(epin);
-                double es = bjt(epin, assignCombinationTypes);
-                double eps1 = bjv(epin, r0, true);
+                double es = GetOmegaFromTable62(epin, assignCombinationTypes);
+                double eps1 = GetEs1FromTable6(epin, r0, true);
                 double eps2 = AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(epin, r0, alfa, true);
 
                 double sigma1 = eps1 * Es;
@@ -151,16 +151,16 @@ namespace EC2.Math
             var b = (double)ajb(GetAs1(GetCaseArea(loadcase)));
             var c = (double)((AreaData)GetCaseArea(loadcase)).As2;
 
-            MLGFGBFOIDCGNEOLJMLNHGJLLIHNFDNBDNAO nFMt = new MLGFGBFOIDCGNEOLJMLNHGJLLIHNFDNBDNAO();
-            nFMt.BFFONGGKJKAEEBPEHPIMDLDLIEIOBPBEDAPC = (BucklingData)asi(arw(akt(data.Issue)));
-            nFMt.NBHAEEBJEIFPIJDEOMILPKDONKMIPMPJANBF = asj(arw(akt(data.Issue)));
-            nFMt.BCCNKGDBLBKMHOKAHEBHELPOJGCDFHOJPDKF = CalculationType.Analysis;
-            nFMt.HLINDOPMPJFFBJHIOGFIFHHLBNMOFFKDIPAE = default(HPABGBCJJGNMNKDIMCOMKKNOPPOEAGHOOJNL);
-            nFMt.MFPPGNGPBBCNBLEPPIEBELBJHJAPFBPIOENA = false;
+            BucklingContext nFMt = new BucklingContext();
+            nFMt.Data = (BucklingData)GetBucklingY(arw(akt(data.Issue)));
+            nFMt.IsEnabled = asj(arw(akt(data.Issue)));
+            nFMt.CalculationType = CalculationType.Analysis;
+            nFMt.Options = default(BucklingOptions);
+            nFMt.IsCalculated = false;
 
             double h = H - OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB;
-            Point2d[] shape = (Point2d[])asl(GetShapeData(data.Element));
-            Point2d point = (Point2d)asm(shape);
+            Point2d[] shape = (Point2d[])InputSectionPointsShapes((EC2.Data.ShapeSettings)GetShapeData(data.Element));
+            Point2d point = (Point2d)InvokeGetCentroidOfContour(shape);
             double r0 = OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB / H;
             double alfa = AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE / H;
             double fydd = asn(point);
@@ -186,8 +186,8 @@ namespace EC2.Math
                 eps += d_fcd;
 
                 double ec = bgj(eps);
-                double es = bjt(eps, assignCombinationTypes);
-                double eps1 = bjv(eps, r0, true);
+                double es = GetOmegaFromTable62(eps, assignCombinationTypes);
+                double eps1 = GetEs1FromTable6(eps, r0, true);
                 double eps2 = AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(eps, r0, alfa, true);
 
                 double sigma1 = eps1 * Es;

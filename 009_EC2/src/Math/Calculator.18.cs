@@ -21,13 +21,13 @@ namespace EC2.Math
             GetCaseForCheckboxes(arw(data.Issue.Analysis));
             Ac = (double)ajb(GetAs(((EC2.Data.ColumnBundle)AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(data.Issue)).Area));
             if (aso(data.Issue) == EC2.Data.Core.CalculationGroup.Section)
-                Ac = (double)ajb(GetAs(GetCaseArea(arh(arw(akt(data.Issue))))));
+                Ac = (double)ajb(GetAs(GetCaseArea(GetCaseForCheckboxes(arw(akt(data.Issue))))));
 
-            MLGFGBFOIDCGNEOLJMLNHGJLLIHNFDNBDNAO settings = default(MLGFGBFOIDCGNEOLJMLNHGJLLIHNFDNBDNAO);
-            settings.BFFONGGKJKAEEBPEHPIMDLDLIEIOBPBEDAPC = (EC2.Data.BucklingData)asi(((EC2.Data.AllCalcTypeBundle)akt(data.Issue)).AFWithBending);
-            settings.NBHAEEBJEIFPIJDEOMILPKDONKMIPMPJANBF = asj(arw(akt(data.Issue)));
-            settings.BCCNKGDBLBKMHOKAHEBHELPOJGCDFHOJPDKF = EC2.Data.Core.CalculationType.Analysis;
-            settings.HLINDOPMPJFFBJHIOGFIFHHLBNMOFFKDIPAE = default(HPABGBCJJGNMNKDIMCOMKKNOPPOEAGHOOJNL);
+            BucklingContext settings = default(BucklingContext);
+            settings.Data = (EC2.Data.BucklingData)GetBucklingY(((EC2.Data.AllCalcTypeBundle)akt(data.Issue)).AFWithBending);
+            settings.IsEnabled = asj(arw(akt(data.Issue)));
+            settings.CalculationType = EC2.Data.Core.CalculationType.Analysis;
+            settings.Options = default(BucklingOptions);
 
             // Target ratio that every curve point must reach. Each search below moves one variable
             // until the helper's result crosses it.
@@ -115,16 +115,16 @@ namespace EC2.Math
             double As1 = (double)ajb(GetAs1(GetCaseArea(LC)));
             double As2 = (double)ajb(((EC2.Data.AreaData)GetCaseArea(LC)).As2);
 
-            MLGFGBFOIDCGNEOLJMLNHGJLLIHNFDNBDNAO settings = default(MLGFGBFOIDCGNEOLJMLNHGJLLIHNFDNBDNAO);
-            settings.BFFONGGKJKAEEBPEHPIMDLDLIEIOBPBEDAPC = (EC2.Data.BucklingData)asi(arw(akt(data.Issue)));
-            settings.NBHAEEBJEIFPIJDEOMILPKDONKMIPMPJANBF = asj(arw(akt(data.Issue)));
-            settings.BCCNKGDBLBKMHOKAHEBHELPOJGCDFHOJPDKF = EC2.Data.Core.CalculationType.Analysis;
-            settings.HLINDOPMPJFFBJHIOGFIFHHLBNMOFFKDIPAE = default(HPABGBCJJGNMNKDIMCOMKKNOPPOEAGHOOJNL);
-            settings.MFPPGNGPBBCNBLEPPIEBELBJHJAPFBPIOENA = false;
+            BucklingContext settings = default(BucklingContext);
+            settings.Data = (EC2.Data.BucklingData)GetBucklingY(arw(akt(data.Issue)));
+            settings.IsEnabled = asj(arw(akt(data.Issue)));
+            settings.CalculationType = EC2.Data.Core.CalculationType.Analysis;
+            settings.Options = default(BucklingOptions);
+            settings.IsCalculated = false;
 
             double d = H - OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB;
-            Point2d[] pointsArray = (Point2d[])asl(GetShapeData(data.Element));
-            Point2d P3 = (Point2d)asm(pointsArray);
+            Point2d[] pointsArray = (Point2d[])InputSectionPointsShapes((EC2.Data.ShapeSettings)GetShapeData(data.Element));
+            Point2d P3 = (Point2d)InvokeGetCentroidOfContour(pointsArray);
             // Both geometric ratios are taken relative to the same reference value.
             double h = OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB / H;
             double j = AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE / H;
@@ -144,7 +144,7 @@ namespace EC2.Math
                 ν += nStep;
                 double ζ = ζInterpolation(ν);
                 double ω = EC2.Data.TableDataInterpolation.OmegaFromTable62(ν, assignCombinationTypes);
-                double εs1 = bjv(ν, h, appliesSmallStrainPrincipleForTensileReinforcement);
+                double εs1 = GetEs1FromTable6(ν, h, appliesSmallStrainPrincipleForTensileReinforcement);
                 double εs2 = AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(ν, h, j, appliesSmallStrainPrincipleForTensileReinforcement);
 
                 // The elastic stress applies until the strain test times the modulus reaches the

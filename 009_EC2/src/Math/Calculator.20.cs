@@ -26,21 +26,21 @@ namespace EC2.Math
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static void AnalysisCalcBiaxialBending(ProjectData data)
         {
-            SetMaxAndMinReinforcementArea(data.Issue.Element, data.Issue.AllCalcTypeBundle);
-            data.Issue.AllCalcTypeBase.Concrete.ConcreteEquivalent = ComputeConcreteEquivalent(data);
+            SetMaxAndMinReinforcementArea(data.Issue.Element, data.Issue.Analysis);
+            data.Issue.Current.Concrete.ConcreteEquivalent = ComputeConcreteEquivalent(data);
 
             // Old diagram points are cleared first, so earlier runs leave no stale curve when this
             // section type skips the diagram.
-            data.Issue.AllCalcTypeBundle.AFWithBABending.InteractionDiagramForSection.Collection.Clear();
-            data.Issue.AllCalcTypeBundle.Current.InteractionDiagramPoints.Collection.Clear();
+            data.Issue.Analysis.AFWithBABending.InteractionDiagramForSection.Collection.Clear();
+            data.Issue.Analysis.Current.InteractionDiagramPoints.Collection.Clear();
 
-            var allCalcTypeData = data.Issue.AllCalcTypeBundle.Current;
+            var allCalcTypeData = data.Issue.Analysis.Current;
             var loadCase = (LoadCase)allCalcTypeData.Case;
             double axialForce = loadCase.Load.N.Value;
             double designAxialForce = loadCase.Load.DesignN.Value;
             // The element's shape is cloned, so changes made to it during this run do not touch
             // the stored element.
-            var selectedElement = (ShapeSettings)data.Element.ShapeSettings.Clone();
+            var selectedElement = (ShapeSettings)data.Element.ShapeData.Clone();
             CPDGLEAJNNOFGNNDAJLKKGEMFPBNBIBBNLNK(data, selectedElement);
 
             // Rectangular and other non-round sections go through the direct analysis. Circular
@@ -51,13 +51,13 @@ namespace EC2.Math
                 ExecuteAnalysis(data, selectedElement, axialForce);
             }
 
-            var elementShape = data.Element.ShapeSettings;
+            var elementShape = data.Element.ShapeData;
             // The diagram is built only when a design reinforcement area exists. A zero area skips
             // it.
             if ((elementShape.SectionType == SectionType.Circular || elementShape.SectionType == SectionType.Polygonal) &&
-                data.Issue.AllCalcTypeBundle.Design.Case.Area.As.Value != 0)
+                data.Issue.Design.Case.Area.As.Value != 0)
             {
-                if (data.Issue.AllCalcTypeBundle.Design.IsCalculated)
+                if (data.Issue.Design.IsCalculated)
                 {
                     // A finished design run replaces the load's force with the design force before
                     // the biaxial check.
@@ -73,19 +73,19 @@ namespace EC2.Math
 
             // The reinforcement limits are always refreshed. Copying the design reinforcement
             // applies only to circular sections in analysis with biaxial loading.
-            if (data.Issue.CalculationType != CalculationType.Analysis)
+            if (data.Issue.CalcType != CalculationType.Analysis)
             {
                 return;
             }
 
-            LoadsType loadType = data.Issue.AllCalcTypeBase.LoadType;
+            LoadsType loadType = data.Issue.Current.LoadType;
             if (loadType != LoadsType.AxialForceWithBiaxialBending ||
                 data.Element.SectionType != SectionType.Circular)
             {
                 return;
             }
 
-            allCalcTypeData.Case.Area.As = data.Issue.AllCalcTypeBundle.Design.Case.Area.As;
+            allCalcTypeData.Case.Area.As = data.Issue.Design.Case.Area.As;
         }
 
         /// <summary>
@@ -103,9 +103,9 @@ namespace EC2.Math
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         static void ExecuteAnalysis(ProjectData data, ShapeSettings selectedElement, double axialForce)
         {
-            var currentData = data.Issue.AllCalcTypeBundle.Current;
+            var currentData = data.Issue.Analysis.Current;
             var analysisData = data.Issue.Analysis.Current;
-            var biaxialBending = data.Issue.AllCalcTypeBundle.AFWithBABending;
+            var biaxialBending = data.Issue.Analysis.AFWithBABending;
             var currentCase = (LoadCase)currentData.Case;
             var analysisCase = (LoadCase)analysisData.Case;
             var biaxialBendingCase = (LoadCase)biaxialBending.Case;
@@ -129,27 +129,27 @@ namespace EC2.Math
                 throw new Exception(Resources.EccentricityShouldBeNonZero);
             }
 
-            var bucklingY = default(MLGFGBFOIDCGNEOLJMLNHGJLLIHNFDNBDNAO);
-            bucklingY.BFFONGGKJKAEEBPEHPIMDLDLIEIOBPBEDAPC = currentData.BucklingY;
-            bucklingY.CFPALHBOJLPNFLCJBNILFMHPCOGPNNHDFNCD = analysisCase.BucklingResult.Y;
-            bucklingY.NBHAEEBJEIFPIJDEOMILPKDONKMIPMPJANBF = biaxialBending.Span;
-            bucklingY.BCCNKGDBLBKMHOKAHEBHELPOJGCDFHOJPDKF = data.Issue.CalculationType;
-            bucklingY.HLINDOPMPJFFBJHIOGFIFHHLBNMOFFKDIPAE = HPABGBCJJGNMNKDIMCOMKKNOPPOEAGHOOJNL.Y;
-            bucklingY.MFPPGNGPBBCNBLEPPIEBELBJHJAPFBPIOENA = axialForce < 0;
+            var bucklingY = default(BucklingContext);
+            bucklingY.Data = currentData.BucklingY;
+            bucklingY.Result = analysisCase.BucklingResult.Y;
+            bucklingY.IsEnabled = biaxialBending.Span;
+            bucklingY.CalculationType = data.Issue.CalcType;
+            bucklingY.Options = BucklingOptions.Y;
+            bucklingY.IsCalculated = axialForce < 0;
 
-            var bucklingZ = default(MLGFGBFOIDCGNEOLJMLNHGJLLIHNFDNBDNAO);
-            bucklingZ.BFFONGGKJKAEEBPEHPIMDLDLIEIOBPBEDAPC = currentData.BucklingZ;
-            bucklingZ.CFPALHBOJLPNFLCJBNILFMHPCOGPNNHDFNCD = currentCase.BucklingResult.Z;
-            bucklingZ.NBHAEEBJEIFPIJDEOMILPKDONKMIPMPJANBF = analysisData.Span;
-            bucklingZ.BCCNKGDBLBKMHOKAHEBHELPOJGCDFHOJPDKF = data.Issue.CalculationType;
-            bucklingZ.HLINDOPMPJFFBJHIOGFIFHHLBNMOFFKDIPAE = HPABGBCJJGNMNKDIMCOMKKNOPPOEAGHOOJNL.Z;
-            bucklingZ.MFPPGNGPBBCNBLEPPIEBELBJHJAPFBPIOENA = axialForce < 0;
+            var bucklingZ = default(BucklingContext);
+            bucklingZ.Data = currentData.BucklingZ;
+            bucklingZ.Result = currentCase.BucklingResult.Z;
+            bucklingZ.IsEnabled = analysisData.Span;
+            bucklingZ.CalculationType = data.Issue.CalcType;
+            bucklingZ.Options = BucklingOptions.Z;
+            bucklingZ.IsCalculated = axialForce < 0;
 
             // Each reinforcement value is passed twice because the two opposite faces are given
             // equal areas.
             CalcBuckling(
                 data.Element,
-                data.Element.Material.SelectedClone,
+                data.Element.ConcreteMaterial.SelectedClone,
                 bucklingY,
                 bucklingZ,
                 reinforcementY,
@@ -200,7 +200,7 @@ namespace EC2.Math
             {
                 // Under compression the concrete area adds to the resistance of the four bar
                 // groups. Under tension only the steel counts.
-                crossResistance = (selectedElement.GeneralArea * Fcd) +
+                crossResistance = (selectedElement.Area * Fcd) +
                                   (Fyd * ((2 * reinforcementY) + (2 * reinforcementZ)));
             }
             else
@@ -212,7 +212,7 @@ namespace EC2.Math
             // example, -500 against a resistance of 2000 gives 0.25. A zero resistance divides by
             // zero when there is no reinforcement and the force is tensile.
             double relativeAxialForce = -axialForce / crossResistance;
-            double exponent = CalcBiaxialExponent(data.Element.ShapeSettings.SectionType, relativeAxialForce);
+            double exponent = CalcBiaxialExponent(data.Element.ShapeData.SectionType, relativeAxialForce);
 
             // Sum of the two moment ratios, each raised to the exponent. A value up to 1 lies
             // inside the biaxial interaction curve. If resistanceY or resistanceZ stays 0, which
@@ -302,7 +302,7 @@ namespace EC2.Math
             {
                 if (line.CoeffA == 0)
                 {
-                    intersectPoint = interDiagram.Find(DDKAJKOFLPJKFELIELFABLOGHADFDNINAEIK);
+                    intersectPoint = interDiagram.Find(IsOnXAxis);
                 }
                 else
                 {
@@ -324,7 +324,7 @@ namespace EC2.Math
             }
             else
             {
-                intersectPoint = interDiagram.Find(BLKLNLICMELNBCBEBDNFBDGENLDHJHPFDFLJ);
+                intersectPoint = interDiagram.Find(IsOnYAxis);
             }
 
             return intersectPoint;
@@ -356,7 +356,7 @@ namespace EC2.Math
             double tempx = -z * my / 1000, tempz = -z * mz / 1000;
 
             pointsSource.Collection.Add(new Point(tempx, tempz));
-            data.Issue.AllCalcTypeBundle.Current.InteractionDiagramPoints = pointsSource;
+            data.Issue.Analysis.Current.InteractionDiagramPoints = pointsSource;
         }
 
         /// <summary>
@@ -384,7 +384,7 @@ namespace EC2.Math
                 double compressionLimit = System.Math.Min(
                                               reinforcementY * Fyd,
                                               reinforcementZ * Fyd) +
-                                          (shape.GeneralArea * Fcd);
+                                          (shape.Area * Fcd);
                 if (axialForce < -compressionLimit)
                 {
                     throw new Exception(GetMaxIteHasBeenReached());

@@ -20,8 +20,8 @@ namespace EC2.Math
                 // depth·width times the concrete strength field.
                 double relativeForce = (-axialForce + barArea * Fyd - barArea * Fyd)
                     / (depth * width * Fcd);
-                double tensionStrain = bjw(relativeForce, cover / depth, option);
-                double compressionStrain = bkc(relativeForce, cover / depth, cover / depth, option);
+                double tensionStrain = Es1FromTable6(relativeForce, cover / depth, option);
+                double compressionStrain = Es2FromTable6(relativeForce, cover / depth, cover / depth, option);
                 double tensionStress = CalcSteelStress(tensionStrain, Fyd);
                 double compressionStress = bit(compressionStrain, Fyd);
 
@@ -30,7 +30,7 @@ namespace EC2.Math
                 // neutral axis is then set to the full depth.
                 if (relativeForce < 1.2)
                 {
-                    relativeHeight = bjx(relativeForce, cover / depth, option);
+                    relativeHeight = KsiFromTable6(relativeForce, cover / depth, option);
                 }
                 else
                 {
@@ -110,7 +110,7 @@ namespace EC2.Math
             // ctgTheta outside 1 to 2.5 stops the analysis before any result is written.
             if (ctgTheta < 1d || ctgTheta > 2.5)
             {
-                JPNBCNJOIONDKLNLDCNNPIOJFOHMIABPOAMO.IONDIDBIAEPBJCOJHDOHBBFCMGIGJHMHGNHF((string)ayb(), null);
+                JPNBCNJOIONDKLNLDCNNPIOJFOHMIABPOAMO.IONDIDBIAEPBJCOJHDOHBBFCMGIGJHMHGNHF((string)GetCalculationNotPossibleText(), null);
                 return;
             }
 
@@ -124,7 +124,7 @@ namespace EC2.Math
                 return;
             }
 
-            double spacing = (double)ajb(GetVrdc(tData.Shear));
+            double spacing = (double)ajb(GetSpacing(tData.Shear));
             double stirrupDiameter = (double)GetBarSize(((Selector<BarThickness>)GetStirrupsThickness(data.Element)).SelectedClone);
             double legs = GetNumberOfArms(tData.Shear);
             double axialForce = -(double)ajb(GetNValue(GetLoad(tData.Case)));
@@ -154,7 +154,7 @@ namespace EC2.Math
             }
             else
             {
-                var code = (string)GetMMustBeNonZeroText();
+                var code = (string)GetCurrentNationalAnnexName();
                 if (bbk(code, OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(24964))
                     && H < 0.25)
                 {
@@ -180,9 +180,9 @@ namespace EC2.Math
             double designSteelStrength = steelStrength / steelSafetyFactor;
             var shearCoefficients = (ShearCoefficients)GetShearCoefficients(coefficients);
             double concreteSafetyFactor = (double)(DataCell)GetSafetyC(GetCalculation(data.Element));
-            double crdc = bhq(GetTooSmallReinfAreaText(), concreteSafetyFactor);
+            double crdc = ShearCoefficientCRdc(GetNationalAnnex(), concreteSafetyFactor);
             double k1 = (double)ajb(shearCoefficients.K1);
-            double sizeFactor = bhr(GetTooSmallReinfAreaText(), effectiveDepth);
+            double sizeFactor = ShearCoefficientK(GetNationalAnnex(), effectiveDepth);
             // The reinforcement ratio is capped at 0.02; for example 1e-3 m² over 0.3 m by 0.45 m
             // gives 0.0074, which stays as it is.
             double reinforcementRatio = System.Math.Min(longitudinalArea / (B * effectiveDepth), 0.02);
@@ -195,13 +195,13 @@ namespace EC2.Math
             double concreteShear = (crdc * sizeFactor * 10000d
                 * System.Math.Pow(100d * reinforcementRatio * Fck, 1d / 3d)
                 + k1 * compressiveStress) * B * effectiveDepth;
-            double minShearStress = AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(GetTooSmallReinfAreaText(), sizeFactor, Fck, concreteSafetyFactor, effectiveDepth);
+            double minShearStress = ShearCoefficientNiMin(GetNationalAnnex(), sizeFactor, Fck, concreteSafetyFactor, effectiveDepth);
             concreteShear = System.Math.Max(concreteShear,
                 (minShearStress + k1 * compressiveStress) * B * effectiveDepth);
-            bbu(tData.Shear, AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(concreteShear));
+            SetVrdc(tData.Shear, AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(concreteShear));
 
             // кручение
-            TorsionParameters torsion = KFJDMENKNGEPNLAFBOJINCGFNJONEDJKJAOM(data.Element);
+            TorsionParameters torsion = GetTorsionParameters(data.Element);
             double torsionConcrete = 2d * torsion.EffectiveAreaOfTorsionModel * torsion.EffectiveWidthOfPipeModel * designConcreteStrength;
             tData.Shear.Trdc = (DataCell)AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(torsionConcrete);
 
@@ -218,17 +218,17 @@ namespace EC2.Math
             double shearResistance = System.Math.Min(stirrupShear, strutShear);
             ((LoadData)GetLoad(tData.Case)).V = (DataCell)AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(shearResistance);
 
-            double torsionStrut = AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(torsion, data.Element);
+            double torsionStrut = CalcTorsionCapacity(torsion, data.Element);
             double torsionStirrups = 2d * torsion.EffectiveAreaOfTorsionModel * designSteelStrength * (stirrupArea / spacing) * ctgTheta;
-            bbv(GetLoad(tData.Case), AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(System.Math.Min(torsionStrut, torsionStirrups)));
-            bbw(tData.Shear, AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(maxSpacing));
+            SetLoadT(GetLoad(tData.Case), AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(System.Math.Min(torsionStrut, torsionStirrups)));
+            SetMaxSpacing(tData.Shear, AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(maxSpacing));
 
             // коэффициент поперечного армирования
             double stirrupRatio = spacing < zeroAccuracy
                 ? double.NaN
                 : stirrupArea / (spacing * B * System.Math.Sin(alpha));
-            bbx(GetRoData(tData.Case), AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(stirrupRatio));
-            bby(tData.Shear, AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(
+            SetResultRo(GetRoData(tData.Case), AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(stirrupRatio));
+            SetRomin(tData.Shear, AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(
                 0.08 * System.Math.Sqrt(Fck / upperLimit)
                 / (Fyk / upperLimit)));
 
@@ -274,12 +274,12 @@ namespace EC2.Math
         private static void ResetLoadCase(ProjectData data)
         {
             var loadCase = (LoadCase)((AllCalcTypeData)aku(akt(data.Issue))).Case;
-            bbz(loadCase, new ResultData());
+            SetResult(loadCase, new ResultData());
             // The load type is read before LoadData is replaced and is then restored, so a reset
             // keeps the type.
             LoadsType loadType = ((LoadData)GetLoad(loadCase)).Type;
-            bca(loadCase, new LoadData());
-            bjp(GetLoad(loadCase), loadType);
+            SetLoad(loadCase, new LoadData());
+            SetLoadDataType(GetLoad(loadCase), loadType);
             bcb(GetCaseArea(loadCase), AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(double.NaN));
         }
 
@@ -289,9 +289,9 @@ namespace EC2.Math
         private static void ClearShearResults(ProjectData data)
         {
             var calcData = (AllCalcTypeData)GetShearAndTorsionFlag(akt(data.Issue));
-            bbw(calcData.Shear, new DataCell());
-            bbu(calcData.Shear, new DataCell());
-            bbx(GetRoData(calcData.Case), (DataCell)double.NaN);
+            SetMaxSpacing(calcData.Shear, new DataCell());
+            SetVrdc(calcData.Shear, new DataCell());
+            SetResultRo(GetRoData(calcData.Case), (DataCell)double.NaN);
         }
 
         /// <summary>

@@ -20,7 +20,7 @@ namespace EC2.Math
 
 			// Buckling data for both directions
 			var hasNegativeForce = (double)ajb(GetNValue(GetLoad(lc))) < 0d;
-			MLGFGBFOIDCGNEOLJMLNHGJLLIHNFDNBDNAO bucklingData, antibucklingData;
+			BucklingContext bucklingData, antibucklingData;
 			PrepareBuckling(data, lc, hasNegativeForce, out bucklingData, out antibucklingData);
 
 			// Shortcuts
@@ -49,9 +49,9 @@ namespace EC2.Math
 			// A face is seeded only when its two bounds differ in sign or one is zero. Otherwise
 			// it starts at zero and falls to the tiny area below.
 			if (lowerY * upperY <= 0d)
-				areaAs1 = 0.96 * biq(lowerY, upperY);
+				areaAs1 = 0.96 * GetMaxExternalMoment(lowerY, upperY);
 			if (lowerZ * upperZ <= 0d)
-				areaAs2 = 0.96 * biq(lowerZ, upperZ);
+				areaAs2 = 0.96 * GetMaxExternalMoment(lowerZ, upperZ);
 
 			// Helper variables that do not change
 			double barArea = AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(aiz(data.Element.MainBarsThickness.SelectedClone), 2d) * System.Math.PI / 4d;
@@ -71,9 +71,9 @@ namespace EC2.Math
 			{
 				// The section is rebuilt with the current areas before the eccentricities are
 				// recomputed, so each pass uses the reinforcement from the previous pass.
-				AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL((object)data.Element, (object)((BraveRex.Data.Selector<BraveRex.Data.Material>)aix(data.Element)).SelectedClone, bucklingData, antibucklingData, areaAs1, areaAs1, areaAs2, areaAs2, normalForce);
-				double eccentricityY = AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(bfz((double)ajb(GetExternalMz(GetLoad(lc))) / normalForce), bucklingData);
-				double eccentricityZ = AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(bfz((double)ajb(GetLoadMz(GetLoad(lc))) / normalForce), antibucklingData);
+				CalcBuckling((object)data.Element, (object)((BraveRex.Data.Selector<BraveRex.Data.Material>)aix(data.Element)).SelectedClone, bucklingData, antibucklingData, areaAs1, areaAs1, areaAs2, areaAs2, normalForce);
+				double eccentricityY = CalcTotalEccentricity(bfz((double)ajb(GetExternalMz(GetLoad(lc))) / normalForce), bucklingData);
+				double eccentricityZ = CalcTotalEccentricity(bfz((double)ajb(GetLoadMz(GetLoad(lc))) / normalForce), antibucklingData);
 				// The design moments are rebuilt as N times the eccentricity, so their sign
 				// follows N.
 				momentY = normalForce * eccentricityY;
@@ -90,15 +90,15 @@ namespace EC2.Math
 				var listOfOptimizedResults = new List<double[]>();
 				// The Third layout gets the load case's own force, not the adjusted normalForce.
 				// That matters when N was zero and was replaced.
-				listOfOptimizedResults.Add((double[])AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(areaAs1, areaAs2, factorY, factorZ, momentY, momentZ, (double)ajb(GetNValue(GetLoad(lc))), (object)s, GCHDANBGLOJKPDIOHPIEDEGINCBBOCLEDLGN.Third, (object)data));
+				listOfOptimizedResults.Add((double[])InvokeCalculatePoint(areaAs1, areaAs2, factorY, factorZ, momentY, momentZ, (double)ajb(GetNValue(GetLoad(lc))), (object)s, CalculationDirection.Third, (object)data));
 				if (!isSymmetric)
 				{
-					listOfOptimizedResults.Add((double[])AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(areaAs1, areaAs2, factorY, factorZ, momentY, momentZ, normalForce, (object)s, GCHDANBGLOJKPDIOHPIEDEGINCBBOCLEDLGN.First, (object)data));
-					listOfOptimizedResults.Add((double[])AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(areaAs1, areaAs2, factorY, factorZ, momentY, momentZ, normalForce, (object)s, GCHDANBGLOJKPDIOHPIEDEGINCBBOCLEDLGN.Second, (object)data));
-					listOfOptimizedResults.Add((double[])AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(areaAs1, areaAs2, factorY, factorZ, momentY, momentZ, normalForce, (object)s, GCHDANBGLOJKPDIOHPIEDEGINCBBOCLEDLGN.Fourth, (object)data));
-					listOfOptimizedResults.Add((double[])AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(areaAs1, areaAs2, factorY, factorZ, momentY, momentZ, normalForce, (object)s, GCHDANBGLOJKPDIOHPIEDEGINCBBOCLEDLGN.Fifth, (object)data));
-					listOfOptimizedResults.Add((double[])AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(areaAs1, areaAs2, factorY, factorZ, momentY, momentZ, normalForce, (object)s, GCHDANBGLOJKPDIOHPIEDEGINCBBOCLEDLGN.Seventh, (object)data));
-					listOfOptimizedResults.Add(PMPHCNBIAIOJGFBKOKOAOGOGLDMILIAEKAMC(areaAs1, areaAs2, factorY, factorZ, momentY, momentZ, normalForce, s, GCHDANBGLOJKPDIOHPIEDEGINCBBOCLEDLGN.Sixth, data));
+					listOfOptimizedResults.Add((double[])InvokeCalculatePoint(areaAs1, areaAs2, factorY, factorZ, momentY, momentZ, normalForce, (object)s, CalculationDirection.First, (object)data));
+					listOfOptimizedResults.Add((double[])InvokeCalculatePoint(areaAs1, areaAs2, factorY, factorZ, momentY, momentZ, normalForce, (object)s, CalculationDirection.Second, (object)data));
+					listOfOptimizedResults.Add((double[])InvokeCalculatePoint(areaAs1, areaAs2, factorY, factorZ, momentY, momentZ, normalForce, (object)s, CalculationDirection.Fourth, (object)data));
+					listOfOptimizedResults.Add((double[])InvokeCalculatePoint(areaAs1, areaAs2, factorY, factorZ, momentY, momentZ, normalForce, (object)s, CalculationDirection.Fifth, (object)data));
+					listOfOptimizedResults.Add((double[])InvokeCalculatePoint(areaAs1, areaAs2, factorY, factorZ, momentY, momentZ, normalForce, (object)s, CalculationDirection.Seventh, (object)data));
+					listOfOptimizedResults.Add(CalculatePoint(areaAs1, areaAs2, factorY, factorZ, momentY, momentZ, normalForce, s, CalculationDirection.Sixth, data));
 				}
 
 				// Each candidate is laid out as As1, As2 and a score, and the lowest score wins.
@@ -107,9 +107,9 @@ namespace EC2.Math
 				areaAs2 = best[1];
 
 				// Round to whole bars and store
-				var barCountAs1 = (int)bgb(areaAs1 / barArea);
-				var barCountAs2 = (int)bgb(areaAs2 / barArea);
-				baf(GetCaseArea(lc), AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(barCountAs1 * barArea));
+				var barCountAs1 = (int)Ceiling(areaAs1 / barArea);
+				var barCountAs2 = (int)Ceiling(areaAs2 / barArea);
+				SetAs1(GetCaseArea(lc), AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(barCountAs1 * barArea));
 				((AreaData)GetCaseArea(lc)).As2 = (BraveRex.Data.DataCell)AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(barCountAs2 * barArea);
 				// Read the stored areas back from the load case so the next pass starts from the
 				// rounded whole-bar layout, not from the raw optimum.
@@ -126,13 +126,13 @@ namespace EC2.Math
 			ProjectData data, 
 			LoadCase lc,
 			bool hasNegativeForce,
-			out MLGFGBFOIDCGNEOLJMLNHGJLLIHNFDNBDNAO bucklingData,
-			out MLGFGBFOIDCGNEOLJMLNHGJLLIHNFDNBDNAO antibucklingData)
+			out BucklingContext bucklingData,
+			out BucklingContext antibucklingData)
 		{
 			// Both outputs are default-initialised first, so an early return still leaves both out
 			// parameters assigned.
-			bucklingData = default(MLGFGBFOIDCGNEOLJMLNHGJLLIHNFDNBDNAO);
-			antibucklingData = default(MLGFGBFOIDCGNEOLJMLNHGJLLIHNFDNBDNAO);
+			bucklingData = default(BucklingContext);
+			antibucklingData = default(BucklingContext);
 			if (!OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.MNGAFBCPJCAPDECEPLLFCJPMPMMLGGEELMCL(1004))
 				return;
 
@@ -143,55 +143,55 @@ namespace EC2.Math
 			{
 				var bucklingResult = new BucklingResult();
 				bbq(GetRoData(lc), bucklingResult);
-				bucklingData = new MLGFGBFOIDCGNEOLJMLNHGJLLIHNFDNBDNAO
+				bucklingData = new BucklingContext
 					{
-						BFFONGGKJKAEEBPEHPIMDLDLIEIOBPBEDAPC = ((AllCalcTypeData)GetAFWithBABending(GetIssueNumber(data.Issue))).BucklingY,
-						NBHAEEBJEIFPIJDEOMILPKDONKMIPMPJANBF = asj(GetAFWithBABending(GetIssueNumber(data.Issue))),
-						CFPALHBOJLPNFLCJBNILFMHPCOGPNNHDFNCD = bucklingResult,
-						BCCNKGDBLBKMHOKAHEBHELPOJGCDFHOJPDKF = CalculationType.Design,
-						HLINDOPMPJFFBJHIOGFIFHHLBNMOFFKDIPAE = HPABGBCJJGNMNKDIMCOMKKNOPPOEAGHOOJNL.Shape,
-						MFPPGNGPBBCNBLEPPIEBELBJHJAPFBPIOENA = hasNegativeForce
+						Data = ((AllCalcTypeData)GetAFWithBABending(GetIssueNumber(data.Issue))).BucklingY,
+						IsEnabled = asj(GetAFWithBABending(GetIssueNumber(data.Issue))),
+						Result = bucklingResult,
+						CalculationType = CalculationType.Design,
+						Options = BucklingOptions.Shape,
+						IsCalculated = hasNegativeForce
 					};
 
 				var antibucklingResult = new BucklingResult();
-				bcr(GetRoData(lc), antibucklingResult);
-				antibucklingData = new MLGFGBFOIDCGNEOLJMLNHGJLLIHNFDNBDNAO
+				SetResultBucklingZ(GetRoData(lc), antibucklingResult);
+				antibucklingData = new BucklingContext
 					{
-						BFFONGGKJKAEEBPEHPIMDLDLIEIOBPBEDAPC = (BucklingData)GetBucklingZ(GetAFWithBABending(GetIssueNumber(data.Issue))),
-						NBHAEEBJEIFPIJDEOMILPKDONKMIPMPJANBF = asj(((AllCalcTypeBundle)GetIssueNumber(data.Issue)).AFWithBABending),
-						CFPALHBOJLPNFLCJBNILFMHPCOGPNNHDFNCD = antibucklingResult,
-						BCCNKGDBLBKMHOKAHEBHELPOJGCDFHOJPDKF = CalculationType.Design,
-						HLINDOPMPJFFBJHIOGFIFHHLBNMOFFKDIPAE = HPABGBCJJGNMNKDIMCOMKKNOPPOEAGHOOJNL.Section,
-						MFPPGNGPBBCNBLEPPIEBELBJHJAPFBPIOENA = hasNegativeForce
+						Data = (BucklingData)GetBucklingZ(GetAFWithBABending(GetIssueNumber(data.Issue))),
+						IsEnabled = asj(((AllCalcTypeBundle)GetIssueNumber(data.Issue)).AFWithBABending),
+						Result = antibucklingResult,
+						CalculationType = CalculationType.Design,
+						Options = BucklingOptions.Section,
+						IsCalculated = hasNegativeForce
 					};
 			}
 			else if (aso(data.Issue) == CalculationGroup.Column)
 			{
-				antibucklingData = new MLGFGBFOIDCGNEOLJMLNHGJLLIHNFDNBDNAO
+				antibucklingData = new BucklingContext
 					{
-						BFFONGGKJKAEEBPEHPIMDLDLIEIOBPBEDAPC = (BucklingData)GetBucklingZ(arw(GetIssueNumber(data.Issue))),
-						CFPALHBOJLPNFLCJBNILFMHPCOGPNNHDFNCD = (BucklingResult)asy(GetRoData(lc)),
-						BCCNKGDBLBKMHOKAHEBHELPOJGCDFHOJPDKF = CalculationType.Design,
-						MFPPGNGPBBCNBLEPPIEBELBJHJAPFBPIOENA = (double)(BraveRex.Data.DataCell)GetNValue(GetLoad(lc)) < 0d,
-						NBHAEEBJEIFPIJDEOMILPKDONKMIPMPJANBF = CheckForGeometricalImperfection(alw(AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL((object)data.Issue))),
-						HLINDOPMPJFFBJHIOGFIFHHLBNMOFFKDIPAE = HPABGBCJJGNMNKDIMCOMKKNOPPOEAGHOOJNL.Section
+						Data = (BucklingData)GetBucklingZ(arw(GetIssueNumber(data.Issue))),
+						Result = (BucklingResult)asy(GetRoData(lc)),
+						CalculationType = CalculationType.Design,
+						IsCalculated = (double)(BraveRex.Data.DataCell)GetNValue(GetLoad(lc)) < 0d,
+						IsEnabled = CheckForGeometricalImperfection(alw(AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL((object)data.Issue))),
+						Options = BucklingOptions.Section
 					};
-				bcs(antibucklingData.BFFONGGKJKAEEBPEHPIMDLDLIEIOBPBEDAPC, aub(AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL((object)data.Issue)));
+				SetBucklingCoefficient(antibucklingData.Data, GetManualBucklingOnZ(AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL((object)data.Issue)));
 				// The antibuckling length is set after construction from the same value as the
 				// buckling length below, so both directions share one length.
-				bch(antibucklingData.BFFONGGKJKAEEBPEHPIMDLDLIEIOBPBEDAPC, AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL((double)amb(AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL((object)data.Issue))));
+				SetBucklingLength(antibucklingData.Data, AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL((double)GetColumnLength(AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL((object)data.Issue))));
 
-				bucklingData = new MLGFGBFOIDCGNEOLJMLNHGJLLIHNFDNBDNAO
+				bucklingData = new BucklingContext
 					{
-						BFFONGGKJKAEEBPEHPIMDLDLIEIOBPBEDAPC = (BucklingData)asi(arw(GetIssueNumber(data.Issue))),
-						CFPALHBOJLPNFLCJBNILFMHPCOGPNNHDFNCD = (BucklingResult)asp(GetRoData(lc)),
-						BCCNKGDBLBKMHOKAHEBHELPOJGCDFHOJPDKF = CalculationType.Design,
-						MFPPGNGPBBCNBLEPPIEBELBJHJAPFBPIOENA = (double)ajb(GetNValue(GetLoad(lc))) < 0d,
-						NBHAEEBJEIFPIJDEOMILPKDONKMIPMPJANBF = CheckForGeometricalImperfection(alw(AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL((object)data.Issue))),
-						HLINDOPMPJFFBJHIOGFIFHHLBNMOFFKDIPAE = HPABGBCJJGNMNKDIMCOMKKNOPPOEAGHOOJNL.Shape
+						Data = (BucklingData)GetBucklingY(arw(GetIssueNumber(data.Issue))),
+						Result = (BucklingResult)asp(GetRoData(lc)),
+						CalculationType = CalculationType.Design,
+						IsCalculated = (double)ajb(GetNValue(GetLoad(lc))) < 0d,
+						IsEnabled = CheckForGeometricalImperfection(alw(AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL((object)data.Issue))),
+						Options = BucklingOptions.Shape
 					};
-				bcs(bucklingData.BFFONGGKJKAEEBPEHPIMDLDLIEIOBPBEDAPC, data.Issue.ColumnReinforcement.ManualBucklingOnY);
-				bucklingData.BFFONGGKJKAEEBPEHPIMDLDLIEIOBPBEDAPC.Length = (BraveRex.Data.DataCell)AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL((double)amb(AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL((object)data.Issue)));
+				SetBucklingCoefficient(bucklingData.Data, data.Issue.ColumnReinforcement.ManualBucklingOnY);
+				bucklingData.Data.Length = (BraveRex.Data.DataCell)AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL((double)GetColumnLength(AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL((object)data.Issue)));
 			}
 		}
 

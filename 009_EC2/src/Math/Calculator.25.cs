@@ -38,10 +38,10 @@ namespace EC2.Math
 
                 calculation(data);
 
-                // Warnings recorded by the calculation on the project data are added to the
+                // Warnings collected during the calculation are shown and added to the
                 // caller's count, so the out value covers both this call and the calculation's own
                 // reports.
-                warnings += data.Warnings;
+                warnings += JPNBCNJOIONDKLNLDCNNPIOJFOHMIABPOAMO.ShowWarnings();
 
                 return true;
             }
@@ -49,7 +49,7 @@ namespace EC2.Math
             {
                 // Warnings raised before the failure are still counted, and the failure itself
                 // adds one more, so a failed run always reports at least one warning.
-                warnings += data.Warnings;
+                warnings += JPNBCNJOIONDKLNLDCNNPIOJFOHMIABPOAMO.ShowWarnings();
 
                 MessageBox.Show(ex.Message, Workspace.GetApplicationName(), MessageBoxButton.OK, MessageBoxImage.Warning, MessageBoxResult.OK);
 
@@ -59,7 +59,7 @@ namespace EC2.Math
             {
                 // Any other exception is shown in full, including its stack trace, with an error
                 // icon; the count still grows by one.
-                warnings += data.Warnings;
+                warnings += JPNBCNJOIONDKLNLDCNNPIOJFOHMIABPOAMO.ShowWarnings();
 
                 MessageBox.Show(ex.ToString(), Workspace.GetApplicationName(), MessageBoxButton.OK, MessageBoxImage.Error, MessageBoxResult.OK);
 
@@ -117,15 +117,15 @@ namespace EC2.Math
             BottomFlangeThickness = shape.BottomFlangeHeight;
             // The section stores a diameter, while the circular calculations use the radius.
             Radius = shape.Diameter / 2;
-            // Bar count is capped at 20; larger counts from the section settings are silently
+            // The polygon vertex count is capped at 20; larger counts from the section settings are
             // reduced.
-            if (shape.RodCount > 20)
+            if (shape.VertexCount > 20)
             {
                 NumBars = 20;
             }
             else
             {
-                NumBars = shape.RodCount;
+                NumBars = shape.VertexCount;
             }
         }
         public static void GetIssueCalcData(ProjectData data)
@@ -161,10 +161,10 @@ namespace EC2.Math
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static void CalcRoAndAsMaxMin(ProjectData data, bool includeMiniumReinforcement, LoadCase loadCase = null)
         {
-            ShapeSettings shapeSettings = data.Element.SectionSettings;
-            AllCalcTypeData calcTypeData = data.Element.ByType;
+            ShapeSettings shapeSettings = data.Element.ShapeData;
+            AllCalcTypeData calcTypeData = data.Issue.Current.Current;
             // Without an explicit load case, the current one of the calculation type is used.
-            if (loadCase == null) loadCase = calcTypeData.CurrentLoadCase;
+            if (loadCase == null) loadCase = calcTypeData.CurrentCase;
             AreaData areaData = loadCase.Area;
             CalculationData calculationData = data.Element.Calculation;
 
@@ -173,9 +173,9 @@ namespace EC2.Math
             // In design mode with minimum reinforcement, or always for biaxial bending, the ratio
             // uses the area of the whole bars actually placed rather than the computed required
             // area.
-            if (data.Issue.Mode == CalculationMode.Design && (includeMiniumReinforcement || data.Issue.GetLoadType() == LoadsType.AxialForceWithBiaxialBending))
+            if (data.Issue.CalcType == EC2.Data.Core.CalculationType.Design && (includeMiniumReinforcement || data.Issue.Current.LoadType == LoadsType.AxialForceWithBiaxialBending))
             {
-                double diameter = data.Element.BarThickness.SelectedClone.Diameter;
+                double diameter = (double)data.Element.MainBarsThickness.SelectedClone;
                 // Area of one bar, e.g. a diameter of 16 gives about 201.1.
                 double barArea = System.Math.PI / 4 * diameter * diameter;
                 as2 = areaData.Rods.NumRods * barArea;
@@ -186,7 +186,7 @@ namespace EC2.Math
                 // bending also keep this value.
                 as2 = areaData.As1.Double();
 
-                LoadsType type = data.Issue.GetLoadType();
+                LoadsType type = data.Issue.Current.LoadType;
                 switch (type)
                 {
                     case LoadsType.SimpleBending:
@@ -196,10 +196,10 @@ namespace EC2.Math
                     case LoadsType.AxialForceWithBiaxialBending:
                         switch (data.Element.Type)
                         {
-                            case SectionType.TShape: as2 = areaData.BAs1.Double() + areaData.HAs1.Double() + areaData.BtAs1.Double(); break;
+                            case SectionType.TShape: as2 = areaData.As2.Double() + areaData.As1.Double() + areaData.As4.Double(); break;
                             case SectionType.HShape:
-                            case SectionType.LShape: as2 = areaData.BAs1.Double() + areaData.As2.Double() + areaData.BtAs1.Double() + areaData.TAs1.Double(); break;
-                            case SectionType.Rectangular: as2 = areaData.BAs1.Double() + areaData.HAs1.Double(); break;
+                            case SectionType.LShape: as2 = areaData.As2.Double() + areaData.As2.Double() + areaData.As4.Double() + areaData.As3.Double(); break;
+                            case SectionType.Rectangular: as2 = areaData.As2.Double() + areaData.As1.Double(); break;
                         }
 
                         break;
@@ -212,7 +212,7 @@ namespace EC2.Math
 
             // Maximum and minimum areas scale the gross area by the configured ratio limits,
             // independent of the current reinforcement.
-            areaData.As1max = (shapeSettings.Area * calculationData.RoMax.Double()).ToCell();
+            areaData.Asmax = (shapeSettings.Area * calculationData.RoMax.Double()).ToCell();
 
             areaData.Asmin = (shapeSettings.Area * calculationData.RoMin.Double()).ToCell();
         }
@@ -227,17 +227,17 @@ namespace EC2.Math
         {
             AreaData area = loadCase.Area;
             RodsData rods = loadCase.Area.Rods;
-            double diameter = element.BarThickness.SelectedClone.Diameter;
+            double diameter = (double)element.MainBarsThickness.SelectedClone;
             double bar_area = System.Math.PI * diameter * diameter / 4;
 
-            rods.Diameter = diameter;
+            rods.RodDiameter = diameter;
 
             // Each face count rounds up so the bars supply at least the required area, e.g. 450 /
             // 201.1 gives 3 bars.
-            rods.NumRods1 = (int)System.Math.Ceiling(area.HAs1.Double() / bar_area);
-            rods.NumRods2 = (int)System.Math.Ceiling(area.BAs1.Double() / bar_area);
-            rods.NumRods3 = (int)System.Math.Ceiling(area.TAs1.Double() / bar_area);
-            rods.NumRods4 = (int)System.Math.Ceiling(area.BtAs1.Double() / bar_area);
+            rods.NumRods1 = (int)System.Math.Ceiling(area.As1.Double() / bar_area);
+            rods.NumRods2 = (int)System.Math.Ceiling(area.As2.Double() / bar_area);
+            rods.NumRods3 = (int)System.Math.Ceiling(area.As3.Double() / bar_area);
+            rods.NumRods4 = (int)System.Math.Ceiling(area.As4.Double() / bar_area);
 
             rods.NumRods = (int)System.Math.Ceiling(area.As1.Double() / bar_area);
 

@@ -29,7 +29,7 @@ namespace EC2.Math {
                 return v[0];
             }
             if (v.Length == 2) {
-                return ((Point2d)(GetMiddlePoint(v[0], v[1])));
+                return ((Point2d)(GetCenter(v[0], v[1])));
             }
 
             // Each triangle's centroid is weighted by its area, so the result is the area-weighted
@@ -42,7 +42,7 @@ namespace EC2.Math {
                 m[i] = GetAreaOfTriangle(triangleList[i]);
                 barycenters[i] = ((Point2d)(GetCentroidOfTriangle(triangleList[i])));
             }
-            return ((Point2d)(GetSquareBarycenter(barycenters, m)));
+            return ((Point2d)(WeightedGC(barycenters, m)));
         }
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -61,21 +61,21 @@ namespace EC2.Math {
 				areas = new double[(count - 2)];
 				centroids = new Point2d[(count - 2)];
 				for (i = 1; i < (count - 1); i++) {
-					areas[(i - 1)] = GetArea(points[0], points[i], points[(i + 1)]);
+					areas[(i - 1)] = GetAreaOfTriangleByHeron(points[0], points[i], points[(i + 1)]);
 					// A zero-area triangle gets an origin centroid, which has no effect because
 					// its weight is zero.
 					if ((areas[(i - 1)] == 0d)) {
 						centroids[(i - 1)] = new Point2d();
 					}
 					else {
-						centroids[(i - 1)] = ((Point2d)(GetCentroidOfTriangle(points[0], points[i], points[(i + 1)])));
+						centroids[(i - 1)] = ((Point2d)(GetCenter(points[0], points[i], points[(i + 1)])));
 					}
 				}
 			}
 			catch (System.OverflowException) {
 				throw new System.Exception("IDofHashMap");
 			}
-			return ((Point2d)(GetSquareBarycenter(centroids, areas)));
+			return ((Point2d)(WeightedGC(centroids, areas)));
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -190,7 +190,7 @@ namespace EC2.Math {
 				return v[0];
 			}
 			if ((v.Length == 2)) {
-				return ((Point2d)(GetMiddlePoint(v[0], v[1])));
+				return ((Point2d)(GetCenter(v[0], v[1])));
 			}
 
 			// The divisor uses the absolute area while the sums carry the sign of the winding; for
@@ -303,7 +303,7 @@ namespace EC2.Math {
 			b = 0;
 			for (i = 1; (i < (c - 1)); i++) {
 				b = (b 
-							+ GetArea(v[0], v[i], v[(i + 1)]));
+							+ GetAreaOfTriangleByHeron(v[0], v[i], v[(i + 1)]));
 			}
 			return b;
 		}
@@ -366,7 +366,7 @@ namespace EC2.Math {
 							// The last remaining point is paired with entry 0 by the modulo, and
 							// that edge shares p1 with the diagonal, so the intersection test is
 							// skipped for it.
-							diag = ((i + 1) == countPoints) ? false : SegmentsIntersect(droiteLine, segment);
+							diag = ((i + 1) == countPoints) ? false : SegmentsIntersectInternally(droiteLine, segment);
 							if (inside || diag) {
 								isAngle = true;
 								break;

@@ -157,15 +157,15 @@ namespace EC2.Math
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private static Point2d[] InputSectionPointsShapes(EC2.Data.ShapeSettings set)
         {
-            double sw = set.WebWidth;
+            double sw = set.Width;
             double h = set.Height;
-            double w = set.GetMaxWidth();
-            double ttf = set.GetMaxTtf();
+            double w = set.TopFlangeWidth;
+            double ttf = set.TopFlangeHeight;
             // Offset of the web from the left edge of the top flange, which centres the web under
             // the widest flange.
             double left_up_dist = (w - sw) / 2;
 
-            switch (set.GetMainSectionType())
+            switch (set.SectionType)
             {
                 case EC2.Data.SectionType.Rectangular:
                     {
@@ -208,7 +208,7 @@ namespace EC2.Math
                 case EC2.Data.SectionType.HShape:
                     {
                         double mH = set.BottomFlangeWidth;
-                        double tbf = set.GetMaxTbf();
+                        double tbf = set.BottomFlangeHeight;
                         // Offset of the bottom flange from the left edge, which centres it under
                         // the top flange.
                         double left_down_dist = (w - mH) / 2;
@@ -231,7 +231,7 @@ namespace EC2.Math
 
                 case EC2.Data.SectionType.Polygonal:
                     {
-                        double radius = set.GetMaxFilletRadius() / 2;
+                        double radius = set.Diameter / 2;
                         // Vertex count and step angle come from the same field, so the loop visits
                         // every vertex once and the last rotation returns to the start direction;
                         // a count of zero gives an infinite angle and an empty array.

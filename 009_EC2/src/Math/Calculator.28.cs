@@ -1,5 +1,7 @@
 using System.Runtime.CompilerServices;
 using BraveRex.Data;
+using BraveRex.Data.Geometry;
+using E = OIMIDKKOLKBIAAAJEKHHCKAODBLIJPNALBGE.IEBBHEAMILEEFCONIMNMKLGCKBHCBHAHMGMB;
 using Section = EC2.Data.ShapeSettings;
 using EC2.Data;
 
@@ -8,7 +10,7 @@ namespace EC2.Math {
         [MethodImpl(MethodImplOptions.NoInlining)]
         static E[] GetEdges(Point2d[] vertices, Section shape) {
             E[] edges;
-            switch (GetSectionType(shape)) {
+            switch (ani(shape)) {
                 case SectionType.Rectangular:
                     edges = new E[4];
                     edges[0] = new E(vertices[0], vertices[1], 0, 1);
@@ -50,9 +52,9 @@ namespace EC2.Math {
                     // over it without a null check.
                     return new E[0];
                 case SectionType.Polygonal:
-                    edges = new E[NumBars];
-                    for (int i = 0; i < NumBars; i++)
-                        edges[i] = new E(vertices[i], vertices[(i + 1) % NumBars], 0, 1);
+                    edges = new E[IJKPAPCMOMOKHPIGPBNEKIDPIDHEGMMPNDAN];
+                    for (int i = 0; i < IJKPAPCMOMOKHPIGPBNEKIDPIDHEGMMPNDAN; i++)
+                        edges[i] = new E(vertices[i], vertices[(i + 1) % IJKPAPCMOMOKHPIGPBNEKIDPIDHEGMMPNDAN], 0, 1);
                     return edges;
                 default:
                     // Unknown section types return null, unlike circular sections.
@@ -62,18 +64,18 @@ namespace EC2.Math {
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         static Point2d[] GetInnerVertices(Section shape, double offset) {
-            InvokeGetSectionData(shape);
-            var cover = Cover;
-            var height = H;
-            var width = B;
-            var flangeWidth = FlangeWidth;
-            var flangeDepth = FlangeThickness;
+            atk(shape);
+            var cover = CLJNEPKIFMIOICBDCLNOEGLBEDAEABECOBNK;
+            var height = LKCILHGFIIPNFJANIKIFDAIHOMPHKGMAIMJP;
+            var width = LPIOIPGAOHCCOJCMHONIDADJBGFJBKLEEHHA;
+            var flangeWidth = HAOICEONENFLGFNIHLJFFDHLPMPAOABILIKG;
+            var flangeDepth = DCPMANOBLMHGLEAABACGICGHNLOLIKKHBDMO;
             // This is the distance from the flange edge to the web edge when the web is centred
             // under the flange. For example, a 600 flange with a 300 web gives 150.
             var webOffset = (flangeWidth - width) / 2;
             Point2d[] vertices;
 
-            switch (GetSectionType(shape)) {
+            switch (ani(shape)) {
                 case SectionType.Rectangular:
                     // Only the rectangle is centred on the origin. Here offset shrinks the height
                     // on both sides but leaves the width alone. For example, width 300, height
@@ -109,11 +111,11 @@ namespace EC2.Math {
                     return vertices;
                 case SectionType.HShape:
                     var topHalf = flangeWidth / 2;
-                    var bottomHalf = BottomFlangeWidth / 2;
+                    var bottomHalf = PHGLBCGKACGGGECAICNEEMCACAECDKMKKPKH / 2;
                     // Both flanges are centred on this vertical axis, so the narrower one is inset
                     // from the wider one.
-                    var axis = biq(flangeWidth, BottomFlangeWidth) / 2;
-                    var bottomDepth = BottomFlangeThickness;
+                    var axis = biq(flangeWidth, PHGLBCGKACGGGECAICNEEMCACAECDKMKKPKH) / 2;
+                    var bottomDepth = FBGEHIHGFPPGCJBHIOCHFNCGPPDKOHOGKNCB;
                     vertices = new Point2d[8];
                     vertices[0] = new Point2d(axis - bottomHalf + cover, bottomDepth - cover);
                     vertices[1] = new Point2d(axis - bottomHalf + cover, cover);
@@ -125,8 +127,8 @@ namespace EC2.Math {
                     vertices[7] = new Point2d(axis + topHalf - cover, height - flangeDepth + cover);
                     return vertices;
                 case SectionType.Polygonal:
-                    var radius = Radius;
-                    var count = NumBars;
+                    var radius = IOIIOMBAOEJLGFHAKHOLCIIINBALGKFJOEBE;
+                    var count = IJKPAPCMOMOKHPIGPBNEKIDPIDHEGMMPNDAN;
                     var angle = 2 * System.Math.PI / count;
                     var direction = (Vector2d)bhs(new Vector2d(0, 1), radius);
                     bht(direction, System.Math.PI - angle / 2);

@@ -50,7 +50,7 @@ namespace EC2.Math
                             {
                                 m = asn(p);
                             }
-                            p = bdf(p, r);
+                            p = MultiplyPointByMatrix(p, r);
                         }
 
                         // The remaining depth is measured from the smallest value found over all
@@ -79,7 +79,7 @@ namespace EC2.Math
                     t = isShear ? H : FlangeWidth;
                     break;
 				case SectionType.HShape:
-                    t = isShear ? H : biq(FlangeWidth, BottomFlangeWidth);
+                    t = isShear ? H : GetMaxExternalMoment(FlangeWidth, BottomFlangeWidth);
                     break;
 				case SectionType.Polygonal:
 				case SectionType.Circular:
@@ -100,7 +100,7 @@ namespace EC2.Math
                 x = 0;
             }
 
-			return AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(k, isShear, isM, x);
+			return GetCompressedArea(k, isShear, isM, x);
 		}
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -244,11 +244,11 @@ namespace EC2.Math
                     {
                         // n is first held within 0..2·IOII before it is used in the expression
                         // below.
-                        n = bis(biq(n, 0), 2 * Radius);
-                        double a = bgv(n / Radius - 1);
+                        n = GetMinimum(GetMaxExternalMoment(n, 0), 2 * Radius);
+                        double a = Acos(n / Radius - 1);
                         // a depends on n relative to IOII, and the area follows from a through
                         // this expression.
-                        t = Radius * Radius * (System.Math.PI - a + 0.5 * bgr(2 * a));
+                        t = Radius * Radius * (System.Math.PI - a + 0.5 * Sin(2 * a));
                     }
                     break;
             }

@@ -157,12 +157,12 @@ namespace EC2.Math
                 lc.Load.N = nMax;
 
                 // Self weight of the column above the section
-                bool includeSelfWeight = data.Issue.ColumnReinforcement.Case.IncludeSelfWeight;
+                bool includeSelfWeight = data.Issue.ColumnReinforcement.Case.ConsiderSelfWeight;
                 double sectionArea = data.Element.ShapeData.Area;
                 // The self weight comes from the column length above the section. For example, a
                 // 3.0 column and a section at 1.0 give 2.0 of height.
-                double heightAbove = cr.Length - (double)section.Position;
-                double unitWeight = cr.ColumnCases.Selector.Selected.GammaG * (double)data.Element.Concrete.Selected.Density;
+                double heightAbove = cr.GeomLength - (double)section.Position;
+                double unitWeight = cr.ColumnCases.Selector.Selected.SelfWeightGamma * (double)data.Element.ConcreteMaterial.Selected.Density;
                 // The self weight is subtracted, which makes N more negative, matching the sign
                 // that nMax uses. For example, heightAbove 2.0, area 0.09 and unit weight 25
                 // change N by -4.5.
@@ -170,10 +170,10 @@ namespace EC2.Math
                 // The section keeps its own N, which the interaction diagram reads again later.
                 section.N.Value = (double)lc.Load.N;
 
-                EC2.Data.ShapeSettings shapeSettings = (Data.ShapeSettings)data.Element.ShapeSettings;
+                EC2.Data.ShapeSettings shapeSettings = (Data.ShapeSettings)data.Element.ShapeData;
                 ComponentReinforcementMethod(data, lc, shapeSettings);
 
-                section.As.As = lc.Area.As;
+                section.Area.As = lc.Area.As;
                 currentSectionIndex++;
             }
 
@@ -198,14 +198,14 @@ namespace EC2.Math
             for (int i = 0; i < Enumerable.Count(items); i++)
             {
                 var section = items[i];
-                RodsData rd = section.As.Rods;
+                RodsData rd = section.Area.Rods;
                 int minRodsNum = data.Element.ShapeData.SectionType == SectionType.Circular ? 6 : 2;
                 rd.RodThickness = barArea;
                 // zeroAccuracy is subtracted so that a required area only a rounding error above a
                 // whole number of bars does not add one more bar. For example, 3 * oneBarArea +
                 // 1e-12 gives 3. The count is never below 6 for circular sections or 2 for other
                 // shapes.
-                rd.NumRods = System.Math.Max((int)System.Math.Ceiling(((double)(section.As.As) - zeroAccuracy) /
+                rd.NumRods = System.Math.Max((int)System.Math.Ceiling(((double)(section.Area.As) - zeroAccuracy) /
                                                                       oneBarArea), minRodsNum);
                 rodsNum[i] = rd.NumRods;
                 // The selected area is the provided area for the whole bars, so it is always at

@@ -17,9 +17,9 @@ namespace EC2.Math
           // For the circular case, acos(d/v - 1) gives the half-angle of the compressed segment.
           // Worked example: with d equal to v, the angle is π/2, the chord is 2v and the area is
           // v²·π/2, so the offset is 8v³/(12·v²·π/2) = 4v/(3π), about 0.424v.
-          double num1 = Trig.acos(d / Calculator.Radius - 1.0);
-          double chord = 2.0 * Calculator.Radius * Trig.sin(num1);
-          double area = Calculator.Radius * Calculator.Radius * (System.Math.PI - num1 + 0.5 * Trig.sin(2.0 * num1));
+          double num1 = System.Math.Acos(d / Calculator.Radius - 1.0);
+          double chord = 2.0 * Calculator.Radius * System.Math.Sin(num1);
+          double area = Calculator.Radius * Calculator.Radius * (System.Math.PI - num1 + 0.5 * System.Math.Sin(2.0 * num1));
           return chord * chord * chord / (12.0 * area);
         case SectionType.Polygonal:
           Point2d[] fbpPoints = Calculator.AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(Calculator.Radius, d, true, true);
@@ -87,7 +87,7 @@ namespace EC2.Math
       ComputeSectionResponse(ShapeSettings shapeSetting,
       double d,
       double myHeight,
-      MLGFGBFOIDCGNEOLJMLNHGJLLIHNFDNBDNAO
+      BucklingContext
       reinforceConcrete, bool
       isPositiveAxialForce, double
       nodeZ_axis, out double
@@ -96,7 +96,7 @@ namespace EC2.Math
       outYPos = 0.0;
       double absHeight = Calculator.bfz(myHeight);
       bool isPositive = d > 0.0;
-      SectionType sectionType = Calculator.ani(shapeSetting);
+      SectionType sectionType = Calculator.GetSectionType(shapeSetting);
       double factor = 1.0;
       double sectionSize = nodeZ_axis;
       if (sectionType == SectionType.Circular || sectionType == SectionType.Polygonal) {
@@ -113,8 +113,8 @@ namespace EC2.Math
         cover = Calculator.Cover;
       }
       double eccentricity = d / myHeight;
-      if (reinforceConcrete.NBHAEEBJEIFPIJDEOMILPKDONKMIPMPJANBF) {
-        eccentricity = Calculator.AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(d / myHeight, reinforceConcrete);
+      if (reinforceConcrete.IsEnabled) {
+        eccentricity = Calculator.CalcTotalEccentricity(d / myHeight, reinforceConcrete);
       }
       // A negative height flips the eccentricity sign so that the lever is measured on the same
       // side.
@@ -122,8 +122,8 @@ namespace EC2.Math
         eccentricity = -eccentricity;
       }
       double lever = eccentricity + sectionSize / 2.0 - cover;
-      double depth = Calculator.bkj(sectionType, isPositiveAxialForce, isPositive, cover);
-      double capacity = Calculator.AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(sectionType, isPositiveAxialForce, isPositive, depth);
+      double depth = Calculator.GetRemainingDepth(sectionType, isPositiveAxialForce, isPositive, cover);
+      double capacity = Calculator.GetCompressedArea(sectionType, isPositiveAxialForce, isPositive, depth);
       double resistance = capacity * Calculator.Fcd;
       outYNeg = absHeight / resistance;
       double limitValue = Calculator.MGLNDNOMPFKLNMLBEGGCEHPDDKIKFJPKLDAI(Calculator.Fck);
@@ -177,7 +177,7 @@ namespace EC2.Math
                   break;
                 case SectionType.Circular:
                 case SectionType.Polygonal:
-                  compression = Calculator.AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(sectionType, isPositiveAxialForce, isPositive, depth * outYNeg);
+                  compression = Calculator.GetCompressedArea(sectionType, isPositiveAxialForce, isPositive, depth * outYNeg);
                   break;
               }
               outYPos = 0.5 * (absHeight - compression * Calculator.Fcd) * (1.0 - limitRatio)
@@ -204,7 +204,7 @@ namespace EC2.Math
                 break;
               case SectionType.Circular:
               case SectionType.Polygonal:
-                compression = Calculator.AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(sectionType, isPositiveAxialForce, isPositive, depth * outYNeg);
+                compression = Calculator.GetCompressedArea(sectionType, isPositiveAxialForce, isPositive, depth * outYNeg);
                 break;
             }
             outYPos = factor * (absHeight * lever - compression * (1.0 - outYNeg / 2.0) * depth * Calculator.Fcd) / denominator;

@@ -78,8 +78,8 @@ namespace EC2.Math
 					{
 						if (SLSCase != null)
 						{
-							M_Ed = SLSCase.LoadData.M * at;
-							N_Ed = (double)SLSCase.LoadData.N * at;
+							M_Ed = SLSCase.Load.M * at;
+							N_Ed = (double)SLSCase.Load.N * at;
 						}
 
 						break;
@@ -87,7 +87,7 @@ namespace EC2.Math
 				case CalculationType.Analysis:
 					{
 						if (SLSCase != null)
-							e = (double)SLSCase.AreaData.Eccentricity;
+							e = (double)SLSCase.Area.Eccentricity;
 
 						break;
 					}
@@ -97,8 +97,8 @@ namespace EC2.Math
 
 			double A_s1 = A_s_ceff;
 			double A_s2 = applyCoefficientTables
-				? (double)ULSCase.AreaData.AsTop
-				: (double)ULSCase.AreaData.AsBottom;
+				? (double)ULSCase.Area.AsTop
+				: (double)ULSCase.Area.AsBottom;
 
 			double d = H
 				- (applyCoefficientTables ? OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB : AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE);
@@ -141,7 +141,7 @@ namespace EC2.Math
 							// converge adds 0.0001 to A_s1 and solves again. With the check off,
 							// it makes exactly one pass. For the Reinforcement group with zero
 							// moment, the loop is skipped and x stays 0.
-							while (data.Issue.CalculationGroup != CalculationGroup.Reinforcement || M_Ed != 0)
+							while (data.Issue.CalcGroup != CalculationGroup.Reinforcement || M_Ed != 0)
 							{
 								converged = IterativeCalculationRangeCompresionZone_x(H, d, 0,
 									B, 0, alpha_e, A_s1, A_s2, N_Ed, System.Math.Abs(M_Ed), e, out x, phaseIICoeffs);
@@ -277,7 +277,7 @@ namespace EC2.Math
 
 						if (sectionType == SectionType.Polygonal)
 						{
-							int numberOfSides = shape.NumberOfSides;
+							int numberOfSides = shape.VertexCount;
 							ApplyPolygonSides(numberOfSides, shape);
 						}
 

@@ -15,8 +15,8 @@ namespace EC2.Math
         [MethodImpl(MethodImplOptions.NoInlining)]
         private static double GetPolygonFactor(int sideCount, ShapeSettings shapeSettings)
         {
-            double num = 2d * bgr(3.141592653589793 / sideCount);
-            return num / (2d * bgq(3.141592653589793 / sideCount));
+            double num = 2d * Sin(3.141592653589793 / sideCount);
+            return num / (2d * Tan(3.141592653589793 / sideCount));
         }
 
         /// <summary>
@@ -33,18 +33,18 @@ namespace EC2.Math
             switch (sectionType)
             {
                 case SectionType.Rectangular:
-                    depth1 = bis(effectiveDepth, H / 2);
-                    depth2 = bis(effectiveDepth, B / 2);
+                    depth1 = GetMinimum(effectiveDepth, H / 2);
+                    depth2 = GetMinimum(effectiveDepth, B / 2);
                     // Gross area minus the inner core left after trimming both sides of each
                     // dimension; for 500 × 300 with both depths at 60, 150000 − 380·180 = 81600.
                     phaseIICoeffs.A_ceff = B * H - (H - 2 * depth1) * (B - 2 * depth2);
                     break;
 
                 case SectionType.LShape:
-                    depth1 = bis(effectiveDepth, H / 2);
-                    depth2 = bis(effectiveDepth, B / 2);
-                    depth3 = bis(effectiveDepth, FlangeThickness / 2);
-                    depth4 = bis(effectiveDepth, FlangeWidth / 2);
+                    depth1 = GetMinimum(effectiveDepth, H / 2);
+                    depth2 = GetMinimum(effectiveDepth, B / 2);
+                    depth3 = GetMinimum(effectiveDepth, FlangeThickness / 2);
+                    depth4 = GetMinimum(effectiveDepth, FlangeWidth / 2);
                     flangeOverhang = FlangeWidth - B;
                     // Web band plus the band of the overhanging leg, each as outer area minus
                     // trimmed core.
@@ -52,36 +52,36 @@ namespace EC2.Math
                     break;
 
                 case SectionType.TShape:
-                    depth1 = bis(effectiveDepth, H / 2);
-                    depth2 = bis(effectiveDepth, B / 2);
+                    depth1 = GetMinimum(effectiveDepth, H / 2);
+                    depth2 = GetMinimum(effectiveDepth, B / 2);
                     depth3 = System.Math.Min(effectiveDepth, FlangeThickness / 2);
-                    depth4 = bis(effectiveDepth, FlangeWidth / 2);
+                    depth4 = GetMinimum(effectiveDepth, FlangeWidth / 2);
                     webLength = H - FlangeThickness;
                     // Flange band first, then the remaining web length with its own band.
                     phaseIICoeffs.A_ceff = FlangeWidth * FlangeThickness - (FlangeWidth - 2 * depth4) * (FlangeThickness - 2 * depth3) + (webLength * B - (webLength - depth1 + depth3) * (B - 2 * depth2));
                     break;
 
                 case SectionType.HShape:
-                    depth2 = bis(effectiveDepth, B / 2);
-                    depth4 = bis(effectiveDepth, FlangeWidth / 2);
-                    depth3 = bis(effectiveDepth, FlangeThickness / 2);
-                    depth5 = bis(effectiveDepth, BottomFlangeThickness / 2);
+                    depth2 = GetMinimum(effectiveDepth, B / 2);
+                    depth4 = GetMinimum(effectiveDepth, FlangeWidth / 2);
+                    depth3 = GetMinimum(effectiveDepth, FlangeThickness / 2);
+                    depth5 = GetMinimum(effectiveDepth, BottomFlangeThickness / 2);
                     // Both flanges and the web between them are summed first, then all three
                     // trimmed cores are subtracted together.
                     phaseIICoeffs.A_ceff = FlangeWidth * FlangeThickness + BottomFlangeThickness * BottomFlangeWidth + B * (H - FlangeThickness - BottomFlangeThickness) - ((FlangeThickness - 2 * depth3) * FlangeWidth + (BottomFlangeThickness - 2 * depth5) * BottomFlangeWidth + (B - 2 * depth2) * (H - FlangeThickness - BottomFlangeThickness + depth3 + depth5));
                     break;
 
                 case SectionType.Circular:
-                    phaseIICoeffs.A_ceff = 3.1415926535897931 * (bgo(Radius) - bgo(Radius - Cover)) / 2;
+                    phaseIICoeffs.A_ceff = 3.1415926535897931 * (Sqr(Radius) - Sqr(Radius - Cover)) / 2;
                     break;
 
                 case SectionType.Polygonal:
                     // The per-side term is multiplied back by
                     // NumBars, which must be non-zero.
                     halfAngle = 3.141592653589793 / NumBars;
-                    polygonSize = Radius * bgt(halfAngle);
-                    depth1 = bis(effectiveDepth, polygonSize / 2);
-                    phaseIICoeffs.A_ceff = NumBars * (bgo(polygonSize) - bgo(polygonSize - depth1)) * bgq(halfAngle) / 2;
+                    polygonSize = Radius * Cos(halfAngle);
+                    depth1 = GetMinimum(effectiveDepth, polygonSize / 2);
+                    phaseIICoeffs.A_ceff = NumBars * (Sqr(polygonSize) - Sqr(polygonSize - depth1)) * Tan(halfAngle) / 2;
                     break;
             }
         }
@@ -124,13 +124,13 @@ namespace EC2.Math
             const double step = 0.001;
 
             double depth = h;
-            bool found = AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(depth, d_eff, hf, b, b_eff, α_e, A_s1, A_s2, Nc, Mc, eccentricity, phaseIICoeffs);
+            bool found = CheckStressAtDepth(depth, d_eff, hf, b, b_eff, α_e, A_s1, A_s2, Nc, Mc, eccentricity, phaseIICoeffs);
             // For h = 0.5 this runs at most about 500 checks; with no hit, depth ends at or just
             // below zero and false is returned.
             while (!found && depth > 0)
             {
                 depth -= step;
-                found = AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(depth, d_eff, hf, b, b_eff, α_e, A_s1, A_s2, Nc, Mc, eccentricity, phaseIICoeffs);
+                found = CheckStressAtDepth(depth, d_eff, hf, b, b_eff, α_e, A_s1, A_s2, Nc, Mc, eccentricity, phaseIICoeffs);
             }
 
             x = depth;
@@ -155,8 +155,8 @@ namespace EC2.Math
                     return 1d;
                 case EC2.Data.LoadsType.AxialForceWithBending:
                     {
-                        double εMax = biq(ε_s1, ε_s2);
-                        double εMin = bis(ε_s1, ε_s2);
+                        double εMax = GetMaxExternalMoment(ε_s1, ε_s2);
+                        double εMin = GetMinimum(ε_s1, ε_s2);
                         // For εMax = 0.002 and εMin = 0.001 this gives 0.75; εMax of zero yields
                         // an infinite or NaN result.
                         return 0.5 * (εMax + εMin) / εMax;
@@ -213,7 +213,7 @@ namespace EC2.Math
             }
 
             CrackCoefficients crackCoefficients = (CrackCoefficients)GetCrackCoefficients(coefficients);
-            double k1 = (double)ajb(avd(crackCoefficients));
+            double k1 = (double)ajb(GetK1(crackCoefficients));
             double k2 = AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(GetLoadType(loadData), ε1, ε2);
             // k3 is taken from both the element cover and the cover actually used.
             double k3 = AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(EC2.NationalAnnex.NationalAnnexContext.GetAnnex(), elementCover, cover);

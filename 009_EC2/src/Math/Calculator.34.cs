@@ -6,7 +6,7 @@ namespace EC2.Math {
       double N_k, double M_k, double A_s_ceff, double at, double α_e)
     {
       StressAndCrack Result = new StressAndCrack();
-      var Shape = (ShapeSettings) element.Shape;
+      var Shape = (ShapeSettings) element.ShapeData;
       Result.coeffs = coeffs;
 
       double значение_c = N_k * at;
@@ -26,7 +26,7 @@ namespace EC2.Math {
           // width-like term as the leading coefficient; only the root with the added square root
           // is kept.
           double x = 1 / B * (-α_e * A_s_ceff +
-            bgp(α_e * α_e * A_s_ceff * A_s_ceff + 2 * B * α_e * A_s_ceff * q));
+            Sqrt(α_e * α_e * A_s_ceff * A_s_ceff + 2 * B * α_e * A_s_ceff * q));
           Result.σ_s = Result.σ_s1 = α_e * M_kα * (q - x) / coeffs.Iii;
           Result.σ_s2 = -α_e * M_kα * (x - AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE) / coeffs.Iii;
           Result.σ_cu = -coeffs.x0 * M_kα / coeffs.Iii;
@@ -84,7 +84,7 @@ namespace EC2.Math {
           double strain = H > 1 ? 1 : H;
           double kk = 0.6666666666666666 * strain / H;
           // The limit is bounded by 1 through bis.
-          предел = bis(0.4 * (1 + at / kk * (H / strain) * Fctm), 1);
+          предел = GetMinimum(0.4 * (1 + at / kk * (H / strain) * Fctm), 1);
           высота = H - coeffs.x0i_phaseOne;
           f = 2;
           break;
@@ -115,8 +115,8 @@ namespace EC2.Math {
           Result = System.Math.PI * Sqr(Radius);
           break;
         case SectionType.Polygonal:
-          Result = NumBars / 2d * bgo(Radius) *
-            bgr(6.283185307179586 / NumBars);
+          Result = NumBars / 2d * Sqr(Radius) *
+            Sin(6.283185307179586 / NumBars);
           break;
         // Unknown section types yield 0, so callers that divide by this value must guard against
         // zero.

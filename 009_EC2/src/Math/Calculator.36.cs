@@ -34,7 +34,7 @@ namespace EC2.Math
             {
                 return;
             }
-            if (Element.m_ShapeSettings.ReinforcementType == CalculationData.ReinforcementType.User)
+            if (Element.ShapeData.ReinforcementType == CalculationData.ReinforcementType.User)
             {
                 m_Analysis.m_AllCalcTypeData.MaximalReinforcementArea = Element.GetReinArea() * Element.m_CrossSectionData.MaxReinAreaForUser;
                 m_Analysis.m_AllCalcTypeData.MinimalReinforcementArea = Element.GetReinArea() * Element.m_CrossSectionData.MinReinAreaForUser;
@@ -166,15 +166,15 @@ namespace EC2.Math
         /// </summary>
         private static bool CalculateSecondOrderEffects(ElementData Element, Material material, ForcesData forces1, ForcesData forces2, double As1, double As2, double As3, double As4, double NEdTotal)
         {
-            ShapeSettings shapeSettings = Element.m_ShapeSettings;
+            ShapeSettings shapeSettings = Element.ShapeData;
             double A = 0.7;
             double B = 1.1;
             double C = 0.7;
-            double relativeHumidity = Element.RelativeHumidity / 100.0;
-            double loadingAge = Element.LoadingAge;
-            double concreteAge = Element.ConcreteAge;
+            double relativeHumidity = Element.HumidityInPercentage / 100.0;
+            double loadingAge = Element.AgeConcreteFirstLoading;
+            double concreteAge = Element.AgeOfConcrete;
             double zero = BraveRex.Converters.Units.ValueFromMilli(0.1);
-            bool isLoadTypeAxialForceWithBiaxialBending = shapeSettings.LoadsType == LoadsType.AxialForceWithBiaxialBending;
+            bool isLoadTypeAxialForceWithBiaxialBending = shapeSettings.LoadStyle == LoadsType.AxialForceWithBiaxialBending;
 
             if (!forces1.IsActive && !forces2.IsActive)
             {
@@ -228,7 +228,7 @@ namespace EC2.Math
                 }
                 else
                 {
-                    radiusOfGyration = shapeSettings.RadiusOfGyration;
+                    radiusOfGyration = GetRadiusOfGyration(shapeSettings);
                 }
                 secondLambda = secondLength / radiusOfGyration;
                 isSecondNotSlender = secondLambda < lambdaLim;

@@ -30,10 +30,10 @@ namespace EC2.Math
 
                     // Each part adds its own second moment plus area times its offset from g
                     // squared.
-                    var Iweb = FlangeThickness * Pow(FlangeWidth, 3.0) / 12.0 +
+                    var Iweb = FlangeThickness * PowOperator(FlangeWidth, 3.0) / 12.0 +
                                FlangeThickness * FlangeWidth * System.Math.Pow(FlangeWidth / 2.0 - g, 2.0);
-                    var Iflange = (H - FlangeThickness) * Pow(B, 3.0) / 12.0 +
-                                  (H - FlangeThickness) * B * Pow(g - B / 2.0, 2.0);
+                    var Iflange = (H - FlangeThickness) * PowOperator(B, 3.0) / 12.0 +
+                                  (H - FlangeThickness) * B * PowOperator(g - B / 2.0, 2.0);
 
                     radius = System.Math.Sqrt((Iweb + Iflange) / AreaOfConcreteSection(section));
                     break;
@@ -42,8 +42,8 @@ namespace EC2.Math
                 case SectionType.TShape:
                 {
                     // Each rectangle adds only its own centroidal term here.
-                    var I = Pow(B, 3.0) * overhang / 12.0 +
-                            Pow(FlangeWidth, 3.0) * FlangeThickness / 12.0;
+                    var I = PowOperator(B, 3.0) * overhang / 12.0 +
+                            PowOperator(FlangeWidth, 3.0) * FlangeThickness / 12.0;
 
                     radius = Sqrt(I / AreaOfConcreteSection(section));
                     break;
@@ -51,9 +51,9 @@ namespace EC2.Math
 
                 case SectionType.HShape:
                 {
-                    var Iweb = FlangeThickness * Pow(FlangeWidth, 3.0) / 12.0;
-                    var Itop = (H - FlangeThickness - BottomFlangeThickness) * Pow(B, 3.0) / 12.0;
-                    var Ibottom = BottomFlangeThickness * Pow(BottomFlangeWidth, 3.0);
+                    var Iweb = FlangeThickness * PowOperator(FlangeWidth, 3.0) / 12.0;
+                    var Itop = (H - FlangeThickness - BottomFlangeThickness) * PowOperator(B, 3.0) / 12.0;
+                    var Ibottom = BottomFlangeThickness * PowOperator(BottomFlangeWidth, 3.0);
 
                     radius = Sqrt((Iweb + Itop + Ibottom) / AreaOfConcreteSection(section));
                     break;
@@ -79,7 +79,7 @@ namespace EC2.Math
             // For the uncracked section, the neutral axis ratio is the first moment of the
             // transformed section about the top face divided by its transformed area. For example,
             // hd = 1.1, rho1 = 0.05 and rho2 = 0 give (0.605 + 0.05) / 1.15 = 0.570.
-            xi = (0.5 * Square(hd) + rho1 + d2 * rho2) / (hd + rho1 + rho2);
+            xi = (0.5 * Sqr(hd) + rho1 + d2 * rho2) / (hd + rho1 + rho2);
 
             var z1 = (1.0 - xi) * d;
             // z2 is negative when the compression steel lies above the neutral axis, so the two
@@ -87,7 +87,7 @@ namespace EC2.Math
             var z2 = (d2 - xi) * d;
             staticMoment = As1 * z1 + As2 * z2;
 
-            inertia = width * Pow(d, 3.0) * (Pow(hd, 3.0) / 12.0 + hd * Square(0.5 * hd - xi) + rho1 * Square(1.0 - xi) + rho2 * Square(xi - d2));
+            inertia = width * PowOperator(d, 3.0) * (PowOperator(hd, 3.0) / 12.0 + hd * Sqr(0.5 * hd - xi) + rho1 * Sqr(1.0 - xi) + rho2 * Sqr(xi - d2));
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -103,7 +103,7 @@ namespace EC2.Math
             // This is the positive root of 0.5 xi^2 + rho xi - moment = 0, which balances the
             // compression zone against the transformed steel. For example, rho = 0.1 and moment =
             // 0.1 give sqrt(0.21) - 0.1 = 0.358.
-            var xi = Sqrt(Square(rho) + 2.0 * moment) - rho;
+            var xi = Sqrt(Sqr(rho) + 2.0 * moment) - rho;
 
             var z1 = (1.0 - xi) * d;
             var z2 = (d2 - xi) * d;
@@ -111,7 +111,7 @@ namespace EC2.Math
 
             // Cracked concrete below the neutral axis carries nothing, so only the compression
             // block xi^3 / 3 and the steel terms remain.
-            inertia = width * Pow(d, 3.0) * (Pow(xi, 3.0) / 3.0 + rho1 * Square(1.0 - xi) + rho2 * Square(xi - d2));
+            inertia = width * PowOperator(d, 3.0) * (PowOperator(xi, 3.0) / 3.0 + rho1 * Sqr(1.0 - xi) + rho2 * Sqr(xi - d2));
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -127,17 +127,17 @@ namespace EC2.Math
             // The flange overhang is treated as an extra rectangle of width (flangeWidth - width).
             // It is expressed relative to the web width so it adds directly to the web ratios.
             var ratio = (flangeWidth - width) / width;
-            var flangeMoment = 0.5 * ratio * Square(hf);
+            var flangeMoment = 0.5 * ratio * Sqr(hf);
             var flangeArea = ratio * hf;
 
-            xi = (0.5 * Square(hd) + rho1 + d2 * rho2 + flangeMoment) / (hd + rho1 + rho2 + flangeArea);
+            xi = (0.5 * Sqr(hd) + rho1 + d2 * rho2 + flangeMoment) / (hd + rho1 + rho2 + flangeArea);
 
             var z1 = (1.0 - xi) * d;
             var z2 = (d2 - xi) * d;
             staticMoment = As1 * z1 + As2 * z2;
 
-            var flangeInertia = ratio * Pow(hf, 3.0) / 12.0 + ratio * hf * Square(xi - 0.5 * hf);
-            inertia = width * Pow(d, 3.0) * (Pow(hd, 3.0) / 12.0 + hd * Square(0.5 * hd - xi) + rho1 * Square(1.0 - xi) + rho2 * Square(xi - d2) + flangeInertia);
+            var flangeInertia = ratio * PowOperator(hf, 3.0) / 12.0 + ratio * hf * Sqr(xi - 0.5 * hf);
+            inertia = width * PowOperator(d, 3.0) * (PowOperator(hd, 3.0) / 12.0 + hd * Sqr(0.5 * hd - xi) + rho1 * Sqr(1.0 - xi) + rho2 * Sqr(xi - d2) + flangeInertia);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -153,28 +153,28 @@ namespace EC2.Math
             var hf = flangeDepth / d;
             var ratio = (flangeWidth - width) / width;
 
-            var xi = Sqrt(Square(rho) + 2.0 * moment) - rho;
+            var xi = Sqrt(Sqr(rho) + 2.0 * moment) - rho;
 
             var z1 = (1.0 - xi) * d;
             var z2 = (d2 - xi) * d;
             staticMoment = As1 * z1 + As2 * z2;
 
-            var flangeInertia = ratio * Pow(hf, 3.0) / 12.0 + ratio * hf * Sqr(xi - 0.5 * hf);
-            inertia = width * Pow(d, 3.0) * (System.Math.Pow(xi, 3.0) / 3.0 + rho1 * Square(1.0 - xi) + rho2 * Square(xi - d2) + flangeInertia);
+            var flangeInertia = ratio * PowOperator(hf, 3.0) / 12.0 + ratio * hf * Sqr(xi - 0.5 * hf);
+            inertia = width * PowOperator(d, 3.0) * (System.Math.Pow(xi, 3.0) / 3.0 + rho1 * Sqr(1.0 - xi) + rho2 * Sqr(xi - d2) + flangeInertia);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static double CalcCreepCoefficient(ShapeSettings section, Material material, double A_c, double RH, double t, double t0)
         {
-            var fcm = GetMeanStrength((double)GetValue(GetConcreteMat(material)));
+            var fcm = GetMeanStrength((double)ajb(GetConcreteMat(material)));
             var u = GetDryingPerimeter(section);
             // The reduction factors alfa1 to alfa3 apply only above a mean strength of 35. At 35
             // or below they stay at exactly 1.
             var lowStrength = fcm <= 35.0;
 
-            var alfa1 = lowStrength ? 1.0 : Pow(35.0 / fcm, 0.7);
-            var alfa2 = lowStrength ? 1.0 : Pow(35.0 / fcm, 0.2);
-            var alfa3 = lowStrength ? 1.0 : Pow(35.0 / fcm, 0.5);
+            var alfa1 = lowStrength ? 1.0 : PowOperator(35.0 / fcm, 0.7);
+            var alfa2 = lowStrength ? 1.0 : PowOperator(35.0 / fcm, 0.2);
+            var alfa3 = lowStrength ? 1.0 : PowOperator(35.0 / fcm, 0.5);
 
             // The notional size is 2 Ac / u. When there is no drying perimeter, a fixed 150 is
             // used instead, which avoids a division by zero.
@@ -182,8 +182,8 @@ namespace EC2.Math
 
             // RH is used as a fraction here, as the (1 - RH) term below shows, so 1.2 RH stays
             // near 1 for normal humidity.
-            var beta1 = 1.5 * (1.0 + Pow(1.2 * RH, 18)) * h0;
-            var rhFactor = (1.0 - RH) / (0.1 * Pow(h0, 1.0 / 3.0));
+            var beta1 = 1.5 * (1.0 + PowOperator(1.2 * RH, 18)) * h0;
+            var rhFactor = (1.0 - RH) / (0.1 * PowOperator(h0, 1.0 / 3.0));
             // The humidity coefficient is capped at 1500 alfa3 so that very thick members do not
             // delay creep without limit.
             var betaH = Min(beta1 + 250 * alfa3, 1500.0 * alfa3);
@@ -192,7 +192,7 @@ namespace EC2.Math
             var betaFcm = 16.8 / Sqrt(fcm);
             // The time development is 0 when t equals t0 and tends to 1 as t - t0 grows large
             // compared with betaH.
-            var btc = Pow((t - t0) / (betaH + t - t0), 0.3);
+            var btc = PowOperator((t - t0) / (betaH + t - t0), 0.3);
 
             var phi0 = PhiRH * betaFcm * betaT0;
             return phi0 * btc;
@@ -204,7 +204,7 @@ namespace EC2.Math
             double inertia, staticMoment, xi;
             // Multiplying by (1 + creepCoefficient) raises the steel-to-concrete ratio for
             // sustained loading. A creep coefficient of 0 gives the short-term ratio.
-            var alpha = Es * (1.0 + creepCoefficient) / (double)GetValue(GetElasticMaterial(material));
+            var alpha = Es * (1.0 + creepCoefficient) / (double)ajb(GetElasticMaterial(material));
 
             switch (type)
             {
@@ -231,7 +231,7 @@ namespace EC2.Math
                     // that number of sides.
                     var angle = System.Math.PI / NumBars;
                     inertia = Radius * Radius * Radius * Radius *
-                              NumBars * Cos(angle) * Pow(Sin(angle), 3.0) * (1.0 + 3.0 * Pow(Tan(angle), -2.0)) / 12.0;
+                              NumBars * Cos(angle) * PowOperator(Sin(angle), 3.0) * (1.0 + 3.0 * PowOperator(Tan(angle), -2.0)) / 12.0;
                     break;
                 }
 

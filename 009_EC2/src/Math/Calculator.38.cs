@@ -13,7 +13,7 @@ public static partial class Calculator
         InvokeGetSectionData(GetShapeData(data.Element));
 
         var deflection = (DeflectionData)GetCurrentDeflection(GetIssueDeflection(data.Issue));
-        double M = (double)ajb(arv(GetLoad(GetDeflectionCase(deflection))));
+        double M = (double)ajb(GetLoadM(GetLoad(GetDeflectionCase(deflection))));
         applyCoefficientTables = M > 0d;
 
         bool calculateExactly = GetSkipVerificationCheck(deflection);
@@ -21,7 +21,7 @@ public static partial class Calculator
         bool conditionSatisfied = ConditionForDeflectionIsSatisfied(data, out d_eff, out A_c);
         // The stored simplified-check result is forced to false whenever exact calculation is
         // requested, so the record never claims the span-to-depth check was relied on.
-        bfd(deflection, calculateExactly ? false : conditionSatisfied);
+        SetIsVerificationNotRequired(deflection, calculateExactly ? false : conditionSatisfied);
         // The simplified span-to-depth check is enough only when exact calculation is not
         // requested; the detailed deflection path below is then skipped.
         if (!calculateExactly && conditionSatisfied)
@@ -31,7 +31,7 @@ public static partial class Calculator
         }
 
         DeflectionType deflectionType = GetSchemeType(GetIssueDeflection(data.Issue));
-        bool useAnnexFormula = bbk(GetMMustBeNonZeroText(), OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(25002));
+        bool useAnnexFormula = bbk(GetCurrentNationalAnnexName(), OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(25002));
         double t = (double)ajb(GetConcreteAge(deflection));
         double t_0 = (double)ajb(GetFirstLoadAge(deflection));
         double RH = (double)ajb(GetDeflectionRH(deflection));
@@ -39,8 +39,8 @@ public static partial class Calculator
         // detailed creep calculation replaces it only otherwise.
         double φ = 2d;
         if (!useAnnexFormula)
-            φ = AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(GetShapeData(data.Element), ((BraveRex.Data.Selector<BraveRex.Data.Material>)aix(data.Element)).SelectedClone, A_c, RH, t, t_0);
-        double f_cm = bgi((double)ajb(((BraveRex.Data.Selector<BraveRex.Data.Material>)aix(data.Element)).SelectedClone.f_cm));
+            φ = CalcCreepCoefficient((ShapeSettings)GetShapeData(data.Element), ((BraveRex.Data.Selector<BraveRex.Data.Material>)aix(data.Element)).SelectedClone, A_c, RH, t, t_0);
+        double f_cm = GetMeanStrength((double)ajb(((BraveRex.Data.Selector<BraveRex.Data.Material>)aix(data.Element)).SelectedClone.f_cm));
         double E_ceff = Ecm / (1d + φ);
         double α_e = Es / E_ceff;
 
@@ -52,17 +52,17 @@ public static partial class Calculator
         x = ξ1 * d_eff;
         double W1 = I1 / (H - x);
         double M_cr = Fctm * W1;
-        double M_Ed = M * (double)ajb(awa(deflection));
+        double M_Ed = M * (double)ajb(GetDeflectionLongTermParticipation(deflection));
         const double β = 0.5;
         // A zero design moment makes this ratio infinite or NaN, so ζ and the final deflection are
         // not meaningful for unloaded elements.
         double crackRatio = M_cr / M_Ed;
         // Distribution coefficient between the uncracked and cracked states: with β = 0.5 and
         // M_cr/M_Ed = 0.6, ζ = 1 − 0.5·0.36 = 0.82.
-        double ζ = 1d - (useAnnexFormula ? bgp(crackRatio) : β * crackRatio * crackRatio);
+        double ζ = 1d - (useAnnexFormula ? Sqrt(crackRatio) : β * crackRatio * crackRatio);
 
-        double u = GetLoadStyle(GetShapeData(data.Element));
-        double h_0 = bga(2d * A_c / u);
+        double u = GetPerimeter(GetShapeData(data.Element));
+        double h_0 = Normalize(2d * A_c / u);
         double k_h;
         // Notional size bands give stepwise k_h values: 150 gives 1.0, 250 gives 0.85, 400 gives
         // 0.75, and 500 or more gives 0.7.
@@ -79,9 +79,9 @@ public static partial class Calculator
         // Drying is taken to start at age zero, so β_ds depends only on t and h_0.
         double t_s = 0d;
         double β_ds = (t - t_s) / (t - t_s + 0.04 * AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(h_0, 1.5));
-        double ε_cd0 = biv(f_cm, RH);
+        double ε_cd0 = CalcDryingShrinkageStrain(f_cm, RH);
         double ε_cd = β_ds * k_h * ε_cd0;
-        double β_as = 1d - bgw(-0.2 * bgp(t));
+        double β_as = 1d - Exp(-0.2 * Sqrt(t));
         double ε_ca_inf = 2.5 * (Fck / upperLimit - 10d) * 1e-06;
         double ε_ca = β_as * ε_ca_inf;
         // Drying and autogenous parts are summed and negated, so the total shrinkage strain is
@@ -112,7 +112,7 @@ public static partial class Calculator
                 break;
             case DeflectionType.SsbFdist: // simply supported beam, normal force distribution
                 // Division by 1 − fi makes this case undefined when fi equals 1.
-                β_a = (3d - 4d * bgo(fi)) / (48d * (1d - fi));
+                β_a = (3d - 4d * Sqr(fi)) / (48d * (1d - fi));
                 β_l = 0.125;
                 break;
             case DeflectionType.Ssb2M: // simply supported beam, two opposite moments
@@ -120,7 +120,7 @@ public static partial class Calculator
                 β_l = 0.125;
                 break;
             case DeflectionType.Ssb2Fdist:
-                β_a = 0.125 - bgo(fi) / 6d;
+                β_a = 0.125 - Sqr(fi) / 6d;
                 β_l = 0.125;
                 break;
             case DeflectionType.SsbUni2M:
@@ -147,7 +147,7 @@ public static partial class Calculator
                 break;
         }
 
-        double loadTerm = β_a * M_Ed * bgo(L);
+        double loadTerm = β_a * M_Ed * Sqr(L);
         double shrinkageTerm = -β_l * Es * ε_cs * Sqr(L);
         double EI_1 = E_ceff * I1;
         double EI_2 = E_ceff * I2;
@@ -165,11 +165,11 @@ public static partial class Calculator
         }
 
         double δ_lim = (double)(BraveRex.Data.DataCell)GetMaxDeflection(deflection);
-        bdo(deflection, AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(δ));
+        SetDeflection(deflection, AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(δ));
         ((LoadData)GetLoad(GetDeflectionCase(deflection))).M = (BraveRex.Data.DataCell)AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(M_cr);
-        bdp(deflection, (BraveRex.Data.DataCell)φ);
+        SetFi(deflection, (BraveRex.Data.DataCell)φ);
         deflection.AlphaE = (BraveRex.Data.DataCell)AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(α_e);
-        bdq(deflection, AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(ε_cs));
+        SetEcs(deflection, AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(ε_cs));
         deflection.B1 = (BraveRex.Data.DataCell)AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(EI_1);
         deflection.B2 = (BraveRex.Data.DataCell)AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(EI_2);
 
@@ -178,7 +178,7 @@ public static partial class Calculator
         if (System.Math.Abs(δ) <= δ_lim)
             JPNBCNJOIONDKLNLDCNNPIOJFOHMIABPOAMO.IONDIDBIAEPBJCOJHDOHBBFCMGIGJHMHGNHF(EC2.Properties.Resources.DeflectionNotExceedAllowable, null);
         else
-            JPNBCNJOIONDKLNLDCNNPIOJFOHMIABPOAMO.IONDIDBIAEPBJCOJHDOHBBFCMGIGJHMHGNHF((string)ayv(), null);
+            JPNBCNJOIONDKLNLDCNNPIOJFOHMIABPOAMO.IONDIDBIAEPBJCOJHDOHBBFCMGIGJHMHGNHF((string)GetDeflectionExceedsAllowableMessage(), null);
 
         applyCoefficientTables = true;
     }
@@ -224,20 +224,20 @@ public static partial class Calculator
 
         if (!flanged)
         {
-            HGPBDELDMBAHKGHKBFPGJKEEANMKODBAMAGP(α_e, B, a_1, a_2, As1, As2, out I1, out S1, out ξ1);
-            HNCBHPGHJKJOPLLBKIEDEAJMKDMCEIJEINIH(α_e, B, a_1, a_2, As1, As2, out I2, out S2);
+            RectangularUncracked(α_e, B, a_1, a_2, As1, As2, out I1, out S1, out ξ1);
+            RectangularCracked(α_e, B, a_1, a_2, As1, As2, out I2, out S2);
             x = ξ1 * H;
             return;
         }
 
-        ADAMHNJGLOPKPCPKEOPPCFOCDMDJOIMMJJFM(α_e, B, h_f, b_f, a_1, a_2, As1, As2, out I1, out S1, out ξ1);
+        FlangedUncracked(α_e, B, h_f, b_f, a_1, a_2, As1, As2, out I1, out S1, out ξ1);
         x = (As1 * Fyd - As2 * Fyd) / (b_f * Fcd);
         // When the neutral axis lies within the flange, the cracked section is treated as
         // rectangular with the flange width.
         if (x <= h_f)
-            HNCBHPGHJKJOPLLBKIEDEAJMKDMCEIJEINIH(α_e, b_f, a_1, a_2, As1, As2, out I2, out S2);
+            RectangularCracked(α_e, b_f, a_1, a_2, As1, As2, out I2, out S2);
         else
-            KPMMIDIFJJILPLBJDNABMKOLFHFKIMIJFGON(α_e, B, h_f, b_f, a_1, a_2, As1, As2, out I2, out S2);
+            FlangedCracked(α_e, B, h_f, b_f, a_1, a_2, As1, As2, out I2, out S2);
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
@@ -247,7 +247,7 @@ public static partial class Calculator
             ? H - OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB
             : H - AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE;
         var deflection = (DeflectionData)GetCurrentDeflection(data.Issue.Deflection);
-        double sqrt_fck = bgp(Fck / upperLimit);
+        double sqrt_fck = Sqrt(Fck / upperLimit);
         double ρ_0 = sqrt_fck * 0.001;
 
         var area = (AreaData)GetCaseArea(GetDeflectionCase(deflection));
@@ -258,7 +258,7 @@ public static partial class Calculator
         A_c = GetColumnArea(GetShapeData(data.Element)) - (As1 + As2);
         double ρ = As1 / A_c;
         double ρ_2 = As2 / A_c;
-        bdr(deflection, AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(ρ));
+        SetRo(deflection, AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(ρ));
 
         double la = 1d;
         SectionType section = GetSectionType(GetShapeData(data.Element));
@@ -282,6 +282,6 @@ public static partial class Calculator
 
         // If ρ equals ρ_2, the denominator becomes zero and the limit becomes infinite.
         return la * (span / d_eff) <= K * (11d + 1.5 * sqrt_fck * (ρ_0 / (ρ - ρ_2)) +
-                                         1d / 12d * sqrt_fck * bgp(ρ_2 / ρ_0));
+                                         1d / 12d * sqrt_fck * Sqrt(ρ_2 / ρ_0));
     }
 }

@@ -22,12 +22,12 @@ namespace EC2.Math
 
         private static void ResetDeflection(ProjectData data)
         {
-            DeflectionData deflection = (DeflectionData)data.Issue.Results.Deflection;
+            DeflectionData deflection = (DeflectionData)data.Issue.Deflection.Current;
             double value = double.NaN;
             deflection.Deflection = value;
-            deflection.DeflectionLimit = value;
-            ((LoadData)deflection.LoadCase.Load).M = value;
-            deflection.IsCalculated = false;
+            deflection.MaxDeflection = value;
+            ((LoadData)deflection.Case.Load).M = value;
+            data.Issue.IsCalculated = false;
         }
 
         public static void DesignCalcAxialForce(ProjectData data)
@@ -35,34 +35,34 @@ namespace EC2.Math
             LBLAACMJDAIFGBLKLHEHNFABDCHCFHACGKPD(data, null);
             // Settings and the current calc type are refreshed before the element is read, because
             // the clones below copy their state.
-            data.Issue.AllCalcTypeData.Current.Update(data.General);
-            data.Issue.Element.UpdateSettings(data.Issue.ShapeSettings);
+            data.Issue.Current.Current.Refresh();
+            data.Issue.Element.ShapeData.Refresh();
             ElementData e = data.Element;
 
-            ShapeSettings shapeSettings = (ShapeSettings)e.ShapeSettings.Clone();
-            AllCalcTypeData allCalcTypeData = (AllCalcTypeData)data.Issue.AllCalcTypeData.Clone();
+            ShapeSettings shapeSettings = (ShapeSettings)e.ShapeData.CloneBaseData();
+            AllCalcTypeData allCalcTypeData = (AllCalcTypeData)data.Issue.Current.Current;
             double A_c = shapeSettings.Area;
-            bool isBarForceCalculated = allCalcTypeData.IsBarForceCalculated;
-            bool useEnvelope = allCalcTypeData.UseEnvelope;
-            uint reinforcementFlags = allCalcTypeData.Reinforcement.Flags;
+            bool isBarForceCalculated = allCalcTypeData.IncludeMinimumReinforcement;
+            bool useEnvelope = allCalcTypeData.UseCrackRestriction;
+            uint reinforcementFlags = ((ShearData)allCalcTypeData.Shear).NumberOfArms;
 
-            Collection<LoadCase> ulsCases = IFKOGPKINNILPGOLGMFOAKMAGCGLJPKPGNFD(data, LoadCaseType.ULS);
+            Collection<LoadCase> ulsCases = GetValidLoadCases(data, LoadCaseType.ULS);
             foreach (LoadCase ulsCase in ulsCases)
             {
                 // Required steel comes from the ULS force first, and the code minimum is then
                 // imposed on it, so the minimum always wins when it is larger.
-                ulsCase.Area.A_s = ULSDesignCalcAxialForce((double)ulsCase.Load.N, A_c);
+                ulsCase.Area.As = ULSDesignCalcAxialForce((double)ulsCase.Load.N, A_c);
                 // Tension (N > 0) has no compression steel.
-                ulsCase.Area.A_sc = ulsCase.Load.N.Value > 0 ? 0 : ulsCase.Area.As.Value;
-                double minimumAs = data.GetMinimumReinforcement(ulsCase);
-                ulsCase.Area.A_s = System.Math.Max(ulsCase.Area.A_s.Value, minimumAs);
-                e.AddReinforcement(ulsCase, isBarForceCalculated, reinforcementFlags);
+                ulsCase.Area.Acc = ulsCase.Load.N.Value > 0 ? 0 : ulsCase.Area.As.Value;
+                double minimumAs = MinimumReinforcementArea(data, ulsCase);
+                ulsCase.Area.As = System.Math.Max(ulsCase.Area.As.Value, minimumAs);
+                CalcNumRods(e, ulsCase, isBarForceCalculated, reinforcementFlags);
                 CalcRoAndAsMaxMin(data, isBarForceCalculated, ulsCase);
             }
-            LoadCase governingUlsCase = DCCMIHBFIPIEJHKCPPHMJOLOADOACELGMFBE(ulsCases, shapeSettings.SectionType);
+            LoadCase governingUlsCase = GetCriticalLoadCase(ulsCases, shapeSettings.SectionType);
             LoadCase governingCase = governingUlsCase;
 
-            Collection<LoadCase> slsCases = IFKOGPKINNILPGOLGMFOAKMAGCGLJPKPGNFD(data, LoadCaseType.SLS);
+            Collection<LoadCase> slsCases = GetValidLoadCases(data, LoadCaseType.SLS);
             // Without SLS cases the governing ULS case is also the design case.
             if (slsCases.Count > 0)
             {
@@ -72,36 +72,36 @@ namespace EC2.Math
                     // case must be chosen first.
                     StressAndCrack stressAndCrck = new StressAndCrack(data, governingUlsCase, slsCase);
                     stressAndCrck.UpdateArea(slsCase, null, false);
-                    stressAndCrck.UpdateResults(slsCase);
+                    stressAndCrck.UpdateResult(slsCase);
                 }
-                governingCase = GJJGMLOIFEKPEGIGPNFEIGNJOLEDEKAPIHCC(slsCases, useEnvelope);
+                governingCase = GetGoverningLoadCase(slsCases, useEnvelope);
             }
 
-            allCalcTypeData.DesignCase.CopyFrom(governingCase);
-            e.AddReinforcement(allCalcTypeData.DesignCase, isBarForceCalculated, reinforcementFlags);
+            allCalcTypeData.Case.UpdateResults(governingCase);
+            CalcNumRods(e, allCalcTypeData.Case, isBarForceCalculated, reinforcementFlags);
             CalcRoAndAsMaxMin(data, isBarForceCalculated, null);
             data.GoverningUlsCase = governingUlsCase;
 
             // When bar counts drive the design, areas are recomputed from the selected bar
             // diameter and replace the designed ones.
-            if (data.Issue.CalcType.Current.IsBarForceCalculated)
-                FillSectionWidth(data.Issue.CalcType, ((Selector<BarThickness>)data.Element.BarThickness).SelectedClone.Diameter);
-            CCEJKDCOKDOLCPCJJAAEEOINCMBKKLLOHAIE((AreaData)allCalcTypeData.DesignCase.Area);
+            if (isBarForceCalculated)
+                FillSectionWidth(data.Issue.Current, ((Selector<BarThickness>)data.Element.MainBarsThickness).SelectedClone.Value);
+            CCEJKDCOKDOLCPCJJAAEEOINCMBKKLLOHAIE((AreaData)allCalcTypeData.Case.Area);
         }
 
         private static void FillSectionWidth(AllCalcTypeBase a, double b)
         {
             // This is the area of one bar, for example a 16 mm diameter gives 201.06.
             double Area = b * b * System.Math.PI / 4;
-            switch (a.LoadsType)
+            switch (a.LoadType)
             {
                 case LoadsType.AxialForce:
-                    a.Current.DesignCase.Area.A_s = a.Current.DesignCase.Area.BarCount.Total * Area;
+                    a.Current.Case.Area.As = a.Current.Case.Area.Rods.NumRods * Area;
                     break;
                 case LoadsType.SimpleBending:
                 case LoadsType.AxialForceWithBending:
-                    a.Current.DesignCase.Area.A_s1 = a.Current.DesignCase.Area.BarCount.First * Area;
-                    a.Current.DesignCase.Area.A_s2 = a.Current.DesignCase.Area.BarCount.Second * Area;
+                    a.Current.Case.Area.As1 = a.Current.Case.Area.Rods.NumRods1 * Area;
+                    a.Current.Case.Area.As2 = a.Current.Case.Area.Rods.NumRods2 * Area;
                     break;
             }
         }
@@ -132,7 +132,7 @@ namespace EC2.Math
 
         private static double CalculateCrackWidth(ElementData mainData, LoadCase lc, StressAndCrack stressAndCrack)
         {
-            double alpha_e = ((UnitData<ProjectData, GeneralData, ElementData, IssueData>)mainData).MainProject.Issue.AllCalcTypeData.Current.AlphaE;
+            double alpha_e = ((UnitData<ProjectData, GeneralData, ElementData, IssueData>)mainData).MainProject.Issue.Deflection.Current.AlphaE;
 
             double k_t = 0.4;
 
@@ -151,8 +151,8 @@ namespace EC2.Math
 
             // For the characteristic combination under EN 1992-3 the floor is dropped, and only a
             // negative mean strain is then clipped, to zero.
-            if (Equals(mainData.CalculationData.Combination.Situation, Lang.slsc_Character)
-                && mainData.CalculationData.StandardType == CalculationData.CrackCalculationStandardType.EN1992_3)
+            if (Equals(mainData.Calculation.Combination.Situation, Lang.slsc_Character)
+                && mainData.Calculation.CrackCalculationStandard == CalculationData.CrackCalculationStandardType.EN1992_3)
                 eps_min = 0;
 
             if (eps_sm < eps_min)
@@ -162,17 +162,17 @@ namespace EC2.Math
 
         private static bool ApplyAsMin(LoadCase ulsCase, LoadCase slsCase, double minimumAs)
         {
-            double uls_As = ulsCase.AsRequired;
+            double uls_As = ulsCase.Area.As;
             AreaData asMin = slsCase.Area;
             ResultData res = (ResultData)slsCase.Result;
             // The tolerance keeps rounding noise from flagging a case as over-reinforced when the
             // minimum equals the ULS area.
             bool isOverReinforced = minimumAs > uls_As + zeroAccuracy;
             double appliedAs = isOverReinforced ? minimumAs : uls_As;
-            switch (slsCase.Load.LoadsType)
+            switch (slsCase.Load.Type)
             {
                 case LoadsType.AxialForce:
-                    asMin.A_s = appliedAs;
+                    asMin.As = appliedAs;
                     res.IsOverReinforced = isOverReinforced;
                     break;
                 case LoadsType.SimpleBending:
@@ -181,12 +181,12 @@ namespace EC2.Math
                     // chosen by this flag.
                     if (applyCoefficientTables)
                     {
-                        asMin.A_s1 = appliedAs;
+                        asMin.As1 = appliedAs;
                         res.IsOverReinforced1 = isOverReinforced;
                     }
                     else
                     {
-                        asMin.A_s2 = appliedAs;
+                        asMin.As2 = appliedAs;
                         res.IsOverReinforced2 = isOverReinforced;
                     }
                     break;

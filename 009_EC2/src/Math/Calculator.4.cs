@@ -21,7 +21,7 @@ namespace EC2.Math
         /// <param name="_Length">The value set as normal force of the load case.</param>
         private static void CalculateAreaAvailable(ProjectData _ProjectData, ColumnReinforcementSectionList _Sections, ColumnBundle _Bundle, double _Length)
         {
-            ColumnBundle _bundle = (ColumnBundle)_ProjectData.Issue.ColumnBundle;
+            ColumnBundle _bundle = (ColumnBundle)_ProjectData.Issue.ColumnReinforcement;
             _bundle.BucklingInZDirection = false;
             ColumnReinforcementSectionList _results = _bundle.ColumnReinforcement.Sections;
 
@@ -31,9 +31,9 @@ namespace EC2.Math
                 // Both selectors are set to the same index, so Selected reads the moments of this
                 // section.
                 _bundle.ColumnReinforcement.Selector.Index = _index;
-                _bundle.ColumnBendingMoment.Selector.Index = _index;
+                _bundle.ColumnBendingMoment.BMTableSelector.Index = _index;
 
-                double _MyMoment = (double)_bundle.ColumnBendingMoment.Selector.Selected.My;
+                double _MyMoment = (double)_bundle.ColumnBendingMoment.BMTableSelector.Selected.My;
                 double _MyReinforcement = (double)_bundle.ColumnReinforcement.Selector.Selected.My;
                 double _MzReinforcement = (double)_bundle.ColumnReinforcement.Selector.Selected.Mz;
                 double _MxReinforcement = (double)_bundle.ColumnReinforcement.Selector.Selected.Mx;
@@ -45,9 +45,9 @@ namespace EC2.Math
                 _load.Load.Mz = (DataCell)System.Math.Max(System.Math.Abs(_MzReinforcement), System.Math.Abs(_MxReinforcement));
                 _load.Load.N.Value = _Length;
 
-                double _NF3 = ((ShapeSettings)_ProjectData.Element.Shape).Area;
-                double _Height = _bundle.Height - (double)section.Pos;
-                double fyRd = _bundle.Cases.Selector.Selected.CoefficientWorstCase * (double)_ProjectData.Element.Steel.Selected.fyRd;
+                double _NF3 = ((ShapeSettings)_ProjectData.Element.ShapeData).Area;
+                double _Height = _bundle.Height - (double)section.Position;
+                double fyRd = _bundle.ColumnCases.Selector.Selected.CoefficientWorstCase * (double)_ProjectData.Element.MainBarsMaterial.Selected.fyRd;
 
                 bool _reduce = _bundle.Options.ReduceNormalForce;
                 // With reduction on, N is lowered by _Height * area * fyRd. For example, height 3,
@@ -58,7 +58,7 @@ namespace EC2.Math
                 // bars follow the minimum-area rule below.
                 if (((double)_load.Load.Mz != 0 || (double)_load.Load.My != 0) && (double)_load.Load.N != 0)
                 {
-                    FillNodeSections(_ProjectData, _load, (ShapeSettings)_ProjectData.Element.Shape, 15);
+                    FillNodeSections(_ProjectData, _load, (ShapeSettings)_ProjectData.Element.ShapeData, 15);
                     section.Area.As1 = _load.Area.As1;
                     section.Area.As2 = _load.Area.As1;
                     section.Area.As3 = _load.Area.As2;
@@ -66,7 +66,7 @@ namespace EC2.Math
                 }
                 else
                 {
-                    double _minArea = ((ShapeSettings)_ProjectData.Element.Shape).MinArea;
+                    double _minArea = ((ShapeSettings)_ProjectData.Element.ShapeData).MinArea;
                     // Each face takes half of the larger of N and the minimum area. For example, N
                     // = 4 and MinArea = 6 give 3 per face.
                     section.Area.As1 = (DataCell)(System.Math.Max((double)_load.Load.N, _minArea) / 2d);
@@ -77,7 +77,7 @@ namespace EC2.Math
 
                 RodsData _rods = section.Area.Rods;
                 // The bar diameter is stored on each section after its areas are set.
-                _rods.RodThickness = (double)_ProjectData.Element.MainRod.SelectedClone;
+                _rods.RodThickness = (double)_ProjectData.Element.MainBarsThickness.SelectedClone;
             }
 
             // Counts are sized only after every section in the loop has been filled.
@@ -93,12 +93,12 @@ namespace EC2.Math
         private static void CalculateDimension(ColumnReinforcementSectionList _Sections, ColumnReinforcementSectionList _Results, ProjectData _ProjectData)
         {
             double d1, d2, diameter, areaAvailableRods;
-            ColumnBundle _bundle = (ColumnBundle)_ProjectData.Issue.ColumnBundle;
+            ColumnBundle _bundle = (ColumnBundle)_ProjectData.Issue.ColumnReinforcement;
 
             // Every face is sized from the largest values found in any section.
             d1 = (double)_Sections.Items.Max(s => s.N);
             d2 = (double)_Sections.Items.Max(s => s.Mx);
-            diameter = (double)_ProjectData.Element.MainRod.SelectedClone;
+            diameter = (double)_ProjectData.Element.MainBarsThickness.SelectedClone;
             // This is the area of one bar. For example, a diameter of 16 gives about 201.06.
             areaAvailableRods = System.Math.PI * diameter * diameter / 4;
 

@@ -30,7 +30,7 @@ namespace EC2.Math
 			ElementData element = project.Element;
 			StressAndCrack phaseII = new StressAndCrack();
 			double barDiameter = (double)(DataCell)element.MainBarsThickness.SelectedClone;
-			ShapeSettings shape = (ShapeSettings)element.ShapeSettings;
+			ShapeSettings shape = (ShapeSettings)element.ShapeData;
 			bool isChecked = project.Issue.Base.Settings.IsChecked;
 			// The coefficient routine overwrites both force and moment through its out parameters.
 			// The assignments below then re-select them by load type and calculation group.
@@ -87,7 +87,7 @@ namespace EC2.Math
 			{
 				CalculationData calculation = project.Element.Calculation;
 				StressAndCrack allowable = new StressAndCrack();
-				StressCoefficients stressCoefficients = (StressCoefficients)coefficients.Stress;
+				StressCoefficients stressCoefficients = (StressCoefficients)coefficients.StressCoefficients;
 				double k1 = (double)stressCoefficients.K1;
 				double k3 = (double)stressCoefficients.K3;
 				allowable.w_k = (double)project.Element.Calculation.Wmax;
@@ -215,9 +215,9 @@ namespace EC2.Math
 		{
 			var elementSettings = data.Issue.Element.Settings;
 			double area;
-			((AllCalcTypeBundle)((UnitData<ProjectData, GeneralData, ElementData, IssueData>)data.Element).MainProject.Issue.Bundle).Settings.SpecificMinValue = area = CalculateMinimumReinforcementArea(data);
+			((AllCalcTypeBundle)((UnitData<ProjectData, GeneralData, ElementData, IssueData>)data.Element).MainProject.Issue.Current).Settings.SpecificMinValue = area = CalculateMinimumReinforcementArea(data);
 			elementSettings.SpecificMinValue = area;
-			SetMaxAndMinReinforcementArea(data.Issue.Element, (AllCalcTypeBundle)data.Issue.Bundle);
+			SetMaxAndMinReinforcementArea(data.Issue.Element, (AllCalcTypeBundle)data.Issue.Current);
 			data.IsModified = false;
 		}
 	}

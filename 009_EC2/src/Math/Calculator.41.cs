@@ -18,16 +18,16 @@ namespace EC2.Math
 		public static double DesignCalcSimpleBending(ProjectData data, bool isBMCalculated)
 		{
 			ClearResults(data, null);
-			bool useSymmetricalReinforcement = ((AllCalcTypeData)data.Issue.CriticalCrackCategory.Selected).UseSymmetricalReinforcement;
+			bool useSymmetricalReinforcement = ((AllCalcTypeData)data.Issue.Current.Current).UseSymmetricalReinforcement;
 			ElementData element = data.Element;
-			var shape = (ShapeSettings)element.Shape;
-			AllCalcTypeData categoryData = (AllCalcTypeData)data.Issue.CriticalCrackCategory.SelectedClone;
-			bool useDilution = categoryData.UseDilution;
+			var shape = (ShapeSettings)element.ShapeData;
+			AllCalcTypeData categoryData = (AllCalcTypeData)data.Issue.Current.Current;
+			bool useDilution = categoryData.IncludeMinimumReinforcement;
 			bool useCrackRestriction = categoryData.UseCrackRestriction;
 			uint numberOfArms = ((ShearData)categoryData.Shear).NumberOfArms;
 			var reinforcementType = ((CalculationData)element.Calculation).Reinforcement;
 
-			Collection<LoadCase> ulsCases = GetLoadCases(data, LoadCaseType.ULS);
+			Collection<LoadCase> ulsCases = GetValidLoadCases(data, LoadCaseType.ULS);
 			foreach (var loadCase in ulsCases)
 			{
 				// Per ULS case the order matters: strength design sets As1/As2, minimum steel is
@@ -45,17 +45,17 @@ namespace EC2.Math
 			LoadCase maxCase = FindMaxCase(ulsCases, shape.SectionType);
 			LoadCase criticalCase = maxCase;
 
-			Collection<LoadCase> slsCases = GetLoadCases(data, LoadCaseType.SLS);
+			Collection<LoadCase> slsCases = GetValidLoadCases(data, LoadCaseType.SLS);
 			if (slsCases.Count > 0)
 			{
 				foreach (var loadCase in slsCases)
 				{
 					StressAndCrack a = null;
-					if (loadCase.Load.MomentPositive > zeroAccuracy)
+					if (loadCase.Load.Mmax > zeroAccuracy)
 						a = CalcStressSimpleBending(data, maxCase, loadCase);
 
 					StressAndCrack b = null;
-					if (loadCase.Load.MomentNegative < -zeroAccuracy)
+					if (loadCase.Load.Mmin < -zeroAccuracy)
 					{
 						// The flag is cleared only for the negative-moment stress check and set
 						// back right after; the positive check runs with it set, so this order
@@ -97,27 +97,27 @@ namespace EC2.Math
 
 			categoryData.Case.UpdateResults(criticalCase);
 
-			double area = maxCase.Area.AsTotal;
+			double area = maxCase.Area.As;
 			if (isBMCalculated)
 			{
 				// For the second calculation only the one-sided area is returned: the smaller of
 				// As1/As2 after the critical-case update when both are used, else the single used
 				// face.
-				if (maxCase.Area.UseAs1 && maxCase.Area.UseAs2)
+				if (maxCase.Area.IsTension1 && maxCase.Area.IsTension2)
 					area = System.Math.Min(categoryData.Case.Area.As1, categoryData.Case.Area.As2);
-				else if (maxCase.Area.UseAs1)
+				else if (maxCase.Area.IsTension1)
 					area = maxCase.Area.As1;
-				else if (maxCase.Area.UseAs2)
+				else if (maxCase.Area.IsTension2)
 					area = maxCase.Area.As2;
 			}
 
 			AddAreaForM(element, categoryData.Case, useDilution, numberOfArms);
 			CalcRoAndAsMaxMin(data, useDilution, null);
 			ApplyMaxCase(data, maxCase);
-			categoryData.Case.Area.Update();
+			categoryData.Case.Area.Refresh();
 
-			if (data.Issue.BarSettings.CalcType.UseDilution)
-				data.Issue.BarSettings.BarThickness = data.Element.BarThickness.SelectedClone.Value;
+			if (useDilution)
+				data.Issue.CurrentRods.RodThickness = data.Element.MainBarsThickness.SelectedClone.Value;
 
 			return area;
 		}
@@ -125,7 +125,7 @@ namespace EC2.Math
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private static void WarnIfNoReinforcement(AreaData a)
 		{
-			if (System.Math.Abs(a.AsBottom) < 5e-08 && System.Math.Abs(a.As1) < 5e-08 && System.Math.Abs(a.As2) < 5e-08 && System.Math.Abs(a.AsMLeft) < 5e-08 && System.Math.Abs(a.AsMRight) < 5e-08)
+			if (System.Math.Abs(a.As) < 5e-08 && System.Math.Abs(a.As1) < 5e-08 && System.Math.Abs(a.As2) < 5e-08 && System.Math.Abs(a.As3) < 5e-08 && System.Math.Abs(a.As4) < 5e-08)
 			{
 				JPNBCNJOIONDKLNLDCNNPIOJFOHMIABPOAMO.IONDIDBIAEPBJCOJHDOHBBFCMGIGJHMHGNHF(Text.Warning_hasNoCracksForLimitState, null);
 			}
@@ -141,30 +141,30 @@ namespace EC2.Math
 					// Columns always get minimum steel on both faces, whatever the moment signs.
 					areaData.As1 = System.Math.Max(areaData.As1, area);
 					areaData.As2 = System.Math.Max(areaData.As2, area);
-					areaData.UseAs1 = areaData.UseAs2 = true;
-					areaData.AsMin = area;
+					areaData.IsTension1 = areaData.IsTension2 = true;
+					areaData.Asmin = area;
 					break;
 				case CalculationData.ReinforcementType.Beam:
 				case CalculationData.ReinforcementType.User:
-					areaData.AsMin = area;
+					areaData.Asmin = area;
 					// Beams get minimum steel only on faces whose moment is beyond zeroAccuracy;
 					// with both moments near zero neither face is raised, and only AsMin is
 					// stored.
-					if (loadCase.Load.MomentNegative < -zeroAccuracy && loadCase.Load.MomentPositive > zeroAccuracy)
+					if (loadCase.Load.Mmin < -zeroAccuracy && loadCase.Load.Mmax > zeroAccuracy)
 					{
 						areaData.As1 = System.Math.Max(areaData.As1, area);
 						areaData.As2 = System.Math.Max(areaData.As2, area);
-						areaData.UseAs1 = areaData.UseAs2 = true;
+						areaData.IsTension1 = areaData.IsTension2 = true;
 					}
-					else if (System.Math.Abs(loadCase.Load.MomentNegative) < zeroAccuracy && loadCase.Load.MomentPositive > zeroAccuracy)
+					else if (System.Math.Abs(loadCase.Load.Mmin) < zeroAccuracy && loadCase.Load.Mmax > zeroAccuracy)
 					{
 						areaData.As1 = System.Math.Max(areaData.As1, area);
-						areaData.UseAs1 = true;
+						areaData.IsTension1 = true;
 					}
-					else if (System.Math.Abs(loadCase.Load.MomentPositive) < zeroAccuracy && loadCase.Load.MomentNegative < -zeroAccuracy)
+					else if (System.Math.Abs(loadCase.Load.Mmax) < zeroAccuracy && loadCase.Load.Mmin < -zeroAccuracy)
 					{
 						areaData.As2 = System.Math.Max(areaData.As2, area);
-						areaData.UseAs2 = true;
+						areaData.IsTension2 = true;
 					}
 					break;
 			}
@@ -180,8 +180,8 @@ namespace EC2.Math
 		{
 			// Values within zeroAccuracy are snapped to exactly zero so noise cannot trip the sign
 			// checks or start a design.
-			double positiveMoment = System.Math.Abs(ULSCase.Load.MomentPositive) < zeroAccuracy ? 0d : (double)ULSCase.Load.MomentPositive;
-			double negativeMoment = System.Math.Abs(ULSCase.Load.MomentNegative) < zeroAccuracy ? 0d : (double)ULSCase.Load.MomentNegative;
+			double positiveMoment = System.Math.Abs(ULSCase.Load.Mmax) < zeroAccuracy ? 0d : (double)ULSCase.Load.Mmax;
+			double negativeMoment = System.Math.Abs(ULSCase.Load.Mmin) < zeroAccuracy ? 0d : (double)ULSCase.Load.Mmin;
 			double axialForce = 0d;
 
 			if (positiveMoment < -zeroAccuracy)
@@ -189,7 +189,7 @@ namespace EC2.Math
 			if (negativeMoment > zeroAccuracy)
 				throw new Exception("Отрицательный момент загружения имеет положительное значение");
 
-			var shape = (ShapeSettings)data.Element.Shape;
+			var shape = (ShapeSettings)data.Element.ShapeData;
 			SBData positive = null;
 			SBData negative = null;
 			switch (shape.SectionType)
@@ -220,12 +220,12 @@ namespace EC2.Math
 			// The larger of the two compressed-zone depths is kept, so the stored x stays on the
 			// safe side for either sign.
 			double x = System.Math.Max(positive.x, negative.x);
-			ULSCase.Results.x = x;
-			ULSCase.Area.CompressedZoneArea = CalcCompressedZoneArea(shape.SectionType, true, negativeMoment >= 0d, x * zoneWidth);
-			ULSCase.Area.AsTotal = ULSCase.Area.As1 + ULSCase.Area.As2;
-			ULSCase.Results.ε_c = System.Math.Max(System.Math.Abs(positive.ε_c), System.Math.Abs(negative.ε_c));
-			ULSCase.Results.ε_s1 = System.Math.Max(System.Math.Abs(positive.ε_s1), System.Math.Abs(negative.ε_s1));
-			ULSCase.Results.ε_s2 = System.Math.Max(System.Math.Abs(positive.ε_s2), System.Math.Abs(negative.ε_s2));
+			ULSCase.Result.CompressionZoneHeight = x;
+			ULSCase.Area.Acc = CalcCompressedZoneArea(shape.SectionType, true, negativeMoment >= 0d, x * zoneWidth);
+			ULSCase.Area.As = ULSCase.Area.As1 + ULSCase.Area.As2;
+			ULSCase.Result.StrainsInConcrete = System.Math.Max(System.Math.Abs(positive.ε_c), System.Math.Abs(negative.ε_c));
+			ULSCase.Result.StrainsInSteel1 = System.Math.Max(System.Math.Abs(positive.ε_s1), System.Math.Abs(negative.ε_s1));
+			ULSCase.Result.StrainsInSteel2 = System.Math.Max(System.Math.Abs(positive.ε_s2), System.Math.Abs(negative.ε_s2));
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]

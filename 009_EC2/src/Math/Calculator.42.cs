@@ -11,7 +11,7 @@ namespace EC2.Math
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static void CommonCalcSimpleBendingDesignCalcForRect(double ξ, double ξ_lim, double d_eff, double bdaf, double μ_cs, double d1, double d2, SBData sbData)
         {
-            sbData.ε_s1 = bju(ξ, assignCombinationTypes);
+            sbData.ε_s1 = GetEs1FromTable62(ξ, assignCombinationTypes);
             // Enter the single-reinforcement path when the tension steel has reached the threshold
             // strain or the neutral axis is within the limit; the inner test returns only when
             // both hold.
@@ -31,7 +31,7 @@ namespace EC2.Math
                     // otherwise the strain set by the caller stays.
                     if (sbData.x > H)
                     {
-                        sbData.ε_c = biw(ξ, d1 / d_eff);
+                        sbData.ε_c = GetEc2FromTable63(ξ, d1 / d_eff);
                     }
                     // Both conditions hold, so no compression steel is needed and the remaining
                     // code is skipped.
@@ -46,17 +46,17 @@ namespace EC2.Math
             if (sbData.ε_s1 < EpsilonYd)
             {
                 sbData.ε_s1 = EpsilonYd;
-                ξ = bjy(sbData.ε_s1, d1 / d_eff, assignCombinationTypes);
+                ξ = GetKsiFromTable6FromEs1(sbData.ε_s1, d1 / d_eff, assignCombinationTypes);
                 μ_lim = EC2.Data.TableDataInterpolation.CapacityCoeffFromTable6(ξ, d1 / d_eff, assignCombinationTypes);
-                ω_lim = bjz(ξ, d1 / d_eff, assignCombinationTypes);
+                ω_lim = GetOmegaFromTable6(ξ, d1 / d_eff, assignCombinationTypes);
             }
             // Depth is capped at ξ_lim; this overrides the values set by the strain branch when it
             // also applies.
             if (ξ > ξ_lim)
             {
                 ξ = ξ_lim;
-                μ_lim = bka(ξ, d1 / d_eff, assignCombinationTypes);
-                ω_lim = bjz(ξ, d1 / d_eff, assignCombinationTypes);
+                μ_lim = GetCapacityCoeffFromTable6(ξ, d1 / d_eff, assignCombinationTypes);
+                ω_lim = GetOmegaFromTable6(ξ, d1 / d_eff, assignCombinationTypes);
             }
 
             // The moment left over above the singly reinforced capacity is carried by a steel
@@ -79,7 +79,7 @@ namespace EC2.Math
             sbData.A_s2 = System.Math.Abs(ω2 * bdaf / σ_s2);
             if (sbData.x > H)
             {
-                sbData.ε_c = biw(ξ, d1 / d_eff);
+                sbData.ε_c = GetEc2FromTable63(ξ, d1 / d_eff);
             }
         }
 
@@ -103,7 +103,7 @@ namespace EC2.Math
             // μ is normalised to the full flange width, assuming at first that compression stays
             // within the flange.
             double μ = bfz(M_sd) / (d * flangeCapacity);
-            double ξ = bkb(μ, d1 / d, assignCombinationTypes);
+            double ξ = GetKsiFromTable6FromCapacityCoeff(μ, d1 / d, assignCombinationTypes);
             sBData.x = ξ * d;
             // A ξ rejected by bge aborts the design with an exception.
             if (bge(ξ))
@@ -113,7 +113,7 @@ namespace EC2.Math
             // Neutral axis inside the flange: the section acts as a rectangle of width Bf.
             if (sBData.x <= Hf)
             {
-                AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(ξ, ξ_lim, d, flangeCapacity, μ, d1, d2, (object)sBData);
+                CommonCalcSimpleBendingDesignCalcForRectOf(ξ, ξ_lim, d, flangeCapacity, μ, d1, d2, (object)sBData);
                 return sBData;
             }
 
@@ -128,7 +128,7 @@ namespace EC2.Math
             while (true)
             {
                 ω = EC2.Data.TableDataInterpolation.OmegaFromTable62(ξ, assignCombinationTypes);
-                α = bjs(ξ, assignCombinationTypes);
+                α = GetCapacityCoeffFromTable62(ξ, assignCombinationTypes);
                 // The web correction subtracts the part of the flange-width block lying beside the
                 // web below Hf, weighted by the depth fraction below the flange.
                 double webRatio = StrainInConcrete1 * (ξ - Hf / d) / ξ;
@@ -154,8 +154,8 @@ namespace EC2.Math
             // Beyond the limit, concrete is held at ξ_lim and the extra moment goes to a
             // compression steel couple.
             ξ = ξ_lim;
-            α = bjs(ξ, assignCombinationTypes);
-            ω = bjt(ξ, assignCombinationTypes);
+            α = GetCapacityCoeffFromTable62(ξ, assignCombinationTypes);
+            ω = GetOmegaFromTable62(ξ, assignCombinationTypes);
             double limitRatio = StrainInConcrete1 * (ξ - Hf / d) / ξ;
             webFactor = bgl(limitRatio);
             webCentroid = bgh(limitRatio);
@@ -176,7 +176,7 @@ namespace EC2.Math
             sBData.A_s1 = additionalTensionArea + concreteArea;
             sBData.A_s2 = System.Math.Abs(compressionArea);
             sBData.ε_s2 = ε_s2;
-            sBData.ε_c = biw(ξ, depthToTension);
+            sBData.ε_c = GetEc2FromTable63(ξ, depthToTension);
             return sBData;
         }
 
@@ -198,7 +198,7 @@ namespace EC2.Math
             double hfRatio = Hf / d;
             // Moment capacity of a block filling the flange depth, m = h_f/d·(1 − h_f/2d), times
             // d².
-            double flangeMoment = hfRatio * (1.0 - 0.5 * hfRatio) * bgo(d) * Fcd;
+            double flangeMoment = hfRatio * (1.0 - 0.5 * hfRatio) * Sqr(d) * Fcd;
             double flangeCapacity = FlangeWidth * d * Fcd;
             double δ1 = d1 / d;
             double μ_max = EC2.Data.TableDataInterpolation.CapacityCoeffMaxFromTable63(δ1);
@@ -215,14 +215,14 @@ namespace EC2.Math
                 }
                 else
                 {
-                    ξ = bkb(μ, δ1, assignCombinationTypes);
+                    ξ = GetKsiFromTable6FromCapacityCoeff(μ, δ1, assignCombinationTypes);
                 }
                 if (!(ξ <= ξ_lim))
                 {
-                    AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(ξ, ξ_lim, d, flangeCapacity, μ, d1, d2, (object)sBData);
+                    CommonCalcSimpleBendingDesignCalcForRectOf(ξ, ξ_lim, d, flangeCapacity, μ, d1, d2, (object)sBData);
                     return sBData;
                 }
-                double ω = bjz(ξ, δ1, assignCombinationTypes);
+                double ω = GetOmegaFromTable6(ξ, δ1, assignCombinationTypes);
                 sBData.A_s1 = ω * FlangeWidth * d * Fcd / Fyd;
                 sBData.A_s2 = 0.0;
             }
@@ -231,15 +231,15 @@ namespace EC2.Math
                 // Flange overhang beyond the web is taken as fully compressed over Hf, with its
                 // own tension steel and moment.
                 double overhangArea = hfRatio * d * (FlangeWidth - b) * Fcd / Fyd;
-                double overhangMoment = hfRatio * (1.0 - 0.5 * hfRatio) * bgo(d) * (FlangeWidth - b) * Fcd;
-                double μ_web = bfz(M_sd - overhangMoment) / (bgo(d) * b * Fcd);
+                double overhangMoment = hfRatio * (1.0 - 0.5 * hfRatio) * Sqr(d) * (FlangeWidth - b) * Fcd;
+                double μ_web = bfz(M_sd - overhangMoment) / (Sqr(d) * b * Fcd);
                 if (μ_web >= μ_max)
                 {
                     ξ = ξ_lim * 1.0001;
                 }
                 else
                 {
-                    ξ = bkb(μ_web, δ1, assignCombinationTypes);
+                    ξ = GetKsiFromTable6FromCapacityCoeff(μ_web, δ1, assignCombinationTypes);
                 }
                 if (ξ <= ξ_lim)
                 {
@@ -252,7 +252,7 @@ namespace EC2.Math
                     double webArea = ξ_lim * d * b * Fcd / Fyd;
                     // Web moment at ξ_lim using a 0.8095 block factor and 0.3367 lever
                     // coefficient, so m = ξ(0.8095 − 0.3367ξ).
-                    double webMoment = ξ_lim * (0.8095238095238095 - 0.336734693877551 * ξ_lim) * b * bgo(d) * Fcd;
+                    double webMoment = ξ_lim * (0.8095238095238095 - 0.336734693877551 * ξ_lim) * b * Sqr(d) * Fcd;
                     // Compression steel is taken at design yield here, so the same area is added
                     // to tension steel.
                     double compressionArea = (M_sd - overhangMoment - webMoment) / (d - d2) / Fyd;

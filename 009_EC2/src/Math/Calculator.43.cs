@@ -154,10 +154,10 @@ namespace EC2.Math
             // loop, which reads them.
             SetSparseConcreteReinfeorcementConstraint(data, null);
             data.Issue.Design.CalcData.Initialize(data.Settings);
-            SetMaxAndMinReinforcementArea(data.Issue.Element, (AllCalcTypeBundle)data.Issue.CalcBundle);
+            SetMaxAndMinReinforcementArea(data.Issue.Element, (AllCalcTypeBundle)data.Issue.Current);
 
             bool symetricReinforcement;
-            if (data.Issue.CalculationGroup == EC2.Data.Core.CalculationGroup.Column)
+            if (data.Issue.CalcGroup == EC2.Data.Core.CalculationGroup.Column)
             {
                 symetricReinforcement = GetColumnSymmetricalReinforcement(data.Issue).ToBool();
             }
@@ -167,14 +167,14 @@ namespace EC2.Math
             }
 
             ElementData element = data.Element;
-            ShapeSettings sectionData = element.Shape() as ShapeSettings;
-            AllCalcTypeData retData = (AllCalcTypeData)data.Issue.CalcData.ActualCalcDataReturn;
-            bool isTension = retData.IsTension;
-            bool checkCracks = retData.CheckCracks;
-			uint reinforcementAlpha = retData.ReinforcementAlpha.ToUInt();
+            ShapeSettings sectionData = element.ShapeData as ShapeSettings;
+            AllCalcTypeData retData = (AllCalcTypeData)data.Issue.Current.Current;
+            bool isTension = retData.IncludeMinimumReinforcement;
+            bool checkCracks = retData.UseCrackRestriction;
+			uint reinforcementAlpha = ((ShearData)retData.Shear).NumberOfArms;
 
-			CalculationData.ReinforcementType rtForEC = element.ReinforcementType;
-            Collection<LoadCase> loadCases = GetCalculationLoadCases(data, LoadCaseType.ULS);
+			CalculationData.ReinforcementType rtForEC = element.Calculation.Reinforcement;
+            Collection<LoadCase> loadCases = GetValidLoadCases(data, LoadCaseType.ULS);
 
 			// Each ULS case raises its areas to the symmetric value and then applies the min and
 			// max limits, in that order, so the limits see the final areas.
@@ -192,21 +192,21 @@ namespace EC2.Math
 			LoadCase decisiveLoadCaseULS = GetDecisiveLoadCaseULS(loadCases, sectionData.SectionType);
 			LoadCase resultLoadCase = decisiveLoadCaseULS;
 
-            Collection<LoadCase> slsCases = GetCalculationLoadCases(data, LoadCaseType.SLS);
+            Collection<LoadCase> slsCases = GetValidLoadCases(data, LoadCaseType.SLS);
 			if (slsCases.Count > 0)
 			{
                 foreach (LoadCase loadcase in slsCases)
 				{
                     // This flag follows the sign of each SLS moment only while stress and crack
                     // areas are updated, and is set back to true afterwards.
-                    applyCoefficientTables = (double)loadcase.Forces.Moment >= 0d;
+                    applyCoefficientTables = (double)loadcase.Load.M >= 0d;
 
                     StressAndCrack stressAndCrack = GetStressAndCrack(data, decisiveLoadCaseULS, loadcase);
                     stressAndCrack.UpdateArea(loadcase, decisiveLoadCaseULS, symetricReinforcement);
 
                     applyCoefficientTables = true;
 
-                    stressAndCrack.SetResults(loadcase);
+                    stressAndCrack.UpdateResult(loadcase);
 				}
 
 				// When SLS cases exist, the governing SLS case replaces the ULS result; otherwise
@@ -214,18 +214,18 @@ namespace EC2.Math
 				resultLoadCase = GetDecisiveLoadCaseSLS(slsCases, checkCracks);
             }
 
-            retData.ResultLoadCase.CopyFrom(resultLoadCase);
+            retData.Case.UpdateResults(resultLoadCase);
             // Limits are applied again to the copied result so that it is stored with its own
             // bounds.
-            SetAsMaxAsAndAsMin(element, retData.ResultLoadCase, isTension, reinforcementAlpha);
+            SetAsMaxAsAndAsMin(element, retData.Case, isTension, reinforcementAlpha);
             CalcRoAndAsMaxMin(data, isTension, null);
 
-            if (data.Issue.Element.CalcData.IsTension)
+            if (data.Issue.Element.Calculation.IsTension)
             {
-                Set20mmBarDiameterWhenSumOfReinforcementAreIsMoreThanOne(data.Issue.Element, data.Element.FindBarThickness().SelectedClone.Value);
+                Set20mmBarDiameterWhenSumOfReinforcementAreIsMoreThanOne(data.Issue.Element, data.Element.MainBarsThickness.SelectedClone.Value);
             }
 
-            retData.ResultLoadCase.Result.RoundValues();
+            retData.Case.Result.RoundValues();
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -236,38 +236,38 @@ namespace EC2.Math
                 case CalculationData.ReinforcementType.Column:
                     // Columns take the symmetric value on both faces; As1 is not rounded here, As2
                     // is.
-                    loadCase.Result.As1 = (DataCell)System.Math.Max((double)loadCase.Result.As1, symetricReinforcemntValue);
-                    loadCase.Result.As2 = (DataCell)RoundReinforcementArea(System.Math.Max((double)loadCase.Result.As2, symetricReinforcemntValue));
+                    loadCase.Area.As1 = (DataCell)System.Math.Max((double)loadCase.Area.As1, symetricReinforcemntValue);
+                    loadCase.Area.As2 = (DataCell)RoundReinforcementArea(System.Math.Max((double)loadCase.Area.As2, symetricReinforcemntValue));
                     return;
 
                 case CalculationData.ReinforcementType.Beam:
                 case CalculationData.ReinforcementType.User:
-					double ast = (double)loadCase.Result.As_total;
+					double ast = (double)loadCase.Area.As;
 
 					// The face that receives the symmetric value depends on the sign of the moment
 					// and on how the total area compares with the thresholds.
-					if ((double)loadCase.Forces.Moment > 0d)
+					if ((double)loadCase.Load.M > 0d)
 					{
 						if (ast < AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE)
 						{
-							loadCase.Result.As2 = (DataCell)RoundReinforcementArea(System.Math.Max((double)loadCase.Result.As2, symetricReinforcemntValue));
+							loadCase.Area.As2 = (DataCell)RoundReinforcementArea(System.Math.Max((double)loadCase.Area.As2, symetricReinforcemntValue));
 						}
 
 						if (ast < H - OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB)
 						{
-							loadCase.Result.As1 = (DataCell)RoundReinforcementArea(System.Math.Max((double)loadCase.Result.As1, symetricReinforcemntValue));
+							loadCase.Area.As1 = (DataCell)RoundReinforcementArea(System.Math.Max((double)loadCase.Area.As1, symetricReinforcemntValue));
 						}
                     }
 					else
 					{
 						if (ast < OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB)
 						{
-							loadCase.Result.As1 = (DataCell)RoundReinforcementArea(System.Math.Max((double)loadCase.Result.As1, symetricReinforcemntValue));
+							loadCase.Area.As1 = (DataCell)RoundReinforcementArea(System.Math.Max((double)loadCase.Area.As1, symetricReinforcemntValue));
 						}
 
 						if (ast < H - AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE)
 						{
-							loadCase.Result.As2 = (DataCell)RoundReinforcementArea(System.Math.Max((double)loadCase.Result.As2, symetricReinforcemntValue));
+							loadCase.Area.As2 = (DataCell)RoundReinforcementArea(System.Math.Max((double)loadCase.Area.As2, symetricReinforcemntValue));
 						}
                     }
 					break;

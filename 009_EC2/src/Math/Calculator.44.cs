@@ -17,13 +17,13 @@ namespace EC2.Math
         public static void DesignCalcBiaxialBending(ProjectData data)
         {
             ElementData elementData = data.Element;
-            ShapeSettings shape = (ShapeSettings) elementData.Shape;
+            ShapeSettings shape = (ShapeSettings) elementData.ShapeData;
             data.Issue.Design.Settings.Load(data.Settings);
             elementData.Design = data.Issue.Design;
-            AllCalcTypeData allCalcData = (AllCalcTypeData)data.Issue.Design;
-            bool column = allCalcData.IsColumn;
+            AllCalcTypeData allCalcData = data.Issue.Design.Current;
+            bool column = allCalcData.IncludeMinimumReinforcement;
             uint numberOfLegs = ((ShearData)allCalcData.Shear).NumberOfArms;
-            ShapeSettings designShape = (ShapeSettings)elementData.Shape.Clone();
+            ShapeSettings designShape = (ShapeSettings)elementData.ShapeData.CloneBaseData();
 
             // The shape is cloned first so this call and the cover choices below can work on the
             // copy without touching the element's own shape.
@@ -33,7 +33,7 @@ namespace EC2.Math
             OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB = designShape.IsReinforced ? OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB : Cover;
             AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE = designShape.IsReinforced ? AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE : Cover;
 
-            Collection<LoadCase> cases = IFKOGPKINNILPGOLGMFOAKMAGCGLJPKPGNFD(data, LoadCaseType.ULS);
+            Collection<LoadCase> cases = GetValidLoadCases(data, LoadCaseType.ULS);
             // Each ultimate case is designed, then given rod counts and reinforcement ratio
             // limits, before the governing case is picked.
             foreach (LoadCase calculationCase in cases)
@@ -45,27 +45,27 @@ namespace EC2.Math
 
             // The governing case is chosen only after all cases are designed; the envelope then
             // copies it, and a null case makes the last limit check apply to the envelope.
-            LoadCase governingCase = DCCMIHBFIPIEJHKCPPHMJOLOADOACELGMFBE(cases, shape.SectionType);
-            allCalcData.EnvelopeCase.Assign(governingCase);
-            AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(elementData, allCalcData.EnvelopeCase, column, numberOfLegs);
+            LoadCase governingCase = GetCriticalLoadCase(cases, shape.SectionType);
+            allCalcData.Case.UpdateResults(governingCase);
+            AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(elementData, allCalcData.Case, column, numberOfLegs);
             CalcRoAndAsMaxMin(data, column, null);
             data.GoverningCase = governingCase;
-            ((AreaData)allCalcData.EnvelopeCase.Areas).Update();
+            ((AreaData)allCalcData.Case.Area).Refresh();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static void ULSDesignCalcBendingWithAxForce(ProjectData data, LoadCase ULSCase)
         {
-            AllCalcTypeData allCalcData = (AllCalcTypeData)data.Issue.Design;
-            bool symmetricReinforcement = allCalcData.SymmetricReinforcement;
-            if (data.Issue.GetCalculationGroup() == CalculationGroup.Column)
+            AllCalcTypeData allCalcData = data.Issue.Design.Current;
+            bool symmetricReinforcement = allCalcData.UseSymmetricalReinforcement;
+            if (data.Issue.CalcGroup == CalculationGroup.Column)
             {
-                symmetricReinforcement = ((ColumnBundle)data.Issue).SymmetricReinforcement;
+                symmetricReinforcement = data.Issue.ColumnReinforcement.UseSymmetricalReinforcement;
             }
-            ShapeSettings shape = (ShapeSettings) data.Element.Shape;
+            ShapeSettings shape = (ShapeSettings) data.Element.ShapeData;
 
-            double moment = (double)ULSCase.GetForces().MEd.Value;
-            double axialForce = (double)ULSCase.GetForces().NEd.Value;
+            double moment = (double)ULSCase.Load.M.Value;
+            double axialForce = (double)ULSCase.Load.N.Value;
             // Axial force is needed as a divisor for the eccentricity below, so a near-zero force
             // stops the design here.
             if (System.Math.Abs(axialForce) < zeroAccuracy)
@@ -73,11 +73,11 @@ namespace EC2.Math
                 throw new Exception(ErrorMsg.calc_condition15);
             }
             // Columns may carry axial force alone; other groups need a nonzero moment.
-            if (data.Issue.GetCalculationGroup() != CalculationGroup.Column && System.Math.Abs(moment) < zeroAccuracy)
+            if (data.Issue.CalcGroup != CalculationGroup.Column && System.Math.Abs(moment) < zeroAccuracy)
             {
                 throw new Exception(ErrorMsg.calc_condition11);
             }
-            ((AreaData)ULSCase.Areas).Eccentricity = (DataCell)(System.Math.Abs(axialForce) < zeroAccuracy ? double.NaN : moment / axialForce);
+            ((AreaData)ULSCase.Area).Eccentricity = (DataCell)(System.Math.Abs(axialForce) < zeroAccuracy ? double.NaN : moment / axialForce);
 
             double areaTension = 0d;
             double areaCompression = 0d;
@@ -86,56 +86,56 @@ namespace EC2.Math
             double concreteStrain = 0d;
             double compressionZone = 0d;
 
-            ResultData results = (ResultData)ULSCase.Results;
-            MLGFGBFOIDCGNEOLJMLNHGJLLIHNFDNBDNAO settings = default(MLGFGBFOIDCGNEOLJMLNHGJLLIHNFDNBDNAO);
-            settings.BFFONGGKJKAEEBPEHPIMDLDLIEIOBPBEDAPC = allCalcData.BucklingData;
-            settings.CFPALHBOJLPNFLCJBNILFMHPCOGPNNHDFNCD = results.BucklingResult;
-            settings.NBHAEEBJEIFPIJDEOMILPKDONKMIPMPJANBF = allCalcData.ConsiderBuckling;
-            settings.BCCNKGDBLBKMHOKAHEBHELPOJGCDFHOJPDKF = CalculationType.Design;
-            settings.HLINDOPMPJFFBJHIOGFIFHHLBNMOFFKDIPAE = HPABGBCJJGNMNKDIMCOMKKNOPPOEAGHOOJNL.Section;
+            ResultData results = (ResultData)ULSCase.Result;
+            BucklingContext settings = default(BucklingContext);
+            settings.Data = allCalcData.BucklingY;
+            settings.Result = results.BucklingY;
+            settings.IsEnabled = allCalcData.UseBuckling;
+            settings.CalculationType = CalculationType.Design;
+            settings.Options = BucklingOptions.Section;
             // This flag is true only for negative axial force.
-            settings.MFPPGNGPBBCNBLEPPIEBELBJHJAPFBPIOENA = axialForce < 0d;
+            settings.IsCalculated = axialForce < 0d;
 
-            if (data.Issue.GetCalculationGroup() == CalculationGroup.Column)
+            if (data.Issue.CalcGroup == CalculationGroup.Column)
             {
-                ColumnBundle columnBundle = (ColumnBundle)data.Issue;
+                ColumnBundle columnBundle = data.Issue.ColumnReinforcement;
                 // With column reinforcement present, the column buckling data, buckling
                 // coefficient and geometric length are used; otherwise the beam buckling data with
                 // support type and member length.
                 if (data.Issue.ColumnReinforcement.Exists())
                 {
-                    settings.BFFONGGKJKAEEBPEHPIMDLDLIEIOBPBEDAPC = allCalcData.ColumnBucklingData;
-                    settings.CFPALHBOJLPNFLCJBNILFMHPCOGPNNHDFNCD = results.ColumnBucklingResult;
-                    settings.BCCNKGDBLBKMHOKAHEBHELPOJGCDFHOJPDKF = CalculationType.Design;
-                    settings.MFPPGNGPBBCNBLEPPIEBELBJHJAPFBPIOENA = axialForce < 0d;
-                    settings.NBHAEEBJEIFPIJDEOMILPKDONKMIPMPJANBF = columnBundle.ColumnBendingMoment.IsSecondOrder;
-                    settings.HLINDOPMPJFFBJHIOGFIFHHLBNMOFFKDIPAE = HPABGBCJJGNMNKDIMCOMKKNOPPOEAGHOOJNL.Column;
-                    settings.BFFONGGKJKAEEBPEHPIMDLDLIEIOBPBEDAPC.Coefficient = columnBundle.BucklingCoefficient;
-                    settings.BFFONGGKJKAEEBPEHPIMDLDLIEIOBPBEDAPC.Length = (DataCell)(double)columnBundle.GeomLength;
+                    settings.Data = allCalcData.ColumnBucklingData;
+                    settings.Result = results.ColumnBucklingResult;
+                    settings.CalculationType = CalculationType.Design;
+                    settings.IsCalculated = axialForce < 0d;
+                    settings.IsEnabled = columnBundle.ColumnBendingMoment.IsSecondOrder;
+                    settings.Options = BucklingOptions.Column;
+                    settings.Data.Coefficient = columnBundle.BucklingCoefficient;
+                    settings.Data.Length = (DataCell)(double)columnBundle.GeomLength;
                 }
                 else
                 {
-                    settings.BFFONGGKJKAEEBPEHPIMDLDLIEIOBPBEDAPC = allCalcData.BucklingData;
-                    settings.CFPALHBOJLPNFLCJBNILFMHPCOGPNNHDFNCD = results.BucklingResult;
-                    settings.BCCNKGDBLBKMHOKAHEBHELPOJGCDFHOJPDKF = CalculationType.Design;
-                    settings.MFPPGNGPBBCNBLEPPIEBELBJHJAPFBPIOENA = axialForce < 0d;
-                    settings.NBHAEEBJEIFPIJDEOMILPKDONKMIPMPJANBF = columnBundle.BeamBendingMoment.IsSecondOrder;
-                    settings.HLINDOPMPJFFBJHIOGFIFHHLBNMOFFKDIPAE = HPABGBCJJGNMNKDIMCOMKKNOPPOEAGHOOJNL.Section;
-                    settings.BFFONGGKJKAEEBPEHPIMDLDLIEIOBPBEDAPC.SupportType = columnBundle.SupportType;
-                    settings.BFFONGGKJKAEEBPEHPIMDLDLIEIOBPBEDAPC.Length = (DataCell)(double)columnBundle.Length;
+                    settings.Data = allCalcData.BucklingY;
+                    settings.Result = results.BucklingY;
+                    settings.CalculationType = CalculationType.Design;
+                    settings.IsCalculated = axialForce < 0d;
+                    settings.IsEnabled = columnBundle.BeamBendingMoment.IsSecondOrder;
+                    settings.Options = BucklingOptions.Section;
+                    settings.Data.SupportType = columnBundle.SupportType;
+                    settings.Data.Length = (DataCell)(double)columnBundle.GeomLength;
                 }
             }
 
             // This extra call runs before the iteration only for a rectangular section in the
             // section group with the flags set; its result is ignored here.
-            if (settings.NBHAEEBJEIFPIJDEOMILPKDONKMIPMPJANBF &&
-                data.Issue.GetCalculationGroup() == CalculationGroup.Section &&
+            if (settings.IsEnabled &&
+                data.Issue.CalcGroup == CalculationGroup.Section &&
                 shape.SectionType == SectionType.Rectangular &&
-                settings.MFPPGNGPBBCNBLEPPIEBELBJHJAPFBPIOENA &&
-                settings.BCCNKGDBLBKMHOKAHEBHELPOJGCDFHOJPDKF == default(CalculationType) &&
-                data.Element.Shape.GetLoadType() == LoadsType.AxialForceWithBending)
+                settings.IsCalculated &&
+                settings.CalculationType == default(CalculationType) &&
+                data.Element.ShapeData.LoadStyle == LoadsType.AxialForceWithBending)
             {
-                AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(data.Element, data.Element.Material.SelectedClone, settings, settings, areaTension, areaCompression, 0d, 0d, axialForce);
+                CalcBuckling(data.Element, data.Element.ConcreteMaterial.SelectedClone, settings, settings, areaTension, areaCompression, 0d, 0d, axialForce);
             }
 
             // Only the H-shaped branch for negative moment sets this value; every other path
@@ -191,7 +191,7 @@ namespace EC2.Math
                         // The Etot value of the buckling result is negated after each
                         // negative-moment pass so it follows the sign of the original moment
                         // rather than the flipped one used in the call above.
-                        settings.CFPALHBOJLPNFLCJBNILFMHPCOGPNNHDFNCD.Etot = (DataCell)(-(double)settings.CFPALHBOJLPNFLCJBNILFMHPCOGPNNHDFNCD.Etot.Value);
+                        settings.Result.Etot = (DataCell)(-(double)settings.Result.Etot.Value);
                     }
                 }
                 // Areas are stored as magnitudes; the routines above may return signed values
@@ -199,12 +199,12 @@ namespace EC2.Math
                 areaTension = System.Math.Abs(areaTension);
                 areaCompression = System.Math.Abs(areaCompression);
                 it++;
-            } while (AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(data.Element, data.Element.Material.SelectedClone, settings, settings, areaTension, areaCompression, 0d, 0d, axialForce) && it < itmax);
+            } while (CalcBuckling(data.Element, data.Element.ConcreteMaterial.SelectedClone, settings, settings, areaTension, areaCompression, 0d, 0d, axialForce) && it < itmax);
 
-            ((AreaData)ULSCase.Areas).As1 = (DataCell)areaTension;
-            ((AreaData)ULSCase.Areas).As2 = (DataCell)areaCompression;
-            ((AreaData)ULSCase.Areas).Acc = (DataCell)acc;
-            results.StrainInConcrete = (DataCell)concreteStrain;
+            ((AreaData)ULSCase.Area).As1 = (DataCell)areaTension;
+            ((AreaData)ULSCase.Area).As2 = (DataCell)areaCompression;
+            ((AreaData)ULSCase.Area).Acc = (DataCell)acc;
+            results.StrainsInConcrete = (DataCell)concreteStrain;
             // A zone deeper than the value in H is stored as
             // positive infinity, and a negative zone is clamped to zero, so the stored height
             // never falls between below zero and that bound without being one of these cases.
@@ -214,7 +214,7 @@ namespace EC2.Math
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private static void DesignReinforcementWithAxialForce(double steelStrength, double concreteStrength, double compressionZoneLimit, ShapeSettings shape, double tensionCover, double compressionCover, double moment, double axialForce, MLGFGBFOIDCGNEOLJMLNHGJLLIHNFDNBDNAO settings, out double areaTension, out double areaCompression)
+        private static void DesignReinforcementWithAxialForce(double steelStrength, double concreteStrength, double compressionZoneLimit, ShapeSettings shape, double tensionCover, double compressionCover, double moment, double axialForce, BucklingContext settings, out double areaTension, out double areaCompression)
         {
             SBData sectionData = new SBData();
             Point2d[] outline = shape.GetOutline();
@@ -223,7 +223,7 @@ namespace EC2.Math
             // The eccentricity is adjusted by the settings before the moment is moved to the
             // tension reinforcement; for example M=100, N=500, centroid at 0.3 and cover 0.05 give
             // 500·0.2 − 500·0.25 = −25 if the adjustment leaves e unchanged.
-            double eccentricity = AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(moment / axialForce, settings);
+            double eccentricity = CalcTotalEccentricity(moment / axialForce, settings);
             double momentToReinforcement = axialForce * eccentricity - axialForce * (centroidDistance - tensionCover);
             double effectiveDepth = H - tensionCover;
             double coverRatio = tensionCover / effectiveDepth;

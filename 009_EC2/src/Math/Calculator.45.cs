@@ -18,7 +18,7 @@ namespace EC2.Math
             // degrees; outside this range nothing is calculated.
             if (cotTheta < 1d || cotTheta > 2.5)
             {
-                JPNBCNJOIONDKLNLDCNNPIOJFOHMIABPOAMO.IONDIDBIAEPBJCOJHDOHBBFCMGIGJHMHGNHF((string)ayb(), null);
+                JPNBCNJOIONDKLNLDCNNPIOJFOHMIABPOAMO.IONDIDBIAEPBJCOJHDOHBBFCMGIGJHMHGNHF((string)GetCalculationNotPossibleText(), null);
                 return;
             }
 
@@ -42,54 +42,54 @@ namespace EC2.Math
             double concreteArea = grossArea - longitudinalArea;
 
             var shearCoefficients = (ShearCoefficients)GetShearCoefficients((object)coefficients);
-            bbb(GetForShearCheckbox((object)current), AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL((double)(GetIsAuto(GetCRdc((object)shearCoefficients)) ? 0.18 : aiz(GetCRdc((object)shearCoefficients)))));
+            SetCrd(GetForShearCheckbox((object)current), AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL((double)(GetIsAuto(GetCRdc((object)shearCoefficients)) ? 0.18 : aiz(GetCRdc((object)shearCoefficients)))));
 
-            double cRdc = bhq(GetTooSmallReinfAreaText(), gammaC);
+            double cRdc = ShearCoefficientCRdc(GetNationalAnnex(), gammaC);
             double axialForce = -(double)ajb(GetNValue(GetLoad(GetCaseForCheckboxes((object)current))));
             // Axial stress is capped at 0.2 times the value passed to bis; axial force is negated
             // so compression becomes positive here.
-            double sigmaCp = bis(axialForce / concreteArea, 0.2 * Fcd);
+            double sigmaCp = GetMinimum(axialForce / concreteArea, 0.2 * Fcd);
             double effectiveDepth = AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(asu((object)data.Element));
             // The longitudinal reinforcement ratio is capped at 0.02, so heavier reinforcement
             // adds no further concrete shear resistance.
-            double rhoL = bis(longitudinalArea / (B * effectiveDepth), 0.02);
-            double k1 = (double)ajb(awx((object)shearCoefficients));
-            double sizeFactor = bhr(GetTooSmallReinfAreaText(), effectiveDepth);
+            double rhoL = GetMinimum(longitudinalArea / (B * effectiveDepth), 0.02);
+            double k1 = (double)ajb(GetShearK1((object)shearCoefficients));
+            double sizeFactor = ShearCoefficientK(GetNationalAnnex(), effectiveDepth);
 
             double vRdc = (cRdc * sizeFactor * 10000d * System.Math.Pow(100d * rhoL * Fck, 1d / 3d) + k1 * sigmaCp) *
                 B * effectiveDepth;
             double partialFactor = aiz(GetSafetyC(GetCalculation((object)data.Element)));
-            double vMin = AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(GetTooSmallReinfAreaText(), sizeFactor, Fck, partialFactor, effectiveDepth);
+            double vMin = ShearCoefficientNiMin(GetNationalAnnex(), sizeFactor, Fck, partialFactor, effectiveDepth);
             // Concrete shear resistance never falls below the minimum term (vMin + k1 * sigmaCp)
             // times the width and depth product.
-            vRdc = biq(vRdc, (vMin + k1 * sigmaCp) * B * effectiveDepth);
-            bbu(GetForShearCheckbox((object)current), AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(vRdc));
+            vRdc = GetMaxExternalMoment(vRdc, (vMin + k1 * sigmaCp) * B * effectiveDepth);
+            SetVrdc(GetForShearCheckbox((object)current), AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(vRdc));
 
             double shearForce = bfz((double)ajb(GetShearForce(GetLoad(GetCaseForCheckboxes((object)current)))));
-            var torsion = KFJDMENKNGEPNLAFBOJINCGFNJONEDJKJAOM(data.Element);
-            double torsionResistanceMax = AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(torsion, (object)data.Element);
+            var torsion = GetTorsionParameters(data.Element);
+            double torsionResistanceMax = CalcTorsionCapacity(torsion, data.Element);
             double torsionMoment = (double)ajb(GetLoadT(GetLoad(GetCaseForCheckboxes(GetShearAndTorsionFlag(GetIssueNumber((object)data.Issue))))));
             double stirrupDiameter = (double)GetBarSize((object)data.Element.StirrupsThickness.SelectedClone);
-            double cotAlpha = 1d / bgq(alpha);
+            double cotAlpha = 1d / Tan(alpha);
 
             double maxSpacing;
             CalculationData.ReinforcementType reinforcementType = GetReinforcement(GetCalculation((object)data.Element));
             // For columns the stirrup spacing limit is the least of 40 stirrup diameters, 0.4 and
             // the smaller section dimension.
             if (reinforcementType == CalculationData.ReinforcementType.Column)
-                maxSpacing = bis(bis(40d * stirrupDiameter, 0.4), bis(B, H));
+                maxSpacing = GetMinimum(GetMinimum(40d * stirrupDiameter, 0.4), GetMinimum(B, H));
             else
             {
-                var elementKind = (string)GetMMustBeNonZeroText();
+                var elementKind = (string)GetCurrentNationalAnnexName();
                 if (bbk((object)elementKind, (object)OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(25132)) &&
                     H < 0.25)
                     maxSpacing = 0.9 * effectiveDepth;
                 else
-                    maxSpacing = bis(0.75 * effectiveDepth * (1d + cotAlpha), 0.6);
+                    maxSpacing = GetMinimum(0.75 * effectiveDepth * (1d + cotAlpha), 0.6);
             }
 
-            bbw(GetForShearCheckbox((object)current), AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(maxSpacing));
-            beb(GetForShearCheckbox((object)current), AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(2d * torsion.EffectiveAreaOfTorsionModel * torsion.EffectiveWidthOfPipeModel * fctd));
+            SetMaxSpacing(GetForShearCheckbox((object)current), AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(maxSpacing));
+            SetTrdc(GetForShearCheckbox((object)current), AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(2d * torsion.EffectiveAreaOfTorsionModel * torsion.EffectiveWidthOfPipeModel * fctd));
             // When only VRd,c and the spacing limit are wanted, the method stops once those values
             // and the torsion cracking resistance are stored.
             if (VrdcAndMaxSpacingOnly)
@@ -101,8 +101,8 @@ namespace EC2.Math
             // from dividing by zero and makes that term huge instead.
             if (shearForce / (vRdc + zeroAccuracy) + torsionMoment / (torsionResistanceConcrete + zeroAccuracy) < 1d)
             {
-                bfh(GetForShearCheckbox((object)current), true);
-                JPNBCNJOIONDKLNLDCNNPIOJFOHMIABPOAMO.IONDIDBIAEPBJCOJHDOHBBFCMGIGJHMHGNHF((string)azd(), null);
+                SetIsNotRequired(GetForShearCheckbox((object)current), true);
+                JPNBCNJOIONDKLNLDCNNPIOJFOHMIABPOAMO.IONDIDBIAEPBJCOJHDOHBBFCMGIGJHMHGNHF((string)GetShearIsNotRequiredText(), null);
                 return;
             }
 
@@ -129,19 +129,19 @@ namespace EC2.Math
             // A spacing of near zero would make the ratio infinite, so NaN is reported instead.
             double shearReinforcementRatio = stirrupSpacing < zeroAccuracy
                 ? double.NaN
-                : stirrupArea / (stirrupSpacing * B * bgr(alpha));
+                : stirrupArea / (stirrupSpacing * B * Sin(alpha));
 
             // Required longitudinal torsion steel is T * cot(theta) * uk / (2 * Ak * fyd); a
             // shortfall only raises a warning.
             double requiredLongitudinalArea = torsionMoment * cotTheta * torsion.EffectiveCircuitOfTorsionModel /
                 (2d * torsion.EffectiveAreaOfTorsionModel * Fyd);
             if (longitudinalArea < requiredLongitudinalArea)
-                JPNBCNJOIONDKLNLDCNNPIOJFOHMIABPOAMO.IONDIDBIAEPBJCOJHDOHBBFCMGIGJHMHGNHF((string)aze(), null);
+                JPNBCNJOIONDKLNLDCNNPIOJFOHMIABPOAMO.IONDIDBIAEPBJCOJHDOHBBFCMGIGJHMHGNHF((string)GetTooSmallReinfAreaText(), null);
 
-            bec((object)current.Shear, AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(stirrupSpacing));
+            SetSpacing((object)current.Shear, AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(stirrupSpacing));
             ((ShearData)GetForShearCheckbox((object)current)).Trdc = (DataCell)AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(2d * torsion.EffectiveAreaOfTorsionModel * torsion.EffectiveWidthOfPipeModel * fctd);
-            bbx(GetRoData(GetCaseForCheckboxes((object)current)), AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(shearReinforcementRatio));
-            bby(GetForShearCheckbox((object)current), AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(0.08 * bgp(Fck / upperLimit) /
+            SetResultRo(GetRoData(GetCaseForCheckboxes((object)current)), AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(shearReinforcementRatio));
+            SetRomin(GetForShearCheckbox((object)current), AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(0.08 * Sqrt(Fck / upperLimit) /
                 (Fyk / upperLimit)));
         }
 
@@ -165,8 +165,8 @@ namespace EC2.Math
                 // warning are set and the spacing is still returned.
                 if (shearForce / shearResistanceMax + torsionMoment / torsionResistanceMax > 1d)
                 {
-                    bfi(GetForShearCheckbox((object)current), true);
-                    JPNBCNJOIONDKLNLDCNNPIOJFOHMIABPOAMO.IONDIDBIAEPBJCOJHDOHBBFCMGIGJHMHGNHF((string)azf(), null);
+                    SetIsStressTooBig(GetForShearCheckbox((object)current), true);
+                    JPNBCNJOIONDKLNLDCNNPIOJFOHMIABPOAMO.IONDIDBIAEPBJCOJHDOHBBFCMGIGJHMHGNHF((string)GetStressInConcreteTooBigText(), null);
                 }
             }
             else
@@ -174,13 +174,13 @@ namespace EC2.Math
                 // Maximum shear resistance for inclined stirrups: the (cot(theta) + cot(alpha)) /
                 // (1 + cot^2(theta)) form, assuming bgo returns the square.
                 shearResistanceMax = alphaCw * B * leverArm * nu * Fcd * (cotTheta + cotAlpha) /
-                    (1d + bgo(cotTheta));
+                    (1d + Sqr(cotTheta));
                 if (shearForce / shearResistanceMax + torsionMoment / torsionResistanceMax > 1d)
                 {
-                    bfi(GetForShearCheckbox((object)current), true);
+                    SetIsStressTooBig(GetForShearCheckbox((object)current), true);
                     JPNBCNJOIONDKLNLDCNNPIOJFOHMIABPOAMO.IONDIDBIAEPBJCOJHDOHBBFCMGIGJHMHGNHF(PC.StressInConcreteTooBig, null);
                 }
-                spacingShear = designShear != 0d ? stirrupArea / designShear * leverArm * fywd * (cotTheta + cotAlpha) * bgr(alpha) : 0d;
+                spacingShear = designShear != 0d ? stirrupArea / designShear * leverArm * fywd * (cotTheta + cotAlpha) * Sin(alpha) : 0d;
                 spacingTorsion = torsionMoment != 0d ? 2d * stirrupArea * enclosedArea * fywd * cotTheta / torsionMoment : 0d;
             }
 
@@ -236,8 +236,7 @@ namespace EC2.Math
             // used.
             double days = 36500d;
             double humidity = 0.01 * avl((object)data.Element);
-            double creepCoefficient = AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(GetShapeData((object)data.Element),
-                (object)((Selector<Material>)aix((object)data.Element)).SelectedClone, sectionArea, humidity, days, notionalSize);
+            double creepCoefficient = CalcCreepCoefficient((ShapeSettings)GetShapeData((object)data.Element), ((Selector<Material>)aix((object)data.Element)).SelectedClone, sectionArea, humidity, days, notionalSize);
 
             switch (ark(aqz((object)data.Issue)))
             {
@@ -273,7 +272,7 @@ namespace EC2.Math
             double otherArea = bef((object)data, (object)loadCase);
             // The returned area is the largest of this load-type area, the other criterion from
             // bef and the 0.125 % floor.
-            return biq(biq(requiredArea, otherArea), minimumArea);
+            return GetMaxExternalMoment(GetMaxExternalMoment(requiredArea, otherArea), minimumArea);
         }
     }
 }

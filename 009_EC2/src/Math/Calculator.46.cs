@@ -29,8 +29,8 @@ namespace EC2.Math
                 case LoadsType.AxialForceWithBending:
                 case LoadsType.AxialForceWithBiaxialBending:
                     // The base column minimum is 0.2% of the area returned by GetD.
-                    double fccReal = 0.002 * a.Element.ShapeData.GetD();
-                    double nzz = (double)b.Loads.Nzz;
+                    double fccReal = 0.002 * a.Element.ShapeData.Diameter;
+                    double nzz = (double)b.Load.Nzz;
                     double tmp;
                     // A positive axial force gives no force-based minimum, so only the 0.2% term
                     // applies; otherwise 10% of the force magnitude is divided by the factor
@@ -47,13 +47,13 @@ namespace EC2.Math
                     results = System.Math.Max(Fcm, fccReal);
                     break;
                 case LoadsType.SimpleBending:
-                    results = 0.002 * a.Element.ShapeData.GetD();
+                    results = 0.002 * a.Element.ShapeData.Diameter;
                     break;
             }
 
             // For the non-circular sections the total is split between faces: halved for uniaxial
             // bending, quartered for biaxial bending. Other section types keep the full amount.
-            switch (a.Element.ShapeData.GetSectionType())
+            switch (a.Element.ShapeData.SectionType)
             {
                 case SectionType.Rectangular:
                 case SectionType.LShape:
@@ -89,48 +89,48 @@ namespace EC2.Math
                 return 0;
             }
             ShapeSettings shapeData = a.Element.ShapeData;
-            double d = shapeData.GetD();
+            double d = shapeData.Diameter;
             double rzzt = 0;
             switch (a.Issue.Current.LoadType)
             {
                 case LoadsType.SimpleBending:
                     // The sign of Myy selects which face is in tension and so which cover sets the
                     // effective depth.
-                    if ((double)b.Loads.Myy < 0)
+                    if ((double)b.Load.Myy < 0)
                     {
-                        rzzt = shapeData.GetH() - shapeData.GetCoveredTop();
+                        rzzt = shapeData.Height - shapeData.TopDistanceToEdge;
                     }
                     else
                     {
-                        rzzt = shapeData.GetH() - shapeData.GetCovered();
+                        rzzt = shapeData.Height - shapeData.DistanceToEdge;
                     }
                     break;
                 case LoadsType.AxialForce:
                 case LoadsType.AxialForceWithBiaxialBending:
-                    rzzt = shapeData.GetH() - shapeData.GetBHn();
+                    rzzt = shapeData.Height - shapeData.GetBHn();
                     break;
                 case LoadsType.AxialForceWithBending:
                     // The moment is shifted by the axial force times the lever arm from mid-height
                     // to the reinforcement; its sign selects the tension face.
-                    double tmp = (double)b.Loads.Mzz - (double)b.Loads.Nzz * (shapeData.GetH() / 2 - shapeData.GetCovered());
+                    double tmp = (double)b.Load.Mzz - (double)b.Load.Nzz * (shapeData.Height / 2 - shapeData.DistanceToEdge);
                     if (tmp < 0)
                     {
-                        rzzt = shapeData.GetH() - shapeData.GetCoveredTop();
+                        rzzt = shapeData.Height - shapeData.TopDistanceToEdge;
                     }
                     else
                     {
-                        rzzt = shapeData.GetH() - shapeData.GetCovered();
+                        rzzt = shapeData.Height - shapeData.DistanceToEdge;
                     }
                     break;
             }
             double width;
-            if (shapeData.GetSectionType() == SectionType.Rectangular)
+            if (shapeData.SectionType == SectionType.Rectangular)
             {
-                width = shapeData.GetW();
+                width = shapeData.Width;
             }
             else
             {
-                width = (d - (double)b.Area.FlangeArea) / shapeData.GetH();
+                width = (d - (double)b.Area.FlangeArea) / shapeData.Height;
             }
             double roT = 0.26 * (Fctm / Fyk);
             // The ratio is floored at 0.0013, so it never drops below 0.13% of width times
@@ -159,7 +159,7 @@ namespace EC2.Math
                 return 0;
             }
             ShapeSettings shape = a.Element.ShapeData;
-            double tensionArea = shape.GetD();
+            double tensionArea = shape.Diameter;
             double kc = 0;
             // For pure axial force kc stays 0, so this method returns 0 in that case; sigmaS = 1
             // only keeps the division defined.
@@ -167,14 +167,14 @@ namespace EC2.Math
             if (current.LoadType == LoadsType.SimpleBending)
             {
                 kc = 0.4;
-                double depth = (double)b.Results.NeutralAxisDepth;
+                double depth = (double)b.Result.NeutralAxisDepth;
                 double scale = UnitConverter.FromCentimeters(Fck);
-                bool positiveMoment = !((double)b.Loads.Myy < 0);
+                bool positiveMoment = !((double)b.Load.Myy < 0);
                 // In bending, the compressed part above the scaled neutral-axis depth is removed
                 // so that only the tension zone remains.
-                tensionArea -= AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(shape.GetSectionType(), true, positiveMoment, scale * depth);
-                double ratio = System.Math.Max((double)b.Results.StressRatio1, (double)b.Results.StressRatio2);
-                sigmaS = ratio * (double)a.Element.MainBarsMaterial.SelectedClone.Fyk;
+                tensionArea -= GetCompressedArea(shape.SectionType, true, positiveMoment, scale * depth);
+                double ratio = System.Math.Max((double)b.Result.StressRatio1, (double)b.Result.StressRatio2);
+                sigmaS = ratio * (double)a.Element.MainBarsMaterial.SelectedClone.Resistance;
             }
             double k = shape.GetKCoefficient();
             // A stress at or near zero would make the result unbounded, so 0 is returned instead.
@@ -189,24 +189,24 @@ namespace EC2.Math
         {
             double width = 0;
             double height = 0;
-            switch (a.GetSectionType())
+            switch (a.SectionType)
             {
                 case SectionType.Rectangular:
-                    width = a.GetW();
+                    width = a.Width;
                     height = a.Height;
                     break;
                 case SectionType.LShape:
                 case SectionType.TShape:
-                    width = a.GetFlangeWidth();
-                    height = a.GetH() - a.GetFlangeThickness();
+                    width = a.TopFlangeWidth;
+                    height = a.Height - a.TopFlangeHeight;
                     break;
                 case SectionType.HShape:
-                    width = System.Math.Max(a.GetFlangeWidth(), a.GetBottomFlangeWidth());
-                    height = a.GetH() - a.GetFlangeThickness() - a.GetBottomFlangeThickness();
+                    width = System.Math.Max(a.TopFlangeWidth, a.BottomFlangeWidth);
+                    height = a.Height - a.TopFlangeHeight - a.BottomFlangeHeight;
                     break;
                 case SectionType.Circular:
                 case SectionType.Polygonal:
-                    width = height = a.GetDiameter();
+                    width = height = a.Diameter;
                     break;
             }
             // The governing dimension is the smaller of the chosen width and the height; flanges
@@ -218,7 +218,7 @@ namespace EC2.Math
         {
             // Anchorage is computed only for section calculations or when anchorage mode is
             // automatic; otherwise the stored results are left unchanged.
-            if (a.Issue.CalculationGroup != CalculationGroup.Section
+            if (a.Issue.CalcGroup != CalculationGroup.Section
                 && a.Issue.AnchorageMode != AnchorageMode.Automatic)
             {
                 return;
@@ -247,7 +247,7 @@ namespace EC2.Math
                     return;
             }
 
-            double diameter = (double)c.MainBarsDiameter.SelectedClone;
+            double diameter = (double)c.MainBarsThickness.SelectedClone;
             // 0.7853981633974483 is pi/4, so this is the bar's cross-sectional area, pi*d^2/4; for
             // a 20 mm bar that is about 314 mm2.
             double barArea = 0.7853981633974483 * diameter * diameter;
@@ -263,13 +263,13 @@ namespace EC2.Math
                 asProv = count * barArea;
             }
 
-            AnchorageCoefficients Alpha = coefficients.Anchorage;
-            double eta1 = (double)Alpha.Eta1;
+            AnchorageCoefficients Alpha = coefficients.AnchorageCoefficients;
+            double eta1 = (double)Alpha.Nu1;
             double diameterMm = UnitConverter.ToMillimeters(diameter);
             double eta2;
-            if (!Alpha.Eta2.IsAuto)
+            if (!Alpha.Nu2.IsAuto)
             {
-                eta2 = (double)Alpha.Eta2;
+                eta2 = (double)Alpha.Nu2;
             }
             else if (diameterMm <= 32 - zeroAccuracy)
             {
@@ -279,8 +279,8 @@ namespace EC2.Math
             {
                 eta2 = (132 - diameterMm) / 100;
             }
-            double gammaC = (double)c.Calculation.GammaC;
-            double fctk = (double)c.ConcreteMaterial.SelectedClone.Fctk005;
+            double gammaC = (double)c.Calculation.SafetyC;
+            double fctk = (double)c.ConcreteMaterial.SelectedClone.f_ctk005;
             double alphaCt = 1;
             double fctd = alphaCt * fctk / gammaC;
             double fbd = 2.25 * eta1 * eta2 * fctd;
@@ -307,8 +307,8 @@ namespace EC2.Math
             // applied, so those three factors together cannot cut the length by more than 30%.
             double alpha = alpha1 * System.Math.Max(alpha2 * alpha3 * alpha5, 0.7) * alpha4;
 
-            d.Results.Lbd_comp = AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(System.Math.Max(alpha * lbRqd, lbMinComp));
-            d.Results.Lbd_tens = AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(System.Math.Max(alpha * lbRqd, lbMinTens));
+            d.Result.Lbd_comp = AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(System.Math.Max(alpha * lbRqd, lbMinComp));
+            d.Result.Lbd_tens = AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(System.Math.Max(alpha * lbRqd, lbMinTens));
         }
         #endregion
 

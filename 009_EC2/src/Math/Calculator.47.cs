@@ -42,9 +42,9 @@ namespace EC2.Math
         {
             Collection<LoadCase> result = new Collection<LoadCase>();
 
-            // Only rectangular section checks produce cases; every other calculation group or type
+            // Only section design checks produce cases; every other calculation group or type
             // gets an empty list and skips the ULS error below.
-            if (project.Issue.CalcGroup != CalculationGroup.Section || (int)project.Issue.CalcType != (int)SectionCalculationType.RectangularSection)
+            if (project.Issue.CalcGroup != CalculationGroup.Section || project.Issue.CalcType != CalculationType.Design)
             {
                 return result;
             }
@@ -376,7 +376,7 @@ namespace EC2.Math
                 // ULS case leaves results untouched.
                 if (ulsCase == null)
                 {
-                    throw new Exception((string)azg());
+                    throw new Exception((string)GetNoULSCasesText());
                 }
 
                 CalculateAllLoadCases(project);
@@ -391,7 +391,7 @@ namespace EC2.Math
 
             InvokeGetSectionData(settings);
             GetMaterialsData(project);
-            axk(project);
+            GetIssueCalcDataOf(project);
 
             // The coefficients are stored only after all steps above succeed, so a failed run
             // leaves the previous value in place.
@@ -404,11 +404,11 @@ namespace EC2.Math
             var allCalc = (AllCalcTypeData)aku(GetIssueNumber(project.Issue));
 
             // The combined case is calculated before the individual cases in the list.
-            axl(GetCaseForCheckboxes(allCalc));
+            ClearLoadCaseDesignResults(GetCaseForCheckboxes(allCalc));
 
             foreach (var loadCase in ((BaseCaseList<LoadCase>)GetLoadCases(allCalc)).Cases.Items)
             {
-                axl(loadCase);
+                ClearLoadCaseDesignResults(loadCase);
             }
         }
 
@@ -418,19 +418,19 @@ namespace EC2.Math
             var allCalc = (AllCalcTypeData)aku(GetIssueNumber(project.Issue));
 
             // Fresh empty cells replace the old shear values instead of clearing them in place.
-            bbw(GetForShearCheckbox(allCalc), new DataCell());
+            SetMaxSpacing(GetForShearCheckbox(allCalc), new DataCell());
 
-            bec(GetForShearCheckbox(allCalc), new DataCell());
+            SetSpacing(GetForShearCheckbox(allCalc), new DataCell());
 
-            bbu(GetForShearCheckbox(allCalc), new DataCell());
+            SetVrdc(GetForShearCheckbox(allCalc), new DataCell());
 
             ((ShearData)GetForShearCheckbox(allCalc)).IsNotRequired = false;
 
-            bfi(GetForShearCheckbox(allCalc), false);
+            SetIsStressTooBig(GetForShearCheckbox(allCalc), false);
 
             // The combined case result gets a NaN value, so it cannot be confused with a real zero
             // result.
-            bbx(((LoadCase)GetCaseForCheckboxes(allCalc)).Result, AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(double.NaN));
+            SetResultRo(((LoadCase)GetCaseForCheckboxes(allCalc)).Result, AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(double.NaN));
 
             _ = new Interpolation();
         }
@@ -438,7 +438,7 @@ namespace EC2.Math
         [MethodImpl(MethodImplOptions.NoInlining)]
         private static int GetExpertiseResultValue(Calculation.Expertise.ExpertiseResult result)
         {
-            return axm(result);
+            return GetExpertiseResultId(result);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -468,7 +468,7 @@ namespace EC2.Math
         [MethodImpl(MethodImplOptions.NoInlining)]
         private static MainRodType GetMainRodType(MainRodData mainRodData)
         {
-            return GetRodNumber(mainRodData);
+            return GetRodType(mainRodData);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -492,7 +492,7 @@ namespace EC2.Math
         [MethodImpl(MethodImplOptions.NoInlining)]
         private static double GetMinMaxPointValue(MinMaxPoint minMaxPoint)
         {
-            return apc(minMaxPoint);
+            return GetPointX(minMaxPoint);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

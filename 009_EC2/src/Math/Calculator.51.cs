@@ -322,7 +322,7 @@ namespace EC2.Math
         {
             // The coeffs object must be a Calculator.PhaseIICoeffs, or the cast throws
             // InvalidCastException.
-            LDKAGBJEACMNMKLHGPKMJHMIAAAEEEJKPFJN(sectionType, (Calculator.PhaseIICoeffs)coeffs);
+            SetEffectiveTensionArea(sectionType, (Calculator.PhaseIICoeffs)coeffs);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -376,7 +376,7 @@ namespace EC2.Math
         {
             // The eleven doubles are forwarded in the same positional order, so swapping any two
             // arguments changes the result without any error.
-            return JPIPPODJEKCPFLPINPGIOECLCLKMPAFHICFC(a, b, c, d, e, f, h, i, k, l, m, (Calculator.PhaseIICoeffs)coeffs);
+            return CheckStressAtDepth(a, b, c, d, e, f, h, i, k, l, m, (Calculator.PhaseIICoeffs)coeffs);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -442,7 +442,7 @@ namespace EC2.Math
         {
             // The stressAndCrack object must be a Calculator.StressAndCrack, and shapeSettings
             // must be an EC2.Data.ShapeSettings.
-            DIHHGGNEOLGOOMFODGGAEJFAFNJEOCGGLOKJ(value, (Calculator.StressAndCrack)stressAndCrack, (EC2.Data.ShapeSettings)shapeSettings, first, second);
+            SetStressesFromAxialForce(value, (Calculator.StressAndCrack)stressAndCrack, (EC2.Data.ShapeSettings)shapeSettings, first, second);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -556,7 +556,7 @@ namespace EC2.Math
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private static double ComputeBucklingValue(Calculator.MLGFGBFOIDCGNEOLJMLNHGJLLIHNFDNBDNAO data)
+        private static double ComputeBucklingValue(Calculator.BucklingContext data)
         {
             return GJPCHOBNPILMDHFJAIMAHKHIDIMJGGEFMOPI(data);
         }

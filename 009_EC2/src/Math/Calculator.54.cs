@@ -208,21 +208,21 @@ namespace EC2.Math
                 ResultData result = (ResultData)loadCase.Result;
                 // Crack width keeps the larger of the new and stored values.
                 result.MaxCracksWidth = (DataCell)System.Math.Max(w_k, (double)result.MaxCracksWidth);
-                blm(result, (DataCell)blz(ε_cu, (double)(DataCell)bkz(result)));
-                bln(result, (DataCell)blz(ε_s1, (double)result.StrainsInSteel1));
-                blo(result, (DataCell)blz(ε_s2, (double)(DataCell)bla(result)));
+                result.StrainsInConcrete = (DataCell)System.Math.Max(ε_cu, (double)(DataCell)result.StrainsInConcrete);
+                result.StrainsInSteel1 = (DataCell)System.Math.Max(ε_s1, (double)result.StrainsInSteel1);
+                result.StrainsInSteel2 = (DataCell)System.Math.Max(ε_s2, (double)(DataCell)result.StrainsInSteel2);
                 // Steel stress keeps the value of larger magnitude, whatever its sign.
-                blp(result, (DataCell)Calculator.MaxAbs(σ_s, (double)(DataCell)blb(result)));
-                result.StressInSteel1Phase2 = (DataCell)blz(σ_s1, (double)(DataCell)blc(result));
-                blq(result, (DataCell)blz(σ_s2, (double)(DataCell)bld(result)));
-                blr(result, (DataCell)blz(σ_cu, (double)(DataCell)ble(result)));
-                bls(result, (DataCell)blz(σ_c, (double)(DataCell)blf(result)));
+                result.StressInSteelPhase2 = (DataCell)Calculator.MaxAbs(σ_s, (double)(DataCell)result.StressInSteelPhase2);
+                result.StressInSteel1Phase2 = (DataCell)System.Math.Max(σ_s1, (double)(DataCell)result.StressInSteel1Phase2);
+                result.StressInSteel2Phase2 = (DataCell)System.Math.Max(σ_s2, (double)(DataCell)result.StressInSteel2Phase2);
+                result.StressInConcretePhase2 = (DataCell)System.Math.Max(σ_cu, (double)(DataCell)result.StressInConcretePhase2);
+                result.StressInConcrete = (DataCell)System.Math.Max(σ_c, (double)(DataCell)result.StressInConcrete);
                 // Compression-zone depth keeps the larger of the new and stored values.
-                blt(result, (DataCell)System.Math.Max(coeffs.x, (double)(DataCell)blg(result)));
-                blu(result, (DataCell)System.Math.Max(coeffs.x, (double)(DataCell)blh(result)));
-                blv(result, (DataCell)blz(coeffs.Iii, (double)(DataCell)bli(result)));
+                result.CompressionZoneHeightMax = (DataCell)System.Math.Max(coeffs.x, (double)(DataCell)result.CompressionZoneHeightMax);
+                result.CompressionZoneHeightPhaseTwo = (DataCell)System.Math.Max(coeffs.x, (double)(DataCell)result.CompressionZoneHeightPhaseTwo);
+                result.MomentOfInertia = (DataCell)System.Math.Max(coeffs.Iii, (double)(DataCell)result.MomentOfInertia);
                 // x_min is overwritten, not merged, so the last case updated sets it.
-                blw(result, (DataCell)x_min);
+                result.CompressionZoneHeightMin = (DataCell)x_min;
             }
         }
     }

@@ -218,7 +218,7 @@ namespace EC2.Math
 
         #region Helper: Buckling
 
-        private struct BucklingContext
+        internal struct BucklingContext
         {
             public BucklingData Data;
             public BucklingResult Result;

@@ -4,6 +4,9 @@ using BraveRex.Data;
 using EC2.Data;
 using EC2.Data.MultispanBeam;
 using EC2.Data.Expertise;
+using EC2.Calculation.Expertise;
+using System.Collections.Generic;
+using System.Linq;
 
 namespace EC2.Math
 {
@@ -48,6 +51,8 @@ namespace EC2.Math
         public static void
         CalcConcreteBeamsExpertise(ProjectData proj)
         {
+            // The steel modulus that the concrete equivalent divides is read with the materials.
+            GetMaterialsData(proj);
             double alphaE = Calculator.ComputeConcreteEquivalent(proj);
             BraveRex.Data.Material concrete = proj.Element.ConcreteMaterial.SelectedClone;
             CalculationData CalculationParameters = ((CalculationData)proj.Element.Calculation);
@@ -74,6 +79,43 @@ namespace EC2.Math
             // Results are replaced only after the shape and rod checks pass.
             proj.Issue.Expertise.ResultsData = Calculator.CalcExpertise(proj.Issue.Expertise.DesignData, proj.Issue.Expertise.ParametersData, alphaE, plasticFactor, concrete, fcd, fyd, fctk005);
             proj.Issue.Expertise.IsCalculated = true;
+        }
+
+        /// <summary>
+        /// Checks the existing section under each of its loads: ULS loads with the plastic stress
+        /// block, SLS loads with the stresses of phases I and II against the allowed stresses of
+        /// the parameters. One result per load, in the order of the loads.
+        /// </summary>
+        public static ExpertiseResultsData CalcExpertise(ExpertiseDesignData designData, ExpertiseParametersData parametersData, double alphaE, double plasticFactor, BraveRex.Data.Material concrete, double fcd, double fyd, double fctk005)
+        {
+            List<ULSCalculationExpertiseResults> ulsResults = new ULSCalculationExpertise().CalculateExpertiseULS(designData, plasticFactor, fcd, fyd);
+            List<SLSCalculationExpertiseResults> slsResults = new SLSCalculationExpertise().CalculateExpertiseSLS(designData, parametersData, alphaE, Es, concrete, 0d, fyd);
+            // Tension in the concrete is positive and is compared with fctk,0.05, compression with fck.
+            double maxPositive = parametersData.MaxPositiveStressInConcreteRatio * fctk005;
+            double maxNegative = parametersData.MaxNegativeStressInConcreteRatio * (double)concrete.Resistance;
+            foreach (SLSCalculationExpertiseResults sls in slsResults)
+            {
+                foreach (ResultForVertices vertex in sls.ResultsForVerticesInPhaseI)
+                {
+                    vertex.IsExceededMaximumAllowableStress = (parametersData.CheckMaxPositiveStressInConcrete && vertex.Stress > maxPositive)
+                        || (parametersData.CheckMaxNegativeStressInConcrete && -vertex.Stress > maxNegative);
+                }
+                foreach (ResultsForRod rod in sls.ResultsForRodsInPhaseI.Concat(sls.ResultsForRodsInPhaseII))
+                {
+                    rod.IsExceededMaximumAllowableStress = parametersData.CheckMaxAbsoluteStressInSteel && System.Math.Abs(rod.Stress) > parametersData.MaxAbsoluteStressInSteel;
+                }
+            }
+
+            ExpertiseResultsData results = new ExpertiseResultsData();
+            int ulsIndex = 0, slsIndex = 0;
+            foreach (var load in designData.Loads)
+            {
+                if (load.CaseType == LoadCaseType.ULS)
+                    results.ExpertiseResults.Add(ulsResults[ulsIndex++]);
+                else if (slsIndex < slsResults.Count)
+                    results.ExpertiseResults.Add(slsResults[slsIndex++]);
+            }
+            return results;
         }
     }
 }

@@ -48,7 +48,7 @@ namespace EC2.Math
                 JPNBCNJOIONDKLNLDCNNPIOJFOHMIABPOAMO.IONDIDBIAEPBJCOJHDOHBBFCMGIGJHMHGNHF("", null);
             }
             ShapeSettings el = prd.Element as ShapeSettings;
-            aggregateSpace = el.Length - (el.ConcreteDensity * el.Cover);
+            aggregateSpace = el.Length - (el.ConcreteDensity * el.DistanceToEdge);
             // The check-point step is 0.9·d·cotθ, using the Eurocode lever arm z = 0.9d. Example:
             // d = 0.5 and cotθ = 2.5 give a step of 1.125.
             movemCFG = 0.9 * aggregateSpace * vfData.Shear.CtgTheta;

@@ -80,7 +80,7 @@ namespace EC2.Math
                                 continue;
 
                             var curve = new BeamCurve(beamCase, startFactor, endFactor);
-                            curve.CalculateExtremums(range, extremums);
+                            curve.CalculateAllExtremums(range, extremums);
                         }
                         break;
 
@@ -208,7 +208,7 @@ namespace EC2.Math
                     divisions.AddReasons(
                         ReinforcementSection.Reason.CharExtremum,
                         extremumsCount,
-                        extremums.GetPointByIndex(i));
+                        extremums[i]);
                 }
 
                 if (!double.IsNaN(oldLength) && (oldLength > 10 * zeroAccuracy))
@@ -256,7 +256,7 @@ namespace EC2.Math
         {
                 Interval1d range = new Interval1d(0, bundle.Lc3, true);
 
-                ColumnReinforcementSectionList divisions = (ColumnReinforcementSectionList)bundle.BendingMoment.CharacteristicDivisions;
+                ColumnReinforcementSectionList divisions = (ColumnReinforcementSectionList)bundle.ColumnBendingMoment.CharacteristicDivisions;
 
                 //Очистка формы, если пользователь переключился со сварных на не сварные хомуты
                 divisions.RemoveReasons(ColumnReinforcementSection.Reason.UserDivision);
@@ -302,7 +302,7 @@ namespace EC2.Math
                         divisions.AddReasons(
                             ColumnReinforcementSection.Reason.CharExtremum,
                             extremumsCount,
-                            extremums.GetPointByIndex(i));
+                            extremums[i]);
                     }
                 }
 

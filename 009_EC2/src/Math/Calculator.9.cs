@@ -236,8 +236,8 @@ namespace EC2.Math
             ProjectData tempData = null;
             ReinforcementBundle reinforcement = data.Issue.Reinforcement;
 
-            bool calcBM = reinforcement.ReinforcementType.HasFlag(Data.Core.ReinforcementDesignType.BendingMoment);
-            bool calcVF = reinforcement.ReinforcementType.HasFlag(Data.Core.ReinforcementDesignType.VerticalForce);
+            bool calcBM = reinforcement.DesignType.HasFlag(Data.Core.ReinforcementDesignType.BendingMoment);
+            bool calcVF = reinforcement.DesignType.HasFlag(Data.Core.ReinforcementDesignType.VerticalForce);
 
             if (!calcBM && !calcVF)
             {
@@ -250,7 +250,7 @@ namespace EC2.Math
 
             if (calcBM)
             {
-                if (reinforcement.ReinforcementType == Data.Core.ReinforcementDesignType.BendingMoment && !reinforcement.IsVFCalculated)
+                if (reinforcement.DesignType == Data.Core.ReinforcementDesignType.BendingMoment && !reinforcement.IsVFCalculated)
                 {
                     JPNBCNJOIONDKLNLDCNNPIOJFOHMIABPOAMO.AddError("Calculation of reinforcement for bending moment.", null);
                 }
@@ -475,14 +475,14 @@ namespace EC2.Math
 
             string Mate = data.Element.MainBarsMaterial.SelectedClone.ToString();
 
-            double barDiameter = data.Element.MainBarsDiameter.SelectedClone;
+            double barDiameter = data.Element.MainBarsThickness.SelectedClone;
 
             AddMainRods(A, MRDC, Mate, barDiameter, d);
 
             var structuralBars = new List<MainRodData>();
             // Bars are ordered by type, then diameter, and numbered from 1 in that order; the
             // collection is cleared first so numbers never repeat.
-            foreach (var mainRodData in MRDC.Items.OrderBy(item => item.RodType).ThenBy(item => item.Diameter).ToList())
+            foreach (var mainRodData in MRDC.Items.OrderBy(item => item.Type).ThenBy(item => item.Diameter).ToList())
             {
                 structuralBars.Add(mainRodData);
             }
@@ -501,13 +501,13 @@ namespace EC2.Math
             if (bundle.IsVFCalculated)
             {
                 int numShear = 0;
-                foreach (ReinforcementZone reinforcementZone in bundle.VerticalForce.Zones.Items)
+                foreach (ReinforcementZone reinforcementZone in bundle.VerticalForce.ZoneList.Items)
                 {
-                    numShear += reinforcementZone.NumberOfStirrups;
+                    numShear += reinforcementZone.Number;
                 }
 
                 Mate = data.Element.StirrupsMaterial.SelectedClone.ToString();
-                double stirrupDiameter = data.Element.StirrupsDiameter.SelectedClone;
+                double stirrupDiameter = data.Element.StirrupsThickness.SelectedClone;
 
                 MainRodData shrdRod = new MainRodData(N + 1, MainRodType.Stirrups, Mate, stirrupDiameter, numShear);
                 MRDC.Items.Add(shrdRod);
@@ -515,7 +515,7 @@ namespace EC2.Math
 
             // Drawn rods are cleared because they were laid out from the replaced set of main
             // bars.
-            bundle.ReinforcementDraw.Rods.Items.Clear();
+            bundle.ReinforcementDraw.MainRodDataCollection.Items.Clear();
             bundle.MainRods = MRDC;
             bundle.IsMainBarsCalculated = true;
         }

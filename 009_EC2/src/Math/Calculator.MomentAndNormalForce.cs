@@ -16,7 +16,7 @@ namespace EC2.Math
             double As1 = (double)(BraveRex.Data.DataCell)GetAs1(GetCaseArea(lc));
             double As2 = (double)ajb(GetAs2(GetCaseArea(lc)));
             double hd = H - OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB;
-            Point2d[] pts = (Point2d[])asl(GetShapeData(data.Element));
+            Point2d[] pts = (Point2d[])InputSectionPointsShapes((EC2.Data.ShapeSettings)GetShapeData(data.Element));
             var g = GetGravityCenterOfFigure(pts);
             double relCover1 = OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB / H;
             double relCover2 = AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE / H;
@@ -36,8 +36,8 @@ namespace EC2.Math
             {
                 xi += dxi;
                 double kAs = bgj(xi);
-                double kAt = bjt(xi, assignCombinationTypes);
-                double eps1 = bjv(xi, relCover1, useLimit);
+                double kAt = GetOmegaFromTable62(xi, assignCombinationTypes);
+                double eps1 = GetEs1FromTable6(xi, relCover1, useLimit);
                 double eps2 = AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(xi, relCover1, relCover2, useLimit);
                 double sig1 = eps1 * Es;
                 double sig2 = eps2 * Es;
@@ -112,11 +112,11 @@ namespace EC2.Math
             double etot = (double)ajb(asa(GetCaseArea(lc)));
             // At least one reinforcement area must be non-zero, and etot must be non-zero, before
             // iterating; otherwise an exception is thrown.
-            if (A_s1 == 0d && A_s2 == 0d) throw new Exception((string)axy());
+            if (A_s1 == 0d && A_s2 == 0d) throw new Exception((string)GetReinforcementNotRequiredText());
             if (etot == 0d) throw new Exception((string)GetMmaxMustBePositiveText());
 
             var r = new Calculator.CalculationResult();
-            r.Buckling = (BucklingData)asi(arw(akt(a.Issue)));
+            r.Buckling = (BucklingData)GetBucklingY(arw(akt(a.Issue)));
             var result = new BucklingResult();
             bbq(((EC2.Data.LoadCase)GetCaseForCheckboxes(GetAFWithBABending(akt(a.Issue)))).Result, result);
             r.Result = result;
@@ -133,7 +133,7 @@ namespace EC2.Math
             // whichever comes first.
             do
             {
-                double ecc = AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(etot, r);
+                double ecc = CalcTotalEccentricity(etot, r);
                 AnalysisCalcBendingWithAxForceForRectangle(A_s1, A_s2, ecc, out N_rd1, out xc);
                 // N_rd1 is negated before it is used by the loop check and written to the load
                 // case.
@@ -142,7 +142,7 @@ namespace EC2.Math
                 AnalysisCalcBendingWithAxForceForRectangleReverse(A_s1, A_s2, etot, out N_rd2, out xc);
                 i++;
             }
-            while (AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(a.Element, ((BraveRex.Data.Selector<BraveRex.Data.Material>)aix(a.Element)).SelectedClone, r, r, A_s1, A_s2, 0d, 0d, N_rd1) && i < nstep);
+            while (CalcBuckling(a.Element, ((BraveRex.Data.Selector<BraveRex.Data.Material>)aix(a.Element)).SelectedClone, r, r, A_s1, A_s2, 0d, 0d, N_rd1) && i < nstep);
 
             bbi(lc.Load, AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(N_rd2));
             // Moments are written as -N * etot, so each one uses the same total eccentricity as
@@ -150,7 +150,7 @@ namespace EC2.Math
             bax(GetLoad(lc), AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(-N_rd2 * etot));
             bbj(lc.Load, AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(N_rd1));
             bay(lc.Load, AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(-N_rd1 * etot));
-            bae(GetCaseArea(lc), AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(A_s1 + A_s2));
+            SetAs(GetCaseArea(lc), AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(A_s1 + A_s2));
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

@@ -1,6 +1,7 @@
 using System;
 using BraveRex.Data;
 using EC2.Data;
+using EC2.Data.Core;
 
 namespace EC2.Math
 {
@@ -10,15 +11,92 @@ namespace EC2.Math
         private static object ajb(object cell) => (double)(DataCell)cell;
         private static object akt(object issue) => ((IssueData)issue).Analysis;
         private static double bfz(double value) => System.Math.Abs(value);
-        private static double bis(double a, double b) => System.Math.Min(a, b);
-        private static double biq(double a, double b) => System.Math.Max(a, b);
-        private static double blz(double a, double b) => System.Math.Max(a, b);
-        private static double bgo(double value) => value * value;
-        private static double bgp(double value) => System.Math.Sqrt(value);
         private static double bgk(double value) => System.Math.Sign(value);
-        private static bool bbk(string a, string b) => string.Equals(a, b);
-        private static double Pow(double value, double power) => System.Math.Pow(value, power);
-        private static double Square(double value) => value * value;
+        private static bool bbk(object a, object b) => object.Equals(a, b);
         private static DataCell ToDataCell(double value) => (DataCell)value;
+
+        // Issue, bundle and case members.
+        private static object aqz(object issue) => ((IssueData)issue).Current;
+        private static object aku(object bundle) => ((AllCalcTypeBase)bundle).Current;
+        private static LoadsType ark(object bundle) => ((AllCalcTypeBase)bundle).LoadType;
+        private static object arw(object bundle) => ((AllCalcTypeBundle)bundle).AFWithBending;
+        private static CalculationGroup aso(object issue) => ((IssueData)issue).CalcGroup;
+        private static bool asj(object data) => ((AllCalcTypeData)data).UseBuckling;
+        internal static object GetBucklingY(object data) => ((AllCalcTypeData)data).BucklingY;
+        private static object asp(object result) => ((ResultData)result).BucklingY;
+        private static object asy(object result) => ((ResultData)result).BucklingZ;
+        private static void bbq(object result, object buckling) => ((ResultData)result).BucklingY = (BucklingResult)buckling;
+        private static double aiz(object cell) => (double)(DataCell)cell;
+        // Crack width coefficient k2 (EN 1992-1-1, 7.3.4): 0.5 for bending, 1.0 for pure tension, else (ε1 + ε2) / (2 ε1).
+        private static double AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(LoadsType loadsType, double strain1, double strain2)
+        {
+            if (loadsType == LoadsType.SimpleBending)
+                return 0.5;
+            if (loadsType == LoadsType.AxialForce)
+                return 1d;
+            return (strain1 + strain2) / (2d * strain1);
+        }
+        private static double asb(object shape) => ((ShapeSettings)shape).Width;
+        private static double art(object shape) => ((ShapeSettings)shape).Diameter;
+        private static double aru(object shape) => ((ShapeSettings)shape).DistanceToEdge;
+        private static bool ask(object shape) => ((ShapeSettings)shape).UseD1D2;
+        private static object aix(object element) => ((ElementData)element).ConcreteMaterial;
+        private static object arp(object calculation) => ((CalculationData)calculation).ConstructionStandard;
+        private static string arq(object culture) => ((System.Globalization.CultureInfo)culture).Name;
+        private static CalculationData.CrackCalculationStandardType aro(object calculation) => ((CalculationData)calculation).CrackCalculationStandard;
+        private static CalculationData.WaterProofType ars(object calculation) => ((CalculationData)calculation).WaterProof;
+        private static double asn(object point) => ((Point2d)point).Y;
+        private static Matrix2d bgu(double angle) => Matrix2d.CreateRotation(angle);
+        private static double aww(object shape) => ((ShapeSettings)shape).Diameter;
+        private static double arx(LoadCase loadCase) => (double)loadCase.Area.As1;
+        private static double ary(LoadCase loadCase) => (double)loadCase.Area.As2;
+        private static object asa(object area) => ((AreaData)area).Eccentricity;
+        internal static CalculationType GetIssueCalcType(object issue) => ((IssueData)issue).CalcType;
+        private static double avl(object element) => ((ElementData)element).HumidityInPercentage;
+        private static void asg(object collection) => ((System.Collections.IList)collection).Clear();
+        private static double bgg(double promil) => promil.PromilToValue();
+        // Column design (CalcColumnReinforcement).
+        private static object AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(object issue) => GetColumnReinforcement(issue);
+        private static object alw(object column) => ((ColumnBundle)column).ColumnBendingMoment;
+        private static bool IsColumnDesignType(ColumnBundle bundle, ColumnDesignType designType) => bundle.ColumnDesignType == designType;
+        private static string GetUnsupportedDesignTypeMessage() => new NotImplementedException().Message;
+
+        // Beam bars (Calculator.10): cached selectors of the largest bar count of a layer (GetRodCount1/2).
+        private static Func<AreaNums, int> EGMKJCOAAODJJHNIPBJPGFBJMFJGLGBFKNBJ, IFDGCEEAILDNGFCMICALMFIHAJGHCIKHPOEM;
+
+        // Geometry helpers of the section routines (Calculator.26).
+        private static double GetAreaOfTriangle(Triangle triangle) => triangle.GetArea();
+        private static Point2d GetCentroidOfTriangle(Triangle triangle) => triangle.GetGravityCenter();
+        private static double GetAngle(Vector2d from, Vector2d to) => from.AngleTo(to);
+
+        // Section and material values of the creep and cracked-section routines (Calculator.37).
+        private static double GetOverallWidth(ShapeSettings section) => section.TopFlangeWidth;
+        private static double GetWebWidth(ShapeSettings section) => section.Width;
+        private static double AreaOfConcreteSection(ShapeSettings section) => section.Area;
+        private static double GetDryingPerimeter(ShapeSettings section) => section.Perimeter;
+        private static object GetConcreteMat(Material material) => material.f_cm;
+        private static object GetElasticMaterial(Material material) => material.E_cm;
+        private static double GetMeanStrength(double value) => value.ValueToMega();
+        private static double Normalize(double length) => length.ValueToMilli();
+        private static double Min(double a, double b) => System.Math.Min(a, b);
+
+        // Start-up hook left by the obfuscator in the static constructor; it does nothing.
+        private static void azh() { }
+        private static double Sqrt(double value) => System.Math.Sqrt(value);
+        // Strains are compared with the yield strain after rounding off the last digits of floating-point noise.
+        private static double Rounded(double value) => System.Math.Round(value, 9);
+
+        // Crack coefficient k3 of the national annex.
+        private static double AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(EC2.NationalAnnex.NationalAnnex annex, double cnom, double diameter) => annex.Get_k3_ForCrackCalculation(cnom, diameter);
+
+        // Table 6.2 and 6.3 values (EC2.Data.TableDataInterpolation).
+        internal static double GetCapacityCoeffFromTable62(double x, bool use62a) => TableDataInterpolation.CapacityCoeffFromTable62(x, use62a);
+        internal static double GetOmegaFromTable62(double x, bool use62a) => TableDataInterpolation.OmegaFromTable62(x, use62a);
+        internal static double GetEs1FromTable6(double x, double d1d, bool use62a) => TableDataInterpolation.Es1FromTable6(x, d1d, use62a);
+        private static double AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(double x, double d1d, double d2d, bool use62a) => TableDataInterpolation.Es2FromTable6(x, d1d, d2d, use62a);
+
+        private static DataCell AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(double value) => (DataCell)value;
+        private static double AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(double value, double power) => PowOperator(value, power);
+        private static double AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(double value, int digits) => Round(value, digits);
     }
 }

@@ -16,7 +16,7 @@ namespace EC2.Math
             double coverCompression,
             double moment,
             double axialForce,
-            MLGFGBFOIDCGNEOLJMLNHGJLLIHNFDNBDNAO eccentricityMode,
+            BucklingContext eccentricityMode,
             out double areaTension,
             out double areaCompression,
             out double strainTension,
@@ -33,7 +33,7 @@ namespace EC2.Math
 
             // Eccentricity is taken from moment over axial force, so axialForce must not be zero
             // here; the division yields infinity or NaN otherwise.
-            double eccentricity = AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL (moment / axialForce, eccentricityMode);
+            double eccentricity = CalcTotalEccentricity(moment / axialForce, eccentricityMode);
             // Moment is moved from the section centroid to the tension steel: N*e minus N times
             // the distance from mid-height to the tension bar.
             double momentAboutTension = axialForce * eccentricity - axialForce * (height / 2.0 - coverTension);
@@ -45,7 +45,7 @@ namespace EC2.Math
             double delta1 = coverTension / effectiveDepth;
             double delta2 = coverCompression / effectiveDepth;
             double xi = 0.0;
-            double muLim = bgx (delta1);
+            double muLim = GetCapacityCoeffMaxFromTable63(delta1);
 
             // Negative axial force takes the compression branch, positive takes the tension
             // branch, and zero leaves every output at zero except the final depth and strain.
@@ -56,12 +56,12 @@ namespace EC2.Math
 
                 if (!needsIteration)
                 {
-                    xi = bkb (mu, delta1, assignCombinationTypes);
+                    xi = GetKsiFromTable6FromCapacityCoeff(mu, delta1, assignCombinationTypes);
                     // Below the limit depth only tension steel is needed; a negative computed area
                     // is clipped to zero.
                     if (xi <= xiLim)
                     {
-                        double omega = bjz (xi, delta1, assignCombinationTypes);
+                        double omega = GetOmegaFromTable6(xi, delta1, assignCombinationTypes);
                         areaTension = omega * bdFcd / Fyd + axialForce / Fyd;
                         areaCompression = 0.0;
                         if (areaTension < 0.0)
@@ -72,8 +72,8 @@ namespace EC2.Math
                         // Above the limit depth the concrete is capped at the limit moment and the
                         // excess deltaMu is carried by compression steel on a lever arm of (1 -
                         // delta2) times d.
-                        double muAtLimit = bka (xiLim, delta1, assignCombinationTypes);
-                        double omegaAtLimit = bjz (xiLim, delta1, assignCombinationTypes);
+                        double muAtLimit = GetCapacityCoeffFromTable6(xiLim, delta1, assignCombinationTypes);
+                        double omegaAtLimit = GetOmegaFromTable6(xiLim, delta1, assignCombinationTypes);
                         double deltaMu = mu - muAtLimit;
                         double omegaCompression = deltaMu / (1.0 - delta2);
                         areaTension = (omegaAtLimit + omegaCompression) * bdFcd / Fyd + axialForce / Fyd;
@@ -99,10 +99,10 @@ namespace EC2.Math
                     double forceRatio = bfz (axialForce) / bdFcd;
                     double compressionCoverRatio = coverCompression / effectiveDepth;
 
-                    xi = bjx (forceRatio, delta1, assignCombinationTypes);
+                    xi = KsiFromTable6(forceRatio, delta1, assignCombinationTypes);
                     // The starting depth ratio is rounded to three decimals before the search so
                     // the stepping works on a fixed grid.
-                    xi = bgd (xi * 1000.0) / 1000.0;
+                    xi = RoundValue(xi * 1000.0) / 1000.0;
 
                     int step = 1;
                     int direction = 1;
@@ -115,9 +115,9 @@ namespace EC2.Math
                         // Each pass re-evaluates the section at the current xi; after converged is
                         // set, one extra pass runs at the rounded xi so the outputs match the
                         // final depth.
-                        double muConcrete = bka (xi, delta1, assignCombinationTypes);
-                        double omegaConcrete = bjz (xi, delta1, assignCombinationTypes);
-                        strainTension = bjv (xi, delta1, assignCombinationTypes);
+                        double muConcrete = GetCapacityCoeffFromTable6(xi, delta1, assignCombinationTypes);
+                        double omegaConcrete = GetOmegaFromTable6(xi, delta1, assignCombinationTypes);
+                        strainTension = GetEs1FromTable6(xi, delta1, assignCombinationTypes);
                         strainCompression = TableDataInterpolation.Es2FromTable6 (xi, delta1, delta2, assignCombinationTypes);
 
                         double stressTension = bfz (strainTension) > EpsilonYd
@@ -145,7 +145,7 @@ namespace EC2.Math
                             // On acceptance xi is rounded to two decimals; a value within 0.01 of
                             // 1.0 is pushed to 1.01 so the neutral axis is treated as lying just
                             // past the effective depth.
-                            xi = bgd (xi * 100.0) / 100.0;
+                            xi = RoundValue(xi * 100.0) / 100.0;
                             if (bfz (xi - 1.0) < 0.01)
                                 xi = 1.01;
                             converged = true;
@@ -155,7 +155,7 @@ namespace EC2.Math
                             // Trial depths alternate around the start: each step is 0.01 longer
                             // than the last and flips sign, so xi visits start+0.01, start-0.01,
                             // start+0.02, and so on.
-                            xi = bgy (xi * 1000.0) / 1000.0;
+                            xi = Floor(xi * 1000.0) / 1000.0;
                             xi += increment * step++ * direction;
                             direction = -direction;
                         }
@@ -173,12 +173,12 @@ namespace EC2.Math
                     {
                         // Half of the larger of 0.2 percent of the gross area and 10 percent of
                         // the axial force over design yield stress goes to each face.
-                        double minArea = 0.5 * biq (0.002 * width * height, 0.1 * System.Math.Abs (axialForce) / Fyd);
+                        double minArea = 0.5 * GetMaxExternalMoment(0.002 * width * height, 0.1 * System.Math.Abs (axialForce) / Fyd);
                         double armTension = 0.5 * height - eccentricity - coverCompression;
                         double armCompression = 0.5 * height + eccentricity - coverTension;
                         // Compression zone depth from moment equilibrium of a rectangular stress
                         // block about the tension arm, solved as a square root.
-                        double depth = coverCompression + bgp (coverCompression * coverCompression + 2.0 * bfz (axialForce) * armTension / (width * Fcd));
+                        double depth = coverCompression + Sqrt(coverCompression * coverCompression + 2.0 * bfz (axialForce) * armTension / (width * Fcd));
 
                         // If the compression zone stays inside the section, tension steel is set
                         // to the minimum and compression steel carries the rest.
@@ -213,9 +213,9 @@ namespace EC2.Math
                 else
                 {
                     double muTension = bfz (momentAboutTension) / (effectiveDepth * bdFcd);
-                    xi = bkb (muTension, delta1, assignCombinationTypes);
-                    double omega = bjz (xi, delta1, assignCombinationTypes);
-                    strainTension = bjv (xi, delta1, assignCombinationTypes);
+                    xi = GetKsiFromTable6FromCapacityCoeff(muTension, delta1, assignCombinationTypes);
+                    double omega = GetOmegaFromTable6(xi, delta1, assignCombinationTypes);
+                    strainTension = GetEs1FromTable6(xi, delta1, assignCombinationTypes);
 
                     // Tension steel at or beyond yield means no compression steel is needed.
                     if (strainTension >= EpsilonYd)
@@ -225,8 +225,8 @@ namespace EC2.Math
                     }
                     else
                     {
-                        double muAtLimit = bka (xiLim, delta1, assignCombinationTypes);
-                        double omegaAtLimit = bjz (xiLim, delta1, assignCombinationTypes);
+                        double muAtLimit = GetCapacityCoeffFromTable6(xiLim, delta1, assignCombinationTypes);
+                        double omegaAtLimit = GetOmegaFromTable6(xiLim, delta1, assignCombinationTypes);
                         double deltaMu = muTension - muAtLimit;
                         double omegaCompression = deltaMu / (1.0 - delta2);
                         areaTension = (omegaAtLimit + omegaCompression) * bdFcd / Fyd + axialForce / Fyd;
@@ -241,12 +241,12 @@ namespace EC2.Math
 
             // The neutral axis is set to the effective depth when xi satisfies bgz, otherwise xi
             // times d.
-            neutralAxisDepth = bgz (xi) ? effectiveDepth : xi * effectiveDepth;
+            neutralAxisDepth = IsPositiveInfinityValue(xi) ? effectiveDepth : xi * effectiveDepth;
             // Concrete strain is zero with no neutral axis, taken from biw when the axis falls
             // outside the section, and otherwise the constant ultimate value.
             strainConcrete = neutralAxisDepth == 0.0
                 ? 0.0
-                : neutralAxisDepth > height ? biw (xi, delta1) : StrainInConcrete2;
+                : neutralAxisDepth > height ? GetEc2FromTable63(xi, delta1) : StrainInConcrete2;
         }
 
         #endregion S_R_A Calculation code
@@ -287,7 +287,7 @@ namespace EC2.Math
                     edgeDistance = (GetBottomDistanceToEdge(shape) + GetTopDistanceToEdge(shape)) / 2.0;
                     // Wall thickness is the larger of twice the mean cover distance and area over
                     // perimeter.
-                    parameters.EffectiveWidthOfPipeModel = biq (2.0 * edgeDistance, areaPerCircuit);
+                    parameters.EffectiveWidthOfPipeModel = GetMaxExternalMoment(2.0 * edgeDistance, areaPerCircuit);
                     // The enclosed area is measured along the wall centreline, so each outer
                     // dimension is reduced by one wall thickness.
                     parameters.EffectiveAreaOfTorsionModel = (asb (shape) - parameters.EffectiveWidthOfPipeModel) * (GetLocalProjLength(shape) - parameters.EffectiveWidthOfPipeModel);
@@ -297,7 +297,7 @@ namespace EC2.Math
                     parameters.EffectiveCircuitOfTorsionModel = 2.0 * shape.Height + 2.0 * GetTopFlangeWidth(shape);
                     areaPerCircuit = GetColumnArea(GetShapeData(element)) / parameters.EffectiveCircuitOfTorsionModel;
                     edgeDistance = aru (shape);
-                    parameters.EffectiveWidthOfPipeModel = biq (2.0 * edgeDistance, areaPerCircuit);
+                    parameters.EffectiveWidthOfPipeModel = GetMaxExternalMoment(2.0 * edgeDistance, areaPerCircuit);
                     // The section is split into two rectangles; the second adds half a wall
                     // thickness where it meets the first to avoid a gap at the joint.
                     parameters.EffectiveAreaOfTorsionModel = (GetTopFlangeWidth(shape) - parameters.EffectiveWidthOfPipeModel) * (GetTopFlangeHeight(shape) - parameters.EffectiveWidthOfPipeModel)
@@ -308,7 +308,7 @@ namespace EC2.Math
                     parameters.EffectiveCircuitOfTorsionModel = 2.0 * GetLocalProjLength(shape) + 2.0 * GetTopFlangeWidth(shape);
                     areaPerCircuit = ((ShapeSettings)GetShapeData(element)).Area / parameters.EffectiveCircuitOfTorsionModel;
                     edgeDistance = (GetBottomDistanceToEdge(shape) + GetTopDistanceToEdge(shape)) / 2.0;
-                    parameters.EffectiveWidthOfPipeModel = biq (2.0 * edgeDistance, areaPerCircuit);
+                    parameters.EffectiveWidthOfPipeModel = GetMaxExternalMoment(2.0 * edgeDistance, areaPerCircuit);
                     parameters.EffectiveAreaOfTorsionModel = (GetTopFlangeWidth(shape) - parameters.EffectiveWidthOfPipeModel) * (GetTopFlangeHeight(shape) - parameters.EffectiveWidthOfPipeModel)
                         + (asb (shape) - parameters.EffectiveWidthOfPipeModel) * (GetLocalProjLength(shape) - GetTopFlangeHeight(shape) + 0.5 * parameters.EffectiveWidthOfPipeModel);
                     break;
@@ -317,7 +317,7 @@ namespace EC2.Math
                     parameters.EffectiveCircuitOfTorsionModel = GetBottomFlangeWidth(shape) + 2.0 * (GetBottomFlangeWidth(shape) - asb (shape)) + 2.0 * (GetTopFlangeWidth(shape) - asb (shape)) + GetTopFlangeWidth(shape) + shape.Height;
                     areaPerCircuit = GetColumnArea(GetShapeData(element)) / parameters.EffectiveCircuitOfTorsionModel;
                     edgeDistance = aru (shape);
-                    parameters.EffectiveWidthOfPipeModel = biq (2.0 * edgeDistance, areaPerCircuit);
+                    parameters.EffectiveWidthOfPipeModel = GetMaxExternalMoment(2.0 * edgeDistance, areaPerCircuit);
                     parameters.EffectiveAreaOfTorsionModel = (GetTopFlangeWidth(shape) - parameters.EffectiveWidthOfPipeModel) * (GetTopFlangeHeight(shape) - parameters.EffectiveWidthOfPipeModel)
                         + (asb (shape) - parameters.EffectiveWidthOfPipeModel) * (GetLocalProjLength(shape) - GetTopFlangeHeight(shape) - shape.BottomFlangeHeight + 0.5 * parameters.EffectiveWidthOfPipeModel)
                         + (GetBottomFlangeWidth(shape) - parameters.EffectiveWidthOfPipeModel) * (GetBottomFlangeHeight(shape) - parameters.EffectiveWidthOfPipeModel);
@@ -329,7 +329,7 @@ namespace EC2.Math
                     parameters.EffectiveCircuitOfTorsionModel = 2.0 * System.Math.PI * aww (shape) / 2.0;
                     areaPerCircuit = GetColumnArea(GetShapeData(element)) / parameters.EffectiveCircuitOfTorsionModel;
                     edgeDistance = aru (shape);
-                    parameters.EffectiveWidthOfPipeModel = biq (2.0 * edgeDistance, areaPerCircuit);
+                    parameters.EffectiveWidthOfPipeModel = GetMaxExternalMoment(2.0 * edgeDistance, areaPerCircuit);
                     // Enclosed area is a circle of diameter reduced by twice the wall thickness.
                     parameters.EffectiveAreaOfTorsionModel = AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL (art (shape) - 2.0 * parameters.EffectiveWidthOfPipeModel, 2.0) * System.Math.PI / 4.0;
                     break;
@@ -339,11 +339,11 @@ namespace EC2.Math
                     double radius = aww (shape) / 2.0;
                     // Chord length from the law of cosines: sqrt(2r^2(1 - cos theta)); for a
                     // hexagon with r = 1, theta = 60 degrees gives 1.
-                    double sideLength = bgp (2.0 * radius * radius * (1.0 - bgt (sectorAngle)));
+                    double sideLength = Sqrt(2.0 * radius * radius * (1.0 - Cos(sectorAngle)));
                     parameters.EffectiveCircuitOfTorsionModel = shape.VertexCount * sideLength;
                     areaPerCircuit = GetColumnArea(GetShapeData(element)) / parameters.EffectiveCircuitOfTorsionModel;
                     edgeDistance = aru (shape);
-                    parameters.EffectiveWidthOfPipeModel = biq (2.0 * edgeDistance, areaPerCircuit);
+                    parameters.EffectiveWidthOfPipeModel = GetMaxExternalMoment(2.0 * edgeDistance, areaPerCircuit);
                     // The polygon's enclosed area is approximated as a circle, here reduced by one
                     // wall thickness only.
                     parameters.EffectiveAreaOfTorsionModel = AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL (shape.Diameter - parameters.EffectiveWidthOfPipeModel, 2.0) * System.Math.PI / 4.0;

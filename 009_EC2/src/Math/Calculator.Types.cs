@@ -1,3 +1,5 @@
+using EC2.Data;
+
 namespace EC2.Math
 {
     // Small holders the calculator's pieces use and no file declares, written from their uses.
@@ -30,6 +32,73 @@ namespace EC2.Math
         {
             public string ILPCNFHBAFDDIADLGCACOBADOHDDPHOCJEKC;
             public object OMAAIIEELFMJPLLLFEPAPJEKIFALBCPKMECN;
+        }
+    
+        /// <summary>The warnings collector's recording side (its list and ShowWarnings are in Calculator.54).
+        /// Between Begin/Start/StartGroup and End/Stop/FinishGroup the inner calculations add to the
+        /// outer list and their own clearing is skipped, so the outer run keeps every warning.</summary>
+        private partial class AEMBLLDAKBDDALPPGDJEOIDMIAFDFIAGEPJA
+        {
+            private System.Collections.Generic.List<MPGDBBIOCNKHLEPNHGCFCHBKHLPALNJNNMOI> EDOHBIJNCCHAKPONOIBJBKCLAKILKLGPIFGP;
+            private int depth;
+
+            public void Begin() { depth++; }
+            public void End() { if (depth > 0) depth--; }
+            public void Start() { Begin(); }
+            public void Stop() { End(); }
+            public void StartGroup() { Begin(); }
+            public void FinishGroup() { End(); }
+            public void OBHOKILJJHKILIOKJEBPFAODONINHOIKFECP() { depth = 0; }
+
+            public void AddWarning(string text, object caseName)
+            {
+                EDOHBIJNCCHAKPONOIBJBKCLAKILKLGPIFGP.Add(new MPGDBBIOCNKHLEPNHGCFCHBKHLPALNJNNMOI { ILPCNFHBAFDDIADLGCACOBADOHDDPHOCJEKC = text, OMAAIIEELFMJPLLLFEPAPJEKIFALBCPKMECN = caseName });
+            }
+            public void IONDIDBIAEPBJCOJHDOHBBFCMGIGJHMHGNHF(string text, object caseName) { AddWarning(text, caseName); }
+            public void AddError(string text, object caseName) { AddWarning(text, caseName); }
+
+            // Clears the collected warnings (after they were shown, or before a new run), except inside a group.
+            public void PBLDFINPEMJLOCNCPDODKEFKCEHNBBNCKHOD(bool shown) { if (depth == 0) EDOHBIJNCCHAKPONOIBJBKCLAKILKLGPIFGP.Clear(); }
+            public void Clear() { PBLDFINPEMJLOCNCPDODKEFKCEHNBBNCKHOD(false); }
+            public void Reset() { Clear(); }
+        }
+
+        public partial class ColumnAreaSet
+        {
+            // Position limit of the set; the constructor starts it at +infinity.
+            private double FDHBKPPFGLPGLNCBFOFMFFAFDBMBCJIEHNBI;
+        }
+
+        /// <summary>Which buckling set a buckling context reads (Y or Z direction, shape or section).</summary>
+        internal enum BucklingOptions { Y, Z, Shape, Section }
+
+        /// <summary>The direction an interaction point is computed in (Calculator.23, .50).</summary>
+        internal enum CalculationDirection { First, Second, Third, Fourth, Fifth, Sixth, Seventh }
+
+        /// <summary>How the biaxial design raises the reinforcement in each step (Calculator.24).</summary>
+        internal enum ReinforcementIncrement { FirstDirection, SecondDirection, MomentUtilization, SectionProportion, MomentProportion, MomentAndSectionProportion }
+
+        /// <summary>Length, stirrup count and largest spacing of one stirrup zone (Calculator.13).</summary>
+        private class SpacingData
+        {
+            public double Length;
+            public int Number;
+            public double SpacingMax;
+        }
+
+        /// <summary>Forces of one direction with its buckling data (Calculator.36).</summary>
+        private class ForcesData
+        {
+            public BucklingData Buckling;
+            public BucklingOptions Direction;
+            public LoadData Forces;
+            public bool IsActive;
+            public bool IsImperfectionConsidered;
+        }
+
+        /// <summary>Results kept between the column calculations (Calculator_57020).</summary>
+        private class CalculationCache
+        {
         }
     }
 }

@@ -73,7 +73,7 @@ namespace EC2.Math
 			Boolean _isInternalForces;
 
             // The bundle is read from the issue to decide which column design type applies.
-            _rebricek = (ColumnBundle)GetColumnBundle(data.Issue);
+            _rebricek = (ColumnBundle)GetColumnReinforcement(data.Issue);
 
 			_isInternalForces = IsColumnDesignType(_rebricek, ColumnDesignType.InternalForces);
 
@@ -126,7 +126,7 @@ namespace EC2.Math
 			// At least one span is needed before the supports are read.
 			if (inputData.Spans.Count < 1)
 			{
-				throw new Exception(GetMissingSpansMessage());
+				throw new Exception((string)GetNoSpansMessage());
 			}
 
 			// The FEM span count is summed from the supports, not from Spans, so the two checks
@@ -139,17 +139,17 @@ namespace EC2.Math
 
 			if (_numberOfFemSpans < 2)
 			{
-				throw new Exception(GetTooFewSpansMessage());
+				throw new Exception((string)GetLevitatingBeamMessage());
 			}
 
 			//Young's modulus
-			 _supportElasticityModulus = GetElasticityModulus(GetMaterialData(GetMaterialSelector(element).Selected));
+			 _supportElasticityModulus = GetCellValue(GetModulusOfElasticity(((MaterialSelector)GetConcreteMaterial(element)).Selected));
 
             _secParams = EC2.Calculation.SectionParametersCalculator.Calculate(element);
 
-            // Self weight uses the concrete unit weight and gammaG; with the default gammaG of 0
-            // the effect depends on how the generator uses it.
-            _inputDataForCalc = (LinearStaticCalculatorInputData)_generator.Generate(inputData, System.Convert.ToDouble(GetUnitWeight(GetConcreteData(GetMaterialSelector(element).Selected))), _secParams, considerSelfWeight, gammaG, _supportElasticityModulus);
+            // Self weight uses the concrete unit weight and gammaG; a gammaG of 0 adds no self
+            // weight at all.
+            _inputDataForCalc = _generator.GenerateInputDataToFEM(inputData, _supportElasticityModulus, _secParams, considerSelfWeight, gammaG, GetCellValue(GetSelfWeight(((MaterialSelector)GetConcreteMaterial(element)).Selected)));
 			// Each span is divided into DivisionsPerSpan parts for the diagram points; the case
 			// diagrams used below come from this result.
 			_result = _calc.Calculate(DivisionsPerSpan, _inputDataForCalc, inputData.Supports);
@@ -158,13 +158,13 @@ namespace EC2.Math
 
 			// All coefficient tables must be added before Combinate is called, since the
 			// combinator builds combinations from them.
-			_kombinator.AddCoeffTable(general.CombinationLevelTable);
-			_kombinator.AddCoeffTable(general.CombinationsTable);
-			_kombinator.AddCoeffTable(general.ULSLongTermStress);
+			_kombinator.AddCoeffTable(general.ULSConcreteEurocode2PersistentOrTransient);
+			_kombinator.AddCoeffTable(general.ULSConcreteEurocode2SeismicLoading);
+			_kombinator.AddCoeffTable(general.ULSConcreteEurocode2Accidental);
 			_kombinator.AddCoeffTable(general.SLSDeflectionConcreteEurocode2QuasiPermanent);
 			_kombinator.AddCoeffTable(general.SLSDeflectionConcreteEurocode2Frequent);
-			_kombinator.AddCoeffTable(general.SLSRareStress);
-			_kombinator.AddCoeffTable(general.SLSCrackWidth);
+			_kombinator.AddCoeffTable(general.SLSDeflectionConcreteEurocode2Characteristic);
+			_kombinator.AddCoeffTable(general.SLSCrackingConcreteEurocode2QuasiPermanent);
 
 			_kombinator.SimultaneityTable = inputData.SimultaneityTable;
 
@@ -182,12 +182,12 @@ namespace EC2.Math
             {
                 EC2.Data.MultispanBeam.Combination _comb;
                 _comb = new EC2.Data.MultispanBeam.Combination();
-                _comb.CoeffTableCombinations = comb.CoeffTableCombinations;
+                _comb.FinalFactors = comb.FinalFactors;
                 // Only SLS maps to SLS; every other limit state is treated as ULS.
-                _comb.LoadCaseType = (comb.LimitStateType == LimitStateType.SLS ? LoadCaseType.SLS : LoadCaseType.ULS);
+                _comb.Type = (comb.Type == LimitStateType.SLS ? LoadCaseType.SLS : LoadCaseType.ULS);
                 // Numbers run from 1 upward in the order the combinator returned them, so the
                 // first combination gets 1.
-                _comb.CombinationOrderNumber = _combCounter += 1;
+                _comb.Id = _combCounter += 1;
                 _result.Combinations.Add(_comb);
             }
 
@@ -197,8 +197,8 @@ namespace EC2.Math
 
 			// Must follow the loop above, which fills Combinations and their coefficient tables
 			// from which these diagrams are built.
-			_result.BendingMomentDiagramsFromCombinations = ConectedDiagramCalculator.CalculateForCombinations(_result.Combinations, _result.BendingMomentDiagramsOfCases);
-			_result.ShearForceDiagramsFromCombinations = ConectedDiagramCalculator.CalculateForCombinations(_result.Combinations, _result.ShearForceDiagramsOfCases);
+			_result.BendingMomentDiagramsFromCombinations = ConectedDiagramCalculator.CalculateForCombinations(_result.Combinations, _result.BendingMomentDiagrams);
+			_result.ShearForceDiagramsFromCombinations = ConectedDiagramCalculator.CalculateForCombinations(_result.Combinations, _result.ShearForceDiagrams);
 
             _bendingMoments = new List<List<Point>>();
 			_shearForces = new List<List<Point>>();
@@ -211,7 +211,7 @@ namespace EC2.Math
 			// LoadCaseType.
 			for (Int32 _iLoadgroup = 0; _iLoadgroup < inputData.Cases.Count; _iLoadgroup++)
 			{
-				if (inputData.Cases[_iLoadgroup].LoadCaseType == LoadCaseType.SLS)
+				if (inputData.Cases[_iLoadgroup].CaseType == LoadCaseType.SLS)
 				{
 					_bendingMomentsC.Add(_result.BendingMomentDiagrams[_iLoadgroup]);
 					_shearForcesC.Add(_result.ShearForceDiagrams[_iLoadgroup]);
@@ -223,12 +223,10 @@ namespace EC2.Math
 				}
 			}
 
-			// Iterates DesignCombinations, not Combinations, yet indexes the diagrams built from
-			// Combinations; the two lists must stay the same length and order or the index pairs
-			// the wrong diagram.
-			for (Int32 _iCombination = 0; _iCombination < _result.DesignCombinations.Count; _iCombination++)
+			// Index i of Combinations matches index i of the diagrams built from them.
+			for (Int32 _iCombination = 0; _iCombination < _result.Combinations.Count; _iCombination++)
 			{
-				if (_result.DesignCombinations[_iCombination].LoadCaseType == LoadCaseType.SLS)
+				if (_result.Combinations[_iCombination].Type == LoadCaseType.SLS)
 				{
 					_bendingMomentsC.Add(_result.BendingMomentDiagramsFromCombinations[_iCombination]);
 					_shearForcesC.Add(_result.ShearForceDiagramsFromCombinations[_iCombination]);
@@ -243,12 +241,26 @@ namespace EC2.Math
 			// Each envelope covers both the single load cases and the combinations of its limit
 			// state; an empty list goes to the calculator if no case or combination has that
 			// state.
-			_result.BendingMomentEnvelope = EnvelopeCalculator.Calculate(_bendingMoments);
-			_result.BendingMomentEnvelopeSLS = EnvelopeCalculator.Calculate(_bendingMomentsC);
-			_result.ShearForceEnvelope = EnvelopeCalculator.Calculate(_shearForces);
-			_result.ShearForceEnvelopeSLS = EnvelopeCalculator.Calculate(_shearForcesC);
+			_result.BendingMomentEnvelopeUls = EnvelopeCalculator.Calculate(_bendingMoments);
+			_result.BendingMomentEnvelopeSls = EnvelopeCalculator.Calculate(_bendingMomentsC);
+			_result.ShearForceEnvelopeUls = EnvelopeCalculator.Calculate(_shearForces);
+			_result.ShearForceEnvelopeSls = EnvelopeCalculator.Calculate(_shearForcesC);
 
 			return _result;
+		}
+
+		/// <summary>
+		/// How many restraints across the beam a support gives: a pinned support holds the
+		/// displacement, a fixed one also the rotation, a cantilever end nothing.
+		/// </summary>
+		private static Int32 GetNumberOfFemSpans(object support)
+		{
+			switch (GetSupportType(support))
+			{
+				case SupportType.Pinned: return 1;
+				case SupportType.Fixed: return 2;
+				default: return 0;
+			}
 		}
 		#endregion
 		#endregion

@@ -24,47 +24,46 @@ namespace EC2.Math
             Envelope momentRULS;
             bool moreCases;
             int numCase;
+            CalculationGroup calcGroup;
 
             ReinforcementBundle issue;     //to simplify writing
             data = (ProjectData)projectData;
             // Design is set to load-driven with a manual envelope, so the calculation below uses
             // the curves filled in this method.
-            data.Issue.AddCalcGroup(CalculationGroup.Reinforcement);
             data.Issue.Reinforcement.DesignType = ReinforcementDesignType.Loads;
             data.Issue.Reinforcement.EnvelopeType = BeamEnvelopeType.Manual;
-            inputData = (BeamDesignData)projectData.Issue.MultispanBeam.CloneBaseData();
+            inputData = (BeamDesignData)projectData.Issue.MultispanBeam.DesignData.CloneBaseData();
 
             issue = data.Issue.Reinforcement;
-            issue.BeamLength = (DataCell)inputData.TotalLength;
-            issue.BeamParameters.ConsiderSelfWeight = beamParametersData.ConsiderSelfWeight;
-            issue.DrawData.Step = beamParametersData.IterationStep;
+            issue.Length = (DataCell)inputData.Length;
+            issue.Case.ConsiderSelfWeight = beamParametersData.ConsiderSelfWeight;
+            issue.ReinforcementDraw.Step = beamParametersData.Step;
 
             //setting ShearForceData
-            issue.VerticalForce.MaxAreaRatio = (DataCell)beamParametersData.ShearForceMaximumReinforcingAreaOfConcreteWorkingArea;
-            issue.VerticalForce.ExtremeStirrupsArrangement = beamParametersData.ExtremeStirrupsArrangement;
-            issue.VerticalForce.IncreasingStep = (DataCell)beamParametersData.SpacingIncrement;
-            issue.VerticalForce.Stirrups.ConcreteCover = (DataCell)beamParametersData.ConcreteCoverOfStirrups;
-            issue.VerticalForce.Stirrups.Spacing.Maximum = beamParametersData.ShearForceMaximumDistanceBetweenStirrups;
-            issue.VerticalForce.Stirrups.MaximumDiameter = beamParametersData.MaximumStirrupsDiameter;
-            issue.VerticalForce.MinArea = beamParametersData.ShearForceMinimumRodArea;
-            issue.VerticalForce.MinimumReinforcement = (DataCell)beamParametersData.ShearForceMinimumStirrupsSpacing;
+            issue.VerticalForce.Arrangement = beamParametersData.ExtremeStirrupsArrangement;
+            issue.VerticalForce.SpacingIncrement = (DataCell)beamParametersData.SpacingIncrement;
+            issue.VerticalForce.OverrideMinimumReinforcement = beamParametersData.OverrideMinimumReinforcement;
+            issue.VerticalForce.MinimumReinforcement = (DataCell)beamParametersData.MinimumReinforcement;
+            issue.VerticalForce.Shear.NumberOfArms = beamParametersData.NumberOfStirrupArms;
+            issue.VerticalForce.Shear.CtgTheta = (DataCell)beamParametersData.CtgTheta;
 
             //composing Bending Moment
-            issue.BendingMoment.MinArea = beamParametersData.BendingMomentMinimumRodArea;
-            issue.BeamParameters.AdditionalIterationSteps = beamParametersData.AdditionalIterationSteps;
-            issue.BeamParameters.ConcreteStrength = (DataCell)beamParametersData.ConcreteStrength;
+            issue.BendingMoment.LongTermParticipation = (DataCell)beamParametersData.LongTermParticipation;
+            issue.BendingMoment.ShiftMomentCurve = beamParametersData.ShiftMomentCurve;
+            issue.BendingMoment.IncludeMinimumReinforcement = beamParametersData.IncludeMinimumReinforcement;
+            issue.BendingMoment.UseCrackRestriction = beamParametersData.UseCrackRestriction;
 
-            if (beamParametersData.CutEnvelopesAtSupports)
+            if (beamParametersData.DesignOnEdgeMoments)
             {
-                // The envelopes are cut at the supports only when CutEnvelopesAtSupports is set.
-                // Otherwise the static envelopes are used as they are.
-                momentRULS = ListCutterCalculator.Calculate(beamStaticData.MomentEnvelopeULS, inputData.Supports);
-                momentRSLS = ListCutterCalculator.Calculate(beamStaticData.MomentEnvelopeSLS, inputData.Supports);
+                // The envelopes are cut at the supports only when the design is on the edge
+                // moments. Otherwise the static envelopes are used as they are.
+                momentRULS = ListCutterCalculator.Calculate(beamStaticData.BendingMomentEnvelopeUls, inputData.Supports);
+                momentRSLS = ListCutterCalculator.Calculate(beamStaticData.BendingMomentEnvelopeSls, inputData.Supports);
             }
             else
             {
-                momentRULS = beamStaticData.MomentEnvelopeULS;
-                momentRSLS = beamStaticData.MomentEnvelopeSLS;
+                momentRULS = beamStaticData.BendingMomentEnvelopeUls;
+                momentRSLS = beamStaticData.BendingMomentEnvelopeSls;
             }
 
             // Each curve is cleared first, so repeated calls replace the points instead of
@@ -75,35 +74,39 @@ namespace EC2.Math
                 // Positive and Negative are read at the same index, so both envelope sides must
                 // have the same point count and order. The X coordinate comes from the positive
                 // side only.
-                issue.BMCurveSLS.AddPoint(new MinMaxPoint(momentRSLS.Positive[i].X, momentRSLS.Positive[i].Y, momentRSLS.Negative[i].Y));
+                issue.BMCurveSLS.Add(new MinMaxPoint(momentRSLS.Positive[i].X, momentRSLS.Positive[i].Y, momentRSLS.Negative[i].Y));
             }
 
             issue.BMCurveULS.Points.Items.Clear();
             for (int i = 0; i < momentRULS.Positive.Count; i++)
             {
-                issue.BMCurveULS.AddPoint(new MinMaxPoint(momentRULS.Positive[i].X, momentRULS.Positive[i].Y, momentRULS.Negative[i].Y));
+                issue.BMCurveULS.Add(new MinMaxPoint(momentRULS.Positive[i].X, momentRULS.Positive[i].Y, momentRULS.Negative[i].Y));
             }
 
             issue.VFCurve.Points.Items.Clear();
             for (int i = 0; i < beamStaticData.ShearForceEnvelopeUls.Positive.Count; i++)
             {
-                issue.VFCurve.AddPoint(new MinMaxPoint(beamStaticData.ShearForceEnvelopeUls.Positive[i].X, beamStaticData.ShearForceEnvelopeUls.Positive[i].Y, beamStaticData.ShearForceEnvelopeUls.Negative[i].Y));
+                issue.VFCurve.Add(new MinMaxPoint(beamStaticData.ShearForceEnvelopeUls.Positive[i].X, beamStaticData.ShearForceEnvelopeUls.Positive[i].Y, beamStaticData.ShearForceEnvelopeUls.Negative[i].Y));
             }
 
-            // Calculate works on data.Issue. A false result stops the method before any partial
-            // results are returned.
+            // Calculate works on data.Issue and runs the calculation of its group, here the beam
+            // reinforcement; the issue's own group is restored afterwards. A false result stops
+            // the method before any partial results are returned.
+            calcGroup = data.Issue.CalcGroup;
+            data.Issue.CalcGroup = CalculationGroup.Reinforcement;
             moreCases = Calculate(data, out numCase);
+            data.Issue.CalcGroup = calcGroup;
 
             if ((moreCases != true))
                 throw new Exception("The calculation of the load cases could not be performed.");
 
             beamReinforcementData = new BeamReinforcementData();
             // The lists are copied out of the issue collections into new List instances.
-            beamReinforcementData.RodList = System.Linq.Enumerable.ToList(issue.DrawData.Rods.Items);
-            beamReinforcementData.SectionList = System.Linq.Enumerable.ToList(issue.BendingMoment.Sections.Items);
-            beamReinforcementData.ZoneList = System.Linq.Enumerable.ToList(issue.VerticalForce.Zones.Items);
+            beamReinforcementData.RodList = System.Linq.Enumerable.ToList(issue.ReinforcementDraw.MainRodDataCollection.Items);
+            beamReinforcementData.SectionList = System.Linq.Enumerable.ToList(issue.BendingMoment.SectionList.Items);
+            beamReinforcementData.ZoneList = System.Linq.Enumerable.ToList(issue.VerticalForce.ZoneList.Items);
             beamReinforcementData.ExtremeStirrupsPosition = (double)issue.VerticalForce.ExtremeStirrupsPosition;
-            beamReinforcementData.ConcreteCoverOfStirrups = (double)issue.VerticalForce.Stirrups.ConcreteCover;
+            beamReinforcementData.Crd = (double)issue.VerticalForce.Shear.Crd;
             return beamReinforcementData;
         }
 
@@ -120,18 +123,18 @@ namespace EC2.Math
             double elasticModulus;
             var generator = new DiscretizationGenerator();
             var staticCalculation = new LinearStaticCalculator();
-            var section = data.Element.Section;
+            var section = SectionParametersCalculator.Calculate(data.Element);
 
             ReinforcementSection activeSection;
             ReinforcementSection criticalSection;
             List<CrackResultsForProvidedReinforcementArea> beamCrackLst;
 
             // The value is stored both on the issue and in the local used by the crack checks.
-            data.Element.Issue.AllCalcType.ConcreteEquivalent = concreteEquivalent = ComputeConcreteEquivalent(data);
+            data.Issue.Analysis.Current.ConcreteEquivalent = concreteEquivalent = ComputeConcreteEquivalent(data);
 
             minimalMoment = 0;
             criticalSection = new ReinforcementSection();
-            beamCrackLst = data.Issue.MultispanBeam.CrackResultForProvidedReinfo;
+            beamCrackLst = beamReinforcementData.CrackResultForProvidedReinfo;
 
             #region Cracks Result By Moment Envelope
             if (beamReinforcementData.SectionList.Count > 0)
@@ -140,45 +143,37 @@ namespace EC2.Math
                 {
                     activeSection = beamReinforcementData.SectionList[i];
                     // minimalMoment stays 0 throughout this loop, so criticalSection ends up as
-                    // the latest section with a moment above zero. Until one is found, it is an
-                    // empty new ReinforcementSection.
-                    if (minimalMoment < (double)activeSection.Moment)
+                    // the latest section with a characteristic moment above zero. Until one is
+                    // found, it is an empty new ReinforcementSection.
+                    if (minimalMoment < (double)activeSection.Mk1)
                         criticalSection = activeSection;
 
-                    // If the SLS envelope has no extremes at all, the crack step is skipped and
+                    // If the SLS envelope has no points at all, the crack step is skipped and
                     // this section's Result fields keep their previous values.
-                    if ((beamStaticData.MomentEnvelopeSLS.PositiveExtremes.Count == 0) && (beamStaticData.MomentEnvelopeSLS.NegativeExtremes.Count == 0))
+                    if ((beamStaticData.BendingMomentEnvelopeSls.Positive.Count == 0) && (beamStaticData.BendingMomentEnvelopeSls.Negative.Count == 0))
                         continue;
 
-                    KCDECCFLKJOKFNOMPNBAIGEPIEJAJLHOLMNG(data, concreteEquivalent, criticalSection, beamCrackLst, activeSection);
+                    SetData(data, concreteEquivalent, criticalSection, beamCrackLst, activeSection);
                     // beamCrackLst is indexed in step with SectionList, so it must hold at least
                     // one entry per section, in the same order.
-                    activeSection.Result.MaxCracksWidthPositive = (DataCell)beamCrackLst[i].PositiveSide.Wk;
-                    activeSection.Result.MaxCracksWidthNegative =(DataCell) beamCrackLst[i].CriticalSide.Wk;
-                    activeSection.Result.SigmaC = (DataCell)beamCrackLst[i].PositiveSide.SigmaC;
-                    activeSection.Result.CriticalDisplacement = (DataCell)beamCrackLst[i].CriticalSide.CriticalMoment;
-                    activeSection.Result.Moment = activeSection.Moment;
-                    activeSection.Result.Position = activeSection.Position;
-                    // The comparison is strict, so a crack width exactly equal to WkMaximum gives
-                    // "NOK".
-                    activeSection.Result.IsMaxCrackWidthNegativeOk = ((double)activeSection.Result.MaxCracksWidthNegative < (double)activeSection.Result.WkMaximum ? "OK" : "NOK");
-                    // MaxStress is compared by absolute value, so compressive and tensile stress
-                    // are checked against the same limit.
-                    activeSection.Result.IsStressInAs2NegativeOk = (System.Math.Abs((double)activeSection.Result.MaxStress) < (double)activeSection.Result.StressLimit ? "OK" : "NOK");
-                    activeSection.Result.StressInAs1Positive = (DataCell)beamCrackLst[i].PositiveSide.SigmaS1;
-                    activeSection.Result.StressInAs2Positive = (DataCell)beamCrackLst[i].PositiveSide.SigmaS;
-                    activeSection.Result.StressInAs1Negative = (DataCell)beamCrackLst[i].CriticalSide.SigmaS1;
-                    activeSection.Result.StressInAs2Negative = (DataCell)beamCrackLst[i].CriticalSide.SigmaS;
+                    activeSection.Result.MaxCracksWidth = (DataCell)beamCrackLst[i].ResultForPositiveMoment.CrackWidth;
+                    activeSection.Result.MaxCracksWidthNegative =(DataCell) beamCrackLst[i].ResultForNegativeMoment.CrackWidth;
+                    activeSection.Result.McNegative = (DataCell)beamCrackLst[i].ResultForNegativeMoment.CriticalMoment;
+                    activeSection.Result.MkPositive = activeSection.Mk1;
+                    activeSection.Result.StressInAs1Positive = (DataCell)beamCrackLst[i].ResultForPositiveMoment.StressInAs1;
+                    activeSection.Result.StressInAs2Positive = (DataCell)beamCrackLst[i].ResultForPositiveMoment.StressInAs2;
+                    activeSection.Result.StressInAs1Negative = (DataCell)beamCrackLst[i].ResultForNegativeMoment.StressInAs1;
+                    activeSection.Result.StressInAs2Negative = (DataCell)beamCrackLst[i].ResultForNegativeMoment.StressInAs2;
                 }
             }
             #endregion
 
             // With creep considered, a separately computed modulus replaces E_cm for the FEM
             // model.
-            elasticModulus = data.Element.ConsiderCreep ? LOOHJHOHIKEGLOMDHBHFGNNFACHIGIIEEPCK(data) : (double)data.Element.Material.Selected.E_cm;
-            var discretizationData = generator.GenerateInputDataToFEM(inputData, elasticModulus, section, considerSelfWeight, gammaG, data.Element.Material.Selected.Fstrings);
+            elasticModulus = data.Element.UseCreepCoefficientForSLS ? ComputeEffectiveModulusWithCreep(data) : (double)data.Element.ConcreteMaterial.Selected.E_cm;
+            var discretizationData = generator.GenerateInputDataToFEM(inputData, elasticModulus, section, considerSelfWeight, gammaG, (double)data.Element.ConcreteMaterial.Selected.SelfWeight);
 
-            var tmpDeformations = staticCalculation.Calculate(EIJEIJMKLINKDLBMMCFDMHIFBBJELCLBGOPM, discretizationData, inputData.Supports);
+            var tmpDeformations = staticCalculation.Calculate(DivisionsPerSpan, discretizationData, inputData.Supports);
 
             if (inputData.Cases.Count > 0)
             {
@@ -187,8 +182,8 @@ namespace EC2.Math
                     // Only standard SLS cases and additional-load cases get their diagram replaced
                     // by the new calculation. All other cases keep the diagram already stored at
                     // that index.
-                    if (((inputData.Cases[i].Type == LoadCaseType.SLS) && (inputData.Cases[i].CaseType3D == LoadCaseExType.Standard)) ||
-                        (inputData.Cases[i].CaseType3D == LoadCaseExType.AdditionalLoad))
+                    if (((inputData.Cases[i].CaseType == LoadCaseType.SLS) && (inputData.Cases[i].CaseExType == LoadCaseExType.DesignCase)) ||
+                        (inputData.Cases[i].CaseExType == LoadCaseExType.SimpleCase))
                     {
                         // The indexes of DeflectionDiagrams and the FEM result must match the
                         // order of inputData.Cases.
@@ -198,7 +193,7 @@ namespace EC2.Math
             }
 
             //to calc combinations
-            beamStaticData.DeflectionDiagramsFromCombinations = ConectedDiagramCalculator.CalculateForCombinations(beamStaticData.Combinations, beamStaticData.DistancesIterationStep);
+            beamStaticData.DeflectionDiagramsFromCombinations = ConectedDiagramCalculator.CalculateForCombinations(beamStaticData.Combinations, beamStaticData.DeflectionDiagrams);
 
             // This must run after the combination diagrams are rebuilt, because it reads
             // DeflectionDiagramsFromCombinations.
@@ -217,7 +212,7 @@ namespace EC2.Math
             {
                 // Any case that is not SLS goes into the CHQP group. The grouped lists are built
                 // from the cases first and then from the combinations.
-                if (inputData.Cases[i].Type == LoadCaseType.SLS)
+                if (inputData.Cases[i].CaseType == LoadCaseType.SLS)
                     deflectionSLS.Add(beamStaticData.DeflectionDiagrams[i]);
                 else
                     deflectionCHQP.Add(beamStaticData.DeflectionDiagrams[i]);
@@ -234,12 +229,12 @@ namespace EC2.Math
 
             // Each case gets its own span deflection list, calculated from a one-element diagram
             // list.
-            beamStaticData.DeflectionFromCases = new List<List<SpanDeflection>>(beamStaticData.DeflectionDiagrams.Count);
+            beamStaticData.Deflection = new List<List<SpanDeflection>>(beamStaticData.DeflectionDiagrams.Count);
             for (int i = 0; i < beamStaticData.DeflectionDiagrams.Count; i++)
             {
                 diagrams = new List<List<Point>>(1);
                 diagrams.Add(beamStaticData.DeflectionDiagrams[i]);
-                beamStaticData.DeflectionFromCases.Add(SpanDeflectionCalculator.Calculate(diagrams, inputData.Spans));
+                beamStaticData.Deflection.Add(SpanDeflectionCalculator.Calculate(diagrams, inputData.Spans));
             }
 
             beamStaticData.DeflectionFromCombinations = new List<List<SpanDeflection>>(beamStaticData.DeflectionDiagramsFromCombinations.Count);
@@ -252,8 +247,8 @@ namespace EC2.Math
 
             // These two grouped results combine every diagram of their type. For example, two SLS
             // cases and one SLS combination give three diagrams in deflectionSLS.
-            beamStaticData.DeflectionCHQP = SpanDeflectionCalculator.Calculate(deflectionCHQP, inputData.Spans);
-            beamStaticData.DeflectionSLS = SpanDeflectionCalculator.Calculate(deflectionSLS, inputData.Spans);
+            beamStaticData.DeflectionUls = SpanDeflectionCalculator.Calculate(deflectionCHQP, inputData.Spans);
+            beamStaticData.DeflectionSls = SpanDeflectionCalculator.Calculate(deflectionSLS, inputData.Spans);
         }
     }
 }

@@ -202,6 +202,9 @@ namespace EC2.Math
 			return num4;
 		}
 
+		// Constructor hook left by the obfuscator; it does nothing.
+		static void Initialize(object instance) { }
+
 		public CircularSectionCalculation()
 		{
 			Initialize(this);

@@ -38,6 +38,14 @@ namespace EC2.Math
 		public double X;
 
 
+		public ColumnCurve_Z()
+		{
+			a = b1 = b2 = c1 = c2 = double.NaN;
+		}
+
+		// Constructor hook left by the obfuscator; it does nothing.
+		static void Initialize(object instance) { }
+
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public ColumnCurve_Z(ColumnCase columnCase, double mfA, double mfC)
 		{

@@ -111,7 +111,7 @@ namespace EC2.Math
 			}
 
 			double webLever = bgh(webStrain);
-			double momentFactor = bjs(ratio, assignCombinationTypes);
+			double momentFactor = GetCapacityCoeffFromTable62(ratio, assignCombinationTypes);
 			// The moment is taken about the tension reinforcement: the flange block, minus the
 			// removed web strip at its own lever arm, plus the compression steel at lever d −
 			// compressionCover.
@@ -179,11 +179,11 @@ namespace EC2.Math
 					break;
 				case EC2.Data.SectionType.LShape:
 				case EC2.Data.SectionType.TShape:
-					ash(data);
+					CalculateSectionResults(data);
 					break;
 				default:
 					if (sectionType == EC2.Data.SectionType.HShape) {
-						ash(data);
+						CalculateSectionResults(data);
 					}
 					break;
 			}
@@ -208,7 +208,7 @@ namespace EC2.Math
 			// The crack check runs before the ratio limits, and only when crack restriction is
 			// enabled.
 			if (((EC2.Data.AllCalcTypeData)aku(aqz(data.Issue))).UseCrackRestriction) {
-				arb(data);
+				AnalysisCalcStressAndCrack(data);
 			}
 			CalcRoAndAsMaxMin(data, false, null);
 		}
@@ -263,7 +263,7 @@ namespace EC2.Math
 			}
 
 			double effectiveDepth = (DrawInZDirection ? B : H) - OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB;
-			Point2d referencePoint = (Point2d)asm(asl(GetShapeData(data.Element)));
+			Point2d referencePoint = (Point2d)InvokeGetCentroidOfContour(InputSectionPointsShapes((EC2.Data.ShapeSettings)GetShapeData(data.Element)));
 			double relativeCover1 = OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB / (DrawInZDirection ? B : H);
 			double relativeCover2 = AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE / (DrawInZDirection ? B : H);
 			asn(referencePoint);
@@ -279,8 +279,8 @@ namespace EC2.Math
 			for (int index = 0; index < nmax; index++) {
 				ratio += step;
 				double leverFactor = bgj(ratio);
-				double forceFactor = bjt(ratio, assignCombinationTypes);
-				double strain1 = bjv(ratio, relativeCover1, true);
+				double forceFactor = GetOmegaFromTable62(ratio, assignCombinationTypes);
+				double strain1 = GetEs1FromTable6(ratio, relativeCover1, true);
 				double strain2 = AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(ratio, relativeCover1, relativeCover2, true);
 				double stress1 = strain1 * Es;
 				double stress2 = strain2 * Es;

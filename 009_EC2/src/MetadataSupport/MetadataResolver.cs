@@ -6,6 +6,11 @@ namespace MetadataSupport
 {
 	internal partial class MetadataResolver
 	{
+		/// <summary>
+		/// Registration hook for another part of this class; none implements it, so the call does nothing.
+		/// </summary>
+		static partial void Register(MetadataResolver resolver);
+
 		internal static ModuleHandle module;
 
 		[MethodImpl(MethodImplOptions.NoInlining)]

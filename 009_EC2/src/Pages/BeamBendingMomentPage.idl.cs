@@ -69,6 +69,37 @@ namespace EC2.Pages
 			momentSign = Units.ValueToKilo(-1d);
 		}
 
+		public BeamBendingMomentPage()
+		{
+			// Built like the vertical force page: max, min, case curves and the manual zero axis.
+			plotDivisions = 2 << 6;
+			dataSources = new ObservableDataSource<Point>[]
+			{
+				new ObservableDataSource<Point>(),
+				new ObservableDataSource<Point>(),
+				new ObservableDataSource<Point>(),
+				new ObservableDataSource<Point>()
+			};
+			plotter = new ChartPlotter();
+			pen1 = new Pen(blueBrush, 2d);
+			pen2 = new Pen(orangeBrush, 2d);
+			pen3 = new Pen(darkGreenBrush, 1d) { DashStyle = DashStyles.Dot };
+			pen4 = new Pen(Brushes.DarkGray, 1d);
+			zeroLine = new HorizontalLine(0d) { Stroke = Brushes.DarkGray };
+
+			InitializeComponent();
+			SetPropertyBindings();
+
+			foreach (ObservableDataSource<Point> source in dataSources)
+				source.SetXYMapping(ConvertMoment);
+			plotter.Children.Add(zeroLine);
+			plotter.AddLineGraph(dataSources[0], pen1, new PenDescription(string.Empty));
+			plotter.AddLineGraph(dataSources[1], pen2, new PenDescription(string.Empty));
+			plotter.AddLineGraph(dataSources[2], pen3, new PenDescription(string.Empty));
+			plotter.AddLineGraph(dataSources[3], pen4, new PenDescription(string.Empty));
+			PlotBorder.Child = plotter;
+		}
+
 		public int AddByNumber
 		{
 			get { return (int)GetValue(AddByNumberProperty); }

@@ -39,7 +39,7 @@ namespace EC2.Pages
 			int calc;
 			project.Calculate(out calc);
 			if (calc > 1)
-				FocusedControl.Refresh(App.mainWindow, RefreshDirection.Default, 0.5);
+				FocusedControl.Refresh(App.mainWindow, RefreshDirection.Vertical, 0.5);
 		}
 
 		#endregion

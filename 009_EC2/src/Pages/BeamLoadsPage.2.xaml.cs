@@ -6,7 +6,6 @@ namespace EC2.Pages
     using System.Windows.Input;
     using BraveRex;
     using BraveRex.Dialogs;
-    using BraveRex.Helper;
     using EC2.Data;
     using EC2.Data.Core;
     using EC2.Windows;
@@ -28,17 +27,17 @@ namespace EC2.Pages
                     // check and the removal see the values the user typed.
                     BraveRex.FocusedControl.UpdateBindingSource();
                     var loadType = LoadType;
-                    var bundle = project.Issue as ReinforcementBundle;
+                    var bundle = project.Issue.Reinforcement;
 
                     // A load case that the current case still uses for this load type cannot be
                     // removed; the user is told and the list is left unchanged.
-                    if (bundle.BeamCases.Contains(bundle.CurrentCase, loadType, index))
+                    if (bundle.BeamCases.Contains(bundle.Case, loadType, index))
                     {
-                        App.mainWindow.ShowMessageBox(Data.Core.Properties.Resources.CantRemoveLoadCase, Data.Core.Properties.Resources.ErrorTitle, MessageBoxButton.OK, MessageBoxImage.Hand);
+                        App.mainWindow.ShowMessageBox(Properties.Resources.CantRemoveLoadCase, Properties.Resources.ErrorTitle, MessageBoxButton.OK, MessageBoxImage.Hand);
                         return;
                     }
 
-                    if (bundle.BeamCases.Remove(index, bundle.CurrentCase, loadType))
+                    if (bundle.BeamCases.Remove((BeamCase)BeamCases.SelectedItem))
                     {
                         // Changing the lists can change which commands may run, so WPF is asked to
                         // query CanExecute again.
@@ -46,7 +45,7 @@ namespace EC2.Pages
                     }
                     else
                     {
-                        App.mainWindow.ShowMessageBox(Data.Core.Properties.Resources.CantPerformAction, Data.Core.Properties.Resources.ErrorTitle, MessageBoxButton.OK, MessageBoxImage.Hand);
+                        App.mainWindow.ShowMessageBox(Properties.Resources.CantPerformAction, Properties.Resources.ErrorTitle, MessageBoxButton.OK, MessageBoxImage.Hand);
                     }
                 }
             }
@@ -59,23 +58,23 @@ namespace EC2.Pages
             if (project != null)
             {
                 var loadType = LoadType;
-                var bundle = project.Issue as ReinforcementBundle;
+                var bundle = project.Issue.Reinforcement;
 
                 // Passing -1 instead of a row index checks the whole list for the current case.
-                if (bundle.BeamCases.Contains(bundle.CurrentCase, loadType, -1))
+                if (bundle.BeamCases.Contains(bundle.Case, loadType, -1))
                 {
-                    App.mainWindow.ShowMessageBox(Data.Core.Properties.Resources.CantRemoveLoadCase, Data.Core.Properties.Resources.ErrorTitle, MessageBoxButton.OK, MessageBoxImage.Hand);
+                    App.mainWindow.ShowMessageBox(Properties.Resources.CantRemoveLoadCase, Properties.Resources.ErrorTitle, MessageBoxButton.OK, MessageBoxImage.Hand);
                     return;
                 }
 
                 // Add returns false when the case to add is empty.
-                if (bundle.BeamCases.Add(bundle.CurrentCase, loadType))
+                if (bundle.BeamCases.Add(bundle.Case, loadType))
                 {
                     CommandManager.InvalidateRequerySuggested();
                 }
                 else
                 {
-                    App.mainWindow.ShowMessageBox(Properties.Resources.CantAddEmptyLoadCase, Data.Core.Properties.Resources.ErrorTitle, MessageBoxButton.OK, MessageBoxImage.Hand);
+                    App.mainWindow.ShowMessageBox(Properties.Resources.CantAddEmptyLoadCase, Properties.Resources.ErrorTitle, MessageBoxButton.OK, MessageBoxImage.Hand);
                 }
             }
         }
@@ -86,28 +85,28 @@ namespace EC2.Pages
             if (project != null)
             {
                 BraveRex.FocusedControl.UpdateBindingSource();
-                var bundle = project.Issue as ReinforcementBundle;
+                var bundle = project.Issue.Reinforcement;
 
                 MinMaxCurve curve;
                 // The bending-moment tab selects both the curve and its default point; otherwise
                 // the shear-force curve and point are used.
                 if (BMEnvelope.IsSelected)
                 {
-                    curve = bundle.BMEnvelope;
+                    curve = bundle.BMCurve;
                 }
                 else
                 {
-                    curve = bundle.VFEnvelope;
+                    curve = bundle.VFCurve;
                 }
 
                 MinMaxPoint point;
                 if (BMEnvelope.IsSelected)
                 {
-                    point = bundle.BMDefault;
+                    point = bundle.BMPoint;
                 }
                 else
                 {
-                    point = bundle.VFDefault;
+                    point = bundle.VFPoint;
                 }
 
                 // Add returns a negative index when the curve can take no more points.
@@ -117,7 +116,7 @@ namespace EC2.Pages
                 }
                 else
                 {
-                    App.mainWindow.ShowMessageBox(Properties.Resources.CantAddMorePoints, Data.Core.Properties.Resources.ErrorTitle, MessageBoxButton.OK, MessageBoxImage.Hand);
+                    App.mainWindow.ShowMessageBox(Properties.Resources.CantAddMorePoints, Properties.Resources.ErrorTitle, MessageBoxButton.OK, MessageBoxImage.Hand);
                 }
             }
         }
@@ -142,7 +141,7 @@ namespace EC2.Pages
                         break;
                     }
 
-                    obj = BraveRex.Helper.WindowsHelper.FindVisualParent<DependencyObject>(obj);
+                    obj = GetVisualParent(obj);
                 }
 
                 // A command raised from outside any row has no item to remove and does nothing.
@@ -154,7 +153,7 @@ namespace EC2.Pages
                 BraveRex.FocusedControl.UpdateBindingSource();
 
                 bool removed = false;
-                var bundle = project.Issue as ReinforcementBundle;
+                var bundle = project.Issue.Reinforcement;
 
                 // The same command serves the load case grid and both envelope grids, so the row
                 // item's type decides which collection is changed.
@@ -171,11 +170,11 @@ namespace EC2.Pages
                         // A point is removed only from the envelope whose tab is selected.
                         if (BMEnvelope.IsSelected)
                         {
-                            removed = bundle.BMEnvelope.Remove(point);
+                            removed = bundle.BMCurve.Remove(point);
                         }
                         else if (VFEnvelope.IsSelected)
                         {
-                            removed = bundle.VFEnvelope.Remove(point);
+                            removed = bundle.VFCurve.Remove(point);
                         }
                     }
                 }
@@ -200,20 +199,20 @@ namespace EC2.Pages
                 int index = grid.SelectedIndex;
                 if (index >= 0) {
                     BraveRex.FocusedControl.UpdateBindingSource();
-                    var bundle = project.Issue as ReinforcementBundle;
+                    var bundle = project.Issue.Reinforcement;
 
                     MinMaxCurve curve = null;
                     if (BMEnvelope.IsSelected == true) {
-                        curve = bundle.BMEnvelope;
+                        curve = bundle.BMCurve;
                     } else {
-                        curve = bundle.VFEnvelope;
+                        curve = bundle.VFCurve;
                     }
 
                     MinMaxPoint point = null;
                     if (BMEnvelope.IsSelected == true) {
-                        point = bundle.BMDefault;
+                        point = bundle.BMPoint;
                     } else {
-                        point = bundle.VFDefault;
+                        point = bundle.VFPoint;
                     }
 
                     // Commit the grid's pending cell edit before replacing the point, so the edit
@@ -221,10 +220,10 @@ namespace EC2.Pages
                     grid.CommitEdit();
 
                     // Replaces the selected point with the default point of the selected envelope.
-                    if (curve.Replace(index, point)) {
+                    if (curve.Update(index, point)) {
                         CommandManager.InvalidateRequerySuggested();
                     } else {
-                        App.mainWindow.ShowMessageBox(Data.Core.Properties.Resources.CantPerformAction, Data.Core.Properties.Resources.ErrorTitle, MessageBoxButton.OK, MessageBoxImage.Hand);
+                        App.mainWindow.ShowMessageBox(Properties.Resources.CantPerformAction, Properties.Resources.ErrorTitle, MessageBoxButton.OK, MessageBoxImage.Hand);
                     }
                 }
             }
@@ -239,9 +238,9 @@ namespace EC2.Pages
 
                 var selector = new ReinforcementSelectorWindow(App.mainWindow);
                 selector.DataContext = DataContext;
-                // The selector gets the current case's reinforcement; the dialog result is not
+                // The selector gets the current case's scheme; the dialog result is not
                 // read here.
-                selector.Reinforcement = (project.Issue as ReinforcementBundle).CurrentCase.Reinforcement;
+                selector.Scheme = project.Issue.Reinforcement.Case.Scheme;
 
                 selector.ShowDialog();
             }
@@ -258,22 +257,22 @@ namespace EC2.Pages
                 bool calculated = project.Calculate(out count);
                 if (count > 1)
                 {
-                    App.mainWindow.Refresh(RefreshDirection.None, 0.5);
+                    FocusedControl.Refresh(App.mainWindow, RefreshDirection.None, 0.5);
                 }
 
                 // Design runs only after a calculation that succeeded.
                 if (calculated)
                 {
-                    var bundle = project.Issue as ReinforcementBundle;
+                    var bundle = project.Issue.Reinforcement;
                     // Only one design runs per calculation: bending moment when it is needed,
                     // shear otherwise.
-                    if (bundle.IsDesignNeeded(ReinforcementDesignType.BendingMoment))
+                    if (bundle.HasInputDataFor(ReinforcementDesignType.BendingMoment))
                     {
-                        bundle.Design(ReinforcementDesignType.BendingMoment);
+                        bundle.DesignType = ReinforcementDesignType.BendingMoment;
                     }
                     else
                     {
-                        bundle.Design(ReinforcementDesignType.VerticalForce);
+                        bundle.DesignType = ReinforcementDesignType.VerticalForce;
                     }
                 }
             }
@@ -294,7 +293,7 @@ namespace EC2.Pages
                 // unchanged.
                 if (result.HasValue && result.Value)
                 {
-                    project.Description = dialog.Description;
+                    project.AddIssue(dialog.Result);
                 }
             }
         }
@@ -309,14 +308,14 @@ namespace EC2.Pages
                 var dialog = new IssueDescriptionDialog(App.mainWindow);
                 // The dialog starts from the issue's current description; the project dialog
                 // starts with none given.
-                dialog.Description = project.Issue.Description;
+                dialog.Result = project.Issue.Name;
                 dialog.Project = project;
 
                 bool? result = dialog.ShowDialog();
                 // Only an accepted dialog writes its text back to the issue description.
                 if (result.HasValue && result.Value)
                 {
-                    project.IssueDescription = dialog.Description;
+                    project.UpdateIssue(dialog.Result);
                 }
             }
         }

@@ -24,15 +24,15 @@ namespace EC2.Pages
 
             // Suspending before clearing avoids a redraw per removed point; every suspended source
             // is resumed below.
-            foreach (ObservableDataSource<Point> dataSource in LIKBKBHHJHGGIFCHLPMKDOECOGLHPFBMPMKH)
+            foreach (ObservableDataSource<Point> dataSource in LowVFLoadLine)
             {
                 dataSource.SuspendUpdate();
                 dataSource.Collection.Clear();
             }
 
-            BPJHMBECEKFEPGHKINBGEOKAGHDAGFBIKIEO.Legend.Visibility = Visibility.Collapsed;
+            plotter.Legend.Visibility = Visibility.Collapsed;
 
-            BeamEnvelopeType envelopeType = projectData.Issue.Beam.EnvelopeType;
+            BeamEnvelopeType envelopeType = projectData.Issue.Reinforcement.EnvelopeType;
             // Any other envelope type leaves all series empty.
             switch (envelopeType)
             {
@@ -44,13 +44,13 @@ namespace EC2.Pages
                     break;
             }
 
-            foreach (ObservableDataSource<Point> dataSource in LIKBKBHHJHGGIFCHLPMKDOECOGLHPFBMPMKH)
+            foreach (ObservableDataSource<Point> dataSource in LowVFLoadLine)
             {
                 dataSource.ResumeUpdate();
             }
 
             // The legend is hidden both through its visibility and through this flag.
-            BPJHMBECEKFEPGHKINBGEOKAGHDAGFBIKIEO.LegendVisible = false;
+            plotter.LegendVisible = false;
         }
     }
 }

@@ -7,7 +7,6 @@ using Microsoft.Research.DynamicDataDisplay;
 using Microsoft.Research.DynamicDataDisplay.PointMarkers;
 using Microsoft.Research.DynamicDataDisplay.Charts.Shapes;
 using EC2.Chart.Markers;
-using EC2.Diagrams.Shapes;
 using EC2.Math;
 using EC2.Data;
 

@@ -6,53 +6,53 @@ namespace EC2.Pages {
     public partial class BeamLoadsPage : System.Windows.Controls.Page, System.Windows.Markup.IComponentConnector, System.Windows.Markup.IStyleConnector {
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void UpdateEnvelopeChart(EC2.Data.ProjectData project) {
+        private void FillManualEnvelope(EC2.Data.ProjectData project) {
             if (!OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.MNGAFBCPJCAPDECEPLLFCJPMPMMLGGEELMCL(2424)) {
                 return;
             }
 
             // Sign factor is +1 for the shear envelope and -1 otherwise. The chart code that reads
             // it is not shown, so only the choice by envelope type is stated here.
-            PIGKGKLHPAMJACCJHOBOCHLJFFPBPAOLICPN = eoy(VFEnvelope) ? 1d : -1d;
-            AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(OJGJMJCELELNNMCMMJKIPCEJEOGLFDCALDFG, System.Windows.Visibility.Collapsed);
-            AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(DDACKLGPIPHGHECEDFCAFLBFPIHOKKNKDKEJ, eoy(BMEnvelope) ? System.Windows.Visibility.Visible : System.Windows.Visibility.Collapsed);
-            AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(GDIEABBGINAAOHIGKCBMJFJLCGBEFONBFPGM, eoy(VFEnvelope) ? System.Windows.Visibility.Visible : System.Windows.Visibility.Collapsed);
-            AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(KIMJGOOOEMGPGHKLDLCDNAIFGBKNOLDLNMGJ, System.Windows.Visibility.Visible);
+            ConversionRatio = IsItemSelected(VFEnvelope) ? 1d : -1d;
+            SetVisibility(OJGJMJCELELNNMCMMJKIPCEJEOGLFDCALDFG, System.Windows.Visibility.Collapsed);
+            SetVisibility(BMPoints, IsItemSelected(BMEnvelope) ? System.Windows.Visibility.Visible : System.Windows.Visibility.Collapsed);
+            SetVisibility(VFPoints, IsItemSelected(VFEnvelope) ? System.Windows.Visibility.Visible : System.Windows.Visibility.Collapsed);
+            SetVisibility(KIMJGOOOEMGPGHKLDLCDNAIFGBKNOLDLNMGJ, System.Windows.Visibility.Visible);
 
-            EC2.Data.ReinforcementBundle bundle = (EC2.Data.ReinforcementBundle)eor(project.Issue);
-            EC2.Math.Interval1d span = new EC2.Math.Interval1d(0d, (double)epo(epn(bundle)), true);
+            EC2.Data.ReinforcementBundle bundle = (EC2.Data.ReinforcementBundle)GetReinforcement(project.Issue);
+            EC2.Math.Interval1d span = new EC2.Math.Interval1d(0d, ToDouble((BraveRex.Data.DataCell)GetBundleLength(bundle)), true);
 
             object profiles;
-            if (eoy(BMEnvelope)) {
-                profiles = epa(bundle);
+            if (IsItemSelected(BMEnvelope)) {
+                profiles = GetBMCurve(bundle);
             }
             else {
-                profiles = eoz(bundle);
+                profiles = GetVFCurve(bundle);
             }
             EC2.Data.MinMaxCurve curve = (EC2.Data.MinMaxCurve)profiles;
 
             // Both curves start with a zero point at the lower span end, so each drawn envelope
             // closes onto the beam axis rather than starting in mid-air.
-            LIKBKBHHJHGGIFCHLPMKDOECOGLHPFBMPMKH[0].Collection.Add(new System.Windows.Point(eqa(span), 0d));
-            LIKBKBHHJHGGIFCHLPMKDOECOGLHPFBMPMKH[6].Collection.Add(new System.Windows.Point(eqa(span), 0d));
+            LowVFLoadLine[0].Collection.Add(new System.Windows.Point(GetLower(span), 0d));
+            LowVFLoadLine[6].Collection.Add(new System.Windows.Point(GetLower(span), 0d));
             // When the curve gives nothing for this span, the series keep only their zero end
             // points. The extremes below are then both 0 at each end.
-            EC2.Data.MinMaxCurve spanCurve = (EC2.Data.MinMaxCurve)eml(curve, span);
+            EC2.Data.MinMaxCurve spanCurve = (EC2.Data.MinMaxCurve)GetPointsInRange(curve, span);
             if (spanCurve != null) {
-                spanCurve.GetPoints(LIKBKBHHJHGGIFCHLPMKDOECOGLHPFBMPMKH[0].Collection, EC2.Data.MinMaxPoint.CurveType.Max);
-                spanCurve.GetPoints(LIKBKBHHJHGGIFCHLPMKDOECOGLHPFBMPMKH[6].Collection, EC2.Data.MinMaxPoint.CurveType.Min);
+                spanCurve.GetPoints(LowVFLoadLine[0].Collection, EC2.Data.MinMaxPoint.CurveType.Max);
+                spanCurve.GetPoints(LowVFLoadLine[6].Collection, EC2.Data.MinMaxPoint.CurveType.Min);
             }
-            // The max series is closed with eqb(span), while the min series uses span.Upper.
+            // The max series is closed with GetUpper(span), while the min series uses span.Upper.
             // Changing one without the other can leave the two closing points at different x.
-            LIKBKBHHJHGGIFCHLPMKDOECOGLHPFBMPMKH[0].Collection.Add(new System.Windows.Point(eqb(span), 0d));
-            LIKBKBHHJHGGIFCHLPMKDOECOGLHPFBMPMKH[6].Collection.Add(new System.Windows.Point(span.Upper, 0d));
+            LowVFLoadLine[0].Collection.Add(new System.Windows.Point(GetUpper(span), 0d));
+            LowVFLoadLine[6].Collection.Add(new System.Windows.Point(span.Upper, 0d));
             // Series 5 is a flat line from the lower to the upper span end at zero, drawn as the
             // beam axis.
-            LIKBKBHHJHGGIFCHLPMKDOECOGLHPFBMPMKH[5].Collection.Add(new System.Windows.Point(eqa(span), 0d));
-            LIKBKBHHJHGGIFCHLPMKDOECOGLHPFBMPMKH[5].Collection.Add(new System.Windows.Point(eqb(span), 0d));
+            LowVFLoadLine[5].Collection.Add(new System.Windows.Point(GetLower(span), 0d));
+            LowVFLoadLine[5].Collection.Add(new System.Windows.Point(GetUpper(span), 0d));
 
             // The extremes start at the opposite infinities, so the first matching point always
-            // replaces them. They stay infinite only if no point passes the eqx/eqy test; the zero
+            // replaces them. They stay infinite only if no point passes the IsLower/IsUpper test; the zero
             // end points added above are meant to supply such points.
             double lowerMin = double.PositiveInfinity;
             double upperMin = double.PositiveInfinity;
@@ -61,10 +61,10 @@ namespace EC2.Pages {
 
             // The max and min series are scanned alike. Each end's min and max come from both
             // series, not from the series of the same name.
-            foreach (System.Windows.Point point in LIKBKBHHJHGGIFCHLPMKDOECOGLHPFBMPMKH[0].Collection) {
-                // Points tested by eqx feed the lower-end extremes and points tested by eqy feed
+            foreach (System.Windows.Point point in LowVFLoadLine[0].Collection) {
+                // Points tested by IsLower feed the lower-end extremes and points tested by IsUpper feed
                 // the upper-end ones. One point can count for both if it passes both tests.
-                if (eqx(span, point.X)) {
+                if (IsLower(span, point.X)) {
                     if (point.Y < lowerMin) {
                         lowerMin = point.Y;
                     }
@@ -72,7 +72,7 @@ namespace EC2.Pages {
                         lowerMax = point.Y;
                     }
                 }
-                if (eqy(span, point.X)) {
+                if (IsUpper(span, point.X)) {
                     if (point.Y < upperMin) {
                         upperMin = point.Y;
                     }
@@ -82,8 +82,8 @@ namespace EC2.Pages {
                 }
             }
 
-            foreach (System.Windows.Point point in LIKBKBHHJHGGIFCHLPMKDOECOGLHPFBMPMKH[6].Collection) {
-                if (eqx(span, point.X)) {
+            foreach (System.Windows.Point point in LowVFLoadLine[6].Collection) {
+                if (IsLower(span, point.X)) {
                     if (point.Y < lowerMin) {
                         lowerMin = point.Y;
                     }
@@ -91,7 +91,7 @@ namespace EC2.Pages {
                         lowerMax = point.Y;
                     }
                 }
-                if (eqy(span, point.X)) {
+                if (IsUpper(span, point.X)) {
                     if (point.Y < upperMin) {
                         upperMin = point.Y;
                     }
@@ -105,29 +105,29 @@ namespace EC2.Pages {
             // line (Bottom) and the min labels sit above it (Top). The lower-min label sets the
             // control property directly but has the same effect.
             EC2.Chart.Markers.TextMarker lowerMaxMarker = new EC2.Chart.Markers.TextMarker();
-            eof(lowerMaxMarker, System.Windows.VerticalAlignment.Bottom);
-            emk(lowerMaxMarker, OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(56936));
-            AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(lowerMaxMarker, IDCPKJHDJFILEFJJPFADJCNNGGPNFLICOOLH(eqa(span), lowerMax));
+            SetVerticalContentAlignment(lowerMaxMarker, System.Windows.VerticalAlignment.Bottom);
+            SetMarkerText(lowerMaxMarker, OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(56936));
+            SetPosition(lowerMaxMarker, GetCanvasCoordinates(GetLower(span), lowerMax));
 
             EC2.Chart.Markers.TextMarker lowerMinMarker = new EC2.Chart.Markers.TextMarker();
             ((System.Windows.Controls.Control)lowerMinMarker).VerticalContentAlignment = System.Windows.VerticalAlignment.Top;
-            emk(lowerMinMarker, OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(56942));
-            AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(lowerMinMarker, IDCPKJHDJFILEFJJPFADJCNNGGPNFLICOOLH(eqa(span), lowerMin));
+            SetMarkerText(lowerMinMarker, OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(56942));
+            SetPosition(lowerMinMarker, GetCanvasCoordinates(GetLower(span), lowerMin));
 
             EC2.Chart.Markers.TextMarker upperMaxMarker = new EC2.Chart.Markers.TextMarker();
-            eof(upperMaxMarker, System.Windows.VerticalAlignment.Bottom);
-            emk(upperMaxMarker, OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(56948));
-            AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(upperMaxMarker, IDCPKJHDJFILEFJJPFADJCNNGGPNFLICOOLH(eqb(span), upperMax));
+            SetVerticalContentAlignment(upperMaxMarker, System.Windows.VerticalAlignment.Bottom);
+            SetMarkerText(upperMaxMarker, OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(56948));
+            SetPosition(upperMaxMarker, GetCanvasCoordinates(GetUpper(span), upperMax));
 
             EC2.Chart.Markers.TextMarker upperMinMarker = new EC2.Chart.Markers.TextMarker();
-            eof(upperMinMarker, System.Windows.VerticalAlignment.Top);
-            emk(upperMinMarker, OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(56954));
-            AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(upperMinMarker, IDCPKJHDJFILEFJJPFADJCNNGGPNFLICOOLH(eqb(span), upperMin));
+            SetVerticalContentAlignment(upperMinMarker, System.Windows.VerticalAlignment.Top);
+            SetMarkerText(upperMinMarker, OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(56954));
+            SetPosition(upperMinMarker, GetCanvasCoordinates(GetUpper(span), upperMin));
 
-            ((System.Collections.ObjectModel.Collection<Microsoft.Research.DynamicDataDisplay.IPlotterElement>)epj(BPJHMBECEKFEPGHKINBGEOKAGHDAGFBIKIEO)).Add((Microsoft.Research.DynamicDataDisplay.IPlotterElement)lowerMinMarker);
-            ((System.Collections.ObjectModel.Collection<Microsoft.Research.DynamicDataDisplay.IPlotterElement>)epj(BPJHMBECEKFEPGHKINBGEOKAGHDAGFBIKIEO)).Add((Microsoft.Research.DynamicDataDisplay.IPlotterElement)lowerMaxMarker);
-            ((System.Collections.ObjectModel.Collection<Microsoft.Research.DynamicDataDisplay.IPlotterElement>)epj(BPJHMBECEKFEPGHKINBGEOKAGHDAGFBIKIEO)).Add((Microsoft.Research.DynamicDataDisplay.IPlotterElement)upperMinMarker);
-            ((System.Collections.ObjectModel.Collection<Microsoft.Research.DynamicDataDisplay.IPlotterElement>)epj(BPJHMBECEKFEPGHKINBGEOKAGHDAGFBIKIEO)).Add((Microsoft.Research.DynamicDataDisplay.IPlotterElement)upperMaxMarker);
+            ((System.Collections.ObjectModel.Collection<Microsoft.Research.DynamicDataDisplay.IPlotterElement>)GetPlotterChildren(plotter)).Add((Microsoft.Research.DynamicDataDisplay.IPlotterElement)lowerMinMarker);
+            ((System.Collections.ObjectModel.Collection<Microsoft.Research.DynamicDataDisplay.IPlotterElement>)GetPlotterChildren(plotter)).Add((Microsoft.Research.DynamicDataDisplay.IPlotterElement)lowerMaxMarker);
+            ((System.Collections.ObjectModel.Collection<Microsoft.Research.DynamicDataDisplay.IPlotterElement>)GetPlotterChildren(plotter)).Add((Microsoft.Research.DynamicDataDisplay.IPlotterElement)upperMinMarker);
+            ((System.Collections.ObjectModel.Collection<Microsoft.Research.DynamicDataDisplay.IPlotterElement>)GetPlotterChildren(plotter)).Add((Microsoft.Research.DynamicDataDisplay.IPlotterElement)upperMaxMarker);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -139,7 +139,7 @@ namespace EC2.Pages {
                 return;
             }
 
-            System.Windows.DependencyObject element = (System.Windows.DependencyObject)epe(args);
+            System.Windows.DependencyObject element = (System.Windows.DependencyObject)GetOriginalSource(args);
             while (element != null && !(element is System.Windows.Controls.DataGridRow)) {
                 element = System.Windows.Media.VisualTreeHelper.GetParent(element);
             }
@@ -151,20 +151,20 @@ namespace EC2.Pages {
 
             System.Windows.Controls.DataGridRow row = element as System.Windows.Controls.DataGridRow;
             // The row details follow the expander state: shown when expanded, collapsed otherwise.
-            erd(row, eqe(expander) ? System.Windows.Visibility.Visible : System.Windows.Visibility.Collapsed);
+            SetDetailsVisibility(row, IsExpanderExpanded(expander) ? System.Windows.Visibility.Visible : System.Windows.Visibility.Collapsed);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void ExecuteInitialCommand() {
             // Nothing runs when no initial command is set, and the command runs only if it can
             // execute against the plotter target.
-            System.Windows.Input.RoutedUICommand command = (System.Windows.Input.RoutedUICommand)enz();
+            System.Windows.Input.RoutedUICommand command = (System.Windows.Input.RoutedUICommand)GetFitToViewCommand();
             if (command == null) {
                 return;
             }
 
-            if (ena(command, null, BPJHMBECEKFEPGHKINBGEOKAGHDAGFBIKIEO)) {
-                enb(command, null, BPJHMBECEKFEPGHKINBGEOKAGHDAGFBIKIEO);
+            if (CanExecuteCommand(command, null, plotter)) {
+                ExecuteCommand(command, null, plotter);
             }
         }
 
@@ -172,12 +172,12 @@ namespace EC2.Pages {
         private void OnPageLoaded(object sender, System.Windows.RoutedEventArgs args) {
             // The setup call comes before the initial command and the filter. Reordering them may
             // run the command before the page is ready.
-            FDPEMOHDHFLFBMHCAEEMIFCANIHLKOIHIEGO();
+            Render();
             ExecuteInitialCommand();
             // The filter is set on the default view of the beam-case source, so every control
             // bound to that view sees the same filtered list.
-            System.ComponentModel.ICollectionView view = (System.ComponentModel.ICollectionView)eoo(eqf(BeamCases));
-            view.Filter = new System.Predicate<object>(FFJJMEFALADAGOMJJBFDKBOMCOOBPOIPOBIA);
+            System.ComponentModel.ICollectionView view = (System.ComponentModel.ICollectionView)GetDefaultView(GetItemsSource(BeamCases));
+            view.Filter = new System.Predicate<object>(IsCaseType);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -189,12 +189,12 @@ namespace EC2.Pages {
 
             // The value is read through the converter of the Text binding. Without a binding or a
             // converter the edit is left alone.
-            System.Windows.Data.BindingExpression expression = (System.Windows.Data.BindingExpression)emm(textBox, System.Windows.Controls.TextBox.TextProperty);
+            System.Windows.Data.BindingExpression expression = (System.Windows.Data.BindingExpression)GetElementBindingExpression(textBox, System.Windows.Controls.TextBox.TextProperty);
             if (expression == null) {
                 return;
             }
 
-            System.Windows.Data.Binding binding = (System.Windows.Data.Binding)eqg(expression);
+            System.Windows.Data.Binding binding = (System.Windows.Data.Binding)GetParentBinding(expression);
             if (binding == null) {
                 return;
             }
@@ -202,11 +202,11 @@ namespace EC2.Pages {
                 return;
             }
 
-            // The text is converted back to a double, and the source is updated only when enh
+            // The text is converted back to a double, and the source is updated only when IsNaN
             // accepts the value. Other input stays unwritten to the data.
-            double value = (double)AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(binding.Converter, eqh(textBox), AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(16777301)), null, null);
-            if (enh(value)) {
-                eqi(expression);
+            double value = (double)ConvertBack(binding.Converter, GetText(textBox), GetTypeFromHandle(CGDPJFGPFALNEKJNPJPKNMCKLDHNCOCHCFNK.IGNBMHIPGKGPLIBHBLEBKMMFFPDNGOCGGEBM.e53w34m968awCm9P85taUZe(16777301)), null, null);
+            if (IsNaN(value)) {
+                UpdateBindingTarget(expression);
             }
         }
 
@@ -214,9 +214,9 @@ namespace EC2.Pages {
         private void OnValidationError(object sender, System.Windows.Controls.ValidationErrorEventArgs args) {
             // Only errors raised by OffsetToLengthRule get the special handling; other validation
             // errors pass with no action.
-            EC2.Pages.Rules.OffsetToLengthRule rule = eqk(eqj(args)) as EC2.Pages.Rules.OffsetToLengthRule;
+            EC2.Pages.Rules.OffsetToLengthRule rule = GetRuleInError(GetValidationError(args)) as EC2.Pages.Rules.OffsetToLengthRule;
             if (rule != null) {
-                emn(rule, args);
+                UpdateRuleTarget(rule, args);
             }
         }
 
@@ -229,22 +229,22 @@ namespace EC2.Pages {
 
             // Each tab gets an equal share of the control width. With zero items the division
             // gives infinity but the loop sets nothing.
-            int count = eqm(eql(tabControl));
-            double width = eqn(tabControl);
+            int count = GetCount(GetItems(tabControl));
+            double width = GetActualWidth(tabControl);
             width /= count;
 
-            System.Collections.IEnumerator enumerator = (System.Collections.IEnumerator)eqo(eql(tabControl));
+            System.Collections.IEnumerator enumerator = (System.Collections.IEnumerator)GetCollectionEnumerator(GetItems(tabControl));
             try {
-                while (eqc(enumerator)) {
-                    System.Windows.Controls.TabItem tab = (System.Windows.Controls.TabItem)eqp(enumerator);
-                    equ(tab, width);
+                while (MoveNext(enumerator)) {
+                    System.Windows.Controls.TabItem tab = (System.Windows.Controls.TabItem)GetCurrent(enumerator);
+                    SetWidth(tab, width);
                 }
             }
             finally {
                 // The enumerator is disposed when it supports it, even if resizing a tab throws.
                 System.IDisposable disposable = enumerator as System.IDisposable;
                 if (disposable != null) {
-                    eqd(disposable);
+                    DisposeObject(disposable);
                 }
             }
         }
@@ -256,19 +256,19 @@ namespace EC2.Pages {
                 return;
             }
 
-            EC2.Data.ProjectData project = eoq(this) as EC2.Data.ProjectData;
+            EC2.Data.ProjectData project = GetDataContext(this) as EC2.Data.ProjectData;
             if (project == null) {
                 return;
             }
 
             // Double-clicking outside a BeamCase row, such as on a header or a blank area, leaves
             // the active case unchanged.
-            EC2.Data.BeamCase beamCase = eqq(grid) as EC2.Data.BeamCase;
+            EC2.Data.BeamCase beamCase = GetSelectedItem(grid) as EC2.Data.BeamCase;
             if (beamCase == null) {
                 return;
             }
 
-            ((EC2.Data.ReinforcementBundle)eor(project.Issue)).Case = new EC2.Data.BeamCase(eol(beamCase), beamCase, 1u);
+            ((EC2.Data.ReinforcementBundle)GetReinforcement(project.Issue)).Case = new EC2.Data.BeamCase(GetCaseLoadType(beamCase), beamCase, 1u);
         }
     }
 }

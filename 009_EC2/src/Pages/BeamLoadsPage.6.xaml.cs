@@ -3,13 +3,7 @@ using System.Windows.Controls;
 using EC2.Data;
 using System.Windows.Input;
 using BraveRex;
-using EC2.Math.Section;
-using EC2.Data.Controls;
-using Braverex.Common.Extensions;
-using EC2.Controllers;
-using EC2.Math.Line;
 using BraveRex.Controls.Viewers;
-using EC2.Math.Graphics;
 using BraveRex.Kombinator;
 
 namespace EC2.Pages
@@ -51,19 +45,19 @@ namespace EC2.Pages
             // The point is handed over only when the active tab and the selected envelope match:
             // bending moment on tab 0, shear force on tab 2. On any other tab the double-click
             // does nothing.
-            if (Model.SelectedTab == 0)
+            if (Model.SelectedIndex == 0)
             {
                 if (BMEnvelope.IsSelected)
                 {
                     // A copy is stored rather than the grid row itself, so edits made through
                     // Issue do not change the envelope collection shown in the grid.
-                    projectData.Issue.MPPoint = new MinMaxPoint(minMaxPoint);
+                    projectData.Issue.Reinforcement.BMPoint = new MinMaxPoint(minMaxPoint);
                 }
             }
-            if (Model.SelectedTab == 2)
+            if (Model.SelectedIndex == 2)
             { if (VFEnvelope.IsSelected)
                 {
-                    projectData.Issue.VFPoint = new MinMaxPoint(minMaxPoint);
+                    projectData.Issue.Reinforcement.VFPoint = new MinMaxPoint(minMaxPoint);
                 }
             }
            

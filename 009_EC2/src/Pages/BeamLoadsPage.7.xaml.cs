@@ -2,24 +2,16 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
 using BraveRex;
+using BraveRex.Data;
 using EC2.Data;
-using EC2.Data.ViewModels;
 using EC2.Data.Core;
-using EC2.ProjectData;
-using BraveRex.Common.Enumerations;
 using Microsoft.Research.DynamicDataDisplay;
 using Microsoft.Research.DynamicDataDisplay.PointMarkers;
 using Microsoft.Win32;
 
 using BraveRex.Converters;
 
-using BraveRex.Common.FunctionGraph;
-using EC2.ProjectData.Core;
 using EC2.Windows;
-using BraveRex.WCF.EC2.Service;
-using BraveRex.Windows;
-using EC2.Operations;
-using EC2.ProjectData.Operations.Import;
 
 namespace EC2.Pages
 {
@@ -41,54 +33,40 @@ namespace EC2.Pages
         /// calls the callback only when the value actually changes, so setting the same value again
         /// does not redraw. A property added later needs the same metadata to redraw.
         /// </summary>
-        public static readonly DependencyProperty MAProperty = DependencyProperty.Register("MA", typeof(double), typeof(BeamLoadsPage),
+        public static readonly DependencyProperty MAProperty = DependencyProperty.Register("MA", typeof(DataCell), typeof(BeamLoadsPage),
             new PropertyMetadata(PlotDataChanged));
 
-        public static readonly DependencyProperty MCProperty = DependencyProperty.Register("MC", typeof(double), typeof(BeamLoadsPage),
+        public static readonly DependencyProperty MCProperty = DependencyProperty.Register("MC", typeof(DataCell), typeof(BeamLoadsPage),
             new PropertyMetadata(PlotDataChanged));
 
-        public static readonly DependencyProperty MomentFactorAProperty = DependencyProperty.Register("MomentFactorA", typeof(double), typeof(BeamLoadsPage),
+        public static readonly DependencyProperty MomentFactorAProperty = DependencyProperty.Register("MomentFactorA", typeof(DataCell), typeof(BeamLoadsPage),
             new PropertyMetadata(PlotDataChanged));
 
-        public static readonly DependencyProperty MomentFactorCProperty = DependencyProperty.Register("MomentFactorC", typeof(double), typeof(BeamLoadsPage),
+        public static readonly DependencyProperty MomentFactorCProperty = DependencyProperty.Register("MomentFactorC", typeof(DataCell), typeof(BeamLoadsPage),
             new PropertyMetadata(PlotDataChanged));
 
-        public static readonly DependencyProperty QProperty = DependencyProperty.Register("Q", typeof(double), typeof(BeamLoadsPage),
+        public static readonly DependencyProperty QProperty = DependencyProperty.Register("Q", typeof(DataCell), typeof(BeamLoadsPage),
             new PropertyMetadata(PlotDataChanged));
 
-        public static readonly DependencyProperty PProperty = DependencyProperty.Register("P", typeof(double), typeof(BeamLoadsPage),
+        public static readonly DependencyProperty PProperty = DependencyProperty.Register("P", typeof(DataCell), typeof(BeamLoadsPage),
             new PropertyMetadata(PlotDataChanged));
 
-        public static readonly DependencyProperty LengthIProperty = DependencyProperty.Register("LengthI", typeof(double), typeof(BeamLoadsPage),
+        public static readonly DependencyProperty LengthIProperty = DependencyProperty.Register("LengthI", typeof(DataCell), typeof(BeamLoadsPage),
             new PropertyMetadata(PlotDataChanged));
 
-        public static readonly DependencyProperty OffsetProperty = DependencyProperty.Register("Offset", typeof(double), typeof(BeamLoadsPage),
+        public static readonly DependencyProperty OffsetProperty = DependencyProperty.Register("Offset", typeof(DataCell), typeof(BeamLoadsPage),
             new PropertyMetadata(PlotDataChanged));
 
         public static readonly DependencyProperty SchemeProperty = DependencyProperty.Register("Scheme", typeof(ReinforcementScheme), typeof(BeamLoadsPage),
             new PropertyMetadata(PlotDataChanged));
 
-        /// <summary>
-        /// This plain auto-property is separate from SchemeProperty: setting it neither stores a
-        /// value in the dependency property nor calls PlotDataChanged, so only SetValue or a
-        /// binding on "Scheme" redraws.
-        /// </summary>
-        public ReinforcementScheme Scheme { get; set; }
-
         public static readonly DependencyProperty LoadTypeProperty = DependencyProperty.Register("LoadType", typeof(LoadCaseType), typeof(BeamLoadsPage),
             new PropertyMetadata(PlotDataChanged));
-
-        /// <summary>
-        /// This plain auto-property is separate from LoadTypeProperty: setting it neither stores a
-        /// value in the dependency property nor calls PlotDataChanged, so only SetValue or a
-        /// binding on "LoadType" redraws.
-        /// </summary>
-        public LoadCaseType LoadType { get; set; }
 
         public static readonly DependencyProperty ConsiderSelfWeightProperty = DependencyProperty.Register("ConsiderSelfWeight", typeof(bool), typeof(BeamLoadsPage),
             new PropertyMetadata(PlotDataChanged));
 
-        public static readonly DependencyProperty EnvelopeTypeProperty = DependencyProperty.Register("EnvelopeType", typeof(EnvelopeType), typeof(BeamLoadsPage),
+        public static readonly DependencyProperty EnvelopeTypeProperty = DependencyProperty.Register("EnvelopeType", typeof(BeamEnvelopeType), typeof(BeamLoadsPage),
             new PropertyMetadata(PlotDataChanged));
 
         /// <summary>

@@ -16,7 +16,6 @@ using EC2.Pages.Rules;
 using BraveRex.Data;
 using BraveRex.Dialogs;
 using Microsoft.Research.DynamicDataDisplay;
-using Microsoft.Research.DynamicDataDisplay.Common;
 using Microsoft.Research.DynamicDataDisplay.DataSources;
 
 namespace EC2.Pages
@@ -658,6 +657,31 @@ namespace EC2.Pages
         /// Registering the same name twice for the same owner type throws, so this must run once
         /// per property, typically from a static field initializer.
         /// </summary>
+        internal static ReinforcementBundle GetReinforcement(IssueData issue)
+        {
+            return issue.Reinforcement;
+        }
+
+        internal static object GetDefaultView(IEnumerable source)
+        {
+            return CollectionViewSource.GetDefaultView(source);
+        }
+
+        internal static void SetWidth(FrameworkElement element, double width)
+        {
+            element.Width = width;
+        }
+
+        internal static object GetDataContext(FrameworkElement element)
+        {
+            return element.DataContext;
+        }
+
+        internal static LoadCaseType GetCaseLoadType(BeamCase beamCase)
+        {
+            return beamCase.LoadType;
+        }
+
         internal static DependencyProperty RegisterProperty(string name, Type propertyType, Type ownerType, PropertyMetadata metadata)
         {
             return DependencyProperty.Register(name, propertyType, ownerType, metadata);

@@ -94,11 +94,6 @@ namespace EC2.Pages
 			set { SetValue(OffsetProperty, value); }
 		}
 
-		public Microsoft.Research.DynamicDataDisplay.ChartPlotter Plotter
-		{
-			get { return BeamPlot; }
-		}
-
 		public ReinforcementScheme Scheme
 		{
 			get { return (ReinforcementScheme)GetValue(SchemeProperty); }
@@ -122,32 +117,6 @@ namespace EC2.Pages
 			get { return (BeamEnvelopeType)GetValue(EnvelopeTypeProperty); }
 			set { SetValue(EnvelopeTypeProperty, value); }
 		}
-		#endregion
-
-		#region Dependency properties
-		public static readonly DependencyProperty MAProperty;
-
-		public static readonly DependencyProperty MCProperty;
-
-		public static readonly DependencyProperty MomentFactorAProperty;
-
-		public static readonly DependencyProperty MomentFactorCProperty;
-
-		public static readonly DependencyProperty QProperty;
-
-		public static readonly DependencyProperty PProperty;
-
-		public static readonly DependencyProperty LengthIProperty;
-
-		public static readonly DependencyProperty OffsetProperty;
-
-		public static readonly DependencyProperty SchemeProperty;
-
-		public static readonly DependencyProperty LoadTypeProperty;
-
-		public static readonly DependencyProperty ConsiderSelfWeightProperty;
-
-		public static readonly DependencyProperty EnvelopeTypeProperty;
 		#endregion
 
 		#region Private members
@@ -182,7 +151,7 @@ namespace EC2.Pages
 		{
 			var lcase = value as BeamCase;
 			if (lcase == null) return false;
-			var type = lcase.Type;
+			var type = lcase.LoadType;
 			return type == LoadType;
 		}
 		#region Event handling
@@ -239,6 +208,87 @@ namespace EC2.Pages
 		}
 		#endregion
 		#region Rendering
+		public BeamLoadsPage()
+		{
+			// Series 0 max, 1-4 reinforcement, 5 beam axis, 6 min (as FillManualEnvelope fills them).
+			LowVFLoadLine = new Microsoft.Research.DynamicDataDisplay.DataSources.ObservableDataSource<Point>[7];
+			for (int i = 0; i < LowVFLoadLine.Length; i++)
+			{
+				LowVFLoadLine[i] = new Microsoft.Research.DynamicDataDisplay.DataSources.ObservableDataSource<Point>();
+			}
+			InitializeComponent();
+			InitializeBindings();
+
+			Brush[] brushes = { Brushes.Blue, BGMTopReinforcementBrush, BGMBottomReinforcementBrush, VFBottomReinforcementBrush, VFTopReinforcementBrush, Brushes.DarkGray, Brushes.Orange };
+			for (int i = 0; i < LowVFLoadLine.Length; i++)
+			{
+				Microsoft.Research.DynamicDataDisplay.Plotter2DExtensions.AddLineGraph(plotter, LowVFLoadLine[i], new Pen(brushes[i], 2d), new Microsoft.Research.DynamicDataDisplay.PenDescription(string.Empty));
+			}
+		}
+
+		/// <summary>
+		/// Redraws the envelope of the selected diagram (bending moment or shear force).
+		/// </summary>
+		private void Render()
+		{
+			// Markers of the last drawing go first; FillManualEnvelope adds new ones.
+			plotter.Children.RemoveItems(typeof(EC2.Chart.Markers.TextMarker));
+			RefreshEnvelopeChart();
+		}
+
+		private void DrawMomentDiagram()
+		{
+			if (BMEnvelope.IsSelected)
+				Render();
+		}
+
+		private void DrawShearDiagram()
+		{
+			if (VFEnvelope.IsSelected)
+				Render();
+		}
+
+		/// <summary>
+		/// Envelope of the cases of the page's load type, sampled along the beam like the bending
+		/// moment and vertical force pages do; the shear envelope differentiates each case curve.
+		/// </summary>
+		private void FillLoadCaseEnvelope(ProjectData project)
+		{
+			ReinforcementBundle bundle = project.Issue.Reinforcement;
+			BendingMomentData moment = bundle.BendingMoment;
+			EC2.Math.Interval1d span = new EC2.Math.Interval1d(0d, (double)bundle.LengthI, true);
+			double a = (double)(moment.MomentFactorA ?? (DataCell)1d);
+			double c = (double)(moment.MomentFactorC ?? (DataCell)1d);
+			bool shear = VFEnvelope.IsSelected;
+			OJGJMJCELELNNMCMMJKIPCEJEOGLFDCALDFG.Visibility = Visibility.Visible;
+			KIMJGOOOEMGPGHKLDLCDNAIFGBKNOLDLNMGJ.Visibility = Visibility.Collapsed;
+
+			var curves = new System.Collections.ObjectModel.Collection<EC2.Math.BeamCurve>();
+			foreach (BeamCase beamCase in bundle.BeamCases.Cases.Items)
+			{
+				if (beamCase.LoadType != LoadType)
+					continue;
+				var curve = new EC2.Math.BeamCurve(beamCase, a, c);
+				if (shear)
+					curve.Differentiate();
+				curves.Add(curve);
+			}
+
+			double step = 1d / (2 << 6);
+			double end = span.Upper + 1e-05;
+			for (double x = 0d; x < end; x += step)
+			{
+				double position = x > span.Upper ? span.Upper : x;
+				var envelope = new EC2.Math.Interval1d();
+				foreach (EC2.Math.BeamCurve curve in curves)
+					envelope += curve.CalculateExtendedMinMax(position, span, 0d);
+				LowVFLoadLine[0].Collection.Add(new Point(position, envelope.Upper));
+				LowVFLoadLine[6].Collection.Add(new Point(position, envelope.Lower));
+			}
+			LowVFLoadLine[5].Collection.Add(new Point(span.Lower, 0d));
+			LowVFLoadLine[5].Collection.Add(new Point(span.Upper, 0d));
+		}
+
 		/// <summary>
 		/// Binds every input property to the data context by path. Each binding that changes a
 		/// value goes through PlotDataChanged and redraws the page. Without a matching property on

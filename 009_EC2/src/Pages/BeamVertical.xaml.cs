@@ -416,7 +416,7 @@ namespace EC2.Pages
 			var l1 = new Collection<BeamCurve>();
 			foreach (var beamCase in r.BeamCases.Cases.Items)
 			{
-				if (beamCase.LoadType != LoadCaseType.TransverseLoad)
+				if (beamCase.LoadType != LoadCaseType.ULS)
 					continue;
 
 				BeamCurve bl = new BeamCurve(beamCase, a, c);
@@ -428,7 +428,7 @@ namespace EC2.Pages
 			{
 				foreach(var beamCase in r.BeamCases.Cases.Items)
 				{
-					if (beamCase.LoadType != LoadCaseType.TransverseLoad)
+					if (beamCase.LoadType != LoadCaseType.ULS)
 						continue;
 
 					var n = new BeamCurve(beamCase, a, c);

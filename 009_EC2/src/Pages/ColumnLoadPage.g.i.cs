@@ -26,7 +26,7 @@ namespace EC2.Pages
                 return;
             }
             _contentLoaded = true;
-            System.Uri resourceLocater = new System.Uri("/MyUtilitiesLibrary;component/pages/columnloadpage.xaml", System.UriKind.Relative);
+            System.Uri resourceLocater = new System.Uri("/EC2;component/src/pages/columnloadpage.xaml", System.UriKind.Relative);
             System.Windows.Application.LoadComponent(this, resourceLocater);
         }
         

@@ -13,6 +13,10 @@ namespace EC2.Pages
 {
 	public partial class ExpertiseResultsPage : Page
 	{
+		public ExpertiseResultsPage()
+		{
+			InitializeComponent();
+		}
 
 		#region Events
 

@@ -4,10 +4,7 @@ namespace EC2.Pages
     using System;
     using System.Runtime.CompilerServices;
     using BraveRex.ViewerDV2.Base.Host;
-    using BraveRex.ViewerDV2.Helper.Settings;
     using BraveRex.ViewerDV2.Layers;
-    using BraveRex.ViewerDV2.Managers;
-    using BraveRex.ViewerDV2.Modifiers;
     using System.Windows;
     using System.Windows.Controls;
     using System.Windows.Controls.Primitives;
@@ -156,7 +153,7 @@ namespace EC2.Pages
             // The two GenerateRodsOnCover calls differ only in the second argument, spacing or rod
             // count, which picks the overload. Any displacement type other than ByRodsSpacing
             // falls to the count branch.
-            if (viewModel.Design.RodGeneratorCoverType == ExpertiseDesignViewModel.RodGeneratorDispalcementType.ByRodsSpacing)
+            if (viewModel.Design.RodGeneratorCoverType == ExpertiseDesignViewModel.RodGeneratorDispalcementType.Spacing)
             {
                 designData.GenerateRodsOnCover(viewModel.Design.RodGeneratorCoverRodDiameter, viewModel.Design.RodGeneratorCoverRodsSpacing, viewModel.Design.RodGeneratorCoverD);
             }
@@ -186,7 +183,7 @@ namespace EC2.Pages
             // As for the cover, ByRodsSpacing passes the spacing and every other type passes the
             // number of rods. P1 and P2 are built fresh from the four coordinate fields on each
             // run.
-            if (viewModel.Design.RodGeneratorSegmentType == ExpertiseDesignViewModel.RodGeneratorDispalcementType.ByRodsSpacing)
+            if (viewModel.Design.RodGeneratorSegmentType == ExpertiseDesignViewModel.RodGeneratorDispalcementType.Spacing)
             {
                 designData.GenerateRodsOnLineSegment(viewModel.Design.RodGeneratorSegmentRodDiameter, new System.Windows.Point(viewModel.Design.RodGeneratorSegmentP1X, viewModel.Design.RodGeneratorSegmentP1Y), new System.Windows.Point(viewModel.Design.RodGeneratorSegmentP2X, viewModel.Design.RodGeneratorSegmentP2Y), viewModel.Design.RodGeneratorSegmentRodsSpacing);
             }

@@ -88,7 +88,7 @@ namespace EC2.Pages
 			if (dgCase.SelectedIndex > -1)
 				loadCaseType = (dgCase.SelectedItem as CaseRow).CaseType;
 
-			((BeamDesignData)projectData.Issue.MultispanBeam.DesignData).AddCase(loadCaseType, null, BraveRex.Kombinator.Interfaces.LoadCaseExType.LoadCaseExType_Normal, default(BraveRex.Kombinator.Interfaces.LoadCaseNature));
+			((BeamDesignData)projectData.Issue.MultispanBeam.DesignData).AddCase(loadCaseType, null, BraveRex.Kombinator.Interfaces.LoadCaseExType.DesignCase, default(BraveRex.Kombinator.Interfaces.LoadCaseNature));
 			// The new case is assumed to be the last grid item; selecting it raises the selection
 			// handler, which refreshes visible loads.
 			dgCase.SelectedIndex = dgCase.Items.Count - 1;

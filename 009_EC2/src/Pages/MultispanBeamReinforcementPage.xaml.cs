@@ -33,7 +33,7 @@ namespace EC2.Pages
             ((MultispanBeamBundle)projectData.Issue.MultispanBeam).Refresh();
 
             this.ReinforcementDrawViewer.Redraw();
-            this.ReinforcementDrawViewer.ZoomToFitNextUpdate(true);
+            this.ReinforcementDrawViewer.FitToViewer(true);
         }
 
         private void ReinforcementDrawShape_ElementClick(object sender, BraveRex.Controls.Input.ShapeElementEventArgs e)

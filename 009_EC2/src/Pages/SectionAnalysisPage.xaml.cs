@@ -66,7 +66,7 @@ namespace EC2.Pages
                 // and 1 does neither.
                 if (res > 1)
                 {
-                    FocusedControl.Refresh(App.mainWindow, RefreshDirection.Down, 0.5);
+                    FocusedControl.Refresh(App.mainWindow, RefreshDirection.Vertical, 0.5);
                 }
                 if (res == 0)
                 {

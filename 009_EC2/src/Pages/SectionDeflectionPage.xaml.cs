@@ -63,7 +63,7 @@ namespace EC2.Pages
                 // the view as it is.
                 if (calcIssueAmount > 1)
                 {
-                    FocusedControl.Refresh(App.mainWindow, BraveRex.RefreshDirection.Down, 0.5);
+                    FocusedControl.Refresh(App.mainWindow, BraveRex.RefreshDirection.Vertical, 0.5);
                 }
 
                 App.mainWindow.StopBusyIndicator();

@@ -13,6 +13,9 @@ namespace EC2.Pages
 	/// Interaction logic for SectionDesignPage.xaml
 	/// </summary>
 	public partial class SectionDesignPage : Page {
+		// Per-instance hook of the protection runtime; no readable form exists, so a partial method without body (no-op).
+		static partial void PreparePage(SectionDesignPage instance);
+
 		public SectionDesignPage() {
 			PreparePage( this );
 			InitializeComponent();
@@ -59,7 +62,7 @@ namespace EC2.Pages
 			// Only a count above one triggers the focus refresh; a single message or none leaves
 			// focus where it is.
 			if( lMessageCount > 1 ) {
-				FocusedControl.Refresh( App.mainWindow, RefreshDirection.Next, .5 );
+				FocusedControl.Refresh( App.mainWindow, RefreshDirection.Vertical, .5 );
 			}
 			App.mainWindow.StopBusyIndicator();
 		}

@@ -6,12 +6,14 @@ using System.Runtime.CompilerServices;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Markup;
-using XCX6YNDRM6ZFJC0JL7F;
 
 namespace EC2.Pages
 {
 	public partial class SectionParametersPage : Page, IComponentConnector
 	{
+		// Per-instance hook of the protection runtime; no readable form exists, so a partial method without body (no-op).
+		static partial void PrepareInstance(SectionParametersPage instance);
+
 		private bool _contentLoaded;
 
 		[MethodImpl(MethodImplOptions.NoInlining)]

@@ -62,6 +62,30 @@ namespace EC2.Properties {
             }
         }
         
+        public static string DeflectionLimitCantilever {
+            get {
+                return ResourceManager.GetString("DeflectionLimitCantilever", resourceCulture);
+            }
+        }
+        
+        public static string DeflectionLimitSpan {
+            get {
+                return ResourceManager.GetString("DeflectionLimitSpan", resourceCulture);
+            }
+        }
+        
+        public static string LoadCombinations {
+            get {
+                return ResourceManager.GetString("LoadCombinations", resourceCulture);
+            }
+        }
+        
+        public static string watertightness {
+            get {
+                return ResourceManager.GetString("watertightness", resourceCulture);
+            }
+        }
+        
         public static string AboutProductFormat {
             get {
                 return ResourceManager.GetString("AboutProductFormat", resourceCulture);
@@ -365,6 +389,54 @@ namespace EC2.Properties {
         public static string As3Prov {
             get {
                 return ResourceManager.GetString("As3Prov", resourceCulture);
+            }
+        }
+        
+        public static string DesignCaseName {
+            get {
+                return ResourceManager.GetString("DesignCaseName", resourceCulture);
+            }
+        }
+        
+        public static string AnalysisCaseName {
+            get {
+                return ResourceManager.GetString("AnalysisCaseName", resourceCulture);
+            }
+        }
+        
+        public static string DeflectionCase {
+            get {
+                return ResourceManager.GetString("DeflectionCase", resourceCulture);
+            }
+        }
+        
+        public static string CalcSelectedTab_BeamReinforcement {
+            get {
+                return ResourceManager.GetString("CalcSelectedTab_BeamReinforcement", resourceCulture);
+            }
+        }
+        
+        public static string CalcSelectedTab_ColumnReinforcement {
+            get {
+                return ResourceManager.GetString("CalcSelectedTab_ColumnReinforcement", resourceCulture);
+            }
+        }
+        
+        public static string CantRemoveLoadCase {
+            get {
+                return ResourceManager.GetString("CantRemoveLoadCase", resourceCulture);
+            }
+        }
+        
+        public static string CantPerformAction {
+            get {
+                return ResourceManager.GetString("CantPerformAction", resourceCulture);
+            }
+        }
+        
+        public static string ErrorTitle {
+            get {
+                return ResourceManager.GetString("ErrorTitle", resourceCulture);
             }
         }
     }

@@ -4,6 +4,11 @@ using System.Windows.Forms;
 
 namespace RuntimeSupport {
     internal partial class RuntimeInitializer {
+        /// <summary>
+        /// Hook for another part of this class; none implements it, so the call does nothing.
+        /// </summary>
+        partial void Initialize ( RuntimeInitializer initializer );
+
 
         /// <summary>
         /// NoInlining keeps the JIT from folding this constructor into its callers, so it stays a

@@ -84,12 +84,12 @@ namespace EC2.Serialize
         {
             if (points != null && range != null && !range.IsNull && !range.IsEmpty && curve1 != null && curve2 != null)
             {
-                if (curve1.Type != Math.BeamCurveType.None && curve2.Type != Math.BeamCurveType.None)
+                if (curve1.Type != Math.BeamCurveType.Unknown && curve2.Type != Math.BeamCurveType.Unknown)
                 {
                     int pointsCount = points.Points.Items.Count;
                     Collection<double> xInflection = new Collection<double>();
 
-                    if (curve1.Type != Math.BeamCurveType.None)
+                    if (curve1.Type != Math.BeamCurveType.Unknown)
                     {
                         // Zero crossings of each curve are appended to the shared list; duplicates
                         // are removed by the position check in the loop below.
@@ -98,13 +98,13 @@ namespace EC2.Serialize
                         xInflection.Add(extremet.X);
                     }
 
-                    if (curve2.Type != Math.BeamCurveType.None)
+                    if (curve2.Type != Math.BeamCurveType.Unknown)
                     {
                         curve2.CalculateSolutions(0, range, xInflection);
                         Point extremet = curve2.CalculateExtremum(range);
                         xInflection.Add(extremet.X);
 
-                        if (curve1.Type != Math.BeamCurveType.None)
+                        if (curve1.Type != Math.BeamCurveType.Unknown)
                         {
                             // The difference of the two curves is zero wherever curve1 and curve2
                             // meet, so its solutions add their intersection points.
@@ -132,14 +132,14 @@ namespace EC2.Serialize
                         }
 
                         double y2 = 0, y1 = 0;
-                        if (curve1.Type != Math.BeamCurveType.None)
+                        if (curve1.Type != Math.BeamCurveType.Unknown)
                         {
                             // The value from the left of a discontinuity is used, so a jump at X
                             // records the value just before it.
                             y1 = curve1.CalculateValue(x, Math.DiscontinuitySide.Left);
                         }
 
-                        if (curve2.Type != Math.BeamCurveType.None)
+                        if (curve2.Type != Math.BeamCurveType.Unknown)
                         {
                             y2 = curve2.CalculateValue(x, Math.DiscontinuitySide.Left);
                         }

@@ -18,8 +18,11 @@ namespace EC2.Serialize
         private double[] legacyMidMoments;
         private double[] legacyShearForces;
 
+        /// <summary>
+        /// The running program's version (its type and assembly version) is the one files are checked against.
+        /// </summary>
         public EC2DeserializationReactor()
-            : base(null)
+            : base(new VersionInfo { ApplicationVersion = new VersionInfo.Version(typeof(EC2DeserializationReactor).Assembly.GetName().Version.ToString()) })
         {
         }
 
@@ -277,7 +280,7 @@ namespace EC2.Serialize
 
                 // Version-0 reinforcing-steel materials with a self-weight of 77000 or less are
                 // raised to 77010. Higher values are kept.
-                if (material.Type == BraveRex.Data.Material.MaterialType.ReinforcingSteel && (double)material.SelfWeight <= 77000.0)
+                if (material.Type == BraveRex.Data.Material.MaterialType.Reinforcement && (double)material.SelfWeight <= 77000.0)
                     material.SelfWeight = (BraveRex.Data.DataCell)77010.0;
             }
 
@@ -684,7 +687,7 @@ namespace EC2.Serialize
                                 // and an invalid one gets UserPosition. Index must be set before
                                 // this element is handled.
                                 if (isValid)
-                                    rSection.AddReason((rSection.Index == 0 || rSection.Index == 2) ? ReinforcementSection.Reason.CharEnding : ReinforcementSection.Reason.MaxMoment);
+                                    rSection.AddReason((rSection.Index == 0 || rSection.Index == 2) ? ReinforcementSection.Reason.CharEnding : ReinforcementSection.Reason.CharExtremum);
                                 else
                                     rSection.AddReason(ReinforcementSection.Reason.UserPosition);
 
@@ -705,7 +708,7 @@ namespace EC2.Serialize
                                 // For version 1, a false flag adds no reason, unlike version 0,
                                 // where it adds UserPosition.
                                 if (isValid)
-                                    rSection.AddReason((rSection.Index == 0 || rSection.Index == 2) ? ReinforcementSection.Reason.CharEnding : ReinforcementSection.Reason.MaxMoment);
+                                    rSection.AddReason((rSection.Index == 0 || rSection.Index == 2) ? ReinforcementSection.Reason.CharEnding : ReinforcementSection.Reason.CharExtremum);
 
                                 return true;
                             }

@@ -9,6 +9,11 @@ namespace StartupSupport
 {	
 	internal partial class Initializer
 	{
+		/// <summary>
+		/// Registration hook for another part of this class; none implements it, so the call does nothing.
+		/// </summary>
+		partial void Register(Initializer initializer);
+
 		private static bool initialized;
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static void EnsureInitialized()

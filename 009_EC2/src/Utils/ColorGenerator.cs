@@ -59,7 +59,7 @@ namespace EC2.Utils
       {
         double h = hu / 60;
         // Hue 360 gives sector 6, which falls to the default and yields black.
-        int i = (int)Math.Floor(h);
+        int i = (int)System.Math.Floor(h);
         double f = h - i;
         double p = br * (1 - sa);
         double q = br * (1 - sa * f);

@@ -30,6 +30,11 @@ namespace EC2.Windows
 
         private GeneralData _principalData;
 
+        public CombinationFactorsWindowVM(GeneralData principalData)
+        {
+            _principalData = principalData;
+        }
+
         public CoefficientsTable Table
         {
             get
@@ -39,22 +44,22 @@ namespace EC2.Windows
                 switch (TableType)
                 {
                     //ULS
-                    case (CoefficientsTableType.ULS_Concrete_Eurocode2_PersistentOrTransient):
+                    case (CoefficientsTableType.ULSConcreteEurocode2PersistentOrTransient):
                         return _principalData.ULSConcreteEurocode2PersistentOrTransient;
-                    case (CoefficientsTableType.ULS_Concrete_Eurocode2_Accidental):
+                    case (CoefficientsTableType.ULSConcreteEurocode2Accidental):
                         return _principalData.ULSConcreteEurocode2Accidental;
-                    case (CoefficientsTableType.ULS_Concrete_Eurocode2_SeismicLoading):
+                    case (CoefficientsTableType.ULSConcreteEurocode2SeismicLoading):
                         return _principalData.ULSConcreteEurocode2SeismicLoading;
 
                     //SLS
-                    case (CoefficientsTableType.SLS_Crackingconcrete_Eurocode2_QuasiPermanent):
+                    case (CoefficientsTableType.SLSCrackingConcreteEurocode2QuasiPermanent):
                         return _principalData.SLSCrackingConcreteEurocode2QuasiPermanent;
 
-                    case (CoefficientsTableType.SLS_Deflection_Concrete_Eurocode2_Characteristic):
+                    case (CoefficientsTableType.SLSDeflectionConcreteEurocode2Characteristic):
                         return _principalData.SLSDeflectionConcreteEurocode2Characteristic;
-                    case (CoefficientsTableType.SLS_Deflection_Concrete_Eurocode2_Frequent):
+                    case (CoefficientsTableType.SLSDeflectionConcreteEurocode2Frequent):
                         return _principalData.SLSDeflectionConcreteEurocode2Frequent;
-                    case (CoefficientsTableType.SLS_Deflection_Concrete_Eurocode2_QuasiPermanent):
+                    case (CoefficientsTableType.SLSDeflectionConcreteEurocode2QuasiPermanent):
                         return _principalData.SLSDeflectionConcreteEurocode2QuasiPermanent;
 
                     default:

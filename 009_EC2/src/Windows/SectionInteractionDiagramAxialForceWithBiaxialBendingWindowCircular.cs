@@ -7,5 +7,9 @@ namespace EC2.Windows
     /// </summary>
     public partial class SectionInteractionDiagramAxialForceWithBiaxialBendingWindowCircular : Window
     {
+        public SectionInteractionDiagramAxialForceWithBiaxialBendingWindowCircular()
+        {
+            this.InitializeComponent();
+        }
     }
 }

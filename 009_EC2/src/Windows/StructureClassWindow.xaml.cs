@@ -1,4 +1,3 @@
-using EC2.Core;
 using EC2.Data;
 using System;
 using System.Windows;

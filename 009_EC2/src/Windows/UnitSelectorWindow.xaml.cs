@@ -24,6 +24,7 @@ namespace EC2.Windows
         Background = owner.Background;
       }
       _updateUnits = updateUnits;
+      DataContextChanged += (sender, e) => DataContextChenged();
     }
     #endregion
 

@@ -92,6 +92,8 @@ namespace BraveRex.Reporting
 				{
 					switch (reader.NodeType)
 					{
+					// Text, comments and CDATA become elements named "#text", "#comment" and "#cdata";
+					// '#' cannot begin an XML name, so the names are stored encoded.
 					case XmlNodeType.CDATA:
 						if (includeCDATA)
 						{

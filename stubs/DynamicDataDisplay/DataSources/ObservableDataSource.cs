@@ -46,19 +46,6 @@ namespace Microsoft.Research.DynamicDataDisplay.DataSources
             RaiseDataChanged();
         }
 
-        public void Append(T item)
-        {
-            collection.Add(item);
-        }
-
-        public void AppendMany(IEnumerable<T> items)
-        {
-            SuspendUpdate();
-            foreach (T item in items)
-                collection.Add(item);
-            ResumeUpdate();
-        }
-
         public void SuspendUpdate()
         {
             updatesSuspended = true;

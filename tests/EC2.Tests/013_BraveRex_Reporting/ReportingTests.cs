@@ -72,7 +72,7 @@ namespace EC2.Tests.BraveRexReporting
             parser.BasePath = dir;
             Feed(parser, "html", "head", "title", "#text value=Note", "/title", "/head", "body",
                 "h1", "#text value=Beam [Name]", "/h1",
-                "p align=center", "#text value=Span ", "b", "#text value=L = [L] m", "/b", "img src=logo.png|width=40", "/img", "/p",
+                "p align=center", "#text value=Span \t  ", "b", "#text value=L = [L] m", "i", "#text value= max", "/i", "/b", "img src=logo.png|width=40", "/img", "/p",
                 "#text value=  ",
                 "table border=1", "tr", "td", "#text value=M", "sub", "#text value=Ed", "/sub", "/td", "td", "#text value=[M] kNm", "/td", "/tr",
                 "tr", "td colspan=2", "#text value={check} [Unknown]", "/td", "/tr", "/table",
@@ -97,7 +97,10 @@ namespace EC2.Tests.BraveRexReporting
             string groups = rtf.Replace(@"\{", "").Replace(@"\}", "");
             Assert.Equal(groups.Count(c => c == '{'), groups.Count(c => c == '}'));
             Assert.Contains("Beam B1}", rtf);
+            // Spaces run together as in HTML; nested styles add up.
+            Assert.Contains(" Span }", rtf);
             Assert.Matches(@"\\b[^ ]* L = 6\.5 m\}", rtf);
+            Assert.Matches(@"\\b\\i[^ ]*  max\}", rtf);
             Assert.Matches(@"\\sub[^ ]* Ed\}", rtf);
             Assert.Contains(@"\qc", rtf);
             Assert.Contains(@"\pict\jpegblip", rtf);

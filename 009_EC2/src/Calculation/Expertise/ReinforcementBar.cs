@@ -2,6 +2,7 @@ using System;
 
 namespace EC2.Calculation.Expertise
 {
+    using Math = System.Math;
     public class ReinforcementBar
     {
         public ReinforcementBar(System.Windows.Point point, double diameter,double fy)

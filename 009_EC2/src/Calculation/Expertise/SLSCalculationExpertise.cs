@@ -14,6 +14,7 @@ using EC2.Data.Expertise.Database.Rows;
 
 namespace EC2.Calculation.Expertise
 {
+    using Math = System.Math;
     public class SLSCalculationExpertise
     {
 
@@ -217,7 +218,7 @@ namespace EC2.Calculation.Expertise
                         }
                     }
 
-                    compressedPartEdges = CommonCalculation.TranformEdgeInCoorditnateToEdgePoints(neutralAxis, zones, newBendingCenter, compressedPartEdges);
+                    compressedPartEdges = CommonCalculation.ReturnCompressedPartOfEdgeParts(neutralAxis, zones, newBendingCenter, compressedPartEdges);
 
                     SectionCharacteristics sectionCharacteristicsPhaseII = commonCalculation.CalculateSectionCharacteristicForCompositeSection(compressedPartEdges, allReinforcementBars, xBetonSLS);
 

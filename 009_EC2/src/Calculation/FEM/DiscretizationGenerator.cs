@@ -11,6 +11,7 @@ using BraveRex.Kombinator.Interfaces;
 
 namespace EC2.Calculation.FEM
 {
+    using Math = System.Math;
     public class DiscretizationGenerator
     {
         /// <summary>
@@ -37,10 +38,10 @@ namespace EC2.Calculation.FEM
                 while (accomulationLoadCaseIndex < beamInputData.Cases.Count)
                 {
                     caseLoad = beamInputData.Cases[accomulationLoadCaseIndex];
-                    if (caseLoad.CaseExType == LoadCaseExType.Simple)
+                    if (caseLoad.CaseExType == LoadCaseExType.SimpleCase)
                     {
                         locoAccomulationLoadCaseIndex = Math.Min(locoAccomulationLoadCaseIndex, accomulationLoadCaseIndex);
-                        if (caseLoad.CaseNature == LoadCaseNature.Permanent)
+                        if (caseLoad.CaseNature == LoadCaseNature.DeadLoad)
                         {
                             paccomulationLoadCaseIndex = Math.Min(paccomulationLoadCaseIndex, accomulationLoadCaseIndex);
                         }
@@ -64,7 +65,7 @@ namespace EC2.Calculation.FEM
                         // so each one gets it added directly. The comparison uses the row's Index,
                         // which must match its position in Cases for the simple-case selection to
                         // line up.
-                        if (loadCaseRow.CaseExType == LoadCaseExType.Combination || loadCaseRow.Index == selfWeightLoadCaseIndex)
+                        if (loadCaseRow.CaseExType == LoadCaseExType.DesignCase || loadCaseRow.Index == selfWeightLoadCaseIndex)
                         {
                             AddSelfWeight(loadCase, beamInputData, youngModulus, sectionParameters, gammaG, concreteWeight, loadCaseRow.CaseType, nodesCoordinates);
                         }

@@ -3,6 +3,7 @@ using System.Windows.Media;
 using EC2.Chart.Graph;
 using EC2.Utils.Extensions;
 using Microsoft.Research.DynamicDataDisplay;
+using Microsoft.Research.DynamicDataDisplay.Charts;
 using Microsoft.Research.DynamicDataDisplay.DataSources;
 using EC2.Data;
 
@@ -142,9 +143,9 @@ namespace EC2.Chart.Base
         {
             int i = 0;
 
-            // Existing line graphs and labels are cleared before any check on SectionList, so a
-            // null list leaves the chart without section marks instead of showing stale ones.
-            plotter.Children.RemoveItems(typeof(LineGraph));
+            // Existing section segments and labels are cleared before any check on SectionList,
+            // so a null list leaves the chart without section marks instead of showing stale ones.
+            plotter.Children.RemoveItems(typeof(Segment));
             _StaticGraph.Elements.Clear();
 
             if (SectionList != null)
@@ -251,6 +252,23 @@ namespace EC2.Chart.Base
             return ChangeAxis(new Point(x, y));
         }
         #endregion 他メソッド
+
+        #region コンストラクタ
+        /// <summary>
+        /// コンストラクタです.
+        /// </summary>
+        protected ChartPlotterForBendingMoment()
+        {
+            PlotPenPositive = new Pen(Brushes.Blue, 2.0);
+            PlotPenNegative = new Pen(Brushes.Orange, 2.0);
+            PlotPenBendingMoment = new Pen(Brushes.DarkGreen, 2.0) { DashStyle = DashStyles.Dot };
+
+            _EnvelopeDiagramPositive = plotter.AddLineGraph(EnvelopeDiagramPositive, PlotPenPositive, (Description)null);
+            _EnvelopeDiagramNegative = plotter.AddLineGraph(EnvelopeDiagramNegative, PlotPenNegative, (Description)null);
+            _BendingMomentDiagram = plotter.AddLineGraph(BendingMomentDiagram, PlotPenBendingMoment, (Description)null);
+            _StaticGraph = plotter.AddStaticGraph();
+        }
+        #endregion コンストラクタ
 
         #region 静的コンストラクタ
         /// <summary>

@@ -4,6 +4,7 @@ using System.Windows.Media;
 using Microsoft.Research.DynamicDataDisplay;
 using Microsoft.Research.DynamicDataDisplay.DataSources;
 using Microsoft.Research.DynamicDataDisplay.PointMarkers;
+using EC2.Chart.Markers;
 using EC2.Data;
 using EC2.Utils;
 
@@ -125,6 +126,17 @@ namespace EC2.Chart.Base
         {
             get { return selectedPointMarker; }
             set { selectedPointMarker = value; }
+        }
+
+        /// <summary>
+        /// Load points are drawn as red triangles and the selected section's points as orange
+        /// frames; the diagram line is blue.
+        /// </summary>
+        protected ChartPlotterForInteractionDiagram()
+        {
+            diagramLineColor = Colors.Blue;
+            pointMarker = new TrianglePointMarker { Size = 8, Fill = Brushes.Red, Pen = new Pen(Brushes.Red, 1.0) };
+            selectedPointMarker = new FramePointMarker { Size = 10, Pen = new Pen(Brushes.Orange, 2.0) };
         }
 
         protected static void PlotDataChanged(DependencyObject element, DependencyPropertyChangedEventArgs e)

@@ -2,13 +2,11 @@ using System;
 using System.Collections.Generic;
 using BraveRex.Controls;
 using BraveRex.Controls.Viewers;
-using Module.Main.LinearAnalysis.Forces.Linear;
-using Module.Main;
-using Module.Main.LinearAnalysis.Forces;
 using System.Windows.Media;
 using System.Windows;
 using System.Windows.Controls;
 using Microsoft.Research.DynamicDataDisplay;
+using Microsoft.Research.DynamicDataDisplay.Charts;
 using EC2.Chart.Graph;
 using EC2.Chart.Elements;
 using EC2.Converters;
@@ -115,6 +113,11 @@ namespace EC2.Chart.Base
         }
         #endregion
 
+        protected ChartPlotterForLoad()
+        {
+            staticGraph = plotter.AddStaticGraph();
+        }
+
         #region Methods
         override public void Refresh()
         {
@@ -122,9 +125,9 @@ namespace EC2.Chart.Base
             // one.
             if (DoRefresh == false) return;
 
-            // Clearing both the plotter elements and the static graph first keeps repeated
-            // refreshes from stacking duplicate arrows and labels.
-            plotter.Children.RemoveItems(typeof(IPlotterElement));
+            // Clearing both the segments and the static graph first keeps repeated refreshes
+            // from stacking duplicate lines, arrows and labels.
+            plotter.Children.RemoveItems(typeof(Segment));
             staticGraph.Elements.Clear();
 
             DrawSupport();

@@ -10,13 +10,12 @@ using Microsoft.Research.DynamicDataDisplay.Charts.Navigation;
 using System.Windows;
 using EC2.Chart.Elements;
 using EC2.Data.MultispanBeam.Database.Rows;
-using EC2.Chart.Axis;
 using EC2.Data.MultispanBeam;
 using System.Collections.ObjectModel;
 
 using EC2.Data.MultispanBeam.Database;
 using Microsoft.Research.DynamicDataDisplay.PointMarkers;
-using EC2.Controls.MultispanBeam.Data;
+using EC2.Chart.Markers;
 using EC2.Utils;
 using EC2.Utils.Extensions;
 using BraveRex.Converters;
@@ -147,6 +146,43 @@ namespace EC2.Chart.Base
         private ObservableDataSource<Point> ods2;
         private ObservableDataSource<Point> ods3;
 
+
+        /// <summary>
+        /// Builds the layers bottom to top: zones, filled envelopes, supports, flag labels,
+        /// selection, then the markers. Charts drawn for a screenshot get no mouse readout.
+        /// </summary>
+        protected ChartPlotterForMultispanBeam(bool forScreenshot)
+        {
+            StringFormatForMouseTrackTextMappingFuncOne = "x = {0}\n{1}\n{2}";
+            StringFormatForMouseTrackTextMappingFuncTwo = "x = {0}\n{1}";
+
+            ods = new ObservableDataSource<Point>();
+            ods.SetXYMapping(XYMapping);
+            ods2 = new ObservableDataSource<Point>();
+            ods2.SetXYMapping(XYMapping);
+            ods3 = new ObservableDataSource<Point>();
+            ods3.SetXYMapping(XYMapping);
+
+            sgSectors = plotter.AddStaticGraph(false);
+            flgDiagramPositive = plotter.AddLineGraph(new ObservableDataSource<Point>(), PlotPenPositive, PlotBrushPositive, null);
+            flgDiagramNegative = plotter.AddLineGraph(new ObservableDataSource<Point>(), PlotPenNegative, PlotBrushNegative, null);
+            sgSupports = plotter.AddStaticGraph();
+            sgLeters = plotter.AddStaticGraph();
+            sgSelected = plotter.AddStaticGraph(false);
+
+            mpgMarkers = plotter.AddMarkerPointsGraph(ods);
+            mpgMarkers.Marker = new FramePointMarker { Size = 8, Pen = PlotPenSelected };
+            mpgFlagMarkersBlack = plotter.AddMarkerPointsGraph(ods2);
+            mpgFlagMarkersBlack.Marker = new FramePointMarker { Size = 6, Pen = new Pen(Brushes.Black, 1d) };
+            mpgFlagMarkersGray = plotter.AddMarkerPointsGraph(ods3);
+            mpgFlagMarkersGray.Marker = new FramePointMarker { Size = 6, Pen = new Pen(Brushes.Gray, 1d) };
+
+            if (!forScreenshot)
+            {
+                ccgMouseTrack = plotter.AddCursorCoordinateGraph();
+                ccgMouseTrack.XTextMapping = MouseTrackTextMappingFunc;
+            }
+        }
 
         #region Static Constructor
 
@@ -352,7 +388,7 @@ namespace EC2.Chart.Base
 
                 for (var i = 0; i < Supports.Count; i++)
                 {
-                    if (Supports[i].Type == SupportType.None)
+                    if (Supports[i].Type == SupportType.Cantilever)
                         continue;
 
                     // The first support has no left face flag and the last has no right face flag.
@@ -466,7 +502,7 @@ namespace EC2.Chart.Base
 
             // Values whose mapped magnitude is below 0.01 get no flag, so zero crossings and the
             // beam ends don't clutter the chart with near-zero labels.
-            if (Math.Abs(viewPoint.Y) < 0.01)
+            if (System.Math.Abs(viewPoint.Y) < 0.01)
                 return;
 
             var verticalAlignment = VerticalAlignment.Center;

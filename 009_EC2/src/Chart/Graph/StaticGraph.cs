@@ -70,10 +70,10 @@ namespace EC2.Chart.Graph
             // Bounds are pushed to ContentBounds only when some edge moves by more than 0.3 data
             // units, so tiny shifts from re-measuring at a new zoom do not keep resizing the
             // visible area.
-            if (Math.Abs(SavedRect.Top - bounds.Top) > 0.3
-                || Math.Abs(SavedRect.Left - bounds.Left) > 0.3
-                || Math.Abs(SavedRect.Right - bounds.Right) > 0.3
-                || Math.Abs(SavedRect.Bottom - bounds.Bottom) > 0.3)
+            if (System.Math.Abs(SavedRect.Top - bounds.Top) > 0.3
+                || System.Math.Abs(SavedRect.Left - bounds.Left) > 0.3
+                || System.Math.Abs(SavedRect.Right - bounds.Right) > 0.3
+                || System.Math.Abs(SavedRect.Bottom - bounds.Bottom) > 0.3)
             {
                 SavedRect = bounds;
                 base.ContentBounds = bounds;

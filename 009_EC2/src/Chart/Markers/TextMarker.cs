@@ -2,8 +2,6 @@ using System;
 
 using Microsoft.Research.DynamicDataDisplay;
 using Microsoft.Research.DynamicDataDisplay.Charts;
-using Microsoft.Research.DynamicDataDisplay.Charts.Shapes;
-using Microsoft.Research.DynamicDataDisplay.Navigation;
 
 using System.Windows;
 using System.Windows.Media;
@@ -11,9 +9,6 @@ using System.Windows.Controls;
 
 using BraveRex.Data;
 using BraveRex.Converters;
-using BraveRex.Localizer;
-using BraveRex.Logs;
-using Microsoft.Research.DynamicDataDisplay.Common;
 
 namespace EC2.Chart.Markers
 {

@@ -47,7 +47,7 @@ namespace EC2.Chart.ViewportRestrictions
             // Height follows from width, e.g. width 4 with ratio 0.5 gives height 2, but it never
             // drops below the previous height.
             double height = newDataRect.Width * this.proportionRatio;
-            height = Math.Max(height, oldDataRect.Height);
+            height = System.Math.Max(height, oldDataRect.Height);
 
             var center = newDataRect.GetCenter();
             var newRect = Microsoft.Research.DynamicDataDisplay.RectExtensions.FromCenterSize(center, width, height);

@@ -77,13 +77,14 @@ namespace EC2.Data.Column
             // calculation always runs for that case.
             project.Issue.Design.AFWithBending.SetLoadType(LoadsType.AxialForceWithBending);
 
-            int calcCount = 0;
-            bool result = project.Calculate(out calcCount);
-            // The focused-control refresh runs only when the calculation ran more than once; it
-            // runs whether or not the result succeeded.
-            if (calcCount > 1)
+            int warnings = 0;
+            bool result = project.Calculate(out warnings);
+            // The focused-control refresh runs only when the calculation reported more than one
+            // warning, as after the other calculation commands; it runs whether or not the result
+            // succeeded.
+            if (warnings > 1)
             {
-                FocusedControl.Refresh(App.mainWindow, RefreshDirection.Down, 0.5);
+                FocusedControl.Refresh(App.mainWindow, RefreshDirection.Vertical, 0.5);
             }
             // The column switches to internal-force design only on success; a failed run leaves
             // the design type unchanged.

@@ -14,5 +14,12 @@ namespace EC2.Data.Core
         public abstract String IssueName(T designType);
         public abstract Style Icon(T designType);
         public abstract Page Page(T designType);
+
+        /// <summary>
+        /// Constructor hook of the groups; the base has nothing to set up.
+        /// </summary>
+        protected void Initialize()
+        {
+        }
     }
 }

@@ -72,9 +72,7 @@ namespace EC2.Data.Core
 
     public CalculationGroupSection()
     {
-      // Runs in the constructor so the group is handled by vj as soon as it exists; what vj does
-      // is not shown here.
-      vj(this);
+      this.Initialize();
     }
   }
 }

@@ -29,6 +29,12 @@ namespace EC2.Data.Expertise
 		protected List<List<Point>> cover;
 		protected double coverValue;
 		
+		/// <summary>Starts with an empty database: no vertices, rods or loads.
+		/// </summary>
+		public ExpertiseDesignData() {
+			DoNotUseMe = new ExpertiseDatabase();
+		}
+		
 		/// <summary>Expertise database
 		/// </summary>
 		public ExpertiseDatabase DoNotUseMe {

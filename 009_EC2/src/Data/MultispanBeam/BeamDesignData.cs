@@ -458,8 +458,8 @@ namespace EC2.Data.MultispanBeam
             // minimum, not the most negative force. With no loads both are 0.
             if(Loads.Count > 0)
             {
-                min = Loads.Min(a => Math.Abs(a.MinForce));
-                max = Loads.Max(a => Math.Abs(a.MaxForce));
+                min = Loads.Min(a => System.Math.Abs(a.MinForce));
+                max = Loads.Max(a => System.Math.Abs(a.MaxForce));
             }
             else
             {

@@ -106,6 +106,40 @@ namespace EC2.Data.MultispanBeam {
             }
         }
         
+        /// <summary>
+        /// The data of the bundle; setting one rebuilds the view model part that shows it.
+        /// </summary>
+        [System.Xml.Serialization.XmlIgnoreAttribute()]
+        public BeamDesignData BeamDesignData {
+            get {
+                return this._BeamDesignData;
+            }
+            set {
+                this.LoadDataChange(value);
+            }
+        }
+        
+        [System.Xml.Serialization.XmlIgnoreAttribute()]
+        public BeamParametersData BeamParametersData {
+            set {
+                this.LoadDataChange(value);
+            }
+        }
+        
+        [System.Xml.Serialization.XmlIgnoreAttribute()]
+        public BeamStaticData BeamStaticData {
+            set {
+                this.LoadDataChange(value);
+            }
+        }
+        
+        [System.Xml.Serialization.XmlIgnoreAttribute()]
+        public BeamReinforcementData BeamReinforcementData {
+            set {
+                this.LoadDataChange(value);
+            }
+        }
+        
         internal void LoadDataChange(BeamReinforcementData newData) {
             this.Reinforcement = new BeamReinforcementViewModel(newData);
             // A sort that is already present on the section list is kept. EditIndex ordering is
@@ -154,7 +188,7 @@ namespace EC2.Data.MultispanBeam {
             // The flag is set after the data is loaded. It starts as false, so setting it to true
             // passes the equality check in its setter and attaches the filter to any Loads view
             // already created.
-            this.LoadDataChange();
+            this.TransferInputDataToViewModel();
             this.IsFilteringLoadsBySelectedLoadCase = true;
         }
         

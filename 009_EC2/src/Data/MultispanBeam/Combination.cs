@@ -39,7 +39,7 @@ namespace EC2.Data.MultispanBeam
                     // One entry per factor with a 1-based index. For factors {1.35, 1.5} this
                     // reads " <label> 1: 1.35, <label> 2: 1.5", with the number in the current
                     // culture's format.
-                    ret += (" " + BraveRex.Culture.GetLocalizedResourcesSet(Properties.Resources.ResourceManager, BraveRex.CultureType.Enum).GetString("LoadFactors_Variant19") + " " + (i + 1) + ": " + FinalFactors[i]);
+                    ret += (" " + BraveRex.Culture.GetLocalizedResourcesSet(Properties.Resources.ResourceManager, BraveRex.CultureType.UICulture).GetString("LoadFactors_Variant19") + " " + (i + 1) + ": " + FinalFactors[i]);
                     // A comma separates entries but does not follow the last one.
                     if (i < FinalFactors.Length - 1)
                         ret += ",";
@@ -54,7 +54,7 @@ namespace EC2.Data.MultispanBeam
             {
                 // The format string takes {0} type name, {1} the word for combination, {2} Id;
                 // LoadCaseTypeMap.Names must hold an entry for Type or the lookup throws.
-                return string.Format(BraveRex.Culture.GetLocalizedResourcesSet(Properties.Resources.ResourceManager, BraveRex.CultureType.Enum).GetString("LoadCaseName_CombinationFormat"), LoadCaseTypeMap.Names[Type], BraveRex.Culture.GetLocalizedResourcesSet(Properties.Resources.ResourceManager, BraveRex.CultureType.Enum).GetString("LoadCaseName_Combination"), Id);
+                return string.Format(BraveRex.Culture.GetLocalizedResourcesSet(Properties.Resources.ResourceManager, BraveRex.CultureType.UICulture).GetString("LoadCaseName_CombinationFormat"), LoadCaseTypeMap.Names[Type], BraveRex.Culture.GetLocalizedResourcesSet(Properties.Resources.ResourceManager, BraveRex.CultureType.UICulture).GetString("LoadCaseName_Combination"), Id);
             }
         }
     }

@@ -13,6 +13,11 @@ namespace DecimaCalculator.Distribution
     #pragma warning disable
     partial class ProportionalDistributor
     {
+        /// <summary>
+        /// Constructor hook for another part of this class; none implements it, so the call does nothing.
+        /// </summary>
+        partial void egk(ProportionalDistributor distributor);
+
         private List<Share> shares;
 
         private double totalValue;
@@ -178,6 +183,11 @@ namespace DecimaCalculator.Distribution
 
         private partial class Share
         {
+            /// <summary>
+            /// Constructor hook for another part of this class; none implements it, so the call does nothing.
+            /// </summary>
+            partial void AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(Share share);
+
             public int Count;
 
             public double Value;

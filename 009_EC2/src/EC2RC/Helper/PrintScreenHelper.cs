@@ -10,13 +10,13 @@ using EC2.Chart.Base;
 
 namespace EC2RC.Helper
 {
-	class PrintScreenHelper
+	class BitmapGenerator
 	{
 		Window mainWin;
 
-		static BitmapImageToByteArrayConverter converter = new BitmapImageToByteArrayConverter();
+		internal static BitmapImageToByteArrayConverter ImageConverter = new BitmapImageToByteArrayConverter();
 
-		public PrintScreenHelper(Window a_mainWin = null)
+		public BitmapGenerator(Window a_mainWin = null)
 		{
 			mainWin = a_mainWin;
 		}
@@ -25,7 +25,7 @@ namespace EC2RC.Helper
 		/// Returns null when the visual is null or when any step throws, so callers must handle a
 		/// missing image.
 		/// </summary>
-		public byte[] Capture(Visual a_visual, double width = 600.0, double height = 400.0, double dpiX = 96.0, double dpiY = 96.0, bool show = false)
+		public byte[] GenerateBitmap(Visual a_visual, double width = 600.0, double height = 400.0, double dpiX = 96.0, double dpiY = 96.0, bool show = false)
 		{
 			if (a_visual == null)
 				return null;
@@ -74,7 +74,7 @@ namespace EC2RC.Helper
 
 				renderTarget.Render(a_visual);
 
-				byte[] result = converter.ConvertBack(renderTarget, typeof(byte[]), null, null) as byte[];
+				byte[] result = ImageConverter.ConvertBack(renderTarget, typeof(byte[]), null, null) as byte[];
 
 				return result;
 			}
@@ -89,7 +89,7 @@ namespace EC2RC.Helper
 		/// <summary>
 		/// Only width and height reach the chart; dpiX and dpiY are ignored.
 		/// </summary>
-		public byte[] Capture(ChartPlotterBase chatPlotter, double width = 600.0, double height = 400.0, double dpiX = 96.0, double dpiY = 96.0)
+		public byte[] GenerateBitmap(ChartPlotterBase chatPlotter, double width = 600.0, double height = 400.0, double dpiX = 96.0, double dpiY = 96.0)
 		{
 			try
 			{

@@ -14,7 +14,6 @@ using EC2.Data;
 using EC2.Math;
 using EC2.Pages.DiagramImage;
 using BraveRex.Data;
-using Microsoft.Research.DynamicDataDisplay.Charts.Axes;
 
 namespace EC2.Pages.DiagramImage
 {

@@ -16,7 +16,7 @@ namespace EC2.Pages.IssueDetails
             IssueData data = item as IssueData;
             if (data != null)
             {
-                EC2DataBase element = data.Element;
+                ElementData element = data.Element;
                 return typeof(DummyDetails);
             }
             return null;

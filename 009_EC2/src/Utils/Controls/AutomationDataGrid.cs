@@ -4,12 +4,14 @@ using System.Windows.Controls;
 using System.Windows.Data;
 using System.Windows.Automation;
 using System.Runtime.CompilerServices;
-using XCX6YNDRM6ZFJC0JL7F;
 
 namespace EC2.Utils.Controls
 {
 	public partial class AutomationDataGrid : DataGrid
 	{
+		// Per-instance hook of the protection runtime; no readable form exists, so a partial method without body (no-op).
+		static partial void PrepareInstance(AutomationDataGrid instance);
+
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public AutomationDataGrid()
 		{

@@ -59,8 +59,8 @@ namespace EC2.Utils.Controls
         {
             // Six degrees every 50 ms gives one full circle in 60 ticks, about three seconds.
             angle = (angle + 6.0) % 360.0;
-            Canvas.SetLeft(dot, 50.0 + Math.Cos(angle * Math.PI / 180.0) * 20.0);
-            Canvas.SetTop(dot, 50.0 + Math.Sin(angle * Math.PI / 180.0) * 20.0);
+            Canvas.SetLeft(dot, 50.0 + System.Math.Cos(angle * System.Math.PI / 180.0) * 20.0);
+            Canvas.SetTop(dot, 50.0 + System.Math.Sin(angle * System.Math.PI / 180.0) * 20.0);
 
             for(int i = 0; i < BALL_NUMBERS; i++) {
                 ballPositions[i] = ballPositions[i] + ballVectors[i];

@@ -48,6 +48,9 @@ namespace EC2.Utils.Controls
             return null;
         }
 
+        // Per-instance hook of the protection runtime; no readable form exists, so a partial method without body (no-op).
+        static partial void InitializeEditingTemplate(CustomDataGridTextColumn column);
+
         public CustomDataGridTextColumn()
         {
             // Sets up the editing template for this column.

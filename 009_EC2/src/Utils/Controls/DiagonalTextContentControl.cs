@@ -108,7 +108,7 @@ namespace EC2.Utils.Controls
 
         protected void ResizeString()
         {
-            double maxLength = Math.Sqrt(ActualHeight * ActualHeight + ActualWidth * ActualWidth);
+            double maxLength = System.Math.Sqrt(ActualHeight * ActualHeight + ActualWidth * ActualWidth);
 
             // Without this guard an empty Text would make the divisor zero and set an infinite
             // font size; the old size is kept instead.
@@ -119,7 +119,7 @@ namespace EC2.Utils.Controls
             double fontSize = maxLength / (textBlock.Text.Length * 1.2);
 
             // Below a size of 10 the text stops shrinking and may run past the control's diagonal.
-            fontSize = Math.Max(10, fontSize);
+            fontSize = System.Math.Max(10, fontSize);
 
             textBlock.FontSize = fontSize;
         }

@@ -107,7 +107,7 @@ namespace EC2.Utils.Controls
             // such as "2", sets the sign text. Because the default Number is an empty string and
             // no change fires for a default, EqualsSign starts empty.
             if(string.IsNullOrWhiteSpace(e.NewValue.ToString())) self.EqualsSign = "";
-            else self.EqualsSign = "EQUALS_SIGN";
+            else self.EqualsSign = "=";
         }
 
         public double Gr1Width

@@ -98,9 +98,9 @@ namespace EC2.Utils.Controls
         {
             // Height counts double because the text is wide and short. Example: 300 high and 900
             // wide gives Min(600, 900) = 600 and a font size of 40.
-            double maxSize = Math.Min(ActualHeight * 2, ActualWidth);
+            double maxSize = System.Math.Min(ActualHeight * 2, ActualWidth);
             // Before layout both sizes are 0, so the floor of 10 keeps the font size valid.
-            textResultsInvalid.FontSize = Math.Max(10, maxSize / 15);
+            textResultsInvalid.FontSize = System.Math.Max(10, maxSize / 15);
         }
         #endregion Public Methods
 

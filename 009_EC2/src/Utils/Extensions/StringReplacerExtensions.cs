@@ -7,10 +7,10 @@ namespace EC2.Utils.Extensions
         {
         public static void AddScreenshot(this StringReplacer replacer, string name, Visual target, double width = 600.0, double height = 400.0, bool fitViewportTo = false)
             {
-            var ee = new ElementExporter(App.mainWindow);
+            var ee = new EC2RC.Helper.BitmapGenerator(App.mainWindow);
             // Rendering at 96 DPI, the WPF device-independent unit, makes the width and height
             // come out as that many pixels.
-            byte[] data = ee.ExportVisualToPNG(target, width, height, 96, 96, fitViewportTo);
+            byte[] data = ee.GenerateBitmap(target, width, height, 96, 96);
             // The replacer is given only what ImageStore returns, under the given name.
             replacer.AddReplacementImage(name, ImageStore.PutImage(data));
             }

@@ -15,7 +15,7 @@ namespace EC2.Viewers.DiagrammaticView
     /// <summary>
     /// Visual expression of a cross section reinforcement.
     /// </summary>
-    public partial class ShapeDiagrammaticView : DiagrammaticView, ICommandSource
+    public partial class ShapeDiagrammaticView : BraveRex.OldControls.DiagrammaticView, ICommandSource
     {
     }
 }

@@ -150,7 +150,7 @@ namespace EC2.Viewers.DiagrammaticView
         {
             // Any change of calculation group rebuilds the view from the current Section, whatever
             // the old and new groups were. The old and new values are not looked at.
-            this.FJHLDBFLELAPHKBNOCKLMPPIHKOEOIAHHEDK(Section);
+            this.sectionChangedAction(Section);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -395,7 +395,7 @@ namespace EC2.Viewers.DiagrammaticView
             // Only drawers that are ShapeDrawer receive the new radius, and other drawer types in
             // the collection are skipped. Every ShapeDrawer in the collection is updated, not just
             // the current one.
-            foreach (ShapeDrawer drawer in this.DrawerCollection.Values.OfType<ShapeDrawer>())
+            foreach (ShapeDrawer drawer in this.Drawers.Values.OfType<ShapeDrawer>())
             {
                 drawer.CornerRadius = newValue;
             }

@@ -11,7 +11,7 @@ using System.Windows.Input;
 
 namespace EC2.Viewers.DiagrammaticView
 {
-    public partial class ShapeDiagrammaticView : DiagrammaticView, ICommandSource
+    public partial class ShapeDiagrammaticView : BraveRex.OldControls.DiagrammaticView, ICommandSource
     {
         #region DimensionStroke
 
@@ -299,7 +299,7 @@ namespace EC2.Viewers.DiagrammaticView
             // value changes.
             foreach (var drawer in Drawers.Values.OfType<ShapeDrawer>())
             {
-                drawer.AnimationDuration = newValue;
+                drawer.Duration = newValue;
             }
         }
 

@@ -26,136 +26,136 @@ namespace EC2.Viewers.DiagrammaticView
 		{
 			// The renderer, guideline, pen and text lookups have no default value and no change
 			// callback, so setting them does not redraw the control by itself.
-			OutlineRenderersProperty = DependencyProperty.Register("OutlineRenderers",
+			ElementSectionOutlineProperty = DependencyProperty.Register("OutlineRenderers",
 				typeof (ILookup<string, System.Windows.Media.Geometry>), typeof (ShapeDiagrammaticView),
 				new UIPropertyMetadata());
-			OutlineGuidelinesProperty = DependencyProperty.Register("OutlineGuidelines",
+			ElementSectionPropertyGuidelinesProperty = DependencyProperty.Register("OutlineGuidelines",
 				typeof (IDictionary<string, GuidelineSet>), typeof (ShapeDiagrammaticView),
 				new UIPropertyMetadata());
-			ReinforcementRenderersProperty = DependencyProperty.Register("ReinforcementRenderers",
+			ElementSectionPropertyLinesProperty = DependencyProperty.Register("ReinforcementRenderers",
 				typeof (ILookup<string, System.Windows.Media.Geometry>), typeof (ShapeDiagrammaticView),
 				new UIPropertyMetadata());
-			ReinforcementGuidelinesProperty = DependencyProperty.Register("ReinforcementGuidelines",
+			ElementShearHatchGuidelinesProperty = DependencyProperty.Register("ReinforcementGuidelines",
 				typeof (IDictionary<string, GuidelineSet>), typeof (ShapeDiagrammaticView),
 				new UIPropertyMetadata());
-			HatchRenderersProperty = DependencyProperty.Register("HatchRenderers",
+			ElementShearHatchProperty = DependencyProperty.Register("HatchRenderers",
 				typeof (ILookup<string, System.Windows.Media.Geometry>), typeof (ShapeDiagrammaticView),
 				new UIPropertyMetadata());
-			StrokePensProperty = DependencyProperty.Register("StrokePens",
+			ElementReinforcementProperty = DependencyProperty.Register("StrokePens",
 				typeof (ILookup<string, Pen>), typeof (ShapeDiagrammaticView),
 				new UIPropertyMetadata());
-			TextsProperty = DependencyProperty.Register("Texts",
+			ElementSectionPropertyLabelsProperty = DependencyProperty.Register("Texts",
 				typeof (ILookup<string, LabelDescription>), typeof (ShapeDiagrammaticView),
 				new UIPropertyMetadata());
-			DimensionRenderersProperty = DependencyProperty.Register("DimensionRenderers",
+			ElementDimensionLinesProperty = DependencyProperty.Register("DimensionRenderers",
 				typeof (ILookup<string, System.Windows.Media.Geometry>), typeof (ShapeDiagrammaticView),
 				new UIPropertyMetadata());
-			DimensionGuidelinesProperty = DependencyProperty.Register("DimensionGuidelines",
+			ElementDimensionGuidelinesProperty = DependencyProperty.Register("DimensionGuidelines",
 				typeof (IDictionary<string, GuidelineSet>), typeof (ShapeDiagrammaticView),
 				new UIPropertyMetadata());
-			DimensionsProperty = DependencyProperty.Register("Dimensions",
+			ElementDimensionLabelsProperty = DependencyProperty.Register("Dimensions",
 				typeof (ILookup<string, LabelDescription>), typeof (ShapeDiagrammaticView),
 				new UIPropertyMetadata());
 			// GuidelinesX uses the default for double, which is 0.
-			GuidelinesXProperty = DependencyProperty.Register("GuidelinesX",
+			ElementScaleProperty = DependencyProperty.Register("GuidelinesX",
 				typeof (double), typeof (ShapeDiagrammaticView),
 				new UIPropertyMetadata());
-			// Section and CalcGroup share StructChanged and AffectsRender, so changing either the
+			// Section and CalcGroup share OnDataPropertyChanged and AffectsRender, so changing either the
 			// shape data or the calculation group re-runs the same structure update and
 			// invalidates rendering.
 			SectionProperty = DependencyProperty.Register("Section",
-				typeof (ShapeData), typeof (ShapeDiagrammaticView),
-				new FrameworkPropertyMetadata(default(ShapeData),
-					FrameworkPropertyMetadataOptions.AffectsRender, StructChanged));
+				typeof (ShapeSettings), typeof (ShapeDiagrammaticView),
+				new FrameworkPropertyMetadata(default(ShapeSettings),
+					FrameworkPropertyMetadataOptions.AffectsRender, OnDataPropertyChanged));
 			// CalcGroup defaults to CalculationGroup.Section, so the structure is drawn for that
 			// group until a binding or setter picks another.
 			CalcGroupProperty = DependencyProperty.Register("CalcGroup",
 				typeof (CalculationGroup), typeof (ShapeDiagrammaticView),
 				new FrameworkPropertyMetadata(CalculationGroup.Section,
-					FrameworkPropertyMetadataOptions.AffectsRender, StructChanged));
+					FrameworkPropertyMetadataOptions.AffectsRender, OnDataPropertyChanged));
 			SectionStrokeProperty = DependencyProperty.Register("SectionStroke",
 				typeof (Brush), typeof (ShapeDiagrammaticView),
-				new UIPropertyMetadata(SectionStrokeDefaultValue(), SectionStrokeChanged,
-					CoerceSectionStroke));
+				new UIPropertyMetadata(SectionStrokeDefaultValue(), SectionStrokeChangedCallback,
+					CoerceSectionStrokeCallback));
 			SectionStrokeThiknessProperty = DependencyProperty.Register("SectionStrokeThickness",
 				typeof (double), typeof (ShapeDiagrammaticView),
-				new UIPropertyMetadata(1.0, SectionStrokeThiknessChanged,
-					CoerceSectionStrokeThikness));
+				new UIPropertyMetadata(1.0, SectionStrokeThiknessChangedCallback,
+					CoerceSectionStrokeThiknessCallback));
 			// SectionFill defaults to null, so the outline is unfilled until a brush is supplied.
 			SectionFillProperty = DependencyProperty.Register("SectionFill",
 				typeof (Brush), typeof (ShapeDiagrammaticView),
-				new UIPropertyMetadata(default(Brush), SectionFillChanged,
-					CoerceSectionFill));
+				new UIPropertyMetadata(default(Brush), SectionFillChangedCallback,
+					CoerceSectionFillCallback));
 			ReinforcementStrokeProperty = DependencyProperty.Register("ReinforcementStroke",
 				typeof (Brush), typeof (ShapeDiagrammaticView),
-				new UIPropertyMetadata(ReinforcementStrokeDefaultValue(), ReinforcementStrokeChanged,
-					CoerceReinforcementStroke));
+				new UIPropertyMetadata(ReinforcementStrokeDefaultValue(), ReinforcementStrokeChangedCallback,
+					CoerceReinforcementStrokeCallback));
 			// ShearHatch takes its default from ReinforcementStrokeDefaultValue, so unstyled
 			// hatching matches the reinforcement stroke.
 			ShearHatchProperty = DependencyProperty.Register("ShearHatch",
 				typeof (Brush), typeof (ShapeDiagrammaticView),
-				new UIPropertyMetadata(ReinforcementStrokeDefaultValue(), ShearHatchChanged, CoerceShearHatch));
+				new UIPropertyMetadata(ReinforcementStrokeDefaultValue(), ShearHatchChangedCallback, CoerceShearHatchCallback));
 			CornerRadiusProperty = DependencyProperty.Register("CornerRadius",
 				typeof (double), typeof (ShapeDiagrammaticView),
-				new UIPropertyMetadata(.01, CornerRadiusChanged,
-					CoerceCornerRadiusProperty));
+				new UIPropertyMetadata(.01, CornerRadiusChangedCallback,
+					CoerceCornerRadiusCallback));
 			// The default RodsData instance is created once and stored in the metadata, so every
 			// control that never sets Rods shares that one object.
 			RodsProperty = DependencyProperty.Register("Rods",
 				typeof (RodsData), typeof (ShapeDiagrammaticView),
-				new UIPropertyMetadata(new RodsData(), OnRodsChanged, CoerceRodsProperty));
+				new UIPropertyMetadata(new RodsData(), RodsChangedCallback, CoerceRodsCallback));
 			// DefaultRodThickness, unlike the other lengths, has no coerce callback, so any
 			// double, including negative values, is stored as given.
 			DefaultRodThicknessProperty = DependencyProperty.Register("DefaultRodThickness",
 				typeof (double), typeof (ShapeDiagrammaticView),
-				new UIPropertyMetadata(0.0d, DefaultRodThicknessChanged));
+				new UIPropertyMetadata(0.0d, DefaultRodThicknessChangedCallback));
 			StirrupsThicknessProperty = DependencyProperty.Register("StirrupsThickness",
 				typeof (double), typeof (ShapeDiagrammaticView),
-				new UIPropertyMetadata(0.0d, StirrupsThicknessChanged, CoerceStirrupsThickness));
+				new UIPropertyMetadata(0.0d, StirrupsThicknessChangedCallback, CoerceStirrupsThicknessCallback));
 			DimensionStrokeProperty = DependencyProperty.Register("DimensionStroke",
 				typeof (Brush), typeof (ShapeDiagrammaticView),
-				new UIPropertyMetadata(DimensionStrokeDefaultValue(), DimensionStrokeChanged,
-					CoerceDimensionStroke));
+				new UIPropertyMetadata(DimensionStrokeDefaultValue(), OnDimensionStrokeChangedCallback,
+					OnCoerceDimensionStrokeCallback));
 			DimensionStrokeThiknessProperty = DependencyProperty.Register("DimensionStrokeThickness",
 				typeof (double), typeof (ShapeDiagrammaticView),
-				new UIPropertyMetadata(1.0, DimensionStrokeThiknessChanged,
-					CoerceDimensionStrokeThikness));
+				new UIPropertyMetadata(1.0, OnDimensionStrokeThiknessChangedCallback,
+					OnCoerceDimensionStrokeThiknessCallback));
 			// Both paddings derive from DefaultLabelSpacing: dimension padding is four thirds of
 			// it and label padding one third, so dimension padding is four times label padding; a
 			// spacing of 12 gives 16 and 4.
 			DimensionPaddingProperty = DependencyProperty.Register("DimensionPadding",
 				typeof (double), typeof (ShapeDiagrammaticView),
-				new UIPropertyMetadata(DefaultLabelSpacing()*4/3, DimensionPaddingChanged,
-					CoerceDimensionPadding));
+				new UIPropertyMetadata(DefaultLabelSpacing()*4/3, OnDimensionPaddingChangedCallback,
+					OnCoerceDimensionPaddingCallback));
 			// Protuberance defaults to half the system message font size, so it scales with the
 			// user's font settings.
 			DimensionProtuberanceProperty = DependencyProperty.Register("DimensionProtuberance",
 				typeof (double), typeof (ShapeDiagrammaticView),
-				new UIPropertyMetadata(SystemFonts.MessageFontSize/2, DimensionProtuberanceChanged,
-					CoerceLengthPropertyProtuberance));
+				new UIPropertyMetadata(SystemFonts.MessageFontSize/2, OnDimensionProtuberanceChangedCallback,
+					OnCoerceDimensionProtuberanceCallback));
 			LabelPaddingProperty = DependencyProperty.Register("LabelPadding",
 				typeof (double), typeof (ShapeDiagrammaticView),
-				new UIPropertyMetadata(DefaultLabelSpacing()/3, LabelPaddingChanged,
-					CoerceLabelPadding));
-			// PixelScale starts at 1000 and passes through CoercePixelScaleProperty before it is
+				new UIPropertyMetadata(DefaultLabelSpacing()/3, OnLabelPaddingChangedCallback,
+					OnCoerceLabelPaddingCallback));
+			// PixelScale starts at 1000 and passes through OnCoercePixelScaleCallback before it is
 			// stored.
 			PixelScaleProperty = DependencyProperty.Register("PixelScale",
 				typeof (double), typeof (ShapeDiagrammaticView),
-				new UIPropertyMetadata(1000.0, PixelScaleChanged,
-					CoercePixelScaleProperty));
+				new UIPropertyMetadata(1000.0, OnPixelScaleChangedCallback,
+					OnCoercePixelScaleCallback));
 			CommandProperty = DependencyProperty.Register("Command",
 				typeof (ICommand), typeof (ShapeDiagrammaticView),
-				new UIPropertyMetadata(null, CommandChanged));
+				new UIPropertyMetadata(null, OnCommandChangedCallback));
 			// Read-only registration: CommandParameter can be set only through
 			// CommandParameterPropertyKey, so outside code cannot assign it; the public
 			// CommandParameterProperty below is taken from this key.
 			CommandParameterPropertyKey = DependencyProperty.RegisterReadOnly("CommandParameter",
 				typeof (object), typeof (ShapeDiagrammaticView),
-				new UIPropertyMetadata(null, CommandParameterChanged));
+				new UIPropertyMetadata(null, OnCommandParameterChangedCallback));
 			CommandParameterProperty = CommandParameterPropertyKey.DependencyProperty;
 			CommandTargetProperty = DependencyProperty.Register("CommandTarget",
 				typeof (IInputElement), typeof (ShapeDiagrammaticView),
-				new UIPropertyMetadata(null, CommandTargetChanged));
+				new UIPropertyMetadata(null, OnCommandTargetChangedCallback));
 			// Click bubbles, so ancestors can handle dimension clicks through DimensionEventArgs.
 			ClickEvent = EventManager.RegisterRoutedEvent("Click", RoutingStrategy.Bubble,
 				typeof (EventHandler<DimensionEventArgs>), typeof (ShapeDiagrammaticView));
@@ -166,9 +166,9 @@ namespace EC2.Viewers.DiagrammaticView
 			// These overrides add this class's handlers to properties inherited from the base view
 			// without registering them again.
 			AnimationDurationProperty.OverrideMetadata(typeof (ShapeDiagrammaticView),
-				new UIPropertyMetadata(AnimationDurationChanged));
+				new UIPropertyMetadata(OnAnimationDurationChangedCallback));
 			DrawersProperty.OverrideMetadata(typeof (ShapeDiagrammaticView),
-				new UIPropertyMetadata(DrawersChanged));
+				new UIPropertyMetadata(OnDrawersPropertyChanged));
 		}
 	}
 }

@@ -9,7 +9,7 @@ namespace EC2.Viewers.DiagrammaticView {
 	using System.Windows.Input;
 	using BraveRex.Controls.Viewers;
 
-	public partial class ShapeDiagrammaticView : DiagrammaticView, ICommandSource {
+	public partial class ShapeDiagrammaticView : BraveRex.OldControls.DiagrammaticView, ICommandSource {
 
 		/// <summary>
 		/// Initialisation is deferred to the first Loaded event so the drawing and zoom hooks are
@@ -26,10 +26,10 @@ namespace EC2.Viewers.DiagrammaticView {
 		public void SetLoaded() {
 			// Draws the section once from the current settings before any change handler is
 			// attached.
-			Settings_PropertyHasChanged (Section);
-			FJHLDBFLELAPHKBNOCKLMPPIHKOEOIAHHEDK = Settings_PropertyHasChanged;
-			_zoomViewer.SettingsChanged +=  Zoom_SettingsChanged;
-			_zoomViewer.IsVisibleChanged += ZoomViewer_IsVisibleChanged;
+			UpdateDimensions(Section);
+			sectionChangedAction = UpdateDimensions;
+			_zoomViewer.ScaleChanged += ScaleChanged;
+			_zoomViewer.IsVisibleChanged += LayoutPropertyChanged;
 			// Unsubscribing keeps a reload from attaching the zoom handlers a second time.
 			this.Loaded -= ShapeDiagrammaticView_Loaded;
 		}

@@ -20,14 +20,14 @@ namespace EC2.Viewers.DiagrammaticView
             // previous section stays on screen.
             if (section == null)
             {
-                CMLBPFKHMPJFINHCFBFPINMPDJMHCOCKPIAD.Geometries = null;
-                CMLBPFKHMPJFINHCFBFPINMPDJMHCOCKPIAD.Labels = null;
-                PNPJHKFHHHCOKOEGLEJEPHHNFGDFAIDMPNGH.Geometries = null;
-                PNPJHKFHHHCOKOEGLEJEPHHNFGDFAIDMPNGH.Labels = null;
-                EHIFNPJAIPOCKHLEABLBBAGAJPNPBMPCIGCD.Geometries = null;
-                EHIFNPJAIPOCKHLEABLBBAGAJPNPBMPCIGCD.Labels = null;
-                PEEPCGFDICMJAOJPHJLDAKPBDOLPFOEKHOJA.Geometries = null;
-                PEEPCGFDICMJAOJPHJLDAKPBDOLPFOEKHOJA.Labels = null;
+                outlineLayer.Geometries = null;
+                outlineLayer.Labels = null;
+                reinforcementLayer.Geometries = null;
+                reinforcementLayer.Labels = null;
+                shearLayer.Geometries = null;
+                shearLayer.Labels = null;
+                dimensionLayer.Geometries = null;
+                dimensionLayer.Labels = null;
                 return;
             }
 
@@ -36,11 +36,11 @@ namespace EC2.Viewers.DiagrammaticView
             // 600 pixel section, the columns get a minimum width of 100 and the row a minimum
             // height of 200.
             double column = contentBounds.Width / 3;
-            NDMGJNNJJFPACFKPFBILALCMIMGEJCIBOABK.MinWidth = column;
-            DGPOBEHBNNJAIILJPIKLBKEKGMKOIAMCOPGI.MinWidth = column;
+            centerColumn.MinWidth = column;
+            leftColumn.MinWidth = column;
             double row = contentBounds.Height / 3;
-            GOOMAGDLEMGFPGPBDPKIFECDACMLNBNMJECN.MinHeight = row;
-            csx(OGMPLAAGHFNPGBIHKNJGGBLDGFIDHLIJBBEH, row);
+            centerRow.MinHeight = row;
+            csx(bottomRow, row);
             // The fit scale is computed before the drawer is configured, because the drawer's
             // pixel ratio is 1 / scale.
             double scale = GetFitScale(contentBounds);
@@ -70,7 +70,7 @@ namespace EC2.Viewers.DiagrammaticView
         {
             // The bounds are widened by the margin factor before fitting, so the section does not
             // touch the viewer's edges.
-            contentBounds.Scale(MBFFEBEPKLOPHGIKLPLMLGBDKOKIHBMAEAGC, MBFFEBEPKLOPHGIKLPLMLGBDKOKIHBMAEAGC);
+            contentBounds.Scale(DefaultScaleFactor, DefaultScaleFactor);
             return AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(crd(_zoomViewer) / contentBounds.Width, cre(_zoomViewer) / contentBounds.Height);
         }
 
@@ -100,8 +100,8 @@ namespace EC2.Viewers.DiagrammaticView
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void ScaleChanged(object sender, DependencyPropertyChangedEventArgs e)
         {
-            cqu(cpf(PNPJHKFHHHCOKOEGLEJEPHHNFGDFAIDMPNGH, ScalableLayer.LabelsScaleProperty));
-            cqu(cpf(PEEPCGFDICMJAOJPHJLDAKPBDOLPFOEKHOJA, ScalableLayer.LabelsScaleProperty));
+            cqu(cpf(reinforcementLayer, ScalableLayer.LabelsScaleProperty));
+            cqu(cpf(dimensionLayer, ScalableLayer.LabelsScaleProperty));
 
             // The flag is set by LayoutPropertyChanged. When it is set, this scale change is
             // consumed once: the flag is cleared and the drawer keeps its current pixel ratio
@@ -137,14 +137,14 @@ namespace EC2.Viewers.DiagrammaticView
             // not produce are skipped.
             if (cpg(layerKey, OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(33610)))
             {
-                if (_currentDrawer.Geometries.TryGetValue(AJNIMNKPBBMEFGFPPCCAKILCMPFKILKLFJBB.LNIEDDFCEHAMCIMBIJEDKHIBAKEPDKIIOLBE.KPDLJBPHOOMMFDGOOGEGIDGNHIBOGPHFFOID, out geoms))
+                if (_currentDrawer.Geometries.TryGetValue(ShapeSkins.SkinName.Contour, out geoms))
                 {
                     PLPPDAIPDCJJMDEBMIGLLMFMDDDNEEGOIJIA(geoms);
                 }
             }
             else if (layerKey == OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(33628))
             {
-                if (_currentDrawer.Geometries.TryGetValue(AJNIMNKPBBMEFGFPPCCAKILCMPFKILKLFJBB.LNIEDDFCEHAMCIMBIJEDKHIBAKEPDKIIOLBE.JAHEFINBFAOPGAEDDBDOEBHBGLGLPKABCAPF, out geoms))
+                if (_currentDrawer.Geometries.TryGetValue(ShapeSkins.SkinName.Hatch, out geoms))
                 {
                     KJKMFOFEENIMJPJNICINNMOEABHPJALGKEMG(geoms);
                 }
@@ -152,24 +152,24 @@ namespace EC2.Viewers.DiagrammaticView
                 // The rod pens are passed before the rod geometries and labels in this branch.
                 JLIGGGJCLLNEJAKCOIAMLKBKNKOILDAEKNFF((_currentDrawer as ShapeDrawer).RodPens);
 
-                if (_currentDrawer.Geometries.TryGetValue(AJNIMNKPBBMEFGFPPCCAKILCMPFKILKLFJBB.LNIEDDFCEHAMCIMBIJEDKHIBAKEPDKIIOLBE.KBBNDAPFPNOEMBILNPBKKEMPOAHPIEGLHIBP, out geoms))
+                if (_currentDrawer.Geometries.TryGetValue(ShapeSkins.SkinName.Rod, out geoms))
                 {
                     OCGLNEOPDHIGMOACGOJNDGAINGJLFBPLENOK(geoms);
                 }
 
-                if (_currentDrawer.Labels.TryGetValue(AJNIMNKPBBMEFGFPPCCAKILCMPFKILKLFJBB.LNIEDDFCEHAMCIMBIJEDKHIBAKEPDKIIOLBE.KBBNDAPFPNOEMBILNPBKKEMPOAHPIEGLHIBP, out labels))
+                if (_currentDrawer.Labels.TryGetValue(ShapeSkins.SkinName.Rod, out labels))
                 {
                     JILPLJJDNCIIDAEMLLGEHJHOOMLAPILNCAJM(labels);
                 }
             }
             else if (cpg(layerKey, OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(33658)))
             {
-                if (_currentDrawer.Geometries.TryGetValue(AJNIMNKPBBMEFGFPPCCAKILCMPFKILKLFJBB.LNIEDDFCEHAMCIMBIJEDKHIBAKEPDKIIOLBE.GBHNBCMFKMBEIPAJDOHCKFNOPBFOFGPIOOFJ, out geoms))
+                if (_currentDrawer.Geometries.TryGetValue(ShapeSkins.SkinName.Dimensions, out geoms))
                 {
                     OOAFPOIIKDGEBNFEMNIJCHGJFLLKMLPLLOFB(geoms);
                 }
 
-                if (_currentDrawer.Labels.TryGetValue(AJNIMNKPBBMEFGFPPCCAKILCMPFKILKLFJBB.LNIEDDFCEHAMCIMBIJEDKHIBAKEPDKIIOLBE.GBHNBCMFKMBEIPAJDOHCKFNOPBFOFGPIOOFJ, out labels))
+                if (_currentDrawer.Labels.TryGetValue(ShapeSkins.SkinName.Dimensions, out labels))
                 {
                     GDKJHNMFLKEMPHEMDLPDKKNPEAKNAPMIHBOF(labels);
                 }
@@ -191,13 +191,13 @@ namespace EC2.Viewers.DiagrammaticView
             // cancel each other out.
             BEDPEEHEDCGFNBKMKIOGFLFJIFPFBDBCOHED = !BEDPEEHEDCGFNBKMKIOGFLFJIFPFBDBCOHED;
 
-            double column = cqx(HEPNMFKMKILLLEICHDNLNKGILAJFLBPBLPAP) / 3;
-            csz(NDMGJNNJJFPACFKPFBILALCMIMGEJCIBOABK, column);
-            csz(DGPOBEHBNNJAIILJPIKLBKEKGMKOIAMCOPGI, column);
+            double column = cqx(rightColumn) / 3;
+            csz(centerColumn, column);
+            csz(leftColumn, column);
 
-            double row = cqy(GIGBPNEKDGHMMIOAILGMEHEFCMFPOIMCLGFI) / 3;
-            csx(GOOMAGDLEMGFPGPBDPKIFECDACMLNBNMJECN, row);
-            csx(OGMPLAAGHFNPGBIHKNJGGBLDGFIDHLIJBBEH, row);
+            double row = cqy(topRow) / 3;
+            csx(centerRow, row);
+            csx(bottomRow, row);
         }
         #endregion
 

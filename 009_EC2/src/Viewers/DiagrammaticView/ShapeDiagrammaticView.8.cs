@@ -133,9 +133,9 @@ namespace EC2.Viewers.DiagrammaticView {
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public void SaveToDxf(Stream fileName) {
 			var dxf = new DxfDocument();
-			WriteGeometryDrawing(CMLBPFKHMPJFINHCFBFPINMPDJMHCOCKPIAD, dxf, ShapeSkins.SkinName.Contour);
-			WriteGeometryDrawing(PNPJHKFHHHCOKOEGLEJEPHHNFGDFAIDMPNGH, dxf, ShapeSkins.SkinName.Rod);
-			WriteDimensionLayer(PEEPCGFDICMJAOJPHJLDAKPBDOLPFOEKHOJA, dxf, ShapeSkins.SkinName.Dimensions);
+			WriteGeometryDrawing(outlineLayer, dxf, ShapeSkins.SkinName.Contour);
+			WriteGeometryDrawing(reinforcementLayer, dxf, ShapeSkins.SkinName.Rod);
+			CreateFragmentFromLayer(dimensionLayer, dxf, ShapeSkins.SkinName.Dimensions);
 			// Written in the AutoCad2000 DXF format into the given stream.
 			dxf.Save(fileName, DxfVersion.AutoCad2000);
 		}
@@ -148,7 +148,7 @@ namespace EC2.Viewers.DiagrammaticView {
 			foreach (var drawingItem in shaperlayer.GeometryDrawings) {
 				foreach (var gemeotryDrawing in drawingItem.Value.Children) {
 					var geometryDrawing = (GeometryDrawing) gemeotryDrawing;
-					WriteGeometryDrawing(geometryDrawing, dxf, contour, null);
+					CreateFragmentFromGeometryDrawing(geometryDrawing, dxf, contour, null);
 				}
 			}
 
@@ -158,7 +158,7 @@ namespace EC2.Viewers.DiagrammaticView {
 
 			foreach (var labels in shaperlayer.Labels) {
 				foreach (var label in labels) {
-					WriteLabel(label, dxf, contour, shaperlayer.FontSize);
+					LabelRotation(label, dxf, contour, shaperlayer.FontSize);
 				}
 			}
 		}

@@ -20,7 +20,7 @@ namespace EC2.Viewers.DiagrammaticView
     [TemplatePart(Name = ElementOutlineLayer, Type = typeof(ScalableLayer))]
     [TemplatePart(Name = "PART_Panel", Type = typeof(Grid))]
     [TemplatePart(Name = ElementDimensionLayer, Type = typeof(ScalableLayer))]
-    public partial class ShapeDiagrammaticView : DiagrammaticView, ICommandSource
+    public partial class ShapeDiagrammaticView : BraveRex.OldControls.DiagrammaticView, ICommandSource
     {
         /// <summary>
         /// The template part names must match the names declared in the control's template. A part
@@ -251,7 +251,7 @@ namespace EC2.Viewers.DiagrammaticView
 
             // NewItems may hold non-shape drawers; OfType filters them out. An empty list simply
             // does nothing.
-            foreach (ShapeDrawer shapeDrawer in e.NewItems.OfType<ShapeDrawer>())
+            foreach (ShapeDrawer shapeDrawer in e.NewItems.Values.OfType<ShapeDrawer>())
             {
                 this.ApplyDrawerSettings(shapeDrawer);
             }

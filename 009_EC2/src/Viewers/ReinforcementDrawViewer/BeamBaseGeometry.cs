@@ -137,7 +137,6 @@ namespace EC2.Viewers.ReinforcementDrawViewer
 
 		public BeamBaseGeometry()
 		{
-			FreezeIfCan();
 		}
 
 

@@ -66,7 +66,7 @@ namespace EC2.Viewers.ReinforcementDrawViewer
 
             // Stirrup text sits below the beam bottom: for BeamHeight 0.5 the row is at -(0.9 +
             // offset).
-            double stirrupsPosY = -(BeamHeight + 0.4 + IKEHAEGOHDACIEOEBNBKGKPPEOGLEDBFDCOK);
+            double stirrupsPosY = -(BeamHeight + 0.4 + LeaderOffsetBottomRod);
             // The bottom rod line runs the whole beam length at -BeamHeight + DistanceToBottomRod,
             // so its y equals the rod axis.
             sb.AppendFormat(OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(61674), 0, (-BeamHeight + DistanceToBottomRod).ToString(CultureInfo.InvariantCulture), BeamLength.ToString(CultureInfo.InvariantCulture), (-BeamHeight + DistanceToBottomRod).ToString(CultureInfo.InvariantCulture), 0, stirrupsPosY.ToString(CultureInfo.InvariantCulture));
@@ -128,7 +128,7 @@ namespace EC2.Viewers.ReinforcementDrawViewer
             double posY = 0.6;
             // The lower end is placed 0.9 plus an offset below the beam bottom, below the stirrup
             // row at 0.4 plus its offset.
-            double posX = -(BeamHeight + 0.8999999999999999 + MPCLLFKLLKNAGBKIKBDOGJADIIOIIMOLOEAK);
+            double posX = -(BeamHeight + 0.8999999999999999 + LeaderOffsetTopRod);
 
             sb.AppendLine(OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(61214));
             sb.AppendFormat(OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(61262), i_fMom.ToString(CultureInfo.InvariantCulture), posY.ToString(CultureInfo.InvariantCulture));

@@ -13,6 +13,8 @@ using System.Windows.Media;
 
 namespace EC2.Viewers.ReinforcementDrawViewer
 {
+    using Math = System.Math;
+
     /// <summary>
     /// Rod drawing shape
     /// </summary>
@@ -28,7 +30,7 @@ namespace EC2.Viewers.ReinforcementDrawViewer
                 var max = MainRods.Count;
                 // A trailing stirrups entry is not drawn as a main rod, so the label loop skips
                 // it.
-                if (max > 0 && MainRods[max - 1].RodType == MainRodType.Stirrups)
+                if (max > 0 && MainRods[max - 1].Type == MainRodType.Stirrups)
                 {
                     max--;
                 }
@@ -36,7 +38,7 @@ namespace EC2.Viewers.ReinforcementDrawViewer
                 var mainLabelSize = 0.75;
                 // A copy of the rod list is taken so the loop indexes a fixed snapshot.
                 var rods = MainRods.Select(x => x).ToList();
-                var lenghts = ICHHCJKGFBHBDFOLCBNKKDPFKLPNMGAAEOKF.ToList();
+                var lenghts = additionalGeometry.ToList();
 
                 for (var i = 0; i < max; i++)
                 {
@@ -51,8 +53,8 @@ namespace EC2.Viewers.ReinforcementDrawViewer
 
                         // Two labels clash when either end of the new label lies inside an earlier
                         // label's span on the same side. Labels on opposite sides never clash.
-                        if ((y >= startPoint && y <= startPoint + mainLabelSize && main.Side == rod.Side)
-                            || (endPoint >= startPoint && endPoint <= startPoint + mainLabelSize && main.Side == rod.Side))
+                        if ((y >= startPoint && y <= startPoint + mainLabelSize && main.LeaderAlignment == rod.LeaderAlignment)
+                            || (endPoint >= startPoint && endPoint <= startPoint + mainLabelSize && main.LeaderAlignment == rod.LeaderAlignment))
                         {
                             // The label moves just past the clashing label with a gap of 0.03. For
                             // example, with an earlier label at 0.8 and a new one at 1.0, the span
@@ -78,7 +80,7 @@ namespace EC2.Viewers.ReinforcementDrawViewer
                 var top = -2d;
                 geometryBuilder.Append("");
                 geometryBuilder.AppendFormat("", length.ToString(CultureInfo.InvariantCulture), top.ToString(CultureInfo.InvariantCulture));
-                if (MainRods.Last().RodType == MainRodType.Stirrups)
+                if (MainRods.Last().Type == MainRodType.Stirrups)
                 {
                     geometryBuilder.AppendFormat("", MainRods.Count - 1);
                 }
@@ -106,11 +108,11 @@ namespace EC2.Viewers.ReinforcementDrawViewer
             double right;
             double distance;
             // Any side other than Top is drawn at the bottom edge, at -BeamHeight.
-            if (rod.Side == MainRodSide.Top)
+            if (rod.LeaderAlignment == AlignmentY.Top)
             {
                 y = 0.0;
                 // Top labels sit above the rod line and bottom labels sit below it.
-                labelY = y + MPCLLFKLLKNAGBKIKBDOGJADIIOIIMOLOEAK;
+                labelY = y + LeaderOffsetTopRod;
                 // For top rods, end and start are swapped, so the top line runs from EndXPosition
                 // to StartXPosition.
                 left = rod.EndXPosition;
@@ -120,7 +122,7 @@ namespace EC2.Viewers.ReinforcementDrawViewer
             else
             {
                 y = -BeamHeight;
-                labelY = y - MPCLLFKLLKNAGBKIKBDOGJADIIOIIMOLOEAK;
+                labelY = y - LeaderOffsetTopRod;
                 left = rod.StartXPosition;
                 right = rod.EndXPosition;
                 distance = DistanceToBottomRod;
@@ -129,8 +131,8 @@ namespace EC2.Viewers.ReinforcementDrawViewer
             // Invariant culture keeps a point as the decimal separator in every locale.
             geometryBuilder.AppendFormat("",
                 Convert.ToDouble(rod.Diameter).ToString(CultureInfo.InvariantCulture),
-                rod.Count.ToString(),
-                rod.LayerNumber.ToString(),
+                rod.Number.ToString(),
+                rod.Index.ToString(),
                 distance.ToString(CultureInfo.InvariantCulture));
             geometryBuilder.AppendFormat("",
                 left.ToString(CultureInfo.InvariantCulture),
@@ -143,7 +145,7 @@ namespace EC2.Viewers.ReinforcementDrawViewer
                 y.ToString(CultureInfo.InvariantCulture),
                 position.ToString(CultureInfo.InvariantCulture),
                 labelY.ToString(CultureInfo.InvariantCulture),
-                Math.Round(position + MPCLLFKLLKNAGBKIKBDOGJADIIOIIMOLOEAK * 3, 4).ToString(CultureInfo.InvariantCulture),
+                Math.Round(position + LeaderOffsetTopRod * 3, 4).ToString(CultureInfo.InvariantCulture),
                 labelY.ToString(CultureInfo.InvariantCulture));
             geometryBuilder.Append("");
         }
@@ -163,7 +165,7 @@ namespace EC2.Viewers.ReinforcementDrawViewer
         protected override Geometry DefiningGeometry
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return HPIALGHPLNPNHBDLNFBDDABNMLDDHLABGPDJ; }
+            get { return beamSupports; }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -174,8 +176,8 @@ namespace EC2.Viewers.ReinforcementDrawViewer
             // For example, a width of 400, a desired width of 300 and a stroke of 2 give 51.
             var x = (finalSize.Width - DesiredSize.Width + strokeThickness) / 2;
             var y = (finalSize.Height - DesiredSize.Height + strokeThickness) / 2;
-            CKBEBGCBBDOCJHAHNFIFOAGHLLAEAHDNIDEG.X = x;
-            CKBEBGCBBDOCJHAHNFIFOAGHLLAEAHDNIDEG.Y = y;
+            translateTransform.X = x;
+            translateTransform.Y = y;
             return base.ArrangeOverride(finalSize);
         }
 
@@ -184,15 +186,15 @@ namespace EC2.Viewers.ReinforcementDrawViewer
         {
             var size = new Size();
             // This is the height used when there are no children.
-            size.Height += BCFKGEGKIDEAEHDKJMMGHAILDJPBJFMHMMBJ.MPCLLFKLLKNAGBKIKBDOGJADIIOIIMOLOEAK + BCFKGEGKIDEAEHDKJMMGHAILDJPBJFMHMMBJ.IKEHAEGOHDACIEOEBNBKGKPPEOGLEDBFDCOK;
-            var count = JGJIGKEFOIBLKAKAJOODAGKNIONJMHPGKFIG.Children.Count;
-            size.Width = BCFKGEGKIDEAEHDKJMMGHAILDJPBJFMHMMBJ.DCLNEHDPENJNKHGJABGBBIABLPOINDMJAOFL;
+            size.Height += reinforcementDrawContext.LeaderOffsetTopRod + reinforcementDrawContext.LeaderOffsetBottomRod;
+            var count = bottomMainRodGeometryGroup.Children.Count;
+            size.Width = reinforcementDrawContext.BeamLengthScaled;
             if (count > 0)
             {
-                var rect = JGJIGKEFOIBLKAKAJOODAGKNIONJMHPGKFIG.Children[count - 1].Bounds;
+                var rect = bottomMainRodGeometryGroup.Children[count - 1].Bounds;
                 // The height follows the bounds of the last child, plus a fixed margin of 10.
-                size.Height = rect.Y + BCFKGEGKIDEAEHDKJMMGHAILDJPBJFMHMMBJ.MPCLLFKLLKNAGBKIKBDOGJADIIOIIMOLOEAK + BCFKGEGKIDEAEHDKJMMGHAILDJPBJFMHMMBJ.IKEHAEGOHDACIEOEBNBKGKPPEOGLEDBFDCOK + 10;
-                size.Width += FPBNBMPMJIAJBNAKPNHEJAPICIAPJELMCJNA + IGINCPEKIDHPKJPKPLFMEAEJACHGELFANBDJ;
+                size.Height = rect.Y + reinforcementDrawContext.LeaderOffsetTopRod + reinforcementDrawContext.LeaderOffsetBottomRod + 10;
+                size.Width += leftOffset + rightOffset;
             }
             var strokeThickness = StrokeThickness;
             size.Width += strokeThickness;
@@ -208,7 +210,7 @@ namespace EC2.Viewers.ReinforcementDrawViewer
                 var transformGroup = new TransformGroup();
                 // A TransformGroup applies its children in order, so this translation comes before
                 // the base transform.
-                transformGroup.Children.Add(CKBEBGCBBDOCJHAHNFIFOAGHLLAEAHDNIDEG);
+                transformGroup.Children.Add(translateTransform);
                 transformGroup.Children.Add(base.GeometryTransform);
                 return transformGroup;
             }
@@ -221,7 +223,7 @@ namespace EC2.Viewers.ReinforcementDrawViewer
             // This uses the same centring offset as ArrangeOverride, with the vertical offset
             // moved down by the two added sizes.
             return new Vector((finalSize.Width - DesiredSize.Width + strokeThickness) / 2,
-                (finalSize.Height - DesiredSize.Height + strokeThickness) / 2 + BCFKGEGKIDEAEHDKJMMGHAILDJPBJFMHMMBJ.MPCLLFKLLKNAGBKIKBDOGJADIIOIIMOLOEAK + BCFKGEGKIDEAEHDKJMMGHAILDJPBJFMHMMBJ.IKEHAEGOHDACIEOEBNBKGKPPEOGLEDBFDCOK);
+                (finalSize.Height - DesiredSize.Height + strokeThickness) / 2 + reinforcementDrawContext.LeaderOffsetTopRod + reinforcementDrawContext.LeaderOffsetBottomRod);
         }
 
         [SuppressMessage("Microsoft.Usage", "CA2214:DoNotCallOverridableMethodsInConstructors")]
@@ -231,23 +233,23 @@ namespace EC2.Viewers.ReinforcementDrawViewer
             // The base update runs first, so TotalScale already holds the new value when the sizes
             // are rescaled.
             base.OnTotalScaleChanged(oldValue, newValue);
-            BCFKGEGKIDEAEHDKJMMGHAILDJPBJFMHMMBJ.PFLCHDIEOJKOJLMANAJGCFOBFDNCGCHOEFIE = base.ScaleValue(PFLCHDIEOJKOJLMANAJGCFOBFDNCGCHOEFIE);
-            BCFKGEGKIDEAEHDKJMMGHAILDJPBJFMHMMBJ.NDILONPJNGEMAGJIGGHEABDKFLJPLDDBMKCN = base.ScaleValue(NDILONPJNGEMAGJIGGHEABDKFLJPLDDBMKCN);
-            BCFKGEGKIDEAEHDKJMMGHAILDJPBJFMHMMBJ.MPCLLFKLLKNAGBKIKBDOGJADIIOIIMOLOEAK = base.ScaleValue(MPCLLFKLLKNAGBKIKBDOGJADIIOIIMOLOEAK);
-            BCFKGEGKIDEAEHDKJMMGHAILDJPBJFMHMMBJ.IKEHAEGOHDACIEOEBNBKGKPPEOGLEDBFDCOK = base.ScaleValue(IKEHAEGOHDACIEOEBNBKGKPPEOGLEDBFDCOK);
-            BCFKGEGKIDEAEHDKJMMGHAILDJPBJFMHMMBJ.FCCDHFJLKDNOJHCONPDCAIFOKMIEBLHHEJID = base.ScaleValue(BeamHeight);
+            reinforcementDrawContext.MeasureDistanceShearOffset = base.ScaleValue(MeasureDistanceShearOffset);
+            reinforcementDrawContext.LeadersDistanceStraightStirrups = base.ScaleValue(LeadersDistanceStraightStirrups);
+            reinforcementDrawContext.LeaderOffsetTopRod = base.ScaleValue(LeaderOffsetTopRod);
+            reinforcementDrawContext.LeaderOffsetBottomRod = base.ScaleValue(LeaderOffsetBottomRod);
+            reinforcementDrawContext.BeamHeightScaled = base.ScaleValue(BeamHeight);
             // Only the beam length passes through the overridden ScaleValue here, with its
             // short-beam reduction. The other sizes call the base version directly.
-            BCFKGEGKIDEAEHDKJMMGHAILDJPBJFMHMMBJ.DCLNEHDPENJNKHGJABGBBIABLPOINDMJAOFL = ScaleValue(BeamLength);
-            BCFKGEGKIDEAEHDKJMMGHAILDJPBJFMHMMBJ.ALFPOCBNFEPJGGHLBKCMLFBANKJOBNMEPFCL = base.ScaleValue(SupportLeft);
-            BCFKGEGKIDEAEHDKJMMGHAILDJPBJFMHMMBJ.BHKOCNEFOGKIFIGILAGLHEJMOPNOJMHHNLAM = base.ScaleValue(SupportRight);
-            BCFKGEGKIDEAEHDKJMMGHAILDJPBJFMHMMBJ.NAMHOPPJAHONPDPOFFFDONNECKKHLFJFHEJM = base.ScaleValue(DistanceToTopRod);
-            BCFKGEGKIDEAEHDKJMMGHAILDJPBJFMHMMBJ.AGJODAAFGNAODLOMOPPALLKJANPPIIHOOIND = base.ScaleValue(DistanceToBottomRod);
-            BCFKGEGKIDEAEHDKJMMGHAILDJPBJFMHMMBJ.FPJHMOIPCFGFGHPIPECDMBLIMLOOIOJILKGM = base.ScaleValue(ExtremeStirrupsPosition);
-            JCOACFMGFFIHKAKIHEBKKLAEDINEJIAKDCJL();
-            DNBOOKACFKEJMILPHAHAKNNIGGIDIABIDNDO();
-            KGACLHCMIEAEADMMFJEANANKAOCDCGKLFKFB();
-            ODJIFGKCJDMJNLAIGMDEPFPHCAAHBMDOABEL();
+            reinforcementDrawContext.BeamLengthScaled = ScaleValue(BeamLength);
+            reinforcementDrawContext.SupportLeftScaled = base.ScaleValue(SupportLeft);
+            reinforcementDrawContext.SupportRightScaled = base.ScaleValue(SupportRight);
+            reinforcementDrawContext.MinimalSpacingTopScaled = base.ScaleValue(DistanceToTopRod);
+            reinforcementDrawContext.MinimalSpacingBottomScaled = base.ScaleValue(DistanceToBottomRod);
+            reinforcementDrawContext.ExtremeStirrupsPositionScaled = base.ScaleValue(ExtremeStirrupsPosition);
+            UpdateDimensionsPos();
+            TransformZoneList();
+            TransformBeamSections();
+            Redraw();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

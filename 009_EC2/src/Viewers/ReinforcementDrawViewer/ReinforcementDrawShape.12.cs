@@ -27,7 +27,7 @@ namespace EC2.Viewers.ReinforcementDrawViewer {
             this.labels.Clear();
             // All label outlines go to the section-line layer as one unnamed part using that pen's
             // brush.
-            InputShape.AddShapePart(new KeyValuePair<string, System.Windows.Media.Geometry>((string) null, (System.Windows.Media.Geometry) geometryGroup), this.FNFJDCPHANOPJJGIINFGFCBHKKOMAANILCHH, this.FNFJDCPHANOPJJGIINFGFCBHKKOMAANILCHH.Brush, this.sectionLinesContainer);
+            InputShape.AddShapePart(new KeyValuePair<string, System.Windows.Media.Geometry>((string) null, (System.Windows.Media.Geometry) geometryGroup), this.sectionLinesPen, this.sectionLinesPen.Brush, this.sectionLinesContainer);
         }
 
         private void ChangeLabelGeometry(LabelShapePart label, GeometryGroup desc) {
@@ -37,15 +37,15 @@ namespace EC2.Viewers.ReinforcementDrawViewer {
             // Vertical anchor sits 5 units above the label's midpoint, half the fixed 10-unit font
             // size.
             double num2 = (label.StartPoint.Y + label.EndPoint.Y) / 2.0 - 5.0;
-            ShiftDirection shift = label.Shift;
+            ShiftDirection shift = label.ShiftDirection;
             if (shift == ShiftDirection.Left) {
                 // Left shift centres the text half its measured width before StartPoint, so its
                 // right edge meets the start.
-                num1 = label.StartPoint.X - label.TextBounds.Width / 2.0;
+                num1 = label.StartPoint.X - label.Bounds.Width / 2.0;
             } else if (shift == ShiftDirection.Right) {
                 // Right shift centres the text half its width past EndPoint, so its left edge
                 // meets the end.
-                num1 = label.EndPoint.X + label.TextBounds.Width / 2.0;
+                num1 = label.EndPoint.X + label.Bounds.Width / 2.0;
             } else {
                 num1 = (label.StartPoint.X + label.EndPoint.X) / 2.0;
             }
@@ -61,7 +61,7 @@ namespace EC2.Viewers.ReinforcementDrawViewer {
         }
 
         private static double GetMiddleHorizontalCoordinate(MainRodData rod) {
-            return (rod.StartXPosition + rod.MiddleXCoordinate) / 2.0;
+            return (rod.StartXPosition + GetUpMiddleStart(rod)) / 2.0;
         }
 
         /// <summary>
@@ -72,11 +72,11 @@ namespace EC2.Viewers.ReinforcementDrawViewer {
         }
 
         private static double GetXStart(MainRodData rod) {
-            return rod.StartRebarCoordinate;
+            return rod.StartXPosition;
         }
 
         private static double GetXEnd(MainRodData rod) {
-            return rod.EndRebarCoordinate;
+            return rod.EndXPosition;
         }
 
         private static MainRodData GetRodData(MainRodData rodDataPart) {

@@ -34,7 +34,7 @@ namespace EC2.Viewers.ReinforcementDrawViewer
         {
             // The scaled copy is stored before Refresh so the redraw reads the new support
             // position. Only the new value is scaled; oldValue is not used.
-            BCFKGEGKIDEAEHDKJMMGHAILDJPBJFMHMMBJ.SupportLeftScaled = ScaleValue(newValue);
+            reinforcementDrawContext.SupportLeftScaled = ScaleValue(newValue);
             Refresh();
         }
 
@@ -70,7 +70,7 @@ namespace EC2.Viewers.ReinforcementDrawViewer
         {
             // As on the left side, the scaled value must be stored before Refresh, or the redraw
             // uses the previous right support.
-            BCFKGEGKIDEAEHDKJMMGHAILDJPBJFMHMMBJ.SupportRightScaled = ScaleValue(newValue);
+            reinforcementDrawContext.SupportRightScaled = ScaleValue(newValue);
             Refresh();
         }
 
@@ -99,7 +99,7 @@ namespace EC2.Viewers.ReinforcementDrawViewer
         {
             // The top minimum spacing is kept in scaled form for drawing. It is updated before
             // Refresh for the same ordering reason.
-            BCFKGEGKIDEAEHDKJMMGHAILDJPBJFMHMMBJ.MinimalSpacingTopScaled = ScaleValue(newValue);
+            reinforcementDrawContext.MinimalSpacingTopScaled = ScaleValue(newValue);
             Refresh();
         }
 
@@ -123,7 +123,7 @@ namespace EC2.Viewers.ReinforcementDrawViewer
         protected virtual void OnDistanceToBottomRodChanged(double oldValue, double newValue)
         {
             // Bottom counterpart of the top spacing: scale first, then redraw.
-            BCFKGEGKIDEAEHDKJMMGHAILDJPBJFMHMMBJ.MinimalSpacingBottomScaled = ScaleValue(newValue);
+            reinforcementDrawContext.MinimalSpacingBottomScaled = ScaleValue(newValue);
             Refresh();
         }
 

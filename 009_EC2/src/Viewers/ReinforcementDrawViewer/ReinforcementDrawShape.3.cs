@@ -25,7 +25,7 @@ namespace EC2.Viewers.ReinforcementDrawViewer
 		{
 			if (newValue == null) return;
 
-			ICHHCJKGFBHBDFOLCBNKKDPFKLPNMGAAEOKF = MainRods.Select(rod => rod.HorizontalPosition).ToList();
+			additionalGeometry = MainRods.Select(rod => rod.StartXPosition).ToList();
 			UpdateMainRods();
 			RefreshDrawing();
 
@@ -124,7 +124,7 @@ namespace EC2.Viewers.ReinforcementDrawViewer
 
 			// Rebuilt as a new list on every change, so it keeps the rods' order from MainRods.
 			// Example: rods at 0.2, 1.5 and 3.0 give [0.2, 1.5, 3.0].
-			ICHHCJKGFBHBDFOLCBNKKDPFKLPNMGAAEOKF = MainRods.Select(rod => rod.HorizontalPosition).ToList();
+			additionalGeometry = MainRods.Select(rod => rod.StartXPosition).ToList();
 
 			UpdateMainRods();
 			RefreshDrawing();
@@ -222,7 +222,7 @@ namespace EC2.Viewers.ReinforcementDrawViewer
 		{
 			// The zone 1 position is derived from this shape and the new value, and is stored
 			// before the redraw so the drawing uses it.
-			BCFKGEGKIDEAEHDKJMMGHAILDJPBJFMHMMBJ.Zone1ExtremeStirrupsPosition = GetZone1ExtremeStirrupsPosition(this, newValue);
+			reinforcementDrawContext.Zone1ExtremeStirrupsPosition = GetZone1ExtremeStirrupsPosition(this, newValue);
 			RefreshDrawing();
 		}
 

@@ -16,18 +16,18 @@ namespace EC2.Viewers.ReinforcementDrawViewer
         {
             // One shared transform is applied to the beam geometry group, so moving it shifts the
             // whole beam outline.
-            CKBEBGCBBDOCJHAHNFIFOAGHLLAEAHDNIDEG = new TranslateTransform();
+            translateTransform = new TranslateTransform();
 
-            EBNDMBIIAHOMCFPAFMPACDJPBIDOAFAGPFCN = new Pen();
-            FNFJDCPHANOPJJGIINFGFCBHKKOMAANILCHH = new Pen();
-            BDIPNJPILLKACNHLNNFBCLLGGDLIIOCDAIKI = new Pen
+            shearPen = new Pen();
+            sectionLinesPen = new Pen();
+            leadersPen = new Pen
             {
                 Thickness = 1
             };
-            JBHHFADPPNDOMDCDAGLPMGKAKBJPEKFIPCEN = new Pen();
-            BKMNHPGJDBFNOCBGJEAMHNLPMPAICNFJCFFA = new Pen(Brushes.Black, 2);
+            stirrupsPen = new Pen();
+            axisPen = new Pen(Brushes.Black, 2);
             // Axes are drawn as 2-unit black dash-dot lines.
-            BKMNHPGJDBFNOCBGJEAMHNLPMPAICNFJCFFA.DashStyle = DashStyles.DashDot;
+            axisPen.DashStyle = DashStyles.DashDot;
 
             // Style values are loaded before the parts below take their pens and brushes from
             // them.
@@ -43,43 +43,43 @@ namespace EC2.Viewers.ReinforcementDrawViewer
 
             #region Local variables initializing
 
-            CLLPOCOBKPLDCFGKNBLMNDILMKAIMMBLHLGG = new BeamBaseGeometry
+            beam = new BeamBaseGeometry
             {
-                Rect = new Rect(new Size(IOOLGCNKHDMPMPDKEECOPHMEJKOAIEAEHBFC, 10d))
+                Rect = new Rect(new Size(DefaultMinimumHeight, 10d))
             };
-            HPIALGHPLNPNHBDLNFBDDABNMLDDHLABGPDJ = new GeometryGroup();
-            HPIALGHPLNPNHBDLNFBDDABNMLDDHLABGPDJ.Children.Add((Geometry)CLLPOCOBKPLDCFGKNBLMNDILMKAIMMBLHLGG);
-            HPIALGHPLNPNHBDLNFBDDABNMLDDHLABGPDJ.Transform = CKBEBGCBBDOCJHAHNFIFOAGHLLAEAHDNIDEG;
+            beamSupports = new GeometryGroup();
+            beamSupports.Children.Add((Geometry)beam);
+            beamSupports.Transform = translateTransform;
 
-            FJFMLJGOKDKLEICNLABLILJEOOIKFLCOIHEK = new LineGeometry();
-            NCCDEMIFFPJFKJEKINIKHHIDEPCGLKFFDJCL = new LineGeometry();
+            measureDistanceShearTopLine = new LineGeometry();
+            measureDistanceShearBottomLine = new LineGeometry();
             #endregion
 
             #region Adding geometries to rendering
 
-            AddShapePart(new KeyValuePair<string, Geometry>("ShearLineGeometry", FJFMLJGOKDKLEICNLABLILJEOOIKFLCOIHEK), ShearPen, EBNDMBIIAHOMCFPAFMPACDJPBIDOAFAGPFCN.Brush, geometries);
-            AddShapePart(new KeyValuePair<string, Geometry>("SecondShearLineGeometry", NCCDEMIFFPJFKJEKINIKHHIDEPCGLKFFDJCL), ShearPen, EBNDMBIIAHOMCFPAFMPACDJPBIDOAFAGPFCN.Brush, geometries);
-            FHPFLCEIAIHEJFAFAMMNBKBAIBCKNDCDPGAK = new GeometryGroup();
-            AddShapePart(new KeyValuePair<string, Geometry>("LegsGeometry", FHPFLCEIAIHEJFAFAMMNBKBAIBCKNDCDPGAK), StirrupsPen, StirrupsPen.Brush, zoneSectionsContainer);
-            JGJIGKEFOIBLKAKAJOODAGKNIONJMHPGKFIG = new GeometryGroup();
-            AddShapePart(new KeyValuePair<string, Geometry>("AdditionalStirrupsGeometry", JGJIGKEFOIBLKAKAJOODAGKNIONJMHPGKFIG), ShearPen, ShearPen.Brush, geometries);
-            EJBGNGPLPFALFIHFDDALNFPADBBGKDEJPILI = new GeometryGroup();
-            AddShapePart(new KeyValuePair<string, Geometry>("LeadersGeometry", EJBGNGPLPFALFIHFDDALNFPADBBGKDEJPILI), LeadersPen, LeadersPen.Brush, leadersContainer);
-            DANPKAOPCMENCIPADLAJLGHKKPPMAKIFBMLM = new GeometryGroup();
+            AddShapePart(new KeyValuePair<string, Geometry>("ShearLineGeometry", measureDistanceShearTopLine), ShearPen, shearPen.Brush, geometries);
+            AddShapePart(new KeyValuePair<string, Geometry>("SecondShearLineGeometry", measureDistanceShearBottomLine), ShearPen, shearPen.Brush, geometries);
+            shearGeometryGroup = new GeometryGroup();
+            AddShapePart(new KeyValuePair<string, Geometry>("LegsGeometry", shearGeometryGroup), StirrupsPen, StirrupsPen.Brush, zoneSectionsContainer);
+            bottomMainRodGeometryGroup = new GeometryGroup();
+            AddShapePart(new KeyValuePair<string, Geometry>("AdditionalStirrupsGeometry", bottomMainRodGeometryGroup), ShearPen, ShearPen.Brush, geometries);
+            leadersGeometryGroup = new GeometryGroup();
+            AddShapePart(new KeyValuePair<string, Geometry>("LeadersGeometry", leadersGeometryGroup), LeadersPen, LeadersPen.Brush, leadersContainer);
+            dimensionsAuxGeometryGroup = new GeometryGroup();
 
-            FHAONICCBBBJHOCGOLCKEGBMMKAHDBHPLGOC = new LineGeometry();
-            JOCCOGIIKAGNMCHLIPAJHAOGMPGJEJNMLPHI = new LineGeometry();
-            AddShapePart(new KeyValuePair<string, Geometry>("VerticalAxisGeometry", FHAONICCBBBJHOCGOLCKEGBMMKAHDBHPLGOC), BKMNHPGJDBFNOCBGJEAMHNLPMPAICNFJCFFA, BKMNHPGJDBFNOCBGJEAMHNLPMPAICNFJCFFA.Brush, axisContainer);
-            AddShapePart(new KeyValuePair<string, Geometry>("CentralAxisGeometry", JOCCOGIIKAGNMCHLIPAJHAOGMPGJEJNMLPHI), BKMNHPGJDBFNOCBGJEAMHNLPMPAICNFJCFFA, BKMNHPGJDBFNOCBGJEAMHNLPMPAICNFJCFFA.Brush, axisContainer);
+            yAxis = new LineGeometry();
+            xAxis = new LineGeometry();
+            AddShapePart(new KeyValuePair<string, Geometry>("VerticalAxisGeometry", yAxis), axisPen, axisPen.Brush, axisContainer);
+            AddShapePart(new KeyValuePair<string, Geometry>("CentralAxisGeometry", xAxis), axisPen, axisPen.Brush, axisContainer);
 
             #endregion
 
             // Defaults use empty lists rather than null and zero distances, so drawing works
             // before real data arrives.
-            BCFKGEGKIDEAEHDKJMMGHAILDJPBJFMHMMBJ = new ReinforcementDrawingParameters
+            reinforcementDrawContext = new ReinforcementDrawContext
             {
                 RodOffset = 10.0,
-                SavedDrawingWidth = IOOLGCNKHDMPMPDKEECOPHMEJKOAIEAEHBFC,
+                SavedDrawingWidth = DefaultMinimumHeight,
                 BeamLength = SupportRight = DistanceToTopRod = DistanceToBottomRod = ExtremeStirrupsPosition = 0,
                 BottomRodsData = new List<MainRodData>(),
                 Zones = new List<ReinforcementZone>(),
@@ -94,7 +94,7 @@ namespace EC2.Viewers.ReinforcementDrawViewer
             labels.Clear();
             dimensions.Clear();
             dimensionLabels.Clear();
-            dimensionDrawer.Geometries.Clear();
+            dimensionDrawer.Dimensions.Clear();
 
             // Rod dimensions are computed before drawing so the overhang values are current when
             // the dimensions are added.
@@ -107,11 +107,11 @@ namespace EC2.Viewers.ReinforcementDrawViewer
 
             // The margin has to be set before DrawDimensionLines builds the geometries that are
             // added below.
-            dimensionDrawer.margin = 7d;
-            dimensionDrawer.DrawDimensionLines();
+            dimensionDrawer.Padding = 7d;
+            dimensionDrawer.Initialize();
 
-            AddShapeParts(dimensionDrawer.Geometries, DimensionsPen, DimensionsPen.Brush, dimensions);
-            AddShapePart(new KeyValuePair<string, Geometry>("DimensionsAuxGeometry", DANPKAOPCMENCIPADLAJLGHKKPPMAKIFBMLM), DimensionsPen, DimensionsPen.Brush, dimensions);
+            AddShapeParts(dimensionDrawer.Geometries, DimensionPen, DimensionPen.Brush, dimensions);
+            AddShapePart(new KeyValuePair<string, Geometry>("DimensionsAuxGeometry", dimensionsAuxGeometryGroup), DimensionPen, DimensionPen.Brush, dimensions);
         }
 
         internal void FitToViewer(bool fit)
@@ -129,7 +129,7 @@ namespace EC2.Viewers.ReinforcementDrawViewer
             // Scales so the beam length plus both rod overhangs, with the overhangs divided by
             // ActualHeight, fills 90% of the viewer width. Example: ratio 900, BeamLength 3000 and
             // overhang sum 0 give Scale 0.3. BeamLength at zero with no overhangs divides by zero.
-            Scale = ratio / (BeamLength + (FPBNBMPMJIAJBNAKPNHEJAPICIAPJELMCJNA + IGINCPEKIDHPKJPKPLFMEAEJACHGELFANBDJ) / ActualHeight);
+            Scale = ratio / (BeamLength + (leftOffset + rightOffset) / ActualHeight);
 
             // Layout is updated before scrolling so the offsets apply to the extent at the new
             // scale rather than the old one.
@@ -141,34 +141,34 @@ namespace EC2.Viewers.ReinforcementDrawViewer
         private void CalculateRodsDimensions()
         {
             if (IsRDCalculated &&
-                BCFKGEGKIDEAEHDKJMMGHAILDJPBJFMHMMBJ.BottomRodsData != null &&
-                BCFKGEGKIDEAEHDKJMMGHAILDJPBJFMHMMBJ.BottomRodsData.Count > 0)
+                reinforcementDrawContext.BottomRodsData != null &&
+                reinforcementDrawContext.BottomRodsData.Count > 0)
             {
                 // Rod dimensions sit below the rods: the rod offset, two chamfer spacings, then
                 // the leading offset.
-                double dimensionY = BCFKGEGKIDEAEHDKJMMGHAILDJPBJFMHMMBJ.RodOffset + 2 * BCFKGEGKIDEAEHDKJMMGHAILDJPBJFMHMMBJ.ChamfersAppartment + BCFKGEGKIDEAEHDKJMMGHAILDJPBJFMHMMBJ.DimensionLeadingOffset;
-                double width = BCFKGEGKIDEAEHDKJMMGHAILDJPBJFMHMMBJ.SavedDrawingWidth;
+                double dimensionY = reinforcementDrawContext.RodOffset + 2 * reinforcementDrawContext.ChamfersAppartment + reinforcementDrawContext.DimensionLeadingOffset;
+                double width = reinforcementDrawContext.SavedDrawingWidth;
 
-                var leftOffsets = BCFKGEGKIDEAEHDKJMMGHAILDJPBJFMHMMBJ.BottomRodsData.Where(IsLeftRod).Select(GetLeftOffset);
+                var leftOffsets = reinforcementDrawContext.BottomRodsData.Where(IsLeftRod).Select(GetLeftOffset);
                 if (leftOffsets.Any())
                 {
                     double maxLeftOffset = leftOffsets.Max();
                     // The left overhang is the largest left offset plus a small scaled gap. The
                     // right dimension and FitToViewer both add this value, so it must be set
                     // before the right branch runs.
-                    FPBNBMPMJIAJBNAKPNHEJAPICIAPJELMCJNA = maxLeftOffset + GetScaledOffset(0.1);
+                    leftOffset = maxLeftOffset + GetScaledOffset(0.1);
                     // Start and end differ by exactly maxLeftOffset, so the dimension spans the
                     // rod offset and ends at the padded overhang.
-                    AddDimension("LeftRodsDimension", -maxLeftOffset + FPBNBMPMJIAJBNAKPNHEJAPICIAPJELMCJNA, FPBNBMPMJIAJBNAKPNHEJAPICIAPJELMCJNA, dimensionY, 0d, "LeftRodsLabelStyle");
+                    AddDimension("LeftRodsDimension", -maxLeftOffset + leftOffset, leftOffset, dimensionY, 0d, "LeftRodsLabelStyle");
                 }
 
-                var rightOffsets = BCFKGEGKIDEAEHDKJMMGHAILDJPBJFMHMMBJ.BottomRodsData.Where(rod => IsRightRod(rod, width)).Select(GetRightOffset);
+                var rightOffsets = reinforcementDrawContext.BottomRodsData.Where(rod => IsRightRod(rod, width)).Select(GetRightOffset);
                 if (rightOffsets.Any())
                 {
                     // The right side keeps the raw largest offset with no extra gap, unlike the
                     // left side.
-                    IGINCPEKIDHPKJPKPLFMEAEJACHGELFANBDJ = rightOffsets.Max();
-                    AddDimension("RightRodsDimension", width + FPBNBMPMJIAJBNAKPNHEJAPICIAPJELMCJNA, width + IGINCPEKIDHPKJPKPLFMEAEJACHGELFANBDJ + FPBNBMPMJIAJBNAKPNHEJAPICIAPJELMCJNA, dimensionY, 0d, "RightRodsLabelStyle");
+                    rightOffset = rightOffsets.Max();
+                    AddDimension("RightRodsDimension", width + leftOffset, width + rightOffset + leftOffset, dimensionY, 0d, "RightRodsLabelStyle");
                 }
             }
             else
@@ -176,8 +176,8 @@ namespace EC2.Viewers.ReinforcementDrawViewer
                 // Without calculated rod data both overhangs are reset to zero, so FitToViewer
                 // scales to the beam length alone and stale values from an earlier drawing are
                 // dropped.
-                IGINCPEKIDHPKJPKPLFMEAEJACHGELFANBDJ = 0;
-                FPBNBMPMJIAJBNAKPNHEJAPICIAPJELMCJNA = 0;
+                rightOffset = 0;
+                leftOffset = 0;
             }
         }
     }

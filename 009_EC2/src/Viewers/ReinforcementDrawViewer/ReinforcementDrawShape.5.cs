@@ -20,33 +20,33 @@ namespace EC2.Viewers.ReinforcementDrawViewer
         {
             // The outline rectangle starts below the upper margin; the same two offsets reappear
             // in the section and zone drawings, so changing one shifts everything.
-            double containerTop = MPCLLFKLLKNAGBKIKBDOGJADIIOIIMOLOEAK + IKEHAEGOHDACIEOEBNBKGKPPEOGLEDBFDCOK;
-            double beamHeightDescription = BCFKGEGKIDEAEHDKJMMGHAILDJPBJFMHMMBJ.Height;
-            double beamDrawLength = BCFKGEGKIDEAEHDKJMMGHAILDJPBJFMHMMBJ.DrawLength;
-            CLLPOCOBKPLDCFGKNBLMNDILMKAIMMBLHLGG.Rect = new Rect(FPBNBMPMJIAJBNAKPNHEJAPICIAPJELMCJNA, containerTop, beamDrawLength, beamHeightDescription);
-            CLLPOCOBKPLDCFGKNBLMNDILMKAIMMBLHLGG.HThick = MPCLLFKLLKNAGBKIKBDOGJADIIOIIMOLOEAK;
-            CLLPOCOBKPLDCFGKNBLMNDILMKAIMMBLHLGG.BThick = BCFKGEGKIDEAEHDKJMMGHAILDJPBJFMHMMBJ.BThick;
-            CLLPOCOBKPLDCFGKNBLMNDILMKAIMMBLHLGG.WebThick = BCFKGEGKIDEAEHDKJMMGHAILDJPBJFMHMMBJ.WebThick;
-            CLLPOCOBKPLDCFGKNBLMNDILMKAIMMBLHLGG.Supports = Supports;
+            double containerTop = LeaderOffsetTopRod + LeaderOffsetBottomRod;
+            double beamHeightDescription = reinforcementDrawContext.Height;
+            double beamDrawLength = reinforcementDrawContext.DrawLength;
+            beam.Rect = new Rect(leftOffset, containerTop, beamDrawLength, beamHeightDescription);
+            beam.BaseHeight = LeaderOffsetTopRod;
+            beam.LeftBaseWidth = reinforcementDrawContext.BThick;
+            beam.RightBaseWidth = reinforcementDrawContext.WebThick;
+            beam.Supports = Supports;
 
-            FJFMLJGOKDKLEICNLABLILJEOOIKFLCOIHEK.StartPoint = new Point(FPBNBMPMJIAJBNAKPNHEJAPICIAPJELMCJNA, BCFKGEGKIDEAEHDKJMMGHAILDJPBJFMHMMBJ.TopLineY);
-            FJFMLJGOKDKLEICNLABLILJEOOIKFLCOIHEK.EndPoint = new Point(FPBNBMPMJIAJBNAKPNHEJAPICIAPJELMCJNA + beamDrawLength, BCFKGEGKIDEAEHDKJMMGHAILDJPBJFMHMMBJ.TopLineY);
+            measureDistanceShearTopLine.StartPoint = new Point(leftOffset, reinforcementDrawContext.TopLineY);
+            measureDistanceShearTopLine.EndPoint = new Point(leftOffset + beamDrawLength, reinforcementDrawContext.TopLineY);
             // The bottom edge is placed from the beam height minus an offset, not from
             // containerTop, so it does not move with the upper margins.
-            NCCDEMIFFPJFKJEKINIKHHIDEPCGLKFFDJCL.StartPoint = new Point(FPBNBMPMJIAJBNAKPNHEJAPICIAPJELMCJNA, beamHeightDescription - BCFKGEGKIDEAEHDKJMMGHAILDJPBJFMHMMBJ.BottomLineOffset);
-            NCCDEMIFFPJFKJEKINIKHHIDEPCGLKFFDJCL.EndPoint = new Point(beamDrawLength + FPBNBMPMJIAJBNAKPNHEJAPICIAPJELMCJNA, beamHeightDescription - BCFKGEGKIDEAEHDKJMMGHAILDJPBJFMHMMBJ.BottomLineOffset);
+            measureDistanceShearBottomLine.StartPoint = new Point(leftOffset, beamHeightDescription - reinforcementDrawContext.BottomLineOffset);
+            measureDistanceShearBottomLine.EndPoint = new Point(beamDrawLength + leftOffset, beamHeightDescription - reinforcementDrawContext.BottomLineOffset);
 
-            // Reaches one extra MPCLLFKLLKNAGBKIKBDOGJADIIOIIMOLOEAK below the outline bottom; the
+            // Reaches one extra LeaderOffsetTopRod below the outline bottom; the
             // length label is drawn at this depth.
-            double containerBottom = BCFKGEGKIDEAEHDKJMMGHAILDJPBJFMHMMBJ.Height + 2d * MPCLLFKLLKNAGBKIKBDOGJADIIOIIMOLOEAK + IKEHAEGOHDACIEOEBNBKGKPPEOGLEDBFDCOK;
+            double containerBottom = reinforcementDrawContext.Height + 2d * LeaderOffsetTopRod + LeaderOffsetBottomRod;
             // End lines start 10 units above zero so they overshoot the top of the drawing.
-            FHAONICCBBBJHOCGOLCKEGBMMKAHDBHPLGOC.StartPoint = new Point(FPBNBMPMJIAJBNAKPNHEJAPICIAPJELMCJNA, -10d);
-            FHAONICCBBBJHOCGOLCKEGBMMKAHDBHPLGOC.EndPoint = new Point(FPBNBMPMJIAJBNAKPNHEJAPICIAPJELMCJNA, containerBottom);
+            yAxis.StartPoint = new Point(leftOffset, -10d);
+            yAxis.EndPoint = new Point(leftOffset, containerBottom);
             // The right end line reuses the top edge's end X, so it tracks beamDrawLength.
-            JOCCOGIIKAGNMCHLIPAJHAOGMPGJEJNMLPHI.StartPoint = new Point(FJFMLJGOKDKLEICNLABLILJEOOIKFLCOIHEK.EndPoint.X, -10d);
-            JOCCOGIIKAGNMCHLIPAJHAOGMPGJEJNMLPHI.EndPoint = new Point(FJFMLJGOKDKLEICNLABLILJEOOIKFLCOIHEK.EndPoint.X, containerBottom);
+            xAxis.StartPoint = new Point(measureDistanceShearTopLine.EndPoint.X, -10d);
+            xAxis.EndPoint = new Point(measureDistanceShearTopLine.EndPoint.X, containerBottom);
 
-            ExtruderLabelsForImpResult(RoundLength(BeamLength).ToString(), FJFMLJGOKDKLEICNLABLILJEOOIKFLCOIHEK.StartPoint.X, FJFMLJGOKDKLEICNLABLILJEOOIKFLCOIHEK.EndPoint.X, containerBottom, 0d, null);
+            ExtruderLabelsForImpResult(RoundLength(BeamLength).ToString(), measureDistanceShearTopLine.StartPoint.X, measureDistanceShearTopLine.EndPoint.X, containerBottom, 0d, null);
         }
 
         /// <summary>
@@ -56,11 +56,11 @@ namespace EC2.Viewers.ReinforcementDrawViewer
         /// </summary>
         private void ExtruderSections()
         {
-            if (BCFKGEGKIDEAEHDKJMMGHAILDJPBJFMHMMBJ.Sections == null)
+            if (reinforcementDrawContext.Sections == null)
             {
                 return;
             }
-            if (BCFKGEGKIDEAEHDKJMMGHAILDJPBJFMHMMBJ.Sections.Count <= 0)
+            if (reinforcementDrawContext.Sections.Count <= 0)
             {
                 return;
             }
@@ -71,44 +71,44 @@ namespace EC2.Viewers.ReinforcementDrawViewer
                 LineGeometry geometry;
                 Point leftPoint;
                 Point rightPoint;
-                foreach (ReinforcementSection section in BCFKGEGKIDEAEHDKJMMGHAILDJPBJFMHMMBJ.Sections)
+                foreach (ReinforcementSection section in reinforcementDrawContext.Sections)
                 {
                     GeometryGroup sectionLinesGroup = new GeometryGroup();
                     // The upper mark spans from -(IKEH + MPCL) to -IKEH, above the beam.
-                    leftPoint = new Point((double)section.X + FPBNBMPMJIAJBNAKPNHEJAPICIAPJELMCJNA, -IKEHAEGOHDACIEOEBNBKGKPPEOGLEDBFDCOK - MPCLLFKLLKNAGBKIKBDOGJADIIOIIMOLOEAK);
-                    rightPoint = new Point((double)section.X + FPBNBMPMJIAJBNAKPNHEJAPICIAPJELMCJNA, -IKEHAEGOHDACIEOEBNBKGKPPEOGLEDBFDCOK);
+                    leftPoint = new Point((double)section.Position + leftOffset, -LeaderOffsetBottomRod - LeaderOffsetTopRod);
+                    rightPoint = new Point((double)section.Position + leftOffset, -LeaderOffsetBottomRod);
                     geometry = new LineGeometry(leftPoint, rightPoint);
                     sectionLinesGroup.Children.Add(geometry);
 
-                    var sectionLinesContainer1 = new LabelContainerShapePart(section.DescriptionRangeSectionList);
+                    var sectionLinesContainer1 = new LabelContainerShapePart(section.Name);
                     labels.Add(sectionLinesContainer1);
 
-                    var sectionLines = new LabelShapePart(section.DescriptionRangeSectionList);
+                    var sectionLines = new LabelShapePart(section.Name);
                     double containerCenter = (leftPoint.Y + rightPoint.Y) / 2;
                     sectionLines.StartPoint = new Point(leftPoint.X, containerCenter + 10d);
                     sectionLines.EndPoint = new Point(leftPoint.X + 20d, containerCenter + 10d);
                     sectionLines.TextAlignment = TextAlignment.Center;
-                    sectionLines.Thickness = 20d;
+                    sectionLines.AreaHeight = 20d;
                     sectionLinesContainer1.Children.Add(sectionLines);
 
                     // The lower mark spans one MPCL length, starting at Height + 2*IKEH + MPCL.
-                    leftPoint.Y = BCFKGEGKIDEAEHDKJMMGHAILDJPBJFMHMMBJ.Height + 2d * IKEHAEGOHDACIEOEBNBKGKPPEOGLEDBFDCOK + MPCLLFKLLKNAGBKIKBDOGJADIIOIIMOLOEAK;
-                    rightPoint.Y = BCFKGEGKIDEAEHDKJMMGHAILDJPBJFMHMMBJ.Height + 2d * (IKEHAEGOHDACIEOEBNBKGKPPEOGLEDBFDCOK + MPCLLFKLLKNAGBKIKBDOGJADIIOIIMOLOEAK);
+                    leftPoint.Y = reinforcementDrawContext.Height + 2d * LeaderOffsetBottomRod + LeaderOffsetTopRod;
+                    rightPoint.Y = reinforcementDrawContext.Height + 2d * (LeaderOffsetBottomRod + LeaderOffsetTopRod);
                     containerCenter = (leftPoint.Y + rightPoint.Y) / 2;
                     geometry = new LineGeometry(leftPoint, rightPoint);
                     sectionLinesGroup.Children.Add(geometry);
 
-                    var labelSections = new LabelShapePart(section.DescriptionRangeSectionList + "");
+                    var labelSections = new LabelShapePart(section.Name + "");
                     labelSections.StartPoint = new Point(leftPoint.X, containerCenter + 10d);
                     labelSections.EndPoint = new Point(leftPoint.X + 20d, containerCenter + 10d);
                     labelSections.TextAlignment = TextAlignment.Center;
-                    labelSections.Thickness = 20d;
+                    labelSections.AreaHeight = 20d;
                     sectionLinesContainer1.Children.Add(labelSections);
                     // The container key is the section description, so sections with the same
                     // description share a key.
-                    sectionLinesContainer1.Key = section.DescriptionRangeSectionList;
+                    sectionLinesContainer1.Text = section.Name;
 
-                    BraveRex.Controls.InputShape.AddShapePart(new KeyValuePair<string, Geometry>(section.DescriptionRangeSectionList, sectionLinesGroup), FNFJDCPHANOPJJGIINFGFCBHKKOMAANILCHH, FNFJDCPHANOPJJGIINFGFCBHKKOMAANILCHH.Brush, sectionLinesContainer);
+                    BraveRex.Controls.InputShape.AddShapePart(new KeyValuePair<string, Geometry>(section.Name, sectionLinesGroup), sectionLinesPen, sectionLinesPen.Brush, sectionLinesContainer);
                 }
             }
             InvalidateVisual();
@@ -120,15 +120,15 @@ namespace EC2.Viewers.ReinforcementDrawViewer
         /// </summary>
         private void ExtruderReinforcementZonesLabels()
         {
-            if (BCFKGEGKIDEAEHDKJMMGHAILDJPBJFMHMMBJ.Zones == null)
+            if (reinforcementDrawContext.Zones == null)
             {
                 return;
             }
-            if (BCFKGEGKIDEAEHDKJMMGHAILDJPBJFMHMMBJ.Zones.Count < 1)
+            if (reinforcementDrawContext.Zones.Count < 1)
             {
                 return;
             }
-            if (BCFKGEGKIDEAEHDKJMMGHAILDJPBJFMHMMBJ.Zones[0].NumberOfSections == 0)
+            if (reinforcementDrawContext.Zones[0].Number == 0)
             {
                 return;
             }
@@ -138,22 +138,22 @@ namespace EC2.Viewers.ReinforcementDrawViewer
             }
             // Both groups are cleared before the IsVFCalculated check, so an uncalculated state
             // empties the drawing.
-            FHPFLCEIAIHEJFAFAMMNBKBAIBCKNDCDPGAK.Children.Clear();
-            DANPKAOPCMENCIPADLAJLGHKKPPMAKIFBMLM.Children.Clear();
+            shearGeometryGroup.Children.Clear();
+            dimensionsAuxGeometryGroup.Children.Clear();
             if (!IsVFCalculated)
             {
                 return;
             }
 
-            double containerCenter = FPBNBMPMJIAJBNAKPNHEJAPICIAPJELMCJNA;
+            double containerCenter = leftOffset;
             double containerLeft = 0d;
-            double containerTop = BCFKGEGKIDEAEHDKJMMGHAILDJPBJFMHMMBJ.Height + MPCLLFKLLKNAGBKIKBDOGJADIIOIIMOLOEAK + IKEHAEGOHDACIEOEBNBKGKPPEOGLEDBFDCOK - 5d;
-            int zoneCount = BCFKGEGKIDEAEHDKJMMGHAILDJPBJFMHMMBJ.Zones.Count;
+            double containerTop = reinforcementDrawContext.Height + LeaderOffsetTopRod + LeaderOffsetBottomRod - 5d;
+            int zoneCount = reinforcementDrawContext.Zones.Count;
             for (int i = 0; i < zoneCount; i++)
             {
-                ReinforcementZone zone = BCFKGEGKIDEAEHDKJMMGHAILDJPBJFMHMMBJ.Zones[i];
+                ReinforcementZone zone = reinforcementDrawContext.Zones[i];
                 double spacing = (double)zone.Spacing;
-                int number = zone.NumberOfSections;
+                int number = zone.Number;
                 // The first zone counts one fewer gap than lines, since its first line sits at
                 // EndOffset rather than one spacing in.
                 if (i == 0)
@@ -161,16 +161,16 @@ namespace EC2.Viewers.ReinforcementDrawViewer
                     number--;
                 }
                 double totalLength = (double)zone.Spacing * number;
-                double startOffset = i == 0 ? BCFKGEGKIDEAEHDKJMMGHAILDJPBJFMHMMBJ.EndOffset : 0d;
+                double startOffset = i == 0 ? reinforcementDrawContext.EndOffset : 0d;
                 // EndOffset is reserved at both beam ends. Example: length 100, offsets 5, 10 gaps
                 // of 10 gives 110 > 100, so spacing becomes (100-10)/10 = 9.
-                double endOffset = i == zoneCount - 1 ? BCFKGEGKIDEAEHDKJMMGHAILDJPBJFMHMMBJ.EndOffset : 0d;
-                if (totalLength + startOffset + endOffset > (double)zone.CalculationLength)
+                double endOffset = i == zoneCount - 1 ? reinforcementDrawContext.EndOffset : 0d;
+                if (totalLength + startOffset + endOffset > (double)zone.Length)
                 {
-                    spacing = ((double)zone.CalculationLength - startOffset - endOffset) / number;
+                    spacing = ((double)zone.Length - startOffset - endOffset) / number;
                 }
 
-                for (int section = 1; section <= zone.NumberOfSections; section++)
+                for (int section = 1; section <= zone.Number; section++)
                 {
                     double aux;
                     // Zone with Index 1 places its first line at EndOffset; other zones start one
@@ -181,11 +181,11 @@ namespace EC2.Viewers.ReinforcementDrawViewer
                     }
                     else
                     {
-                        aux = (section - 1) * spacing + BCFKGEGKIDEAEHDKJMMGHAILDJPBJFMHMMBJ.EndOffset;
+                        aux = (section - 1) * spacing + reinforcementDrawContext.EndOffset;
                     }
-                    LineGeometry group = new LineGeometry(new Point(containerCenter + aux, FJFMLJGOKDKLEICNLABLILJEOOIKFLCOIHEK.StartPoint.Y),
-                                                          new Point(containerCenter + aux, NCCDEMIFFPJFKJEKINIKHHIDEPCGLKFFDJCL.StartPoint.Y));
-                    FHPFLCEIAIHEJFAFAMMNBKBAIBCKNDCDPGAK.Children.Add(group);
+                    LineGeometry group = new LineGeometry(new Point(containerCenter + aux, measureDistanceShearTopLine.StartPoint.Y),
+                                                          new Point(containerCenter + aux, measureDistanceShearBottomLine.StartPoint.Y));
+                    shearGeometryGroup.Children.Add(group);
                     AddDimensionPoint(containerCenter + aux);
                 }
 
@@ -193,16 +193,16 @@ namespace EC2.Viewers.ReinforcementDrawViewer
                 containerLeft = containerCenter;
                 // Zones are laid end to end; each starts where the previous zone's
                 // CalculationLength ended.
-                containerCenter += (double)zone.CalculationLength;
+                containerCenter += (double)zone.Length;
 
                 // Position 1 drops one from the displayed count.
-                int lastSectionJoints = zone.Position == 1 ? 1 : 0;
+                int lastSectionJoints = zone.Index == 1 ? 1 : 0;
                 // The label shows ZoneList spacing, not the possibly shrunk drawing spacing.
-                string description = string.Concat(zone.NumberOfSections - lastSectionJoints, "#", RoundLength((double)ZoneList[i].Spacing));
-                ExtruderLabelsForImpResult(description, containerLeft, containerCenter, containerTop, 5d, string.Concat(description, zone.Position));
+                string description = string.Concat(zone.Number - lastSectionJoints, "#", RoundLength((double)ZoneList[i].Spacing));
+                ExtruderLabelsForImpResult(description, containerLeft, containerCenter, containerTop, 5d, string.Concat(description, zone.Index));
             }
             // Closing dimension point at the beam's right end.
-            AddDimensionPoint(BCFKGEGKIDEAEHDKJMMGHAILDJPBJFMHMMBJ.DrawLength + FPBNBMPMJIAJBNAKPNHEJAPICIAPJELMCJNA);
+            AddDimensionPoint(reinforcementDrawContext.DrawLength + leftOffset);
         }
     }
 }

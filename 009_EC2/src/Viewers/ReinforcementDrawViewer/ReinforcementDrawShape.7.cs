@@ -18,35 +18,35 @@ namespace EC2.Viewers.ReinforcementDrawViewer
             // Keep the current height so it can be put back once the export has set its own value.
             var height = Height;
 
-            Height = IOOLGCNKHDMPMPDKEECOPHMEJKOAIEAEHBFC;
+            Height = DefaultMinimumHeight;
 
             var drawing = new DxfDocument();
 
-            EIFIBHGEKLNGICDHPMKINNFOJIEHOBDEHILN(drawing);
+            DrawEdgeLinesToDxf(drawing);
 
             // The supports step runs only when Supports is set; every layer after this one is
             // written in either case.
             if (Supports != null)
             {
-                GBPFGPKPPAODJEBBIFIDEHDGDDKDGFIBODMB(drawing);
+                DrawSupportsToDxf(drawing);
             }
 
-            NABOKILJGDIOJDIAAMMHDEOFPMHBPKFMNELD(geometries, drawing, "geometries", false);
+            AddContainerToDxf(geometries, drawing, "geometries", false);
 
-            NABOKILJGDIOJDIAAMMHDEOFPMHBPKFMNELD(zoneSectionsContainer, drawing, "zoneSectionsContainer", false);
+            AddContainerToDxf(zoneSectionsContainer, drawing, "zoneSectionsContainer", false);
 
-            NABOKILJGDIOJDIAAMMHDEOFPMHBPKFMNELD(sectionLinesContainer, drawing, "sectionLinesContainer", false);
+            AddContainerToDxf(sectionLinesContainer, drawing, "sectionLinesContainer", false);
 
-            NABOKILJGDIOJDIAAMMHDEOFPMHBPKFMNELD(dimensions, drawing, "dimensions", false);
+            AddContainerToDxf(dimensions, drawing, "dimensions", false);
 
-            NABOKILJGDIOJDIAAMMHDEOFPMHBPKFMNELD(leadersContainer, drawing, "leadersContainer", false);
+            AddContainerToDxf(leadersContainer, drawing, "leadersContainer", false);
 
             // Only the axis layer passes true to this helper; the other five pass false.
-            NABOKILJGDIOJDIAAMMHDEOFPMHBPKFMNELD(axisContainer, drawing, "axisContainer", true);
+            AddContainerToDxf(axisContainer, drawing, "axisContainer", true);
 
-            OJHLMJOAGNDPGKEFGFLOPLHICJIHIMJMECDM(labels, drawing, "labels");
+            WriteLabelsIntoDxf(labels, drawing, "labels");
 
-            OJHLMJOAGNDPGKEFGFLOPLHICJIHIMJMECDM(dimensionLabels, drawing, "dimensionLabels");
+            WriteLabelsIntoDxf(dimensionLabels, drawing, "dimensionLabels");
 
             AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(drawing, stream, DxfVersion.AutoCad2000);
 
@@ -63,17 +63,10 @@ namespace EC2.Viewers.ReinforcementDrawViewer
                 return;
             }
 
-            // The zones are first copied into a new list and then shifted in that list, so the
-            // Start and End values in ZoneList itself are not changed here.
-            BCFKGEGKIDEAEHDKJMMGHAILDJPBJFMHMMBJ.MONMHCHCKKFMKJOKCLGCPMLEOJMLJFAAGBHO = ZoneList.Select(IHIOGGKJJDNBCGDMNMCKCNHPKKDABOKPCFEL).ToList();
-
-            foreach (var zone in BCFKGEGKIDEAEHDKJMMGHAILDJPBJFMHMMBJ.MONMHCHCKKFMKJOKCLGCPMLEOJMLJFAAGBHO)
-            {
-                // Start and End both go through TransformX, so a zone keeps its order along the
-                // beam only if TransformX keeps x in order.
-                zone.Start = (DataCell)TransformX((double)zone.Start);
-                zone.End = (DataCell)TransformX((double)zone.End);
-            }
+            // The zones are copied into a new list, so ZoneList itself is not changed here. A zone
+            // holds no start or end of its own: the drawing lays the copies out one after another
+            // by their Length.
+            reinforcementDrawContext.Zones = ZoneList.Select(GetReinforcementZone).ToList();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -86,9 +79,9 @@ namespace EC2.Viewers.ReinforcementDrawViewer
 
             // As with the zones, positions are changed on the copied list rather than on
             // BeamSections.
-            BCFKGEGKIDEAEHDKJMMGHAILDJPBJFMHMMBJ.FMLGCEGLOJLCKEEKAIEKGLDDJENCKNJMHGBP = BeamSections.Select(DCFJKGHGIMOOPDBGMDMOHEADOBNNCLABFDOM).ToList();
+            reinforcementDrawContext.Sections = BeamSections.Select(GetReinforcementSection).ToList();
 
-            foreach (var section in BCFKGEGKIDEAEHDKJMMGHAILDJPBJFMHMMBJ.FMLGCEGLOJLCKEEKAIEKGLDDJENCKNJMHGBP)
+            foreach (var section in reinforcementDrawContext.Sections)
             {
                 section.Position = (DataCell)TransformX((double)section.Position);
             }

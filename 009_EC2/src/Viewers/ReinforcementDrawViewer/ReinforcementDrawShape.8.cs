@@ -46,31 +46,31 @@ namespace EC2.Viewers.ReinforcementDrawViewer
                     {
                         // Both ends share one X, the support centre minus half of fko(support), so
                         // this segment is vertical. It runs from
-                        // FCCDHFJLKDNOJHCONPDCAIFOKMIEBLHHEJID up by
-                        // MPCLLFKLLKNAGBKIKBDOGJADIIOIIMOLOEAK. For example, X = 100 and fko = 20
+                        // BeamHeightScaled up by
+                        // LeaderOffsetTopRod. For example, X = 100 and fko = 20
                         // place it at 90 before conversion and offset.
-                        Point leftPoint = new Point(AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(fkn(support).X - fko(support) / 2d) + FPBNBMPMJIAJBNAKPNHEJAPICIAPJELMCJNA, BCFKGEGKIDEAEHDKJMMGHAILDJPBJFMHMMBJ.FCCDHFJLKDNOJHCONPDCAIFOKMIEBLHHEJID);
-                        Point rightPoint = new Point(AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(fkn(support).X - fko(support) / 2d) + FPBNBMPMJIAJBNAKPNHEJAPICIAPJELMCJNA, BCFKGEGKIDEAEHDKJMMGHAILDJPBJFMHMMBJ.FCCDHFJLKDNOJHCONPDCAIFOKMIEBLHHEJID + BCFKGEGKIDEAEHDKJMMGHAILDJPBJFMHMMBJ.MPCLLFKLLKNAGBKIKBDOGJADIIOIIMOLOEAK);
+                        Point leftPoint = new Point(AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(fkn(support).X - fko(support) / 2d) + leftOffset, reinforcementDrawContext.BeamHeightScaled);
+                        Point rightPoint = new Point(AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(fkn(support).X - fko(support) / 2d) + leftOffset, reinforcementDrawContext.BeamHeightScaled + reinforcementDrawContext.LeaderOffsetTopRod);
                         Line simpleLine = new Line(leftPoint, rightPoint);
-                        GIAJIKBPIIFJDPDKGDCPCEMOFKDCJLBCNECA(simpleLine, color, document, OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(59604), false);
+                        WriteShapeIntoDxf(simpleLine, color, document, OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(59604), false);
                     }
                     // The right side line is skipped for the last counted support. It mirrors the
                     // left side at the centre plus half of fko(support).
                     if (supportId < Supports.Count - 1)
                     {
-                        Point leftPoint = new Point(AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(fkn(support).X + fko(support) / 2d) + FPBNBMPMJIAJBNAKPNHEJAPICIAPJELMCJNA, BCFKGEGKIDEAEHDKJMMGHAILDJPBJFMHMMBJ.FCCDHFJLKDNOJHCONPDCAIFOKMIEBLHHEJID);
-                        Point rightPoint = new Point(AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(fkn(support).X + fko(support) / 2d) + FPBNBMPMJIAJBNAKPNHEJAPICIAPJELMCJNA, BCFKGEGKIDEAEHDKJMMGHAILDJPBJFMHMMBJ.FCCDHFJLKDNOJHCONPDCAIFOKMIEBLHHEJID + BCFKGEGKIDEAEHDKJMMGHAILDJPBJFMHMMBJ.MPCLLFKLLKNAGBKIKBDOGJADIIOIIMOLOEAK);
+                        Point leftPoint = new Point(AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(fkn(support).X + fko(support) / 2d) + leftOffset, reinforcementDrawContext.BeamHeightScaled);
+                        Point rightPoint = new Point(AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(fkn(support).X + fko(support) / 2d) + leftOffset, reinforcementDrawContext.BeamHeightScaled + reinforcementDrawContext.LeaderOffsetTopRod);
                         Line simpleLine = new Line(leftPoint, rightPoint);
-                        GIAJIKBPIIFJDPDKGDCPCEMOFKDCJLBCNECA(simpleLine, color, document, OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(59616), false);
+                        WriteShapeIntoDxf(simpleLine, color, document, OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(59616), false);
                     }
 
                     // The centre line of a pinned support starts at the top of the side lines and
-                    // goes down to the negative of the same MPCLLFKLLKNAGBKIKBDOGJADIIOIIMOLOEAK
+                    // goes down to the negative of the same LeaderOffsetTopRod
                     // value. It is drawn with its own pen, not with color.
                     Line hatchingSingleLine = new Line();
-                    AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(hatchingSingleLine, new Point(AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(fkn(support).X) + FPBNBMPMJIAJBNAKPNHEJAPICIAPJELMCJNA, BCFKGEGKIDEAEHDKJMMGHAILDJPBJFMHMMBJ.FCCDHFJLKDNOJHCONPDCAIFOKMIEBLHHEJID + BCFKGEGKIDEAEHDKJMMGHAILDJPBJFMHMMBJ.MPCLLFKLLKNAGBKIKBDOGJADIIOIIMOLOEAK));
-                    fne(hatchingSingleLine, new Point(AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(fkn(support).X) + FPBNBMPMJIAJBNAKPNHEJAPICIAPJELMCJNA, -BCFKGEGKIDEAEHDKJMMGHAILDJPBJFMHMMBJ.MPCLLFKLLKNAGBKIKBDOGJADIIOIIMOLOEAK));
-                    GIAJIKBPIIFJDPDKGDCPCEMOFKDCJLBCNECA(hatchingSingleLine, BKMNHPGJDBFNOCBGJEAMHNLPMPAICNFJCFFA, document, OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(59628), false);
+                    AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(hatchingSingleLine, new Point(AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(fkn(support).X) + leftOffset, reinforcementDrawContext.BeamHeightScaled + reinforcementDrawContext.LeaderOffsetTopRod));
+                    fne(hatchingSingleLine, new Point(AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(fkn(support).X) + leftOffset, -reinforcementDrawContext.LeaderOffsetTopRod));
+                    WriteShapeIntoDxf(hatchingSingleLine, axisPen, document, OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(59628), false);
                     // The index is bumped only after both side checks, so those checks see this
                     // support's own position.
                     supportId++;
@@ -82,41 +82,41 @@ namespace EC2.Viewers.ReinforcementDrawViewer
                         // The lower end is taken from support.LeftPoint.X, not from
                         // fkn(support).X. The segment is therefore vertical only when the two X
                         // values agree.
-                        Point leftPoint = new Point(AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(fkn(support).X - fko(support) / 2d) + FPBNBMPMJIAJBNAKPNHEJAPICIAPJELMCJNA, BCFKGEGKIDEAEHDKJMMGHAILDJPBJFMHMMBJ.FCCDHFJLKDNOJHCONPDCAIFOKMIEBLHHEJID);
-                        Point rightPoint = new Point(AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(support.LeftPoint.X - fko(support) / 2d) + FPBNBMPMJIAJBNAKPNHEJAPICIAPJELMCJNA, BCFKGEGKIDEAEHDKJMMGHAILDJPBJFMHMMBJ.FCCDHFJLKDNOJHCONPDCAIFOKMIEBLHHEJID + BCFKGEGKIDEAEHDKJMMGHAILDJPBJFMHMMBJ.MPCLLFKLLKNAGBKIKBDOGJADIIOIIMOLOEAK);
+                        Point leftPoint = new Point(AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(fkn(support).X - fko(support) / 2d) + leftOffset, reinforcementDrawContext.BeamHeightScaled);
+                        Point rightPoint = new Point(AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(support.LeftPoint.X - fko(support) / 2d) + leftOffset, reinforcementDrawContext.BeamHeightScaled + reinforcementDrawContext.LeaderOffsetTopRod);
                         Line simpleLine = new Line(leftPoint, rightPoint);
-                        GIAJIKBPIIFJDPDKGDCPCEMOFKDCJLBCNECA(simpleLine, color, document, OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(59642), false);
+                        WriteShapeIntoDxf(simpleLine, color, document, OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(59642), false);
 
                         // This fixed-support hatching is diagonal. It runs from y = 0 at one X
-                        // down to y = -MPCLLFKLLKNAGBKIKBDOGJADIIOIIMOLOEAK at the X shifted by
+                        // down to y = -LeaderOffsetTopRod at the X shifted by
                         // half of support.Width.
-                        Line hatchingSingleLine = new Line(new Point(AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(support.LeftPoint.X - fko(support) / 2d) + FPBNBMPMJIAJBNAKPNHEJAPICIAPJELMCJNA, 0d), new Point(AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(fkn(support).X - support.Width / 2d) + FPBNBMPMJIAJBNAKPNHEJAPICIAPJELMCJNA, 0d - BCFKGEGKIDEAEHDKJMMGHAILDJPBJFMHMMBJ.MPCLLFKLLKNAGBKIKBDOGJADIIOIIMOLOEAK));
-                        GIAJIKBPIIFJDPDKGDCPCEMOFKDCJLBCNECA(hatchingSingleLine, color, document, OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(59654), false);
+                        Line hatchingSingleLine = new Line(new Point(AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(support.LeftPoint.X - fko(support) / 2d) + leftOffset, 0d), new Point(AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(fkn(support).X - support.Width / 2d) + leftOffset, 0d - reinforcementDrawContext.LeaderOffsetTopRod));
+                        WriteShapeIntoDxf(hatchingSingleLine, color, document, OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(59654), false);
                     }
                     if (supportId < Supports.Count - 1)
                     {
-                        Point leftPoint = new Point(AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(fkn(support).X + fko(support) / 2d) + FPBNBMPMJIAJBNAKPNHEJAPICIAPJELMCJNA, BCFKGEGKIDEAEHDKJMMGHAILDJPBJFMHMMBJ.FCCDHFJLKDNOJHCONPDCAIFOKMIEBLHHEJID);
-                        Point rightPoint = new Point(AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(fkn(support).X + fko(support) / 2d) + FPBNBMPMJIAJBNAKPNHEJAPICIAPJELMCJNA, BCFKGEGKIDEAEHDKJMMGHAILDJPBJFMHMMBJ.FCCDHFJLKDNOJHCONPDCAIFOKMIEBLHHEJID + BCFKGEGKIDEAEHDKJMMGHAILDJPBJFMHMMBJ.MPCLLFKLLKNAGBKIKBDOGJADIIOIIMOLOEAK);
+                        Point leftPoint = new Point(AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(fkn(support).X + fko(support) / 2d) + leftOffset, reinforcementDrawContext.BeamHeightScaled);
+                        Point rightPoint = new Point(AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(fkn(support).X + fko(support) / 2d) + leftOffset, reinforcementDrawContext.BeamHeightScaled + reinforcementDrawContext.LeaderOffsetTopRod);
                         Line simpleLine = new Line(leftPoint, rightPoint);
-                        GIAJIKBPIIFJDPDKGDCPCEMOFKDCJLBCNECA(simpleLine, color, document, OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(59666), false);
+                        WriteShapeIntoDxf(simpleLine, color, document, OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(59666), false);
 
                         // leftPoint and rightPoint are reused for a second, diagonal hatching
                         // segment on the right side. It runs from y = 0 down to the negative
                         // offset.
-                        leftPoint = new Point(AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(fkn(support).X + fko(support) / 2d) + FPBNBMPMJIAJBNAKPNHEJAPICIAPJELMCJNA, 0d);
+                        leftPoint = new Point(AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(fkn(support).X + fko(support) / 2d) + leftOffset, 0d);
                         // This X is converted with Units.ValueToCenti directly, whereas the other
                         // points go through AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL.
-                        rightPoint = new Point(BraveRex.Converters.Units.ValueToCenti(support.LeftPoint.X + support.Width / 2d) + FPBNBMPMJIAJBNAKPNHEJAPICIAPJELMCJNA, 0d - BCFKGEGKIDEAEHDKJMMGHAILDJPBJFMHMMBJ.MPCLLFKLLKNAGBKIKBDOGJADIIOIIMOLOEAK);
+                        rightPoint = new Point(BraveRex.Converters.Units.ValueToCenti(support.LeftPoint.X + support.Width / 2d) + leftOffset, 0d - reinforcementDrawContext.LeaderOffsetTopRod);
                         simpleLine = new Line(leftPoint, rightPoint);
-                        GIAJIKBPIIFJDPDKGDCPCEMOFKDCJLBCNECA(simpleLine, color, document, OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(59678), false);
+                        WriteShapeIntoDxf(simpleLine, color, document, OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(59678), false);
                     }
 
                     // The fixed-support centre line has the same span and pen as the pinned one.
                     // Only its layer id differs.
                     Line simpleSingleHatchingLine = new Line();
-                    AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(simpleSingleHatchingLine, new Point(AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(fkn(support).X) + FPBNBMPMJIAJBNAKPNHEJAPICIAPJELMCJNA, BCFKGEGKIDEAEHDKJMMGHAILDJPBJFMHMMBJ.FCCDHFJLKDNOJHCONPDCAIFOKMIEBLHHEJID + BCFKGEGKIDEAEHDKJMMGHAILDJPBJFMHMMBJ.MPCLLFKLLKNAGBKIKBDOGJADIIOIIMOLOEAK));
-                    simpleSingleHatchingLine.EndPoint = new Point(AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(fkn(support).X) + FPBNBMPMJIAJBNAKPNHEJAPICIAPJELMCJNA, -BCFKGEGKIDEAEHDKJMMGHAILDJPBJFMHMMBJ.MPCLLFKLLKNAGBKIKBDOGJADIIOIIMOLOEAK);
-                    GIAJIKBPIIFJDPDKGDCPCEMOFKDCJLBCNECA(simpleSingleHatchingLine, BKMNHPGJDBFNOCBGJEAMHNLPMPAICNFJCFFA, document, OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(59690), false);
+                    AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(simpleSingleHatchingLine, new Point(AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(fkn(support).X) + leftOffset, reinforcementDrawContext.BeamHeightScaled + reinforcementDrawContext.LeaderOffsetTopRod));
+                    simpleSingleHatchingLine.EndPoint = new Point(AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(fkn(support).X) + leftOffset, -reinforcementDrawContext.LeaderOffsetTopRod);
+                    WriteShapeIntoDxf(simpleSingleHatchingLine, axisPen, document, OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(59690), false);
                     supportId++;
                 }
             }
@@ -128,9 +128,9 @@ namespace EC2.Viewers.ReinforcementDrawViewer
             // lines are written.
             if (OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.MNGAFBCPJCAPDECEPLLFCJPMPMMLGGEELMCL(2616))
             {
-                double height = BCFKGEGKIDEAEHDKJMMGHAILDJPBJFMHMMBJ.FCCDHFJLKDNOJHCONPDCAIFOKMIEBLHHEJID;
-                double width = BCFKGEGKIDEAEHDKJMMGHAILDJPBJFMHMMBJ.DCLNEHDPENJNKHGJABGBBIABLPOINDMJAOFL;
-                double x = fjo(FHAONICCBBBJHOCGOLCKEGBMMKAHDBHPLGOC).X;
+                double height = reinforcementDrawContext.BeamHeightScaled;
+                double width = reinforcementDrawContext.BeamLengthScaled;
+                double x = fjo(yAxis).X;
                 double y = 0d;
 
                 // The bottom edge lies on y = 0 and the top edge on y = height. Both start at the
@@ -141,8 +141,8 @@ namespace EC2.Viewers.ReinforcementDrawViewer
                 // The edge lines always use a white pen, whatever the support pen colour is.
                 Pen color = new Pen(Brushes.White, fkl(this));
 
-                GIAJIKBPIIFJDPDKGDCPCEMOFKDCJLBCNECA(geometry, color, document, OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(59704), false);
-                GIAJIKBPIIFJDPDKGDCPCEMOFKDCJLBCNECA(topGeometry, color, document, OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(59716), false);
+                WriteShapeIntoDxf(geometry, color, document, OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(59704), false);
+                WriteShapeIntoDxf(topGeometry, color, document, OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(59716), false);
             }
         }
 
@@ -160,7 +160,7 @@ namespace EC2.Viewers.ReinforcementDrawViewer
                 {
                     // Each drawing keeps its own Pen, so stroke settings come from the part, not
                     // from this method.
-                    GIAJIKBPIIFJDPDKGDCPCEMOFKDCJLBCNECA(drawing.Geometry, drawing.Pen, document, layerName, use8191);
+                    WriteShapeIntoDxf(drawing.Geometry, drawing.Pen, document, layerName, use8191);
                 }
             }
         }

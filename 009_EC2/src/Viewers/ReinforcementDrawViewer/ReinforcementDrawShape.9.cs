@@ -118,7 +118,7 @@ private void WriteLabelIntoDxf(LabelShapePart labelPart, DxfDocument dxfDoc, str
     // The label is centred vertically on its anchor line. For example, StartPoint.Y 10, EndPoint.Y
     // 20 and textHeight 6 give y = 15 - 3 = 12, written as -12.
     y = (labelPart.StartPoint.Y + labelPart.EndPoint.Y) / 2 - textHeight / 2;
-    BraveRex.Controls.Primitives.ShiftDirection dir = labelPart.Shift;
+    BraveRex.Controls.Primitives.ShiftDirection dir = labelPart.ShiftDirection;
     // North labels move left by half their bounds width from the start point, South labels move
     // right from the end point, and all others sit at the midpoint.
     if (dir == ShiftDirection.North)
@@ -189,13 +189,13 @@ private void DrawBeam(StringBuilder webAndSupport) {
     webAndSupport.Append("layer\nset beam0\ncolor 70 70 70\n");
     DrawLine(0, 0, BeamLength, 0, webAndSupport);
     DrawLine(0, -BeamHeight, BeamLength, -BeamHeight, webAndSupport);
-    double supportBottom = -(BeamHeight + MPCLLFKLLKNAGBKIKBDOGJADIIOIIMOLOEAK);
+    double supportBottom = -(BeamHeight + LeaderOffsetTopRod);
     // Each support is drawn as a vertical edge from the beam bottom down to supportBottom, then a
     // horizontal edge from there to the beam's near end.
     DrawLine(SupportLeft, -BeamHeight, SupportLeft, supportBottom, 0, supportBottom, webAndSupport);
     DrawLine(BeamLength - SupportRight, -BeamHeight, BeamLength - SupportRight, supportBottom, BeamLength, supportBottom, webAndSupport);
     // The dimension line sits 0.05 above the depth given by the summed offsets.
-    double slabBottom = -(BeamHeight + MPCLLFKLLKNAGBKIKBDOGJADIIOIIMOLOEAK + IKEHAEGOHDACIEOEBNBKGKPPEOGLEDBFDCOK - 0.05);
+    double slabBottom = -(BeamHeight + LeaderOffsetTopRod + LeaderOffsetBottomRod - 0.05);
     // The dimension label is BeamLength formatted in the current culture, unlike the coordinates.
     DrawDimension(0, slabBottom, BeamLength, slabBottom, BeamLength.ToString(), webAndSupport);}
 

@@ -99,7 +99,7 @@ namespace EC2.Viewers.ReinforcementDrawViewer
     /// Both the height and the length handlers dereference this context without a null check, so it
     /// has to exist before either property changes.
     /// </summary>
-    private ReinforcementDrawContext reinforcementDrawContext;
+    private ReinforcementDrawContext reinforcementDrawContext = new ReinforcementDrawContext();
     /// <summary>
     /// These extra coordinate values are kept as plain doubles.
     /// </summary>

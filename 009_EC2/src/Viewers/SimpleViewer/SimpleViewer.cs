@@ -9,6 +9,8 @@ using EC2.Viewers.ViewerDV.Ruler.VisualHost;
 
 namespace EC2.Viewers.SimpleViewer
 {
+    using Math = System.Math;
+
     [TemplatePart(Name = "PART_Presenter", Type = typeof(SimpleContentPresenter))]
     public partial class SimpleViewer : ContentControl, INotifyPropertyChanged
     {

@@ -4,7 +4,6 @@ using System.Runtime.CompilerServices;
 using System.Windows;
 using System.Windows.Media;
 using BraveRex.Extensions;
-using BraveRex.OldControls.Primitives.Connections;
 
 namespace BraveRex.OldControls.Primitives
 {
@@ -89,6 +88,32 @@ namespace BraveRex.OldControls.Primitives
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public Dimension(string name, PinPoint pinPoint1, PinPoint pinPoint2, ShiftOffset shiftAlignment = ShiftOffset.Auto, Vector? orientation = null, double padding = 0) : this(name, null, pinPoint1, pinPoint2, shiftAlignment, orientation, padding) { }
+
+        /// <summary>
+        /// The dimension runs from its first to its second pin (along orientation when one is given);
+        /// its extension lines leave the pins at a right angle to it, each holding one connection
+        /// point that starts on its pin. The label shows text, or the name when text is null.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public Dimension(string name, string text, PinPoint pinPoint1, PinPoint pinPoint2, ShiftOffset shiftAlignment = ShiftOffset.Auto, Vector? orientation = null, double padding = 0)
+        {
+            this.Name = name;
+            this.Text = text ?? name;
+            this.ShiftAlignment = shiftAlignment;
+            this.Vector = DimensionBase.GetVector(pinPoint1, pinPoint2, orientation);
+            this.Orientation = this.Vector.Normalise();
+            this.Geometries = new List<KeyValuePair<string, Geometry>>();
+            this.Labels = new List<KeyValuePair<string, LabelDescription>>();
+            this._geometry = new LineGeometry();
+
+            Vector direction = DimensionBase.GetExtensionLineVector(this.Vector);
+            this.ConnectionPoint1 = new ConnectionPoint(pinPoint1.Point) { Dimension1 = this };
+            this.ConnectionPoint2 = new ConnectionPoint(pinPoint2.Point) { Dimension2 = this };
+            this.ExtensionLine1 = new ExtensionLine(pinPoint1, direction, padding);
+            this.ExtensionLine2 = new ExtensionLine(pinPoint2, direction, padding);
+            this.ExtensionLine1.SharedPoints.Add(this.ConnectionPoint1);
+            this.ExtensionLine2.SharedPoints.Add(this.ConnectionPoint2);
+        }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         protected internal override void BuildGeometries(double protuberance)
@@ -201,12 +226,12 @@ namespace BraveRex.OldControls.Primitives
             if (sum.LengthSquared < 2)
             {
                 this.ConnectionPoint1.SetPosition(position2 - this.Vector);
-                this.ExtensionLine1.Rearrange(distance);
+                this.ExtensionLine1.AdjustSharedPoints(distance);
             }
             else
             {
                 this.ConnectionPoint2.SetPosition(position1 + this.Vector);
-                this.ExtensionLine2.Rearrange(distance);
+                this.ExtensionLine2.AdjustSharedPoints(distance);
             }
         }
 

@@ -5,13 +5,14 @@ namespace BraveRex.OldControls.Primitives {
   using System.Linq;
   using System.Windows;
   using System.Windows.Media;
+  using BraveRex.Extensions;
 
   public class DimensionDrawer {
 
     private readonly Pen outlinePen;
     private readonly List<KeyValuePair<string, Geometry>> geometryEntries;
     private readonly HashSet<ExtensionLine> topLevelExtensionLines;
-    private List<SimpleDimension> dimensionSegments;
+    private List<IConnectedDimension> dimensionSegments;
     public double Padding { get; set; }
     public double ExPadding { get; set; }
     public double Protuberance { get; set; }
@@ -30,14 +31,65 @@ namespace BraveRex.OldControls.Primitives {
       this.outlinePen = outlinePen;
       geometryEntries = new List<KeyValuePair<string, Geometry>>();
       topLevelExtensionLines = new HashSet<ExtensionLine>();
-      dimensionSegments = new List<SimpleDimension>(0);
+      dimensionSegments = new List<IConnectedDimension>(0);
       Dimensions = new List<DimensionBase>();
+    }
+
+    /// <summary>
+    /// Lays the dimensions out and builds their shapes. Equal extension lines (same pin, same
+    /// direction) are shared: shorter dimensions register theirs first, and a later equal line is
+    /// replaced by the registered one, which takes over its connection point. The layout then runs
+    /// as in UpdateDimensions, and Geometries and Labels are rebuilt.
+    /// </summary>
+    public void InitializeDimensions() {
+      foreach (var dimension in Dimensions.OfType<IConnectedDimension>().OrderBy(d => d.Vector.LengthSquared)) {
+        if (dimension.ExtensionLine1 != null && !topLevelExtensionLines.Add(dimension.ExtensionLine1)) {
+          var existingLine = topLevelExtensionLines.Single(e => e.Equals(dimension.ExtensionLine1));
+          existingLine.SharedPoints.Add(dimension.ConnectionPoint1);
+          dimension.ExtensionLine1 = existingLine;
+        }
+        if (dimension.ExtensionLine2 != null && !topLevelExtensionLines.Add(dimension.ExtensionLine2)) {
+          var existingLine = topLevelExtensionLines.Single(e => e.Equals(dimension.ExtensionLine2));
+          existingLine.SharedPoints.Add(dimension.ConnectionPoint2);
+          dimension.ExtensionLine2 = existingLine;
+        }
+      }
+
+      dimensionSegments = ExtractDimensionSegments(Dimensions);
+      dimensionSegments.Sort((b, c) => Convert.ToInt32(b.Vector.LengthSquared - c.Vector.LengthSquared));
+
+      bool modified;
+      do {
+        modified = false;
+        foreach (var extensionLine in topLevelExtensionLines.OrderByDescending(p => p.SharedPoints.Count)) {
+          modified |= extensionLine.AdjustSharedPoints(Padding);
+        }
+
+        foreach (var dimension in Dimensions) {
+          modified |= dimension.RearrangeConnectionPoints(Padding);
+        }
+
+        modified |= ResolveOverlaps(dimensionSegments);
+      } while (modified);
+
+      foreach (var dimension in Dimensions) {
+        dimension.BuildGeometries(Protuberance);
+        geometryEntries.AddRange(dimension.Geometries);
+      }
+
+      foreach (var extensionLine in topLevelExtensionLines) {
+        extensionLine.InitializeGeometries(Protuberance, ExPadding);
+        geometryEntries.AddRange(extensionLine.Geometries);
+      }
+
+      Geometries = geometryEntries.GetGeometriesLookup();
+      Labels = Dimensions.SelectMany(d => d.Labels).ToList().GetLabelsLookup();
     }
 
     public void UpdateDimensions(Duration duration) {
       bool modified;
       foreach (var extensionLine in topLevelExtensionLines) {
-        extensionLine.ResetConnectionPoints();
+        extensionLine.ClearSharedPoints();
       }
 
       // Ascending by squared length, so shorter segments stay nearer the drawing. The difference
@@ -51,8 +103,8 @@ namespace BraveRex.OldControls.Primitives {
         modified = false;
         // Extension lines with more children are placed first, so the ones they share are settled
         // before the rest.
-        foreach (var extensionLine in topLevelExtensionLines.OrderByDescending(p => p.GetChildren().Count)) {
-          modified |= extensionLine.MoveConnectionPoints(Padding);
+        foreach (var extensionLine in topLevelExtensionLines.OrderByDescending(p => p.SharedPoints.Count)) {
+          modified |= extensionLine.AdjustSharedPoints(Padding);
         }
 
         foreach (DirectDimension dimension in Dimensions.OfType<DirectDimension>()) {
@@ -76,23 +128,19 @@ namespace BraveRex.OldControls.Primitives {
       }
     }
 
-    private List<SimpleDimension> ExtractDimensionSegments(List<DimensionBase> dimensions) {
+    private List<IConnectedDimension> ExtractDimensionSegments(List<DimensionBase> dimensions) {
 
-      var outputSegments = new List<SimpleDimension>(dimensions.Count);
+      var outputSegments = new List<IConnectedDimension>(dimensions.Count);
       //we need to extract the dimension segments from every dimension.
+      // (MultiDimension, whose figures hold segments too, stays out of the build: nothing creates one.)
       foreach (var element in dimensions) {
-        if (element is SimpleDimension)
-          outputSegments.Add(element as SimpleDimension);
-        else if (element is MultiDimension) {
-          var multiDim = element as MultiDimension;
-          foreach (DimensionFigure figure in multiDim.Figures)
-            outputSegments.AddRange(figure.Segments);
-        }
+        if (element is IConnectedDimension)
+          outputSegments.Add(element as IConnectedDimension);
       }
       return outputSegments;
     }
 
-    private bool ResolveOverlaps(List<SimpleDimension> dimensionSegments) {
+    private bool ResolveOverlaps(List<IConnectedDimension> dimensionSegments) {
       bool dimensionModified = false;
       // Slightly wider than Padding so segments lying exactly Padding apart still count as
       // touching and get pushed further.
@@ -127,7 +175,7 @@ namespace BraveRex.OldControls.Primitives {
     /// </summary>
     public void ScalePadding(double scale) {
       foreach (var extensionLine in topLevelExtensionLines) {
-        extensionLine.MoveConnectionPoints(Padding * scale);
+        extensionLine.AdjustSharedPoints(Padding * scale);
       }
 
       foreach (var dimension in Dimensions) {

@@ -38,6 +38,33 @@ namespace BraveRex.OldControls.Primitives
         {
         }
 
+        /// <summary>
+        /// A dimension that ends on its pins, without extension lines: its connection points start
+        /// on the pins and ArrangeConnectionPoints puts them back there. The label shows text, or
+        /// the name when text is null.
+        /// </summary>
+        public DirectDimension(
+            string name,
+            string text,
+            PinPoint pinPoint1,
+            PinPoint pinPoint2,
+            ShiftOffset shiftAlignment = ShiftOffset.Auto,
+            Vector? orientation = null)
+        {
+            Name = name;
+            Text = text ?? name;
+            ShiftAlignment = shiftAlignment;
+            _pinPoint1 = pinPoint1;
+            _pinPoint2 = pinPoint2;
+            Vector = GetVector(pinPoint1, pinPoint2, orientation);
+            Orientation = Vector.Normalise();
+            Geometries = new List<KeyValuePair<string, Geometry>>();
+            Labels = new List<KeyValuePair<string, LabelDescription>>();
+            _helpLineGeometry = new LineGeometry();
+            ConnectionPoint1 = new ConnectionPoint(pinPoint1.Point) { Dimension1 = this };
+            ConnectionPoint2 = new ConnectionPoint(pinPoint2.Point) { Dimension2 = this };
+        }
+
         public string Name
         {
             get { return _name; }
@@ -352,7 +379,7 @@ namespace BraveRex.OldControls.Primitives
 
                 if (ExtensionLine1 != null)
                 {
-                    ExtensionLine1.Rearrange(distance);
+                    ExtensionLine1.AdjustSharedPoints(distance);
                 }
             }
             else
@@ -361,7 +388,7 @@ namespace BraveRex.OldControls.Primitives
 
                 if (ExtensionLine2 != null)
                 {
-                    ExtensionLine2.Rearrange(distance);
+                    ExtensionLine2.AdjustSharedPoints(distance);
                 }
             }
         }

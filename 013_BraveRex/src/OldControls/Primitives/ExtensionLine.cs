@@ -22,8 +22,8 @@ namespace BraveRex.OldControls.Primitives {
 
 		public List<KeyValuePair<string, LineGeometry>> Labels { get; protected set; }
 		public Dictionary<string, GeometryDrawing> ConnectionLines { get; set; }
-		internal SortedSet<ExtensionLineConnection.SharedPoint> SharedPoints { get; private set; }
-		internal Dictionary<ExtensionLineConnection.SharedPoint, LineGeometry> ConnectionLineGeometries { get; set; }
+		internal SortedSet<ConnectionPoint> SharedPoints { get; private set; }
+		internal Dictionary<ConnectionPoint, LineGeometry> ConnectionLineGeometries { get; set; }
 		public string Name { get; set; }
 
 		// constructor arguments
@@ -48,11 +48,11 @@ namespace BraveRex.OldControls.Primitives {
 
 			// The comparer fixes the order of the points, and that order is the order of the
 			// segments along the line.
-			SharedPoints = new SortedSet<ExtensionLineConnection.SharedPoint>(new ExtensionLineConnection.Comparer());
+			SharedPoints = new SortedSet<ConnectionPoint>(new ConnectionPointComparer());
 
 			ConnectionLines = new Dictionary<string, GeometryDrawing>();
 
-			ConnectionLineGeometries = new Dictionary<ExtensionLineConnection.SharedPoint, LineGeometry>();
+			ConnectionLineGeometries = new Dictionary<ConnectionPoint, LineGeometry>();
 
 			Geometries = new List<KeyValuePair<string, Geometry>>(1);
 		}
@@ -60,38 +60,38 @@ namespace BraveRex.OldControls.Primitives {
 		public void InitializeGeometries(double protuberance, double exPadding = 0.0) {
 			Point end = this.PinPoint.Point;
 			ConnectionLineGeometries.Clear();
-			List<ExtensionLineConnection.SharedPoint> orderedPoints = SharedPoints.ToList();
+			List<ConnectionPoint> orderedPoints = SharedPoints.ToList();
 
 			for (int d = 0; d < orderedPoints.Count; d++) {
 				var sharedPoint = orderedPoints[d];
-				sharedPoint.Extend(protuberance);
+				sharedPoint.InitializeGeometry(protuberance);
 				var lineGeom = new LineGeometry(end, sharedPoint.Point);
 				ConnectionLineGeometries.Add(sharedPoint, lineGeom);
 
-				if (sharedPoint.Connection1 != null) {
-					Geometries.Add(new KeyValuePair<string, Geometry>(sharedPoint.Connection1.Name, lineGeom));
-					Geometries.Add(new KeyValuePair<string, Geometry>(sharedPoint.Connection1.Name, sharedPoint.GetGeometry()));
+				if (sharedPoint.Dimension2 != null) {
+					Geometries.Add(new KeyValuePair<string, Geometry>(sharedPoint.Dimension2.Name, lineGeom));
+					Geometries.Add(new KeyValuePair<string, Geometry>(sharedPoint.Dimension2.Name, sharedPoint.Geometry));
 				}
-				if (sharedPoint.Connection2 != null) {
-					Geometries.Add(new KeyValuePair<string, Geometry>(sharedPoint.Connection2.Name, lineGeom));
-					Geometries.Add(new KeyValuePair<string, Geometry>(sharedPoint.Connection2.Name, sharedPoint.GetGeometry()));
+				if (sharedPoint.Dimension1 != null) {
+					Geometries.Add(new KeyValuePair<string, Geometry>(sharedPoint.Dimension1.Name, lineGeom));
+					Geometries.Add(new KeyValuePair<string, Geometry>(sharedPoint.Dimension1.Name, sharedPoint.Geometry));
 				}
 
 				for (int i = d; i < orderedPoints.Count; i++) {
-					if (sharedPoint.Connection1 != null) {
-						Geometries.Add(new KeyValuePair<string, Geometry>(sharedPoint.Connection1.Name, sharedPoint.GetGeometry()));
+					if (sharedPoint.Dimension2 != null) {
+						Geometries.Add(new KeyValuePair<string, Geometry>(sharedPoint.Dimension2.Name, sharedPoint.Geometry));
 					}
-					if (sharedPoint.Connection2 != null) {
-						Geometries.Add(new KeyValuePair<string, Geometry>(sharedPoint.Connection2.Name, sharedPoint.GetGeometry()));
+					if (sharedPoint.Dimension1 != null) {
+						Geometries.Add(new KeyValuePair<string, Geometry>(sharedPoint.Dimension1.Name, sharedPoint.Geometry));
 					}
 				}
 
 				for (int i = 0; i < orderedPoints.Count; i++) {
-					if (sharedPoint.Connection1 != null) {
-						Geometries.Add(new KeyValuePair<string, Geometry>(sharedPoint.Connection1.Name, lineGeom));
+					if (sharedPoint.Dimension2 != null) {
+						Geometries.Add(new KeyValuePair<string, Geometry>(sharedPoint.Dimension2.Name, lineGeom));
 					}
-					if (sharedPoint.Connection2 != null) {
-						Geometries.Add(new KeyValuePair<string, Geometry>(sharedPoint.Connection2.Name, lineGeom));
+					if (sharedPoint.Dimension1 != null) {
+						Geometries.Add(new KeyValuePair<string, Geometry>(sharedPoint.Dimension1.Name, lineGeom));
 					}
 				}
 
@@ -109,23 +109,23 @@ namespace BraveRex.OldControls.Primitives {
 			this.lineGeometry = new LineGeometry(end, end + (Direction * protuberance));
 
 			var lastSharedPoint = orderedPoints.Last();
-			if (lastSharedPoint.Connection1 != null) {
-				Geometries.Add(new KeyValuePair<string, Geometry>(lastSharedPoint.Connection1.Name, this.lineGeometry));
+			if (lastSharedPoint.Dimension2 != null) {
+				Geometries.Add(new KeyValuePair<string, Geometry>(lastSharedPoint.Dimension2.Name, this.lineGeometry));
 			}
-			if (lastSharedPoint.Connection2 != null) {
-				Geometries.Add(new KeyValuePair<string, Geometry>(lastSharedPoint.Connection2.Name, this.lineGeometry));
+			if (lastSharedPoint.Dimension1 != null) {
+				Geometries.Add(new KeyValuePair<string, Geometry>(lastSharedPoint.Dimension1.Name, this.lineGeometry));
 			}
 		}
 
 		public void EditGeometries(Duration duration, double protuberance, double exPadding = 0.0) {
-			ExtensionLineConnection.SharedPoint previous = null;
+			ConnectionPoint previous = null;
 
 			foreach (var item in SharedPoints) {
 				// The start points here must match the ones InitializeGeometries used, so animated
 				// segments stay joined.
 				Point start = previous == null ? this.PinPoint.Point + (Direction * exPadding) : previous.Point;
 				this.ConnectionLineGeometries[item].Edit(start, item.Point, duration, null);
-				item.Edit(duration, protuberance);
+				item.EnlargeGeometry(duration, protuberance);
 				previous = item;
 			}
 
@@ -136,30 +136,30 @@ namespace BraveRex.OldControls.Primitives {
 		}
 
 		internal void RecalculateConnections() {
-			List<ExtensionLineConnection.SharedPoint> redSharedPoints = SelectStartPoints();
-			List<ExtensionLineConnection.SharedPoint> blackSharedPoints = SelectEndPoints();
+			List<ConnectionPoint> redSharedPoints = SelectStartPoints();
+			List<ConnectionPoint> blackSharedPoints = SelectEndPoints();
 
-			// Start points (no Connection1) are paired with end points (no Connection2), both
+			// Start points (no Dimension2) are paired with end points (no Dimension1), both
 			// walked from the end of the sorted set. Points left unpaired stay as they are.
 			int count = Math.Min(redSharedPoints.Count, blackSharedPoints.Count);
 
 			for (int i = 0; i < count; i++) {
-				ExtensionLineConnection.SharedPoint redSharedPoint = redSharedPoints[i];
-				ExtensionLineConnection.SharedPoint blackSharedPoint = blackSharedPoints[i];
+				ConnectionPoint redSharedPoint = redSharedPoints[i];
+				ConnectionPoint blackSharedPoint = blackSharedPoints[i];
 				SharedPoints.Remove(redSharedPoint);
 				SharedPoints.Remove(blackSharedPoint);
 
-				// The merged point keeps the start point's position. It takes Connection1 from the
-				// end point and Connection2 from the start point.
-				var mergedPoint = new ExtensionLineConnection.SharedPoint(redSharedPoint.Point, 3.0);
-				mergedPoint.Connection1 = blackSharedPoint.Connection1;
-				mergedPoint.Connection2 = redSharedPoint.Connection2;
+				// The merged point keeps the start point's position. It takes Dimension2 from the
+				// end point and Dimension1 from the start point.
+				var mergedPoint = new ConnectionPoint(redSharedPoint.Point);
+				mergedPoint.Dimension2 = blackSharedPoint.Dimension2;
+				mergedPoint.Dimension1 = redSharedPoint.Dimension1;
 
 				SharedPoints.Add(mergedPoint);
 				// Both connections must be repointed to the merged point, because the two points
 				// they referenced were removed from the set.
-				mergedPoint.Connection1.ConnectionPoint2 = mergedPoint;
-				mergedPoint.Connection2.ConnectionPoint1 = mergedPoint;
+				mergedPoint.Dimension2.ConnectionPoint2 = mergedPoint;
+				mergedPoint.Dimension1.ConnectionPoint1 = mergedPoint;
 			}
 		}
 
@@ -174,7 +174,7 @@ namespace BraveRex.OldControls.Primitives {
 			}
 
 			bool moved = false;
-			ExtensionLineConnection.SharedPoint previous = null;
+			ConnectionPoint previous = null;
 
 			foreach (var item in SharedPoints) {
 				Point reference = previous == null ? this.PinPoint.Point : previous.Point;
@@ -204,12 +204,12 @@ namespace BraveRex.OldControls.Primitives {
 			}
 		}
 
-		private List<ExtensionLineConnection.SharedPoint> SelectStartPoints() {
-			return SharedPoints.Where(b => b.Connection1 == null).Reverse().ToList();
+		private List<ConnectionPoint> SelectStartPoints() {
+			return SharedPoints.Where(b => b.Dimension2 == null).Reverse().ToList();
 		}
 
-		private List<ExtensionLineConnection.SharedPoint> SelectEndPoints() {
-			return SharedPoints.Where(b => b.Connection2 == null).Reverse().ToList();
+		private List<ConnectionPoint> SelectEndPoints() {
+			return SharedPoints.Where(b => b.Dimension1 == null).Reverse().ToList();
 		}
 
 		/// <summary>

@@ -19,7 +19,10 @@ namespace BraveRex.OldControls.Primitives
 		Right,
 
 		/// <summary>Represents shift label to left (parentVertex - currentVertex = 40px; width/height of label = 20px; Shifted to the left of the parent vertex by subtracting half the width/height (10px) = 30px).</summary>
-		Left
+		Left,
+
+		/// <summary>Represents shift label to the top.</summary>
+		Top
 	}
 
 	#endregion

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Text;
+using System.Text.RegularExpressions;
 using MigraDocCore.DocumentObjectModel;
 using MigraDocCore.DocumentObjectModel.MigraDoc.DocumentObjectModel.Shapes;
 using MigraDocCore.DocumentObjectModel.Shapes;
@@ -269,6 +270,8 @@ namespace BraveRex.Reporting.rMigraDoc
 		{
 			if (string.IsNullOrEmpty(text) || (currentParagraph == null && text.Trim().Length == 0))
 				return;
+			// As in HTML, a run of spaces, tabs and line breaks shows as one space; &nbsp; stays.
+			text = Regex.Replace(text, "[ \t\r\n]+", " ");
 			CurrentParagraph().AddFormattedText(text, GetActiveFont().Clone());
 		}
 

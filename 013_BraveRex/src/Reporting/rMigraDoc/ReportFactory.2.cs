@@ -287,7 +287,7 @@ namespace BraveRex.Reporting.rMigraDoc
                             sections[i].MouseEnter += new MouseEventHandler(MouseUnderSection);
                             sections[i].MouseLeave += new MouseEventHandler(MouseLeaveSection);
                             sections[i].MouseDown += new MouseButtonEventHandler(MouseDownSection);
-                            sections[i].Style = CalcNotePage.Resources["section_style"] as System.Windows.Style;
+                            sections[i].Style = CalcNotePage.Resources[OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(19734)] as System.Windows.Style;
 
                             if (u == 0)
                             {

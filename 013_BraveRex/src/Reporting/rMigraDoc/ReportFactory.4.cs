@@ -84,7 +84,7 @@ namespace BraveRex.Reporting.rMigraDoc
             {
                 Paragraph paragraph = currentSection.AddParagraph();
                 Font font = new Font("Arial", 12);
-                paragraph.AddFormattedText(FooterSectionName, font);
+                paragraph.AddFormattedText(string.Empty, font);
             }
 
             // The footer is handled after the body content, so a non-repeated footer lands at the
@@ -107,7 +107,7 @@ namespace BraveRex.Reporting.rMigraDoc
                     {
                         Paragraph paragraph = currentSection.AddParagraph();
                         Font font = new Font("Arial", 12);//Стиль создаваемого текста
-                        paragraph.AddFormattedText(HeaderSectionName, font);
+                        paragraph.AddFormattedText(string.Empty, font);
                         currentSection.Add(noTable);
                     }
                 }

@@ -101,7 +101,7 @@ namespace EC2.Data.Expertise.Database
     {
       // A move only reorders rows already linked, so relinking is skipped. A replace carries both
       // lists: the new rows are linked and the old ones unlinked.
-      if (e.Action == GardaRix.Move)
+      if (e.Action == NotifyCollectionChangedAction.Move)
         return;
       if (e.NewItems != null)
         SetDatabase(e.NewItems, this);
@@ -115,7 +115,7 @@ namespace EC2.Data.Expertise.Database
     [MethodImpl(MethodImplOptions.NoInlining)]
     private void OnVertexTableItemsChanged(object sender, NotifyCollectionChangedEventArgs e)
     {
-      if (e.Action == GardaRix.Move)
+      if (e.Action == NotifyCollectionChangedAction.Move)
         return;
       if (e.NewItems != null)
         SetDatabase(e.NewItems, this);
@@ -129,12 +129,23 @@ namespace EC2.Data.Expertise.Database
     [MethodImpl(MethodImplOptions.NoInlining)]
     private void OnRodTableItemsChanged(object sender, NotifyCollectionChangedEventArgs e)
     {
-      if (e.Action == GardaRix.Move)
+      if (e.Action == NotifyCollectionChangedAction.Move)
         return;
       if (e.NewItems != null)
         SetDatabase(e.NewItems, this);
       if (e.OldItems != null)
         SetDatabase(e.OldItems, null);
+    }
+
+    /// <summary>
+    /// Starts with empty load, vertex and rod tables.
+    /// </summary>
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public ExpertiseDatabase()
+    {
+      LoadTable = new ComplexLoadTable();
+      VertexTable = new VertexTable();
+      RodTable = new RodTable();
     }
 
     /// <summary>
@@ -145,7 +156,7 @@ namespace EC2.Data.Expertise.Database
     private void SetDatabase(IList rows, ExpertiseDatabase database)
     {
       foreach (ExpertiseDatabaseRow row in rows)
-        row.HDDLPHLHHGFLGKMIDHDNEOFFKMNMMPLCEHOD(database);
+        row.Initialisation(database);
     }
 
     /// <summary>

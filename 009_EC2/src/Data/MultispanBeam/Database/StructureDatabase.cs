@@ -12,6 +12,11 @@ namespace EC2.Data.MultispanBeam.Database
 {
     public sealed partial class StructureDatabase : BaseData, IUnitUpDate
     {
+        /// <summary>
+        /// Constructor hook for another part of this class; none implements it, so the call does nothing.
+        /// </summary>
+        partial void ael(StructureDatabase database);
+
         private LoadTable _loadTable;
         private BarTable _barTable;
         private CaseTable _caseTable;
@@ -225,7 +230,7 @@ namespace EC2.Data.MultispanBeam.Database
         {
             foreach (StructureDatabaseRow row in items)
             {
-                row.HDDLPHLHHGFLGKMIDHDNEOFFKMNMMPLCEHOD(database);
+                row.SetDatabase(database);
             }
         }
 

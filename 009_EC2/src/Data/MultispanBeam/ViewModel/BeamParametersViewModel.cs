@@ -8,8 +8,13 @@ namespace EC2.Data.MultispanBeam.ViewModel
     /// Wraps a BeamParametersData and writes each edit straight into it, raising a change
     /// notification named after the property so bound controls refresh.
     /// </summary>
-    public class BeamParametersViewModel : BaseData
+    public partial class BeamParametersViewModel : BaseData
     {
+        /// <summary>
+        /// Hook for another part of this class; none implements it, so the call does nothing.
+        /// </summary>
+        partial void ListenerForPropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e);
+
         private BeamParametersData InputData;
 
         public BeamParametersViewModel(BeamParametersData data)
@@ -120,12 +125,12 @@ namespace EC2.Data.MultispanBeam.ViewModel
         {
             get
             {
-                return InputData.NumberOfArms;
+                return InputData.NumberOfStirrupArms;
             }
             set
             {
                 // Stored as entered; zero legs is accepted here.
-                InputData.NumberOfArms = value;
+                InputData.NumberOfStirrupArms = value;
                 OnPropertyChanged("NumberOfArms");
             }
         }
@@ -189,11 +194,11 @@ namespace EC2.Data.MultispanBeam.ViewModel
         {
             get
             {
-                return InputData.Arrangement;
+                return InputData.ExtremeStirrupsArrangement;
             }
             set
             {
-                InputData.Arrangement = value;
+                InputData.ExtremeStirrupsArrangement = value;
                 OnPropertyChanged("Arrangement");
             }
         }
@@ -201,7 +206,7 @@ namespace EC2.Data.MultispanBeam.ViewModel
         {
             get
             {
-                return InputData.ConstantSpacing;
+                return InputData.ZoneWidth;
             }
             set
             {
@@ -217,7 +222,7 @@ namespace EC2.Data.MultispanBeam.ViewModel
                 }
                 else
                 {
-                    InputData.ConstantSpacing = value;
+                    InputData.ZoneWidth = value;
                 }
                 OnPropertyChanged("ConstantSpacing");
             }

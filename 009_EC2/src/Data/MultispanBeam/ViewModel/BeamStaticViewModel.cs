@@ -95,7 +95,7 @@ namespace EC2.Data.MultispanBeam.ViewModel
 
                 // This setter raises a change notification for its own argument name only. The
                 // output lists raise their own notifications when they are assigned above.
-                this.OnPropertyChanged("KHBNALCGPDOEMFJIAKBDLNCHPGMEOAFJDBKC");
+                this.OnPropertyChanged(nameof(BendingMomentSingleDiagramIndex));
             }
         }
 
@@ -142,7 +142,7 @@ namespace EC2.Data.MultispanBeam.ViewModel
                     }
                 }
 
-                this.OnPropertyChanged("NCJDAPKFLBGEHMOIDCNAJKPBLGFMEHOCAIJD");
+                this.OnPropertyChanged(nameof(BendingMomentEnvelopeDiagramIndex));
             }
         }
 
@@ -173,7 +173,7 @@ namespace EC2.Data.MultispanBeam.ViewModel
                     this.BendingMomentEnvelopeNegative = this.beamStatic.BendingMomentDiagramsFromCombinations[value];
                 }
 
-                this.OnPropertyChanged("DDEEBLCMJEDHIOKEOIIGFHMCJMACJNJAJDL");
+                this.OnPropertyChanged(nameof(BendingMomentCombinationDiagramIndex));
             }
         }
 
@@ -206,7 +206,7 @@ namespace EC2.Data.MultispanBeam.ViewModel
                         break;
                 }
 
-                this.OnPropertyChanged("OOMBKFODELGFBCBAHPKDMKJCGBFMCOELEJDP");
+                this.OnPropertyChanged(nameof(BendingMomentDiagramIndex));
             }
         }
 
@@ -241,7 +241,7 @@ namespace EC2.Data.MultispanBeam.ViewModel
                     this.ShearForceEnvelopeNegative = null;
                 }
 
-                this.OnPropertyChanged("GLDPBMAOKJECNHIFLDGAPBKMOJCENFHIBGAL");
+                this.OnPropertyChanged(nameof(ShearForceSingleDiagramIndex));
             }
         }
 
@@ -288,7 +288,7 @@ namespace EC2.Data.MultispanBeam.ViewModel
                     }
                 }
 
-                this.OnPropertyChanged("PAFKCMJLDOBGHENIKAPCFJMDLBOGEHNAIKCF");
+                this.OnPropertyChanged(nameof(ShearForceEnvelopeDiagramIndex));
             }
         }
 
@@ -314,7 +314,7 @@ namespace EC2.Data.MultispanBeam.ViewModel
                     this.ShearForceEnvelopeNegative = null;
                 }
 
-                this.OnPropertyChanged("DMIBGKAPNLECFJHODMKBIGAPLNCEFJOHDKBM");
+                this.OnPropertyChanged(nameof(ShearForceCombinationDiagramIndex));
             }
         }
 
@@ -341,7 +341,7 @@ namespace EC2.Data.MultispanBeam.ViewModel
                         break;
                 }
 
-                this.OnPropertyChanged("CLIMHIOPHKAFCOPDGHIDBGKFKEOCDLBMNCCHM");
+                this.OnPropertyChanged(nameof(ShearForceDiagramIndex));
             }
         }
 
@@ -378,7 +378,7 @@ namespace EC2.Data.MultispanBeam.ViewModel
                     this.DeflectionTable = null;
                 }
 
-                this.OnPropertyChanged("JOCEHAMKBFPDLGNIJCOAEHMBKFDPGLINCJOE");
+                this.OnPropertyChanged(nameof(DeflectionSingleDiagramIndex));
             }
         }
 
@@ -430,7 +430,7 @@ namespace EC2.Data.MultispanBeam.ViewModel
                     }
                 }
 
-                this.OnPropertyChanged("BFLNDKGAJPCMEHOIBLFDNKAGPJMCEHIOLBFD");
+                this.OnPropertyChanged(nameof(DeflectionEnvelopeDiagramIndex));
             }
         }
 
@@ -465,7 +465,7 @@ namespace EC2.Data.MultispanBeam.ViewModel
                     this.DeflectionTable = null;
                 }
 
-                this.OnPropertyChanged("AINGMECJBPKODHLFAIGNEMJCPBOKHDLFIAGN");
+                this.OnPropertyChanged(nameof(DeflectionCombinationDiagramIndex));
             }
         }
 
@@ -492,7 +492,7 @@ namespace EC2.Data.MultispanBeam.ViewModel
                         break;
                 }
 
-                this.OnPropertyChanged("EKCKIFONPJLGMDPCADGFMADEOIIFBOFINNCN");
+                this.OnPropertyChanged(nameof(DeflectionDiagramIndex));
             }
         }
 
@@ -510,7 +510,7 @@ namespace EC2.Data.MultispanBeam.ViewModel
             protected set
             {
                 this.bendingMomentEnvelopePositive = value;
-                this.OnPropertyChanged("FPBODBOHKJKDIJGOAMKKPNNHJCFADIODCCOI");
+                this.OnPropertyChanged(nameof(BendingMomentEnvelopePositive));
             }
         }
 
@@ -522,7 +522,7 @@ namespace EC2.Data.MultispanBeam.ViewModel
             protected set
             {
                 this.bendingMomentEnvelopeNegative = value;
-                this.OnPropertyChanged("NPIBMILBAMFMFOPGLDLCNBPADPCKONCPPGBA");
+                this.OnPropertyChanged(nameof(BendingMomentEnvelopeNegative));
             }
         }
 
@@ -534,7 +534,7 @@ namespace EC2.Data.MultispanBeam.ViewModel
             protected set
             {
                 this.shearForceEnvelopePositive = value;
-                this.OnPropertyChanged("EABLOMMOJKGOBPMCCEBBGDPJMDOGMCDPBBM");
+                this.OnPropertyChanged(nameof(ShearForceEnvelopePositive));
             }
         }
 
@@ -546,7 +546,7 @@ namespace EC2.Data.MultispanBeam.ViewModel
             protected set
             {
                 this.shearForceEnvelopeNegative = value;
-                this.OnPropertyChanged("OBNLFCDIMJCKAPMGFFDFNGGPHKOGPBBGCDLK");
+                this.OnPropertyChanged(nameof(ShearForceEnvelopeNegative));
             }
         }
 
@@ -558,7 +558,7 @@ namespace EC2.Data.MultispanBeam.ViewModel
             protected set
             {
                 this.deflectionSingleDiagram = value;
-                this.OnPropertyChanged("ACKCBIOODCELAFNPEMFMJPJBBAPAOJMECKMH");
+                this.OnPropertyChanged(nameof(DeflectionSingleDiagram));
             }
         }
 
@@ -570,7 +570,7 @@ namespace EC2.Data.MultispanBeam.ViewModel
             protected set
             {
                 this.deflectionDiagram = value;
-                this.OnPropertyChanged("MAIJLJINBNCIBGBPHKGPIJHNPMAIBJHDLHBD");
+                this.OnPropertyChanged(nameof(DeflectionDiagram));
             }
         }
 
@@ -582,7 +582,7 @@ namespace EC2.Data.MultispanBeam.ViewModel
             protected set
             {
                 this.deflectionTable = value;
-                this.OnPropertyChanged("LMBEMNJJIJCHILMIGJHDLOGHNNBCHIBDJIFA");
+                this.OnPropertyChanged(nameof(DeflectionTable));
             }
         }
 
@@ -594,7 +594,7 @@ namespace EC2.Data.MultispanBeam.ViewModel
             protected set
             {
                 this.maximumAllowableDeflection = value;
-                this.OnPropertyChanged("DHMPINDAENPLIIEEMCNEFELMGJEOEGOFDDMJ");
+                this.OnPropertyChanged(nameof(MaximumAllowableDeflection));
             }
         }
 
@@ -606,7 +606,7 @@ namespace EC2.Data.MultispanBeam.ViewModel
             protected set
             {
                 this.combinationsTable = value;
-                this.OnPropertyChanged("EGANLKFNNADLFJAOINOPONOABKKHKENONHAD");
+                this.OnPropertyChanged(nameof(CombinationsTable));
             }
         }
 
@@ -618,7 +618,7 @@ namespace EC2.Data.MultispanBeam.ViewModel
             protected set
             {
                 this.loadCasesTable = value;
-                this.OnPropertyChanged("OBJKPFCJJGNOLAGPNBKBOMMLOGBBKIMIGIHE");
+                this.OnPropertyChanged(nameof(LoadCasesTable));
             }
         }
         #endregion

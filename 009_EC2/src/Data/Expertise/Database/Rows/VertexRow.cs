@@ -19,7 +19,7 @@ namespace EC2.Data.Expertise.Database.Rows
                 {
                     // The previous vertex is the row at Index - 1 in the database's vertex list;
                     // for the first vertex this index is -1.
-                    return FAGIPJKDFHJCGKPLAPCKEIFGGOMACOBLCAIH.GEFIGECGMGEAJEFMLJMABLCOKNINIOEBLJGA.CCKJECJCCGPFGLCEPPKKPGEIEPLHJMJGNFOC<VertexRow>(db.VertexTable.Items, Index - 1);
+                    return EC2.Math.Extensions.ListExtensions.GetByCircularIndex<VertexRow>(db.VertexTable.Items, Index - 1);
                 }
                 return null;
             }
@@ -35,7 +35,7 @@ namespace EC2.Data.Expertise.Database.Rows
                 {
                     // The next vertex is the row at Index + 1; for the last vertex this index
                     // equals the list length.
-                    return FAGIPJKDFHJCGKPLAPCKEIFGGOMACOBLCAIH.GEFIGECGMGEAJEFMLJMABLCOKNINIOEBLJGA.CCKJECJCCGPFGLCEPPKKPGEIEPLHJMJGNFOC<VertexRow>(db.VertexTable.Items, Index + 1);
+                    return EC2.Math.Extensions.ListExtensions.GetByCircularIndex<VertexRow>(db.VertexTable.Items, Index + 1);
                 }
                 return null;
             }

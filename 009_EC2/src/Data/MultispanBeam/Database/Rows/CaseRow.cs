@@ -113,7 +113,7 @@ namespace EC2.Data.MultispanBeam.Database.Rows
 
                 // When an extended type is set, the nature name replaces the type name as the
                 // prefix.
-                if (CaseExType != LoadCaseExType.None)
+                if (CaseExType != LoadCaseExType.DesignCase)
                     nature = LoadCaseNatureMap.Names[this.CaseNature];
                 else
                     nature = LoadCaseTypeMap.Names[this.CaseType];

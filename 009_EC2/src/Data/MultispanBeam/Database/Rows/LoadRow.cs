@@ -36,10 +36,10 @@ namespace EC2.Data.MultispanBeam.Database.Rows
                 // Notices go out even when the value is refused, so an edit that was not taken
                 // shows the kept value again. Q, P and M read the same field and are refreshed
                 // with it.
-                OnPropertyChanged(DataResources.Force);
-                OnPropertyChanged(DataResources.Q);
-                OnPropertyChanged(DataResources.P);
-                OnPropertyChanged(DataResources.M);
+                OnPropertyChanged(nameof(Force));
+                OnPropertyChanged(nameof(Q));
+                OnPropertyChanged(nameof(P));
+                OnPropertyChanged(nameof(M));
             }
         }
         #endregion
@@ -63,8 +63,8 @@ namespace EC2.Data.MultispanBeam.Database.Rows
                     else if (p != 0 && value >= 0) p2 = value;
                 }
 
-                OnPropertyChanged(DataResources.Force2);
-                OnPropertyChanged(DataResources.Q2);
+                OnPropertyChanged(nameof(Force2));
+                OnPropertyChanged(nameof(Q2));
             }
         }
 
@@ -108,13 +108,13 @@ namespace EC2.Data.MultispanBeam.Database.Rows
                 // rejected entry.
                 if (value == offset_left)
                 {
-                    OnPropertyChanged(DataResources.Force);
+                    OnPropertyChanged(nameof(Force));
                     return;
                 }
 
                 if (double.IsNaN(value) || value < 0)
                 {
-                    OnPropertyChanged(DataResources.Force);
+                    OnPropertyChanged(nameof(Force));
                     return;
                 }
 
@@ -123,14 +123,14 @@ namespace EC2.Data.MultispanBeam.Database.Rows
                 if (Bar == null)
                 {
                     offset_left = value;
-                    OnPropertyChanged(DataResources.Force);
+                    OnPropertyChanged(nameof(Force));
                     return;
                 }
 
                 Point left = Bar.LeftSupport.AxialPoint;
                 if (left.X + value > Bar.RightSupport.AxialPoint.X)
                 {
-                    OnPropertyChanged(DataResources.Force);
+                    OnPropertyChanged(nameof(Force));
                     return;
                 }
 
@@ -139,12 +139,12 @@ namespace EC2.Data.MultispanBeam.Database.Rows
                 // is refused and 3.9 is kept, so LeftPoint never meets or passes RightPoint.
                 if (!(left.X + value < Bar.RightSupport.AxialPoint.X - offset_right))
                 {
-                    OnPropertyChanged(DataResources.Force);
+                    OnPropertyChanged(nameof(Force));
                     return;
                 }
 
                 offset_left = value;
-                OnPropertyChanged(DataResources.Force);
+                OnPropertyChanged(nameof(Force));
             }
         }
         #endregion
@@ -158,27 +158,27 @@ namespace EC2.Data.MultispanBeam.Database.Rows
             {
                 if (value == offset_right)
                 {
-                    OnPropertyChanged(DataResources.Force);
+                    OnPropertyChanged(nameof(Force));
                     return;
                 }
 
                 if (double.IsNaN(value) || value < 0)
                 {
-                    OnPropertyChanged(DataResources.Force);
+                    OnPropertyChanged(nameof(Force));
                     return;
                 }
 
                 if (Bar == null)
                 {
                     offset_right = value;
-                    OnPropertyChanged(DataResources.Force);
+                    OnPropertyChanged(nameof(Force));
                     return;
                 }
 
                 Point left = Bar.RightSupport.AxialPoint;
                 if (left.X - value < Bar.LeftSupport.AxialPoint.X)
                 {
-                    OnPropertyChanged(DataResources.Force);
+                    OnPropertyChanged(nameof(Force));
                     return;
                 }
 
@@ -188,12 +188,12 @@ namespace EC2.Data.MultispanBeam.Database.Rows
                 // otherwise leave a zero-length load.
                 if (!(left.X + offset_left < Bar.RightSupport.AxialPoint.X - value))
                 {
-                    OnPropertyChanged(DataResources.Force);
+                    OnPropertyChanged(nameof(Force));
                     return;
                 }
 
                 offset_right = value;
-                OnPropertyChanged(DataResources.Force);
+                OnPropertyChanged(nameof(Force));
             }
         }
         #endregion
@@ -205,7 +205,7 @@ namespace EC2.Data.MultispanBeam.Database.Rows
             set
             {
                 if (value == ltype) return;
-                ltype = value; OnPropertyChanged(DataResources.LoadType);
+                ltype = value; OnPropertyChanged(nameof(LoadType));
             }
         }
         #endregion
@@ -217,7 +217,7 @@ namespace EC2.Data.MultispanBeam.Database.Rows
             {
                 // Only a trapezoidal load uses both ends. For other types Force2 is ignored, so
                 // both Max and Min give Force.
-                if (LoadType == LoadType.TrapezoidalLoad) return Math.Max(p, p2);
+                if (LoadType == LoadType.TrapezoidalLoad) return System.Math.Max(p, p2);
                 return p;
             }
         }
@@ -227,7 +227,7 @@ namespace EC2.Data.MultispanBeam.Database.Rows
         {
             get
             {
-                if (LoadType == LoadType.TrapezoidalLoad) return Math.Min(p, p2);
+                if (LoadType == LoadType.TrapezoidalLoad) return System.Math.Min(p, p2);
                 return p;
             }
         }
@@ -240,8 +240,8 @@ namespace EC2.Data.MultispanBeam.Database.Rows
             set
             {
                 cid = value;
-                OnPropertyChanged(DataResources.CaseId);
-                OnPropertyChanged(DataResources.Case);
+                OnPropertyChanged(nameof(CaseId));
+                OnPropertyChanged(nameof(Case));
             }
         }
         #endregion
@@ -254,8 +254,8 @@ namespace EC2.Data.MultispanBeam.Database.Rows
             set
             {
                 bid = value;
-                OnPropertyChanged(DataResources.BarId);
-                OnPropertyChanged(DataResources.Bar);
+                OnPropertyChanged(nameof(BarId));
+                OnPropertyChanged(nameof(Bar));
             }
         }
         #endregion
@@ -374,11 +374,11 @@ namespace EC2.Data.MultispanBeam.Database.Rows
         /// </summary>
         public void UnitUpDate()
         {
-            OnPropertyChanged(DataResources.LoadType);
-            OnPropertyChanged(DataResources.Symbol);
-            OnPropertyChanged(DataResources.P);
-            OnPropertyChanged(DataResources.M);
-            OnPropertyChanged(DataResources.Symbol2);
+            OnPropertyChanged(nameof(LoadType));
+            OnPropertyChanged(nameof(Symbol));
+            OnPropertyChanged(nameof(P));
+            OnPropertyChanged(nameof(M));
+            OnPropertyChanged(nameof(Symbol2));
         }
     }
     #endregion

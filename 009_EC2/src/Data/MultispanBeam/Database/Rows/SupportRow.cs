@@ -23,9 +23,9 @@ namespace EC2.Data.MultispanBeam.Database.Rows
                 {
                     var oldType = _type;
                     _type = value;
-                    // Width reads as 0 for None, so switching into or out of None changes the
+                    // Width reads as 0 for a cantilever end, so switching into or out of a cantilever end changes the
                     // visible width even though _width is kept.
-                    if (value == SupportType.None || oldType == SupportType.None)
+                    if (value == SupportType.Cantilever || oldType == SupportType.Cantilever)
                         OnPropertyChanged("Width");
                     OnPropertyChanged("Type");
                 }
@@ -38,9 +38,9 @@ namespace EC2.Data.MultispanBeam.Database.Rows
         {
             get
             {
-                // The stored width survives a change to None and comes back when a real type is
+                // The stored width survives a change to Cantilever and comes back when a real type is
                 // set again.
-                if (Type == SupportType.None)
+                if (Type == SupportType.Cantilever)
                     return 0;
                 return _width;
             }
@@ -48,9 +48,9 @@ namespace EC2.Data.MultispanBeam.Database.Rows
             {
                 if (value != _width)
                 {
-                    // Values below MinWidth, or any value while the type is None, are dropped; the
+                    // Values below MinWidth, or any value while the type is Cantilever, are dropped; the
                     // change notice still fires so a bound editor reverts to the kept width.
-                    if (value >= MinWidth && Type != SupportType.None)
+                    if (value >= MinWidth && Type != SupportType.Cantilever)
                     {
                         _width = value;
                         OnPropertyChanged("Width");
@@ -90,7 +90,7 @@ namespace EC2.Data.MultispanBeam.Database.Rows
         private SupportType _type;
         private double _width;
 
-        private ObservableCollection<int> _barsId;
+        private ObservableCollection<int> _barsId = new ObservableCollection<int>();
         public ObservableCollection<int> BarsId
         {
             get { return _barsId; }

@@ -81,7 +81,7 @@ namespace EC2.Viewers.ViewerDV.Beam.DrawingVisual
       DrawingContext drawingContext = this.RenderOpen();
       // Both shaded blocks use the height of the top support band, so the bottom block is assumed
       // to be as tall as the top one.
-      double supportHeight = Math.Abs(this.MediaKit.TopSupportUpperLine - this.MediaKit.TopSupportLowerLine);
+      double supportHeight = System.Math.Abs(this.MediaKit.TopSupportUpperLine - this.MediaKit.TopSupportLowerLine);
       switch (this.SupportData.Type)
       {
         case SupportType.Pinned:

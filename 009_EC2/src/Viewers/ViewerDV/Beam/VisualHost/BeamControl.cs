@@ -141,6 +141,36 @@ namespace EC2.Viewers.ViewerDV.Beam.VisualHost
 
         #endregion
 
+        #region Constructors
+
+        public BeamControl()
+            : base(new MediaKitBeam())
+        {
+            PreviewMouseLeftButtonDown += BeamControl_PreviewMouseLeftButtonDown;
+        }
+
+        #endregion
+
+        #region Host services of the drawing visuals
+
+        /// <summary>
+        /// Moves a visual whose selection changed to the end of Children, so it is drawn on top.
+        /// </summary>
+        internal void RemoveFromMediaKit(DrawingVisualBeam visual)
+        {
+            AddVisualDrawing(visual);
+        }
+
+        /// <summary>
+        /// A visual's data changed its extent: the host measures again.
+        /// </summary>
+        internal void DetectChanges(DrawingVisualBeam visual)
+        {
+            InvalidateMeasure();
+        }
+
+        #endregion
+
         #region EventHandlers
 
         /// <summary>

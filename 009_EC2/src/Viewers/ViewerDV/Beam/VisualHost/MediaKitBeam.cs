@@ -3,7 +3,7 @@ using System.Windows.Media;
 
 namespace EC2.Viewers.ViewerDV.Beam.VisualHost
 {
-    public class MediaKitBeam : Base.MediaKitBase
+    public class MediaKitBeam : EC2.Viewers.ViewerDV.Base.MediaKitBase
     {
         public double TopSupportUpperLine { get; set; }
         public double TopSupportLowerLine { get; set; }
@@ -45,7 +45,7 @@ namespace EC2.Viewers.ViewerDV.Beam.VisualHost
             RulerLowerLine = RulerUpperLine + 18 / zoomMultiplier;
             // Keeps the minimum force line at least 12 screen units above the top support, so
             // loads never overlap it. With zoom 1 and Height 100 that is min(-40, -50 - 12) = -62.
-            ForceMinLine = Math.Min(ForceMinLine, TopSupportLowerLine - 12 / zoomMultiplier);
+            ForceMinLine = System.Math.Min(ForceMinLine, TopSupportLowerLine - 12 / zoomMultiplier);
 
             // Pens are rebuilt on every call so their widths stay one screen unit wide.
             SupportBorderPen = new Pen(Brushes.DimGray, 1d / zoomMultiplier);

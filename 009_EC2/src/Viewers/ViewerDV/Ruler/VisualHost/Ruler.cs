@@ -32,6 +32,10 @@ namespace EC2.Viewers.ViewerDV.Ruler.VisualHost {
 		#endregion
 
 		#region Initialization
+		public Ruler()
+			: base(null) {
+		}
+
 		static Ruler() {
 			_pen = new Pen(Brushes.Red, 1);
 			_textsCache = new Dictionary<double, FormattedText>();
@@ -187,7 +191,7 @@ namespace EC2.Viewers.ViewerDV.Ruler.VisualHost {
 			double maxTexts = canvasLength / textLength;
 
 			// Kolikátý bod se popíše - zaokrouhleno nahoru.
-			double maxTextsInt = Math.Ceiling(count / maxTexts);
+			double maxTextsInt = System.Math.Ceiling(count / maxTexts);
 
 			return Convert.ToInt32(maxTextsInt);
 		}

@@ -10,6 +10,13 @@ namespace EC2.Data.MultispanBeam.Database.Rows.Base
 	/// </summary>
 	public abstract class Row: BaseData
 	{
+		/// <summary>
+		/// Called by the constructor; a row type that needs more set-up overrides it.
+		/// </summary>
+		protected virtual void Initializing()
+		{
+		}
+
 
 		#region events
 

@@ -136,6 +136,18 @@ namespace EC2.Data.MultispanBeam.Database.Tables.Base
         {
         }
 
+        /// <summary>
+        /// With create false the rows list is left for the loader to set.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public Table(bool create)
+        {
+            if (create)
+            {
+                Items = new ObservableCollection<T>();
+            }
+        }
+
         [MethodImpl(MethodImplOptions.NoInlining)]
         public T Select(int id)
         {
