@@ -29,6 +29,15 @@ namespace EC2.Data
         [XmlIgnore]
         public int Warnings { get; set; }
 
+        /// <summary>
+        /// The governing load case (and its ULS case) that the last section design chose.
+        /// </summary>
+        [XmlIgnore]
+        public LoadCase GoverningCase { get; set; }
+
+        [XmlIgnore]
+        public LoadCase GoverningUlsCase { get; set; }
+
         private bool _isDemoVersionExpertise;
       
         [XmlIgnore]

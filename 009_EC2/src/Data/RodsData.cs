@@ -20,6 +20,7 @@ namespace EC2.Data
         private double _rodDiameter;
         private RodsAreaData[] _rodArea;
         private bool _isBadlyIncreased;
+        private bool _useMinimumReinforcement;
         private bool _isDispatched;
 
         public RodsData()
@@ -566,6 +567,19 @@ namespace EC2.Data
                 OnPropertyChanged("IsRodsProblem2");
                 OnPropertyChanged("IsRodsProblem3");
                 OnPropertyChanged("IsRodsProblem4");
+            }
+        }
+
+        /// <summary>
+        /// True when the bar counts were raised to the minimum reinforcement (set by the bar count calculation).
+        /// </summary>
+        public bool UseMinimumReinforcement
+        {
+            get { return _useMinimumReinforcement; }
+            set
+            {
+                _useMinimumReinforcement = value;
+                OnPropertyChanged("UseMinimumReinforcement");
             }
         }
 

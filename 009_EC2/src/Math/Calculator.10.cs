@@ -56,7 +56,7 @@ namespace EC2.Math
                         // each gives 13.5 - 1.5 = 12, which is not over 12, so a single bar is
                         // added.
                         if (end + endLap - (start - startLap) > 12d)
-                            start = AddSplitRod(rods, steelGrade, diameter, offset, start, end, startLap, endLap, MainRodType.MainBottom, areas);
+                            start = SplitLongRod(rods, steelGrade, diameter, offset, start, end, startLap, endLap, MainRodType.MainBottom, areas);
                         else
                             AddMainRodToCollection(rods, MainRodType.MainBottom, start, end, startLap, endLap, offset, steelGrade, diameter);
 
@@ -101,7 +101,7 @@ namespace EC2.Math
                 if (!pending)
                 {
                     if (end + endLap - (start - startLap) > 12d)
-                        start = AddSplitRod(rods, steelGrade, diameter, offset, start, end, startLap, endLap, bottomType, areas);
+                        start = SplitLongRod(rods, steelGrade, diameter, offset, start, end, startLap, endLap, bottomType, areas);
                     else
                         rods.Add(bottomType, start, end, startLap, endLap, offset, steelGrade, diameter);
                 }
@@ -137,7 +137,7 @@ namespace EC2.Math
                     if (areas[index].numRods2 < level)
                     {
                         if (end + endLap - (start - startLap) > 12d)
-                            start = AddSplitRod(rods, steelGrade, diameter, offset, start, end, startLap, endLap, MainRodType.MainTop, areas);
+                            start = SplitLongRod(rods, steelGrade, diameter, offset, start, end, startLap, endLap, MainRodType.MainTop, areas);
                         else
                             AddMainRodToCollection(rods, MainRodType.MainTop, start, end, startLap, endLap, offset, steelGrade, diameter);
 
@@ -172,7 +172,7 @@ namespace EC2.Math
                 if (!pending)
                 {
                     if (end + endLap - (start - startLap) > 12d)
-                        start = AddSplitRod(rods, steelGrade, diameter, offset, start, end, startLap, endLap, topType, areas);
+                        start = SplitLongRod(rods, steelGrade, diameter, offset, start, end, startLap, endLap, topType, areas);
                     else
                         AddMainRodToCollection(rods, topType, start, end, startLap, endLap, offset, steelGrade, diameter);
                 }
@@ -197,8 +197,8 @@ namespace EC2.Math
             {
                 // Laps are looked up at each piece's own position, so piece lengths vary along the
                 // element.
-                startLap = GetOverlapAt(areas, start);
-                endLap = GetOverlapAt(areas, start + 12d - startLap - endLap);
+                startLap = FindMaxLbdIntXcoord(areas, start);
+                endLap = FindMaxLbdIntXcoord(areas, start + 12d - startLap - endLap);
                 AddMainRodToCollection(rods, type, start, start + 12d - startLap - endLap, startLap, endLap, offset, steelGrade, diameter);
                 start += 12d - startLap;
             }
@@ -252,13 +252,13 @@ namespace EC2.Math
 
                 // First piece, starting at the bottom
                 end = 12d - endLap - GetRodLeftLbd(rod);
-                endLap = GetOverlapAt(areas, end);
+                endLap = FindMaxLbdIntXcoord(areas, end);
                 startLap = GetRodLeftLbd(rod);
                 // One bar is added per rod in the group. flip alternates each one between the 12 m
                 // and 11 m patterns.
                 for (int q = 0; q < rodCount; q++)
                 {
-                    end = NextSegmentEnd(endLap, startLap, start, end, areas, flip);
+                    end = CalculateReductionInDiameter(endLap, startLap, start, end, areas, flip);
                     flip = !flip;
                     AddMainRodToCollection(rods, GetRodType(rod), 0d, end, rod.Left_Lbd, endLap, offset, rod.SteelGrade, GetRodDiameter(rod));
                 }
@@ -282,14 +282,14 @@ namespace EC2.Math
                             start = end - 2d * endLap;
                             barLength = flip ? 12d : 11d;
                             shift = flip ? 0d : 1d;
-                            startLap = GetOverlapAt(areas, start);
-                            endLap = GetOverlapAt(areas, end);
+                            startLap = FindMaxLbdIntXcoord(areas, start);
+                            endLap = FindMaxLbdIntXcoord(areas, end);
                         }
                         else
                         {
                             flip = true;
                             shift = flip ? 0d : 1d;
-                            endLap = GetOverlapAt(areas, barLength - 2d * endLap - GetRodLeftLbd(rod));
+                            endLap = FindMaxLbdIntXcoord(areas, barLength - 2d * endLap - GetRodLeftLbd(rod));
                             start = end;
                         }
                         end = start + barLength - startLap - endLap + shift;
@@ -301,7 +301,7 @@ namespace EC2.Math
                             // Bars on the 11 m pattern start 1 m higher, which staggers them
                             // against the 12 m bars.
                             start = flip ? start : start + 1d;
-                            end = NextSegmentEnd(endLap, startLap, start, end, areas, flip) + shift;
+                            end = CalculateReductionInDiameter(endLap, startLap, start, end, areas, flip) + shift;
                             flip = !flip;
                             AddMainRodToCollection(rods, GetRodType(rod), start + startLap, end, startLap, endLap, offset, GetRodSteelGrade(rod), GetRodDiameter(rod));
                         }
@@ -310,7 +310,7 @@ namespace EC2.Math
                     // Last piece, up to the rod's end
                     start = end;
                     end = GetRodEndXPosition(rod) - GetRodRightLbd(rod);
-                    startLap = GetOverlapAt(areas, start);
+                    startLap = FindMaxLbdIntXcoord(areas, start);
                     endLap = GetRodRightLbd(rod);
                     for (int x = 0; x < rodCount; x++)
                     {
@@ -323,12 +323,12 @@ namespace EC2.Math
                 else
                 {
                     end = GetRodEndXPosition(rod);
-                    startLap = GetOverlapAt(areas, start);
+                    startLap = FindMaxLbdIntXcoord(areas, start);
                     for (int r = 0; r < rodCount; r++)
                     {
                         double length = flip ? 12d : 11d;
                         start = length - endLap - GetRodLeftLbd(rod);
-                        end = NextSegmentEnd(endLap, startLap, start, end, areas, flip);
+                        end = CalculateReductionInDiameter(endLap, startLap, start, end, areas, flip);
                         AddMainRodToCollection(rods, GetRodType(rod), start, end, startLap, GetRodRightLbd(rod), offset, GetRodSteelGrade(rod), GetRodDiameter(rod));
                         flip = !flip;
                     }

@@ -102,14 +102,14 @@ namespace EC2.Math
 			if (tempData == null)
 				tempData = (ProjectData)BraveRex.Data.DeepCloner.XMLClone<ProjectData>(data);
 			issue = tempData.Issue;
-			tempData.Element.Calculation.VoidGenerateEnums(CalculationData.ReinforcementType.Beam);
-			issue.ClearCalculation(CalculationGroup.Section);
-			issue.ClearCalculation(CalculationType.Design);
-			issue.Design.ClearCalculation(LoadsType.SimpleBending);
+			tempData.Element.Calculation.Reinforcement = CalculationData.ReinforcementType.Beam;
+			issue.CalcGroup = CalculationGroup.Section;
+			issue.CalcType = CalculationType.Design;
+			issue.Design.LoadType = LoadsType.SimpleBending;
 			redist = (AllCalcTypeData)issue.Design.SimpleBending;
 			redist.IncludeMinimumReinforcement = bendMom.IncludeMinimumReinforcement;
 			redist.LongTermParticipation = (DataCell)bendMom.LongTermParticipation;
-			redist.Redistribution = bendMom.Redistribution;
+			redist.UseCrackRestriction = bendMom.UseCrackRestriction;
 			platesInTension = reinf.IsBMCalculated;
 			new Interval1d(0, (double)reinf.LengthI, true);
 			// Curve extension shifts the moment envelopes; 0.0 leaves them unshifted.
@@ -166,96 +166,17 @@ namespace EC2.Math
 				lbd2 = (double)(System.Math.Abs(maxElongation) < zeroAccuracy ? result.Lbd_tens : result.Lbd_comp);
 				areaNums.elong1 = lbd1;
 				areaNums.elong2 = lbd2;
-				// The set keeps the largest area seen over all segments in addition to the
+				// The set keeps the smallest area seen over all segments in addition to the
 				// per-segment entries.
-				curArea.UpdateMaxArea(reinfArea);
-				areaNums.numRods1 = System.Math.Round(((LoadCase)redist.Case).Area.Rods.NumRods1, 2);
-				areaNums.numRods2 = System.Math.Round(((LoadCase)redist.Case).Area.Rods.NumRods2, 2);
+				curArea.Add_As_t_min(reinfArea);
+				areaNums.numRods1 = ((LoadCase)redist.Case).Area.Rods.NumRods1;
+				areaNums.numRods2 = ((LoadCase)redist.Case).Area.Rods.NumRods2;
 				// The segment is recorded under its starting position, which FindMaxLbdIntXcoord
 				// compares against.
 				areaNums.pos = tempBastsULS[i - 1].X;
 				curArea.Add(areaNums);
 			}
 			return curArea;
-		}
-		
-		/// <summary>
-		/// Vraci objekt FJJHPFCOFIDMMFCILABGLODCFFMKOEEGFCMA s vysledky smyku pro zadanou polohu
-		/// </summary>
-		[MethodImplAttribute(MethodImplOptions.NoInlining)]
-		private static FJJHPFCOFIDMMFCILABGLODCFFMKOEEGFCMA EvaluateShearAt(ProjectData data, double xcoord)
-		{
-			FJJHPFCOFIDMMFCILABGLODCFFMKOEEGFCMA shearState;
-			IssueData issue;
-			AllCalcTypeData shear;
-
-			shearState = new FJJHPFCOFIDMMFCILABGLODCFFMKOEEGFCMA();
-			shearState.DCNIEKLFMPKCNKJKIJEFGLJOIAOPHKBPBGLJ = xcoord;
-			issue = data.Issue;
-			shear = ((AllCalcTypeBundle)issue.Design).ShearAndTorsion;
-			ReportProgress(1);
-			JPNBCNJOIONDKLNLDCNNPIOJFOHMIABPOAMO.Begin();
-			((LoadData)((LoadCase)shear.Case).Load).V = (DataCell)xcoord;
-			data.Calculate();
-			JPNBCNJOIONDKLNLDCNNPIOJFOHMIABPOAMO.End();
-			// Vrdc gets the sign of xcoord so it can be matched against the signed curve in
-			// FindIntervalAt.
-			shearState.OMIJBOMAOJNENGHOPBNABKFNDCGKKLMKBHHJ = xcoord >= 0 ? (double)((ShearData)shear.Shear).Vrdc : -(double)((ShearData)shear.Shear).Vrdc;
-			shearState.LHAJLIDJDOKELAJFKJNDKOLEKABLIJNOOCIN = (double)((ShearData)shear.Shear).Shear0;
-			shearState.LIFODHGOONCFMBEBBIPEEEIAIJFJJBPFKOMP = (double)((ShearData)shear.Shear).Shear;
-			shearState.IPLBGMGDFADKDKNCIIHANFMMLNBNNOOLLNCN = (double)((ShearData)shear.Shear).MaxCriticalShear;
-			shearState.BAAPEOAPLCKFELNPPJAIIFHFPPMJEBKHAJJN = ((ShearData)shear.Shear).IsStressTooBig;
-			return shearState;
-		}
-		
-		/// <summary>
-		/// Naplni pole dvou objektu FJJHPFCOFIDMMFCILABGLODCFFMKOEEGFCMA pro zacatek a konec useku a urci jejich meze
-		/// </summary>
-		[MethodImplAttribute(MethodImplOptions.NoInlining)]
-		private static FJJHPFCOFIDMMFCILABGLODCFFMKOEEGFCMA[] EvaluateShearRange(ProjectData data, ReinforcementBundle reinf, MinMaxPoint.CurveType curveType, double begin, double end)
-		{
-			FJJHPFCOFIDMMFCILABGLODCFFMKOEEGFCMA[] shearStates;
-			Interval1d beginInterval, endInterval, wholeInterval;
-			double tolerance, diffBegin, diffEnd;
-
-			shearStates = new FJJHPFCOFIDMMFCILABGLODCFFMKOEEGFCMA[2];
-			shearStates[0] = EvaluateShearAt(data, begin);
-			shearStates[1] = EvaluateShearAt(data, end);
-			beginInterval = (Interval1d)reinf.FindIntervalAt(shearStates[0].OMIJBOMAOJNENGHOPBNABKFNDCGKKLMKBHHJ, curveType);
-			endInterval = (Interval1d)reinf.FindIntervalAt(shearStates[1].OMIJBOMAOJNENGHOPBNABKFNDCGKKLMKBHHJ, curveType);
-			wholeInterval = new Interval1d(0, (double)reinf.LengthI, true);
-
-			// For the Min curve the tolerance and both differences are negated so one comparison
-			// serves both curve types.
-			tolerance = curveType == MinMaxPoint.CurveType.Min ? -zeroAccuracy : zeroAccuracy;
-			diffBegin = curveType == MinMaxPoint.CurveType.Min ? begin - shearStates[0].OMIJBOMAOJNENGHOPBNABKFNDCGKKLMKBHHJ : shearStates[0].OMIJBOMAOJNENGHOPBNABKFNDCGKKLMKBHHJ - begin;
-			diffEnd = curveType == MinMaxPoint.CurveType.Min ? end - shearStates[1].OMIJBOMAOJNENGHOPBNABKFNDCGKKLMKBHHJ : shearStates[1].OMIJBOMAOJNENGHOPBNABKFNDCGKKLMKBHHJ - end;
-
-			// A bound is kept only if an interval was found, it starts inside 0..LengthI, and its
-			// difference is not below the tolerance. Otherwise the begin bound becomes -infinity
-			// and the end bound +infinity, leaving that side open.
-			if (!beginInterval.IsEmpty && wholeInterval.Contains(beginInterval.Lower) && !(diffBegin < tolerance))
-			{
-				shearStates[0].ELLBKFOCFILNGHCCPNIIOHJBJLLFNDLPJFEM = beginInterval.Upper;
-				shearStates[0].HGGKPGAJJFABEGDPAHIAAEGMIDKOKPBFCOBA = true;
-			}
-			else
-			{
-				shearStates[0].ELLBKFOCFILNGHCCPNIIOHJBJLLFNDLPJFEM = double.NegativeInfinity;
-				shearStates[0].HGGKPGAJJFABEGDPAHIAAEGMIDKOKPBFCOBA = false;
-			}
-
-			if (!endInterval.IsEmpty && wholeInterval.Contains(endInterval.Lower) && !(diffEnd < tolerance))
-			{
-				shearStates[1].ELLBKFOCFILNGHCCPNIIOHJBJLLFNDLPJFEM = endInterval.Upper;
-				shearStates[1].HGGKPGAJJFABEGDPAHIAAEGMIDKOKPBFCOBA = true;
-			}
-			else
-			{
-				shearStates[1].ELLBKFOCFILNGHCCPNIIOHJBJLLFNDLPJFEM = double.PositiveInfinity;
-				shearStates[1].HGGKPGAJJFABEGDPAHIAAEGMIDKOKPBFCOBA = false;
-			}
-			return shearStates;
 		}
 		
 		/// <summary>
@@ -283,17 +204,17 @@ namespace EC2.Math
 			design = (AllCalcTypeData)issue.Design.ShearAndTorsion;
 			ReportProgress(1);
 			interval = new Interval1d(xcoord, xcoord + (double)zone.Length, true);
-			point = (MinMaxPoint)reinf.GetMinMaxPoint(interval);
+			point = (MinMaxPoint)CalculateMinMaxVerticalForce(reinf, interval);
 			((LoadData)((LoadCase)design.Case).Load).V = (DataCell)System.Math.Max(System.Math.Abs(point.Max), System.Math.Abs(point.Min));
 			JPNBCNJOIONDKLNLDCNNPIOJFOHMIABPOAMO.Begin();
-			data.Calculate();
+			data.Calculate(out _);
 			JPNBCNJOIONDKLNLDCNNPIOJFOHMIABPOAMO.End();
 			// The shear results are cloned because later calls to data.Calculate reuse
 			// design.Shear.
 			zone.Shear = BraveRex.Data.DeepCloner.XMLClone<ShearData>((ShearData)design.Shear);
-			zone.ShearReinforcement = ((ResultData)((LoadCase)design.Case).Result).ShearReinforcement;
+			zone.Ro = ((ResultData)((LoadCase)design.Case).Result).Ro;
 			zone.V = (DataCell)((LoadData)((LoadCase)design.Case).Load).V;
-			return GetShearCheck().IsSusceptible;
+			return !zone.Shear.IsNotRequired;
 		}
 
 		[MethodImplAttribute(MethodImplOptions.NoInlining)]

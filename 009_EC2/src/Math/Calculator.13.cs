@@ -19,9 +19,9 @@ namespace EC2.Math
 			{
 			var vertForce = side.VerticalForce;
 			if (number <= 0)
-				number = (int)System.Math.Ceiling(1d / vertForce.BarsNumberPerMeter);
+				number = (int)System.Math.Ceiling(1d / (double)vertForce.SpacingIncrement);
 
-			double del = side.Height / number;
+			double del = (double)side.Length / number;
 			ObservableCollection<MinMaxPoint> VPoints = new ObservableCollection<MinMaxPoint>();
 			CalculateMinMaxVerticalForces(side, del, VPoints);
 			CalculateMinMaxVerticalForces(data, side, VPoints);
@@ -282,36 +282,12 @@ namespace EC2.Math
 		public static void AnalysisCalcAxialForce(ProjectData data)
 			{
 			InitAnalysisAxial(data, null);
-			data.Issue.Current.Section.ConcreteEquivalent = ComputeConcreteEquivalent(data);
-			data.Issue.Element.PMRoas = data.Issue.PMRoas;
-			CalculateControls(data);
-			// The wall multiplier is set up only for wall sections, before the reinforcement ratio
-			// limits are computed.
-			if (data.Issue.Current.Section.IsWall)
-				InitusValueMultiplierWall(data);
+			data.Issue.Current.Current.ConcreteEquivalent = ComputeConcreteEquivalent(data);
+			// The reinforcement limits of the element (a wall counts as a column) are set before the
+			// load values and the reinforcement ratio limits are computed.
+			SetMaxAndMinReinforcementArea(data.Issue.Element, data.Issue.Analysis);
+			SetLoadValuesFromIssue(data);
 			CalcRoAndAsMaxMin(data, false, null);
-			}
-
-		private static void LimitForThinRectangular(ProjectData data)
-			{
-			// With no limit type, the output limits are left untouched.
-			if (data.Issue.Current.Section.LimitType == SectionLimitType.None)
-				return;
-
-			double rhoMax = data.Issue.Current.Section.Input.Limits.RhoMax;
-			double limit = ComputeSectionLimit(data.Element, data.Issue.Current.Section.LimitType, rhoMax);
-			StressCoefficients stressC = coefficients.StressCoefficients;
-			double rho = stressC.Rho;
-			double thinLimit = rho * Fyk;
-			double Aalias = data.Element.Main.SelectedClone.AliasArea;
-			// The tighter of the section limit and the thin-section limit applies. That value is
-			// then scaled by ζ.
-			limit = System.Math.Min(thinLimit, limit);
-			PhaseIICoeffs k = PhaseIICalc(data, data.Element.ShapeData.SectionType, CalculationType.Analysis, LoadsType.AxialForce, null, null, 0, 0, Aalias, 0);
-			double ζ = k.Zeta(data, 0d);
-			limit *= ζ;
-			data.Issue.Current.Section.Output.Limits.RhoMax = ToDataCell(limit);
-			data.Issue.Current.Section.PMRoas = ToDataCell(limit);
 			}
 		}
 	}

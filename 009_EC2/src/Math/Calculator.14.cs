@@ -253,20 +253,20 @@ namespace EC2.Math
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public static void AnalysisCalcSimpleBending(ProjectData data)
 		{
-			CPDGLEAJNNOFGNNDAJLKKGEMFPBNBIBBNLNK(data, null);
-			bbf(data.Issue.Element, akt(data.Issue));
-			bhp(aku(aqz(data.Issue)), ase(data));
+			InitAnalysisAxial(data, null);
+			SetMaxAndMinReinforcementArea(data.Issue.Element, data.Issue.Analysis);
+			bhp(aku(aqz(data.Issue)), ComputeConcreteEquivalent(data));
 
 			SectionType shapeType = GetSectionType(GetShapeData(data.Element));
 			switch (shapeType)
 			{
 			case SectionType.Rectangular:
-				MCJHLICFGFBINNIHCFPJMKHMPDENJHOILFGF(data);
+				DesignSimpleBending(data);
 				break;
 			case SectionType.LShape:
 			case SectionType.TShape:
 			case SectionType.HShape:
-				asf(data);
+				DesignSectionBending(data);
 				break;
 			}
 			// The orientation flag is reset here, after the shape-specific analysis and before the

@@ -12,7 +12,7 @@ namespace EC2.Math
         /// </summary>
         private static void DesignSimpleBending(ProjectData project)
         {
-            var loadCase = (LoadCase)ResolveLoadCase(project.Issue.Analysis.SimpleBending);
+            var loadCase = (LoadCase)GetCaseForCheckboxes(project.Issue.Analysis.SimpleBending);
 
             var as1 = (double)ajb(GetAs1(GetCaseArea(loadCase)));
             var as2 = (double)ajb(GetAs2(GetCaseArea(loadCase)));
@@ -28,7 +28,7 @@ namespace EC2.Math
             // limit flag kept are those of the doubly reinforced call.
             var mRdSingle = CalcBendingResistance(B, OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB, AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE, as1, 0, out depthPositive, out exceedsPositive);
             var mRdDouble = CalcBendingResistance(B, OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB, AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE, as1, as2, out depthPositive, out exceedsPositive);
-            var mRdPositive = Governing(mRdSingle, mRdDouble);
+            var mRdPositive = System.Math.Max(mRdSingle, mRdDouble);
 
             SetPositiveLimitExceeded(GetRoData(loadCase), exceedsPositive);
             // Without bottom steel, or with a negative result, the positive resistance is recorded
@@ -52,7 +52,7 @@ namespace EC2.Math
             #endregion
 
             SetAs(GetCaseArea(loadCase), ToDataCell(as1 + as2));
-            SetNeutralAxisDepth(GetRoData(loadCase), ToDataCell(Governing(depthPositive, depthNegative)));
+            SetNeutralAxisDepth(GetRoData(loadCase), ToDataCell(System.Math.Max(depthPositive, depthNegative)));
         }
 
         /// <summary>
@@ -80,21 +80,21 @@ namespace EC2.Math
             if (omega > TableDataInterpolation.ω_max_62c)
             {
                 exceedsLimit = true;
-                JPNBCNJOIONDKLNLDCNNPIOJFOHMIABPOAMO.AddWarning((string)OverReinforcedMessage(), null);
+                JPNBCNJOIONDKLNLDCNNPIOJFOHMIABPOAMO.AddWarning(Properties.Resources.SectionIsOverReinforced, null);
             }
 
             EpsilonYd = Fyd / Es;
 
             // A valid direct result ends the method here; the strain iterations below run only
             // when the direct solution is invalid.
-            var resistance = CalcResistanceDirect(depth, tensionArea, compressionArea, width, out neutralAxisDepth);
-            if (!IsInvalid(resistance))
+            var resistance = MNkxzC1(depth, tensionArea, compressionArea, width, out neutralAxisDepth);
+            if (!double.IsNaN(resistance))
                 return resistance;
 
             // A missing bar layer gets zero strain, so that layer adds no force in the later
             // stress terms.
-            var tensionStrain = tensionArea == 0 ? 0 : TensionSteelStrain(omega, assignCombinationTypes);
-            var compressionStrain = compressionArea == 0 ? 0 : CompressionSteelStrain(omega, coverRatio, assignCombinationTypes);
+            var tensionStrain = tensionArea == 0 ? 0 : TableDataInterpolation.Es1FromTable62FromOmega(omega, assignCombinationTypes);
+            var compressionStrain = compressionArea == 0 ? 0 : TableDataInterpolation.Es2FromTable62FromOmega(omega, coverRatio, assignCombinationTypes);
 
             // Strains are rounded before comparing with the yield strain, so a value just under
             // yield by rounding noise still counts as yielding.
@@ -131,7 +131,7 @@ namespace EC2.Math
                     // Omega is recomputed with the tension steel at yield and the compression
                     // steel at its trial stress, and the strain is solved again from it.
                     omega = (tensionArea * yieldStress - compressionArea * steelStress) / concreteForce;
-                    strain = CompressionSteelStrain(omega, coverRatio, assignCombinationTypes);
+                    strain = TableDataInterpolation.Es2FromTable62FromOmega(omega, coverRatio, assignCombinationTypes);
                     difference = Rounded(Rounded(strain) - Rounded(previous));
 
                     // After more than 1000 passes the compression strain falls back to zero, so
@@ -171,7 +171,7 @@ namespace EC2.Math
                     var steelStress = Rounded(strain * Es);
                     var yieldStress = Rounded(EpsilonYd * Es);
                     omega = (tensionArea * steelStress - compressionArea * yieldStress) / concreteForce;
-                    strain = System.Math.Abs(TensionSteelStrain(omega, assignCombinationTypes));
+                    strain = System.Math.Abs(TableDataInterpolation.Es1FromTable62FromOmega(omega, assignCombinationTypes));
                     difference = System.Math.Abs(Rounded(strain) - System.Math.Abs(previous)) / System.Math.Abs(strain);
 
                     if (difference < bestDifference)
@@ -195,7 +195,7 @@ namespace EC2.Math
             var compressionStress = Rounded(compressionStrain * Es);
             omega = (tensionArea * tensionStress - compressionArea * compressionStress) / concreteForce;
 
-            var mu = ReducedMoment(omega, assignCombinationTypes);
+            var mu = TableDataInterpolation.CapacityCoeffFromTable62FromOmega(omega, assignCombinationTypes);
             // When both layers yield, the compression bars use the design yield stress directly,
             // not the stress from the rounded strain.
             var compressionSteelStress = bothYield ? Fyd : compressionStress;
@@ -203,7 +203,7 @@ namespace EC2.Math
             // lever arm from the tension bars to the compression bars.
             var result = mu * depth * concreteForce + compressionArea * compressionSteelStress * (depth - compressionCover);
 
-            neutralAxisDepth = depth * RelativeDepth(omega, assignCombinationTypes);
+            neutralAxisDepth = depth * TableDataInterpolation.KsiFromTable62FromOmega(omega, assignCombinationTypes);
             return result;
         }
 
@@ -212,19 +212,19 @@ namespace EC2.Math
         /// </summary>
         private static void DesignSectionBending(ProjectData project)
         {
-            var loadCase = (LoadCase)ResolveLoadCase(GetBendingCase(GetAnalysis(project.Issue)));
+            var loadCase = (LoadCase)GetCaseForCheckboxes(project.Issue.Analysis.SimpleBending);
 
             var as1 = (double)ajb(GetAs1(GetCaseArea(loadCase)));
             var as2 = (double)ajb(GetAs2(GetCaseArea(loadCase)));
             if (as1 == 0 && as2 == 0)
-                throw new Exception((string)MissingReinforcementMessage());
+                throw new Exception(Properties.Resources.ValueOfAs1OrAs2ShouldBeNonZero);
 
             double depthPositive;
             bool exceedsPositive;
 
             #region Positive bending
 
-            var mRdPositive = CalcFlangedResistance(FlangeWidth, FlangeThickness, OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB, AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE, as1, as2, out depthPositive, out exceedsPositive);
+            var mRdPositive = MNkxxC1(FlangeWidth, FlangeThickness, OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB, AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE, as1, as2, out depthPositive, out exceedsPositive);
 
             SetLimitExceeded(GetRoData(loadCase), exceedsPositive);
             SetPositiveResistance(loadCase.Load, ToDataCell(mRdPositive < 0 ? 0 : mRdPositive));
@@ -237,7 +237,7 @@ namespace EC2.Math
             var depthNegative = 0.0;
             var exceedsNegative = false;
 
-            var sectionType = GetSectionType(GetSection(project.Element));
+            var sectionType = GetSectionType(GetShapeData(project.Element));
             switch (sectionType)
             {
                 case SectionType.Rectangular:
@@ -250,7 +250,7 @@ namespace EC2.Math
                 case SectionType.HShape:
                     // H sections have a flange on both faces, so hogging uses the flanged
                     // calculation with the faces swapped.
-                    mRdNegative = CalcFlangedResistance(BottomFlangeWidth, BottomFlangeThickness, AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE, OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB, as2, as1, out depthNegative, out exceedsNegative);
+                    mRdNegative = MNkxxC1(BottomFlangeWidth, BottomFlangeThickness, AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE, OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB, as2, as1, out depthNegative, out exceedsNegative);
                     break;
             }
 
@@ -262,7 +262,7 @@ namespace EC2.Math
             #endregion
 
             ((AreaData)GetCaseArea(loadCase)).As = (BraveRex.Data.DataCell)ToDataCell(as1 + as2);
-            SetNeutralAxisDepth(GetRoData(loadCase), ToDataCell(Governing(depthPositive, depthNegative)));
+            SetNeutralAxisDepth(GetRoData(loadCase), ToDataCell(System.Math.Max(depthPositive, depthNegative)));
         }
 
         #endregion

@@ -64,7 +64,7 @@ namespace EC2.Math
             {
                 xi += delXi;
 
-                double beta = bgj(xi);
+                double beta = ζInterpolation(xi);
                 double omega = TableDataInterpolation.OmegaFromTable62(xi, Mirror_bool);
 
                 double eps1 = GetEs1FromTable6(xi, coverRatio1, Mirror_bool);
@@ -166,7 +166,7 @@ namespace EC2.Math
             {
                 xi += delXi;
 
-                double beta = bgj(xi);
+                double beta = ζInterpolation(xi);
                 double alpha = GetOmegaFromTable62(xi, assignCombinationTypes);
 
                 double eps1 = GetEs1FromTable6(xi, coverRatio1, Mirror_bool);
@@ -198,8 +198,8 @@ namespace EC2.Math
                 {
                     // nevtralna os v stojini
                     double ratio = StrainInConcrete1 * (xi - FlangeThickness / d) / xi;
-                    double betaFlange = bgh(ratio);
-                    double alphaFlange = bgl(ratio);
+                    double betaFlange = EC2.Data.TableDataInterpolation.KcFromTable64(ratio);
+                    double alphaFlange = EC2.Data.TableDataInterpolation.OmegaXFromTable64(ratio);
                     // The stress block is taken over the flange width, less the part outside the
                     // web width below the flange depth. shift moves the concrete force's lever to
                     // match.

@@ -85,7 +85,7 @@ namespace EC2.Math
             {
                 epin += d_epsilon;
 
-                double ec = bgj(epin);
+                double ec = ζInterpolation(epin);
                 double es = GetOmegaFromTable62(epin, assignCombinationTypes);
                 double eps1 = GetEs1FromTable6(epin, r0, true);
                 double eps2 = AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(epin, r0, alfa, true);
@@ -185,7 +185,7 @@ namespace EC2.Math
             {
                 eps += d_fcd;
 
-                double ec = bgj(eps);
+                double ec = ζInterpolation(eps);
                 double es = GetOmegaFromTable62(eps, assignCombinationTypes);
                 double eps1 = GetEs1FromTable6(eps, r0, true);
                 double eps2 = AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(eps, r0, alfa, true);
@@ -206,8 +206,8 @@ namespace EC2.Math
                     // epf is the part of the strain beyond the flange threshold, scaled relative
                     // to the total strain.
                     double epf = StrainInConcrete1 * (eps - (h - k) / h) / eps;
-                    double sf = bgh(epf);
-                    double tf = bgl(epf);
+                    double sf = EC2.Data.TableDataInterpolation.KcFromTable64(epf);
+                    double tf = EC2.Data.TableDataInterpolation.OmegaXFromTable64(epf);
                     // Mro3 is a force, not a moment. It is added to Nb below, so the flange adds
                     // to the concrete resultant.
                     Mro3 = tf * g * (eps * h - (h - k)) * Fcd;

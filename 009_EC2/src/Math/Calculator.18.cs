@@ -38,12 +38,12 @@ namespace EC2.Math
             double nx = -3.1;
             double alven = 0.0001;
 
-            M2 = AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(nx, alven, Cover);
+            M2 = Circular_Biaxial_bending_nimi(nx, alven, Cover);
             // The while test uses the M2 computed before the increment, so nx ends one 0.0001 step
             // past the crossing. The upper branch starts from this value.
             while (M1 < M2)
             {
-                M2 = AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(nx, alven, Cover);
+                M2 = Circular_Biaxial_bending_nimi(nx, alven, Cover);
                 nx += 0.0001;
             }
 
@@ -59,7 +59,7 @@ namespace EC2.Math
                 // least once and leaves alven one step past the crossing.
                 do
                 {
-                    M2 = AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(nx, alven, Cover);
+                    M2 = Circular_Biaxial_bending_nimi(nx, alven, Cover);
                     alven += 0.0001;
                 } while (M1 > M2);
                 // Both results are scaled by the section constants and divided by 1000.
@@ -72,10 +72,10 @@ namespace EC2.Math
             // crossing.
             alven = 0;
             nx = 2;
-            M2 = AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(nx, alven, Cover);
+            M2 = Circular_Biaxial_bending_nimi(nx, alven, Cover);
             while (M1 < M2)
             {
-                M2 = AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(nx, alven, Cover);
+                M2 = Circular_Biaxial_bending_nimi(nx, alven, Cover);
                 nx -= 0.0001;
             }
 
@@ -91,7 +91,7 @@ namespace EC2.Math
                 nx -= dNx;
                 do
                 {
-                    M2 = AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(nx, alven, Cover);
+                    M2 = Circular_Biaxial_bending_nimi(nx, alven, Cover);
                     alven += 0.0001;
                 } while (M1 > M2);
                 normals[j] = nx * (System.Math.PI * Radius * Radius * Fcd) / 1000;
@@ -167,7 +167,7 @@ namespace EC2.Math
                 if (!(ν <= FlangeThickness / d))
                 {
                     double εc1 = StrainInConcrete1 * (ν - FlangeThickness / d) / ν;
-                    double k1 = bgh(εc1);
+                    double k1 = EC2.Data.TableDataInterpolation.KcFromTable64(εc1);
                     ΔFc1 = EC2.Data.TableDataInterpolation.OmegaXFromTable64(εc1) * (FlangeWidth - B) * (ν * d - FlangeThickness) * Fcd;
                     Δz1 = k1 * (ν * d - FlangeThickness);
 
@@ -176,8 +176,8 @@ namespace EC2.Math
                     if (ν >= (d - BottomFlangeThickness) / d)
                     {
                         double εc2 = StrainInConcrete1 * (ν - (d - BottomFlangeThickness) / d) / ν;
-                        double k2 = bgh(εc2);
-                        ΔFc2 = bgl(εc2) * (BottomFlangeWidth - B) * (ν * d - (d - BottomFlangeThickness)) * Fcd;
+                        double k2 = EC2.Data.TableDataInterpolation.KcFromTable64(εc2);
+                        ΔFc2 = EC2.Data.TableDataInterpolation.OmegaXFromTable64(εc2) * (BottomFlangeWidth - B) * (ν * d - (d - BottomFlangeThickness)) * Fcd;
                         Δz2 = k2 * (ν * d - (d - BottomFlangeThickness));
                     }
                 }

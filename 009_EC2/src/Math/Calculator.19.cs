@@ -90,14 +90,14 @@ namespace EC2.Math
                     // It is recomputed on every iteration because the force grows each time.
                     relativeDepth = (areaTension * Fyd - areaCompression * Fyd - force)
                         / (B * effectiveDepth * Fcd);
-                    double coefficient = GetMomentCoefficient(relativeDepth * effectiveDepth, false);
+                    double coefficient = GetCapacityCoeffFromTable62(relativeDepth * effectiveDepth, false);
 
                     // In this branch only the compression check is updated. The tension capacity
                     // and its arm keep the values from earlier iterations, starting from 0.
                     if (relativeDepth > limit)
                     {
                         relativeDepth = limit;
-                        coefficient = GetMomentCoefficient(relativeDepth * effectiveDepth, false);
+                        coefficient = GetCapacityCoeffFromTable62(relativeDepth * effectiveDepth, false);
                         compressionCapacity = coefficient * B * effectiveDepth * effectiveDepth * Fcd
                             + areaCompression * Fyd * (effectiveDepth - AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE);
                         tensionArm = eccentricity - 0.5 * H + OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB;
@@ -133,26 +133,26 @@ namespace EC2.Math
 
         private static void CalculateSectionResults(EC2.Data.ProjectData data)
         {
-            EC2.Data.LoadCase loadCase = (EC2.Data.LoadCase)GetLoadCase(GetActiveItem(GetIssueContent(data.Issue)));
+            EC2.Data.LoadCase loadCase = (EC2.Data.LoadCase)GetCaseForCheckboxes(arw(akt(data.Issue)));
 
-            double compression = (double)GetNumber(GetCompressiveForce(GetForces(loadCase)));
-            double tension = (double)GetNumber(GetTensileForce(GetForces(loadCase)));
-            double eccentricity = (double)GetNumber(GetEccentricity(GetForces(loadCase)));
+            double compression = (double)ajb(GetAs2(GetCaseArea(loadCase)));
+            double tension = (double)ajb(GetAs1(GetCaseArea(loadCase)));
+            double eccentricity = (double)ajb(asa(GetCaseArea(loadCase)));
 
             // At least one of the two forces must be nonzero.
             if (compression == 0d && tension == 0d)
-                throw new Exception((string)GetNoForceMessage());
+                throw new Exception((string)GetReinforcementNotRequiredText());
             // A zero eccentricity is rejected because the moment written back below is
             // eccentricity × force.
             if (eccentricity == 0d)
                 throw new Exception(EC2.Properties.Resources.EccentricityShouldBeNonZero);
 
-            SectionSettings settings = default(SectionSettings);
-            settings.BucklingData = (EC2.Data.BucklingData)GetBucklingData(GetActiveItem(GetIssueContent(data.Issue)));
-            settings.BucklingResult = (EC2.Data.BucklingResult)GetBucklingResult(GetCaseResults(((EC2.Data.AllCalcTypeData)GetCalcTypeData(GetIssueContent(data.Issue))).Case));
-            settings.Options = GetCalculationOptions(GetActiveItem(GetIssueContent(data.Issue)));
+            BucklingContext settings = default(BucklingContext);
+            settings.Data = (EC2.Data.BucklingData)GetBucklingY(arw(akt(data.Issue)));
+            settings.Result = (EC2.Data.BucklingResult)asp(GetRoData(loadCase));
+            settings.Options = BucklingOptions.Section;
             settings.CalculationType = EC2.Data.Core.CalculationType.Analysis;
-            settings.Mode = SectionMode.Default;
+            settings.IsCalculated = true;
             settings.IsEnabled = true;
 
             double force;
@@ -161,11 +161,11 @@ namespace EC2.Math
             // produces the same force.
             do
             {
-                double offset = GetNeutralAxisOffset(eccentricity, settings);
-                Point2d[] outline = (Point2d[])GetOutline(GetSection(data.Element));
-                Point2d firstPoint = (Point2d)GetFirstPoint(outline);
-                double ordinate = GetOrdinate(firstPoint);
-                double barArea = GetBarArea(Fck);
+                double offset = CalcTotalEccentricity(eccentricity, settings);
+                Point2d[] outline = InputSectionPointsShapes((EC2.Data.ShapeSettings)GetShapeData(data.Element));
+                Point2d firstPoint = outline[0];
+                double ordinate = firstPoint.Y;
+                double barArea = bgn(Fck);
                 double stiffness = Fcd * barArea;
 
                 double p = -2d * FlangeWidth * (H + offset - ordinate);
@@ -173,8 +173,8 @@ namespace EC2.Math
                 double r = Fyd * ((compression - tension) * (offset - ordinate + OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB)
                     - tension * (depth - AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE)) / stiffness;
                 double s = r * 2d * FlangeWidth;
-                double t = SolveQuadratic(1d, p, s);
-                VerifyQuadratic(1d, p, s);
+                double t = Equation.QuadraticMinRoot(1d, p, s);
+                Equation.QuadraticRoots(1d, p, s);
 
                 // A root that is negative or larger than the product of the two fields falls
                 // outside the first stress region. The quadratic is then rebuilt with the other
@@ -185,22 +185,22 @@ namespace EC2.Math
                         - 2d * B * (H + offset - ordinate);
                     s = r * 2d * B
                         + System.Math.Pow(FlangeThickness, 2) * FlangeWidth * (FlangeWidth - B);
-                    t = SolveQuadratic(1d, p, s);
+                    t = Equation.QuadraticMinRoot(1d, p, s);
                 }
 
                 // The resultant is the net applied force scaled by the steel strength, minus the
                 // bar stiffness times the root t.
                 force = (compression - tension) * Fyd - stiffness * t;
             }
-            while (CheckSection(data.Element, ((BraveRex.Data.Selector<BraveRex.Data.Material>)GetMaterialSelector(data.Element)).SelectedClone,
+            while (CalcBuckling(data.Element, ((BraveRex.Data.Selector<BraveRex.Data.Material>)aix(data.Element)).SelectedClone,
                 settings, settings, compression, tension, 0d, 0d, force));
 
             // The results are written back to the active load case. The moment is the eccentricity
             // times the final force, and the stored total is compression plus tension, not their
             // difference.
-            SetAxialForce(GetResults(loadCase), ToValue(force));
-            SetMoment(GetResults(loadCase), ToValue(eccentricity * force));
-            SetTotalForce(GetForces(loadCase), ToValue(compression + tension));
+            bbi(GetLoad(loadCase), ToDataCell(force));
+            bax(GetLoad(loadCase), ToDataCell(eccentricity * force));
+            SetAs(GetCaseArea(loadCase), ToDataCell(compression + tension));
         }
     }
 }

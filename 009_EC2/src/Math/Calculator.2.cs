@@ -41,7 +41,7 @@ namespace EC2.Math
 			foreach (ColumnCase c in bundle.ColumnCases.Cases.Items)
 			{
 				// Первого типа нагрузка.
-				if (c.LoadType == EC2.Data.LoadType.Type1)
+				if (c.LoadType == LoadCaseType.ULS)
 				{
 					ColumnCurve t1 = new ColumnCurve(c, fa, fc);
 					ColumnCurve_Z t2 = new ColumnCurve_Z(c, fa, fc);
@@ -84,7 +84,7 @@ namespace EC2.Math
 			foreach (ColumnCase c in bundle.ColumnCases.Cases.Items)
 			{
 				// Первого типа нагрузка.
-				if (c.LoadType == EC2.Data.LoadType.Type1)
+				if (c.LoadType == LoadCaseType.ULS)
 				{
 					ColumnCurve t = new ColumnCurve(c, fa, fc);
 					ColumnCurve_Z tz = new ColumnCurve_Z(c, fa, fc);
@@ -132,7 +132,7 @@ namespace EC2.Math
 			foreach (ColumnCase cs in dataSource)
 			{
 				// Первого типа нагрузка.
-				if (cs.LoadType == EC2.Data.LoadType.Type1)
+				if (cs.LoadType == LoadCaseType.ULS)
 				{
 					ColumnCurve t = new ColumnCurve(cs, fa, fc);
 					ColumnCurve_Z z = new ColumnCurve_Z(cs, fa, fc);
@@ -265,7 +265,7 @@ namespace EC2.Math
             foreach (ColumnCase c in dataSource)
             {
                 // Интересуют горизонтальные нагрузки только первого типа.
-                if (c.LoadType == EC2.Data.LoadType.Type1)
+                if (c.LoadType == LoadCaseType.ULS)
                 {
                     ColumnCurve t = new ColumnCurve(c, fa, fc);
                     t.Differentiate();
@@ -320,7 +320,7 @@ namespace EC2.Math
                     lv.Set(solutions[0]);
                     break;
                 case 2:
-                    lv.Set(solutions[0], solutions[1], fixUpperBound: true);
+                    lv.Set(solutions[0], solutions[1], sortValues: true);
                     break;
             }
 
@@ -353,7 +353,7 @@ namespace EC2.Math
 			foreach (ColumnCase c in dataSource)
 			{
 				// Интересуют горизонтальные нагрузки только первого типа.
-				if (c.LoadType == EC2.Data.LoadType.Type1)
+				if (c.LoadType == LoadCaseType.ULS)
 				{
 					ColumnCurve t = new ColumnCurve(c, fa, fc);
 					t.Differentiate();

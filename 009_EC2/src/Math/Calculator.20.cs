@@ -27,7 +27,7 @@ namespace EC2.Math
         public static void AnalysisCalcBiaxialBending(ProjectData data)
         {
             SetMaxAndMinReinforcementArea(data.Issue.Element, data.Issue.Analysis);
-            data.Issue.Current.Concrete.ConcreteEquivalent = ComputeConcreteEquivalent(data);
+            data.Issue.Current.Current.ConcreteEquivalent = ComputeConcreteEquivalent(data);
 
             // Old diagram points are cleared first, so earlier runs leave no stale curve when this
             // section type skips the diagram.
@@ -37,11 +37,11 @@ namespace EC2.Math
             var allCalcTypeData = data.Issue.Analysis.Current;
             var loadCase = (LoadCase)allCalcTypeData.Case;
             double axialForce = loadCase.Load.N.Value;
-            double designAxialForce = loadCase.Load.DesignN.Value;
+            double designAxialForce = data.Issue.Design.Current.Case.Load.N.Value;
             // The element's shape is cloned, so changes made to it during this run do not touch
             // the stored element.
-            var selectedElement = (ShapeSettings)data.Element.ShapeData.Clone();
-            CPDGLEAJNNOFGNNDAJLKKGEMFPBNBIBBNLNK(data, selectedElement);
+            var selectedElement = (ShapeSettings)data.Element.ShapeData.CloneBaseData();
+            InitAnalysisAxial(data, selectedElement);
 
             // Rectangular and other non-round sections go through the direct analysis. Circular
             // and polygonal ones go through the interaction diagram below instead.
@@ -55,16 +55,16 @@ namespace EC2.Math
             // The diagram is built only when a design reinforcement area exists. A zero area skips
             // it.
             if ((elementShape.SectionType == SectionType.Circular || elementShape.SectionType == SectionType.Polygonal) &&
-                data.Issue.Design.Case.Area.As.Value != 0)
+                data.Issue.Design.Current.Case.Area.As.Value != 0)
             {
-                if (data.Issue.Design.IsCalculated)
+                if (data.Issue.IsCalculated)
                 {
                     // A finished design run replaces the load's force with the design force before
                     // the biaxial check.
                     loadCase.Load.N = (DataCell)designAxialForce;
                 }
 
-                CalcBiaxialBending(data, loadCase, selectedElement);
+                CalculateManual(data, loadCase, selectedElement);
                 allCalcTypeData.InteractionDiagramForSection.ReplaceAllPointsBy(
                     InteractionMethods.GetInteractionDiagramForColumn(data, 0, 0, false, 100));
             }
@@ -80,12 +80,12 @@ namespace EC2.Math
 
             LoadsType loadType = data.Issue.Current.LoadType;
             if (loadType != LoadsType.AxialForceWithBiaxialBending ||
-                data.Element.SectionType != SectionType.Circular)
+                data.Element.Type != SectionType.Circular)
             {
                 return;
             }
 
-            allCalcTypeData.Case.Area.As = data.Issue.Design.Case.Area.As;
+            allCalcTypeData.Case.Area.As = data.Issue.Design.Current.Case.Area.As;
         }
 
         /// <summary>
@@ -114,8 +114,8 @@ namespace EC2.Math
             // used in this check.
             currentCase.Load.N = (DataCell)axialForce;
 
-            double reinforcementY = currentCase.Area.AsY.Value;
-            double reinforcementZ = currentCase.Area.AsZ.Value;
+            double reinforcementY = currentCase.Area.As1.Value;
+            double reinforcementZ = currentCase.Area.As3.Value;
             CheckAxialForceLimits(reinforcementY, reinforcementZ, axialForce, selectedElement);
             double eccentricityZ = currentCase.Area.EccentricityZ.Value;
             double eccentricityY = currentCase.Area.EccentricityY.Value;
@@ -131,16 +131,16 @@ namespace EC2.Math
 
             var bucklingY = default(BucklingContext);
             bucklingY.Data = currentData.BucklingY;
-            bucklingY.Result = analysisCase.BucklingResult.Y;
-            bucklingY.IsEnabled = biaxialBending.Span;
+            bucklingY.Result = analysisCase.Result.BucklingY;
+            bucklingY.IsEnabled = biaxialBending.UseBuckling;
             bucklingY.CalculationType = data.Issue.CalcType;
             bucklingY.Options = BucklingOptions.Y;
             bucklingY.IsCalculated = axialForce < 0;
 
             var bucklingZ = default(BucklingContext);
             bucklingZ.Data = currentData.BucklingZ;
-            bucklingZ.Result = currentCase.BucklingResult.Z;
-            bucklingZ.IsEnabled = analysisData.Span;
+            bucklingZ.Result = currentCase.Result.BucklingZ;
+            bucklingZ.IsEnabled = analysisData.UseBuckling;
             bucklingZ.CalculationType = data.Issue.CalcType;
             bucklingZ.Options = BucklingOptions.Z;
             bucklingZ.IsCalculated = axialForce < 0;
@@ -191,8 +191,8 @@ namespace EC2.Math
                 resistanceZ = System.Math.Abs(momentCapacityZ);
             }
 
-            analysisCase.Load.MRdY = (DataCell)resistanceY;
-            biaxialBendingCase.Load.MRdZ = (DataCell)resistanceZ;
+            analysisCase.Result.MaximumMoment = (DataCell)resistanceY;
+            biaxialBendingCase.Result.MaximumMoment_z = (DataCell)resistanceZ;
             biaxialBendingCase.Load.N = (DataCell)axialForce;
 
             double crossResistance;
@@ -217,7 +217,7 @@ namespace EC2.Math
             // Sum of the two moment ratios, each raised to the exponent. A value up to 1 lies
             // inside the biaxial interaction curve. If resistanceY or resistanceZ stays 0, which
             // happens for any section that is not rectangular, the ratio becomes infinite or NaN.
-            currentData.BiaxialBendingRatio = (DataCell)(
+            currentData.CapacityEffortFrom_5_30_rule = (DataCell)(
                 System.Math.Pow(System.Math.Abs(momentY / resistanceY), exponent) +
                 System.Math.Pow(System.Math.Abs(momentZ / resistanceZ), exponent));
 
@@ -230,7 +230,7 @@ namespace EC2.Math
                 -resistanceZ / 1000,
                 exponent);
 
-            if (!biaxialBending.CalculateCapacity)
+            if (!biaxialBending.CheckForSpecificEccentricity)
             {
                 return;
             }
@@ -243,11 +243,11 @@ namespace EC2.Math
             }
 
             double capacity = CalcCapacityDistance(currentData.InteractionDiagramForSection, currentData.InteractionDiagramPoints);
-            analysisData.ResistanceMoment = (DataCell)(capacity * 1000);
+            analysisData.CapacityInDirection = (DataCell)(capacity * 1000);
             // The resultant moment is taken as a fraction of the capacity, which is converted back
             // by multiplying by 1000. A capacity of 0 from a failed intersection gives infinity
             // here.
-            biaxialBending.ExternalForceAsPercentFromCapacity = (DataCell)(currentCase.Load.M.Value / (capacity * 1000));
+            biaxialBending.CapacityEffortInDirection = (DataCell)(currentCase.Load.M.Value / (capacity * 1000));
         }
 
         /// <summary>
@@ -387,7 +387,7 @@ namespace EC2.Math
                                           (shape.Area * Fcd);
                 if (axialForce < -compressionLimit)
                 {
-                    throw new Exception(GetMaxIteHasBeenReached());
+                    throw new Exception((string)GetIterationOverflowMessage());
                 }
 
                 return;
@@ -400,7 +400,7 @@ namespace EC2.Math
                 reinforcementZ * Fyd);
             if (axialForce > tensionLimit)
             {
-                throw new Exception(GetMaxIteHasBeenReached());
+                throw new Exception((string)GetIterationOverflowMessage());
             }
         }
     }

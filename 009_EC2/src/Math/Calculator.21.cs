@@ -23,7 +23,7 @@ namespace EC2.Math
                 double tensionStrain = Es1FromTable6(relativeForce, cover / depth, option);
                 double compressionStrain = Es2FromTable6(relativeForce, cover / depth, cover / depth, option);
                 double tensionStress = CalcSteelStress(tensionStrain, Fyd);
-                double compressionStress = bit(compressionStrain, Fyd);
+                double compressionStress = CalcSteelStress(compressionStrain, Fyd);
 
                 double relativeHeight;
                 // At a relative force of 1.2 or more the relative height is fixed at 5, and the
@@ -129,17 +129,17 @@ namespace EC2.Math
             double legs = GetNumberOfArms(tData.Shear);
             double axialForce = -(double)ajb(GetNValue(GetLoad(tData.Case)));
             double stirrupArea = 0.25 * legs * System.Math.PI * stirrupDiameter * stirrupDiameter;
-            double grossArea = HHJAHBGKEEJCMBEAMMLLGMCGFALDNHOKDKIB(asu(data.Element));
+            double grossArea = СвойстваСечения(asu(data.Element));
             double longitudinalArea = (double)ajb(GetAs(GetCaseArea(tData.Case)));
             double concreteArea = grossArea - longitudinalArea;
             // Axial compression is capped at 0.2 of the field
             // Fcd, so a large axial force cannot raise the
             // concrete shear term or alphaCw without limit.
             double compressiveStress = System.Math.Min(axialForce / concreteArea, 0.2 * Fcd);
-            double effectiveDepth = AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(asu(data.Element));
+            double effectiveDepth = EffectiveDepth(asu(data.Element));
             double leverArm = 0.9 * effectiveDepth;
             double strengthReduction = 0.6 * (1d - Fck / (250d * upperLimit));
-            double alphaCw = biu(axialForce, compressiveStress);
+            double alphaCw = AreaEffFI(axialForce, compressiveStress);
             double cotAlpha = 1d / System.Math.Tan(alpha);
 
             // наибольший шаг поперечной арматуры
@@ -280,7 +280,7 @@ namespace EC2.Math
             LoadsType loadType = ((LoadData)GetLoad(loadCase)).Type;
             SetLoad(loadCase, new LoadData());
             SetLoadDataType(GetLoad(loadCase), loadType);
-            bcb(GetCaseArea(loadCase), AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(double.NaN));
+            SetAs(GetCaseArea(loadCase), AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(double.NaN));
         }
 
         /// <summary>

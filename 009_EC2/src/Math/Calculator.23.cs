@@ -40,8 +40,8 @@ namespace EC2.Math
 				AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE = Cover;
 			}
 
-			JBBEOMLHHCCKIKEIHNKEOMKDHFCHLLLGPBEH(B, H, OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB, OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB, momentY, normalForce, bucklingData, out lowerY, out upperY, out unusedA, out unusedB, out factorY, out unusedC);
-			JBBEOMLHHCCKIKEIHNKEOMKDHFCHLLLGPBEH(H, B, OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB, OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB, momentZ, normalForce, antibucklingData, out lowerZ, out upperZ, out unusedA, out unusedB, out factorZ, out unusedC);
+			CalcSAR(B, H, OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB, OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB, momentY, normalForce, bucklingData, out lowerY, out upperY, out unusedA, out unusedB, out factorY, out unusedC);
+			CalcSAR(H, B, OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB, OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB, momentZ, normalForce, antibucklingData, out lowerZ, out upperZ, out unusedA, out unusedB, out factorZ, out unusedC);
 
 			// Initial estimate of both reinforcement areas
 			var areaAs1 = 0d;

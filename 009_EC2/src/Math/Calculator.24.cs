@@ -52,9 +52,8 @@ namespace EC2.Math
                 var N_Rd = N_b < 0 ?
                     (settings.Area - As_tot) * Fcd + Fyd * As_tot :
                     Fyd * As_tot;
-                // The exponent grows with the force utilisation. For example, with ExponentFactor
-                // 2 and |N_b/N_Rd| = 0.5, r = 2^0.5 ≈ 1.414.
-                r = System.Math.Pow(settings.ExponentFactor, System.Math.Abs(N_b / N_Rd));
+                // The exponent grows with the force utilisation |N_b/N_Rd| (EN 1992-1-1 5.8.9 (4)).
+                r = CalcBiaxialExponent(settings.SectionType, System.Math.Abs(N_b / N_Rd));
 
                 // Both diagrams are rebuilt on every pass because they depend on the current asc
                 // and asl. The boolean selects the second direction.
@@ -202,7 +201,7 @@ namespace EC2.Math
             // part. Each part uses its own lever arm measured from mid-height.
             var F_c = 0.8095238095238095 * x;
             var z_s = H / 2 - Cover;
-            var z_c = H / 2 - GetCompressionZoneCentroid(sect_type, centroidParameter);
+            var z_c = H / 2 - GetCompressionCentroidOffset(sect_type, centroidParameter);
 
             return As * Fyd * 2 * z_s
                 + F_c * B * (H - e)
@@ -281,7 +280,7 @@ namespace EC2.Math
                 return e_r;
             }
 
-            throw new Exception(Variables.not_include_data_for_this_arguments);
+            throw new Exception((string)GetTryAnotherValuesMessage());
         }
 
         /// <summary>
@@ -329,7 +328,7 @@ namespace EC2.Math
                 return e_r;
             }
 
-            throw new Exception(Variables.not_include_data_for_this_arguments);
+            throw new Exception((string)GetTryAnotherValuesMessage());
         }
 
 

@@ -110,6 +110,9 @@ namespace EC2.Math
             H = shape.Height;
             BarDiameter = shape.RodDiameter;
             Cover = shape.DistanceToEdge;
+            // The two layer covers d1 (bottom) and d2 (top); callers use Cover instead unless UseD1D2.
+            OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB = shape.BottomDistanceToEdge;
+            AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE = shape.TopDistanceToEdge;
             B = shape.Width;
             FlangeWidth = shape.TopFlangeWidth;
             FlangeThickness = shape.TopFlangeHeight;
@@ -130,7 +133,7 @@ namespace EC2.Math
         }
         public static void GetIssueCalcData(ProjectData data)
         {
-            LimitingCase = data.General.LimitingCase;
+            assignCombinationTypes = data.General.UseLimitStrainsInSteel;
         }
 
         private static void Swap(ref double a, ref double b)
@@ -278,7 +281,7 @@ namespace EC2.Math
             // user-defined and the caller asks for it; otherwise the flag is cleared.
             if (element.Calculation.Reinforcement != CalculationData.ReinforcementType.User && includeMinimumReinforcement)
             {
-                minimumReinforcement = NumRodsCalcRinps(element, loadCase.Area.Rods, loadCase.Load.Type, numberOfArms, true);
+                minimumReinforcement = CreateListsOfBarsForAllGroups(element, loadCase.Area.Rods, loadCase.Load.Type, numberOfArms, true);
             }
 
             rods.UseMinimumReinforcement = minimumReinforcement;

@@ -414,9 +414,9 @@ namespace EC2.Math {
 
 			triangulesDone = new ArrayList();
 			// This runs on the caller's array before it is copied, so the caller's points pass
-			// through RemoveColinearPoint first; TriangulateFigure then reads entries 0 to 2 and
+			// through OrientContour first; TriangulateFigure then reads entries 0 to 2 and
 			// needs at least three points.
-			RemoveColinearPoint(pointArray);
+			OrientContour(pointArray);
 			tablePoint = new ArrayList(pointArray);
 			TriangulateFigure(tablePoint, triangulesDone);
 			trianglesArray = ((Triangle[])(triangulesDone.ToArray(typeof(Triangle))));

@@ -50,7 +50,7 @@ namespace EC2.Math
                             {
                                 m = asn(p);
                             }
-                            p = MultiplyPointByMatrix(p, r);
+                            p = (Point2d)MultiplyPointByMatrix(p, r);
                         }
 
                         // The remaining depth is measured from the smallest value found over all
@@ -236,7 +236,7 @@ namespace EC2.Math
                     {
                         // The polygon area is taken from the points built for depth n and the
                         // chosen direction.
-                        Point2d[] u = AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(Radius, n, isShear, isM);
+                        Point2d[] u = GetClippedPolygon(Radius, n, isShear, isM);
                         t = InvokeGetAreaOfContour(u);
                     }
                     break;

@@ -43,7 +43,7 @@ namespace EC2.Math
             // In case of a RECTANGULAR section
             if (data.Element.ShapeData.SectionType == SectionType.Rectangular)
             {
-                RectangularSectionCalculator(data, sectionList, cr, nMax);
+                CalculateAreaAvailable(data, sectionList, cr, nMax);
             }
             else
             {
@@ -141,15 +141,15 @@ namespace EC2.Math
         static void CircularCornerSectionCalculator(ProjectData data, ColumnReinforcementSectionList csl,
                                                     ColumnBundle cr, double nMax)
         {
-            data.Issue.AllCalcTypeData.UseBuckling = cr.UseBuckling;
+            data.Issue.Current.Current.UseBuckling = cr.ColumnBendingMoment.GeometricalImperfection;
 
             int currentSectionIndex = 0;
             foreach (ColumnReinforcementSection section in csl.Items)
             {
                 // The selector index has to be moved first, so that Selected.M returns this
                 // section's moment and not the previous one's.
-                data.Issue.ColumnReinforcement.ColumnBendingMoment.SectionList.Selector.Index = currentSectionIndex;
-                double moment = (double)data.Issue.ColumnReinforcement.ColumnBendingMoment.SectionList.Selector.Selected.M;
+                data.Issue.ColumnReinforcement.ColumnBendingMoment.BMListSelector.Index = currentSectionIndex;
+                double moment = (double)data.Issue.ColumnReinforcement.ColumnBendingMoment.BMListSelector.Selected.M1;
 
                 LoadCase lc = new LoadCase();
                 lc.Load.My = moment;
@@ -162,7 +162,7 @@ namespace EC2.Math
                 // The self weight comes from the column length above the section. For example, a
                 // 3.0 column and a section at 1.0 give 2.0 of height.
                 double heightAbove = cr.GeomLength - (double)section.Position;
-                double unitWeight = cr.ColumnCases.Selector.Selected.SelfWeightGamma * (double)data.Element.ConcreteMaterial.Selected.Density;
+                double unitWeight = cr.ColumnCases.Selector.Selected.SelfWeightGamma * (double)data.Element.ConcreteMaterial.Selected.SelfWeight;
                 // The self weight is subtracted, which makes N more negative, matching the sign
                 // that nMax uses. For example, heightAbove 2.0, area 0.09 and unit weight 25
                 // change N by -4.5.
@@ -171,7 +171,7 @@ namespace EC2.Math
                 section.N.Value = (double)lc.Load.N;
 
                 EC2.Data.ShapeSettings shapeSettings = (Data.ShapeSettings)data.Element.ShapeData;
-                ComponentReinforcementMethod(data, lc, shapeSettings);
+                CalculateManual(data, lc, shapeSettings);
 
                 section.Area.As = lc.Area.As;
                 currentSectionIndex++;

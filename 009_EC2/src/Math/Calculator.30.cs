@@ -22,7 +22,7 @@ namespace EC2.Math
           double area = Calculator.Radius * Calculator.Radius * (System.Math.PI - num1 + 0.5 * System.Math.Sin(2.0 * num1));
           return chord * chord * chord / (12.0 * area);
         case SectionType.Polygonal:
-          Point2d[] fbpPoints = Calculator.AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(Calculator.Radius, d, true, true);
+          Point2d[] fbpPoints = Calculator.GetClippedPolygon(Calculator.Radius, d, true, true);
           // The polygonal offset is taken from the Y of the first point returned.
           Point2d firstPoint = fbpPoints[0];
           return firstPoint.Y;
@@ -126,7 +126,7 @@ namespace EC2.Math
       double capacity = Calculator.GetCompressedArea(sectionType, isPositiveAxialForce, isPositive, depth);
       double resistance = capacity * Calculator.Fcd;
       outYNeg = absHeight / resistance;
-      double limitValue = Calculator.MGLNDNOMPFKLNMLBEGGCEHPDDKIKFJPKLDAI(Calculator.Fck);
+      double limitValue = Calculator.GetReductionFactor(Calculator.Fck);
       double limitRatio = limitValue / (1.0 + Calculator.EpsilonYd / System.Math.Abs(Calculator.StrainInConcrete2));
 
       if (myHeight > 0.0) {

@@ -8,17 +8,17 @@ namespace EC2.Math
         private static double GetConcreteArea(LoadCase loadCase)
         {
             AreaData area = loadCase.Area;
-            LoadsType loadsType =  loadCase.LoadTypes;
-            // All three listed load types return the same gross concrete area Ac; any other type
+            LoadsType loadsType =  loadCase.Load.Type;
+            // All three listed load types return the same concrete area Acc; any other type
             // falls through to zero.
             switch (loadsType)
             {
                 case LoadsType.AxialForce: 
-                    return area.Ac;
+                    return area.Acc;
                 case LoadsType.SimpleBending:
-                    return area.Ac;
+                    return area.Acc;
                 case LoadsType.AxialForceWithBending:
-                    return area.Ac;
+                    return area.Acc;
             }
             return 0;
         }
@@ -26,7 +26,7 @@ namespace EC2.Math
         private static double GetReinforcementArea(LoadCase loadCase)
         {
             AreaData area = loadCase.Area;
-            LoadsType loadsType = loadCase.LoadTypes;
+            LoadsType loadsType = loadCase.Load.Type;
             switch (loadsType)
             {
                 case LoadsType.AxialForce: return area.As;

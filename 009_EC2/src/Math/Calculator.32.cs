@@ -25,16 +25,16 @@ namespace EC2.Math
 			// 0 here.
 			if (sectionType == SectionType.Circular || sectionType == SectionType.Polygonal)
 			{
-				N_Ed = (double)data.Issue.Parameters.Loads.EnvelopeCase.LoadData.Nmax;
-				M_Ed = (double)data.Issue.Parameters.Loads.EnvelopeCase.LoadData.Mmax;
+				N_Ed = (double)data.Issue.Current.Current.Case.Load.Nmax;
+				M_Ed = (double)data.Issue.Current.Current.Case.Load.Mmax;
 			}
 
 			double alpha_e;
 
-			if (data.Issue.ParametersSource != ParametersSource.Default)
-				alpha_e = data.Issue.Parameters.Concrete.ModularRatio;
+			if (data.Element.SelectedWayOfDefinedConcretEq == WaysOfDefinedConcreteEquivalent.DefinedByUser)
+				alpha_e = data.Element.DefinedByUserConcreteEquivalent;
 			else
-				alpha_e = data.Issue.DefaultParameters.Concrete.ModularRatio;
+				alpha_e = data.Issue.Current.Current.ConcreteEquivalent;
 
 			if (sectionType == SectionType.Rectangular)
 				FlangeThickness = 0;
@@ -48,7 +48,7 @@ namespace EC2.Math
 			switch (loadType)
 			{
 				case LoadsType.AxialForce:
-					SetAxialForceCoefficients(sectionType, phaseIICoeffs);
+					SetEffectiveTensionArea(sectionType, phaseIICoeffs);
 					N_k = N_Ed;
 					M_k = M_Ed;
 					return phaseIICoeffs;
@@ -97,8 +97,8 @@ namespace EC2.Math
 
 			double A_s1 = A_s_ceff;
 			double A_s2 = applyCoefficientTables
-				? (double)ULSCase.Area.AsTop
-				: (double)ULSCase.Area.AsBottom;
+				? (double)ULSCase.Area.As2
+				: (double)ULSCase.Area.As1;
 
 			double d = H
 				- (applyCoefficientTables ? OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB : AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE);
@@ -283,7 +283,7 @@ namespace EC2.Math
 
 						double A_s = A_s_ceff;
 						PhaseIICoeffs circularCoeffs;
-						var solver = new CircularSectionSolver();
+						var solver = new CircularSectionStressCheck();
 
 						// Only an Analysis run with the compression-zone check repeats here. Each
 						// pass lowers M by 50, or raises N by 500 and rebuilds M from the
@@ -292,13 +292,13 @@ namespace EC2.Math
 						while (true)
 						{
 							double residual;
-							bool converged = solver.Solve(data, shape, fi, out residual, 2.0 * Radius,
+							bool converged = solver.FindCompressionZoneHeight(data, shape, fi, out residual, 2.0 * Radius,
 								d, alpha_e, A_s, M_Ed, N_Ed, e, out circularCoeffs, checkCompressionSLSZone);
 
 							if (!checkCompressionSLSZone || calcType != CalculationType.Analysis)
 								break;
 
-							if (data.Issue.Parameters.Loads.ReduceMoment)
+							if (!data.Issue.Current.Current.CheckForSpecificEccentricity)
 							{
 								M_Ed -= 50;
 							}
@@ -327,11 +327,11 @@ namespace EC2.Math
 		{
 			// Geometry and data are recalculated first, because the creep modulus reads derived
 			// geometry values.
-			data.Element.Geometry.Recalculate();
-			data.Recalculate();
+			data.Element.ShapeData.Refresh();
+			data.Refresh();
 
 			double E_ceff = ComputeEffectiveModulusWithCreep(data);
-			bool eurocode = data.Element.ComputeEurocode;
+			bool eurocode = data.Element.UseCreepCoefficientForSLS;
 
 			double ratioWithCreep = Es / E_ceff;
 			double ratio = Es / (double)data.Element.ConcreteMaterial.SelectedClone.E_cm;
@@ -341,7 +341,7 @@ namespace EC2.Math
 			if (eurocode)
 			{
 				if (data.Element.SelectedWayOfDefinedConcretEq == WaysOfDefinedConcreteEquivalent.DefinedByUser)
-					ratio = (double)data.Element.UserDefinedECM;
+					ratio = data.Element.DefinedByUserConcreteEquivalent;
 				else
 					ratio = ratioWithCreep;
 			}
@@ -351,12 +351,12 @@ namespace EC2.Math
 
 		private static double ComputeEffectiveModulusWithCreep(ProjectData data)
 		{
-			// The notional size is built from the geometry's M and Beta values, scaled by 2.5.
-			double notionalSize = 2.5 * data.Element.Geometry.M * data.Element.Geometry.Beta;
+			// EffectiveYoung takes the concrete area (it reads its own for predefined sections).
+			double area = data.Element.ShapeData.Area;
 
 			var creep = new EffectiveYoungIncludedCreep();
 
-			return creep.Calculate(data, notionalSize, (double)data.Element.ConcreteMaterial.SelectedClone.E_cm);
+			return creep.EffectiveYoung(data, area, (double)data.Element.ConcreteMaterial.SelectedClone.E_cm);
 		}
 	}
 }

@@ -12,7 +12,7 @@ namespace EC2.Math {
       double значение_c = N_k * at;
       switch (loadType) {
         case LoadsType.AxialForce:
-          Sigmas(A_s_ceff, Result, Shape, N_k, значение_c);
+          SetStressesFromAxialForce(A_s_ceff, Result, Shape, N_k, значение_c);
           break;
         case LoadsType.SimpleBending:
           double M_kα = bfz(M_k) * at;
@@ -38,7 +38,7 @@ namespace EC2.Math {
           // A non-positive coeffs.x falls back to the same axial-force routine used for pure axial
           // load instead of the combined bending formulas.
           if (coeffs.x <= 0) {
-            Sigmas(A_s_ceff, Result, Shape, N_k, значение_c);
+            SetStressesFromAxialForce(A_s_ceff, Result, Shape, N_k, значение_c);
           } else {
             double Різниця = applyCoefficientTables
               ? H - OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB

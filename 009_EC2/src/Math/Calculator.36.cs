@@ -34,15 +34,15 @@ namespace EC2.Math
             {
                 return;
             }
-            if (Element.ShapeData.ReinforcementType == CalculationData.ReinforcementType.User)
+            if (Element.Calculation.Reinforcement == CalculationData.ReinforcementType.User)
             {
-                m_Analysis.m_AllCalcTypeData.MaximalReinforcementArea = Element.GetReinArea() * Element.m_CrossSectionData.MaxReinAreaForUser;
-                m_Analysis.m_AllCalcTypeData.MinimalReinforcementArea = Element.GetReinArea() * Element.m_CrossSectionData.MinReinAreaForUser;
+                m_Analysis.Current.MaximalReinforcementArea = Element.ShapeData.Area * (double)Element.Calculation.UserRoMax;
+                m_Analysis.Current.MinimalReinforcementArea = Element.ShapeData.Area * (double)Element.Calculation.UserRoMin;
             }
             else
             {
-                m_Analysis.m_AllCalcTypeData.MaximalReinforcementArea = Element.GetReinArea() * Element.m_CrossSectionData.MaxReinAreaForAsc;
-                m_Analysis.m_AllCalcTypeData.MinimalReinforcementArea = Element.GetReinArea() * Element.m_CrossSectionData.MinReinAreaForConcrete;
+                m_Analysis.Current.MaximalReinforcementArea = Element.ShapeData.Area * (double)Element.Calculation.RoMax;
+                m_Analysis.Current.MinimalReinforcementArea = Element.ShapeData.Area * (double)Element.Calculation.RoMin;
             }
         }
 
@@ -60,7 +60,7 @@ namespace EC2.Math
             // Direction 0 takes the first section dimension and any other value takes the second,
             // so only two directions are expected.
             double height = (int)forces.Direction == 0 ? B : H;
-            double minimalEccentricity = System.Math.Max(height / 30.0, BraveRex.Converters.Units.ValueFromMilli(20.0));
+            double minimalEccentricity = System.Math.Max(height / 30.0, BraveRex.Converters.Units.MilliToValue(20.0));
 
             double returnedValue = 0.0;
             BucklingData BucklingData = forces.Buckling;
@@ -107,10 +107,10 @@ namespace EC2.Math
             double axialForce = sign * (double)forces.Forces.N;
             double totalForce = force + axialForce;
 
-            forces.Forces.DD = ToDataCell(dd);
+            forces.DD = dd;
             // The magnitudes are summed, so the result is never negative, whatever sign dd and the
             // total force carry.
-            double returnedValue = Math.Numeric.Abs(totalForce) + System.Math.Abs(dd);
+            double returnedValue = System.Math.Abs(totalForce) + System.Math.Abs(dd);
             forces.Forces.N = ToDataCell(returnedValue);
             return returnedValue;
         }
@@ -121,7 +121,7 @@ namespace EC2.Math
         /// </summary>
         private static bool AreForcesLessThanZero(ForcesData forces1, ForcesData forces2, double NEdTotal, bool isLoadTypeAxialForceWithBiaxialBending)
         {
-            double zero = BraveRex.Converters.Units.ValueFromMilli(0.1);
+            double zero = BraveRex.Converters.Units.MilliToValue(0.1);
 
             if (!forces1.IsActive)
             {
@@ -138,14 +138,14 @@ namespace EC2.Math
                 return false;
             }
 
-            if (Math.Numeric.Abs((double)forces1.Forces.N) > zero)
+            if (System.Math.Abs((double)forces1.Forces.N) > zero)
             {
                 return false;
             }
 
             if (isLoadTypeAxialForceWithBiaxialBending)
             {
-                if (Math.Numeric.Abs((double)forces2.Forces.N) > zero)
+                if (System.Math.Abs((double)forces2.Forces.N) > zero)
                 {
                     return false;
                 }
@@ -173,7 +173,7 @@ namespace EC2.Math
             double relativeHumidity = Element.HumidityInPercentage / 100.0;
             double loadingAge = Element.AgeConcreteFirstLoading;
             double concreteAge = Element.AgeOfConcrete;
-            double zero = BraveRex.Converters.Units.ValueFromMilli(0.1);
+            double zero = BraveRex.Converters.Units.MilliToValue(0.1);
             bool isLoadTypeAxialForceWithBiaxialBending = shapeSettings.LoadStyle == LoadsType.AxialForceWithBiaxialBending;
 
             if (!forces1.IsActive && !forces2.IsActive)
@@ -199,14 +199,14 @@ namespace EC2.Math
 
             // This is the relative normal force n. A zero area or a zero material value gives
             // infinity or NaN here, and NaN makes every later comparison false.
-            double relativeForce = Math.Numeric.Abs(NEdTotal) / (area * Fcd);
+            double relativeForce = System.Math.Abs(NEdTotal) / (area * Fcd);
             // The factors A = 0.7, B = 1.1 and C = 0.7 are fixed. For n = 0.25 this gives
             // 20*0.539/0.5 = 10.78.
             double lambdaLim = 20.0 * A * B * C / System.Math.Sqrt(relativeForce);
 
-            double creepRatio = CalculateEffectiveCreepRatio(shapeSettings, material, area, relativeHumidity, loadingAge, concreteAge);
+            double creepRatio = CalcCreepCoefficient(shapeSettings, material, area, relativeHumidity, concreteAge, loadingAge);
             double firstLength = (double)forces1.Buckling.Coefficient * (double)forces1.Buckling.Length;
-            double momentOfInertia = CalculateMomentOfInertia(creepRatio, shapeSettings.SectionType, material, d1, d2, firstArea, secondArea);
+            double momentOfInertia = GetSecondMomentOfArea(creepRatio, shapeSettings.SectionType, material, d1, d2, firstArea, secondArea);
             // The slenderness for the first direction uses the radius of gyration taken from the
             // creep-adjusted moment of inertia.
             double firstLambda = firstLength / System.Math.Sqrt(momentOfInertia / area);
@@ -260,7 +260,7 @@ namespace EC2.Math
                 double curvature = Kr * Kphi * EpsilonYd / (0.45 * (B - OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB));
                 // This is the added eccentricity from curvature times l0²/10. For example, a
                 // curvature of 0.01 with l0 = 3 gives 0.009.
-                forces1.Forces.E2 = ToDataCell(curvature * (firstLength * firstLength / 10.0));
+                forces1.E2 = curvature * (firstLength * firstLength / 10.0);
             }
 
             if (!isSecondNotSlender)
@@ -272,18 +272,18 @@ namespace EC2.Math
                 double Kphi = 1.0 + beta * creepRatio;
                 Kphi = Kphi < 1.0 ? 1.0 : Kphi;
                 double curvature = Kr * Kphi * EpsilonYd / (0.45 * (H - OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB));
-                forces2.Forces.E2 = ToDataCell(curvature * (secondLength * secondLength / 10.0));
+                forces2.E2 = curvature * (secondLength * secondLength / 10.0);
             }
 
             // When the N values are effectively zero, the function reports no second-order effects
             // even though E2 may already have been stored above.
-            if (Math.Numeric.Abs((double)forces1.Forces.N) < zero)
+            if (System.Math.Abs((double)forces1.Forces.N) < zero)
             {
                 if (!isLoadTypeAxialForceWithBiaxialBending)
                 {
                     return false;
                 }
-                if (Math.Numeric.Abs((double)forces2.Forces.N) < zero)
+                if (System.Math.Abs((double)forces2.Forces.N) < zero)
                 {
                     return false;
                 }

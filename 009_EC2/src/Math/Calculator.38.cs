@@ -7,7 +7,7 @@ public static partial class Calculator
     [MethodImpl(MethodImplOptions.NoInlining)]
     public static void CalcDeflection(ProjectData data)
     {
-        ProcessProject(data);
+        ResetDeflection(data);
         JPNBCNJOIONDKLNLDCNNPIOJFOHMIABPOAMO.PBLDFINPEMJLOCNCPDODKEFKCEHNBBNCKHOD(false);
         InvokeGetMaterialsData(data);
         InvokeGetSectionData(GetShapeData(data.Element));

@@ -32,7 +32,7 @@ namespace EC2.Math
 
         public static void DesignCalcAxialForce(ProjectData data)
         {
-            LBLAACMJDAIFGBLKLHEHNFABDCHCFHACGKPD(data, null);
+            CalculateDesign(data, null);
             // Settings and the current calc type are refreshed before the element is read, because
             // the clones below copy their state.
             data.Issue.Current.Current.Refresh();
@@ -70,7 +70,7 @@ namespace EC2.Math
                 {
                     // Each SLS case is checked against the governing ULS reinforcement, so that
                     // case must be chosen first.
-                    StressAndCrack stressAndCrck = new StressAndCrack(data, governingUlsCase, slsCase);
+                    StressAndCrack stressAndCrck = CalculateReinforcementForSLS(data, governingUlsCase, slsCase);
                     stressAndCrck.UpdateArea(slsCase, null, false);
                     stressAndCrck.UpdateResult(slsCase);
                 }
@@ -86,7 +86,7 @@ namespace EC2.Math
             // diameter and replace the designed ones.
             if (isBarForceCalculated)
                 FillSectionWidth(data.Issue.Current, ((Selector<BarThickness>)data.Element.MainBarsThickness).SelectedClone.Value);
-            CCEJKDCOKDOLCPCJJAAEEOINCMBKKLLOHAIE((AreaData)allCalcTypeData.Case.Area);
+            WarnIfNoReinforcement((AreaData)allCalcTypeData.Case.Area);
         }
 
         private static void FillSectionWidth(AllCalcTypeBase a, double b)
@@ -115,7 +115,7 @@ namespace EC2.Math
         {
             double sigma_c;
             if (N == 0)
-                throw new Exception(Lang.MissingLoadData);
+                throw new Exception((string)GetNMustBeNonZeroText());
             if (N >= 0)
             {
                 sigma_c = N / Fyd;
@@ -149,12 +149,8 @@ namespace EC2.Math
             // can never push the crack width below that share.
             double eps_min = 0.6 * stressAndCrack.σ_s / Es;
 
-            // For the characteristic combination under EN 1992-3 the floor is dropped, and only a
-            // negative mean strain is then clipped, to zero.
-            if (Equals(mainData.Calculation.Combination.Situation, Lang.slsc_Character)
-                && mainData.Calculation.CrackCalculationStandard == CalculationData.CrackCalculationStandardType.EN1992_3)
-                eps_min = 0;
-
+            // The floor always holds: the section's SLS cases carry no combination kind, so the
+            // characteristic combination under EN 1992-3, which dropped it, cannot be chosen.
             if (eps_sm < eps_min)
                 eps_sm = eps_min;
             return s_r_max * eps_sm;

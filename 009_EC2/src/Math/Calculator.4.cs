@@ -23,20 +23,20 @@ namespace EC2.Math
         {
             ColumnBundle _bundle = (ColumnBundle)_ProjectData.Issue.ColumnReinforcement;
             _bundle.BucklingInZDirection = false;
-            ColumnReinforcementSectionList _results = _bundle.ColumnReinforcement.Sections;
+            ColumnReinforcementSectionList _results = _bundle.ColumnBendingMoment.SectionList;
 
             for (int _index = 0; _index < _Sections.Items.Count; _index++)
             {
                 ColumnReinforcementSection section = _Sections.Items[_index];
                 // Both selectors are set to the same index, so Selected reads the moments of this
                 // section.
-                _bundle.ColumnReinforcement.Selector.Index = _index;
+                _bundle.ColumnBendingMoment.BMListSelector.Index = _index;
                 _bundle.ColumnBendingMoment.BMTableSelector.Index = _index;
 
-                double _MyMoment = (double)_bundle.ColumnBendingMoment.BMTableSelector.Selected.My;
-                double _MyReinforcement = (double)_bundle.ColumnReinforcement.Selector.Selected.My;
-                double _MzReinforcement = (double)_bundle.ColumnReinforcement.Selector.Selected.Mz;
-                double _MxReinforcement = (double)_bundle.ColumnReinforcement.Selector.Selected.Mx;
+                double _MyMoment = (double)_bundle.ColumnBendingMoment.BMTableSelector.Selected.M1;
+                double _MyReinforcement = (double)_bundle.ColumnBendingMoment.BMListSelector.Selected.M1;
+                double _MzReinforcement = (double)_bundle.ColumnBendingMoment.BMListSelector.Selected.M1_z;
+                double _MxReinforcement = (double)_bundle.ColumnBendingMoment.BMListSelector.Selected.M2_z;
 
                 LoadCase _load = new LoadCase();
                 // The larger magnitude is taken, so the sign of either moment has no effect on the
@@ -46,10 +46,10 @@ namespace EC2.Math
                 _load.Load.N.Value = _Length;
 
                 double _NF3 = ((ShapeSettings)_ProjectData.Element.ShapeData).Area;
-                double _Height = _bundle.Height - (double)section.Position;
-                double fyRd = _bundle.ColumnCases.Selector.Selected.CoefficientWorstCase * (double)_ProjectData.Element.MainBarsMaterial.Selected.fyRd;
+                double _Height = _bundle.GeomLength - (double)section.Position;
+                double fyRd = _bundle.ColumnCases.Selector.Selected.SelfWeightGamma * (double)_ProjectData.Element.ConcreteMaterial.Selected.SelfWeight;
 
-                bool _reduce = _bundle.Options.ReduceNormalForce;
+                bool _reduce = _bundle.Case.ConsiderSelfWeight;
                 // With reduction on, N is lowered by _Height * area * fyRd. For example, height 3,
                 // area 0.1 and fyRd 2 subtract 0.6.
                 section.N.Value = _reduce ? (double)_load.Load.N - _Height * _NF3 * fyRd : _load.Load.N.Value;
@@ -58,7 +58,7 @@ namespace EC2.Math
                 // bars follow the minimum-area rule below.
                 if (((double)_load.Load.Mz != 0 || (double)_load.Load.My != 0) && (double)_load.Load.N != 0)
                 {
-                    FillNodeSections(_ProjectData, _load, (ShapeSettings)_ProjectData.Element.ShapeData, 15);
+                    CalculateManual(_ProjectData, _load, (ShapeSettings)_ProjectData.Element.ShapeData, 15);
                     section.Area.As1 = _load.Area.As1;
                     section.Area.As2 = _load.Area.As1;
                     section.Area.As3 = _load.Area.As2;
@@ -66,7 +66,7 @@ namespace EC2.Math
                 }
                 else
                 {
-                    double _minArea = ((ShapeSettings)_ProjectData.Element.ShapeData).MinArea;
+                    double _minArea = _ProjectData.Issue.Current.Current.MinimalReinforcementArea;
                     // Each face takes half of the larger of N and the minimum area. For example, N
                     // = 4 and MinArea = 6 give 3 per face.
                     section.Area.As1 = (DataCell)(System.Math.Max((double)_load.Load.N, _minArea) / 2d);
@@ -95,9 +95,9 @@ namespace EC2.Math
             double d1, d2, diameter, areaAvailableRods;
             ColumnBundle _bundle = (ColumnBundle)_ProjectData.Issue.ColumnReinforcement;
 
-            // Every face is sized from the largest values found in any section.
-            d1 = (double)_Sections.Items.Max(s => s.N);
-            d2 = (double)_Sections.Items.Max(s => s.Mx);
+            // Every face is sized from the largest areas found in any section.
+            d1 = (double)_Sections.Items.Max(s => s.Area.As1);
+            d2 = (double)_Sections.Items.Max(s => s.Area.As3);
             diameter = (double)_ProjectData.Element.MainBarsThickness.SelectedClone;
             // This is the area of one bar. For example, a diameter of 16 gives about 201.06.
             areaAvailableRods = System.Math.PI * diameter * diameter / 4;
@@ -124,7 +124,7 @@ namespace EC2.Math
             _Elong2 = _Elong1;
             // Reading _Area[0] requires at least one entry. The bottom rows run from 1 to the
             // largest numRods1.
-            int _number = _Area.Max(a => a.numRods1), _nums = CountRows(_Area);
+            int _number = _Area.Max(a => a.numRods1), _nums = GetAreaCount(_Area);
 
             // MainRods bottom
             for (int _Row = 1; _Row <= _number; _Row++)
@@ -150,7 +150,7 @@ namespace EC2.Math
                         _Elong2 = _Area[_column].elong1;
                         continue;
                     }
-                    SetItemDetails(_Rods, EC2.Data.MainRodType.MainBottom, _Pos, _pos, _Elong1, _Elong2, _Concrete, _Elong, _Length);
+                    AddMainRodToCollection(_Rods, EC2.Data.MainRodType.MainBottom, _Pos, _pos, _Elong1, _Elong2, _Concrete, _Elong, _Length);
                     _written = true;
                     int _next = _column + 1;
                     while (_next < _nums && _Area[_next].numRods1 != _Row) _next++;
@@ -170,7 +170,7 @@ namespace EC2.Math
                 // The final run is written here only if the loop did not already write it, so it
                 // is never written twice.
                 if (!_written)
-                    SetItemDetails(_Rods, _type, _Pos, _pos, _Elong1, _Elong2, _Concrete, _Elong, _Length);
+                    AddMainRodToCollection(_Rods, _type, _Pos, _pos, _Elong1, _Elong2, _Concrete, _Elong, _Length);
                 _written = false;
             }
 
@@ -196,7 +196,7 @@ namespace EC2.Math
                         _Elong2 = _Area[_column].elong2;
                         continue;
                     }
-                    SetItemDetails(_Rods, EC2.Data.MainRodType.MainTop, _Pos, _pos, _Elong1, _Elong2, _Concrete, _Elong, _Length);
+                    AddMainRodToCollection(_Rods, EC2.Data.MainRodType.MainTop, _Pos, _pos, _Elong1, _Elong2, _Concrete, _Elong, _Length);
                     _written = true;
                     int _next = _column + 1;
                     while (_next < _nums && _Area[_next].numRods2 != _Row) _next++;
@@ -210,7 +210,7 @@ namespace EC2.Math
                 }
                 MainRodType _type = _Row > 2 ? EC2.Data.MainRodType.MainTop : EC2.Data.MainRodType.AssemblyTop;
                 if (!_written)
-                    SetItemDetails(_Rods, _type, _Pos, _pos, _Elong1, _Elong2, _Concrete, _Elong, _Length);
+                    AddMainRodToCollection(_Rods, _type, _Pos, _pos, _Elong1, _Elong2, _Concrete, _Elong, _Length);
                 _written = false;
             }
         }

@@ -31,11 +31,11 @@ namespace EC2.Math
 			StressAndCrack phaseII = new StressAndCrack();
 			double barDiameter = (double)(DataCell)element.MainBarsThickness.SelectedClone;
 			ShapeSettings shape = (ShapeSettings)element.ShapeData;
-			bool isChecked = project.Issue.Base.Settings.IsChecked;
+			bool isChecked = project.Issue.Current.Current.VerifyCompressionZone;
 			// The coefficient routine overwrites both force and moment through its out parameters.
 			// The assignments below then re-select them by load type and calculation group.
-			phaseII.coeffs = CalculateSLSPhaseIICoefficients(project, shape.SelectedClone, calculationType, loadsType, firstLoadCase, secondLoadCase, area, crackWidthLimit, isChecked, barDiameter, secondArea, out momentValue, out forceValue);
-			if (((AllCalcTypeBase)project.Issue.Base).LoadType == LoadsType.SimpleBending)
+			phaseII.coeffs = CalculateSLSPhaseIICoefficients(project, shape.SectionType, calculationType, loadsType, firstLoadCase, secondLoadCase, area, crackWidthLimit, isChecked, barDiameter, secondArea, out momentValue, out forceValue);
+			if (((AllCalcTypeBase)project.Issue.Current).LoadType == LoadsType.SimpleBending)
 			{
 				momentValue = (double)secondLoadCase.Load.M;
 			}
@@ -49,11 +49,11 @@ namespace EC2.Math
 			{
 				forceValue = (double)(applyCoefficientTables ? secondLoadCase.Load.Mmax : secondLoadCase.Load.Mmin);
 			}
-			StressAndCrack result = CalculateStresses(element, loadsType, phaseII.coeffs, momentValue, forceValue, area, crackWidthLimit, 0.0);
+			StressAndCrack result = GetStresses(element, loadsType, phaseII.coeffs, momentValue, forceValue, area, crackWidthLimit, 0.0);
 			// Effective reinforcement ratio, for example 6e-4 / 0.03 = 0.02.
 			result.ρ_p_eff = area / phaseII.coeffs.A_ceff;
 			result.coeffs = phaseII.coeffs;
-			result.w_k = Calculatew_k(element, secondLoadCase, result);
+			result.w_k = CalculateCrackWidth(element, secondLoadCase, result);
 			return result;
 		}
 
@@ -73,17 +73,17 @@ namespace EC2.Math
 		private static StressAndCrack CalculateReinforcementForSLS(ProjectData project, LoadCase firstLoadCase, LoadCase secondLoadCase)
 		{
 			CalculationType calculationType = project.Issue.CalcType;
-			LoadsType loadsType = ((AllCalcTypeBase)project.Issue.Base).LoadType;
-			bool symmetric = project.Issue.Element.Reinforcement.IsSymmetric;
+			LoadsType loadsType = ((AllCalcTypeBase)project.Issue.Current).LoadType;
+			bool symmetric = project.Issue.Current.Current.UseSymmetricalReinforcement;
 			// Lower bound on compression depth: 0.2 of the shown factor, but never below 0.05.
 			double xMin = System.Math.Max(0.05, 0.2 * H);
-			double crackWidthLimit = (double)project.Issue.Base.Settings.Wmax;
-			double area = firstLoadCase.As1;
-			double secondArea = firstLoadCase.As2;
-			StressAndCrack result = CalculateSLSStresses(project, calculationType, loadsType, firstLoadCase, secondLoadCase, area, crackWidthLimit, secondArea);
+			double crackWidthLimit = (double)project.Element.Calculation.Wmax;
+			double area = firstLoadCase.Area.As1;
+			double secondArea = firstLoadCase.Area.As2;
+			StressAndCrack result = CalculateCrackStresses(project, calculationType, loadsType, firstLoadCase, secondLoadCase, area, crackWidthLimit, secondArea);
 			// Keeps the area passed in so AsULS reflects it when the base check is off.
 			double ulsArea = area;
-			if (project.Issue.Current.Settings.IsChecked)
+			if (project.Issue.Current.Current.VerifyCompressionZone)
 			{
 				CalculationData calculation = project.Element.Calculation;
 				StressAndCrack allowable = new StressAndCrack();
@@ -101,7 +101,7 @@ namespace EC2.Math
 				if (calculation.CrackCalculationStandard == CalculationData.CrackCalculationStandardType.EN1992_3 && object.Equals(calculation.ConstructionStandard.Name, ""))
 				{
 					allowable.σ_s = System.Math.Min(k3 * Fyk, 2e+08);
-					if (project.Issue.Base.Settings.IsCrackControl)
+					if (project.Issue.Current.Current.UseCrackRestriction)
 					{
 						if (calculation.WaterProof == CalculationData.WaterProofType.one)
 						{
@@ -117,12 +117,12 @@ namespace EC2.Math
 				IterateReinforcementArea(project, firstLoadCase, secondLoadCase, calculationType, loadsType, crackWidthLimit, ref area, ref result, allowable, criterion, ref secondArea, symmetric);
 				// A zero neutral-axis depth under axial force with bending means the section is
 				// fully in tension. The search is then repeated as pure axial force.
-				if (result.coeffs.x == 0.0 && ((AllCalcTypeBase)project.Issue.Base).LoadType == LoadsType.AxialForceWithBending)
+				if (result.coeffs.x == 0.0 && ((AllCalcTypeBase)project.Issue.Current).LoadType == LoadsType.AxialForceWithBending)
 				{
 					// Twice the smaller face area from the ULS result. For example, As1 = 4e-4 and
 					// As2 = 3e-4 give 6e-4, and half of that (3e-4) is used if it exceeds the
 					// bending area.
-					double axialArea = 2.0 * System.Math.Min((double)(DataCell)firstLoadCase.Result.As1, (double)firstLoadCase.Result.As2);
+					double axialArea = 2.0 * System.Math.Min((double)(DataCell)firstLoadCase.Area.As1, (double)firstLoadCase.Area.As2);
 					IterateReinforcementArea(project, firstLoadCase, secondLoadCase, calculationType, LoadsType.AxialForce, crackWidthLimit, ref area, ref result, allowable, criterion, ref secondArea, symmetric);
 					if (bendingArea > axialArea)
 					{
@@ -136,7 +136,7 @@ namespace EC2.Math
 			}
 			result.AsSLS = area;
 			result.AsULS = ulsArea;
-			if (project.Issue.Base.Settings.IsChecked)
+			if (project.Issue.Current.Current.VerifyCompressionZone)
 			{
 				result.AsULS = area;
 			}
@@ -148,10 +148,10 @@ namespace EC2.Math
 		private static bool IterateReinforcementArea(ProjectData project, LoadCase firstLoadCase, LoadCase secondLoadCase, CalculationType calculationType, LoadsType loadsType, double crackWidthLimit, ref double area, ref StressAndCrack result, StressAndCrack allowable, CalculationData.StrengthCriterionType criterion, ref double secondArea, bool symmetric)
 		{
 			double step = 0.001;
-			bool checkCrackWidth = project.Issue.Current.Settings.IsCrackControl;
+			bool checkCrackWidth = project.Issue.Current.Current.UseCrackRestriction;
 			// If the starting area already meets every limit, it is returned unchanged and no
 			// search runs.
-			bool satisfied = IsWithinAllowableLimits(result, loadsType, allowable, criterion, checkCrackWidth);
+			bool satisfied = IsStressLessThan(result, loadsType, allowable, criterion, checkCrackWidth);
 			if (satisfied)
 			{
 				return satisfied;
@@ -170,8 +170,8 @@ namespace EC2.Math
 					secondArea += step;
 				}
 				area += step;
-				result = CalculateSLSStresses(project, calculationType, loadsType, firstLoadCase, secondLoadCase, area, crackWidthLimit, secondArea);
-				satisfied = IsWithinAllowableLimits(result, loadsType, allowable, criterion, checkCrackWidth);
+				result = CalculateCrackStresses(project, calculationType, loadsType, firstLoadCase, secondLoadCase, area, crackWidthLimit, secondArea);
+				satisfied = IsStressLessThan(result, loadsType, allowable, criterion, checkCrackWidth);
 				if (satisfied != previous)
 				{
 					step *= -0.5;
@@ -213,12 +213,12 @@ namespace EC2.Math
 
 		public static void DesignCalcSimpleBending(ProjectData data)
 		{
-			var elementSettings = data.Issue.Element.Settings;
-			double area;
-			((AllCalcTypeBundle)((UnitData<ProjectData, GeneralData, ElementData, IssueData>)data.Element).MainProject.Issue.Current).Settings.SpecificMinValue = area = CalculateMinimumReinforcementArea(data);
-			elementSettings.SpecificMinValue = area;
+			double area = CalculateMinimumReinforcementArea(data);
 			SetMaxAndMinReinforcementArea(data.Issue.Element, (AllCalcTypeBundle)data.Issue.Current);
-			data.IsModified = false;
+			// The minimum area of the load cases holds where it is above the ratio minimum (the data
+			// model keeps one minimum area, no separate specific value).
+			AllCalcTypeData current = data.Issue.Current.Current;
+			current.MinimalReinforcementArea = System.Math.Max(current.MinimalReinforcementArea, area);
 		}
 	}
 }

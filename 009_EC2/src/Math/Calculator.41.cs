@@ -17,7 +17,7 @@ namespace EC2.Math
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static double DesignCalcSimpleBending(ProjectData data, bool isBMCalculated)
 		{
-			ClearResults(data, null);
+			CalculateDesign(data, null);
 			bool useSymmetricalReinforcement = ((AllCalcTypeData)data.Issue.Current.Current).UseSymmetricalReinforcement;
 			ElementData element = data.Element;
 			var shape = (ShapeSettings)element.ShapeData;
@@ -34,15 +34,15 @@ namespace EC2.Math
 				// then raised into them, and the extra area and ratios are computed from the
 				// raised values.
 				ULSDesignCalcSimpleBending(data, loadCase);
-				double minimalArea = CalcMinimalArea(data, loadCase);
+				double minimalArea = MinimumReinforcementArea(data, loadCase);
 				ApplyMinimalArea(loadCase, reinforcementType, minimalArea);
-				AddAreaForM(element, loadCase, useDilution, numberOfArms);
+				CalcNumRods(element, loadCase, useDilution, numberOfArms);
 				CalcRoAndAsMaxMin(data, useDilution, loadCase);
 			}
 
 			// The ULS case with the largest reinforcement is chosen before the SLS loop, because
 			// every stress and crack check below is run against its areas.
-			LoadCase maxCase = FindMaxCase(ulsCases, shape.SectionType);
+			LoadCase maxCase = GetCriticalLoadCase(ulsCases, shape.SectionType);
 			LoadCase criticalCase = maxCase;
 
 			Collection<LoadCase> slsCases = GetValidLoadCases(data, LoadCaseType.SLS);
@@ -52,7 +52,7 @@ namespace EC2.Math
 				{
 					StressAndCrack a = null;
 					if (loadCase.Load.Mmax > zeroAccuracy)
-						a = CalcStressSimpleBending(data, maxCase, loadCase);
+						a = CalculateReinforcementForSLS(data, maxCase, loadCase);
 
 					StressAndCrack b = null;
 					if (loadCase.Load.Mmin < -zeroAccuracy)
@@ -61,7 +61,7 @@ namespace EC2.Math
 						// back right after; the positive check runs with it set, so this order
 						// must hold.
 						applyCoefficientTables = false;
-						b = CalcStressSimpleBending(data, maxCase, loadCase);
+						b = CalculateReinforcementForSLS(data, maxCase, loadCase);
 						applyCoefficientTables = true;
 					}
 
@@ -88,11 +88,11 @@ namespace EC2.Math
 						a.UpdateArea(loadCase, null, false);
 						b.UpdateArea(loadCase, null, false);
 					}
-					ApplyStressAndCrack(amaxCase, loadCase);
+					amaxCase.UpdateResult(loadCase);
 				}
 				// With SLS cases present, the critical case comes from the serviceability results;
 				// otherwise the ULS max case stays critical.
-				criticalCase = FindCriticalCase(slsCases, useCrackRestriction);
+				criticalCase = GetGoverningLoadCase(slsCases, useCrackRestriction);
 			}
 
 			categoryData.Case.UpdateResults(criticalCase);
@@ -111,9 +111,9 @@ namespace EC2.Math
 					area = maxCase.Area.As2;
 			}
 
-			AddAreaForM(element, categoryData.Case, useDilution, numberOfArms);
+			CalcNumRods(element, categoryData.Case, useDilution, numberOfArms);
 			CalcRoAndAsMaxMin(data, useDilution, null);
-			ApplyMaxCase(data, maxCase);
+			SetCalcResult(data, maxCase);
 			categoryData.Case.Area.Refresh();
 
 			if (useDilution)
@@ -127,7 +127,7 @@ namespace EC2.Math
 		{
 			if (System.Math.Abs(a.As) < 5e-08 && System.Math.Abs(a.As1) < 5e-08 && System.Math.Abs(a.As2) < 5e-08 && System.Math.Abs(a.As3) < 5e-08 && System.Math.Abs(a.As4) < 5e-08)
 			{
-				JPNBCNJOIONDKLNLDCNNPIOJFOHMIABPOAMO.IONDIDBIAEPBJCOJHDOHBBFCMGIGJHMHGNHF(Text.Warning_hasNoCracksForLimitState, null);
+				JPNBCNJOIONDKLNLDCNNPIOJFOHMIABPOAMO.IONDIDBIAEPBJCOJHDOHBBFCMGIGJHMHGNHF((string)GetReinforcementNotRequiredText(), null);
 			}
 		}
 
@@ -197,31 +197,31 @@ namespace EC2.Math
 				case SectionType.Rectangular:
 					positive = ULSDesignCalcSimpleBendingForRectangleForPositiveMoment(OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB, AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE, positiveMoment);
 					// The negative moment is designed as a positive one with the two cover values
-					// swapped and the sign flipped; Invert then maps the faces back.
+					// swapped and the sign flipped; Swap12 then maps the faces back.
 					negative = ULSDesignCalcSimpleBendingForRectangleForPositiveMoment(AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE, OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB, -negativeMoment);
 					break;
 				case SectionType.LShape:
 				case SectionType.TShape:
 				case SectionType.HShape:
-					positive = ULSDesignCalcSimpleBendingGeneral(B, FlangeWidth, FlangeThickness, shape,
+					positive = ULSDesignCalcSimpleBendingForTForPositiveMoment_Obvivel(B, FlangeWidth, FlangeThickness, shape,
 						OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB, AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE, positiveMoment, axialForce);
-					negative = ULSDesignCalcSimpleBendingGeneral(B, FlangeWidth, FlangeThickness, shape,
+					negative = ULSDesignCalcSimpleBendingForTForPositiveMoment_Obvivel(B, FlangeWidth, FlangeThickness, shape,
 						OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB, AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE, -negativeMoment, axialForce);
 					break;
 			}
 			// Both branches above assign negative, so a section type not listed leaves it null and
 			// this call throws.
-			negative.Invert();
+			negative.Swap12();
 
 			ULSCase.Area.As1 = System.Math.Max(positive.A_s1, negative.A_s1);
 			ULSCase.Area.As2 = System.Math.Max(positive.A_s2, negative.A_s2);
 
-			double zoneWidth = GetCompressedZoneWidth(Fck);
+			double zoneWidth = GetReductionFactor(Fck);
 			// The larger of the two compressed-zone depths is kept, so the stored x stays on the
 			// safe side for either sign.
 			double x = System.Math.Max(positive.x, negative.x);
 			ULSCase.Result.CompressionZoneHeight = x;
-			ULSCase.Area.Acc = CalcCompressedZoneArea(shape.SectionType, true, negativeMoment >= 0d, x * zoneWidth);
+			ULSCase.Area.Acc = GetCompressedArea(shape.SectionType, true, negativeMoment >= 0d, x * zoneWidth);
 			ULSCase.Area.As = ULSCase.Area.As1 + ULSCase.Area.As2;
 			ULSCase.Result.StrainsInConcrete = System.Math.Max(System.Math.Abs(positive.ε_c), System.Math.Abs(negative.ε_c));
 			ULSCase.Result.StrainsInSteel1 = System.Math.Max(System.Math.Abs(positive.ε_s1), System.Math.Abs(negative.ε_s1));
@@ -254,9 +254,9 @@ namespace EC2.Math
 				ξ = TableDataInterpolation.KsiFromTable62FromCapacityCoeff(μ_c, assignCombinationTypes);
 
 			if (double.IsNaN(ξ))
-				throw new Exception(Text.Exception_Needed_reinforcement_square_exceeding_possible_rebar_count_factor);
+				throw new Exception((string)GetRequiredReinforcementRatioTooBigMessage());
 
-			FillRectangleResult(ξ, ξ_lim, h0, rigidity, μ_c, d1, d2, sbData);
+			CommonCalcSimpleBendingDesignCalcForRect(ξ, ξ_lim, h0, rigidity, μ_c, d1, d2, sbData);
 			// The zone depth is capped at ξ_lim·h0 when ξ reaches the limit.
 			sbData.x = ξ >= ξ_lim ? ξ_lim * h0 : ξ * h0;
 			return sbData;

@@ -95,7 +95,7 @@ namespace EC2.Math
             {
                 return sBData;
             }
-            sBData.ε_c = AGPLFGDFIJFKECOLCMCOONFJBJDPAPFKDBAO;
+            sBData.ε_c = StrainInConcrete2;
 
             double ξ_lim = 1.0 / (1.0 + EpsilonYd / bfz(StrainInConcrete2));
             double d = H - d1;
@@ -105,10 +105,10 @@ namespace EC2.Math
             double μ = bfz(M_sd) / (d * flangeCapacity);
             double ξ = GetKsiFromTable6FromCapacityCoeff(μ, d1 / d, assignCombinationTypes);
             sBData.x = ξ * d;
-            // A ξ rejected by bge aborts the design with an exception.
-            if (bge(ξ))
+            // A ξ the table cannot give (NaN) aborts the design with an exception.
+            if (double.IsNaN(ξ))
             {
-                throw new System.Exception((string)aza());
+                throw new System.Exception((string)GetRequiredReinforcementRatioTooBigMessage());
             }
             // Neutral axis inside the flange: the section acts as a rectangle of width Bf.
             if (sBData.x <= Hf)
@@ -132,8 +132,8 @@ namespace EC2.Math
                 // The web correction subtracts the part of the flange-width block lying beside the
                 // web below Hf, weighted by the depth fraction below the flange.
                 double webRatio = StrainInConcrete1 * (ξ - Hf / d) / ξ;
-                webFactor = bgl(webRatio);
-                webCentroid = bgh(webRatio);
+                webFactor = EC2.Data.TableDataInterpolation.OmegaXFromTable64(webRatio);
+                webCentroid = EC2.Data.TableDataInterpolation.KcFromTable64(webRatio);
                 double moment = α * Bf * d * d * Fcd
                     - webFactor * (Bf - b) * (ξ * d - Hf) * (d - Hf - webCentroid * (ξ * d - Hf)) * Fcd;
                 if (!(moment - M_sd < -0.001 && ξ < 5.0))
@@ -157,8 +157,8 @@ namespace EC2.Math
             α = GetCapacityCoeffFromTable62(ξ, assignCombinationTypes);
             ω = GetOmegaFromTable62(ξ, assignCombinationTypes);
             double limitRatio = StrainInConcrete1 * (ξ - Hf / d) / ξ;
-            webFactor = bgl(limitRatio);
-            webCentroid = bgh(limitRatio);
+            webFactor = EC2.Data.TableDataInterpolation.OmegaXFromTable64(limitRatio);
+            webCentroid = EC2.Data.TableDataInterpolation.KcFromTable64(limitRatio);
             double limitMoment = α * Bf * AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(d, 2.0) * Fcd
                 - webFactor * (Bf - b) * (ξ * d - Hf) * Fcd * (d - Hf - webCentroid * (ξ * d - Hf));
             double concreteArea = (ω * Bf * d * Fcd
@@ -191,7 +191,7 @@ namespace EC2.Math
             {
                 return sBData;
             }
-            sBData.ε_c = AGPLFGDFIJFKECOLCMCOONFJBJDPAPFKDBAO;
+            sBData.ε_c = StrainInConcrete2;
 
             double ξ_lim = 1.0 / (1.0 + EpsilonYd / bfz(StrainInConcrete2));
             double d = H - d1;

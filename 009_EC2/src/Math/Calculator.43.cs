@@ -18,7 +18,7 @@ namespace EC2.Math
 			// A zero moment needs no reinforcement, so an empty result is returned.
 			if (System.Math.Abs(M_sd) < zeroAccuracy) return resultData;
 
-			resultData.ε_c = AGPLFGDFIJFKECOLCMCOONFJBJDPAPFKDBAO;
+			resultData.ε_c = StrainInConcrete2;
 			// Balanced relative depth from the strain ratio, alpha = 1 / (1 + a/|b|); for example,
 			// a = 3.5 and |b| = 1.75 give 1/3.
 			double alphab_bal = 1.0 / (1.0 + EpsilonYd / System.Math.Abs(StrainInConcrete2));
@@ -50,13 +50,13 @@ namespace EC2.Math
 			// of width b.
 			if (resultData.x <= Hf)
 			{
-				ULSDesignCalcSimpleBendingForRectangle(alpha, alphab_bal, d, bdfcd, m1, d1, d2, resultData);
+				CommonCalcSimpleBendingDesignCalcForRect(alpha, alphab_bal, d, bdfcd, m1, d1, d2, resultData);
 				return resultData;
 			}
 
-			double lambda = GetLambda(Fck);
-			double eta = GetEta(Fck);
-			Point2d[] pointList = sectionData.GetPoints;
+			double lambda = GetReductionFactor(Fck);
+			double eta = GetUnitReductionFactor(Fck);
+			Point2d[] pointList = InputSectionPointsShapes(sectionData);
 
 			Point2d pointsp = new Point2d(FlangeWidth, H);
 			Line2d lineVertical = new Line2d(pointsp, new Point2d(pointsp.X, pointsp.Y + 1));
@@ -152,14 +152,13 @@ namespace EC2.Math
 		{
             // The constraint, calculation data and area limits must be set before the per-case
             // loop, which reads them.
-            SetSparseConcreteReinfeorcementConstraint(data, null);
-            data.Issue.Design.CalcData.Initialize(data.Settings);
+            CalculateDesign(data, null);
             SetMaxAndMinReinforcementArea(data.Issue.Element, (AllCalcTypeBundle)data.Issue.Current);
 
             bool symetricReinforcement;
             if (data.Issue.CalcGroup == EC2.Data.Core.CalculationGroup.Column)
             {
-                symetricReinforcement = GetColumnSymmetricalReinforcement(data.Issue).ToBool();
+                symetricReinforcement = GetBundleUseSymmetricalReinforcement(data.Issue.ColumnReinforcement);
             }
             else
             {
@@ -180,16 +179,16 @@ namespace EC2.Math
 			// max limits, in that order, so the limits see the final areas.
 			foreach (LoadCase loadCase in loadCases)
 			{
-                data.SetPercentualLoadCaseData(loadCase);
+                ULSDesignCalcBendingWithAxForce(data, loadCase);
 
-				double symetricReinforcemntValue = GetDecisiveLoadCaseSymmetricReinforcementValue(data, loadCase);
+				double symetricReinforcemntValue = MinimumReinforcementArea(data, loadCase);
 
 				SetSymmetricReinforcement(loadCase, rtForEC, symetricReinforcemntValue);
-				SetAsMaxAsAndAsMin(element, loadCase, isTension, reinforcementAlpha);
+				CalcNumRods(element, loadCase, isTension, reinforcementAlpha);
 				CalcRoAndAsMaxMin(data, isTension, loadCase);
             }
 
-			LoadCase decisiveLoadCaseULS = GetDecisiveLoadCaseULS(loadCases, sectionData.SectionType);
+			LoadCase decisiveLoadCaseULS = GetCriticalLoadCase(loadCases, sectionData.SectionType);
 			LoadCase resultLoadCase = decisiveLoadCaseULS;
 
             Collection<LoadCase> slsCases = GetValidLoadCases(data, LoadCaseType.SLS);
@@ -201,7 +200,7 @@ namespace EC2.Math
                     // areas are updated, and is set back to true afterwards.
                     applyCoefficientTables = (double)loadcase.Load.M >= 0d;
 
-                    StressAndCrack stressAndCrack = GetStressAndCrack(data, decisiveLoadCaseULS, loadcase);
+                    StressAndCrack stressAndCrack = CalculateReinforcementForSLS(data, decisiveLoadCaseULS, loadcase);
                     stressAndCrack.UpdateArea(loadcase, decisiveLoadCaseULS, symetricReinforcement);
 
                     applyCoefficientTables = true;
@@ -211,21 +210,21 @@ namespace EC2.Math
 
 				// When SLS cases exist, the governing SLS case replaces the ULS result; otherwise
 				// the decisive ULS case stands.
-				resultLoadCase = GetDecisiveLoadCaseSLS(slsCases, checkCracks);
+				resultLoadCase = GetGoverningLoadCase(slsCases, checkCracks);
             }
 
             retData.Case.UpdateResults(resultLoadCase);
             // Limits are applied again to the copied result so that it is stored with its own
             // bounds.
-            SetAsMaxAsAndAsMin(element, retData.Case, isTension, reinforcementAlpha);
+            CalcNumRods(element, retData.Case, isTension, reinforcementAlpha);
             CalcRoAndAsMaxMin(data, isTension, null);
 
-            if (data.Issue.Element.Calculation.IsTension)
+            if (isTension)
             {
                 Set20mmBarDiameterWhenSumOfReinforcementAreIsMoreThanOne(data.Issue.Element, data.Element.MainBarsThickness.SelectedClone.Value);
             }
 
-            retData.Case.Result.RoundValues();
+            retData.Case.Area.Refresh();
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -237,7 +236,7 @@ namespace EC2.Math
                     // Columns take the symmetric value on both faces; As1 is not rounded here, As2
                     // is.
                     loadCase.Area.As1 = (DataCell)System.Math.Max((double)loadCase.Area.As1, symetricReinforcemntValue);
-                    loadCase.Area.As2 = (DataCell)RoundReinforcementArea(System.Math.Max((double)loadCase.Area.As2, symetricReinforcemntValue));
+                    loadCase.Area.As2 = (DataCell)Rounded(System.Math.Max((double)loadCase.Area.As2, symetricReinforcemntValue));
                     return;
 
                 case CalculationData.ReinforcementType.Beam:
@@ -250,24 +249,24 @@ namespace EC2.Math
 					{
 						if (ast < AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE)
 						{
-							loadCase.Area.As2 = (DataCell)RoundReinforcementArea(System.Math.Max((double)loadCase.Area.As2, symetricReinforcemntValue));
+							loadCase.Area.As2 = (DataCell)Rounded(System.Math.Max((double)loadCase.Area.As2, symetricReinforcemntValue));
 						}
 
 						if (ast < H - OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB)
 						{
-							loadCase.Area.As1 = (DataCell)RoundReinforcementArea(System.Math.Max((double)loadCase.Area.As1, symetricReinforcemntValue));
+							loadCase.Area.As1 = (DataCell)Rounded(System.Math.Max((double)loadCase.Area.As1, symetricReinforcemntValue));
 						}
                     }
 					else
 					{
 						if (ast < OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB)
 						{
-							loadCase.Area.As1 = (DataCell)RoundReinforcementArea(System.Math.Max((double)loadCase.Area.As1, symetricReinforcemntValue));
+							loadCase.Area.As1 = (DataCell)Rounded(System.Math.Max((double)loadCase.Area.As1, symetricReinforcemntValue));
 						}
 
 						if (ast < H - AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE)
 						{
-							loadCase.Area.As2 = (DataCell)RoundReinforcementArea(System.Math.Max((double)loadCase.Area.As2, symetricReinforcemntValue));
+							loadCase.Area.As2 = (DataCell)Rounded(System.Math.Max((double)loadCase.Area.As2, symetricReinforcemntValue));
 						}
                     }
 					break;

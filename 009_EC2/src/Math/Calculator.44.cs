@@ -18,8 +18,6 @@ namespace EC2.Math
         {
             ElementData elementData = data.Element;
             ShapeSettings shape = (ShapeSettings) elementData.ShapeData;
-            data.Issue.Design.Settings.Load(data.Settings);
-            elementData.Design = data.Issue.Design;
             AllCalcTypeData allCalcData = data.Issue.Design.Current;
             bool column = allCalcData.IncludeMinimumReinforcement;
             uint numberOfLegs = ((ShearData)allCalcData.Shear).NumberOfArms;
@@ -27,18 +25,18 @@ namespace EC2.Math
 
             // The shape is cloned first so this call and the cover choices below can work on the
             // copy without touching the element's own shape.
-            LBLAACMJDAIFGBLKLHEHNFABDCHCFHACGKPD(data, designShape);
+            CalculateDesign(data, designShape);
             // Unreinforced shapes fall back to the value in Cover
             // for both covers.
-            OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB = designShape.IsReinforced ? OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB : Cover;
-            AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE = designShape.IsReinforced ? AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE : Cover;
+            OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB = designShape.UseD1D2 ? OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB : Cover;
+            AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE = designShape.UseD1D2 ? AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE : Cover;
 
             Collection<LoadCase> cases = GetValidLoadCases(data, LoadCaseType.ULS);
             // Each ultimate case is designed, then given rod counts and reinforcement ratio
             // limits, before the governing case is picked.
             foreach (LoadCase calculationCase in cases)
             {
-                CalcLoadCaseBiaxialBending(data, calculationCase, designShape);
+                CalculateManual(data, calculationCase, designShape);
                 CalcNumRods(elementData, calculationCase, column, numberOfLegs);
                 CalcRoAndAsMaxMin(data, column, calculationCase);
             }
@@ -47,7 +45,7 @@ namespace EC2.Math
             // copies it, and a null case makes the last limit check apply to the envelope.
             LoadCase governingCase = GetCriticalLoadCase(cases, shape.SectionType);
             allCalcData.Case.UpdateResults(governingCase);
-            AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(elementData, allCalcData.Case, column, numberOfLegs);
+            CalcNumRods(elementData, allCalcData.Case, column, numberOfLegs);
             CalcRoAndAsMaxMin(data, column, null);
             data.GoverningCase = governingCase;
             ((AreaData)allCalcData.Case.Area).Refresh();
@@ -70,12 +68,12 @@ namespace EC2.Math
             // stops the design here.
             if (System.Math.Abs(axialForce) < zeroAccuracy)
             {
-                throw new Exception(ErrorMsg.calc_condition15);
+                throw new Exception((string)GetNMustBeNonZeroText());
             }
             // Columns may carry axial force alone; other groups need a nonzero moment.
             if (data.Issue.CalcGroup != CalculationGroup.Column && System.Math.Abs(moment) < zeroAccuracy)
             {
-                throw new Exception(ErrorMsg.calc_condition11);
+                throw new Exception((string)GetMMustBeNonZeroText());
             }
             ((AreaData)ULSCase.Area).Eccentricity = (DataCell)(System.Math.Abs(axialForce) < zeroAccuracy ? double.NaN : moment / axialForce);
 
@@ -99,31 +97,14 @@ namespace EC2.Math
             if (data.Issue.CalcGroup == CalculationGroup.Column)
             {
                 ColumnBundle columnBundle = data.Issue.ColumnReinforcement;
-                // With column reinforcement present, the column buckling data, buckling
-                // coefficient and geometric length are used; otherwise the beam buckling data with
-                // support type and member length.
-                if (data.Issue.ColumnReinforcement.Exists())
-                {
-                    settings.Data = allCalcData.ColumnBucklingData;
-                    settings.Result = results.ColumnBucklingResult;
-                    settings.CalculationType = CalculationType.Design;
-                    settings.IsCalculated = axialForce < 0d;
-                    settings.IsEnabled = columnBundle.ColumnBendingMoment.IsSecondOrder;
-                    settings.Options = BucklingOptions.Column;
-                    settings.Data.Coefficient = columnBundle.BucklingCoefficient;
-                    settings.Data.Length = (DataCell)(double)columnBundle.GeomLength;
-                }
-                else
-                {
-                    settings.Data = allCalcData.BucklingY;
-                    settings.Result = results.BucklingY;
-                    settings.CalculationType = CalculationType.Design;
-                    settings.IsCalculated = axialForce < 0d;
-                    settings.IsEnabled = columnBundle.BeamBendingMoment.IsSecondOrder;
-                    settings.Options = BucklingOptions.Section;
-                    settings.Data.SupportType = columnBundle.SupportType;
-                    settings.Data.Length = (DataCell)(double)columnBundle.GeomLength;
-                }
+                // The column's own buckling coefficient and geometric length are used, and second
+                // order effects follow its geometrical-imperfection setting (as in PrepareBuckling).
+                settings.CalculationType = CalculationType.Design;
+                settings.IsCalculated = axialForce < 0d;
+                settings.IsEnabled = columnBundle.ColumnBendingMoment.GeometricalImperfection;
+                settings.Options = BucklingOptions.Column;
+                settings.Data.Coefficient = columnBundle.ManualBucklingOnY;
+                settings.Data.Length = (DataCell)(double)columnBundle.GeomLength;
             }
 
             // This extra call runs before the iteration only for a rectangular section in the
@@ -148,7 +129,7 @@ namespace EC2.Math
                 if (symmetricReinforcement)
                 {
                     double secondArea;
-                    LACDGCNJIEFCHDNOGOKCEOOFAKEGHDNOFGPN(shape, System.Math.Abs(moment), axialForce, settings, true, H, out areaTension, out secondArea);
+                    ComputeSectionResponse(shape, System.Math.Abs(moment), axialForce, settings, true, H, out areaTension, out secondArea);
                     // With symmetric reinforcement both faces get the same area, so only the
                     // tension result of the call is kept and the second output is discarded.
                     areaCompression = areaTension;
@@ -162,7 +143,7 @@ namespace EC2.Math
                         switch (shape.SectionType)
                         {
                             case SectionType.Rectangular:
-                                JBBEOMLHHCCKIKEIHNKEOMKDHFCHLLLGPBEH(B, H, OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB, AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE, moment, axialForce, settings, out areaTension, out areaCompression, out steelStrain1, out steelStrain2, out compressionZone, out concreteStrain);
+                                CalcSAR(B, H, OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB, AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE, moment, axialForce, settings, out areaTension, out areaCompression, out steelStrain1, out steelStrain2, out compressionZone, out concreteStrain);
                                 break;
                             case SectionType.LShape:
                             case SectionType.TShape:
@@ -182,10 +163,10 @@ namespace EC2.Math
                                 // all paired outputs are swapped, so the layer on the other face
                                 // is treated as the tension layer; the results still land in the
                                 // tension and compression variables by their physical role.
-                                JBBEOMLHHCCKIKEIHNKEOMKDHFCHLLLGPBEH(B, H, AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE, OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB, -moment, axialForce, settings, out areaCompression, out areaTension, out steelStrain2, out steelStrain1, out compressionZone, out concreteStrain);
+                                CalcSAR(B, H, AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE, OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB, -moment, axialForce, settings, out areaCompression, out areaTension, out steelStrain2, out steelStrain1, out compressionZone, out concreteStrain);
                                 break;
                             case SectionType.HShape:
-                                acc = FEOAAJHFONNGAOMMHHNHIHCFDMJNNLPECADA(FlangeWidth, FlangeThickness, shape, AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE, OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB, -moment, axialForce, settings, out areaCompression, out areaTension, out steelStrain2, out steelStrain1, out compressionZone, out concreteStrain);
+                                acc = ULSDesignFlangedWithAxialForce(FlangeWidth, FlangeThickness, shape, AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE, OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB, -moment, axialForce, settings, out areaCompression, out areaTension, out steelStrain2, out steelStrain1, out compressionZone, out concreteStrain);
                                 break;
                         }
                         // The Etot value of the buckling result is negated after each
@@ -217,8 +198,8 @@ namespace EC2.Math
         private static void DesignReinforcementWithAxialForce(double steelStrength, double concreteStrength, double compressionZoneLimit, ShapeSettings shape, double tensionCover, double compressionCover, double moment, double axialForce, BucklingContext settings, out double areaTension, out double areaCompression)
         {
             SBData sectionData = new SBData();
-            Point2d[] outline = shape.GetOutline();
-            Point2d centroid = outline.GetCentroid();
+            Point2d[] outline = InputSectionPointsShapes(shape);
+            Point2d centroid = GetCentroidOfContour(outline);
             double centroidDistance = centroid.Y;
             // The eccentricity is adjusted by the settings before the moment is moved to the
             // tension reinforcement; for example M=100, N=500, centroid at 0.3 and cover 0.05 give
@@ -229,7 +210,7 @@ namespace EC2.Math
             double coverRatio = tensionCover / effectiveDepth;
             double resistance = concreteStrength * effectiveDepth * Fcd;
             double relativeMoment = System.Math.Abs(momentToReinforcement) / (effectiveDepth * resistance);
-            double relativeZone = CalcRelativeCompressionZone(relativeMoment, coverRatio, assignCombinationTypes);
+            double relativeZone = GetKsiFromTable6FromCapacityCoeff(relativeMoment, coverRatio, assignCombinationTypes);
             double compressionZone = relativeZone * effectiveDepth;
 
             // A zone shallower than the limit is handed to the general routine with the given
@@ -237,14 +218,14 @@ namespace EC2.Math
             if (compressionZone < compressionZoneLimit)
             {
                 double steelStrain1, steelStrain2, concreteStrain;
-                JBBEOMLHHCCKIKEIHNKEOMKDHFCHLLLGPBEH(concreteStrength, H, tensionCover, compressionCover, moment, axialForce, settings, out areaTension, out areaCompression, out steelStrain1, out steelStrain2, out compressionZone, out concreteStrain);
+                CalcSAR(concreteStrength, H, tensionCover, compressionCover, moment, axialForce, settings, out areaTension, out areaCompression, out steelStrain1, out steelStrain2, out compressionZone, out concreteStrain);
                 return;
             }
             // A positive moment about the reinforcement goes to the section routine; a
             // non-positive one is split directly by lever arm d minus the compression cover.
             if (momentToReinforcement > 0d)
             {
-                sectionData = AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(steelStrength, concreteStrength, compressionZoneLimit, shape, tensionCover, compressionCover, momentToReinforcement, axialForce);
+                sectionData = ULSDesignCalcSimpleBendingForTForPositiveMoment_Obvivel(steelStrength, concreteStrength, compressionZoneLimit, shape, tensionCover, compressionCover, momentToReinforcement, axialForce);
                 areaTension = sectionData.A_s1;
                 areaCompression = sectionData.A_s2;
                 return;

@@ -8,7 +8,7 @@ namespace EC2.Math
     {
         public static void DesignCalcShearAndTorsion(ProjectData data, bool VrdcAndMaxSpacingOnly)
         {
-            LBLAACMJDAIFGBLKLHEHNFABDCHCFHACGKPD(data, null);
+            CalculateDesign(data, null);
             var current = (AllCalcTypeData)GetShearAndTorsionFlag(GetIssueNumber((object)data.Issue));
             if (data.Element.Type == SectionType.Circular)
                 B = H = 2d * Radius;
@@ -37,7 +37,7 @@ namespace EC2.Math
             double gammaC = (double)ajb(GetSafetyC(GetCalculation((object)data.Element)));
             double fctd = alphaCt * fctk / gammaC;
 
-            double grossArea = bki(asu((object)data.Element));
+            double grossArea = СвойстваСечения(asu((object)data.Element));
             double longitudinalArea = (double)ajb(GetAs(GetCaseArea(GetCaseForCheckboxes((object)current))));
             double concreteArea = grossArea - longitudinalArea;
 
@@ -49,7 +49,7 @@ namespace EC2.Math
             // Axial stress is capped at 0.2 times the value passed to bis; axial force is negated
             // so compression becomes positive here.
             double sigmaCp = GetMinimum(axialForce / concreteArea, 0.2 * Fcd);
-            double effectiveDepth = AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(asu((object)data.Element));
+            double effectiveDepth = EffectiveDepth(asu((object)data.Element));
             // The longitudinal reinforcement ratio is capped at 0.02, so heavier reinforcement
             // adds no further concrete shear resistance.
             double rhoL = GetMinimum(longitudinalArea / (B * effectiveDepth), 0.02);
@@ -113,7 +113,7 @@ namespace EC2.Math
             double designShear = shearForce;
             double leverArm = 0.9 * effectiveDepth;
             double nu = 0.6 * (1d - Fck / (250d * upperLimit));
-            double alphaCw = biu(axialForce, sigmaCp);
+            double alphaCw = AreaEffFI(axialForce, sigmaCp);
             double gammaS = (double)ajb(GetSafetyS(GetCalculation((object)data.Element)));
             double fyk = (double)ajb(GetResistance((object)((Selector<Material>)GetStirrupsMaterial((object)data.Element)).SelectedClone));
             double fywd = fyk / gammaS;
@@ -202,17 +202,17 @@ namespace EC2.Math
             switch (GetReinforcement(GetCalculation((object)data.Element)))
             {
                 case CalculationData.ReinforcementType.Beam:
-                    result = KHGAAFJPOHNPBACPIBPEIDCNMLDKEKMDFDJO(data, loadCase);
+                    result = GetGEpsS1(data, loadCase);
                     break;
                 case CalculationData.ReinforcementType.Column:
-                    result = bed((object)data, (object)loadCase);
+                    result = GetEpsU5_m(data, loadCase);
                     break;
             }
 
             var calculationData = (CalculationData)GetCalculation((object)data.Element);
             if (aro((object)calculationData) == CalculationData.CrackCalculationStandardType.EN1992_3 &&
                 bbk(arq(arp((object)calculationData)), (object)OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(25146)))
-                result = bee((object)data, (object)loadCase);
+                result = GetCrackMinReinforcement(data, loadCase);
             return result;
         }
 
@@ -221,7 +221,7 @@ namespace EC2.Math
             var shape = (ShapeSettings)GetShapeData((object)data.Element);
             // Only rectangular sections under the current calculation type get a minimum area;
             // every other case returns 0.
-            if (!atq((object)((AllCalcTypeBase)aqz((object)data.Issue)).Current) || GetSectionType((object)shape) != SectionType.Rectangular)
+            if (!GetCalcTypeIncludeMinimumReinforcement((object)((AllCalcTypeBase)aqz((object)data.Issue)).Current) || GetSectionType((object)shape) != SectionType.Rectangular)
                 return 0d;
 
             double sectionArea = GetColumnArea((object)shape);
@@ -231,12 +231,12 @@ namespace EC2.Math
             // The floor of the result is 0.125 % of the section area.
             double minimumArea = 0.00125 * sectionArea;
             double stressLimit = 0.7 * Fctm;
-            double notionalSize = avn((object)data.Element);
+            double loadingAge = GetAgeConcreteFirstLoading((object)data.Element);
             // The creep coefficient is taken at 36500 days, about 100 years, so long-term creep is
             // used.
             double days = 36500d;
             double humidity = 0.01 * avl((object)data.Element);
-            double creepCoefficient = CalcCreepCoefficient((ShapeSettings)GetShapeData((object)data.Element), ((Selector<Material>)aix((object)data.Element)).SelectedClone, sectionArea, humidity, days, notionalSize);
+            double creepCoefficient = CalcCreepCoefficient((ShapeSettings)GetShapeData((object)data.Element), ((Selector<Material>)aix((object)data.Element)).SelectedClone, sectionArea, humidity, days, loadingAge);
 
             switch (ark(aqz((object)data.Issue)))
             {
@@ -269,7 +269,7 @@ namespace EC2.Math
                     break;
             }
 
-            double otherArea = bef((object)data, (object)loadCase);
+            double otherArea = LoadCaseValue(data, loadCase);
             // The returned area is the largest of this load-type area, the other criterion from
             // bef and the 0.125 % floor.
             return GetMaxExternalMoment(GetMaxExternalMoment(requiredArea, otherArea), minimumArea);

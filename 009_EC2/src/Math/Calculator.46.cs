@@ -14,11 +14,11 @@ namespace EC2.Math
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private static double GetEpsU5_m(ProjectData a, LoadCase b)
         {
-            if (a.Element.Calculation.ReinforcementType != CalculationData.ReinforcementType.Column)
+            if (a.Element.Calculation.Reinforcement != CalculationData.ReinforcementType.Column)
             {
                 return 0;
             }
-            if (!((AllCalcTypeData)a.Issue.Current).IncludeMinimumReinforcement)
+            if (!a.Issue.Current.Current.IncludeMinimumReinforcement)
             {
                 return 0;
             }
@@ -28,9 +28,9 @@ namespace EC2.Math
                 case LoadsType.AxialForce:
                 case LoadsType.AxialForceWithBending:
                 case LoadsType.AxialForceWithBiaxialBending:
-                    // The base column minimum is 0.2% of the area returned by GetD.
-                    double fccReal = 0.002 * a.Element.ShapeData.Diameter;
-                    double nzz = (double)b.Load.Nzz;
+                    // The base column minimum is 0.2% of the section area (9.5.2(2)).
+                    double fccReal = 0.002 * a.Element.ShapeData.Area;
+                    double nzz = (double)b.Load.N;
                     double tmp;
                     // A positive axial force gives no force-based minimum, so only the 0.2% term
                     // applies; otherwise 10% of the force magnitude is divided by the factor
@@ -47,7 +47,7 @@ namespace EC2.Math
                     results = System.Math.Max(Fcm, fccReal);
                     break;
                 case LoadsType.SimpleBending:
-                    results = 0.002 * a.Element.ShapeData.Diameter;
+                    results = 0.002 * a.Element.ShapeData.Area;
                     break;
             }
 
@@ -80,23 +80,22 @@ namespace EC2.Math
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private static double GetGEpsS1(ProjectData a, LoadCase b)
         {
-            if (a.Element.Calculation.ReinforcementType != CalculationData.ReinforcementType.Beam)
+            if (a.Element.Calculation.Reinforcement != CalculationData.ReinforcementType.Beam)
             {
                 return 0;
             }
-            if (!((AllCalcTypeData)a.Issue.Current).IncludeMinimumReinforcement)
+            if (!a.Issue.Current.Current.IncludeMinimumReinforcement)
             {
                 return 0;
             }
             ShapeSettings shapeData = a.Element.ShapeData;
-            double d = shapeData.Diameter;
             double rzzt = 0;
             switch (a.Issue.Current.LoadType)
             {
                 case LoadsType.SimpleBending:
                     // The sign of Myy selects which face is in tension and so which cover sets the
                     // effective depth.
-                    if ((double)b.Load.Myy < 0)
+                    if ((double)b.Load.M < 0)
                     {
                         rzzt = shapeData.Height - shapeData.TopDistanceToEdge;
                     }
@@ -107,12 +106,12 @@ namespace EC2.Math
                     break;
                 case LoadsType.AxialForce:
                 case LoadsType.AxialForceWithBiaxialBending:
-                    rzzt = shapeData.Height - shapeData.GetBHn();
+                    rzzt = shapeData.Height - shapeData.DistanceToEdge;
                     break;
                 case LoadsType.AxialForceWithBending:
                     // The moment is shifted by the axial force times the lever arm from mid-height
                     // to the reinforcement; its sign selects the tension face.
-                    double tmp = (double)b.Load.Mzz - (double)b.Load.Nzz * (shapeData.Height / 2 - shapeData.DistanceToEdge);
+                    double tmp = (double)b.Load.M - (double)b.Load.N * (shapeData.Height / 2 - shapeData.DistanceToEdge);
                     if (tmp < 0)
                     {
                         rzzt = shapeData.Height - shapeData.TopDistanceToEdge;
@@ -123,15 +122,8 @@ namespace EC2.Math
                     }
                     break;
             }
-            double width;
-            if (shapeData.SectionType == SectionType.Rectangular)
-            {
-                width = shapeData.Width;
-            }
-            else
-            {
-                width = (d - (double)b.Area.FlangeArea) / shapeData.Height;
-            }
+            // The mean width of the tension zone is the web width, also for flanged sections (9.2.1.1).
+            double width = shapeData.Width;
             double roT = 0.26 * (Fctm / Fyk);
             // The ratio is floored at 0.0013, so it never drops below 0.13% of width times
             // effective depth.
@@ -143,12 +135,12 @@ namespace EC2.Math
         private static double GetCrackMinReinforcement(ProjectData a, LoadCase b)
         {
             AllCalcTypeBase current = a.Issue.Current;
-            if (a.Element.Calculation.ReinforcementType == CalculationData.ReinforcementType.User)
+            if (a.Element.Calculation.Reinforcement == CalculationData.ReinforcementType.User)
             {
                 return 0;
             }
-            AllCalcTypeData data = (AllCalcTypeData)current;
-            if (!data.IncludeMinimumReinforcement || !data.IncludeCrackControl)
+            AllCalcTypeData data = current.Current;
+            if (!data.IncludeMinimumReinforcement || !data.UseCrackRestriction)
             {
                 return 0;
             }
@@ -159,7 +151,7 @@ namespace EC2.Math
                 return 0;
             }
             ShapeSettings shape = a.Element.ShapeData;
-            double tensionArea = shape.Diameter;
+            double tensionArea = shape.Area;
             double kc = 0;
             // For pure axial force kc stays 0, so this method returns 0 in that case; sigmaS = 1
             // only keeps the division defined.
@@ -167,14 +159,13 @@ namespace EC2.Math
             if (current.LoadType == LoadsType.SimpleBending)
             {
                 kc = 0.4;
-                double depth = (double)b.Result.NeutralAxisDepth;
-                double scale = UnitConverter.FromCentimeters(Fck);
-                bool positiveMoment = !((double)b.Load.Myy < 0);
+                double depth = (double)b.Result.CompressionZoneHeight;
+                double scale = GetReductionFactor(Fck);
+                bool positiveMoment = !((double)b.Load.M < 0);
                 // In bending, the compressed part above the scaled neutral-axis depth is removed
                 // so that only the tension zone remains.
                 tensionArea -= GetCompressedArea(shape.SectionType, true, positiveMoment, scale * depth);
-                double ratio = System.Math.Max((double)b.Result.StressRatio1, (double)b.Result.StressRatio2);
-                sigmaS = ratio * (double)a.Element.MainBarsMaterial.SelectedClone.Resistance;
+                sigmaS = System.Math.Max((double)b.Result.StressInSteel1Phase2, (double)b.Result.StressInSteel2Phase2);
             }
             double k = shape.GetKCoefficient();
             // A stress at or near zero would make the result unbounded, so 0 is returned instead.
@@ -216,16 +207,10 @@ namespace EC2.Math
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private static void SetCalcResult(ProjectData a, LoadCase b)
         {
-            // Anchorage is computed only for section calculations or when anchorage mode is
-            // automatic; otherwise the stored results are left unchanged.
-            if (a.Issue.CalcGroup != CalculationGroup.Section
-                && a.Issue.AnchorageMode != AnchorageMode.Automatic)
-            {
-                return;
-            }
-
+            // Anchorage is always computed here: the data model holds no anchorage mode that would
+            // keep user values.
             ElementData c = a.Element;
-            AllCalcTypeData allCalcData = (AllCalcTypeData)a.Issue.Current;
+            AllCalcTypeData allCalcData = a.Issue.Current.Current;
             LoadCase d = allCalcData.Case;
             double asReq1;
             double asReq2;
@@ -233,13 +218,13 @@ namespace EC2.Math
             switch (a.Issue.Current.LoadType)
             {
                 case LoadsType.SimpleBending:
-                    asReq1 = (double)b.Area.AsBottom;
-                    asReq2 = (double)b.Area.AsTop;
-                    count = d.Area.Bars.BottomCount;
+                    asReq1 = (double)b.Area.As1;
+                    asReq2 = (double)b.Area.As2;
+                    count = d.Area.Rods.NumRods1;
                     break;
                 case LoadsType.AxialForce:
                     asReq1 = asReq2 = (double)b.Area.As;
-                    count = d.Area.Bars.Count;
+                    count = d.Area.Rods.NumRods;
                     break;
                 // Only simple bending and pure axial force yield anchorage results; other load
                 // types leave the results as they were.
@@ -265,7 +250,7 @@ namespace EC2.Math
 
             AnchorageCoefficients Alpha = coefficients.AnchorageCoefficients;
             double eta1 = (double)Alpha.Nu1;
-            double diameterMm = UnitConverter.ToMillimeters(diameter);
+            double diameterMm = BraveRex.Converters.Units.ValueToMilli(diameter);
             double eta2;
             if (!Alpha.Nu2.IsAuto)
             {
@@ -298,7 +283,7 @@ namespace EC2.Math
             double alpha5 = (double)Alpha.Alpha5;
             // Absolute minimum anchorage is the larger of 15 bar diameters and 100 mm; a 12 mm bar
             // gives 180 mm.
-            double lbMin = System.Math.Max(15 * diameter, UnitConverter.FromMillimeters(100));
+            double lbMin = System.Math.Max(15 * diameter, BraveRex.Converters.Units.MilliToValue(100));
             // The compression minimum uses 0.6*lbRqd, the tension minimum uses 0.3*lbRqd; each is
             // then at least lbMin.
             double lbMinComp = System.Math.Max(0.6 * lbRqd, lbMin);

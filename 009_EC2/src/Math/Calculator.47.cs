@@ -168,7 +168,7 @@ namespace EC2.Math
             // A fresh ULS case starts at the zero state, so each area and result field below holds
             // the largest value seen across the cases; a field stays at its start value if no case
             // exceeds it.
-            var criticalLC = new LoadCase(LoadCaseType.ULS, loadType);
+            var criticalLC = new LoadCase(LoadCaseType.ULS) { Load = { Type = loadType } };
 
             // One slot per reinforcement index: 0 for total As, 1 and 2 for the two faces, 3 and 4
             // for the extra faces of T, L and H shapes. The index is passed to SetToCriticalForAs,
@@ -365,7 +365,7 @@ namespace EC2.Math
             // case first.
             if (ark(GetIssueNumber(project.Issue)) == LoadsType.ShearAndTorsion)
             {
-                axj(project);
+                ResetShearResults(project);
             }
             else
             {

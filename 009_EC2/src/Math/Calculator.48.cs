@@ -347,7 +347,7 @@ public static partial class Calculator {
 	///<param name="shapeSettings">Shape settings</param>
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	internal static void CalculateBiaxialBending(object project, object currentCase, object shapeSettings) =>
-		CalcBiaxialBending((ProjectData)project, (LoadCase)currentCase, (ShapeSettings)shapeSettings);
+		CalculateManual((ProjectData)project, (LoadCase)currentCase, (ShapeSettings)shapeSettings);
 
 	///<summary>Get area</summary>
 	///<param name="reinfSection">Reinforcement section</param>
@@ -494,7 +494,7 @@ public static partial class Calculator {
 	///<param name="data">Project data</param>
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	internal static void CalculateMinMaxCurves(object firstSections, object secondSections, object data) =>
-		CalculateSectionMinMaxCurves((ColumnReinforcementSectionList)firstSections, (ColumnReinforcementSectionList)secondSections, (ProjectData)data);
+		CalculateDimension((ColumnReinforcementSectionList)firstSections, (ColumnReinforcementSectionList)secondSections, (ProjectData)data);
 
 	///<summary>Ceiling operation</summary>
 	///<param name="value">Value to ceiling</param>
@@ -535,11 +535,6 @@ public static partial class Calculator {
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	internal static double ConvertMilliMeterToValue(double value) => BraveRex.Converters.Units.MilliToValue(value);
 
-	///<summary>Init dictionary</summary>
-	///<param name="session">Dictionary access method</param>
-	[MethodImpl(MethodImplOptions.NoInlining)]
-    internal static void InitDictionary(object session) => ((DictionaryAccessMethod)session).Init();
-
 	///<summary>Get pointer to case</summary>
 	///<param name="calculationRow">Calculation row</param>
 	///<returns>Case</returns>
@@ -556,11 +551,6 @@ public static partial class Calculator {
 	///<param name="data">Project data</param>
 	[MethodImpl(MethodImplOptions.NoInlining)]
     internal static void CalculateNormalFrAndSetMainRods(object data) => DesignCalcShearAndTorsion((ProjectData)data);
-
-	///<summary>Set dictionary</summary>
-	///<param name="session">Local dictionary</param>
-	[MethodImpl(MethodImplOptions.NoInlining)]
-    internal static void SetDictionary(object session) => ((DictionaryAccessMethod)session).Set();
 
 	///<summary>Get shear data pointer</summary>
 	///<param name="calculationRow">Shear calculation row</param>
@@ -591,13 +581,6 @@ public static partial class Calculator {
 	///<returns>Flag</returns>
 	[MethodImpl(MethodImplOptions.NoInlining)]
     internal static bool GetFlagIsTooBigStress(object spacing) => ((ShearData)spacing).IsStressTooBig;
-
-	///<summary>Calculate VRDc requirement data</summary>
-	///<param name="data">Project data</param>
-	///<param name="vrdc_req">VRDc value</param>
-	///<returns>Calculated data</returns>
-	[MethodImpl(MethodImplOptions.NoInlining)]
-    internal static object CalculateVrdcReq(object data, double vrdc_req) => ComputeVrdcReq((ProjectData)data, vrdc_req);
 
 	///<summary>Calculate column vertical force solution</summary>
 	///<param name="column">Column</param>
@@ -693,17 +676,6 @@ public static partial class Calculator {
 	[MethodImpl(MethodImplOptions.NoInlining)]
     internal static object CalculateColumnVerticalForce(object column, double position) => CalculateMinMaxVerticalForceForColumn((ColumnBundle)column, position);
 
-	///<summary>Get spacing and shear forces</summary>
-	///<param name="project">Current project</param>
-	///<param name="column">Current column</param>
-	///<param name="curveType">Type of curve</param>
-	///<param name="step">Step</param>
-	///<param name="startPosition">Start position of curve</param>
-	///<returns>Spacing intervals list</returns>
-	[MethodImpl(MethodImplOptions.NoInlining)]
-    internal static object GetSpacingForces(object project, object column, MinMaxPoint.CurveType curveType,
-        double step, double startPosition) => CalculateSpacingForces((ProjectData)project, (ColumnBundle)column, curveType, step, startPosition);
-
 	///<summary>Check if interval is empty</summary>
 	///<param name="interval">Checked interval</param>
 	///<returns>Status</returns>
@@ -722,17 +694,6 @@ public static partial class Calculator {
 	[MethodImpl(MethodImplOptions.NoInlining)]
     internal static double GetMinimum(double value1, double value2) => Math.Min(value1, value2);
 
-	///<summary>Copy min max store to shear reinforcement min max list</summary>
-	///<param name="storedForceIntervals">Stored zones</param>
-	///<param name="calculatedBarSpacingMins">Calculated minimum zones</param>
-	///<param name="calculatedBarSpacingMaxs">Calculated maximum zones</param>
-	///<param name="min">Minimum</param>
-	///<param name="max">Maximum</param>
-	[MethodImpl(MethodImplOptions.NoInlining)]
-    internal static void CopyMinMaxTo(object storedForceIntervals, object calculatedBarSpacingMins,
-        object calculatedBarSpacingMaxs, double min, double max)
-            => CopyMinMaxIntervals((ReinforcementZoneList)storedForceIntervals, (ReinforcementZoneList)calculatedBarSpacingMins, (ReinforcementZoneList)calculatedBarSpacingMaxs, min, max);
-
 	///<summary>Set vertical force calculated flag</summary>
 	///<param name="column">Column</param>
 	///<param name="value">Calculated flag</param>
@@ -743,13 +704,6 @@ public static partial class Calculator {
     ///<param name="zones">List of reinforcement zones</param>
 	[MethodImpl(MethodImplOptions.NoInlining)]
     internal static void Clear(object zones) => ((Collection<ReinforcementZone>)zones).Clear();
-
-	///<summary>Delete required reinforcement zones</summary>
-	///<param name="spacingReinforcement">Spacing reinforcement</param>
-	///<param name="i">Index of deleting zone</param>
-	///<returns>Deleted zone</returns>
-	[MethodImpl(MethodImplOptions.NoInlining)]
-    internal static object DeleteRequiredReinforcementZones(object spacingReinforcement, int i) => ((ReinforcementZoneList)spacingReinforcement).DeleteReinfZoneWithCorrectLink(i);
 
 	///<summary>Calculate shear and set main rods data</summary>
 	///<param name="data">Project data</param>

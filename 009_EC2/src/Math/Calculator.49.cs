@@ -383,7 +383,7 @@ namespace EC2.Math
         {
             // The steel grade arrives as object and is cast to string. Any other type throws
             // InvalidCastException.
-            AddRodsToAreaSet((Calculator.AreaSet)areaSet, (MainRodDataCollection)rods, (string)steelGrade, start, end);
+            BuildMainRods((Calculator.AreaSet)areaSet, (MainRodDataCollection)rods, (string)steelGrade, start, end);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -447,7 +447,7 @@ namespace EC2.Math
         {
             // The steel grade must be a string and the area set must be a Calculator.AreaSet. The
             // remaining values pass through unchanged in the same order.
-            return PlaceMainRod((MainRodDataCollection)rods, (string)steelGrade, c, d, e, f, h, i, type, (Calculator.AreaSet)areaSet);
+            return SplitLongRod((MainRodDataCollection)rods, (string)steelGrade, c, d, e, f, h, i, type, (Calculator.AreaSet)areaSet);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -498,8 +498,8 @@ namespace EC2.Math
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static double CalculateRodEnd(double a, double b, double c, double d, object areaSet, bool f)
         {
-            // The arguments are passed to FindRodEnd in the same order. Only the area set is cast.
-            return FindRodEnd(a, b, c, d, (Calculator.AreaSet)areaSet, f);
+            // The arguments are passed to CalculateReductionInDiameter in the same order. Only the area set is cast.
+            return CalculateReductionInDiameter(a, b, c, d, (Calculator.AreaSet)areaSet, f);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -667,16 +667,6 @@ namespace EC2.Math
             return ((ShearData)shear).MaxSpacing;
         }
 
-        /// <summary>
-        /// The returned object is whatever BuildShearData creates. It is not stored on the project
-        /// here; SetShear does that.
-        /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object CreateShearData(object project, double value)
-        {
-            return BuildShearData((ProjectData)project, value);
-        }
-
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static object CalcVerticalForceSolution(object bundle, double V, MinMaxPoint.CurveType curveType)
         {
@@ -767,12 +757,6 @@ namespace EC2.Math
             return ((VerticalForceData)data).Arrangement;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static void CalcZones(object project, object bundle)
-        {
-            CalculateZones((ProjectData)project, (ReinforcementBundle)bundle);
-        }
-
         /// <summary>
         /// This count only accepts Collection&lt;ReinforcementZone&gt;.
         /// </summary>
@@ -789,12 +773,12 @@ namespace EC2.Math
         }
 
         /// <summary>
-        /// The bool comes from CalculateZoneReinforcement and is returned unchanged.
+        /// The bool comes from IsZoneSusceptibleToShear and is returned unchanged.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static bool CalcZoneReinforcement(object project, object bundle, double value, object zone)
         {
-            return CalculateZoneReinforcement((ProjectData)project, (ReinforcementBundle)bundle, value, (ReinforcementZone)zone);
+            return IsZoneSusceptibleToShear((ProjectData)project, (ReinforcementBundle)bundle, value, (ReinforcementZone)zone);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -813,18 +797,5 @@ namespace EC2.Math
             return CalculateMinMaxVerticalForce((ReinforcementBundle)bundle, position);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object CalcShearSolution(object project, object bundle, MinMaxPoint.CurveType curveType, double d, double e)
-        {
-            return FindShearSolution((ProjectData)project, (ReinforcementBundle)bundle, curveType, d, e);
-        }
-
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static void MergeSegments(object first, object second, object target, double d, double e)
-        {
-            // The first two segments are combined into the third. All three must be
-            // Calculator.Segment.
-            CombineSegments((Calculator.Segment)first, (Calculator.Segment)second, (Calculator.Segment)target, d, e);
-        }
     }
 }

@@ -70,12 +70,6 @@ namespace EC2.Math
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
-    internal static double InvokeCotManual(double first, double second)
-    {
-      return CotManual(first, second);
-    }
-
-    [MethodImpl(MethodImplOptions.NoInlining)]
     internal static double KsiFromTable6(double omega, double d1d, bool use62a)
     {
       return TableDataInterpolation.KsiFromTable6FromOmega(omega, d1d, use62a);
@@ -101,18 +95,6 @@ namespace EC2.Math
     internal static uint GetNumberOfArms(object shear)
     {
       return ((ShearData)shear).NumberOfArms;
-    }
-
-    [MethodImpl(MethodImplOptions.NoInlining)]
-    internal static double InvokeSectionFactor(SectionType section)
-    {
-      return SectionFactor(section);
-    }
-
-    [MethodImpl(MethodImplOptions.NoInlining)]
-    internal static double InvokeEvaluatePair(double first, double second)
-    {
-      return EvaluatePair(first, second);
     }
 
     /// <summary>
@@ -217,7 +199,7 @@ namespace EC2.Math
     [MethodImpl(MethodImplOptions.NoInlining)]
     internal static double InvokeCalculateTorsion(Calculator.TorsionParameters parameters, object element)
     {
-      return CalculateTorsion(parameters, (ElementData)element);
+      return CalcTorsionCapacity(parameters, (ElementData)element);
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
@@ -253,7 +235,7 @@ namespace EC2.Math
     [MethodImpl(MethodImplOptions.NoInlining)]
     internal static void InvokePrepareProject(object project)
     {
-      PrepareProject((ProjectData)project);
+      ClearShearResults((ProjectData)project);
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
@@ -444,12 +426,6 @@ namespace EC2.Math
       return Resources.MyOrMzShouldBeNonZero;
     }
 
-    [MethodImpl(MethodImplOptions.NoInlining)]
-    internal static object InvokeGetShapePoints(object shape, double value)
-    {
-      return GetShapePoints((ShapeSettings)shape, value);
-    }
-
     /// <summary>
     /// Array.Clone makes a shallow copy. A new array is returned, but reference-type elements are
     /// shared with the source, while value-type elements are copied.
@@ -495,12 +471,6 @@ namespace EC2.Math
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
-    internal static object InvokeProcessContour(object points, object shape)
-    {
-      return ProcessContour((Point2d[])points, (ShapeSettings)shape);
-    }
-
-    [MethodImpl(MethodImplOptions.NoInlining)]
     internal static object NearestPointTo(object line, object point)
     {
       return ((Line2d)line).NearestPointTo((Point2d)point);
@@ -543,15 +513,9 @@ namespace EC2.Math
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
-    internal static double InvokeTransformValue(double value)
-    {
-      return TransformValue(value);
-    }
-
-    [MethodImpl(MethodImplOptions.NoInlining)]
     internal static object InvokeProjectPointOnLine(object point, object line, double tolerance)
     {
-      return ProjectPointOnLine((Point2d)point, (Line2d)line, tolerance);
+      return GetBranchBeyondPoint((Point2d)point, (Line2d)line, tolerance);
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
@@ -629,7 +593,7 @@ namespace EC2.Math
     [MethodImpl(MethodImplOptions.NoInlining)]
     internal static object InvokeBuildWeightedPoints(object points, object weights)
     {
-      return BuildWeightedPoints((Point2d[])points, (double[])weights);
+      return WeightedGC((Point2d[])points, (double[])weights);
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
@@ -666,12 +630,6 @@ namespace EC2.Math
       ((Line2d)line).MoveTo((Point2d)point);
     }
 
-    [MethodImpl(MethodImplOptions.NoInlining)]
-    internal static double InvokeCalculateLoadCase(object project, object loadCase)
-    {
-      return CalculateLoadCase((ProjectData)project, (LoadCase)loadCase);
-    }
-
     /// <summary>
     /// The seven leading numbers are passed positionally, so callers must keep the order
     /// CalculatePoint expects. This is the only private helper here; the others are internal.
@@ -698,12 +656,6 @@ namespace EC2.Math
     internal static void SetBucklingCoefficient(object buckling, object cell)
     {
       ((BucklingData)buckling).Coefficient = (DataCell)cell;
-    }
-
-    [MethodImpl(MethodImplOptions.NoInlining)]
-    internal static double InvokeSectionCoefficient(SectionType section, double value)
-    {
-      return SectionCoefficient(section, value);
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]

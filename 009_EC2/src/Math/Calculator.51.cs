@@ -98,13 +98,13 @@ namespace EC2.Math
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static double ComputeThreePointValue(object first, object second, object third)
         {
-            return FFAEAAIEJMJAHLOPOOPINPJMGHMBEDKOENAN((Point2d)first, (Point2d)second, (Point2d)third);
+            return GetAreaOfTriangleByHeron((Point2d)first, (Point2d)second, (Point2d)third);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static object ComputeThreePointResult(object first, object second, object third)
         {
-            return BNANEKCHOOLPDAIFDILBJMIJHIPJAODOFOMM((Point2d)first, (Point2d)second, (Point2d)third);
+            return GetCenter((Point2d)first, (Point2d)second, (Point2d)third);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -132,7 +132,7 @@ namespace EC2.Math
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static double GetPointDistance(object first, object second)
         {
-            return AAFEADLBHAPJINOHCCLIFPOPMLJJGMOMBAJA((Point2d)first, (Point2d)second);
+            return GetDistanceBetweenPoints((Point2d)first, (Point2d)second);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -188,7 +188,7 @@ namespace EC2.Math
         internal static void ProcessContour(object contour)
         {
             // The contour must be a Point2d array, and nothing is returned.
-            HGJJGMAFMONFBPJJNHMLELBILOEHOCKFIPDC((Point2d[])contour);
+            OrientContour((Point2d[])contour);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -196,7 +196,7 @@ namespace EC2.Math
         {
             // Both arguments must be ArrayList instances, and they are passed in the same order
             // they are received.
-            BAHKKBKAKDBGPIGNOKBPIDFKJFGAJEDHMBHC((ArrayList)first, (ArrayList)second);
+            TriangulateFigure((ArrayList)first, (ArrayList)second);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -288,7 +288,7 @@ namespace EC2.Math
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static double ComputeSectionValue(EC2.Data.SectionType sectionType, bool first, bool second, double value)
         {
-            return LPGOHAEGLAOBHPHLBLGACINCKEBMBDHDKMOA(sectionType, first, second, value);
+            return GetRemainingDepth(sectionType, first, second, value);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -302,19 +302,19 @@ namespace EC2.Math
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static object ComputeBarValue(double first, double second, bool firstFlag, bool secondFlag)
         {
-            return DMLFBOHDDFMIFHJJLIEBFNMJHPHOAGPPJFBP(first, second, firstFlag, secondFlag);
+            return GetClippedPolygon(first, second, firstFlag, secondFlag);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static double ComputeSectionValue2(EC2.Data.SectionType sectionType, bool first, bool second, double value)
         {
-            return IMADGHALBFBLCFIBEFLIJKFANNCDALDLGAEF(sectionType, first, second, value);
+            return GetClampedDepth(sectionType, first, second, value);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static double ComputeSectionValue3(EC2.Data.SectionType sectionType, bool first, bool second, double value)
         {
-            return NIKMGMCBMHPBNIKJOEHONEHHJLOOFPDGNJAE(sectionType, first, second, value);
+            return GetCompressedArea(sectionType, first, second, value);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -348,13 +348,7 @@ namespace EC2.Math
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static double ComputeShapeValue(int index, object shapeSettings)
         {
-            return OJOPMCCMMDGLFHDLKLDNLBACCHDBADJNGCEL(index, (EC2.Data.ShapeSettings)shapeSettings);
-        }
-
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static double ComputeProjectValue(object projectData)
-        {
-            return LOOHJHOHIKEGLOMDHBHFGNNFACHIGIIEEPCK((EC2.Data.ProjectData)projectData);
+            return GetPolygonFactor(index, (EC2.Data.ShapeSettings)shapeSettings);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -446,12 +440,6 @@ namespace EC2.Math
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static void UpdateRods(object rodsData, EC2.Data.SectionType sectionType, EC2.Data.LoadsType loadsType)
-        {
-            ((EC2.Data.RodsData)rodsData).FMHHPAMDFJADNCBKOMAAHPMCCOCCIKMJKIIF(sectionType, loadsType);
-        }
-
-        [MethodImpl(MethodImplOptions.NoInlining)]
         internal static void SetIsRodsTooDense1(object rodsData, bool value)
         {
             ((EC2.Data.RodsData)rodsData).IsRodsTooDense1 = value;
@@ -473,14 +461,6 @@ namespace EC2.Math
         internal static void SetIsBadlyIncreased(object rodsData, bool value)
         {
             ((EC2.Data.RodsData)rodsData).IsBadlyIncreased = value;
-        }
-
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static bool CheckValue(object checker, double value)
-        {
-            // The checker must be the exact nested type named in the cast, or it throws
-            // InvalidCastException.
-            return ((FAGIPJKDFHJCGKPLAPCKEIFGGOMACOBLCAIH.FHPBENDJHNADGNFJEDBKLGOCAPIOGCBHMFFP)checker).EJPMIOFHBIJBMEFMKDLABPGIANPPPNKHPILI(value);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -556,12 +536,6 @@ namespace EC2.Math
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private static double ComputeBucklingValue(Calculator.BucklingContext data)
-        {
-            return GJPCHOBNPILMDHFJAIMAHKHIDIMJGGEFMOPI(data);
-        }
-
-        [MethodImpl(MethodImplOptions.NoInlining)]
         internal static object GetE2(object bucklingResult)
         {
             return ((EC2.Data.BucklingResult)bucklingResult).E2;
@@ -616,7 +590,7 @@ namespace EC2.Math
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static double ComputeShapeSettingsValue(object shapeSettings)
         {
-            return IALKPNHMFIPGDMEHHKNPKGDMLMONAJHDPBJN((EC2.Data.ShapeSettings)shapeSettings);
+            return GetKG((EC2.Data.ShapeSettings)shapeSettings);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -634,7 +608,7 @@ namespace EC2.Math
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static void ProcessProject(object projectData)
         {
-            NMIDANOPIMBKFLAJBKBBBHBAKKOICMHJEEHG((EC2.Data.ProjectData)projectData);
+            ResetLoadCase((EC2.Data.ProjectData)projectData);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -700,7 +674,7 @@ namespace EC2.Math
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static double ComputeTwoValues(double first, double second)
         {
-            return BHAPCNEFOHIAJFPEHGOKFAPHAPEEBBLMNIFP(first, second);
+            return GetScaledRatio(first, second);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

@@ -15,18 +15,16 @@ namespace EC2.Math
         /// checked for null here.
         /// </summary>
         internal static void CalcNumRodsFor(object element, object loadCase, bool includeMinimumReinforcement, uint numberOfArms) { CalcNumRods((ElementData)element, (LoadCase)loadCase, includeMinimumReinforcement, numberOfArms); }
-        internal static object CalculateForLoadCasePairOf(object project, object loadCase1, object loadCase2) { return calculateForLoadCasePair((ProjectData)project, (LoadCase)loadCase1, (LoadCase)loadCase2); }
+        internal static object CalculateForLoadCasePairOf(object project, object loadCase1, object loadCase2) { return CalculateReinforcementForSLS((ProjectData)project, (LoadCase)loadCase1, (LoadCase)loadCase2); }
         internal static void UpdateLoadCaseResults(object target, object source) { ((LoadCase)target).UpdateResults((LoadCase)source); }
-        internal static void CalcBendingMomentForNecessarySteelArea(object project, object loadCase) { calculateBendingMomentForNecessarySteelArea((ProjectData)project, (LoadCase)loadCase); }
         internal static int GetRodsProvided(object rods) { return ((RodsData)rods).RodsProvided; }
         /// <summary>
         /// Message texts come from the Resources properties, so they are resolved for the current
         /// UI culture when read.
         /// </summary>
         internal static object GetNshouldBeNonZeroText() { return Resources.NshouldBeNonZero; }
-        internal static double ComputeMuCsFor(object element, object loadCase, object stressAndCrack) { return computeMu_cs((ElementData)element, (LoadCase)loadCase, (Calculator.StressAndCrack)stressAndCrack); }
         internal static bool GetUseSymmetricalReinforcement(object data) { return ((AllCalcTypeData)data).UseSymmetricalReinforcement; }
-        internal static object ComputeRodsForCoreOf(object project, CalculationType calculationType, LoadsType loadsType, object loadCase1, object loadCase2, double f, double h, double i) { return computeRodsForCore((ProjectData)project, calculationType, loadsType, (LoadCase)loadCase1, (LoadCase)loadCase2, f, h, i); }
+        internal static object ComputeRodsForCoreOf(object project, CalculationType calculationType, LoadsType loadsType, object loadCase1, object loadCase2, double f, double h, double i) { return CalculateCrackStresses((ProjectData)project, calculationType, loadsType, (LoadCase)loadCase1, (LoadCase)loadCase2, f, h, i); }
         /// <summary>
         /// The comparison runs on the first argument against the second; swapping them reverses the
         /// meaning of the result.
@@ -37,7 +35,6 @@ namespace EC2.Math
         }
         internal static double DesignCalcSimpleBendingOf(object project, bool isBMCalculated) { return DesignCalcSimpleBending((ProjectData)project, isBMCalculated); }
         internal static void ULSDesignCalcSimpleBendingOf(object project, object loadCase) { ULSDesignCalcSimpleBending((ProjectData)project, (LoadCase)loadCase); }
-        internal static void CalculateAreasOfTensionOf(object loadCase, CalculationData.ReinforcementType reinforcementType, double value) { calculateAreasOfTension((LoadCase)loadCase, reinforcementType, value); }
         /// <summary>
         /// The argument must be a Collection&lt;LoadCase&gt; itself or derived from it; a plain
         /// List&lt;LoadCase&gt; fails the cast.
@@ -46,8 +43,6 @@ namespace EC2.Math
         internal static object GetAsmin(object area) { return ((AreaData)area).Asmin; }
         internal static bool GetIsTension1(object area) { return ((AreaData)area).IsTension1; }
         internal static bool GetIsTension2(object area) { return ((AreaData)area).IsTension2; }
-        internal static void CalculateAreaOf(object area) { calculateArea((AreaData)area); }
-        internal static void CalculateAsminOf(object data, double value) { calculateAsmin((AllCalcTypeBase)data, value); }
         internal static object GetReinforcementNotRequiredText() { return Resources.ForAGivenLoadReinforcementIsNotRequired; }
         internal static void SetIsTension2(object area, bool value) { ((AreaData)area).IsTension2 = value; }
         internal static void SetIsTension1(object area, bool value) { ((AreaData)area).IsTension1 = value; }
@@ -84,7 +79,6 @@ namespace EC2.Math
         internal static double GetLineY(object line) { return ((Line2d)line).GetY(); }
         internal static bool GetBundleUseSymmetricalReinforcement(object bundle) { return ((ColumnBundle)bundle).UseSymmetricalReinforcement; }
         internal static void ULSDesignCalcBendingWithAxForceOf(object project, object loadCase) { ULSDesignCalcBendingWithAxForce((ProjectData)project, (LoadCase)loadCase); }
-        internal static void CalculateAreasOfCompressionOf(object loadCase, CalculationData.ReinforcementType reinforcementType, double value) { calculateAreasOfCompression((LoadCase)loadCase, reinforcementType, value); }
         internal static object GetCompressionZoneHeight(object result) { return ((ResultData)result).CompressionZoneHeight; }
         internal static object GetNMustBeNonZeroText() { return Resources.NMustBeNonZero; }
         internal static object GetMMustBeNonZeroText() { return Resources.MMustBeNonZero; }
@@ -103,7 +97,6 @@ namespace EC2.Math
         /// </summary>
         internal static bool IsPositiveInfinityValue(double value) { return double.IsPositiveInfinity(value); }
         internal static double GetShapeRodDiameter(object shape) { return ((ShapeSettings)shape).RodDiameter; }
-        internal static double GetSectionTypeCoefficient(SectionType sectionType) { return sectionTypeCoefficient(sectionType); }
         internal static object GetShearK1(object coefficients) { return ((ShearCoefficients)coefficients).K1; }
         internal static object GetVmin(object coefficients) { return ((ShearCoefficients)coefficients).Vmin; }
         internal static void SetTrdc(object shear, object value) { ((ShearData)shear).Trdc = (BraveRex.Data.DataCell)value; }
@@ -113,21 +106,16 @@ namespace EC2.Math
         internal static void SetSpacing(object shear, object value) { ((ShearData)shear).Spacing = (BraveRex.Data.DataCell)value; }
         internal static void SetIsStressTooBig(object shear, bool value) { ((ShearData)shear).IsStressTooBig = value; }
         internal static object GetStressInConcreteTooBigText() { return Resources.StressInConcreteTooBig; }
-        internal static double ShearCapacityCalcOf(object project, object loadCase) { return ShearCapacityCalc((ProjectData)project, (LoadCase)loadCase); }
-        internal static double ShearCalcOf(object project, object loadCase) { return ShearCalc((ProjectData)project, (LoadCase)loadCase); }
-        internal static double MMinVMinModMaxOf(object project, object loadCase) { return MMinVMinModMax((ProjectData)project, (LoadCase)loadCase); }
         internal static object GetAcc(object area) { return ((AreaData)area).Acc; }
         internal static object GetStrainsInSteel1(object result) { return ((ResultData)result).StrainsInSteel1; }
         internal static object GetStrainsInSteel2(object result) { return ((ResultData)result).StrainsInSteel2; }
         internal static object GetYoung(object material) { return ((BraveRex.Data.Material)material).Young; }
-        internal static double GetRightPartValue(object shape) { return rightPartValue((ShapeSettings)shape); }
         internal static double GetKForAsminCrackRestriction(double flangeWidth, double webHeight) { return TableDataInterpolation.kForAsminCrackRestriction(flangeWidth, webHeight); }
         internal static object GetAnchorageCoefficients(object coefficients) { return ((Coefficients)coefficients).AnchorageCoefficients; }
         internal static object GetNu1(object coefficients) { return ((AnchorageCoefficients)coefficients).Nu1; }
         internal static object GetNu2(object coefficients) { return ((AnchorageCoefficients)coefficients).Nu2; }
         internal static object GetAlpha2(object coefficients) { return ((AnchorageCoefficients)coefficients).Alpha2; }
         internal static object GetAlpha5(object coefficients) { return ((AnchorageCoefficients)coefficients).Alpha5; }
-        internal static void CalcPassiveTensionReinforcement(object project) { passiveTensionReinforcement((ProjectData)project); }
         internal static object GetNoULSCasesText() { return Resources.NoULSCases; }
         internal static void GetIssueCalcDataOf(object project) { GetIssueCalcData((ProjectData)project); }
         internal static void ClearLoadCaseDesignResults(object loadCase) { ((LoadCase)loadCase).ClearDesignResults(); }

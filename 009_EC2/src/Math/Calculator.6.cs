@@ -24,14 +24,14 @@ namespace EC2.Math
             int compareResult;
 
             vfData = columnBundle.ColumnVerticalForce;
-            aggregateExtension = columnBundle.ColumnSettings.CoreExtension.ToDouble();
+            aggregateExtension = columnBundle.GeomLength;
             JPNBCNJOIONDKLNLDCNNPIOJFOHMIABPOAMO.Start();
-            prd.Recalculate(true);
+            prd.Calculate(out _);
             JPNBCNJOIONDKLNLDCNNPIOJFOHMIABPOAMO.Stop();
-            issueData = prd.Issue.Get<AllCalcTypeData>();
-            forceLimit = issueData.VerticalForce.Resistance.ToDouble();
+            issueData = prd.Issue.Current.Current;
+            forceLimit = (double)((ShearData)issueData.Shear).Vrdc;
             vfIntervals = CalculateVerticalForceGreaterThenIntervals(columnBundle, forceLimit);
-            minGap = vfData.MinimumSpacing.ToDouble();
+            minGap = vfData.SpacingIncrement.ToDouble();
             // The loop runs backwards so that RemoveAt does not shift entries that have not been
             // checked yet.
             for (int k = vfIntervals.Count - 1; k >= 0; k--)
@@ -47,8 +47,8 @@ namespace EC2.Math
                 CalculateConstantSpacingZones(prd, columnBundle, -1);
                 JPNBCNJOIONDKLNLDCNNPIOJFOHMIABPOAMO.IONDIDBIAEPBJCOJHDOHBBFCMGIGJHMHGNHF("", null);
             }
-            ShapeSettings el = prd.Element as ShapeSettings;
-            aggregateSpace = el.Length - (el.ConcreteDensity * el.DistanceToEdge);
+            ShapeSettings el = prd.Element.ShapeData;
+            aggregateSpace = el.Height - el.DistanceToEdge;
             // The check-point step is 0.9·d·cotθ, using the Eurocode lever arm z = 0.9d. Example:
             // d = 0.5 and cotθ = 2.5 give a step of 1.125.
             movemCFG = 0.9 * aggregateSpace * vfData.Shear.CtgTheta;
@@ -125,7 +125,7 @@ namespace EC2.Math
             // increment of 0.05 gives 20 segments.
             if (nr <= 0)
                 nr = (int)System.Math.Ceiling(1.0 / vfData.SpacingIncrement.ToDouble());
-            defaultDepth = columnBundle.ColumnSettings.CoreExtension.ToDouble() / (double)nr;
+            defaultDepth = columnBundle.GeomLength / (double)nr;
             VPoints = new ObservableCollection<MinMaxPoint>();
             ColumnCalculateMinMaxVerticalForces(columnBundle, defaultDepth, VPoints);                                
             BuildReinforcementZones(prd, columnBundle, VPoints);
@@ -150,8 +150,8 @@ namespace EC2.Math
                 {
                     var minmax = CalculateMinMaxVerticalForceForColumn(columnBundle, vfInt);
                     var vfMax = System.Math.Max(System.Math.Abs(minmax.Max), System.Math.Abs(minmax.Min));                        
-                    var spc = MCCBHNLEHMBJABAHCGJNEKOKLBECDIJBPEMM(prd, vfMax);
-                    var actSpc = spc.IPLBGMGDFADKDKNCIIHANFMMLNBNNOOLLNCN ? spc.LHAJLIDJDOKELAJFKJNDKOLEKABLIJNOOCIN : System.Math.Min(spc.LHAJLIDJDOKELAJFKJNDKOLEKABLIJNOOCIN, spc.LIFODHGOONCFMBEBBIPEEEIAIJFJJBPFKOMP);
+                    var spc = CalculateSpacing(prd, vfMax);
+                    var actSpc = spc.Reference ? spc.SpacingIdeal : System.Math.Min(spc.SpacingIdeal, spc.SpacingMax);
                     // Rounding down to the increment keeps the spacing from exceeding the computed
                     // value. Example: 0.237 with an increment of 0.025 gives 0.225.
                     actSpc = System.Math.Floor(actSpc/sinc)*sinc;
@@ -175,7 +175,7 @@ namespace EC2.Math
                 }
             }
             v.ZoneList.RefreshAllViews();
-            CHFMJIBGKKCGKLHOBDPGEIOOHBNOCPPKMIEP(zoneList, v);
+            ApplyExtremeGaps(zoneList, v);
             var iSpace = -1;
             var smp = double.NegativeInfinity;
             // The scan runs from the end and uses >=, so ties go to the lowest index holding the
@@ -245,7 +245,7 @@ namespace EC2.Math
                 cj--;
             }
             // This runs a second time because the balancing loop has changed lengths and counts.
-            CHFMJIBGKKCGKLHOBDPGEIOOHBNOCPPKMIEP(zoneList, v);                                
+            ApplyExtremeGaps(zoneList, v);                                
             for (i = 0; i < zoneList.Count; i++)
             {
                 // Zone indices are 1-based.

@@ -54,7 +54,7 @@ namespace EC2.Math
                         MinMaxCurve extremums = diagramData.MinMaxPointsInRange(range);
                         MinMaxPoint minMaxPoint = extremums.CalculateValue(position, MinMaxCurve.DiscontinuitySide.Both);
 
-                        return minMaxPoint.Interval;
+                        return extremums.CalculateValueAsInterval(position, MinMaxCurve.DiscontinuitySide.Both);
                 }
 
                 return diagram;
@@ -86,7 +86,7 @@ namespace EC2.Math
 
                     case BeamEnvelopeType.Manual:
                         diagram = bundle.BMCurveULS;
-                        diagram.MinMaxPointsInRange(range, extremums);
+                        diagram.GetAllExtremums(range, extremums);
                         break;
                 }
         }
@@ -183,16 +183,16 @@ namespace EC2.Math
                 }
                 var range = new Interval1d(0, (double)bundle.LengthI, true);
 
-                var divisions = bundle.BendingMoment.CharacteristicDivisions;
+                var divisions = bundle.BendingMoment.SectionList;
                 // Extremum sections are removed before they are recalculated; otherwise extremums
                 // from an earlier geometry or loading would remain beside the new ones.
                 divisions.RemoveReasons(ReinforcementSection.Reason.CharExtremum);
 
                 // add starting point
-                divisions.AddReasons(ReinforcementSection.Reason.CharEnding, 0, range.Lower);
+                divisions.AddSection(ReinforcementSection.Reason.CharEnding, 0, range.Lower);
 
                 // add ending
-                divisions.AddReasons(ReinforcementSection.Reason.CharEnding, 2, range.Upper);
+                divisions.AddSection(ReinforcementSection.Reason.CharEnding, 2, range.Upper);
 
                 MinMaxCurve extremums = new MinMaxCurve();
                 CalculateBendingMomentExtremums(bundle, range, extremums);
@@ -205,10 +205,10 @@ namespace EC2.Math
                     // extremum (i = 2) is stored with number 4.
                     int extremumsCount = i + (i == 0 ? 1 : 2);
 
-                    divisions.AddReasons(
+                    divisions.AddSection(
                         ReinforcementSection.Reason.CharExtremum,
                         extremumsCount,
-                        extremums[i]);
+                        extremums[i].X);
                 }
 
                 if (!double.IsNaN(oldLength) && (oldLength > 10 * zeroAccuracy))
@@ -223,20 +223,20 @@ namespace EC2.Math
                     Dictionary<double, int> unlimitSections = new Dictionary<double, int>();
                     foreach (ReinforcementSection section in divisions.Items)
                     {
-                        if (!section.ContainsReasons(ReinforcementSection.Reason.UserDivision))
+                        if (!section.HasReason(ReinforcementSection.Reason.UserDivision))
                         {
                             continue;
                         }
-                        if (!section.ContainsReasons(ReinforcementSection.Reason.CharEnding))
+                        if (!section.HasReason(ReinforcementSection.Reason.CharEnding))
                         {
                             section.RemoveReasons(ReinforcementSection.Reason.UserDivision);
-                            unlimitSections.Add((double)section.Position * ratio, section.UserDivisionNumber);
+                            unlimitSections.Add((double)section.Position * ratio, section.Index);
                             continue;
                         }
 
                         // A user division that sits on a member end is kept at that end (number 0
                         // or 2) rather than scaled, so it stays on the ends of the new range.
-                        if (section.CompareTo(range.Lower) != 0)
+                        if (section.ComparePosition(range.Lower) != 0)
                             unlimitSections.Add(range.Upper, 2);
                         else
                             unlimitSections.Add(range.Lower, 0);
@@ -244,19 +244,19 @@ namespace EC2.Math
 
                     foreach (KeyValuePair<double, int> unlimitSection in unlimitSections)
                     {
-                        divisions.AddReasons(ReinforcementSection.Reason.UserDivision, unlimitSection.Value, unlimitSection.Key);
+                        divisions.AddSection(ReinforcementSection.Reason.UserDivision, unlimitSection.Value, unlimitSection.Key);
                     }
                 }
 
-                divisions.Clear();
+                divisions.RemoveUnreasonedSections();
         }
 
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static void UpdateBendingMomentCharacteristicSectionsForColumn(ColumnBundle bundle)
         {
-                Interval1d range = new Interval1d(0, bundle.Lc3, true);
+                Interval1d range = new Interval1d(0, bundle.GeomLength, true);
 
-                ColumnReinforcementSectionList divisions = (ColumnReinforcementSectionList)bundle.ColumnBendingMoment.CharacteristicDivisions;
+                ColumnReinforcementSectionList divisions = (ColumnReinforcementSectionList)bundle.ColumnBendingMoment.SectionList;
 
                 //Очистка формы, если пользователь переключился со сварных на не сварные хомуты
                 divisions.RemoveReasons(ColumnReinforcementSection.Reason.UserDivision);
@@ -268,7 +268,7 @@ namespace EC2.Math
                 // within the range keep it.
                 foreach (ColumnReinforcementSection section in divisions.Items)
                 {
-                    if (!section.ContainsReasons(ColumnReinforcementSection.Reason.UserPosition))
+                    if (!section.HasReason(ColumnReinforcementSection.Reason.UserPosition))
                         continue;
 
                     if ((double)section.Position <= range.Upper)
@@ -277,21 +277,21 @@ namespace EC2.Math
                     section.RemoveReasons(ColumnReinforcementSection.Reason.UserPosition);
                 }
 
-                divisions.AddReasons(
+                divisions.AddSection(
                     ColumnReinforcementSection.Reason.CharEnding,
                     0,
                     range.Lower);
-                divisions.AddReasons(
+                divisions.AddSection(
                     ColumnReinforcementSection.Reason.CharEnding,
                     2,
                     range.Upper);
 
-                // Extremum sections are added only when the column has an external stirrup.
+                // Extremum sections are added only when characteristic sections are used.
                 // Otherwise only the two ends and the user division at the top are set.
-                if (bundle.HasExternalStirrup)
+                if (bundle.ColumnBendingMoment.UseCharacterSections)
                 {
                     MinMaxCurve extremums = new MinMaxCurve();
-                    CalculateColumnBendingMomentExtremums(bundle, range, extremums);
+                    CalculateBendingMomentExtremumsForColumn(bundle, range, extremums);
 
                     for (int i = 0; i < extremums.Points.Items.Count; i++)
                     {
@@ -299,16 +299,16 @@ namespace EC2.Math
                         // and 2 for the ends.
                         int extremumsCount = i + (i == 0 ? 1 : 2);
 
-                        divisions.AddReasons(
+                        divisions.AddSection(
                             ColumnReinforcementSection.Reason.CharExtremum,
                             extremumsCount,
-                            extremums[i]);
+                            extremums[i].X);
                     }
                 }
 
-                divisions.AddReasons(divisions.UserDivisionNumber, range.Upper);
+                divisions.AddSection(divisions.UserDivisionNumber, range.Upper);
 
-                divisions.Clear();
+                divisions.RemoveUnreasonedSections();
         }
     }
 

@@ -30,7 +30,7 @@ namespace EC2.Math
 
       // Beams shorter than 10 mm and positions off the beam give an empty interval instead of an
       // evaluated value.
-      if (Converters.Units.ValueToMilli(bundle.LengthI) < 10 || position < selectedRange.Lower || position > selectedRange.Upper)
+      if (BraveRex.Converters.Units.ValueToMilli(bundle.LengthI) < 10 || position < selectedRange.Lower || position > selectedRange.Upper)
       {
         return new EC2.Data.MinMaxPoint(position, results.Upper, results.Lower);
       }
@@ -57,7 +57,7 @@ namespace EC2.Math
         case EC2.Data.BeamEnvelopeType.LoadCases:
           foreach (EC2.Data.BeamCase beamCase in bundle.BeamCases.Cases.Items)
           {
-            if (beamCase.LoadType == EC2.Data.BeamLoadType.Permanent)
+            if (beamCase.LoadType == EC2.Data.LoadCaseType.ULS)
             {
               // Missing moment factors default to 1.0, so the case is used unscaled.
               BeamCurve bc = new BeamCurve(beamCase, bmf.MomentFactorA ?? 1.0, bmf.MomentFactorC ?? 1.0);
@@ -92,7 +92,7 @@ namespace EC2.Math
 
       double maxPoint = (double)bundle.LengthI;
 
-      if ((double)Converters.Units.ValueToMilli(bundle.LengthI) < 10)
+      if ((double)BraveRex.Converters.Units.ValueToMilli(bundle.LengthI) < 10)
       {
         return new EC2.Data.MinMaxPoint(range.Mid, results.Upper, results.Lower);
       }
@@ -102,7 +102,7 @@ namespace EC2.Math
       // keep only the part of the range that lies on the beam
       range = range * selectedRange;
 
-      if (Converters.Units.ValueToMilli(range.Upper - range.Lower) < 1)
+      if (BraveRex.Converters.Units.ValueToMilli(range.Upper - range.Lower) < 1)
       {
         return new EC2.Data.MinMaxPoint(range.Mid, results.Upper, results.Lower);
       }
@@ -119,19 +119,19 @@ namespace EC2.Math
           EC2.Data.MinMaxCurve manCurve;
           manCurve = vfCurve.MinMaxPointsInRange(selectedRange, 0);
 
-          results = results + manCurve.CalculateExtendedMinMax(range);
+          results = results + manCurve.CalculateMinMax(range);
           break;
 
         // if it is a curve envelope then evaluate each case
         case EC2.Data.BeamEnvelopeType.LoadCases:
           foreach (EC2.Data.BeamCase beamCase in bundle.BeamCases.Cases.Items)
           {
-            if (beamCase.LoadType == EC2.Data.BeamLoadType.Permanent)
+            if (beamCase.LoadType == EC2.Data.LoadCaseType.ULS)
             {
               BeamCurve bc = new BeamCurve(beamCase, bmf.MomentFactorA ?? 1.0, bmf.MomentFactorC ?? 1.0);
               bc.Differentiate();
 
-              Interval1d result = bc.CalculateExtendedMinMax(range);
+              Interval1d result = bc.CalculateMinMax(range);
 
               // adding all the values    
               results = results + result;
@@ -160,7 +160,7 @@ namespace EC2.Math
     {
       // Beams under 10 mm, steps under 1 mm or a step longer than the beam are rejected before
       // sampling, which also keeps the loop from running without end at a zero step.
-      if (Converters.Units.ValueToMilli(bundle.LengthI) < 10 || Converters.Units.ValueToMilli(step) < 1 || step > bundle.LengthI.Value + zeroAccuracy)
+      if (BraveRex.Converters.Units.ValueToMilli(bundle.LengthI) < 10 || BraveRex.Converters.Units.ValueToMilli(step) < 1 || step > bundle.LengthI.Value + zeroAccuracy)
       {
         return false;
       }
@@ -178,14 +178,13 @@ namespace EC2.Math
           double mixC = momentCoefficients.MomentFactorC ?? 1;
           ObservableCollection<EC2.Data.BeamCase> listOfBeamCases = bundle.BeamCases.Cases.Items;
           Collection<BeamCurve> beamCurves = new Collection<BeamCurve>();
-          // Keys are discontinuity positions of each permanent case; the bool marks whether the
-          // position has already been emitted. The Reverser comparer sets the order they are
-          // visited in.
-          SortedList<double, bool> discontinuities = new SortedList<double, bool>(listOfBeamCases.Count, new Reverser());
+          // Keys are discontinuity positions of each ULS case; the bool marks whether the
+          // position has already been emitted. They are visited in increasing position.
+          SortedList<double, bool> discontinuities = new SortedList<double, bool>(listOfBeamCases.Count, new _CmparerDiscontinuitySide());
 
           foreach (EC2.Data.BeamCase beamCase in listOfBeamCases)
           {
-            if (beamCase.LoadType == EC2.Data.BeamLoadType.Permanent)
+            if (beamCase.LoadType == EC2.Data.LoadCaseType.ULS)
             {
               BeamCurve bc = new BeamCurve(beamCase, mixA, mixC);
               bc.Differentiate();
@@ -304,7 +303,7 @@ namespace EC2.Math
       // calculate the suggested max point
       Interval1d range = new Interval1d(0, bundle.LengthI.Value, true);
 
-      if (Converters.Units.ValueToMilli(bundle.LengthI) < 10)
+      if (BraveRex.Converters.Units.ValueToMilli(bundle.LengthI) < 10)
         return result;
 
       switch (curveType)
@@ -335,8 +334,8 @@ namespace EC2.Math
           // find all the solutions for current VForce
           foreach (EC2.Data.BeamCase beamCase in bundle.BeamCases.Cases.Items)
           {
-            // we can group it only for permanent load cases
-            if (beamCase.LoadType == EC2.Data.BeamLoadType.Permanent)
+            // we can group it only for ULS load cases
+            if (beamCase.LoadType == EC2.Data.LoadCaseType.ULS)
             {
               BeamCurve beamCurve = new BeamCurve(beamCase, gammaA, gammaC);
               beamCurve.Differentiate();
@@ -365,7 +364,7 @@ namespace EC2.Math
                 // A candidate root of one case is kept only if no other case goes beyond V (below
                 // it for Min, above it for Max) at that position by more than tol, so V must lie
                 // on the envelope itself.
-                Interval1d v = (Interval1d)bc.CalculateValue(x);
+                Interval1d v = bc.CalculateMinMax(x);
 
                 switch (curveType)
                 {

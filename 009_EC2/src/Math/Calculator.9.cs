@@ -43,9 +43,9 @@ namespace EC2.Math
                         Collection<BeamCurve> curves = new Collection<BeamCurve>();
                         foreach (BeamCase beamCase in bundle.BeamCases.Cases.Items)
                         {
-                            // Only cases holding forces in the beam add a curve; other load types
-                            // are ignored, so with none of them the result is empty.
-                            if (beamCase.LoadType == LoadsType.ForcesInBeam)
+                            // Only ULS cases add a curve; SLS cases are ignored, so with no ULS
+                            // case the result is empty.
+                            if (beamCase.LoadType == LoadCaseType.ULS)
                             {
                                 BeamCurve curve = new BeamCurve(beamCase, A, B);
                                 // The curve is differentiated before solving, so roots and values
@@ -270,7 +270,7 @@ namespace EC2.Math
                 CalcReinforcementMainBars(data, tempData);
             }
 
-            reinforcement.IsCalculated = true;
+            data.Issue.IsCalculated = true;
         }
 
         /// <summary>
@@ -423,15 +423,15 @@ namespace EC2.Math
                             section.Condition2 = m500 < normalK3 + k2 * xx / d - zeroAccuracy;
                         }
 
-                        // Stainless and 500 grade alloy steel use the k5 limit; 400 grade and
-                        // every other class use k6.
+                        // Ductility classes B and C use the k5 limit; class A and every other class
+                        // use k6 (EN 1992-1-1, 5.5(4)).
                         switch (steelType)
                         {
-                            case BraveRex.Data.Material.SteelClass.StainlessSteel:
-                            case BraveRex.Data.Material.SteelClass.AlloySteel500:
+                            case BraveRex.Data.Material.SteelClass.B:
+                            case BraveRex.Data.Material.SteelClass.C:
                                 section.Condition3 = m500 < k5 - zeroAccuracy; // k5
                                 break;
-                            case BraveRex.Data.Material.SteelClass.AlloySteel400:
+                            case BraveRex.Data.Material.SteelClass.A:
                             default:
                                 section.Condition4 = m500 < normalK6 - zeroAccuracy; // k6
                                 break;
@@ -468,7 +468,7 @@ namespace EC2.Math
 
             ReinforcementBundle bundle = data.Issue.Reinforcement;
             // FYK is converted to megapascals before bar sizing and is passed on as d.
-            double d = (double)Units.ValueToMega(bundle.FYK);
+            double d = (double)Units.ValueToMega(bundle.Element.MainBarsMaterial.SelectedClone.Resistance);
             AreaSet A = CalcReinforcementMainBars1(data, d, true, tempData);
 
             MainRodDataCollection MRDC = new MainRodDataCollection();
@@ -477,7 +477,7 @@ namespace EC2.Math
 
             double barDiameter = data.Element.MainBarsThickness.SelectedClone;
 
-            AddMainRods(A, MRDC, Mate, barDiameter, d);
+            BuildMainRods(A, MRDC, Mate, barDiameter, d);
 
             var structuralBars = new List<MainRodData>();
             // Bars are ordered by type, then diameter, and numbered from 1 in that order; the
@@ -516,8 +516,8 @@ namespace EC2.Math
             // Drawn rods are cleared because they were laid out from the replaced set of main
             // bars.
             bundle.ReinforcementDraw.MainRodDataCollection.Items.Clear();
-            bundle.MainRods = MRDC;
-            bundle.IsMainBarsCalculated = true;
+            bundle.ReinforcementDraw.MainRodDataCollection = MRDC;
+            bundle.IsRDCalculated = true;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

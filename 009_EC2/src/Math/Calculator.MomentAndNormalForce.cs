@@ -35,7 +35,7 @@ namespace EC2.Math
             for (int i = 0; i < n; i++)
             {
                 xi += dxi;
-                double kAs = bgj(xi);
+                double kAs = ζInterpolation(xi);
                 double kAt = GetOmegaFromTable62(xi, assignCombinationTypes);
                 double eps1 = GetEs1FromTable6(xi, relCover1, useLimit);
                 double eps2 = AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(xi, relCover1, relCover2, useLimit);
@@ -67,8 +67,8 @@ namespace EC2.Math
                     // Dividing by xi is safe here because xi > 0 on every pass: it starts at dxi,
                     // since the increment comes before use.
                     double cu = StrainInConcrete1 * (xi - BottomFlangeThickness / hd) / xi;
-                    double db = bgh(cu);
-                    double dc = bgl(cu);
+                    double db = EC2.Data.TableDataInterpolation.KcFromTable64(cu);
+                    double dc = EC2.Data.TableDataInterpolation.OmegaXFromTable64(cu);
                     ck = dc * (BottomFlangeWidth - B) * (xi * hd - BottomFlangeThickness) * Fcd;
                     cg = db * (xi * hd - BottomFlangeThickness);
                     // The second correction starts when xi reaches (hd - offset) / hd; it is
@@ -76,8 +76,8 @@ namespace EC2.Math
                     if (xi >= (hd - FlangeThickness) / hd)
                     {
                         double dg = StrainInConcrete1 * (xi - (hd - FlangeThickness) / hd) / xi;
-                        double dgh = bgh(dg);
-                        double dgl = bgl(dg);
+                        double dgh = EC2.Data.TableDataInterpolation.KcFromTable64(dg);
+                        double dgl = EC2.Data.TableDataInterpolation.OmegaXFromTable64(dg);
                         cr = dgl * (FlangeWidth - B) * (xi * hd - (hd - FlangeThickness)) * Fcd;
                         cm = dgh * (xi * hd - (hd - FlangeThickness));
                     }
@@ -115,15 +115,15 @@ namespace EC2.Math
             if (A_s1 == 0d && A_s2 == 0d) throw new Exception((string)GetReinforcementNotRequiredText());
             if (etot == 0d) throw new Exception((string)GetMmaxMustBePositiveText());
 
-            var r = new Calculator.CalculationResult();
-            r.Buckling = (BucklingData)GetBucklingY(arw(akt(a.Issue)));
+            var r = new BucklingContext();
+            r.Data = (BucklingData)GetBucklingY(arw(akt(a.Issue)));
             var result = new BucklingResult();
             bbq(((EC2.Data.LoadCase)GetCaseForCheckboxes(GetAFWithBABending(akt(a.Issue)))).Result, result);
             r.Result = result;
-            r.Parameters = asj(arw(akt(a.Issue)));
+            r.IsEnabled = asj(arw(akt(a.Issue)));
             r.CalculationType = EC2.Data.Core.CalculationType.Analysis;
-            r.Option = Calculator.CalculationOption.GetNeededReinforcement;
-            r.IsBendingAnalysis = true;
+            r.Options = BucklingOptions.Y;
+            r.IsCalculated = true;
 
             const int nstep = 1000;
             int i = 0;
@@ -134,12 +134,12 @@ namespace EC2.Math
             do
             {
                 double ecc = CalcTotalEccentricity(etot, r);
-                AnalysisCalcBendingWithAxForceForRectangle(A_s1, A_s2, ecc, out N_rd1, out xc);
+                AnalysisCalcBendingWithAxForceForRectangle_old(A_s1, A_s2, ecc, out N_rd1, out xc);
                 // N_rd1 is negated before it is used by the loop check and written to the load
                 // case.
                 N_rd1 *= -1d;
                 // xc is overwritten here; only the value from this call survives the pass.
-                AnalysisCalcBendingWithAxForceForRectangleReverse(A_s1, A_s2, etot, out N_rd2, out xc);
+                CalculateAxialResistance(A_s1, A_s2, etot, out N_rd2, out xc);
                 i++;
             }
             while (CalcBuckling(a.Element, ((BraveRex.Data.Selector<BraveRex.Data.Material>)aix(a.Element)).SelectedClone, r, r, A_s1, A_s2, 0d, 0d, N_rd1) && i < nstep);
@@ -167,7 +167,7 @@ namespace EC2.Math
             // qc balances the moments of both steel areas about the shifted axis, normalised by
             // Fc. Fc must be non-zero, or the division gives infinity or NaN.
             double qc = Fyd * (A_s2 * (ddd + AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE) - A_s1 * (ddd + d)) / Fc;
-            double[] roots = (double[])bkd(qa, ddd, qc);
+            double[] roots = Equation.QuadraticRoots(qa, ddd, qc);
             x1 = roots[0];
             x2 = roots[1];
         }
@@ -185,7 +185,7 @@ namespace EC2.Math
             double qa = ka / 2d;
             double ddd = e - d / 2d - OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB;
             double qc = Fyd * (A_s2 * (ddd + AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE) - A_s1 * (ddd + d)) / Fc;
-            double[] roots = (double[])bkd(qa, ddd, qc);
+            double[] roots = Equation.QuadraticRoots(qa, ddd, qc);
             double x1 = roots[0];
             double x2 = roots[1];
 

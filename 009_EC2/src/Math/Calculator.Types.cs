@@ -70,7 +70,7 @@ namespace EC2.Math
         }
 
         /// <summary>Which buckling set a buckling context reads (Y or Z direction, shape or section).</summary>
-        internal enum BucklingOptions { Y, Z, Shape, Section }
+        internal enum BucklingOptions { Y, Z, Shape, Section, Column }
 
         /// <summary>The direction an interaction point is computed in (Calculator.23, .50).</summary>
         internal enum CalculationDirection { First, Second, Third, Fourth, Fifth, Sixth, Seventh }
@@ -94,6 +94,8 @@ namespace EC2.Math
             public LoadData Forces;
             public bool IsActive;
             public bool IsImperfectionConsidered;
+            // What Calculator.36 works out for the direction: the added force DD and the second-order eccentricity E2.
+            public double DD, E2;
         }
 
         /// <summary>Results kept between the column calculations (Calculator_57020).</summary>

@@ -92,9 +92,9 @@ namespace EC2.Math
 
             stressAndCrackSlsLoadCaseA = GetStresses(projectData.Element, LoadsType.SimpleBending,
                 stressAndCrackSlsLoadCaseA.coeffs,
-                N: 0, M: section0.Mk1, p_eff: Area_a,
-                ηlt: projectData.Issue.Current.Current.LongTermParticipation,
-                Fsd: ReinforcementSectionHeight);
+                N_k: 0, M_k: section0.Mk1, A_s_ceff: Area_a,
+                at: projectData.Issue.Current.Current.LongTermParticipation,
+                α_e: ReinforcementSectionHeight);
             // ρ_p_eff is set after GetStresses, because GetStresses returns a new object and any
             // earlier value would be lost.
             stressAndCrackSlsLoadCaseA.ρ_p_eff = Area_a / Acr;
@@ -115,9 +115,9 @@ namespace EC2.Math
             crackResultForProvidedReinfoI.ResultForPositiveMoment.StressInAs2 = stressAndCrackSlsLoadCaseA.σ_s2;
             crackResultForProvidedReinfoI.ResultForPositiveMoment.CriticalMoment = MomentCrack;
             StressAndCrack stressAndCrackSlsLoadCaseC = GetStresses(projectData.Element, LoadsType.SimpleBending,
-                stressAndCrackSlsLoadCaseA.coeffs, N: 0, M: section0.Mk2, p_eff: Area_aForNegativeMoment,
-                ηlt: projectData.Issue.Current.Current.LongTermParticipation,
-                Fsd: ReinforcementSectionHeight);
+                stressAndCrackSlsLoadCaseA.coeffs, N_k: 0, M_k: section0.Mk2, A_s_ceff: Area_aForNegativeMoment,
+                at: projectData.Issue.Current.Current.LongTermParticipation,
+                α_e: ReinforcementSectionHeight);
             // The negative case uses the As2 rod count over the same effective area Acr.
             stressAndCrackSlsLoadCaseC.ρ_p_eff = Area_aForNegativeMoment / Acr;
             crackResultForProvidedReinfoI.ResultForNegativeMoment.CrackWidth =

@@ -23,6 +23,20 @@ namespace EC2.Math
             a = b1 = b2 = c1 = c2 = double.NaN;
         }
 
+        // Bending moment around y of a column case: the curve ColumnCurve_Z builds around z, taken from a copy of the
+        // case that carries Ma and Mc as its z moments.
+        public ColumnCurve(ColumnCase columnCase, double mfA, double mfC)
+        {
+            var yCase = new ColumnCase(columnCase.LoadType, columnCase, columnCase.Index) { Ma_z = columnCase.Ma, Mc_z = columnCase.Mc };
+            var curve = new ColumnCurve_Z(yCase, mfA, mfC);
+            a = curve.a;
+            b1 = curve.b1;
+            b2 = curve.b2;
+            c1 = curve.c1;
+            c2 = curve.c2;
+            X = curve.X;
+        }
+
         // Z diagramu ohybových momentů
 
         // scheme - schéma celého nosníku

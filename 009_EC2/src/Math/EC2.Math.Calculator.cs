@@ -38,7 +38,7 @@ namespace EC2.Math
 			// section acts as a rectangle of flange width and the rectangular routine decides both
 			// the resistance and the state.
 			if (compressionDepth < flangeDepth) {
-				return BDEEILNEMEPFEMNPBIGDLMGFLLLHKBPLAKBF(flangeWidth, tensionCover, compressionCover, tensionArea, compressionArea, out compressionDepth, out state);
+				return CalcBendingResistance(flangeWidth, tensionCover, compressionCover, tensionArea, compressionArea, out compressionDepth, out state);
 			}
 
 			double concreteStrength = BraveRex.Converters.Units.ValueToMega(Fck);
@@ -110,7 +110,7 @@ namespace EC2.Math
 				}
 			}
 
-			double webLever = bgh(webStrain);
+			double webLever = EC2.Data.TableDataInterpolation.KcFromTable64(webStrain);
 			double momentFactor = GetCapacityCoeffFromTable62(ratio, assignCombinationTypes);
 			// The moment is taken about the tension reinforcement: the flange block, minus the
 			// removed web strip at its own lever arm, plus the compression steel at lever d −
@@ -162,9 +162,9 @@ namespace EC2.Math
 			double reinforcementArea1 = 0d;
 			double reinforcementArea2 = 0d;
 
-			CPDGLEAJNNOFGNNDAJLKKGEMFPBNBIBBNLNK(data, null);
-			bbf(data.Issue.Element, akt(data.Issue));
-			bhp(aku(akt(data.Issue)), ase(data));
+			InitAnalysisAxial(data, null);
+			SetMaxAndMinReinforcementArea(data.Issue.Element, data.Issue.Analysis);
+			bhp(aku(akt(data.Issue)), ComputeConcreteEquivalent(data));
 			asg(((EC2.Data.AllCalcTypeData)arw(akt(data.Issue))).InteractionDiagramForSection.Collection);
 			((EC2.Data.AllCalcTypeData)arw(akt(data.Issue))).InteractionDiagramPoints.Collection.Clear();
 
@@ -278,7 +278,7 @@ namespace EC2.Math
 
 			for (int index = 0; index < nmax; index++) {
 				ratio += step;
-				double leverFactor = bgj(ratio);
+				double leverFactor = ζInterpolation(ratio);
 				double forceFactor = GetOmegaFromTable62(ratio, assignCombinationTypes);
 				double strain1 = GetEs1FromTable6(ratio, relativeCover1, true);
 				double strain2 = AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(ratio, relativeCover1, relativeCover2, true);

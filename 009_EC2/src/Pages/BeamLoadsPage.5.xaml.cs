@@ -202,8 +202,8 @@ namespace EC2.Pages {
                 return;
             }
 
-            // The text is converted back to a double, and the source is updated only when IsNaN
-            // accepts the value. Other input stays unwritten to the data.
+            // The text is converted back to a double; unparsable text (NaN) makes the box show the
+            // source value again.
             double value = (double)ConvertBack(binding.Converter, GetText(textBox), GetTypeFromHandle(CGDPJFGPFALNEKJNPJPKNMCKLDHNCOCHCFNK.IGNBMHIPGKGPLIBHBLEBKMMFFPDNGOCGGEBM.e53w34m968awCm9P85taUZe(16777301)), null, null);
             if (IsNaN(value)) {
                 UpdateBindingTarget(expression);

@@ -10,6 +10,12 @@ namespace EC2.Viewers.DiagrammaticView
 {
     public class CircularDrawer : ShapeDrawer
     {
+        public CircularDrawer()
+        {
+            _rotationTransform = new RotateTransform();
+            InitializeOutlineGeometry(new EllipseGeometry());
+        }
+
         private double _distanceToEdge;
 
         private double _rodsRadius;
@@ -65,7 +71,7 @@ namespace EC2.Viewers.DiagrammaticView
             // and a circumference of about 942.5. An edge distance larger than the radius makes
             // the ring radius negative.
             _rodsRadius = _outerRadius - _distanceToEdge;
-            _rodsCircumference = Math.PI * _rodsRadius * 2d;
+            _rodsCircumference = System.Math.PI * _rodsRadius * 2d;
         }
 
 
@@ -77,7 +83,7 @@ namespace EC2.Viewers.DiagrammaticView
             GeometryList.Clear();
             // The shear entry is reset so that a load style other than shear and torsion does not
             // keep a ring from an earlier setup.
-            Geometries[ReinforcementKind.Shear] = null;
+            Geometries[ShapeSkins.SkinName.Hatch] = null;
 
             // Sizes must be refreshed before the pens are built, because the rod pen is derived
             // from the ring circumference.
@@ -93,13 +99,13 @@ namespace EC2.Viewers.DiagrammaticView
                 rodsCircle = new EllipseGeometry(new Point(_outerRadius, _outerRadius), _rodsRadius, _rodsRadius);
                 reinforecementGeometries[strokeAreaName] = rodsCircle;
                 ShearGeometryList.Add(As, rodsCircle);
-                Geometries[ReinforcementKind.Shear] = ShearGeometryList.GetGeometriesLookup();
+                Geometries[ShapeSkins.SkinName.Hatch] = ShearGeometryList.GetGeometriesLookup();
             }
 
             rodsCircle = new EllipseGeometry(new Point(_outerRadius, _outerRadius), _rodsRadius, _rodsRadius);
-            reinforecementGeometries[ReinforcementKind.Rods] = rodsCircle;
+            reinforecementGeometries[ShapeSkins.SkinName.Rod] = rodsCircle;
             GeometryList.Add(As, rodsCircle);
-            Geometries[ReinforcementKind.Rods] = GeometryList.GetGeometriesLookup();
+            Geometries[ShapeSkins.SkinName.Rod] = GeometryList.GetGeometriesLookup();
         }
 
 
@@ -120,7 +126,7 @@ namespace EC2.Viewers.DiagrammaticView
                 rodsCircle.Edit(_rodsRadius, _rodsRadius, new Point(_outerRadius, _outerRadius), Duration, null);
             }
 
-            rodsCircle = reinforecementGeometries[ReinforcementKind.Rods] as EllipseGeometry;
+            rodsCircle = reinforecementGeometries[ShapeSkins.SkinName.Rod] as EllipseGeometry;
             rodsCircle.Edit(_rodsRadius, _rodsRadius, new Point(_outerRadius, _outerRadius), Duration, null);
         }
 
@@ -199,7 +205,7 @@ namespace EC2.Viewers.DiagrammaticView
                     break;
             }
 
-            base.Labels[ReinforcementKind.Rods] = LabelList.GetLabelsLookup();
+            base.Labels[ShapeSkins.SkinName.Rod] = LabelList.GetLabelsLookup();
         }
 
 
@@ -275,8 +281,8 @@ namespace EC2.Viewers.DiagrammaticView
 
             dimensionDrawer.InitializeDimensions();
 
-            Geometries[ReinforcementKind.Dimensions] = dimensionDrawer.Geometries;
-            base.Labels[ReinforcementKind.Dimensions] = dimensionDrawer.Labels;
+            Geometries[ShapeSkins.SkinName.Dimensions] = dimensionDrawer.Geometries;
+            base.Labels[ShapeSkins.SkinName.Dimensions] = dimensionDrawer.Labels;
         }
 
 

@@ -13,6 +13,11 @@ namespace EC2.Viewers.DiagrammaticView
     /// </summary>
     public class HShapeDrawer : ShapeDrawer
     {
+        public HShapeDrawer()
+        {
+            InitializeOutlineGeometry(new CombinedGeometry());
+        }
+
         #region Attributes
 
         private const string LeftLabelSuffix = "Left";
@@ -199,7 +204,7 @@ namespace EC2.Viewers.DiagrammaticView
             // The shear slot is cleared so that switching away from shear and torsion leaves no
             // stale stirrup geometry. Only the shear case sets it again.
             GeometryList.Clear();
-            Geometries[ReinforcementsGeometriesNames.shear] = null;
+            Geometries[ShapeSkins.SkinName.Hatch] = null;
 
             double topX, topY, webX, webY, bottomX, bottomY;
 
@@ -400,7 +405,7 @@ namespace EC2.Viewers.DiagrammaticView
                         // web gives paddingHeight = 200 / 3 / 1.4 ≈ 47.6 and paddingWidth = 40.
                         // Both coordinates grow by paddingHeight, so each stroke runs at 45
                         // degrees.
-                        double size = Math.Min(_width, _height);
+                        double size = System.Math.Min(_width, _height);
                         var paddingHeight = size / 3 / 1.4;
                         var paddingWidth = size / 5;
                         var str = new GeometryGroup();
@@ -408,7 +413,7 @@ namespace EC2.Viewers.DiagrammaticView
                         // The strokes are offset by half the width difference between the wider
                         // flange and the web, which places them at the web's left edge. This uses
                         // inner widths, while webX below uses outer widths.
-                        double max = Math.Max(_topFlangeWidth, _bottomFlangeWidth);
+                        double max = System.Math.Max(_topFlangeWidth, _bottomFlangeWidth);
 
                         LineGeometry firstShearLine = new LineGeometry(new Point((max - _width) / 2 + _distanceToEdge + paddingWidth, _distanceToEdge),
                             new Point((max - _width) / 2 + _distanceToEdge + paddingWidth + paddingHeight, _distanceToEdge + paddingHeight));
@@ -423,7 +428,7 @@ namespace EC2.Viewers.DiagrammaticView
                         reinforecementGeometries[shearLine1] = firstShearLine;
                         reinforecementGeometries[shearLine2] = secondShearLine;
 
-                        webX = (Math.Max(scaledData.TopFlangeWidth, scaledData.BottomFlangeWidth) - scaledData.Width) / 2 + _distanceToEdge;
+                        webX = (System.Math.Max(scaledData.TopFlangeWidth, scaledData.BottomFlangeWidth) - scaledData.Width) / 2 + _distanceToEdge;
                         webY = _distanceToEdge;
 
                         // The corner radius applies to both axes.
@@ -439,14 +444,14 @@ namespace EC2.Viewers.DiagrammaticView
                         reinforecementGeometries[strokeAreaName] = strokeArea;
                         ShearGeometryList.Add(As, strokeArea);
 
-                        Geometries[ReinforcementsGeometriesNames.shear] = ShearGeometryList.GetGeometriesLookup();
+                        Geometries[ShapeSkins.SkinName.Hatch] = ShearGeometryList.GetGeometriesLookup();
                         break;
                     }
             }
 
             // Every case writes the middle slot, including shear and torsion, which also sets the
             // shear slot above.
-            Geometries[ReinforcementsGeometriesNames.middle] = GeometryList.GetGeometriesLookup();
+            Geometries[ShapeSkins.SkinName.Rod] = GeometryList.GetGeometriesLookup();
         }
 
         /// <summary>
@@ -470,7 +475,7 @@ namespace EC2.Viewers.DiagrammaticView
                 // so that the animated targets match a fresh build.
                 case LoadsType.ShearAndTorsion:
                     {
-                        webX = (Math.Max(scaledData.TopFlangeWidth, scaledData.BottomFlangeWidth) - scaledData.Width) / 2 + _distanceToEdge;
+                        webX = (System.Math.Max(scaledData.TopFlangeWidth, scaledData.BottomFlangeWidth) - scaledData.Width) / 2 + _distanceToEdge;
                         webY = _distanceToEdge;
 
                         RectangleGeometry roundedRectangle = reinforecementGeometries[roundedRectangleName] as RectangleGeometry;
@@ -482,14 +487,14 @@ namespace EC2.Viewers.DiagrammaticView
                         (reinforecementGeometries[strokeAreaName] as RectangleGeometry).Edit(webX - _distanceToEdge, webY - _distanceToEdge,
                                                                                              _width + 2 * _distanceToEdge, _height + 2 * _distanceToEdge, this.Duration);
 
-                        double size = Math.Min(_width, _height);
+                        double size = System.Math.Min(_width, _height);
                         var paddingHeight = size / 3 / 1.4;
                         var paddingWidth = size / 5;
 
                         LineGeometry firstShearLine = reinforecementGeometries[shearLine1] as LineGeometry;
                         LineGeometry secondShearLine = reinforecementGeometries[shearLine2] as LineGeometry;
 
-                        double max = Math.Max(_topFlangeWidth, _bottomFlangeWidth);
+                        double max = System.Math.Max(_topFlangeWidth, _bottomFlangeWidth);
 
                         firstShearLine.Edit(new Point((max - _width) / 2 + _distanceToEdge + paddingWidth, _distanceToEdge),
                                             new Point((max - _width) / 2 + _distanceToEdge + paddingWidth + paddingHeight, _distanceToEdge + paddingHeight), this.Duration);
@@ -792,7 +797,7 @@ namespace EC2.Viewers.DiagrammaticView
             // Label spans are measured against the wider inner flange, so that narrower parts are
             // centered. For example, inner flanges of 240 and 140 give an offset of (240 − 140) /
             // 2 = 50 for the narrower one.
-            double max = Math.Max(_topFlangeWidth, _bottomFlangeWidth);
+            double max = System.Math.Max(_topFlangeWidth, _bottomFlangeWidth);
             LabelDescription label;
             switch (scaledData.LoadStyle)
             {
@@ -966,7 +971,7 @@ namespace EC2.Viewers.DiagrammaticView
 
             // Only the middle slot is filled here; dimension labels go into their own slot in
             // InitializeDimensions.
-            Labels[ReinforcementsGeometriesNames.middle] = LabelList.GetLabelsLookup();
+            Labels[ShapeSkins.SkinName.Rod] = LabelList.GetLabelsLookup();
         }
 
         /// <summary>
@@ -977,7 +982,7 @@ namespace EC2.Viewers.DiagrammaticView
         {
             // EditLabels indexes labels directly. It throws if InitializeLabels has not already
             // created the keys for the current load style.
-            double max = Math.Max(_topFlangeWidth, _bottomFlangeWidth);
+            double max = System.Math.Max(_topFlangeWidth, _bottomFlangeWidth);
             LabelDescription label;
             switch (scaledData.LoadStyle)
             {
@@ -1050,7 +1055,7 @@ namespace EC2.Viewers.DiagrammaticView
             // 150 and a bottom flange left edge at 50.
             dimensionDrawer.Clear();
 
-            double max = Math.Max(scaledData.TopFlangeWidth, scaledData.BottomFlangeWidth);
+            double max = System.Math.Max(scaledData.TopFlangeWidth, scaledData.BottomFlangeWidth);
 
             // The PinPoint objects created here are shared with the Dimension objects.
             // EditDimensions moves these same instances, so replacing them there would detach the
@@ -1064,7 +1069,7 @@ namespace EC2.Viewers.DiagrammaticView
             _bottomWebLeftPoint = new PinPoint(new Point(max / 2 - scaledData.Width / 2, scaledData.Height));
             _bottomWebRightPoint = new PinPoint(new Point(max / 2 + scaledData.Width / 2, scaledData.Height));
 
-            Dimension length = new Dimension(Resources.Global.WebWidth,
+            Dimension length = new Dimension(DimensionKind.WebWidth,
                                  _bottomWebRightPoint,
                                  _bottomWebLeftPoint,
                                  ShiftOffset.Expand);
@@ -1072,32 +1077,32 @@ namespace EC2.Viewers.DiagrammaticView
 
             // The height dimension runs from the bottom flange left corner to the top flange left
             // corner. The vector keeps it vertical even when those corners differ in x.
-            length = new Dimension(Resources.Global.Height,
+            length = new Dimension(DimensionKind.Height,
                                  _bottomFlangeLeftPoint,
                                  _upperLeftPoint,
                                  ShiftOffset.Expand,
                                  new Vector(0, 1));
             dimensionDrawer.Dimensions.Add(length);
 
-            length = new Dimension(Resources.Global.TopFlangeWidth,
+            length = new Dimension(DimensionKind.TopFlangeWidth,
                                  _upperLeftPoint,
                                  _upperRightPoint,
                                  ShiftOffset.Expand);
             dimensionDrawer.Dimensions.Add(length);
 
-            length = new Dimension(Resources.Global.TopFlangeHeight,
+            length = new Dimension(DimensionKind.TopFlangeHeight,
                                  _upperRightPoint,
                                  _upperFlangeRightPoint,
                                  ShiftOffset.Medium);
             dimensionDrawer.Dimensions.Add(length);
 
-            length = new Dimension(Resources.Global.BottomFlangeWidth,
+            length = new Dimension(DimensionKind.BottomFlangeWidth,
                                  _bottomRightPoint,
                                  _bottomFlangeLeftPoint,
                                  ShiftOffset.Expand);
             dimensionDrawer.Dimensions.Add(length);
 
-            length = new Dimension(Resources.Global.BottomFlangeHeight,
+            length = new Dimension(DimensionKind.BottomFlangeHeight,
                                  _middleRightPoint,
                                  _bottomRightPoint,
                                  ShiftOffset.Small);
@@ -1113,7 +1118,7 @@ namespace EC2.Viewers.DiagrammaticView
                         // The bottom cover point sits one bottom cover above the section's base,
                         // on the bottom flange's left edge.
                         _bottomCoverPoint = new PinPoint(new Point(max / 2 - scaledData.BottomFlangeWidth / 2, scaledData.Height - _distanceToEdge));
-                        length = new Dimension(Resources.Global.BottomCover,
+                        length = new Dimension(DimensionKind.BottomCover,
                                              _bottomFlangeLeftPoint,
                                              _bottomCoverPoint,
                                              ShiftOffset.Small);
@@ -1121,7 +1126,7 @@ namespace EC2.Viewers.DiagrammaticView
 
                         // The top cover is measured down from the top flange's left corner.
                         _topCoverPoint = new PinPoint(new Point(max / 2 - scaledData.TopFlangeWidth / 2, _topDistanceToEdge));
-                        length = new Dimension(Resources.Global.TopCover,
+                        length = new Dimension(DimensionKind.TopCover,
                                              _topCoverPoint,
                                              _upperLeftPoint,
                                              ShiftOffset.Medium);
@@ -1132,8 +1137,8 @@ namespace EC2.Viewers.DiagrammaticView
                 default:
                     {
                         _coverPoint = new PinPoint(new Point(max / 2 - scaledData.BottomFlangeWidth / 2, scaledData.Height - _distanceToEdge));
-                        length = new Dimension(Resources.Global.Cover,
-                                             Resources.Global.BottomCover,
+                        length = new Dimension(DimensionKind.Cover,
+                                             DimensionKind.BottomCover,
                                              _bottomFlangeLeftPoint,
                                              _coverPoint,
                                              ShiftOffset.Small);
@@ -1145,8 +1150,8 @@ namespace EC2.Viewers.DiagrammaticView
             // The dimensions must all be added before the drawer builds its geometry. Its
             // geometries and labels are then published under the dimension slot.
             dimensionDrawer.InitializeDimensions();
-            Geometries[ReinforcementsGeometriesNames.dimension] = dimensionDrawer.Geometries;
-            Labels[ReinforcementsGeometriesNames.dimension] = dimensionDrawer.Labels; 
+            Geometries[ShapeSkins.SkinName.Dimensions] = dimensionDrawer.Geometries;
+            Labels[ShapeSkins.SkinName.Dimensions] = dimensionDrawer.Labels; 
         }
 
         /// <summary>
@@ -1157,7 +1162,7 @@ namespace EC2.Viewers.DiagrammaticView
         {
             // This repeats the formulas of InitializeDimensions so that every shared PinPoint
             // moves to where a fresh build would place it.
-            double max = Math.Max(scaledData.TopFlangeWidth, scaledData.BottomFlangeWidth);
+            double max = System.Math.Max(scaledData.TopFlangeWidth, scaledData.BottomFlangeWidth);
 
             // Initializing points
             _upperLeftPoint.Point = new Point(max / 2 - scaledData.TopFlangeWidth / 2, 0);

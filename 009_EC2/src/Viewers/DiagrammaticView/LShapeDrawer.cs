@@ -17,6 +17,11 @@ namespace EC2.Viewers.DiagrammaticView
     /// </summary>
     public class LShapeDrawer : ShapeDrawer
     {
+        public LShapeDrawer()
+        {
+            InitializeOutlineGeometry(new CombinedGeometry());
+        }
+
         /// <summary>
         /// Shift values cast from integers, passed to dimensions and labels as their offset from
         /// the pinned line.
@@ -253,7 +258,7 @@ namespace EC2.Viewers.DiagrammaticView
                     // The diagonal marks scale with the smaller inner side. For example, a size of
                     // 140 gives length ≈ 33.3 and shift 28, so both lines are 45° strokes near the
                     // top-left inner corner, one offset along x and one along y.
-                    double size = Math.Min(this.innerWidth, this.innerHeight);
+                    double size = System.Math.Min(this.innerWidth, this.innerHeight);
                     double length = size / 3d / 1.4;
                     double shift = size / 5d;
                     var group = new GeometryGroup();
@@ -285,13 +290,13 @@ namespace EC2.Viewers.DiagrammaticView
                     this.ShearGeometryList.Add(ShapeDrawer.As, strokeArea);
                     // The stroke-area lookup is published only for shear and torsion. For every
                     // other style it stays null, because InitializeRodsPens cleared it.
-                    this.Geometries[DrawingKinds.KindForDimensioning.StrokeArea] = this.ShearGeometryList.GetGeometriesLookup();
+                    this.Geometries[ShapeSkins.SkinName.Hatch] = this.ShearGeometryList.GetGeometriesLookup();
                     break;
                 }
             }
 
             // Published for every load style, including those where the switch added nothing.
-            this.Geometries[DrawingKinds.KindForDimensioning.Rods] = this.GeometryList.GetGeometriesLookup();
+            this.Geometries[ShapeSkins.SkinName.Rod] = this.GeometryList.GetGeometriesLookup();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -315,7 +320,7 @@ namespace EC2.Viewers.DiagrammaticView
                     break;
                 case LoadsType.ShearAndTorsion:
                 {
-                    double size = Math.Min(this.innerWidth, this.innerHeight);
+                    double size = System.Math.Min(this.innerWidth, this.innerHeight);
                     // Same formulas as in InitializeReinforcement, so the animated end state
                     // matches a fresh build.
                     double length = size / 3d / 1.4;
@@ -425,7 +430,7 @@ namespace EC2.Viewers.DiagrammaticView
             // Clears pens and lookups first. For styles that return early, RodPens stays null.
             this.PenList.Clear();
             this.RodPens = null;
-            this.Geometries[DrawingKinds.KindForDimensioning.StrokeArea] = null;
+            this.Geometries[ShapeSkins.SkinName.Hatch] = null;
             switch (this.scaledData.LoadStyle)
             {
                 case LoadsType.AxialForce:
@@ -727,7 +732,7 @@ namespace EC2.Viewers.DiagrammaticView
 
             // The label list was cleared above, so only this style's labels are published,
             // although the labels dictionary still holds older ones.
-            this.Labels[DrawingKinds.KindForDimensioning.Rods] = this.LabelList.GetLabelsLookup();
+            this.Labels[ShapeSkins.SkinName.Rod] = this.LabelList.GetLabelsLookup();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -795,14 +800,14 @@ namespace EC2.Viewers.DiagrammaticView
 
             // The width is measured along the web bottom and the height along the left edge, both
             // on the outer outline.
-            var widthDimension = new Dimension(DrawingKinds.DimensionKind.Width, this.bottomRightPin, this.bottomLeftPin, DefaultShift, null, 0d);
+            var widthDimension = new Dimension(DimensionKind.Width, this.bottomRightPin, this.bottomLeftPin, DefaultShift, null, 0d);
             this.dimensionDrawer.Dimensions.Add(widthDimension);
-            var heightDimension = new Dimension(DrawingKinds.DimensionKind.Height, this.bottomLeftPin, this.topLeftPin, DefaultShift, null, 0d);
+            var heightDimension = new Dimension(DimensionKind.Height, this.bottomLeftPin, this.topLeftPin, DefaultShift, null, 0d);
             this.dimensionDrawer.Dimensions.Add(heightDimension);
-            var flangeWidthDimension = new Dimension(DrawingKinds.DimensionKind.FlangeWidth, this.topLeftPin, this.flangeTopRightPin, DefaultShift, null, 0d);
+            var flangeWidthDimension = new Dimension(DimensionKind.FlangeWidth, this.topLeftPin, this.flangeTopRightPin, DefaultShift, null, 0d);
             this.dimensionDrawer.Dimensions.Add(flangeWidthDimension);
             // The flange height uses the medium shift, as the top cover does below.
-            var flangeHeightDimension = new Dimension(DrawingKinds.DimensionKind.FlangeHeight, this.flangeTopRightPin, this.flangeBottomRightPin, MediumShift, null, 0d);
+            var flangeHeightDimension = new Dimension(DimensionKind.FlangeHeight, this.flangeTopRightPin, this.flangeBottomRightPin, MediumShift, null, 0d);
             this.dimensionDrawer.Dimensions.Add(flangeHeightDimension);
 
             switch (this.scaledData.LoadStyle)
@@ -812,25 +817,25 @@ namespace EC2.Viewers.DiagrammaticView
                     // Covers are measured from the outer edge to the bar line: bottom cover from
                     // the web bottom, top cover from the top edge to the top distance.
                     this.bottomCoverPin = new PinPoint(new Point(0d, this.scaledData.Height - this.distanceToEdge));
-                    var bottomCoverDimension = new Dimension(DrawingKinds.DimensionKind.BottomCover, this.bottomLeftPin, this.bottomCoverPin, SmallShift, null, 0d);
+                    var bottomCoverDimension = new Dimension(DimensionKind.BottomCover, this.bottomLeftPin, this.bottomCoverPin, SmallShift, null, 0d);
                     this.dimensionDrawer.Dimensions.Add(bottomCoverDimension);
                     this.topCoverPin = new PinPoint(new Point(0d, this.topDistanceToEdge));
-                    var topCoverDimension = new Dimension(DrawingKinds.DimensionKind.TopCover, this.topCoverPin, this.topLeftPin, MediumShift, null, 0d);
+                    var topCoverDimension = new Dimension(DimensionKind.TopCover, this.topCoverPin, this.topLeftPin, MediumShift, null, 0d);
                     this.dimensionDrawer.Dimensions.Add(topCoverDimension);
                     break;
                 // Every other load style shows one cover, the bottom cover measured with the
                 // single distanceToEdge.
                 default:
                     this.coverPin = new PinPoint(new Point(0d, this.scaledData.Height - this.distanceToEdge));
-                    var coverDimension = new Dimension(DrawingKinds.DimensionKind.Cover, DrawingKinds.DimensionKind.BottomCover, this.bottomLeftPin, this.coverPin, SmallShift, null, 0d);
+                    var coverDimension = new Dimension(DimensionKind.Cover, DimensionKind.BottomCover, this.bottomLeftPin, this.coverPin, SmallShift, null, 0d);
                     this.dimensionDrawer.Dimensions.Add(coverDimension);
                     break;
             }
 
             // The dimension drawer builds its geometry only after every dimension has been added.
             this.dimensionDrawer.InitializeDimensions();
-            this.Geometries[DrawingKinds.KindForDimensioning.Dimensions] = this.dimensionDrawer.Geometries;
-            this.Labels[DrawingKinds.KindForDimensioning.Dimensions] = this.dimensionDrawer.Labels;
+            this.Geometries[ShapeSkins.SkinName.Dimensions] = this.dimensionDrawer.Geometries;
+            this.Labels[ShapeSkins.SkinName.Dimensions] = this.dimensionDrawer.Labels;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

@@ -16,6 +16,11 @@ namespace EC2.Viewers.DiagrammaticView
     /// </summary>
     public class PolygonalDrawer : ShapeDrawer
     {
+        public PolygonalDrawer()
+        {
+            InitializeOutlineGeometry(new PathGeometry());
+        }
+
         /// <summary>
         /// Shared by the outline, reinforcement and dimension code; each user resets CenterX,
         /// CenterY and Angle before use, so calls must not interleave.
@@ -202,7 +207,7 @@ namespace EC2.Viewers.DiagrammaticView
 
             // Cleared for every load type so stirrup geometry from an earlier shear and torsion
             // layout does not remain.
-            Geometries[DrawerResources.Keys.Stirrups] = null;
+            Geometries[ShapeSkins.SkinName.Hatch] = null;
 
             switch (scaledData.LoadStyle)
             {
@@ -218,7 +223,7 @@ namespace EC2.Viewers.DiagrammaticView
 
                     BraveRex.Extensions.StringGeometryListExtensions.Add(ShearGeometryList, ShapeDrawer.As, strokeAreaGeometry);
 
-                    Geometries[DrawerResources.Keys.Stirrups] = BraveRex.Extensions.StringGeometryListExtensions.GetGeometriesLookup(ShearGeometryList);
+                    Geometries[ShapeSkins.SkinName.Hatch] = BraveRex.Extensions.StringGeometryListExtensions.GetGeometriesLookup(ShearGeometryList);
                     break;
             }
 
@@ -257,14 +262,14 @@ namespace EC2.Viewers.DiagrammaticView
 
                 // Bars are keyed from Rods + 1 up to Rods + VertexCount; EditReinforcement looks
                 // them up with the same keys.
-                reinforecementGeometries[DrawerResources.Keys.Rods + counter] = reinforcementBar;
+                reinforecementGeometries[ShapeSkins.SkinName.Rod + counter] = reinforcementBar;
 
                 BraveRex.Extensions.StringGeometryListExtensions.Add(GeometryList, ShapeDrawer.As, reinforcementBar);
 
                 counter++;
             }
 
-            Geometries[DrawerResources.Keys.Rods] = BraveRex.Extensions.StringGeometryListExtensions.GetGeometriesLookup(GeometryList);
+            Geometries[ShapeSkins.SkinName.Rod] = BraveRex.Extensions.StringGeometryListExtensions.GetGeometriesLookup(GeometryList);
         }
 
         /// <summary>
@@ -328,7 +333,7 @@ namespace EC2.Viewers.DiagrammaticView
                     startPoint = barPoint;
                     barPoint = angleConverter.Transform(point);
 
-                    reinforcementBar = reinforecementGeometries[DrawerResources.Keys.Rods + counter] as LineGeometry;
+                    reinforcementBar = reinforecementGeometries[ShapeSkins.SkinName.Rod + counter] as LineGeometry;
 
                     reinforcementBar.Edit(startPoint, barPoint, Duration, null);
 
@@ -351,7 +356,7 @@ namespace EC2.Viewers.DiagrammaticView
                     barPoint = angleConverter.Transform(point);
                     reinforcementBar.EndPoint = barPoint;
 
-                    reinforecementGeometries[DrawerResources.Keys.Rods + counter] = reinforcementBar;
+                    reinforecementGeometries[ShapeSkins.SkinName.Rod + counter] = reinforcementBar;
 
                     BraveRex.Extensions.StringGeometryListExtensions.Add(GeometryList, ShapeDrawer.As, reinforcementBar);
 
@@ -378,7 +383,7 @@ namespace EC2.Viewers.DiagrammaticView
 
             // Thickness equals the polygon's side length, 2 r sin(pi / n). For r = 200 and n = 6
             // it is 2 * 200 * 0.5 = 200.
-            penThickness = 2.0 * Xpoint * Math.Sin(Math.PI / scaledData.VertexCount);
+            penThickness = 2.0 * Xpoint * System.Math.Sin(System.Math.PI / scaledData.VertexCount);
 
             switch (scaledData.LoadStyle)
             {
@@ -467,7 +472,7 @@ namespace EC2.Viewers.DiagrammaticView
 
                     labels[ShapeDrawer.As] = label;
 
-                    BraveRex.Extensions.StringGeometryListExtensions.Add(LabelList, ShapeDrawer.As, label);
+                    BraveRex.Extensions.LabelDescriptionListExtensions.Add(LabelList, ShapeDrawer.As, label);
 
                     break;
 
@@ -518,12 +523,12 @@ namespace EC2.Viewers.DiagrammaticView
 
                     labels[ShapeDrawer.Asw] = label;
 
-                    BraveRex.Extensions.StringGeometryListExtensions.Add(LabelList, ShapeDrawer.Asw, label);
+                    BraveRex.Extensions.LabelDescriptionListExtensions.Add(LabelList, ShapeDrawer.Asw, label);
 
                     break;  
             }
 
-            Labels[DrawerResources.Keys.Rods] = BraveRex.Extensions.StringGeometryListExtensions.GetLabelsLookup(LabelList);
+            Labels[ShapeSkins.SkinName.Rod] = BraveRex.Extensions.LabelDescriptionListExtensions.GetLabelsLookup(LabelList);
         }
 
         /// <summary>
@@ -599,7 +604,7 @@ namespace EC2.Viewers.DiagrammaticView
             rightPinPoint = new PinPoint(new Point(scaledData.Diameter, Xpoint));
 
             diameterDimension = new Dimension(
-                DrawerResources.DimensionTexts.Diameter,
+                DimensionKind.Diameter,
                 rightPinPoint,
                 leftPinPoint,
                 ShiftOffset.MediumNegative,
@@ -625,7 +630,7 @@ namespace EC2.Viewers.DiagrammaticView
                     coverPinPoint = new PinPoint(ApplyTransformation(new Point(Xpoint, strokeAreaWidth)));
 
                     coverDimension = new DirectDimension(
-                        DrawerResources.DimensionTexts.Cover,
+                        DimensionKind.Cover,
                         topPinPoint,
                         coverPinPoint,
                         ShiftOffset.Negative,
@@ -637,8 +642,8 @@ namespace EC2.Viewers.DiagrammaticView
 
             dimensionDrawer.InitializeDimensions();
 
-            Geometries[DrawerResources.Keys.Dimensions] = dimensionDrawer.Geometries;
-            Labels[DrawerResources.Keys.Dimensions] = dimensionDrawer.Labels;
+            Geometries[ShapeSkins.SkinName.Dimensions] = dimensionDrawer.Geometries;
+            Labels[ShapeSkins.SkinName.Dimensions] = dimensionDrawer.Labels;
         }
 
         /// <summary>

@@ -12,6 +12,11 @@ namespace EC2.Viewers.DiagrammaticView
     /// </summary> 
     public class RectangleDrawer : ShapeDrawer
 	{
+        public RectangleDrawer()
+        {
+			InitializeOutlineGeometry(new RectangleGeometry());
+        }
+
         #region Fields
 
         private PinPoint topLeftPoint;
@@ -123,7 +128,7 @@ namespace EC2.Viewers.DiagrammaticView
 			// The shear group is cleared on every initialization, so a non-shear style never keeps
 			// the stroke area left from an earlier shear layout. Only the ShearAndTorsion branch
 			// sets it again.
-			base.Geometries[DrawerKeys.Groups.Shear] = null;
+			base.Geometries[ShapeSkins.SkinName.Hatch] = null;
 			Geometry topLine;
 			Geometry bottomLine;
 			Geometry leftLine;
@@ -183,7 +188,7 @@ namespace EC2.Viewers.DiagrammaticView
 					// The diagonal hooks scale with the shorter inner side, so they fit in both
 					// directions. Example: inner 220 x 160 gives minSide 160, step 160/3/1.4 ≈
 					// 38.1 and shift 160/5 = 32.
-					double minSide = Math.Min(innerWidth, innerHeight);
+					double minSide = System.Math.Min(innerWidth, innerHeight);
 					double step = minSide / 3.0 / 1.4;
 					double shift = minSide / 5.0;
 					GeometryGroup stirrups = new GeometryGroup();
@@ -208,12 +213,12 @@ namespace EC2.Viewers.DiagrammaticView
 					Geometry strokeArea = new RectangleGeometry(new Rect(0, 0, innerWidth + 2 * edgeDistance, innerHeight + 2 * edgeDistance));
 					reinforecementGeometries[strokeAreaName] = strokeArea;
 					ShearGeometryList.Add(As, strokeArea);
-					base.Geometries[DrawerKeys.Groups.Shear] = ShearGeometryList.GetGeometriesLookup();
+					base.Geometries[ShapeSkins.SkinName.Hatch] = ShearGeometryList.GetGeometriesLookup();
 					break;
 			}
 			// The lookup is rebuilt after every branch. A style with no branch gets an empty
 			// reinforcement group.
-			base.Geometries[DrawerKeys.Groups.Reinforcement] = GeometryList.GetGeometriesLookup();
+			base.Geometries[ShapeSkins.SkinName.Rod] = GeometryList.GetGeometriesLookup();
 		}
 
 		/// <summary> 
@@ -267,7 +272,7 @@ namespace EC2.Viewers.DiagrammaticView
 					rightLine.Edit(edgeDistance + innerWidth, edgeDistance + sideOffset, edgeDistance + innerWidth, edgeDistance + innerHeight - sideOffset, Duration, null);
 					break;
 				case LoadsType.ShearAndTorsion:
-					double minSide = Math.Min(innerWidth, innerHeight);
+					double minSide = System.Math.Min(innerWidth, innerHeight);
 					double step = minSide / 3.0 / 1.4;
 					double shift = minSide / 5.0;
 					LineGeometry firstShearLine = reinforecementGeometries[shearLine1] as LineGeometry;
@@ -542,7 +547,7 @@ namespace EC2.Viewers.DiagrammaticView
 			}
 			// Publishes only what LabelList holds for this style. Labels kept in the dictionary
 			// for other styles are not shown.
-			base.Labels[DrawerKeys.Groups.Reinforcement] = LabelList.GetLabelsLookup();
+			base.Labels[ShapeSkins.SkinName.Rod] = LabelList.GetLabelsLookup();
 		}
 
 		/// <summary> 
@@ -620,9 +625,9 @@ namespace EC2.Viewers.DiagrammaticView
 
 			// The width dimension runs from bottom-right to bottom-left, and the height from
 			// top-right to bottom-right.
-			Dimension widthDimension = new Dimension(DrawerKeys.DimensionNames.Width, bottomRightPoint, bottomLeftPoint, ShiftOffset.Bulging, null, 0);
+			Dimension widthDimension = new Dimension(DimensionKind.Width, bottomRightPoint, bottomLeftPoint, ShiftOffset.Bulging, null, 0);
 			dimensionDrawer.Dimensions.Add(widthDimension);
-			Dimension heightDimension = new Dimension(DrawerKeys.DimensionNames.Height, topRightPoint, bottomRightPoint, ShiftOffset.Bulging, null, 0);
+			Dimension heightDimension = new Dimension(DimensionKind.Height, topRightPoint, bottomRightPoint, ShiftOffset.Bulging, null, 0);
 			dimensionDrawer.Dimensions.Add(heightDimension);
 
 			switch (scaledData.LoadStyle)
@@ -632,18 +637,18 @@ namespace EC2.Viewers.DiagrammaticView
 					// In the bending styles edgeDistance is the bottom cover, so this point lies
 					// that distance above the bottom edge.
 					bottomCoverPoint = new PinPoint(new Point(0, scaledData.Height - edgeDistance));
-					Dimension bottomCoverDimension = new Dimension(DrawerKeys.DimensionNames.BottomCover, bottomLeftPoint, bottomCoverPoint, ShiftOffset.Valuable, null, 0);
+					Dimension bottomCoverDimension = new Dimension(DimensionKind.BottomCover, bottomLeftPoint, bottomCoverPoint, ShiftOffset.Valuable, null, 0);
 					dimensionDrawer.Dimensions.Add(bottomCoverDimension);
 					topCoverPoint = new PinPoint(new Point(0, topEdgeDistance));
 					// The top cover is measured from topCoverPoint up to the top-left corner.
-					Dimension topCoverDimension = new Dimension(DrawerKeys.DimensionNames.TopCover, topCoverPoint, topLeftPoint, ShiftOffset.Limiting, null, 0);
+					Dimension topCoverDimension = new Dimension(DimensionKind.TopCover, topCoverPoint, topLeftPoint, ShiftOffset.Limiting, null, 0);
 					dimensionDrawer.Dimensions.Add(topCoverDimension);
 					break;
 				default:
 					// Every other style has one cover dimension. It is passed the BottomCover name
 					// as well as Cover.
 					coverPoint = new PinPoint(new Point(0, scaledData.Height - edgeDistance));
-					Dimension coverDimension = new Dimension(DrawerKeys.DimensionNames.Cover, DrawerKeys.DimensionNames.BottomCover, bottomLeftPoint, coverPoint, ShiftOffset.Valuable, null, 0);
+					Dimension coverDimension = new Dimension(DimensionKind.Cover, DimensionKind.BottomCover, bottomLeftPoint, coverPoint, ShiftOffset.Valuable, null, 0);
 					dimensionDrawer.Dimensions.Add(coverDimension);
 					break;
 			}
@@ -651,8 +656,8 @@ namespace EC2.Viewers.DiagrammaticView
 			// The geometry and label lookups are read only after InitializeDimensions has built
 			// them.
 			dimensionDrawer.InitializeDimensions();
-			base.Geometries[DrawerKeys.Groups.Dimensions] = dimensionDrawer.Geometries;
-			base.Labels[DrawerKeys.Groups.Dimensions] = dimensionDrawer.Labels;
+			base.Geometries[ShapeSkins.SkinName.Dimensions] = dimensionDrawer.Geometries;
+			base.Labels[ShapeSkins.SkinName.Dimensions] = dimensionDrawer.Labels;
 		}
 
 		/// <summary> 

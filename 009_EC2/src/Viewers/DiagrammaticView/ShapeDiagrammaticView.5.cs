@@ -16,6 +16,9 @@ namespace EC2.Viewers.DiagrammaticView {
 		/// set up only once the view is in the visual tree.
 		/// </summary>
 		public ShapeDiagrammaticView () {
+			// Each view gets its own drawer dictionary (the base registers none); callers add the
+			// section drawers to it.
+			this.Drawers = new DrawerDictionary();
 			this.Loaded += ShapeDiagrammaticView_Loaded;
 		}
 

@@ -112,13 +112,15 @@ public abstract partial class ShapeDrawer : Drawer, ICloneable {
         set {
             // Removes the listener from the old Section before the change and adds it back
             // afterwards. This keeps exactly one weak subscription on the current Section.
-            PropertyChangedEventManager.RemoveListener(Section, this, string.Empty);
+            if (Section != null)
+                PropertyChangedEventManager.RemoveListener(Section, this, string.Empty);
             scaledData.CalcGroup = value;
             // Rebuilds only after initialisation, so assignments made during setup cause no
             // redraw.
             if (!isInitializing)
                 InvalidateShape();
-            PropertyChangedEventManager.AddListener(Section, this, string.Empty);
+            if (Section != null)
+                PropertyChangedEventManager.AddListener(Section, this, string.Empty);
         }
     }
 
@@ -131,11 +133,13 @@ public abstract partial class ShapeDrawer : Drawer, ICloneable {
             // Detaches from the old Section and attaches to the new one. Otherwise changes to a
             // replaced Section would keep triggering redraws and changes to the new one would be
             // missed.
-            PropertyChangedEventManager.RemoveListener(Section, this, string.Empty);
+            if (Section != null)
+                PropertyChangedEventManager.RemoveListener(Section, this, string.Empty);
             scaledData.Section = value;
             if (!isInitializing)
                 InvalidateShape();
-            PropertyChangedEventManager.AddListener(Section, this, string.Empty);
+            if (Section != null)
+                PropertyChangedEventManager.AddListener(Section, this, string.Empty);
         }
     }
 
@@ -147,11 +151,13 @@ public abstract partial class ShapeDrawer : Drawer, ICloneable {
         set {
             // A change of Rods affects only the bars, so only the reinforcement, labels and
             // dimensions are rebuilt, not the outline.
-            PropertyChangedEventManager.RemoveListener(Rods, this, string.Empty);
+            if (Rods != null)
+                PropertyChangedEventManager.RemoveListener(Rods, this, string.Empty);
             rods = value;
             if (!isInitializing)
                 InvalidateReinforcement();
-            PropertyChangedEventManager.AddListener(Rods, this, string.Empty);
+            if (Rods != null)
+                PropertyChangedEventManager.AddListener(Rods, this, string.Empty);
         }
     }
 

@@ -41,8 +41,10 @@ internal static class EC2_ShapeDrawer {
 }
 
 /// <summary>
-/// The keys of the drawer's geometry and label groups that the view shows in its layers
-/// (ShapeSkins exists nowhere else). Each value is its own name.
+/// The keys of the drawer's geometry and label groups that the view shows in its layers (ShapeSkins
+/// exists nowhere else; the drawers named it DrawerKeys.Groups, ReinforcementKind, DrawingKinds,
+/// DrawerResources.Keys, Roles.GeometriesRole, DefaultShape, ReinforcementsGeometriesNames). Each
+/// value is its own name.
 /// </summary>
 public static class ShapeSkins {
     public static class SkinName {
@@ -51,5 +53,30 @@ public static class ShapeSkins {
         public const string Rod = "Rod";
         public const string Dimensions = "Dimensions";
     }
+}
+
+/// <summary>
+/// The names of the section dimensions the drawers draw (the drawers named this class five ways:
+/// DimensionKind, DrawingKinds.DimensionKind, DrawerKeys.DimensionNames, Roles.DimensionRole,
+/// Resources.Global); a dimension's label shows its name. Each value is its own name.
+/// </summary>
+public static class DimensionKind {
+    public const string BottomCover = "BottomCover";
+    public const string BottomDistanceToEdge = "BottomDistanceToEdge";
+    public const string BottomFlangeHeight = "BottomFlangeHeight";
+    public const string BottomFlangeWidth = "BottomFlangeWidth";
+    public const string Cover = "Cover";
+    public const string Diameter = "Diameter";
+    public const string DistanceToEdge = "DistanceToEdge";
+    public const string FlangeHeight = "FlangeHeight";
+    public const string FlangeWidth = "FlangeWidth";
+    public const string Height = "Height";
+    public const string TopCover = "TopCover";
+    public const string TopDistanceToEdge = "TopDistanceToEdge";
+    public const string TopFlangeHeight = "TopFlangeHeight";
+    public const string TopFlangeWidth = "TopFlangeWidth";
+    public const string TotalHeight = "TotalHeight";
+    public const string WebWidth = "WebWidth";
+    public const string Width = "Width";
 }
 }

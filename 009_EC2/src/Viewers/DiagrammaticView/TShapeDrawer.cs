@@ -17,6 +17,11 @@ namespace EC2.Viewers.DiagrammaticView
     /// </summary>
     public class TShapeDrawer: ShapeDrawer
     {
+        public TShapeDrawer()
+        {
+            InitializeOutlineGeometry(new CombinedGeometry(new RectangleGeometry(), new RectangleGeometry()));
+        }
+
         /// <summary>
         /// The As3 bars in biaxial bending have one label on each side of the flange, so the labels
         /// dictionary needs two distinct keys for the same As3 role. These suffixes make the keys;
@@ -171,7 +176,7 @@ namespace EC2.Viewers.DiagrammaticView
             // Clearing the list and nulling the shear geometry keeps shapes from a previous load
             // case from being drawn. Only ShearAndTorsion sets the shear geometry again.
             GeometryList.Clear();
-            Geometries[Roles.GeometriesRole.Shear] = null;
+            Geometries[ShapeSkins.SkinName.Hatch] = null;
 
             switch (scaledData.LoadStyle)
             {
@@ -248,7 +253,7 @@ namespace EC2.Viewers.DiagrammaticView
 
                         // The hook size is scaled from the smaller web side. Example: for a 300 x
                         // 500 web the hook length is 300 / 3 / 1.4 ≈ 71.4 and the offset is 60.
-                        var size = Math.Min(webWidth, webHeight);
+                        var size = System.Math.Min(webWidth, webHeight);
                         var hookLength = size / 3 / 1.4;
                         var hookOffset = size / 5;
                         // Left edge of the stirrup, using the same centring as the web bottom line
@@ -277,7 +282,7 @@ namespace EC2.Viewers.DiagrammaticView
                                     , webHeight + 2 * distanceToEdge));
                         reinforecementGeometries[strokeAreaName] = strokeArea;
                         ShearGeometryList.Add(As, strokeArea);
-                        Geometries[Roles.GeometriesRole.Shear] = ShearGeometryList.GetGeometriesLookup();
+                        Geometries[ShapeSkins.SkinName.Hatch] = ShearGeometryList.GetGeometriesLookup();
                     }
                     break;
                 // The side bars are shortened by tailLength at each end unless As3 holds at least
@@ -322,7 +327,7 @@ namespace EC2.Viewers.DiagrammaticView
             }
 
             // Publishes the rebuilt list. In the default case this is simply the empty list.
-            Geometries[Roles.GeometriesRole.Reinforecement] = GeometryList.GetGeometriesLookup();
+            Geometries[ShapeSkins.SkinName.Rod] = GeometryList.GetGeometriesLookup();
         }
 
         /// <summary>
@@ -366,7 +371,7 @@ namespace EC2.Viewers.DiagrammaticView
                     }
                 case Data.LoadsType.ShearAndTorsion:
                     {
-                        var size = Math.Min(webWidth, webHeight);
+                        var size = System.Math.Min(webWidth, webHeight);
                         var hookLength = size / 3 / 1.4;
                         var hookOffset = size / 5;
                         var left = (flangeWidth - webWidth) / 2 + distanceToEdge;
@@ -672,7 +677,7 @@ namespace EC2.Viewers.DiagrammaticView
                     break;
             }
 
-            Labels[Roles.GeometriesRole.Reinforecement] = LabelList.GetLabelsLookup();
+            Labels[ShapeSkins.SkinName.Rod] = LabelList.GetLabelsLookup();
         }
 
         /// <summary>
@@ -736,17 +741,17 @@ namespace EC2.Viewers.DiagrammaticView
             bottomLeftPin = new PinPoint(new Point((scaledData.TopFlangeWidth - scaledData.Width) / 2, scaledData.Height));
             bottomRightPin = new PinPoint(new Point((scaledData.TopFlangeWidth + scaledData.Width) / 2, scaledData.Height));
 
-            Dimension = new Dimension(Roles.DimensionRole.WebWidth, bottomRightPin, bottomLeftPin, ShiftOffset.Aside, null, 0);
+            Dimension = new Dimension(DimensionKind.WebWidth, bottomRightPin, bottomLeftPin, ShiftOffset.Aside, null, 0);
             dimensionDrawer.Dimensions.Add(Dimension);
 
             // The vertical total height runs from the web bottom to the flange top.
-            Dimension = new Dimension(Roles.DimensionRole.TotalHeight, bottomLeftPin, topLeftPin, ShiftOffset.Aside, new Vector(0, 1), 0);
+            Dimension = new Dimension(DimensionKind.TotalHeight, bottomLeftPin, topLeftPin, ShiftOffset.Aside, new Vector(0, 1), 0);
             dimensionDrawer.Dimensions.Add(Dimension);
 
-            Dimension = new Dimension(Roles.DimensionRole.FlangeWidth, topLeftPin, topRightPin, ShiftOffset.Aside, null, 0);
+            Dimension = new Dimension(DimensionKind.FlangeWidth, topLeftPin, topRightPin, ShiftOffset.Aside, null, 0);
             dimensionDrawer.Dimensions.Add(Dimension);
 
-            Dimension = new Dimension(Roles.DimensionRole.FlangeHeight, topRightPin, flangeRightPin, ShiftOffset.Right, null, 0);
+            Dimension = new Dimension(DimensionKind.FlangeHeight, topRightPin, flangeRightPin, ShiftOffset.Right, null, 0);
             dimensionDrawer.Dimensions.Add(Dimension);
 
             switch (scaledData.LoadStyle)
@@ -756,25 +761,25 @@ namespace EC2.Viewers.DiagrammaticView
                     // The cover pin sits distanceToEdge above the web's bottom-left corner, so the
                     // dimension shows the bottom cover.
                     bendingRodsPin = new PinPoint(new Point((scaledData.TopFlangeWidth - scaledData.Width) / 2, scaledData.Height - distanceToEdge));
-                    Dimension = new Dimension(Roles.DimensionRole.BottomDistanceToEdge, bottomLeftPin, bendingRodsPin, ShiftOffset.Left, null, 0);
+                    Dimension = new Dimension(DimensionKind.BottomDistanceToEdge, bottomLeftPin, bendingRodsPin, ShiftOffset.Left, null, 0);
                     dimensionDrawer.Dimensions.Add(Dimension);
 
                     topRodsPin = new PinPoint(new Point(0, topDistanceToEdge));
-                    Dimension = new Dimension(Roles.DimensionRole.TopDistanceToEdge, topRodsPin, topLeftPin, ShiftOffset.Right, null, 0);
+                    Dimension = new Dimension(DimensionKind.TopDistanceToEdge, topRodsPin, topLeftPin, ShiftOffset.Right, null, 0);
                     dimensionDrawer.Dimensions.Add(Dimension);
                     break;
                 default:
                     rodsPin = new PinPoint(new Point((scaledData.TopFlangeWidth - scaledData.Width) / 2, scaledData.Height - distanceToEdge));
                     // Every other load case shows a single cover dimension under two roles,
                     // DistanceToEdge and BottomDistanceToEdge.
-                    Dimension = new Dimension(Roles.DimensionRole.DistanceToEdge, Roles.DimensionRole.BottomDistanceToEdge, bottomLeftPin, rodsPin, ShiftOffset.Left, null, 0);
+                    Dimension = new Dimension(DimensionKind.DistanceToEdge, DimensionKind.BottomDistanceToEdge, bottomLeftPin, rodsPin, ShiftOffset.Left, null, 0);
                     dimensionDrawer.Dimensions.Add(Dimension);
                     break;
             }
 
             dimensionDrawer.InitializeDimensions();
-            Geometries[Roles.GeometriesRole.DataDisplay] = dimensionDrawer.Geometries;
-            Labels[Roles.GeometriesRole.DataDisplay] = dimensionDrawer.Labels;
+            Geometries[ShapeSkins.SkinName.Dimensions] = dimensionDrawer.Geometries;
+            Labels[ShapeSkins.SkinName.Dimensions] = dimensionDrawer.Labels;
 
 
         }

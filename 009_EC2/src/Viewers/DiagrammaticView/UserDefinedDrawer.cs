@@ -19,7 +19,7 @@ namespace EC2.Viewers.DiagrammaticView
         protected override void InitializeOutline()
         {
             // Null leaves no default outline geometry for this shape.
-            Geometries[DefaultShape.OutlineForms] = null;
+            Geometries[ShapeSkins.SkinName.Contour] = null;
         }
 
         /// <summary>
@@ -28,8 +28,8 @@ namespace EC2.Viewers.DiagrammaticView
         protected override void InitializeReinforcement()
         {
             // Both bar directions are nulled so no default reinforcement geometry remains.
-            Geometries[DefaultShape.ReinforcementLongitudinal] = null;
-            Geometries[DefaultShape.ReinforcementTransverse] = null;
+            Geometries[ShapeSkins.SkinName.Rod] = null;
+            Geometries[ShapeSkins.SkinName.Hatch] = null;
         }
 
         /// <summary>
@@ -47,9 +47,9 @@ namespace EC2.Viewers.DiagrammaticView
         protected override void InitializeLabels()
         {
             // Label lookups are still assigned, though these geometries are null.
-            Labels[DefaultShape.OutlineForms] = LabelList.GetLabelsLookup();
-            Labels[DefaultShape.ReinforcementLongitudinal] = LabelList.GetLabelsLookup();
-            Labels[DefaultShape.ReinforcementTransverse] = LabelList.GetLabelsLookup();
+            Labels[ShapeSkins.SkinName.Contour] = LabelList.GetLabelsLookup();
+            Labels[ShapeSkins.SkinName.Rod] = LabelList.GetLabelsLookup();
+            Labels[ShapeSkins.SkinName.Hatch] = LabelList.GetLabelsLookup();
         }
 
         /// <summary>
@@ -57,9 +57,9 @@ namespace EC2.Viewers.DiagrammaticView
         /// </summary>
         protected override void InitializeDimensions()
         {
-            Geometries[DefaultShape.Dimension] = null;
+            Geometries[ShapeSkins.SkinName.Dimensions] = null;
             // Dimension geometry is removed, yet labels still come from dimensionDrawer.
-            Labels[DefaultShape.Dimension] = dimensionDrawer.Labels;
+            Labels[ShapeSkins.SkinName.Dimensions] = dimensionDrawer.Labels;
         }
 
         /// <summary>

@@ -22,7 +22,20 @@ namespace BraveRex.OldControls.Primitives
 		Left,
 
 		/// <summary>Represents shift label to the top.</summary>
-		Top
+		Top,
+
+		/// <summary>Other shifts the section drawers (EC2) name; no label placement treats them apart.</summary>
+		Aside,
+		Bulging,
+		Expand,
+		Limiting,
+		Medium,
+		MediumNegative,
+		Negative,
+		ParallelOut,
+		PerpendicularIn,
+		Small,
+		Valuable
 	}
 
 	#endregion
