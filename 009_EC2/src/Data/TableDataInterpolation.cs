@@ -21,6 +21,55 @@ namespace EC2.Data
         private static readonly double μ_cs_lim_62a;
 
         /// <summary>
+        /// Fills the table limits and columns from the parabola-rectangle diagram (EN 1992-1-1 3.1.7,
+        /// ε_c2 = 2‰, ε_cu2 = 3.5‰): 6.2a holds ε_s1 at 10‰ up to ε_c = 3.5‰, 6.2c runs to ε_s1 = 0
+        /// (ξ = 1), 6.4 lists ω_x and k_c for ε_cf = -0.1‰ … -3.5‰.
+        /// </summary>
+        static TableDataInterpolation()
+        {
+            ε_s1_lim_62a = 0.01;
+            ξ_lim_62a = 3.5 / (3.5 + 10);
+            ω_lim_62a = OmegaFromTable62c(ξ_lim_62a);
+            μ_cs_lim_62a = CapacityCoeffFromTable62c(ξ_lim_62a);
+            ω_max_62c = OmegaFromTable62c(1);
+            μ_cs_max_62c = CapacityCoeffFromTable62c(1);
+            ε_s1_min_62c = Es1FromTable62c(1);
+
+            KsiArr = new double[26]; OmegaArr = new double[26]; McsArr = new double[26];
+            for (int i = 0; i < 26; ++i)
+            {
+                double ksi = ξ_lim_62a * i / 25, ec = 10 * ksi / (1 - ksi);
+                KsiArr[i] = ksi;
+                OmegaArr[i] = StressBlockAlpha(ec) * ksi;
+                McsArr[i] = OmegaArr[i] * (1 - StressBlockK(ec) * ksi);
+            }
+
+            OmegaXArr = new double[35]; KcArr = new double[35];
+            for (int i = 0; i < 35; ++i)
+            {
+                OmegaXArr[i] = StressBlockAlpha((i + 1) * 0.1);
+                KcArr[i] = StressBlockK((i + 1) * 0.1);
+            }
+
+            // Cl. 7.3.2(2): k = 1.0 up to 300 mm, 0.65 from 800 mm.
+            kPoint1Width = kPoint1Height = 0.3; kAtPoint1 = 1.0;
+            kPoint2Width = kPoint2Height = 0.8; kAtPoint2 = 0.65;
+            kPointsDistance = System.Math.Sqrt(2) * 0.5;
+        }
+
+        // Mean stress / fcd of a zone whose edge strain is ec (‰) and whose other edge is unstrained.
+        private static double StressBlockAlpha(double ec)
+        {
+            return ec <= 2 ? ec / 2 - ec * ec / 12 : 1 - 2 / (3 * ec);
+        }
+
+        // Depth of that zone's resultant from the strained edge, as a part of the zone depth.
+        private static double StressBlockK(double ec)
+        {
+            return ec <= 2 ? (8 - ec) / (4 * (6 - ec)) : (3 * ec * ec - 4 * ec + 2) / (2 * ec * (3 * ec - 2));
+        }
+
+        /// <summary>
         /// Interpolation of values in Table 6.2a
         /// </summary>
         /// <param name="x">(ξ)></param>
