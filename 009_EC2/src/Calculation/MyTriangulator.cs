@@ -80,7 +80,7 @@ namespace EC2.Calculation
             return (b.X - a.X) * (c.Y - a.Y) - (b.Y - a.Y) * (c.X - a.X);
         }
 
-        private static double SignedArea(List<Point> points)
+        internal static double SignedArea(List<Point> points)
         {
             double area = 0d;
             for (int i = 0; i < points.Count; i++)

@@ -112,7 +112,7 @@ namespace EC2.Calculation.Expertise
             foreach (var zone in zones)
             {
                 List<Point> part = ClipToCompressedZone(zone, direction, top - depth);
-                double area = Math.Abs(Area(part));
+                double area = Math.Abs(MyTriangulator.SignedArea(part));
                 if (area > 0)
                 {
                     force += fcd * area;
@@ -159,17 +159,6 @@ namespace EC2.Calculation.Expertise
                     clipped.Add(a + (b - a) * (da / (da - db)));
             }
             return clipped;
-        }
-
-        private static double Area(List<Point> polygon)
-        {
-            double area = 0d;
-            for (int i = 0; i < polygon.Count; i++)
-            {
-                Point p = polygon[i], q = polygon[(i + 1) % polygon.Count];
-                area += p.X * q.Y - q.X * p.Y;
-            }
-            return area / 2;
         }
     }
 }
