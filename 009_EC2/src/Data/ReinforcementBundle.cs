@@ -151,6 +151,21 @@ namespace EC2.Data
       }
     }
 
+    private ReinforcementDesignType _ReinforcementType = ReinforcementDesignType.BendingMoment | ReinforcementDesignType.VerticalForce;
+    /// <summary>
+    /// The designs that a calculation makes, as flags: BendingMoment, VerticalForce or both. Unlike
+    /// DesignType, the page that is shown, this does not change with the page.
+    /// </summary>
+    public ReinforcementDesignType ReinforcementType
+    {
+      get { return this._ReinforcementType; }
+      set
+      {
+        this._ReinforcementType = value;
+        OnPropertyChanged("ReinforcementType");
+      }
+    }
+
     private BeamEnvelopeType _EnvelopeType;
     public BeamEnvelopeType EnvelopeType
     {

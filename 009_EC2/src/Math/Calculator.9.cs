@@ -236,8 +236,8 @@ namespace EC2.Math
             ProjectData tempData = null;
             ReinforcementBundle reinforcement = data.Issue.Reinforcement;
 
-            bool calcBM = reinforcement.DesignType.HasFlag(Data.Core.ReinforcementDesignType.BendingMoment);
-            bool calcVF = reinforcement.DesignType.HasFlag(Data.Core.ReinforcementDesignType.VerticalForce);
+            bool calcBM = reinforcement.ReinforcementType.HasFlag(Data.Core.ReinforcementDesignType.BendingMoment);
+            bool calcVF = reinforcement.ReinforcementType.HasFlag(Data.Core.ReinforcementDesignType.VerticalForce);
 
             if (!calcBM && !calcVF)
             {
@@ -250,7 +250,7 @@ namespace EC2.Math
 
             if (calcBM)
             {
-                if (reinforcement.DesignType == Data.Core.ReinforcementDesignType.BendingMoment && !reinforcement.IsVFCalculated)
+                if (reinforcement.ReinforcementType == Data.Core.ReinforcementDesignType.BendingMoment && !reinforcement.IsVFCalculated)
                 {
                     JPNBCNJOIONDKLNLDCNNPIOJFOHMIABPOAMO.AddError("Calculation of reinforcement for bending moment.", null);
                 }

@@ -29,8 +29,10 @@ namespace EC2.Math
             ReinforcementBundle issue;     //to simplify writing
             data = (ProjectData)projectData;
             // Design is set to load-driven with a manual envelope, so the calculation below uses
-            // the curves filled in this method.
+            // the curves filled in this method; it designs both the bending and the shear
+            // reinforcement, because the result takes the rods, sections and stirrup zones.
             data.Issue.Reinforcement.DesignType = ReinforcementDesignType.Loads;
+            data.Issue.Reinforcement.ReinforcementType = ReinforcementDesignType.BendingMoment | ReinforcementDesignType.VerticalForce;
             data.Issue.Reinforcement.EnvelopeType = BeamEnvelopeType.Manual;
             inputData = (BeamDesignData)projectData.Issue.MultispanBeam.DesignData.CloneBaseData();
 

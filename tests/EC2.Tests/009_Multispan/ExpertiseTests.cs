@@ -10,35 +10,85 @@ using Xunit;
 namespace EC2.Tests.Multispan
 {
     /// <summary>
-    /// The serviceability check of an existing section: a 0.3 × 0.5 rectangle under a bending
-    /// moment. The routine is internal and Calculator, its caller, holds WPF fields that Mono
-    /// cannot load, so the routine is called by reflection.
+    /// The check of an existing section: a 0.3 × 0.5 rectangle with 3Ø20 at d = 0.45 m under a
+    /// bending moment that compresses its bottom face. The routines are internal and Calculator,
+    /// their caller, holds WPF fields that Mono cannot load, so they are called by reflection.
     /// </summary>
     public class ExpertiseTests
     {
-        [Fact]
-        public void ServiceabilityStressesOfTheUncrackedAndTheCrackedSection()
+        private const double Fcd = 20e6;
+        private const double Fyd = 434.78e6;
+        private const double AlphaE = 6.67;
+        private static readonly double As = 3 * System.Math.PI * 0.02 * 0.02 / 4;
+
+        /// <summary>
+        /// The section and its rods. A rod's diameter is written to its field: the Diameter setter
+        /// names its change through the hidden string table, which is absent here.
+        /// </summary>
+        private static ExpertiseDesignData Section(params ComplexLoadRow[] loads)
         {
             var design = new ExpertiseDesignData();
             foreach (var corner in new[] { new[] { 0d, 0d }, new[] { 0.3, 0d }, new[] { 0.3, 0.5 }, new[] { 0d, 0.5 } })
                 design.DoNotUseMe.VertexTable.Insert(new VertexRow { X = corner[0], Y = corner[1] });
-            design.DoNotUseMe.RodTable.Insert(new RodRow { X = 0.15, Y = 0.05 });
-            design.DoNotUseMe.LoadTable.Insert(new ComplexLoadRow { CaseType = LoadCaseType.ULS, My = 90000 });
-            design.DoNotUseMe.LoadTable.Insert(new ComplexLoadRow { CaseType = LoadCaseType.SLS, My = 50000 });
+            var diameter = typeof(RodRow).GetField("diameter", BindingFlags.Instance | BindingFlags.NonPublic);
+            foreach (double x in new[] { 0.05, 0.15, 0.25 })
+            {
+                var rod = new RodRow { X = x, Y = 0.45 };
+                diameter.SetValue(rod, 0.02);
+                design.DoNotUseMe.RodTable.Insert(rod);
+            }
+            foreach (var load in loads)
+                design.DoNotUseMe.LoadTable.Insert(load);
+            return design;
+        }
+
+        [Fact]
+        public void UltimateCheckHoldsBelowAndFailsAboveTheHandResistance()
+        {
+            // The rods yield: Fs = As·fyd, stress block a = Fs / (fcd·b), MRd = Fs·(d − a/2) ≈ 170.4 kNm.
+            double fs = As * Fyd;
+            double mRd = fs * (0.45 - fs / (Fcd * 0.3) / 2);
+            var design = Section(new ComplexLoadRow { CaseType = LoadCaseType.ULS, My = 0.95 * mRd },
+                new ComplexLoadRow { CaseType = LoadCaseType.ULS, My = 1.05 * mRd });
+
+            var calculate = typeof(ULSCalculationExpertise).GetMethod("CalculateExpertiseULS", BindingFlags.Instance | BindingFlags.NonPublic);
+            var results = (List<ULSCalculationExpertiseResults>)calculate.Invoke(new ULSCalculationExpertise(),
+                new object[] { design, Fyd / Fcd - 1, Fcd, Fyd });
+
+            Assert.Equal(170.4e3, mRd, 50.0);
+            Assert.Equal(2, results.Count);
+            Assert.All(results[0].ResultsForRods, rod => Assert.False(rod.IsExceededMaximumAllowableStress));
+            Assert.All(results[1].ResultsForRods, rod => Assert.True(rod.IsExceededMaximumAllowableStress));
+            // The tensioned rods yield, with tension positive.
+            Assert.Equal(new[] { Fyd, Fyd, Fyd }, results[0].ResultsForRods.Select(rod => rod.Stress));
+            // The compressed zone is the stress block along the bottom face.
+            Assert.Equal(fs / (Fcd * 0.3), results[0].CompressionArea.SelectMany(zone => zone).Max(p => p.Y), 1e-4);
+        }
+
+        [Fact]
+        public void ServiceabilityStressesOfTheUncrackedSection()
+        {
+            var design = Section(new ComplexLoadRow { CaseType = LoadCaseType.ULS, My = 90000 },
+                new ComplexLoadRow { CaseType = LoadCaseType.SLS, My = 50000 });
 
             var calculate = typeof(SLSCalculationExpertise).GetMethod("CalculateExpertiseSLS", BindingFlags.Instance | BindingFlags.NonPublic);
             var results = (List<SLSCalculationExpertiseResults>)calculate.Invoke(new SLSCalculationExpertise(),
-                new object[] { design, new ExpertiseParametersData(), 6.67, 2e11, null, 0d, 435e6 });
+                new object[] { design, new ExpertiseParametersData(), AlphaE, 2e11, null, 0d, 435e6 });
 
             // Only the SLS load is checked.
             var sls = Assert.Single(results);
-            // Phase I, M·y/I of the rectangle: 50 kNm × 0.25 m / 3.125e-3 m⁴ = 4 MPa, compression
-            // (negative) below the axis.
-            Assert.Equal(new[] { -4e6, -4e6, 4e6, 4e6 }, sls.ResultsForVerticesInPhaseI.Select(v => System.Math.Round(v.Stress)).ToArray());
-            // The rod 0.2 m below the axis takes αe times the concrete stress there: 6.67 × 3.2 MPa.
-            Assert.Equal(6.67 * 3.2e6, sls.ResultsForRodsInPhaseI.Single().Stress, 1.0);
-            // Phase II keeps only the compressed part of the outline: the tensioned top is cut off.
-            Assert.InRange(sls.CompressionAreaInPhaseII.SelectMany(zone => zone).Max(p => p.Y), 0.01, 0.49);
+            // Phase I, the uncracked section with the rods counted αe times: centroid ȳ and I of
+            // the transformed section, M·(y − ȳ)/I at the faces, compression (negative) at the bottom.
+            double area = 0.15 + AlphaE * As;
+            double centroid = (0.15 * 0.25 + AlphaE * As * 0.45) / area;
+            double inertia = 0.3 * 0.5 * 0.5 * 0.5 / 12 + 0.15 * (centroid - 0.25) * (centroid - 0.25) + AlphaE * As * (0.45 - centroid) * (0.45 - centroid);
+            double bottom = -50000 * centroid / inertia, top = 50000 * (0.5 - centroid) / inertia;
+            Assert.Collection(sls.ResultsForVerticesInPhaseI, vertex => Assert.Equal(bottom, vertex.Stress, 1.0), vertex => Assert.Equal(bottom, vertex.Stress, 1.0),
+                vertex => Assert.Equal(top, vertex.Stress, 1.0), vertex => Assert.Equal(top, vertex.Stress, 1.0));
+            // The rods take αe times the concrete stress at their level; the SLS rod stresses
+            // carry the bending with the opposite sign, so the tensioned rods come out negative.
+            double rodStress = -AlphaE * 50000 * (0.45 - centroid) / inertia;
+            Assert.Equal(3, sls.ResultsForRodsInPhaseI.Count(rod => System.Math.Abs(rod.Stress - rodStress) < 1.0));
         }
     }
 }

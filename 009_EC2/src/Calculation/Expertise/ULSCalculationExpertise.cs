@@ -79,7 +79,10 @@ namespace EC2.Calculation.Expertise
                 for (int r = 0; r < bars.Count; r++)
                 {
                     // Strain from the plane through the ultimate concrete strain: compression
-                    // negative, tension positive, like the stresses of the SLS check.
+                    // negative, tension positive, like the concrete stresses of the SLS check. The
+                    // SLS rod stresses take the bending terms with the opposite sign, so under
+                    // bending a compressed SLS rod comes out positive and a compressed ULS rod
+                    // negative.
                     double fromTop = top - Project(bars[r].Coordinate, direction);
                     double strain = neutralAxisDepth > 0 ? -ConcreteUltimateStrain * (neutralAxisDepth - fromTop) / neutralAxisDepth : 0d;
                     ResultsForRod rod = new ResultsForRod();
