@@ -24,12 +24,6 @@ namespace EC2.Data
         }
 
         /// <summary>
-        /// The number of warnings the last calculation recorded (added to the count Calculate reports).
-        /// </summary>
-        [XmlIgnore]
-        public int Warnings { get; set; }
-
-        /// <summary>
         /// The governing load case (and its ULS case) that the last section design chose.
         /// </summary>
         [XmlIgnore]

@@ -817,6 +817,15 @@ namespace EC2.Data
     }
 
     /// <summary>
+    /// Base of the biaxial bending exponent a = ExponentFactor^|N_Ed/N_Rd| (Calculator.24): a runs from 1 with no
+    /// axial force up to 2 at N_Ed = N_Rd, the range of EN 1992-1-1, 5.8.9 (4).
+    /// </summary>
+    public double ExponentFactor
+    {
+      get { return 2d; }
+    }
+
+    /// <summary>
     /// Every setter that changes a dimension used by the current shape must call this. Otherwise
     /// the cached NaN-guarded values would stay stale. The notifications make bound views re-read
     /// the new values.

@@ -52,8 +52,9 @@ namespace EC2.Math
                 var N_Rd = N_b < 0 ?
                     (settings.Area - As_tot) * Fcd + Fyd * As_tot :
                     Fyd * As_tot;
-                // The exponent grows with the force utilisation |N_b/N_Rd| (EN 1992-1-1 5.8.9 (4)).
-                r = CalcBiaxialExponent(settings.SectionType, System.Math.Abs(N_b / N_Rd));
+                // The exponent grows with the force utilisation. For example, with ExponentFactor
+                // 2 and |N_b/N_Rd| = 0.5, r = 2^0.5 ≈ 1.414.
+                r = System.Math.Pow(settings.ExponentFactor, System.Math.Abs(N_b / N_Rd));
 
                 // Both diagrams are rebuilt on every pass because they depend on the current asc
                 // and asl. The boolean selects the second direction.

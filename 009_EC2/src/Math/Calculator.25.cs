@@ -38,10 +38,10 @@ namespace EC2.Math
 
                 calculation(data);
 
-                // Warnings collected during the calculation are shown and added to the
-                // caller's count, so the out value covers both this call and the calculation's own
+                // Warnings collected during the calculation are shown (once, by the outermost
+                // calculation) and added to the caller's count, so the out value covers both this call and the calculation's own
                 // reports.
-                warnings += JPNBCNJOIONDKLNLDCNNPIOJFOHMIABPOAMO.ShowWarnings();
+                warnings += JPNBCNJOIONDKLNLDCNNPIOJFOHMIABPOAMO.ShowWarningsOnce();
 
                 return true;
             }
@@ -49,7 +49,7 @@ namespace EC2.Math
             {
                 // Warnings raised before the failure are still counted, and the failure itself
                 // adds one more, so a failed run always reports at least one warning.
-                warnings += JPNBCNJOIONDKLNLDCNNPIOJFOHMIABPOAMO.ShowWarnings();
+                warnings += JPNBCNJOIONDKLNLDCNNPIOJFOHMIABPOAMO.ShowWarningsOnce();
 
                 MessageBox.Show(ex.Message, Workspace.GetApplicationName(), MessageBoxButton.OK, MessageBoxImage.Warning, MessageBoxResult.OK);
 
@@ -59,7 +59,7 @@ namespace EC2.Math
             {
                 // Any other exception is shown in full, including its stack trace, with an error
                 // icon; the count still grows by one.
-                warnings += JPNBCNJOIONDKLNLDCNNPIOJFOHMIABPOAMO.ShowWarnings();
+                warnings += JPNBCNJOIONDKLNLDCNNPIOJFOHMIABPOAMO.ShowWarningsOnce();
 
                 MessageBox.Show(ex.ToString(), Workspace.GetApplicationName(), MessageBoxButton.OK, MessageBoxImage.Error, MessageBoxResult.OK);
 
@@ -201,7 +201,7 @@ namespace EC2.Math
                         {
                             case SectionType.TShape: as2 = areaData.As2.Double() + areaData.As1.Double() + areaData.As4.Double(); break;
                             case SectionType.HShape:
-                            case SectionType.LShape: as2 = areaData.As2.Double() + areaData.As2.Double() + areaData.As4.Double() + areaData.As3.Double(); break;
+                            case SectionType.LShape: as2 = areaData.As2.Double() + areaData.As1.Double() + areaData.As4.Double() + areaData.As3.Double(); break;
                             case SectionType.Rectangular: as2 = areaData.As2.Double() + areaData.As1.Double(); break;
                         }
 

@@ -67,9 +67,9 @@ namespace EC2.Math
             double effectiveLength = (double)BucklingData.Coefficient * (double)BucklingData.Length;
 
             double Eta = 0.005, T, eta10 = 2.0 / 3.0, kT, m = 1.0;
-            // The factor is clamped to the range [2/3, 1]. For example, a length of 0.04 gives
-            // 2*0.2 = 0.4, which is raised to 2/3. A length of 1 gives 2, which is cut to 1.
-            double alphaH = 2.0 * System.Math.Sqrt((double)BucklingData.Length);
+            // The factor is clamped to the range [2/3, 1]. For example, a length of 4 gives
+            // 2/2 = 1, and a length of 16 gives 2/4 = 0.5, which is raised to 2/3.
+            double alphaH = 2.0 / System.Math.Sqrt((double)BucklingData.Length);
             if (alphaH < eta10)
             {
                 alphaH = eta10;
@@ -257,7 +257,7 @@ namespace EC2.Math
                 double Kphi = 1.0 + beta * creepRatio;
                 // Kphi is never below 1, so a negative beta cannot reduce the curvature.
                 Kphi = Kphi < 1.0 ? 1.0 : Kphi;
-                double curvature = Kr * Kphi * EpsilonYd / (0.45 * (B - OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB));
+                double curvature = Kr * Kphi * EpsilonYd / (0.45 * (Calculator.B - OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB));
                 // This is the added eccentricity from curvature times l0²/10. For example, a
                 // curvature of 0.01 with l0 = 3 gives 0.009.
                 forces1.E2 = curvature * (firstLength * firstLength / 10.0);

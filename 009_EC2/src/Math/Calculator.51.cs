@@ -352,6 +352,12 @@ namespace EC2.Math
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
+        internal static double ComputeProjectValue(object projectData)
+        {
+            return ComputeEffectiveModulusWithCreep((EC2.Data.ProjectData)projectData);
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
         internal static double GetUserConcreteEquivalent(object elementData)
         {
             return ((EC2.Data.ElementData)elementData).DefinedByUserConcreteEquivalent;
@@ -437,6 +443,12 @@ namespace EC2.Math
             // The stressAndCrack object must be a Calculator.StressAndCrack, and shapeSettings
             // must be an EC2.Data.ShapeSettings.
             SetStressesFromAxialForce(value, (Calculator.StressAndCrack)stressAndCrack, (EC2.Data.ShapeSettings)shapeSettings, first, second);
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        internal static void UpdateRods(object rodsData, EC2.Data.SectionType sectionType, EC2.Data.LoadsType loadsType)
+        {
+            ((EC2.Data.RodsData)rodsData).PatchSharedCorners(sectionType, loadsType);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

@@ -59,7 +59,7 @@ namespace EC2.Math
         private static object AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(object issue) => GetColumnReinforcement(issue);
         private static object alw(object column) => ((ColumnBundle)column).ColumnBendingMoment;
         private static bool IsColumnDesignType(ColumnBundle bundle, ColumnDesignType designType) => bundle.ColumnDesignType == designType;
-        private static string GetUnsupportedDesignTypeMessage() => new NotImplementedException().Message;
+        private static string GetUnsupportedDesignTypeMessage() => (string)GetCalculationIsNotImplementedMessage();
 
         // Beam bars (Calculator.10): cached selectors of the largest bar count of a layer (GetRodCount1/2).
         private static Func<AreaNums, int> EGMKJCOAAODJJHNIPBJPGFBJMFJGLGBFKNBJ, IFDGCEEAILDNGFCMICALMFIHAJGHCIKHPOEM;

@@ -35,8 +35,8 @@ namespace EC2.Math
         }
     
         /// <summary>The warnings collector's recording side (its list and ShowWarnings are in Calculator.54).
-        /// Between Begin/Start/StartGroup and End/Stop/FinishGroup the inner calculations add to the
-        /// outer list and their own clearing is skipped, so the outer run keeps every warning.</summary>
+        /// Between Begin/Start/StartGroup/OBHOKILJ… and End/Stop/FinishGroup/Clear the inner calculations add to the
+        /// outer list and their own clearing and showing are skipped, so the outermost run shows every warning once.</summary>
         private partial class AEMBLLDAKBDDALPPGDJEOIDMIAFDFIAGEPJA
         {
             private System.Collections.Generic.List<MPGDBBIOCNKHLEPNHGCFCHBKHLPALNJNNMOI> EDOHBIJNCCHAKPONOIBJBKCLAKILKLGPIFGP;
@@ -48,7 +48,7 @@ namespace EC2.Math
             public void Stop() { End(); }
             public void StartGroup() { Begin(); }
             public void FinishGroup() { End(); }
-            public void OBHOKILJJHKILIOKJEBPFAODONINHOIKFECP() { depth = 0; }
+            public void OBHOKILJJHKILIOKJEBPFAODONINHOIKFECP() { Begin(); }
 
             public void AddWarning(string text, object caseName)
             {
@@ -59,8 +59,11 @@ namespace EC2.Math
 
             // Clears the collected warnings (after they were shown, or before a new run), except inside a group.
             public void PBLDFINPEMJLOCNCPDODKEFKCEHNBBNCKHOD(bool shown) { if (depth == 0) EDOHBIJNCCHAKPONOIBJBKCLAKILKLGPIFGP.Clear(); }
-            public void Clear() { PBLDFINPEMJLOCNCPDODKEFKCEHNBBNCKHOD(false); }
-            public void Reset() { Clear(); }
+            // Ends the group OBHOKILJ… began (Calculator.12); its warnings stay for the outer run to show.
+            public void Clear() { End(); }
+            // Shows the warnings at the outermost calculation only (Calculator.Calculate); a nested one leaves them to it.
+            public int ShowWarningsOnce() { return depth > 0 ? 0 : ShowWarnings(); }
+            public void Reset() { PBLDFINPEMJLOCNCPDODKEFKCEHNBBNCKHOD(false); }
         }
 
         public partial class ColumnAreaSet
