@@ -79,6 +79,17 @@ namespace EC2.Data
 			}
 		}
 
+		/// <summary>
+		/// Where the zone begins and ends along the member. The zones lie end to end from the
+		/// member's start, so the beam drawing sets these on its copies from the lengths; they are
+		/// not saved.
+		/// </summary>
+		[System.Xml.Serialization.XmlIgnore]
+		public DataCell Start { get; set; }
+
+		[System.Xml.Serialization.XmlIgnore]
+		public DataCell End { get; set; }
+
 		public DataCell AsI
 		{
 			get { return _asI; }

@@ -75,8 +75,8 @@ namespace EC2.Viewers.ReinforcementDrawViewer
             foreach (var zone in ZoneList)
             {
                 // The first zone is written with one stirrup fewer, so a first zone with
-                // StirrupCount 5 prints 4; a count of 0 would print -1.
-                int stirrupCount = zone.StirrupCount;
+                // Number 5 prints 4; a count of 0 would print -1.
+                int stirrupCount = zone.Number;
                 if (zone.Index == 1)
                 {
                     stirrupCount--;
@@ -108,7 +108,7 @@ namespace EC2.Viewers.ReinforcementDrawViewer
                 foreach (var section in BeamSections)
                 {
                     // Position is read through .Value, so each section must carry a position.
-                    DrawSection(section.Position.Value, section.Label, sb);
+                    DrawSection(section.Position.Value, section.Name, sb);
                 }
             }
             sb.AppendLine(OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(61136));

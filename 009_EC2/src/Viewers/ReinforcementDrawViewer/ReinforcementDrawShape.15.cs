@@ -152,45 +152,6 @@ namespace EC2.Viewers.ReinforcementDrawViewer
             public const string MAIN_ROD_POSITION = "Length";
         }
 
-        #region ADD export helpers
-
-        /// <summary>A polyline of two segments, through (x2, y2).</summary>
-        private void DrawLine(double x1, double y1, double x2, double y2, double x3, double y3, StringBuilder webAndSupport)
-        {
-            DrawLine(x1, y1, x2, y2, webAndSupport);
-            DrawLine(x2, y2, x3, y3, webAndSupport);
-        }
-
-        /// <summary>The dimension line between the two points.</summary>
-        private void DrawDimension(double x1, double y1, double x2, double y2, string text, StringBuilder webAndSupport)
-        {
-            DrawLine(x1, y1, x2, y2, webAndSupport);
-        }
-
-        /// <summary>The slab line along the beam's top face.</summary>
-        private void DrawSlab(StringBuilder webAndSupport)
-        {
-            DrawLine(0, 0, BeamLength, 0, webAndSupport);
-        }
-
-        /// <summary>The axis of every support, from the beam bottom down by the support height.</summary>
-        private void DrawSupport(StringBuilder webAndSupport)
-        {
-            if (Supports == null)
-                return;
-            foreach (SupportRow support in Supports)
-                DrawLine(support.AxialPoint.X, -BeamHeight, support.AxialPoint.X, -(BeamHeight + LeaderOffsetTopRod), webAndSupport);
-        }
-
-        /// <summary>The beam's end lines.</summary>
-        private void DrawReferenceLines(StringBuilder webAndSupport)
-        {
-            DrawLine(0, 0, 0, -BeamHeight, webAndSupport);
-            DrawLine(BeamLength, 0, BeamLength, -BeamHeight, webAndSupport);
-        }
-
-        #endregion
-
         /// <summary>Sets the padding of a dimension's label (the closure of CreateRodAlongAlignmentForDirectDimension).</summary>
         private sealed class am
         {

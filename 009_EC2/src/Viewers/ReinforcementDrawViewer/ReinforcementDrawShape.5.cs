@@ -152,6 +152,8 @@ namespace EC2.Viewers.ReinforcementDrawViewer
             for (int i = 0; i < zoneCount; i++)
             {
                 ReinforcementZone zone = reinforcementDrawContext.Zones[i];
+                // The zone's length in drawing units, between its shifted Start and End.
+                double zoneLength = (double)zone.End - (double)zone.Start;
                 double spacing = (double)zone.Spacing;
                 int number = zone.Number;
                 // The first zone counts one fewer gap than lines, since its first line sits at
@@ -165,9 +167,9 @@ namespace EC2.Viewers.ReinforcementDrawViewer
                 // EndOffset is reserved at both beam ends. Example: length 100, offsets 5, 10 gaps
                 // of 10 gives 110 > 100, so spacing becomes (100-10)/10 = 9.
                 double endOffset = i == zoneCount - 1 ? reinforcementDrawContext.EndOffset : 0d;
-                if (totalLength + startOffset + endOffset > (double)zone.Length)
+                if (totalLength + startOffset + endOffset > zoneLength)
                 {
-                    spacing = ((double)zone.Length - startOffset - endOffset) / number;
+                    spacing = (zoneLength - startOffset - endOffset) / number;
                 }
 
                 for (int section = 1; section <= zone.Number; section++)
@@ -193,7 +195,7 @@ namespace EC2.Viewers.ReinforcementDrawViewer
                 containerLeft = containerCenter;
                 // Zones are laid end to end; each starts where the previous zone's
                 // CalculationLength ended.
-                containerCenter += (double)zone.Length;
+                containerCenter += zoneLength;
 
                 // Position 1 drops one from the displayed count.
                 int lastSectionJoints = zone.Index == 1 ? 1 : 0;

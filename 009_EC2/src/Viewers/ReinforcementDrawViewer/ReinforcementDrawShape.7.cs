@@ -63,10 +63,28 @@ namespace EC2.Viewers.ReinforcementDrawViewer
                 return;
             }
 
-            // The zones are copied into a new list, so ZoneList itself is not changed here. A zone
-            // holds no start or end of its own: the drawing lays the copies out one after another
-            // by their Length.
+            // The zones are first copied into a new list and then shifted in that list, so the
+            // Start and End values in ZoneList itself are not changed here.
             reinforcementDrawContext.Zones = ZoneList.Select(GetReinforcementZone).ToList();
+
+            // The zones lie end to end from the beam's start, each where the one before ends.
+            double start = 0d;
+            foreach (var zone in reinforcementDrawContext.Zones)
+            {
+                zone.Start = (DataCell)start;
+                start += (double)zone.Length;
+                zone.End = (DataCell)start;
+            }
+
+            foreach (var zone in reinforcementDrawContext.Zones)
+            {
+                // Start and End both go through TransformX, so a zone keeps its order along the
+                // beam only if TransformX keeps x in order. The spacing is moved into drawing
+                // units with them; the labels read the spacing from ZoneList.
+                zone.Start = (DataCell)TransformX((double)zone.Start);
+                zone.End = (DataCell)TransformX((double)zone.End);
+                zone.Spacing = (DataCell)TransformX((double)zone.Spacing);
+            }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

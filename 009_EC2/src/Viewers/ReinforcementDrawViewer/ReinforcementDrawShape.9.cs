@@ -164,12 +164,12 @@ private string RemoveAccents(string text) {
 ///<param name="stream">Stream object.</param>
 public void SaveToAdd(Stream stream) {
     StringBuilder sb = new StringBuilder(5000);
-    // The parts are appended to the script in this order: beam, slab, supports, then reference
-    // lines.
+    // The parts are appended to the script in the order the screen draws them: beam, stirrup
+    // zones, main rods, then sections.
     DrawBeam(sb);
-    DrawSlab(sb);
-    DrawSupport(sb);
-    DrawReferenceLines(sb);
+    OnZoneList(sb);
+    CreateGeometry(sb);
+    OnBeamSections(sb);
     // Disposing the writer also closes the caller's stream. The text is written as UTF-8, the
     // StreamWriter default.
     using (StreamWriter writer = new StreamWriter(stream)) { writer.Write(sb.ToString()); }}
@@ -190,14 +190,14 @@ private void DrawBeam(StringBuilder webAndSupport) {
     DrawLine(0, 0, BeamLength, 0, webAndSupport);
     DrawLine(0, -BeamHeight, BeamLength, -BeamHeight, webAndSupport);
     double supportBottom = -(BeamHeight + LeaderOffsetTopRod);
-    // Each support is drawn as a vertical edge from the beam bottom down to supportBottom, then a
-    // horizontal edge from there to the beam's near end.
-    DrawLine(SupportLeft, -BeamHeight, SupportLeft, supportBottom, 0, supportBottom, webAndSupport);
-    DrawLine(BeamLength - SupportRight, -BeamHeight, BeamLength - SupportRight, supportBottom, BeamLength, supportBottom, webAndSupport);
+    // Each support is drawn as a triangle: a vertical edge from the beam bottom down to
+    // supportBottom, a horizontal edge from there to the beam's near end, closed back up.
+    CreateTriangle(SupportLeft, -BeamHeight, SupportLeft, supportBottom, 0, supportBottom, webAndSupport);
+    CreateTriangle(BeamLength - SupportRight, -BeamHeight, BeamLength - SupportRight, supportBottom, BeamLength, supportBottom, webAndSupport);
     // The dimension line sits 0.05 above the depth given by the summed offsets.
     double slabBottom = -(BeamHeight + LeaderOffsetTopRod + LeaderOffsetBottomRod - 0.05);
     // The dimension label is BeamLength formatted in the current culture, unlike the coordinates.
-    DrawDimension(0, slabBottom, BeamLength, slabBottom, BeamLength.ToString(), webAndSupport);}
+    CreateLineWithAnnotation(0, slabBottom, BeamLength, slabBottom, BeamLength.ToString(), webAndSupport);}
 
 ///<summary>
 ///Draws a line.

@@ -132,10 +132,14 @@ namespace BraveRex.OldControls.Primitives {
 
       var outputSegments = new List<IConnectedDimension>(dimensions.Count);
       //we need to extract the dimension segments from every dimension.
-      // (MultiDimension, whose figures hold segments too, stays out of the build: nothing creates one.)
       foreach (var element in dimensions) {
         if (element is IConnectedDimension)
           outputSegments.Add(element as IConnectedDimension);
+        else if (element is MultiDimension) {
+          var multiDim = element as MultiDimension;
+          foreach (DimensionFigure figure in multiDim.Figures)
+            outputSegments.AddRange(figure.Segments);
+        }
       }
       return outputSegments;
     }

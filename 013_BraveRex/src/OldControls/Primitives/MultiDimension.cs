@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using System.Windows;
 
 namespace BraveRex.OldControls.Primitives
@@ -36,6 +37,46 @@ namespace BraveRex.OldControls.Primitives
         {
             get;
             protected set;
+        }
+
+        /// <summary>
+        /// The segments of all figures, in order.
+        /// </summary>
+        private IEnumerable<IConnectedDimension> Segments
+        {
+            get { return Figures.SelectMany(figure => figure.Segments); }
+        }
+
+        internal override bool RearrangeConnectionPoints(double distance)
+        {
+            bool modified = false;
+            foreach (var segment in Segments)
+                modified |= segment.RearrangeConnectionPoints(distance);
+            return modified;
+        }
+
+        /// <summary>
+        /// Each segment builds its own shapes; the multi-dimension shows them all.
+        /// </summary>
+        protected internal override void BuildGeometries(double protuberance)
+        {
+            foreach (var segment in Segments.OfType<DimensionBase>())
+                segment.BuildGeometries(protuberance);
+            CollectSegmentParts();
+        }
+
+        protected internal override void UpdateGeometries(Duration duration, double protuberance)
+        {
+            foreach (var segment in Segments.OfType<DimensionBase>())
+                segment.UpdateGeometries(duration, protuberance);
+            CollectSegmentParts();
+        }
+
+        private void CollectSegmentParts()
+        {
+            var segments = Segments.OfType<DimensionBase>().ToList();
+            Geometries = segments.SelectMany(segment => segment.Geometries).ToList();
+            Labels = segments.SelectMany(segment => segment.Labels).ToList();
         }
     }
 

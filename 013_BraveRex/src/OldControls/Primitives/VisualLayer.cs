@@ -1,3 +1,4 @@
+using BraveRex.Controls.DrawingExtensions;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -682,7 +683,8 @@ namespace BraveRex.OldControls.Primitives
               new FrameworkPropertyMetadata(
                   12.0,                                            // Default value
                   FrameworkPropertyMetadataOptions.AffectsMeasure, // Options
-                  FontSizeChanged)                                 // PropertyChangedCallback
+                  FontSizeChanged),                                // PropertyChangedCallback
+              isValueValid
         );
 
         #endregion
@@ -696,7 +698,8 @@ namespace BraveRex.OldControls.Primitives
               new FrameworkPropertyMetadata(
                   FontStretches.Normal,                            // Default value
                   FrameworkPropertyMetadataOptions.AffectsMeasure, // Options
-                  FontStretchChanged)                              // PropertyChangedCallback
+                  FontStretchChanged),                             // PropertyChangedCallback
+              Types.IsValueValidFontStretch
         );
 
         #endregion
@@ -710,7 +713,8 @@ namespace BraveRex.OldControls.Primitives
               new FrameworkPropertyMetadata(
                   FontStyles.Normal,                               // Default value
                   FrameworkPropertyMetadataOptions.AffectsMeasure, // Options
-                  FontStyleChanged)                                // PropertyChangedCallback
+                  FontStyleChanged),                               // PropertyChangedCallback
+              Types.IsValueValidFontStyle
         );
 
         #endregion
@@ -724,7 +728,8 @@ namespace BraveRex.OldControls.Primitives
               new FrameworkPropertyMetadata(
                   FontWeights.Normal,                              // Default value
                   FrameworkPropertyMetadataOptions.AffectsMeasure, // Options
-                  FontWeightChanged)                               // PropertyChangedCallback
+                  FontWeightChanged),                              // PropertyChangedCallback
+              Types.IsValueValidFontWeight
         );
 
         #endregion
