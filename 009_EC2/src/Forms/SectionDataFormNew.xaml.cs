@@ -7,8 +7,6 @@ using BraveRex;
 using System.ComponentModel;
 using System.Windows.Input;
 using EC2.Viewers.DiagrammaticView;
-using System.Windows.Controls.DataVisualization.Charting;
-using System.Windows.Controls.DataVisualization;
 using System.Windows.Data;
 
 using EC2.Viewers.SectionDrawViewer;
@@ -241,7 +239,7 @@ namespace EC2.Forms
 			return;
 		}
 		_contentLoaded = true;
-		System.Uri resourceLocater = new System.Uri("/CommonComponents;component/forms/sectiondataformnew.xaml", System.UriKind.Relative);
+		System.Uri resourceLocater = new System.Uri("/EC2;component/src/forms/sectiondataformnew.xaml", System.UriKind.Relative);
 		Application.LoadComponent(this, resourceLocater);
 	}
 

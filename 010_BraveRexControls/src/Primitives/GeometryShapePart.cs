@@ -109,6 +109,13 @@ namespace BraveRex.Controls.Primitives
             : this(name, geometries.AsEnumerable())
         { }
 
+        /// <summary>
+        /// One group of a geometries lookup, named by its key.
+        /// </summary>
+        public GeometryShapePart(IGrouping<string, Geometry> geometries)
+            : this(geometries.Key, geometries)
+        { }
+
         public GeometryShapePart(string name, IEnumerable<Geometry> geometries)
         {
             Name = name;

@@ -30,6 +30,14 @@ namespace BraveRex.Controls.Primitives
             }
         }
 
+        /// <summary>
+        /// A pin at the origin, placed later through Point.
+        /// </summary>
+        public PinPoint()
+            : this(new Point())
+        {
+        }
+
         public PinPoint(Point point)
         {
             this.point = point;

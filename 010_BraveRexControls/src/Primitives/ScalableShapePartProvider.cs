@@ -2,6 +2,8 @@ namespace BraveRex.Controls.Primitives
 {
     using System.ComponentModel;
     using System.Windows;
+    using System.Windows.Media;
+    using System.Windows.Shapes;
 
     /// <summary>
     /// A part provider whose sizes follow a scale factor, set by the composite shape that holds
@@ -9,6 +11,27 @@ namespace BraveRex.Controls.Primitives
     /// </summary>
     public abstract class ScalableShapePartProvider : ShapePartProvider, IScalable
     {
+        /// <summary>
+        /// The texts the part writes beside its geometry (the bar layers of a section drawing).
+        /// </summary>
+        protected readonly ShapePartContainer<LabelShapePart> labels;
+
+        protected ScalableShapePartProvider()
+        {
+            labels = CreateHitTestableContainer<LabelShapePart>();
+        }
+
+        /// <summary>
+        /// Gives a part drawn as bar lines the round line ends and joins of the section drawing,
+        /// before its geometry is built.
+        /// </summary>
+        protected static void InitializeShape(Shape shape)
+        {
+            shape.StrokeStartLineCap = PenLineCap.Round;
+            shape.StrokeEndLineCap = PenLineCap.Round;
+            shape.StrokeLineJoin = PenLineJoin.Round;
+        }
+
         public static readonly DependencyProperty ScaleProperty = DependencyProperty.Register(
             nameof(Scale),
             typeof(double),

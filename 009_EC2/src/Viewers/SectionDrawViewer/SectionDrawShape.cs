@@ -24,9 +24,9 @@ namespace EC2.Viewers.SectionDrawViewer
         private readonly RectangleGeometry _shapeGeometry = new RectangleGeometry();
         private RectangularDimensions _rectDimensions;
         private CircularDimensions _circularDimensions;
-        private BeamShapeBase _shape;
-        private ReinforcementBase _reinforcement;
-        private DimensionsBase _dimensions;
+        private ISection _shape;
+        private IReinforcementShape _reinforcement;
+        private IDesiganBaseDimension _dimensions;
         private RectangularReinforcement _rectReinforcement;
         private RectangularBeamShape _rectBeamShape;
         private CircularReinforcement _circularReinforcement;

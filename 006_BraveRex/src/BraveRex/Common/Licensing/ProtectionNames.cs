@@ -59,6 +59,15 @@ public static class AllText
 	public static string GetText(int offset) { return ProtectionRuntime.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(offset); }
 }
 
+namespace HKJHOAMEAPOBIHICOILALLENCCFPFENFENEG
+{
+	public static class HKJHOAMEAPOBIHICOILALLENCCFPFENFENEG
+	{
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public static string PNCJLLJAOINHLNAPLOFEEIEKPDLIPLMNDBHG(int offset) { return ProtectionRuntime.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(offset); }
+	}
+}
+
 namespace restest
 {
 	public static class RESTEST

@@ -11,7 +11,7 @@ namespace EC2.Viewers.SectionDrawViewer.Dimensions
 {
     public class CircularDimensions :
      BraveRex.Controls.Primitives.DimensionableShapePartProvider,
-     EC2.Viewers.SectionDrawViewer.Abstracts.IHasLoadsType
+     IDesiganBaseDimension
     {
 
         protected const double defaultD = 0.5;

@@ -7,7 +7,7 @@ namespace EC2.Viewers.SectionDrawViewer.Dimensions
     using System.Windows.Media;
     using System.Runtime.CompilerServices;
 
-    public class RectangularDimensions : DimensionableShapePartProvider, IRectangleSectionDimensions
+    public class RectangularDimensions : DimensionableShapePartProvider, IDesiganBaseDimension
     {
         protected const double defaultb = 0.5D;
         protected const double defaulth = 0.9D;

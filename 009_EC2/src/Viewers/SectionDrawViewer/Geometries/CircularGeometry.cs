@@ -98,6 +98,12 @@ namespace EC2.Viewers.SectionDrawViewer.Geometries
         public CircularGeometry()
         {
         }
+
+        public CircularGeometry(double D, EC2.Data.LoadsType loadStyle)
+        {
+            this.D = D;
+            LoadStyle = loadStyle;
+        }
         /// <summary>
         /// Creates a new instance .
         /// </summary>
@@ -126,7 +132,7 @@ namespace EC2.Viewers.SectionDrawViewer.Geometries
             finally
             {
                 if (_geometryContext != null)
-                    _geometryContext.Dispose();
+                    _geometryContext.Close();
             }
         }
 
@@ -147,7 +153,7 @@ namespace EC2.Viewers.SectionDrawViewer.Geometries
             finally
             {
                 if (_geometryContext != null)
-                    _geometryContext.Dispose();
+                    _geometryContext.Close();
             }
         }
 

@@ -113,6 +113,16 @@ public class HGeometry : CenteredGeometryBase
 	{
 	}
 
+	public HGeometry(double B, double H, double Bf, double Hf, double Bf1, double Hf1)
+	{
+		this.B = B;
+		this.H = H;
+		this.Bf = Bf;
+		this.Hf = Hf;
+		this.Bf1 = Bf1;
+		this.Hf1 = Hf1;
+	}
+
 	/// <summary>
 	/// Freezable clones are built through this method, so a copy is a new HGeometry.
 	/// </summary>

@@ -156,6 +156,15 @@ namespace EC2.Viewers.SectionDrawViewer.Geometries
 
         public LGeometry() { }
 
+        public LGeometry(double b, double h, double Bf, double Hf, EC2.Data.LoadsType loadStyle)
+        {
+            this.b = b;
+            this.h = h;
+            this.Bf = Bf;
+            this.Hf = Hf;
+            LoadStyle = loadStyle;
+        }
+
         private static object OnCoerceCenter(DependencyObject d, object value)
         {
             LGeometry geom = d as LGeometry;

@@ -42,6 +42,12 @@ public class PolygonalGeometry : CenteredGeometryBase
 	{
 	}
 
+	public PolygonalGeometry(double diameter, int vertexCount)
+	{
+		Diameter = diameter;
+		VertexCount = vertexCount;
+	}
+
 	protected override Freezable CreateInstanceCore() =>
 		new PolygonalGeometry();
 

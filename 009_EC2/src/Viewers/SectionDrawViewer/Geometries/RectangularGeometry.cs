@@ -93,6 +93,22 @@ namespace EC2.Viewers.SectionDrawViewer.Geometries
 
         #endregion
 
+        public RectangularGeometry()
+        {
+        }
+
+        /// <summary>
+        /// Sizes of the two parts above and below the centre, and the load style of the bars.
+        /// </summary>
+        public RectangularGeometry(double b1, double h1, double b2, double h2, EC2.Data.LoadsType loadStyle)
+        {
+            this.b1 = b1;
+            this.h1 = h1;
+            this.b2 = b2;
+            this.h2 = h2;
+            LoadStyle = loadStyle;
+        }
+
 
         public double h1
         {

@@ -208,6 +208,14 @@ namespace EC2.Viewers.SectionDrawViewer.Geometries
         {
         }
 
+        public TGeometry(double B, double H, double Bf, double Hf)
+        {
+            this.B = B;
+            this.H = H;
+            this.Bf = Bf;
+            this.Hf = Hf;
+        }
+
         /// <summary>
         /// Freezable clones are built through this. Without it, copies and frozen copies would not
         /// be TGeometry.

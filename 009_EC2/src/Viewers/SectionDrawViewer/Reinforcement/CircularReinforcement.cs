@@ -7,7 +7,7 @@ namespace EC2.Viewers.SectionDrawViewer.Reinforcement {
     using System.Windows.Shapes;
     using BraveRex.Controls;
 
-    public class CircularReinforcement : ScalableShapePartProvider, IHorizontalReinforcement {
+    public class CircularReinforcement : ScalableShapePartProvider, IReinforcementShape {
 
         const double LabelDistanceToEdge = 20;
 		const double NotScaledCenterShapeStrokeThickness = 0.5;

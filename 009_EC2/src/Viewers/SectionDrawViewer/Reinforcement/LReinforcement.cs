@@ -10,7 +10,7 @@ using EC2.Data;
 
 namespace EC2.Viewers.SectionDrawViewer.Reinforcement
 {
-    public class LReinforcement:ScalableShapePartProvider,LShape
+    public class LReinforcement:ScalableShapePartProvider,IReinforcementShape
     {
         #region Private Fields
         private const double LblThickness = 20d;
@@ -439,7 +439,7 @@ namespace EC2.Viewers.SectionDrawViewer.Reinforcement
             var sp = new Point(center.X - Bf / 2, center.Y - h / 2);
             // k is the smaller of b and h, so the stirrup hook keeps its proportions on slender
             // sections.
-            var k = Math.Min(b, h);
+            var k = System.Math.Min(b, h);
 
             lg.DrawRod(sp, new Point(sp.X + b, sp.Y));
             geoGroup.Children.Add(lg.GetGeometry());

@@ -9,7 +9,7 @@ using EC2.Viewers.SectionDrawViewer.Geometries;
 
 namespace EC2.Viewers.SectionDrawViewer.Shapes
 {
-	public class CircularBeamShape : ScalableShapePartProvider
+	public class CircularBeamShape : ScalableShapePartProvider, ISection
 	{
 		protected const double defaultD = 0.5;
 

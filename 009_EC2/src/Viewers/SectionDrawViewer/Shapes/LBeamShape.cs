@@ -5,7 +5,7 @@ using EC2.Data;
 
 namespace EC2.Viewers.SectionDrawViewer.Shapes
 {
-    public class LBeamShape : BraveRex.Controls.Primitives.ScalableShapePartProvider, EC2.Viewers.SectionDrawViewer.Shapes.IShapeDrawer
+    public class LBeamShape : BraveRex.Controls.Primitives.ScalableShapePartProvider, EC2.Viewers.SectionDrawViewer.Shapes.ISection
     {
         protected const double defaultb                = (0.5);
         protected const double defaulth                = (0.9);

@@ -11,7 +11,7 @@ namespace EC2.Viewers.SectionDrawViewer.Shapes
 	/// Draws a regular polygon outline whose diameter and corner count come from bindable
 	/// properties, scaled into drawing units.
 	/// </summary>
-	public class PolygonalBeamShape : ScalableShapePartProvider, Interfaces.IShapeControl
+	public class PolygonalBeamShape : ScalableShapePartProvider, ISection
 	{
 		#region Nested Types & Fields
 

@@ -11,7 +11,7 @@ namespace EEC2.Viewers.SectionDrawViewer.Shapes
     /// H-shaped section whose six dimensions are bindable. Each change is scaled and pushed into an
     /// HGeometry, which is then measured and centred in its layout slot.
     /// </summary>
-    public class HBeamShape : ScalableShapePartProvider, IEditableShape
+    public class HBeamShape : ScalableShapePartProvider, EC2.Viewers.SectionDrawViewer.Shapes.ISection
     {
         #region Data
 
