@@ -84,12 +84,10 @@ namespace CommunicationComponents
                             ICommonCommunicationSettings communicationSettings = a as ICommonCommunicationSettings;
                             // UpdatesAddress is used as a format string: {0} receives the parsed
                             // version and {1} the current UI culture, then "/version.txt" is
-                            // appended to its path, before the query.
-                            UriBuilder address = new UriBuilder(String.Format(communicationSettings.UpdatesAddress,
+                            // appended.
+                            updaterversion = String.Format(communicationSettings.UpdatesAddress,
                                 CommonAppSettings.ParsedVersionString(communicationSettings.VersionInfo),
-                                CommunicationComponentsHelper.GetCurrentCultureUI().ToString()));
-                            address.Path = address.Path.TrimEnd('/') + "/version.txt";
-                            updaterversion = address.Uri.AbsoluteUri;
+                                CommunicationComponentsHelper.GetCurrentCultureUI().ToString()) + "/version.txt";
                         }
                     }
                     var request = System.Net.WebRequest.Create(updaterversion);

@@ -115,6 +115,11 @@ namespace EC2
       UpdateUnits(id.ColumnReinforcement.ColumnBendingMoment.SectionList.Items);
       UpdateUnits(id.ColumnReinforcement.ColumnVerticalForce.ZoneList.Items);
 
+      dt.General.Refresh();
+      id.Element.Refresh();
+      id.MultispanBeam.UnitUpDate();
+      id.Expertise.UnitUpDate();
+
       // For the design sections both the selected load and the whole load case list are refreshed.
       // The analysis sections below refresh only the selected case's load and result.
       id.Design.AxialForce.Case.Load.UnitUpDate();
@@ -140,100 +145,7 @@ namespace EC2
       id.Analysis.AFWithBABending.Case.Result.UnitUpDate();
       id.Analysis.ShearAndTorsion.Case.Result.UnitUpDate();
 
-    }
-
-    /// <summary>
-    /// Returns null when the key is missing, the value is not a string, the value is blank, or any
-    /// registry error occurs, so callers keep their current path.
-    /// </summary>
-    [MethodImpl(MethodImplOptions.NoInlining)] 
-    private static string ReadDataPathFromRegistry()
-    {
-      try
-      {
-        using (RegistryKey opKey = Registry.CurrentUser.OpenSubKey(RegKey))
-        {
-          if (opKey == null)
-            return null;
-
-          string keyValue = "DataPath";
-
-          RegistryValueKind ri = opKey.GetValueKind(keyValue);
-
-          if (ri == RegistryValueKind.String)
-          {
-            string s = opKey.GetValue(keyValue, null) as string;
-            return string.IsNullOrWhiteSpace(s) ? null : s;
-          }
-          return null;
-        }
-      }
-      catch (Exception)
-      {
-        return null;
-      }
-    }
-
-    /// <summary>
-    /// Returns false when there is no project data or writing fails. Any exception is swallowed.
-    /// </summary>
-    [MethodImpl(MethodImplOptions.NoInlining)]
-    private static bool SaveDataPathToRegistry()
-    {
-      ProjectData data = mainProject.Data;
-      if (data == null)
-        return false;
-      try
-      {
-        using (RegistryKey opKey = Registry.CurrentUser.OpenSubKey(RegKey, true))
-        {
-          string keyValue = "DataPath";
-
-          // When the key does not exist yet it is created under the current user's hive, and the
-          // value is written there.
-          if (opKey == null)
-          {
-            using (RegistryKey newKey = Registry.CurrentUser.CreateSubKey(RegKey))
-            {
-              if (newKey == null)
-                return false;
-
-              // A returned key equal to the hive root is treated as a failure, so the value is
-              // never written at the root of the hive.
-              if (newKey != Registry.CurrentUser)
-              {
-                newKey.SetValue(keyValue, EC2.Properties.Settings.Default.DataPath, RegistryValueKind.String);
-              }
-              else
-                return false;
-            }
-          }
-          else
-          {
-            opKey.SetValue(keyValue, EC2.Properties.Settings.Default.DataPath, RegistryValueKind.String);
-          }
-
-          return true;
-        }
-      }
-      catch (Exception)
-      {
-        return false;
-      }
-    }
-
-    /// <summary>
-    /// Overwrites the project's data path only when a usable value was read. Otherwise the path
-    /// already in the settings is kept.
-    /// </summary>
-    [MethodImpl(MethodImplOptions.NoInlining)]
-    private static void LoadDataPathFromRegistry()
-    {
-      string keyValue = ReadDataPathFromRegistry();
-      if (keyValue != null)
-      {
-        EC2.Properties.Settings.Default.DataPath = keyValue;
-      }
+      id.Deflection.Current.Case.Load.UnitUpDate();
     }
 
     /// <summary>
@@ -291,6 +203,7 @@ namespace EC2
     [MethodImpl(MethodImplOptions.NoInlining)] 
     public void LicenseMenuExecute(object sender, ExecutedRoutedEventArgs e)
     {
+      Logic.Report.Report.CreateReport();
       string version = Assembly.GetExecutingAssembly().GetName().Version.ToString().Substring(0, 4);
       // A message is shown only when validation fails. A successful check is silent.
       if (!LicenseValidator.Current.Validate(version, "BraveRex2", true, ""))

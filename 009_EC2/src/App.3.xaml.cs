@@ -343,7 +343,7 @@ namespace EC2
             // six, so a title shorter than four characters or a version string shorter than six
             // throws here.
             BIMCommonUtils.About.AboutDialog dialog = new BIMCommonUtils.About.AboutDialog(
-                string.Format(EC2.Properties.Resources.AboutProductFormat, ProgId, product.Remove(product.Length - 4)),
+                string.Format(EC2.Properties.Resources.AboutProductFormat, "EarthquakeZone", product.Remove(product.Length - 4)),
                 version.Substring(0, 6));
             
             // Owning the dialog by the main window keeps it above that window while ShowDialog

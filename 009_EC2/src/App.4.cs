@@ -41,7 +41,7 @@ namespace EC2
 
 		private void OnPageAttached(object sender, AttachedPageEventArgs e)
 		{
-			Type reportPageType = Type.GetTypeFromHandle(CGDPJFGPFALNEKJNPJPKNMCKLDHNCOCHCFNK.IGNBMHIPGKGPLIBHBLEBKMMFFPDNGOCGGEBM.e53w34m968awCm9P85taUZe(16777813));
+			Type reportPageType = typeof(CalculationNotePage);
 			if (dnw(e).GetType() == reportPageType)
 			{
 				doq(reportFactory, true);

@@ -204,7 +204,7 @@ namespace EC2.Pages {
 
             // The text is converted back to a double; unparsable text (NaN) makes the box show the
             // source value again.
-            double value = (double)ConvertBack(binding.Converter, GetText(textBox), GetTypeFromHandle(CGDPJFGPFALNEKJNPJPKNMCKLDHNCOCHCFNK.IGNBMHIPGKGPLIBHBLEBKMMFFPDNGOCGGEBM.e53w34m968awCm9P85taUZe(16777301)), null, null);
+            double value = (double)ConvertBack(binding.Converter, GetText(textBox), typeof(double), null, null);
             if (IsNaN(value)) {
                 UpdateBindingTarget(expression);
             }

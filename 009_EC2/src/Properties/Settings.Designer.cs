@@ -27,18 +27,6 @@ namespace EC2.Properties {
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("")]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        public string DataPath {
-            get {
-                return ((string)(this["DataPath"]));
-            }
-            set {
-                this["DataPath"] = value;
-            }
-        }
-        
-        [global::System.Configuration.UserScopedSettingAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("")]
-        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         public string PlatformName {
             get {
                 return ((string)(this["PlatformName"]));

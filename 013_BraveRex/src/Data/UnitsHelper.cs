@@ -19,6 +19,8 @@ namespace BraveRex.Data
         {
             // The list order fixes the combo box order, and the default below is chosen by its
             // index, so inserting an entry ahead of index 1 changes the default.
+            // ComboBoxForceType's constructor adds pound-based units; only the five below stay.
+            _combo_box_force_unit.Clear();
             _combo_box_force_unit.Add(new UnitType(Constants.N, 1.0));
             _combo_box_force_unit.Add(new UnitType(Constants.kappa, 1000.0));
             // 1 kgf is 9.80665 N by the standard gravity value, and 1 tf is 1000 kgf, which is

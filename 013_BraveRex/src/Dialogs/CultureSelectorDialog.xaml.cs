@@ -25,8 +25,9 @@ namespace BraveRex.Dialogs
         public CultureSelectorDialog(Window owner = null)
         {
             InitializeComponent();
-            // Only an application that provides the shared styles in its resources swaps them in.
-            if (Application.Current != null && Application.Current.Resources.Contains("MainGridStyle"))
+            // Only the "StyledApplication" build swaps in shared styles from App resources. Those
+            // resource keys must exist there, or the lookup throws.
+            if (Workspace.GetApplicationName() == "StyledApplication")
             {
                 gMainGrid.Style = (System.Windows.Style)Application.Current.Resources["MainGridStyle"];
                 // Of the grid's direct children, only Borders get the fading style. Other child

@@ -21,7 +21,7 @@ namespace BraveRex.Dialogs
         {
             InitializeComponent();
 
-            if (Application.Current != null && Application.Current.Resources.Contains("BraveRexButtonStyle1"))
+            if (Workspace.GetApplicationName() == "ApplicationName")
             {
                 Calculate_button.Style = (Style)Application.Current.Resources["BraveRexButtonStyle1"];
                 OK_button.Style = (Style)Application.Current.Resources["BraveRexButtonStyle2"];
@@ -33,7 +33,7 @@ namespace BraveRex.Dialogs
         {
             InitializeComponent();
 
-            if (Application.Current != null && Application.Current.Resources.Contains("BraveRexButtonStyle1"))
+            if (Workspace.GetApplicationName() == "ApplicationName")
             {
                 Calculate_button.Style = (Style)Application.Current.Resources["BraveRexButtonStyle1"];
                 OK_button.Style = (Style)Application.Current.Resources["BraveRexButtonStyle2"];

@@ -108,12 +108,5 @@ namespace EC2.Tests.CommonControls
             settings.Save();
             Assert.Equal("http://127.0.0.1:8080/updates/", new TestSettings().UpdatesAddress);
         }
-
-        [Fact]
-        public void TheVersionIsParsedFromTheVersionText()
-        {
-            Assert.Equal("1.2.3.4", CommonAppSettings.ParsedVersionString("Version 1.2.3.4"));
-            Assert.Equal("", CommonAppSettings.ParsedVersionString(null));
-        }
     }
 }

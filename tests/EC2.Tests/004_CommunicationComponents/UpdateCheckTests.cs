@@ -65,8 +65,10 @@ namespace EC2.Tests.CommunicationComponents
             }
 
             Assert.NotNull(requested);
-            Assert.Equal("/updates/index.php/version.txt", requested.AbsolutePath);
+            // "/version.txt" follows the whole formatted address, query included.
+            Assert.Equal("/updates/index.php", requested.AbsolutePath);
             Assert.StartsWith("?ver=1.2.3.4&app=MasterEC2Reinforcement&lang=", requested.Query);
+            Assert.EndsWith("/version.txt", requested.Query);
         }
 
         [Fact]

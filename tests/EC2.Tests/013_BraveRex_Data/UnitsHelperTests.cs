@@ -1,0 +1,34 @@
+using System.Linq;
+using BraveRex.Data;
+using Xunit;
+
+namespace EC2.Tests.BraveRexData
+{
+    /// <summary>
+    /// The force units of the unit selector (its combo box lists ComboBoxForceUnit and sets ForceUnit).
+    /// </summary>
+    public class UnitsHelperTests
+    {
+        [Fact]
+        public void TheSelectorOffersTheForceUnitsAndEachSetsItsFactor()
+        {
+            UnitsHelper units = UnitsHelper.Instance;
+            string previous = units.ForceUnit;
+            try
+            {
+                Assert.Equal(new[] { "N", "kN", "kgf", "tf", "MN" }, units.ComboBoxForceUnit.Select(u => u.Name));
+
+                units.ForceUnit = "kN";
+                Assert.Equal(1000.0, units.ForceFactor);
+                units.ForceUnit = "N";
+                Assert.Equal(1.0, units.ForceFactor);
+                units.ForceUnit = "tf";
+                Assert.Equal(9806.65, units.ForceFactor);
+            }
+            finally
+            {
+                units.ForceUnit = previous;
+            }
+        }
+    }
+}
