@@ -699,6 +699,10 @@ namespace EC2.Data
         case "Scheme":
           OnPropertyChanged("ReinforcementSchemeI");
           break;
+        case "LoadType":
+          // BMCurve is the ULS or the SLS envelope according to the case's load type.
+          OnPropertyChanged("BMCurve");
+          break;
         case "ConsiderSelfWeight":
         case "SelfWeightGamma":
           foreach (BeamCase oCase in this.BeamCases.Cases.Items)

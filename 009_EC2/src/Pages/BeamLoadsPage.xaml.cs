@@ -290,27 +290,26 @@ namespace EC2.Pages
 		}
 
 		/// <summary>
-		/// Binds every input property to the data context by path. Each binding that changes a
-		/// value goes through PlotDataChanged and redraws the page. Without a matching property on
-		/// the data context, the binding leaves its target unset.
+		/// Binds every input property to the project's beam data (the page's data context is the
+		/// ProjectData). Each binding that changes a value goes through PlotDataChanged and redraws
+		/// the page.
 		/// </summary>
 		private void InitializeBindings()
 		{
-			SetBinding( LengthIProperty, new Binding("LengthI") { Mode = BindingMode.OneWay } );
-			SetBinding( MomentFactorAProperty, new Binding("MomentFactorA") { Mode = BindingMode.OneWay } );
-			SetBinding( MomentFactorCProperty, new Binding("MomentFactorC") { Mode = BindingMode.OneWay } );
-			SetBinding( OffsetProperty, new Binding("Offset") { Mode = BindingMode.OneWay } );
-			SetBinding( PProperty, new Binding("P") { Mode = BindingMode.OneWay } );
-			SetBinding( QProperty, new Binding("Q") { Mode = BindingMode.OneWay } );
-			SetBinding( SchemeProperty, new Binding("Scheme") { Mode = BindingMode.OneWay } );
+			SetBinding( LengthIProperty, new Binding("Issue.Reinforcement.LengthI") { Mode = BindingMode.OneWay } );
+			SetBinding( MomentFactorAProperty, new Binding("Issue.Reinforcement.BendingMoment.MomentFactorA") { Mode = BindingMode.OneWay } );
+			SetBinding( MomentFactorCProperty, new Binding("Issue.Reinforcement.BendingMoment.MomentFactorC") { Mode = BindingMode.OneWay } );
+			SetBinding( OffsetProperty, new Binding("Issue.Reinforcement.Case.Offset") { Mode = BindingMode.OneWay } );
+			SetBinding( PProperty, new Binding("Issue.Reinforcement.Case.P") { Mode = BindingMode.OneWay } );
+			SetBinding( QProperty, new Binding("Issue.Reinforcement.Case.Q") { Mode = BindingMode.OneWay } );
+			SetBinding( SchemeProperty, new Binding("Issue.Reinforcement.Case.Scheme") { Mode = BindingMode.OneWay } );
 			// LoadType is the only two-way binding, so a selection made on this page is written
 			// back to the data context. Every other input is read-only from the page's side.
-			SetBinding( LoadTypeProperty, new Binding("LoadType") { Mode = BindingMode.TwoWay } );
-			SetBinding( ConsiderSelfWeightProperty, new Binding("ConsiderSelfWeight") { Mode = BindingMode.OneWay } );
-			SetBinding( EnvelopeTypeProperty, new Binding("EnvelopeType") { Mode = BindingMode.OneWay } );
-			// MA and MC bind to the source paths "A" and "C", not to "MA" and "MC".
-			SetBinding( MAProperty, new Binding("A") { Mode = BindingMode.OneWay } );
-			SetBinding( MCProperty, new Binding("C") { Mode = BindingMode.OneWay } );
+			SetBinding( LoadTypeProperty, new Binding("Issue.Reinforcement.Case.LoadType") { Mode = BindingMode.TwoWay } );
+			SetBinding( ConsiderSelfWeightProperty, new Binding("Issue.Reinforcement.Case.ConsiderSelfWeight") { Mode = BindingMode.OneWay } );
+			SetBinding( EnvelopeTypeProperty, new Binding("Issue.Reinforcement.EnvelopeType") { Mode = BindingMode.OneWay } );
+			SetBinding( MAProperty, new Binding("Issue.Reinforcement.Case.MA") { Mode = BindingMode.OneWay } );
+			SetBinding( MCProperty, new Binding("Issue.Reinforcement.Case.MC") { Mode = BindingMode.OneWay } );
 			
 		}
 		#endregion

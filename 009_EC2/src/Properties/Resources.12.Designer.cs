@@ -111,6 +111,11 @@ namespace EC2.Properties
             get {
                 return ResourceManager.GetString("ShearIsNotRequired", resourceCulture); }}
 
+        public static string ShiftMomentCurve {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get {
+                return ResourceManager.GetString("ShiftMomentCurve", resourceCulture); }}
+
         public static string ShowInteractionDiag {
             [MethodImpl(MethodImplOptions.NoInlining)]
             get {

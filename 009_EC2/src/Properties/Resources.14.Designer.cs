@@ -263,6 +263,12 @@ namespace EC2.Properties {
             }
         }
         
+        public static string VrdcMethod {
+            get {
+                return ResourceManager.GetString("VrdcMethod", resourceCulture);
+            }
+        }
+        
         public static string VrdcMethodIsNotApplicable {
             [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {

@@ -148,6 +148,12 @@ namespace EC2.Properties {
             }
         }
         
+        public static string GeometricalImperfection {
+            get {
+                return ResourceManager.GetString("GeometricalImperfection", resourceCulture);
+            }
+        }
+        
         public static string Geometry {
             get {
                 return ResourceManager.GetString(global::Protection.StringStore.Get(76846), resourceCulture);

@@ -200,6 +200,13 @@ namespace EC2.Properties {
 			}
 		}
 		
+		public static string Mc {
+			[MethodImplAttribute(MethodImplOptions.NoInlining)]
+			get {
+				return ResourceManager.GetString("Mc", resourceCulture);
+			}
+		}
+		
 		public static string Method {
 			[MethodImplAttribute(MethodImplOptions.NoInlining)]
 			get {
