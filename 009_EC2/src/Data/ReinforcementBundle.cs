@@ -259,6 +259,7 @@ namespace EC2.Data
         if (this._Case != null)
           this._Case.PropertyChanged += OnCaseChanged;
 
+        OnPropertyChanged("Case");
         OnPropertyChanged("InputWidthULS");
       }
     }
