@@ -274,6 +274,7 @@ namespace EC2.Data
         if (this._Case != null)
           this._Case.PropertyChanged += OnCaseChanged;
 
+        OnPropertyChanged("Case");
         OnPropertyChanged("InputWidthULS");
       }
     }
@@ -713,6 +714,10 @@ namespace EC2.Data
       {
         case "Scheme":
           OnPropertyChanged("ReinforcementSchemeI");
+          break;
+        case "LoadType":
+          // BMCurve is the ULS or the SLS envelope according to the case's load type.
+          OnPropertyChanged("BMCurve");
           break;
         case "ConsiderSelfWeight":
         case "SelfWeightGamma":
