@@ -887,9 +887,9 @@ namespace EC2.CalculationNote
 							beamZones.AddDynamicBlock(StringTable.Get(100410), beamZoneRow);
 						}
 						text.AddDynamicBlock(StringTable.Get(100438), beamZones);
-						// The multispan drawing comes from AddBeamDrawing, not from the inline
+						// The multispan drawing comes from ApplyImageComponents, not from the inline
 						// drawing used for single beams.
-						AddBeamDrawing(text, issueData, element);
+						ApplyImageComponents(text, issueData, element);
 						StringReplacer rodRows = new StringReplacer();
 						foreach (MainRodData rod in issueData.MultispanBeam.ReinforcementData.RodList)
 						{

@@ -21,25 +21,6 @@ namespace EC2.CalculationNote
     public static partial class Generator
     {
         /// <summary>
-        /// Fills the minimal-area and required-area placeholders of the report text, each key being
-        /// the resource string wrapped in braces.
-        /// </summary>
-        private static void GenerateMinMaxInterpretationForRebarArea1(AllCalcTypeBundle properties, StringReplacer StringReplacer)
-        {
-            // Reading MinimalReinforcementArea requires Data to be an AllCalcTypeData; any other
-            // data type throws an InvalidCastException before either placeholder is filled.
-            double minimalArea = ((AllCalcTypeData)properties.Data).MinimalReinforcementArea;
-            string minimalAreaText = minimalArea.ToString();
-            double bd = properties.Data.AreaEd;
-            string areaEd = bd.ToString();
-            // Both values are written with the current culture's default number format, so the
-            // report shows the thread culture's decimal separator and full precision with no
-            // rounding.
-            StringReplacer.Add("{" + Fx.rebarReinforcementMinimalTest + "}", minimalAreaText, null);
-            StringReplacer.Add("{" + Fx.rebarReinforcementTest + "}", areaEd, null);
-        }
-
-        /// <summary>
         /// Adds one bending-moment envelope picture for the given load case. Only ULS and SLS
         /// produce output; any other value adds nothing, and the two cases write to different
         /// placeholders.
@@ -49,7 +30,7 @@ namespace EC2.CalculationNote
             if (loadCaseType == LoadCaseType.ULS)
             {
                 ChartPlotterForMultispanBeamBendingMoment chart = new ChartPlotterForMultispanBeamBendingMoment(true);
-                chart.Culture = CultureType.Current;
+                chart.CultureType = CultureType.ReportCulture;
                 // The envelope is drawn as two curves, negative and positive, taken from the same
                 // load case so the picture stays consistent.
                 chart.DiagramNegative = bundle.MultispanBeam.StaticData.BendingMomentEnvelopeUls.Negative;
@@ -66,7 +47,7 @@ namespace EC2.CalculationNote
             if (loadCaseType == LoadCaseType.SLS)
             {
                 ChartPlotterForMultispanBeamBendingMoment slschart = new ChartPlotterForMultispanBeamBendingMoment(true);
-                slschart.Culture = CultureType.Current;
+                slschart.CultureType = CultureType.ReportCulture;
                 slschart.DiagramNegative = bundle.MultispanBeam.StaticData.BendingMomentEnvelopeSls.Negative;
                 slschart.DiagramPositive = bundle.MultispanBeam.StaticData.BendingMomentEnvelopeSls.Positive;
                 slschart.Supports = bundle.MultispanBeam.DesignData.Supports;
@@ -84,7 +65,7 @@ namespace EC2.CalculationNote
             if (loadCaseType == LoadCaseType.ULS)
             {
                 ChartPlotterForMultispanBeamShearForce chart = new ChartPlotterForMultispanBeamShearForce(true);
-                chart.Culture = CultureType.Current;
+                chart.CultureType = CultureType.ReportCulture;
                 chart.DiagramNegative = bundle.MultispanBeam.StaticData.ShearForceEnvelopeUls.Negative;
                 chart.DiagramPositive = bundle.MultispanBeam.StaticData.ShearForceEnvelopeUls.Positive;
                 chart.Supports = bundle.MultispanBeam.DesignData.Supports;
@@ -95,7 +76,7 @@ namespace EC2.CalculationNote
             if (loadCaseType == LoadCaseType.SLS)
             {
                 ChartPlotterForMultispanBeamShearForce slschart = new ChartPlotterForMultispanBeamShearForce(true);
-                slschart.Culture = CultureType.Current;
+                slschart.CultureType = CultureType.ReportCulture;
                 slschart.DiagramNegative = bundle.MultispanBeam.StaticData.ShearForceEnvelopeSls.Negative;
                 slschart.DiagramPositive = bundle.MultispanBeam.StaticData.ShearForceEnvelopeSls.Positive;
                 slschart.Supports = bundle.MultispanBeam.DesignData.Supports;
@@ -113,24 +94,24 @@ namespace EC2.CalculationNote
             if (loadCaseType == LoadCaseType.SLS)
             {
                 ChartPlotterForMultispanBeamDeflection slschart = new ChartPlotterForMultispanBeamDeflection(true);
-                slschart.Culture = CultureType.Current;
+                slschart.CultureType = CultureType.ReportCulture;
                 slschart.Diagrams = bundle.MultispanBeam.StaticData.DeflectionDiagramsSls;
                 slschart.Supports = bundle.MultispanBeam.DesignData.Supports;
                 // Max throws on an empty DeflectionSls sequence, so at least one SLS deflection
                 // result must exist before this runs.
-                slschart.MaxValue = bundle.MultispanBeam.StaticData.DeflectionSls.Max(f => f.AbsoluteMax);
+                slschart.MaximumAllowableDeflection = bundle.MultispanBeam.StaticData.DeflectionSls.Max(f => f.Deflection);
                 StringReplacerExtensions.AddScreenshot(stringReplacer, Fx.deflectionDiagramSls, slschart, 640d, 320d, false);
             }
 
             if (loadCaseType == LoadCaseType.ULS)
             {
                 ChartPlotterForMultispanBeamDeflection uschart = new ChartPlotterForMultispanBeamDeflection(true);
-                uschart.Culture = CultureType.Current;
+                uschart.CultureType = CultureType.ReportCulture;
                 uschart.Diagrams = bundle.MultispanBeam.StaticData.DeflectionDiagramsUls;
                 uschart.Supports = bundle.MultispanBeam.DesignData.Supports;
                 // The ULS picture goes to the placeholder shared by ULS and SLS naming, not a
                 // ULS-only key.
-                uschart.MaxValue = bundle.MultispanBeam.StaticData.DeflectionUls.Max(f => f.AbsoluteMax);
+                uschart.MaximumAllowableDeflection = bundle.MultispanBeam.StaticData.DeflectionUls.Max(f => f.Deflection);
                 StringReplacerExtensions.AddScreenshot(stringReplacer, Fx.deflectionDiagramUlsSls, uschart, 640d, 320d, false);
             }
         }
@@ -154,35 +135,30 @@ namespace EC2.CalculationNote
             reinforcementDrawShape.SetBinding(ScalableShape.ScaleProperty, scaleBinding);
 
             reinforcementDrawShape.VerticalAlignment = VerticalAlignment.Top;
-            reinforcementDrawShape.Background = Brushes.Transparent;
-            reinforcementDrawShape.ScaleX = 1d;
+            reinforcementDrawShape.Fill = Brushes.Transparent;
             reinforcementDrawShape.Width = 700d;
-            reinforcementDrawShape.MainRodsStroke = Brushes.Black;
-            reinforcementDrawShape.ScaleY = 1d;
+            reinforcementDrawShape.Stroke = Brushes.Black;
             // Section lines are stroked transparent, so they take up layout but do not appear in
             // the picture, while shear reinforcement is drawn in red against black main rods.
             reinforcementDrawShape.SectionLinesStroke = Brushes.Transparent;
             reinforcementDrawShape.StrokeThickness = 1d;
-            reinforcementDrawShape.ShearReinforcementStroke = Brushes.Red;
-            // The selected rod and stirrup thicknesses are taken as clones, so the drawing holds
-            // its own copies rather than the element's selection objects.
-            reinforcementDrawShape.MainRodThickness = elementData.MainRodThickness.SelectedClone;
-            reinforcementDrawShape.StirrupThickness = elementData.StirrupThickness.SelectedClone;
-            reinforcementDrawShape.Spans = bundle.MultispanBeam.DesignData.Spans;
-            reinforcementDrawShape.SectionHeight = elementData.Section.Height;
+            reinforcementDrawShape.ShearStroke = Brushes.Red;
+            // The selected stirrup thickness is taken as a clone, so the drawing holds its own
+            // copy rather than the element's selection object.
+            reinforcementDrawShape.StirrupsThickness = elementData.StirrupsThickness.SelectedClone;
+            reinforcementDrawShape.BeamLength = bundle.MultispanBeam.DesignData.AxialLength;
+            reinforcementDrawShape.BeamHeight = elementData.ShapeData.Height;
             reinforcementDrawShape.Supports = bundle.MultispanBeam.DesignData.Supports;
-            reinforcementDrawShape.SectionWidth = elementData.Section.Width;
-            reinforcementDrawShape.Cover = elementData.Section.Cover;
+            reinforcementDrawShape.DistanceToBottomRod = elementData.ShapeData.BottomDistanceToEdge;
             reinforcementDrawShape.BeamSections = bundle.MultispanBeam.ReinforcementData.SectionList;
             reinforcementDrawShape.ZoneList = bundle.MultispanBeam.ReinforcementData.ZoneList;
             reinforcementDrawShape.MainRods = bundle.MultispanBeam.ReinforcementData.RodList;
-            reinforcementDrawShape.ShowMainRods = true;
-            reinforcementDrawShape.ShowShearReinforcement = true;
-            reinforcementDrawShape.ShowSupports = true;
-            reinforcementDrawShape.Stirrups = bundle.MultispanBeam.ReinforcementData.StirrupList;
-            // Section pictures are produced from the fully configured shape, so every property
-            // must be set before this call.
-            AutoImageGenerator.DrawImageWithBeamSections(reinforcementDrawShape);
+            reinforcementDrawShape.IsRDCalculated = true;
+            reinforcementDrawShape.IsVFCalculated = true;
+            reinforcementDrawShape.ExtremeStirrupsPosition = bundle.MultispanBeam.ReinforcementData.ExtremeStirrupsPosition;
+            // The drawing is made from the fully configured shape, so every property must be set
+            // before this call.
+            reinforcementDrawShape.Redraw();
 
             // The viewer, not the bare shape, is captured, so the bound scale and the hidden
             // scrollbars apply to the picture.

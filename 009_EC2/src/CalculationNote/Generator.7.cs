@@ -35,8 +35,7 @@ namespace EC2.CalculationNote
 		private static readonly StringReplacer AppendixSettings = new StringReplacer();
 
 		/// <summary>
-		/// Written in Generator.SectionImage.cs, which builds once ShapeDiagrammaticView does; until then the
-		/// note has no section picture.
+		/// The section picture, drawn in Generator.SectionImage.cs.
 		/// </summary>
 		static partial void AddSectionImage(StringReplacer replacer, string key, BitmapGenerator bitmapGenerator, RodsData rods, ShapeSettings shapeSettings, ElementData element, CalculationGroup calcGroup);
 
@@ -215,60 +214,13 @@ namespace EC2.CalculationNote
 		}
 
 		/// <summary>
-		/// The bending-moment, shear-force and deflection envelopes of one limit state, 640 by 320 each.
+		/// The bending-moment, shear-force and deflection envelopes of one limit state (Generator.3.cs).
 		/// </summary>
 		private static void AddEnvelopeDiagram(StringReplacer replacer, IssueData issue, LoadCaseType caseType)
 		{
-			BeamStaticData data = issue.MultispanBeam.StaticData;
-			bool uls = caseType == LoadCaseType.ULS;
-			ChartPlotterForMultispanBeamBendingMoment moment = new ChartPlotterForMultispanBeamBendingMoment(true);
-			Envelope momentEnvelope = uls ? data.BendingMomentEnvelopeUls : data.BendingMomentEnvelopeSls;
-			moment.DiagramPositive = momentEnvelope.Positive;
-			moment.DiagramNegative = momentEnvelope.Negative;
-			moment.Supports = issue.MultispanBeam.DesignData.Supports;
-			moment.SectionList = issue.MultispanBeam.ReinforcementData.SectionList;
-			replacer.AddScreenshot(uls ? nameof(data.BendingMomentEnvelopeUls) : nameof(data.BendingMomentEnvelopeSls), moment, 640d, 320d, false);
-			ChartPlotterForMultispanBeamShearForce shear = new ChartPlotterForMultispanBeamShearForce(true);
-			Envelope shearEnvelope = uls ? data.ShearForceEnvelopeUls : data.ShearForceEnvelopeSls;
-			shear.DiagramPositive = shearEnvelope.Positive;
-			shear.DiagramNegative = shearEnvelope.Negative;
-			shear.Supports = issue.MultispanBeam.DesignData.Supports;
-			shear.ZoneList = issue.MultispanBeam.ReinforcementData.ZoneList;
-			replacer.AddScreenshot(uls ? nameof(data.ShearForceEnvelopeUls) : nameof(data.ShearForceEnvelopeSls), shear, 640d, 320d, false);
-			ChartPlotterForMultispanBeamDeflection deflection = new ChartPlotterForMultispanBeamDeflection(true);
-			deflection.Diagrams = uls ? data.DeflectionDiagramsUls : data.DeflectionDiagramsSls;
-			deflection.Supports = issue.MultispanBeam.DesignData.Supports;
-			List<SpanDeflection> spans = uls ? data.DeflectionUls : data.DeflectionSls;
-			if (spans.Count > 0)
-				deflection.MaximumAllowableDeflection = spans.Max(span => span.MaxDeflection);
-			replacer.AddScreenshot(uls ? nameof(data.DeflectionDiagramsUls) : nameof(data.DeflectionDiagramsSls), deflection, 640d, 320d, false);
-		}
-
-		/// <summary>
-		/// The multispan beam's reinforcement drawing, made like the single beam's.
-		/// </summary>
-		private static void AddBeamDrawing(StringReplacer text, IssueData issue, ElementData element)
-		{
-			ReinforcementDrawShape shape = new ReinforcementDrawShape();
-			ZoomScrollViewer viewer = new ZoomScrollViewer();
-			viewer.HorizontalScrollBarVisibility = ScrollBarVisibility.Hidden;
-			viewer.VerticalScrollBarVisibility = ScrollBarVisibility.Hidden;
-			viewer.Content = shape;
-			shape.Stroke = MainBrush();
-			shape.StrokeThickness = 3.0;
-			shape.Width = 700.0;
-			shape.ShearStroke = StirrupBrush();
-			shape.StirrupsThickness = element.StirrupsThickness.SelectedClone;
-			shape.BeamLength = issue.MultispanBeam.DesignData.AxialLength;
-			shape.BeamHeight = element.ShapeData.Height;
-			shape.DistanceToBottomRod = element.ShapeData.BottomDistanceToEdge;
-			shape.Supports = issue.MultispanBeam.DesignData.Supports;
-			shape.BeamSections = issue.MultispanBeam.ReinforcementData.SectionList;
-			shape.ZoneList = issue.MultispanBeam.ReinforcementData.ZoneList;
-			shape.MainRods = issue.MultispanBeam.ReinforcementData.RodList;
-			shape.ExtremeStirrupsPosition = issue.MultispanBeam.ReinforcementData.ExtremeStirrupsPosition;
-			shape.Redraw();
-			text.AddScreenshot(nameof(issue.MultispanBeam), viewer, 1100d, 600d, false);
+			GenerateMultiSpanbeamBendingMomentInterpretationForRebarArea1(replacer, issue, caseType);
+			GenerateMultiSpanbeamShearDiagramViewerInterpretationForRebarArea1(replacer, issue, caseType);
+			GenerateMultispanBeamDeflectionInterpretation(replacer, issue, caseType);
 		}
 
 		private static void CopyValues(StringReplacer rep, StringReplacer rep2)

@@ -16,10 +16,10 @@ namespace EC2.CalculationNote
 			ShapeDiagrammaticView shapeDiagrammaticView = new ShapeDiagrammaticView();
 			shapeDiagrammaticView.Width = 206.0;
 			shapeDiagrammaticView.Height = 174.0;
-			shapeDiagrammaticView.Rods = rods;
-			shapeDiagrammaticView.Section = shapeSettings;
-			shapeDiagrammaticView.StirrupsThickness = element.StirrupsThickness.SelectedClone.Value;
-			shapeDiagrammaticView.CalcGroup = calcGroup;
+			// A page's view builds its layers from its template and sets up its section handler when it
+			// is loaded; this one is never shown, so it is prepared the same way before its data is set.
+			shapeDiagrammaticView.ApplyTemplate();
+			shapeDiagrammaticView.SetLoaded();
 			// Only the drawer for the element's own geometry is registered. A geometry type
 			// not listed here gets no drawer at all.
 			switch (element.ShapeData.SectionType)
@@ -43,6 +43,11 @@ namespace EC2.CalculationNote
 					shapeDiagrammaticView.Drawers.Add(SectionType.Polygonal, new PolygonalDrawer());
 					break;
 			}
+			// The section goes last: setting it draws the view with its drawer, rods and group.
+			shapeDiagrammaticView.Rods = rods;
+			shapeDiagrammaticView.StirrupsThickness = element.StirrupsThickness.SelectedClone.Value;
+			shapeDiagrammaticView.CalcGroup = calcGroup;
+			shapeDiagrammaticView.Section = shapeSettings;
 			// Section pictures are rendered at 300 by 300 at 96 dpi, so one WPF unit
 			// becomes one pixel.
 			byte[] sectionImage = bitmapGenerator.GenerateBitmap(shapeDiagrammaticView, 300.0, 300.0, 96.0, 96.0, false);

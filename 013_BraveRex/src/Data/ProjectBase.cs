@@ -6,6 +6,7 @@ namespace BraveRex.Data
     using System.Windows;
     using System.Xml.Serialization;
     using BraveRex.Common;
+    using BraveRex.Reporting;
     using BraveRex.Support;
 
     public abstract partial class ProjectBase<TProject, TGeneral, TElement, TIssue> : CommonData
@@ -386,6 +387,8 @@ namespace BraveRex.Data
                 return false;
             }
 
+            // The block of the issue being updated is found by its title before the update.
+            string oldTitle = IsUpdatable ? issues[issueIndex].FullName : null;
             issue.Name = newName;
             int index = IsUpdatable ? issueIndex : issues.Count;
             int elementPosition = IsNewElement ? elements.Count : issue.ElementIndex;
@@ -418,7 +421,15 @@ namespace BraveRex.Data
             }
 
             IssueIndex = index;
-            return true;
+            // The note's block is made from the edited issue, which carries the pictures, and
+            // replaces the old block in place (renamed with the issue).
+            StringReplacer replacer = issue.CreateReplacer();
+            if (replacer == null)
+            {
+                return false;
+            }
+            replacer.OldName = oldTitle;
+            return ReportFactory.GenerateBlock(replacer);
         }
 
         /// <summary>

@@ -12,6 +12,13 @@ namespace BraveRex.Data
     [Serializable]
     public class Selector<S> : BaseData where S : BaseData, new()
     {
+        /// <summary>Creates the selector's view; the collection it is attached to sets the view's source</summary>
+        public Selector()
+        {
+            m_View = new CollectionViewSource();
+            m_View.Filter += View_Filter;
+        }
+
         private int d_Index = 0;    // current selector index position (0 to N), managed by the property below
         /// <summary>Current selected index position from the master bound collection</summary>
         public int Index {
@@ -200,7 +207,7 @@ namespace BraveRex.Data
         public bool Refresh()
         {
             bool ret = false;
-            // Throws if no view source has been assigned, since m_View is only read here.
+            // The view exists only once the selector is attached to a collection.
             if (m_View.View != null)
             {
                 m_View.View.Refresh();

@@ -78,9 +78,10 @@ namespace BraveRex.Database
     /// <param name="cultureName">requested locale</param>
     /// <param name="dbPrefix">database file prefix</param>
     /// <param name="condition">query that must return a row</param>
-    public DBPair(string fullPath, string cultureName, string dbPrefix, string condition)
+    /// <param name="parameters">values of the condition's parameters</param>
+    public DBPair(string fullPath, string cultureName, string dbPrefix, string condition, params SQLiteParameter[] parameters)
     {
-      Init(fullPath, cultureName, dbPrefix, condition);
+      Init(fullPath, cultureName, dbPrefix, condition, parameters);
     }
 
     /// <summary>
@@ -99,7 +100,8 @@ namespace BraveRex.Database
     /// <param name="cultureName">requested locale</param>
     /// <param name="dbPrefix">database file prefix</param>
     /// <param name="condition">query that must return a row</param>
-    public void Init(string fullPath, string cultureName, string dbPrefix, string condition)
+    /// <param name="parameters">values of the condition's parameters</param>
+    public void Init(string fullPath, string cultureName, string dbPrefix, string condition, params SQLiteParameter[] parameters)
     {
       _fullPath = fullPath;
       _description = string.Empty;
@@ -115,6 +117,7 @@ namespace BraveRex.Database
             using (SQLiteCommand comm = new SQLiteCommand(condition, conn))
             {
               comm.CommandType = System.Data.CommandType.Text;
+              comm.Parameters.AddRange(parameters);
               using (SQLiteDataReader reader = (SQLiteDataReader)comm.ExecuteReader())
               {
                 // A condition query that returns no row leaves the description empty, so IsEmpty

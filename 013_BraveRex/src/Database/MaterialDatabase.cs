@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Data.SQLite;
 using System.IO;
+using System.Text.RegularExpressions;
 using System.Windows;
 
 using BraveRex.Converters;
@@ -83,30 +84,55 @@ namespace BraveRex.Database
                 typeList_[type] = type.ToString();
             }
 
-            databaseList_ = new List<DBPair>();
-            string folder = Workspace.GetDataFolder(Workspace.SubFolderType.Materials);
-            if (Directory.Exists(folder))
+            if (filter.Length > 0)
             {
-                // A file is listed only when it holds a material of one of the types.
+                selectedType_ = filter[0];
+            }
+
+            databaseList_ = new List<DBPair>();
+            try
+            {
+                string folder = Workspace.GetDataFolder(Workspace.SubFolderType.Materials);
+                // The mask is a regular expression over the file name, as for the profile databases.
+                string[] files = Array.FindAll(Directory.GetFiles(folder), f => Regex.IsMatch(Path.GetFileName(f), DBPair.FileMaskFormat));
+                // A file is listed only when it holds a material of one of the types; the type codes
+                // are the query's parameters.
                 string condition = GetSummary(filter);
-                foreach (string file in Directory.GetFiles(folder, "*" + DBExtension))
+                foreach (string file in files)
                 {
-                    DBPair pair = new DBPair(file, Culture.CurrentCultureName, DBExtension, condition);
+                    SQLiteParameter[] types = Array.ConvertAll(filter, t => new SQLiteParameter { DbType = DbType.Int32, Value = (int)t });
+                    DBPair pair = new DBPair(file, Culture.CurrentCultureName, DBExtension, condition, types);
                     if (!pair.IsEmpty)
                     {
                         databaseList_.Add(pair);
                     }
                 }
-                databaseList_.Sort();
-            }
 
-            if (filter.Length > 0)
-            {
-                selectedType_ = filter[0];
+                if (databaseList_.Count > 0)
+                {
+                    databaseList_.Sort();
+                    // The database of the first project material found among the files is selected,
+                    // else the first one in sorted order.
+                    if (projectMaterials_ != null)
+                    {
+                        foreach (Material material in projectMaterials_.Items)
+                        {
+                            DBPair pair = databaseList_.FindLast(d => DBPair.GetShortName(d.FullPath, DBExtension) == material.Database);
+                            if (pair != null)
+                            {
+                                SelectedDatabase = pair.FullPath;
+                                break;
+                            }
+                        }
+                    }
+                    if (string.IsNullOrEmpty(selectedDatabase_))
+                    {
+                        SelectedDatabase = databaseList_[0].FullPath;
+                    }
+                }
             }
-            if (databaseList_.Count > 0)
+            catch (Exception)
             {
-                SelectedDatabase = databaseList_[0].FullPath;
             }
         }
 
@@ -413,8 +439,8 @@ namespace BraveRex.Database
             StringBuilder sb = new StringBuilder(SummaryFormat.Length);
             for (int i = 0; i < types.Length; i++)
             {
-                // Each type is written as its integer code through the single-item format, joined
-                // by commas, then wrapped by the multi-item format.
+                // Each type takes one parameter mark through the single-item format (its code is
+                // bound by the caller), joined by commas, then wrapped by the multi-item format.
                 sb.AppendFormat(SummaryFormat, (int)types[i]);
                 if (i < types.Length - 1)
                 {
@@ -447,8 +473,8 @@ namespace BraveRex.Database
                 {
                     conn.ConnectionString = sb.ToString();
                     conn.Open();
-                    // The selected type is formatted into the query text as its integer value. The
-                    // table query therefore holds a single placeholder for the type code.
+                    // The selected type goes in as the @type parameter; the query text holds no
+                    // placeholder, so the format leaves it as it is.
                     using (SQLiteCommand cmd = new SQLiteCommand(string.Format(TableSqlite, (int)SelectedType), conn))
                     {
                         cmd.CommandType = CommandType.Text;

@@ -330,8 +330,8 @@ namespace BraveRex.Reporting
 
       try
       {
-        // Writes the file chosen under the .docx filter through GenerateRTF. Only IOException is
-        // caught here, so other failures propagate.
+        // Writes the chosen .rtf file through GenerateRTF. Only IOException is caught here, so
+        // other failures propagate.
         factory.GenerateRTF(filePath);
         Process.Start(filePath);
       }

@@ -390,7 +390,8 @@ namespace BraveRex.Reporting
 
                 if (name != null)
                 {
-                    if (oldName != null && oldName == name)
+                    // A renamed issue's block takes the new name, so it is replaced in place.
+                    if (oldName != null && oldName != name)
                         RenameBlock(oldName, name);
 
                     InsertReplacerBeforeFooter(replacer);
@@ -1152,11 +1153,11 @@ namespace BraveRex.Reporting
 
         static ReportFactory()
         {
-            HeaderSectionName = "Header";
-            FooterSectionName = "Footer";
+            HeaderSectionName = "";
+            FooterSectionName = "";
             FullDocName = "";
             SimpleDocName = "";
-            LogoName = "Logo";
+            LogoName = "";
         }
 
         [Serializable]

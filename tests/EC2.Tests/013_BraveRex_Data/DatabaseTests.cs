@@ -36,6 +36,9 @@ namespace EC2.Tests.BraveRexData
                 Assert.Equal("Eurocode materials", new DBPair(path, "en-US", string.Empty, null).Description);
                 // A condition that finds no row leaves the file out.
                 Assert.True(new DBPair(path, "en-US", string.Empty, "SELECT 1 FROM Locales WHERE LCiD = 0").IsEmpty);
+                // The condition's values come as parameters, as the materials dialog's type codes do.
+                Assert.False(new DBPair(path, "en-US", string.Empty, "SELECT 1 FROM Locales WHERE LCiD IN (?,?)",
+                    new SQLiteParameter { Value = 7 }, new SQLiteParameter { Value = 1036 }).IsEmpty);
             }
             finally
             {

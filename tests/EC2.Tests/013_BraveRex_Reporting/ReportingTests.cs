@@ -117,8 +117,8 @@ namespace EC2.Tests.BraveRexReporting
             // program's entry assembly; the stream form renders the same document without asking.
             MemoryStream stream = new MemoryStream();
             Assert.True(reporter.RenderPDF(stream));
-            stream.Position = 0;
-            PdfDocument pdf = PdfReader.Open(stream, PdfDocumentOpenMode.Import);
+            // RenderPDF closes the stream; its bytes stay readable.
+            PdfDocument pdf = PdfReader.Open(new MemoryStream(stream.ToArray()), PdfDocumentOpenMode.Import);
             Assert.Equal(1, pdf.PageCount);
             string content = PageContent(pdf.Pages[0]);
             Assert.Contains("(Beam)", content);
@@ -195,8 +195,7 @@ namespace EC2.Tests.BraveRexReporting
             using (MemoryStream stream = new MemoryStream())
             {
                 reporter.RenderPDF(stream);
-                stream.Position = 0;
-                PdfDocument pdf = PdfReader.Open(stream, PdfDocumentOpenMode.Modify);
+                PdfDocument pdf = PdfReader.Open(new MemoryStream(stream.ToArray()), PdfDocumentOpenMode.Modify);
                 Font font = reporter.Font.Clone();
                 font.Size = 60;
                 // RenderPDF draws it when the program runs as a demo; the tests cannot start as one.
