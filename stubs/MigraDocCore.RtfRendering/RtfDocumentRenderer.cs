@@ -1,6 +1,7 @@
 // Replacement for MigraDoc's RtfDocumentRenderer, which MigraDocCore does not carry: it writes
 // a MigraDocCore Document as RTF (page setup, headers and footers, paragraphs with their fonts,
-// tables with widths, borders and merged cells, JPEG pictures, page fields). Only Render is called.
+// tables with widths, borders and merged cells, nested tables, JPEG pictures at their set size, page
+// fields). Only Render is called.
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
@@ -48,7 +49,7 @@ namespace MigraDocCore.RtfRendering
 					WriteBand(body, @"\header", section.Headers.Primary.Elements);
 				if (section.Footers.Primary.Elements.Count > 0)
 					WriteBand(body, @"\footer", section.Footers.Primary.Elements);
-				WriteElements(body, section.Elements, false);
+				WriteElements(body, section.Elements, 0);
 			}
 
 			StringBuilder rtf = new StringBuilder(@"{\rtf1\ansi\ansicpg1252\deff0{\fonttbl");
@@ -68,11 +69,13 @@ namespace MigraDocCore.RtfRendering
 		void WriteBand(StringBuilder sb, string keyword, DocumentElements elements)
 		{
 			sb.Append("{").Append(keyword);
-			WriteElements(sb, elements, false);
+			WriteElements(sb, elements, 0);
 			sb.Append("}");
 		}
 
-		void WriteElements(StringBuilder sb, DocumentElements elements, bool inTable)
+		// depth is the table nesting level of the elements: 0 outside tables, 1 in a cell of a
+		// top-level table, 2 in a cell of a table nested in a cell, and so on.
+		void WriteElements(StringBuilder sb, DocumentElements elements, int depth)
 		{
 			for (int i = 0; i < elements.Count; i++)
 			{
@@ -80,24 +83,31 @@ namespace MigraDocCore.RtfRendering
 				Table table = elements[i] as Table;
 				if (paragraph != null)
 				{
-					WriteParagraph(sb, paragraph, inTable);
-					// In a cell the last paragraph is closed by \cell instead of \par.
-					if (!inTable || i < elements.Count - 1)
+					WriteParagraph(sb, paragraph, depth);
+					// In a cell the last paragraph is closed by \cell (\nestcell) instead of \par.
+					if (depth == 0 || i < elements.Count - 1)
 						sb.Append(@"\par").AppendLine();
 				}
-				else if (table != null && !inTable)
-					WriteTable(sb, table);
+				else if (table != null)
+					WriteTable(sb, table, depth + 1);
 				else if (elements[i] is Image)
 					WriteImage(sb, (Image)elements[i]);
 			}
 		}
 
-		void WriteParagraph(StringBuilder sb, Paragraph paragraph, bool inTable)
+		static void WriteTableParagraph(StringBuilder sb, int depth)
+		{
+			if (depth > 0)
+				sb.Append(@"\intbl");
+			if (depth > 1)
+				sb.Append(@"\itap").Append(depth);
+		}
+
+		void WriteParagraph(StringBuilder sb, Paragraph paragraph, int depth)
 		{
 			ParagraphFormat format = paragraph.Format;
 			sb.Append(@"\pard\plain");
-			if (inTable)
-				sb.Append(@"\intbl");
+			WriteTableParagraph(sb, depth);
 			switch (format.Alignment)
 			{
 				case ParagraphAlignment.Center: sb.Append(@"\qc"); break;
@@ -177,13 +187,16 @@ namespace MigraDocCore.RtfRendering
 			}
 		}
 
-		void WriteTable(StringBuilder sb, Table table)
+		// A top-level table (depth 1) writes each row's properties before its cells; a nested one
+		// writes its cells, ended by \nestcell, then the row's properties in \nesttableprops.
+		void WriteTable(StringBuilder body, Table table, int depth)
 		{
 			// Cells covered by a MergeDown from a row above, by row and column.
 			HashSet<long> covered = new HashSet<long>();
 			for (int r = 0; r < table.Rows.Count; r++)
 			{
 				Row row = table.Rows[r];
+				StringBuilder sb = new StringBuilder();
 				sb.Append(@"\trowd\trgaph70");
 				double right = 0;
 				List<Cell> written = new List<Cell>();
@@ -210,25 +223,27 @@ namespace MigraDocCore.RtfRendering
 					c += mergeRight;
 				}
 				sb.AppendLine();
+				if (depth == 1)
+					body.Append(sb);
 				foreach (Cell cell in written)
 				{
 					if (cell != null && cell.Elements.Count > 0)
+						WriteElements(body, cell.Elements, depth);
+					// A cell that does not end with a paragraph gets an empty one to close.
+					if (cell == null || !(cell.Elements.LastObject is Paragraph))
 					{
-						if (cell.Elements.LastObject is Paragraph)
-							WriteElements(sb, cell.Elements, true);
-						else
-						{
-							WriteElements(sb, cell.Elements, true);
-							sb.Append(@"\pard\intbl");
-						}
+						body.Append(@"\pard");
+						WriteTableParagraph(body, depth);
 					}
-					else
-						sb.Append(@"\pard\intbl");
-					sb.Append(@"\cell").AppendLine();
+					body.Append(depth == 1 ? @"\cell" : @"\nestcell").AppendLine();
 				}
-				sb.Append(@"\row").AppendLine();
+				if (depth == 1)
+					body.Append(@"\row").AppendLine();
+				else
+					body.Append(@"{\*\nesttableprops ").Append(sb).Append(@"\nestrow}{\nonesttables\par}").AppendLine();
 			}
-			sb.Append(@"\pard");
+			if (depth == 1)
+				body.Append(@"\pard");
 		}
 
 		void WriteBorder(StringBuilder sb, string keyword, Borders cellBorders, Border cellSide, Borders tableBorders, Border tableSide)
@@ -258,7 +273,25 @@ namespace MigraDocCore.RtfRendering
 			}
 			double scaleX = image.ScaleWidth > 0 ? image.ScaleWidth : 1, scaleY = image.ScaleHeight > 0 ? image.ScaleHeight : 1;
 			int w = image.Source.Width, h = image.Source.Height;
-			sb.AppendFormat(@"{{\pict\jpegblip\picw{0}\pich{1}\picwgoal{2}\pichgoal{3} ", w, h, (int)(w * 15 * scaleX), (int)(h * 15 * scaleY));
+			// A pixel is 15 twips (96 dpi). A set width or height gives the picture's size; with only
+			// one of them set, the other follows in proportion.
+			double goalW = w * 15, goalH = h * 15;
+			if (!image.Width.IsEmpty && !image.Height.IsEmpty)
+			{
+				goalW = image.Width.Point * 20;
+				goalH = image.Height.Point * 20;
+			}
+			else if (!image.Width.IsEmpty)
+			{
+				goalH *= image.Width.Point * 20 / goalW;
+				goalW = image.Width.Point * 20;
+			}
+			else if (!image.Height.IsEmpty)
+			{
+				goalW *= image.Height.Point * 20 / goalH;
+				goalH = image.Height.Point * 20;
+			}
+			sb.AppendFormat(@"{{\pict\jpegblip\picw{0}\pich{1}\picwgoal{2}\pichgoal{3} ", w, h, (int)(goalW * scaleX), (int)(goalH * scaleY));
 			foreach (byte b in jpeg)
 				sb.Append(b.ToString("x2"));
 			sb.Append("}");

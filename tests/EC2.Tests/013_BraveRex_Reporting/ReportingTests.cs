@@ -128,6 +128,30 @@ namespace EC2.Tests.BraveRexReporting
         }
 
         [Fact]
+        public void NestedTableAndSizedPictureReachTheRtf()
+        {
+            Reporter reporter = ParseNote(new StringReplacer());
+            CallbackParser parser = new CallbackParser(null, reporter, new StringReplacer(), CallbackParser.eGenerate.egRTF);
+            Feed(parser, "body", "table border=1", "tr", "td", "#text value=outer", "/td",
+                "td", "table border=1", "tr", "td", "#text value=inner", "/td", "/tr", "/table", "/td", "/tr", "/table", "/body");
+
+            string rtfPath = Path.Combine(dir, "nested.rtf");
+            Assert.True(reporter.RenderRTF(rtfPath));
+            string rtf = File.ReadAllText(rtfPath);
+            string groups = rtf.Replace(@"\{", "").Replace(@"\}", "");
+            Assert.Equal(groups.Count(c => c == '{'), groups.Count(c => c == '}'));
+            // The inner table is a second-level table in the outer table's second cell.
+            int inner = rtf.IndexOf("inner");
+            Assert.True(inner > rtf.IndexOf("outer"));
+            Assert.Matches(@"\\intbl\\itap2[^ ]* \{[^ ]* inner\}\\nestcell", rtf);
+            Assert.Contains(@"\nesttableprops \trowd", rtf.Substring(inner));
+            Assert.Contains(@"\nestrow", rtf.Substring(inner));
+            Assert.Contains(@"\cell", rtf.Substring(rtf.IndexOf(@"\nestrow")));
+            // The 8 by 4 pixel logo given 40 pixels of width keeps its proportions: 600 by 300 twips.
+            Assert.Contains(@"\picwgoal600\pichgoal300", rtf);
+        }
+
+        [Fact]
         public void DynamicBlockPassesTakeTheirEntrysValues()
         {
             StringReplacer values = new StringReplacer();
