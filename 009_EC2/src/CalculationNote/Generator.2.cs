@@ -109,7 +109,9 @@ namespace EC2.CalculationNote
 				{
 					AddSectionImage(text, StringTable.Get(92718), bitmapGenerator, rodsData, shapeSettings, element, issueData.CalcGroup);
 				}
-				SetTemplateName(text, PCDTable.TemplateName(issueData));
+				// The note's template is named after the issue's calculation group, as the summary's
+				// is after the section type; PCDTable.TemplateName gives a heading, not a file name.
+				SetTemplateName(text, issueData.CalcGroup.ToString());
 				string title = issueData.FullName;
 				AddTitle(text, title);
 				StringReplacer summary = new StringReplacer();

@@ -25,12 +25,14 @@ namespace EC2.CalculationNote
 	public static partial class Generator
 	{
 		/// <summary>
-		/// The replacer of the note being built.
+		/// The replacer of the note being built; the deflection sheet of Generator.8.cs (left out) places its
+		/// diagram in it.
 		/// </summary>
 		private static StringReplacer CurrentReplacer;
 
 		/// <summary>
-		/// Values every appendix carries; CreateAppendix copies them into each new appendix.
+		/// Values every appendix carries; CreateAppendix copies them into each new appendix. No line of the
+		/// first commit fills it, so an appendix carries the values only.
 		/// </summary>
 		private static readonly StringReplacer AppendixSettings = new StringReplacer();
 

@@ -91,7 +91,7 @@ namespace EC2.CalculationNote
                 return;
             }
             // Without a shared report there is nowhere to place the image, so the method stops.
-            if (BNDMPPGAGBFBFBAOABGGHPHNDEMOIPDOELNE == null)
+            if (CurrentReplacer == null)
             {
                 return;
             }
@@ -102,7 +102,7 @@ namespace EC2.CalculationNote
             hbk(image, gxx(gnz(gny(data))));
             BitmapImageToByteArrayConverter converter = new BitmapImageToByteArrayConverter();
             array = (byte[])converter.Convert(gxy(image), typeof(byte[]), null, null);
-            BNDMPPGAGBFBFBAOABGGHPHNDEMOIPDOELNE.Replace(Strings.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(111724), gom(array));
+            CurrentReplacer.Replace(Strings.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(111724), gom(array));
         }
         #endregion
     }
