@@ -1,19 +1,14 @@
 using System.Collections.Generic;
 using System.Linq;
-using System.Windows.Controls;
-using System.Windows.Data;
 using System.Windows.Media;
 using BraveRex;
-using BraveRex.Controls;
 using BraveRex.Data;
 using BraveRex.Reporting;
 using EC2.Calculation;
-using EC2.Chart;
 using EC2.Data;
 using EC2.Data.Core;
 using EC2.Data.MultispanBeam;
 using EC2.Utils.Extensions;
-using EC2.Viewers.ReinforcementDrawViewer;
 using EC2RC.Helper;
 
 namespace EC2.CalculationNote
