@@ -109,7 +109,9 @@ namespace EC2.CalculationNote
 				{
 					AddSectionImage(text, StringTable.Get(92718), bitmapGenerator, rodsData, shapeSettings, element, issueData.CalcGroup);
 				}
-				SetTemplateName(text, PCDTable.TemplateName(issueData));
+				// The note's template is named after the issue's calculation group, as the summary's
+				// is after the section type; PCDTable.TemplateName gives a heading, not a file name.
+				SetTemplateName(text, issueData.CalcGroup.ToString());
 				string title = issueData.FullName;
 				AddTitle(text, title);
 				StringReplacer summary = new StringReplacer();
@@ -887,9 +889,9 @@ namespace EC2.CalculationNote
 							beamZones.AddDynamicBlock(StringTable.Get(100410), beamZoneRow);
 						}
 						text.AddDynamicBlock(StringTable.Get(100438), beamZones);
-						// The multispan drawing comes from AddBeamDrawing, not from the inline
+						// The multispan drawing comes from ApplyImageComponents, not from the inline
 						// drawing used for single beams.
-						AddBeamDrawing(text, issueData, element);
+						ApplyImageComponents(text, issueData, element);
 						StringReplacer rodRows = new StringReplacer();
 						foreach (MainRodData rod in issueData.MultispanBeam.ReinforcementData.RodList)
 						{

@@ -1,19 +1,14 @@
 using System.Collections.Generic;
 using System.Linq;
-using System.Windows.Controls;
-using System.Windows.Data;
 using System.Windows.Media;
 using BraveRex;
-using BraveRex.Controls;
 using BraveRex.Data;
 using BraveRex.Reporting;
 using EC2.Calculation;
-using EC2.Chart;
 using EC2.Data;
 using EC2.Data.Core;
 using EC2.Data.MultispanBeam;
 using EC2.Utils.Extensions;
-using EC2.Viewers.ReinforcementDrawViewer;
 using EC2RC.Helper;
 
 namespace EC2.CalculationNote
@@ -25,18 +20,19 @@ namespace EC2.CalculationNote
 	public static partial class Generator
 	{
 		/// <summary>
-		/// The replacer of the note being built.
+		/// The replacer of the note being built; the deflection sheet of Generator.8.cs (left out) places its
+		/// diagram in it.
 		/// </summary>
 		private static StringReplacer CurrentReplacer;
 
 		/// <summary>
-		/// Values every appendix carries; CreateAppendix copies them into each new appendix.
+		/// Values every appendix carries; CreateAppendix copies them into each new appendix. No line of the
+		/// first commit fills it, so an appendix carries the issue's values only.
 		/// </summary>
 		private static readonly StringReplacer AppendixSettings = new StringReplacer();
 
 		/// <summary>
-		/// Written in Generator.SectionImage.cs, which builds once ShapeDiagrammaticView does; until then the
-		/// note has no section picture.
+		/// The section picture, drawn in Generator.SectionImage.cs.
 		/// </summary>
 		static partial void AddSectionImage(StringReplacer replacer, string key, BitmapGenerator bitmapGenerator, RodsData rods, ShapeSettings shapeSettings, ElementData element, CalculationGroup calcGroup);
 
@@ -215,60 +211,13 @@ namespace EC2.CalculationNote
 		}
 
 		/// <summary>
-		/// The bending-moment, shear-force and deflection envelopes of one limit state, 640 by 320 each.
+		/// The bending-moment, shear-force and deflection envelopes of one limit state (Generator.3.cs).
 		/// </summary>
 		private static void AddEnvelopeDiagram(StringReplacer replacer, IssueData issue, LoadCaseType caseType)
 		{
-			BeamStaticData data = issue.MultispanBeam.StaticData;
-			bool uls = caseType == LoadCaseType.ULS;
-			ChartPlotterForMultispanBeamBendingMoment moment = new ChartPlotterForMultispanBeamBendingMoment(true);
-			Envelope momentEnvelope = uls ? data.BendingMomentEnvelopeUls : data.BendingMomentEnvelopeSls;
-			moment.DiagramPositive = momentEnvelope.Positive;
-			moment.DiagramNegative = momentEnvelope.Negative;
-			moment.Supports = issue.MultispanBeam.DesignData.Supports;
-			moment.SectionList = issue.MultispanBeam.ReinforcementData.SectionList;
-			replacer.AddScreenshot(uls ? nameof(data.BendingMomentEnvelopeUls) : nameof(data.BendingMomentEnvelopeSls), moment, 640d, 320d, false);
-			ChartPlotterForMultispanBeamShearForce shear = new ChartPlotterForMultispanBeamShearForce(true);
-			Envelope shearEnvelope = uls ? data.ShearForceEnvelopeUls : data.ShearForceEnvelopeSls;
-			shear.DiagramPositive = shearEnvelope.Positive;
-			shear.DiagramNegative = shearEnvelope.Negative;
-			shear.Supports = issue.MultispanBeam.DesignData.Supports;
-			shear.ZoneList = issue.MultispanBeam.ReinforcementData.ZoneList;
-			replacer.AddScreenshot(uls ? nameof(data.ShearForceEnvelopeUls) : nameof(data.ShearForceEnvelopeSls), shear, 640d, 320d, false);
-			ChartPlotterForMultispanBeamDeflection deflection = new ChartPlotterForMultispanBeamDeflection(true);
-			deflection.Diagrams = uls ? data.DeflectionDiagramsUls : data.DeflectionDiagramsSls;
-			deflection.Supports = issue.MultispanBeam.DesignData.Supports;
-			List<SpanDeflection> spans = uls ? data.DeflectionUls : data.DeflectionSls;
-			if (spans.Count > 0)
-				deflection.MaximumAllowableDeflection = spans.Max(span => span.MaxDeflection);
-			replacer.AddScreenshot(uls ? nameof(data.DeflectionDiagramsUls) : nameof(data.DeflectionDiagramsSls), deflection, 640d, 320d, false);
-		}
-
-		/// <summary>
-		/// The multispan beam's reinforcement drawing, made like the single beam's.
-		/// </summary>
-		private static void AddBeamDrawing(StringReplacer text, IssueData issue, ElementData element)
-		{
-			ReinforcementDrawShape shape = new ReinforcementDrawShape();
-			ZoomScrollViewer viewer = new ZoomScrollViewer();
-			viewer.HorizontalScrollBarVisibility = ScrollBarVisibility.Hidden;
-			viewer.VerticalScrollBarVisibility = ScrollBarVisibility.Hidden;
-			viewer.Content = shape;
-			shape.Stroke = MainBrush();
-			shape.StrokeThickness = 3.0;
-			shape.Width = 700.0;
-			shape.ShearStroke = StirrupBrush();
-			shape.StirrupsThickness = element.StirrupsThickness.SelectedClone;
-			shape.BeamLength = issue.MultispanBeam.DesignData.AxialLength;
-			shape.BeamHeight = element.ShapeData.Height;
-			shape.DistanceToBottomRod = element.ShapeData.BottomDistanceToEdge;
-			shape.Supports = issue.MultispanBeam.DesignData.Supports;
-			shape.BeamSections = issue.MultispanBeam.ReinforcementData.SectionList;
-			shape.ZoneList = issue.MultispanBeam.ReinforcementData.ZoneList;
-			shape.MainRods = issue.MultispanBeam.ReinforcementData.RodList;
-			shape.ExtremeStirrupsPosition = issue.MultispanBeam.ReinforcementData.ExtremeStirrupsPosition;
-			shape.Redraw();
-			text.AddScreenshot(nameof(issue.MultispanBeam), viewer, 1100d, 600d, false);
+			GenerateMultiSpanbeamBendingMomentInterpretationForRebarArea1(replacer, issue, caseType);
+			GenerateMultiSpanbeamShearDiagramViewerInterpretationForRebarArea1(replacer, issue, caseType);
+			GenerateMultispanBeamDeflectionInterpretation(replacer, issue, caseType);
 		}
 
 		private static void CopyValues(StringReplacer rep, StringReplacer rep2)

@@ -117,14 +117,38 @@ namespace EC2.Tests.BraveRexReporting
             // program's entry assembly; the stream form renders the same document without asking.
             MemoryStream stream = new MemoryStream();
             Assert.True(reporter.RenderPDF(stream));
-            stream.Position = 0;
-            PdfDocument pdf = PdfReader.Open(stream, PdfDocumentOpenMode.Import);
+            // RenderPDF closes the stream; its bytes stay readable.
+            PdfDocument pdf = PdfReader.Open(new MemoryStream(stream.ToArray()), PdfDocumentOpenMode.Import);
             Assert.Equal(1, pdf.PageCount);
             string content = PageContent(pdf.Pages[0]);
             Assert.Contains("(Beam)", content);
             Assert.Contains("(B1)", content);
             Assert.Contains("(120)", content);
             Assert.Contains(" Do", content);
+        }
+
+        [Fact]
+        public void NestedTableAndSizedPictureReachTheRtf()
+        {
+            Reporter reporter = ParseNote(new StringReplacer());
+            CallbackParser parser = new CallbackParser(null, reporter, new StringReplacer(), CallbackParser.eGenerate.egRTF);
+            Feed(parser, "body", "table border=1", "tr", "td", "#text value=outer", "/td",
+                "td", "table border=1", "tr", "td", "#text value=inner", "/td", "/tr", "/table", "/td", "/tr", "/table", "/body");
+
+            string rtfPath = Path.Combine(dir, "nested.rtf");
+            Assert.True(reporter.RenderRTF(rtfPath));
+            string rtf = File.ReadAllText(rtfPath);
+            string groups = rtf.Replace(@"\{", "").Replace(@"\}", "");
+            Assert.Equal(groups.Count(c => c == '{'), groups.Count(c => c == '}'));
+            // The inner table is a second-level table in the outer table's second cell.
+            int inner = rtf.IndexOf("inner");
+            Assert.True(inner > rtf.IndexOf("outer"));
+            Assert.Matches(@"\\intbl\\itap2[^ ]* \{[^ ]* inner\}\\nestcell", rtf);
+            Assert.Contains(@"\nesttableprops \trowd", rtf.Substring(inner));
+            Assert.Contains(@"\nestrow", rtf.Substring(inner));
+            Assert.Contains(@"\cell", rtf.Substring(rtf.IndexOf(@"\nestrow")));
+            // The 8 by 4 pixel logo given 40 pixels of width keeps its proportions: 600 by 300 twips.
+            Assert.Contains(@"\picwgoal600\pichgoal300", rtf);
         }
 
         [Fact]
@@ -195,8 +219,7 @@ namespace EC2.Tests.BraveRexReporting
             using (MemoryStream stream = new MemoryStream())
             {
                 reporter.RenderPDF(stream);
-                stream.Position = 0;
-                PdfDocument pdf = PdfReader.Open(stream, PdfDocumentOpenMode.Modify);
+                PdfDocument pdf = PdfReader.Open(new MemoryStream(stream.ToArray()), PdfDocumentOpenMode.Modify);
                 Font font = reporter.Font.Clone();
                 font.Size = 60;
                 // RenderPDF draws it when the program runs as a demo; the tests cannot start as one.
