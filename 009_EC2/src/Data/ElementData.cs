@@ -590,5 +590,12 @@ namespace EC2.Data
                 OnPropertyChanged("HumidityInPercentage");
             }
         }
+
+        /// <summary>
+        /// Reinforcement ratio limit ρ that the axial-force analysis hands from the issue to its element
+        /// (Calculator.13); a calculation value, not stored.
+        /// </summary>
+        [XmlIgnore]
+        public DataCell PMRoas { get; set; }
     }
 }

@@ -184,6 +184,13 @@ namespace EC2.Data
             return !IsClone;
         }
 
+        /// <summary>
+        /// Reinforcement ratio limit ρ that the axial-force analysis hands from the issue to its element
+        /// (Calculator.13); a calculation value, not stored.
+        /// </summary>
+        [XmlIgnore]
+        public DataCell PMRoas { get; set; }
+
         private CalculationType calcType;
         public CalculationType CalcType
         {

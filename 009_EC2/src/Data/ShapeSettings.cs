@@ -826,6 +826,14 @@ namespace EC2.Data
     }
 
     /// <summary>
+    /// A wall section to EN 1992-1-1, 9.6.1: a rectangle whose length is at least four times its thickness.
+    /// </summary>
+    public bool IsWall
+    {
+      get { return SectionType == SectionType.Rectangular && System.Math.Max(Width, Height) >= 4 * System.Math.Min(Width, Height); }
+    }
+
+    /// <summary>
     /// Every setter that changes a dimension used by the current shape must call this. Otherwise
     /// the cached NaN-guarded values would stay stale. The notifications make bound views re-read
     /// the new values.

@@ -283,11 +283,32 @@ namespace EC2.Math
 			{
 			InitAnalysisAxial(data, null);
 			data.Issue.Current.Current.ConcreteEquivalent = ComputeConcreteEquivalent(data);
-			// The reinforcement limits of the element (a wall counts as a column) are set before the
-			// load values and the reinforcement ratio limits are computed.
+			data.Issue.Element.PMRoas = data.Issue.PMRoas;
+			CalculateControls(data);
+			// The wall multiplier is set up only for wall sections, before the reinforcement ratio
+			// limits are computed.
+			if (data.Issue.Element.ShapeData.IsWall)
+				InitusValueMultiplierWall(data);
+			CalcRoAndAsMaxMin(data, false, null);
+			}
+
+		/// <summary>
+		/// Sets the element's reinforcement area limits and the analysis load values from the issue.
+		/// </summary>
+		private static void CalculateControls(ProjectData data)
+			{
 			SetMaxAndMinReinforcementArea(data.Issue.Element, data.Issue.Analysis);
 			SetLoadValuesFromIssue(data);
-			CalcRoAndAsMaxMin(data, false, null);
+			}
+
+		/// <summary>
+		/// A wall takes the ratio multipliers of the "column or wall" reinforcement type, 0.002 and 0.04 of the
+		/// concrete area (EN 1992-1-1, 9.6.2 (1)), which CalcRoAndAsMaxMin then applies; Calculator.3 sets the
+		/// same type for a column.
+		/// </summary>
+		private static void InitusValueMultiplierWall(ProjectData data)
+			{
+			data.Element.Calculation.Reinforcement = CalculationData.ReinforcementType.Column;
 			}
 		}
 	}

@@ -97,14 +97,32 @@ namespace EC2.Math
             if (data.Issue.CalcGroup == CalculationGroup.Column)
             {
                 ColumnBundle columnBundle = data.Issue.ColumnReinforcement;
-                // The column's own buckling coefficient and geometric length are used, and second
-                // order effects follow its geometrical-imperfection setting (as in PrepareBuckling).
-                settings.CalculationType = CalculationType.Design;
-                settings.IsCalculated = axialForce < 0d;
-                settings.IsEnabled = columnBundle.ColumnBendingMoment.GeometricalImperfection;
-                settings.Options = BucklingOptions.Column;
-                settings.Data.Coefficient = columnBundle.ManualBucklingOnY;
-                settings.Data.Length = (DataCell)(double)columnBundle.GeomLength;
+                // With column reinforcement present, the column buckling data, buckling
+                // coefficient and geometric length are used; otherwise the beam buckling data with
+                // support type and member length.
+                if (data.Issue.ColumnReinforcement.HasInputDataFor(columnBundle.ColumnDesignType))
+                {
+                    settings.Data = data.Issue.Design.AFWithBending.BucklingY;
+                    settings.Result = results.BucklingY;
+                    settings.CalculationType = CalculationType.Design;
+                    settings.IsCalculated = axialForce < 0d;
+                    settings.IsEnabled = columnBundle.ColumnBendingMoment.GeometricalImperfection;
+                    settings.Options = BucklingOptions.Column;
+                    settings.Data.Coefficient = columnBundle.ManualBucklingOnY;
+                    settings.Data.Length = (DataCell)(double)columnBundle.GeomLength;
+                }
+                else
+                {
+                    settings.Data = allCalcData.BucklingY;
+                    settings.Result = results.BucklingY;
+                    settings.CalculationType = CalculationType.Design;
+                    settings.IsCalculated = axialForce < 0d;
+                    settings.IsEnabled = columnBundle.ColumnBendingMoment.GeometricalImperfection;
+                    settings.Options = BucklingOptions.Section;
+                    // The buckling data's support type follows from its coefficient (BucklingData.Coefficient).
+                    settings.Data.Coefficient = columnBundle.ManualBucklingOnY;
+                    settings.Data.Length = (DataCell)(double)columnBundle.GeomLength;
+                }
             }
 
             // This extra call runs before the iteration only for a rectangular section in the
