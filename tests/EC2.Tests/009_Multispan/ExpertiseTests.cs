@@ -90,5 +90,30 @@ namespace EC2.Tests.Multispan
             double rodStress = -AlphaE * 50000 * (0.45 - centroid) / inertia;
             Assert.Equal(3, sls.ResultsForRodsInPhaseI.Count(rod => System.Math.Abs(rod.Stress - rodStress) < 1.0));
         }
+
+        [Fact]
+        public void ServiceabilityCrackedSectionUnderBendingAndCompression()
+        {
+            var design = Section(new ComplexLoadRow { CaseType = LoadCaseType.SLS, My = 50000, N = 100000 });
+
+            var calculate = typeof(SLSCalculationExpertise).GetMethod("CalculateExpertiseSLS", BindingFlags.Instance | BindingFlags.NonPublic);
+            var sls = Assert.Single((List<SLSCalculationExpertiseResults>)calculate.Invoke(new SLSCalculationExpertise(),
+                new object[] { design, new ExpertiseParametersData(), AlphaE, 2e11, null, 0d, 435e6 }));
+
+            // Phase II, the cracked section: the compressed depth x along the bottom face and the
+            // rods counted αe times, with N = 100 kN (compression) at its centroid ȳ. The stress
+            // −N/A + M·(y − ȳ)/I is zero at y = x, so x = ȳ + N·I/(A·M): x = 0.1545 m by hand.
+            const double x = 0.1545;
+            var zone = Assert.Single(sls.CompressionAreaInPhaseII);
+            Assert.Equal(0, zone.Min(p => p.Y), 6);
+            Assert.Equal(x, zone.Max(p => p.Y), 3);
+            double area = 0.3 * x + AlphaE * As;
+            double centroid = (0.3 * x * x / 2 + AlphaE * As * 0.45) / area;
+            double inertia = 0.3 * x * x * x / 12 + 0.3 * x * (x / 2 - centroid) * (x / 2 - centroid) + AlphaE * As * (0.45 - centroid) * (0.45 - centroid);
+            // The rods take αe times the concrete stress at their level, compression positive:
+            // the bending tension less the compression of N, about −114 MPa.
+            double rodStress = -AlphaE * (50000 * (0.45 - centroid) / inertia - 100000 / area);
+            Assert.All(sls.ResultsForRodsInPhaseII, rod => Assert.Equal(rodStress, rod.Stress, 2e5));
+        }
     }
 }

@@ -93,11 +93,12 @@ namespace EC2.Calculation.Expertise
 
                 var loadMomentX = My * Math.Cos(phi) + Mz * Math.Sin(phi);
                 var loadMomentY = -My * Math.Sin(phi) + Mz * Math.Cos(phi);
-                // When |N| < 10 the force is treated as zero and the eccentricity is set to 0,
-                // which avoids dividing by a near-zero force. For example, Mz = 50 and N = -200
-                // give an eccentricity of 0.25.
-                var eccentricityXDirection = Math.Abs(load.N) < 10 ? 0 : Mz / Math.Abs(load.N);
-                var eccentricityYDirection = Math.Abs(load.N) < 10 ? 0 : -My / Math.Abs(load.N);
+                // The force point lies on the side that the moments compress (negative stresses
+                // below), where the compressed zone is kept. When |N| < 10 the force is treated as
+                // zero and the eccentricity is set to 0, which avoids dividing by a near-zero
+                // force. For example, Mz = 50 and N = -200 give an eccentricity of -0.25.
+                var eccentricityXDirection = Math.Abs(load.N) < 10 ? 0 : -Mz / Math.Abs(load.N);
+                var eccentricityYDirection = Math.Abs(load.N) < 10 ? 0 : My / Math.Abs(load.N);
                 var newBendingCenter = new Point(eccentricityXDirection + cpS.X, eccentricityYDirection + cpS.Y);
 
                 int i = 0;
@@ -558,16 +559,14 @@ namespace EC2.Calculation.Expertise
 
                 double stress3;
 
-                      // Bar stresses are the concrete stresses at the bar scaled by kBeton. The
-                      // bending terms here carry opposite signs to the concrete formula, so
-                      // tension in a bar comes out with the sign opposite to compression in the
-                      // concrete.
+                      // Bar stresses are the concrete stresses at the bar scaled by kBeton, with
+                      // the opposite sign: compression in a bar is positive, tension negative.
                       stress1 = (Mxx1 / inertiaMomentX) * rod.Coordinate.Y * kBeton;
 
                       stress2 = (Mxy1 / inertiaMomentY) * rod.Coordinate.X * kBeton;
 
                 // напряжения от продольно силы
-                stress3 = -kBeton * loadLoadCaseSiS.N / area;
+                stress3 = kBeton * loadLoadCaseSiS.N / area;
 
                 // результаты по стержневой арматуре
                results.Stress =
