@@ -51,7 +51,7 @@ namespace EC2.Forms
 			// The property is registered as read-only, so outside code can read IsEditorDisabled
 			// but only this class can set it, through the key.
 			MaterialsForm.IsEditorDisabledPropertyKey = DependencyProperty.RegisterReadOnly("IsEditorDisabled", typeof(Boolean), typeof(MaterialsForm), new FrameworkPropertyMetadata(false));
-			MaterialsForm.TextBoxPartName = "PART_TextBox";
+			MaterialsForm.TextBoxPartName = "PART_EditableTextBox";
 			MaterialsForm.IsEditorDisabledProperty = MaterialsForm.IsEditorDisabledPropertyKey.DependencyProperty;
 		}
 
@@ -168,7 +168,7 @@ namespace EC2.Forms
 		private void MainBarsDiamCombo_Loaded(object sender, RoutedEventArgs e)
 		{
 			TextBox textBox;
-			// PART_TextBox exists only once the combo box template has been applied, which is why
+			// PART_EditableTextBox exists only once the combo box template has been applied, which is why
 			// this lookup runs on Loaded rather than in the constructor.
 			textBox = (TextBox)this.MainBarsDiamCombo.Template.FindName(TextBoxPartName, this.MainBarsDiamCombo);
 			if (textBox == null)
