@@ -5,6 +5,7 @@ using EC2.Calculation.Expertise;
 using EC2.Data;
 using EC2.Data.Expertise;
 using EC2.Data.Expertise.Database.Rows;
+using EC2.Data.Expertise.Database.Rows.Base;
 using Xunit;
 
 namespace EC2.Tests.Multispan
@@ -114,6 +115,22 @@ namespace EC2.Tests.Multispan
             // the bending tension less the compression of N, about −114 MPa.
             double rodStress = -AlphaE * (50000 * (0.45 - centroid) / inertia - 100000 / area);
             Assert.All(sls.ResultsForRodsInPhaseII, rod => Assert.Equal(rodStress, rod.Stress, 2e5));
+
+            // The same section turned a quarter, (x, y) → (y, 0.3 − x): 0.5 (x) × 0.3 (y) with the rods
+            // at x = 0.45 under Mz = 50 kNm, which compresses its left face as My does the bottom one.
+            design = Section(new ComplexLoadRow { CaseType = LoadCaseType.SLS, Mz = 50000, N = 100000 });
+            foreach (var row in design.DoNotUseMe.VertexTable.Items.Concat<PointRow>(design.DoNotUseMe.RodTable.Items))
+            {
+                double y = row.Y;
+                row.Y = 0.3 - row.X;
+                row.X = y;
+            }
+            var turned = Assert.Single((List<SLSCalculationExpertiseResults>)calculate.Invoke(new SLSCalculationExpertise(),
+                new object[] { design, new ExpertiseParametersData(), AlphaE, 2e11, null, 0d, 435e6 }));
+            zone = Assert.Single(turned.CompressionAreaInPhaseII);
+            Assert.Equal(0, zone.Min(p => p.X), 6);
+            Assert.Equal(x, zone.Max(p => p.X), 3);
+            Assert.All(turned.ResultsForRodsInPhaseII, rod => Assert.Equal(rodStress, rod.Stress, 2e5));
         }
     }
 }

@@ -414,11 +414,12 @@ namespace EC2.Calculation.Expertise
             LinearEquation? neutralAxis = null;
 
             // The section is either fully compressed (all stresses < 0) or has no compressed
-            // outline. The previous axis is shifted by lineDisplacement along B instead of being
-            // searched on the edges.
+            // outline. The previous axis is shifted by lineDisplacement along B, a vertical axis
+            // along x, instead of being searched on the edges.
             if (stressInEdge.Max() < 0 || edgePointList.Count == 0)
             {
-                neutralAxis = new LinearEquation { CoeffA = previousAxis.CoeffA, CoeffB = previousAxis.CoeffB + lineDisplacement };
+                neutralAxis = new LinearEquation { CoeffA = previousAxis.CoeffA, CoeffB = previousAxis.CoeffB + lineDisplacement,
+                    IsNotFunction = previousAxis.IsNotFunction, X0_ifNotFunc = previousAxis.X0_ifNotFunc + lineDisplacement };
                 return neutralAxis;
             }
 
