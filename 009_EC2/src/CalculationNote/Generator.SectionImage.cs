@@ -3,6 +3,7 @@ using EC2.Data;
 using EC2.Data.Core;
 using EC2.Viewers.DiagrammaticView;
 using EC2RC.Helper;
+using System.Windows;
 
 namespace EC2.CalculationNote
 {
@@ -16,8 +17,14 @@ namespace EC2.CalculationNote
 			ShapeDiagrammaticView shapeDiagrammaticView = new ShapeDiagrammaticView();
 			shapeDiagrammaticView.Width = 206.0;
 			shapeDiagrammaticView.Height = 174.0;
-			// A page's view builds its layers from its template and sets up its section handler when it
-			// is loaded; this one is never shown, so it is prepared the same way before its data is set.
+			// A page's view is initialised by its parent, which loads its theme template (Themes/Generic.xaml),
+			// and is laid out before it is loaded, when it builds its layers from that template and fits its
+			// zoom to its size. This one has no parent, so it is initialised, laid out at its own size and
+			// prepared the same way here, before its data is set.
+			shapeDiagrammaticView.BeginInit();
+			shapeDiagrammaticView.EndInit();
+			shapeDiagrammaticView.Measure(new Size(double.PositiveInfinity, double.PositiveInfinity));
+			shapeDiagrammaticView.Arrange(new Rect(shapeDiagrammaticView.DesiredSize));
 			shapeDiagrammaticView.ApplyTemplate();
 			shapeDiagrammaticView.SetLoaded();
 			// Only the drawer for the element's own geometry is registered. A geometry type

@@ -28,6 +28,7 @@ namespace EC2.Math
         public static bool Calculate(ProjectData data, out int warnings)
         {
             warnings = 0;
+            int depth = JPNBCNJOIONDKLNLDCNNPIOJFOHMIABPOAMO.Depth;
 
             try
             {
@@ -41,7 +42,7 @@ namespace EC2.Math
                 // Warnings collected during the calculation are shown (once, by the outermost
                 // calculation) and added to the caller's count, so the out value covers both this call and the calculation's own
                 // reports.
-                warnings += JPNBCNJOIONDKLNLDCNNPIOJFOHMIABPOAMO.ShowWarningsOnce();
+                warnings += JPNBCNJOIONDKLNLDCNNPIOJFOHMIABPOAMO.ShowWarningsOnce(depth);
 
                 return true;
             }
@@ -49,7 +50,7 @@ namespace EC2.Math
             {
                 // Warnings raised before the failure are still counted, and the failure itself
                 // adds one more, so a failed run always reports at least one warning.
-                warnings += JPNBCNJOIONDKLNLDCNNPIOJFOHMIABPOAMO.ShowWarningsOnce();
+                warnings += JPNBCNJOIONDKLNLDCNNPIOJFOHMIABPOAMO.ShowWarningsOnce(depth);
 
                 MessageBox.Show(ex.Message, Workspace.GetApplicationName(), MessageBoxButton.OK, MessageBoxImage.Warning, MessageBoxResult.OK);
 
@@ -59,7 +60,7 @@ namespace EC2.Math
             {
                 // Any other exception is shown in full, including its stack trace, with an error
                 // icon; the count still grows by one.
-                warnings += JPNBCNJOIONDKLNLDCNNPIOJFOHMIABPOAMO.ShowWarningsOnce();
+                warnings += JPNBCNJOIONDKLNLDCNNPIOJFOHMIABPOAMO.ShowWarningsOnce(depth);
 
                 MessageBox.Show(ex.ToString(), Workspace.GetApplicationName(), MessageBoxButton.OK, MessageBoxImage.Error, MessageBoxResult.OK);
 

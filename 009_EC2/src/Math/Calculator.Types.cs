@@ -61,8 +61,10 @@ namespace EC2.Math
             public void PBLDFINPEMJLOCNCPDODKEFKCEHNBBNCKHOD(bool shown) { if (depth == 0) EDOHBIJNCCHAKPONOIBJBKCLAKILKLGPIFGP.Clear(); }
             // Ends the group OBHOKILJ… began (Calculator.12); its warnings stay for the outer run to show.
             public void Clear() { End(); }
+            public int Depth { get { return depth; } }
             // Shows the warnings at the outermost calculation only (Calculator.Calculate); a nested one leaves them to it.
-            public int ShowWarningsOnce() { return depth > 0 ? 0 : ShowWarnings(); }
+            // The calculation hands in the depth it began at, so a group that a throw left open ends here.
+            public int ShowWarningsOnce(int startDepth) { depth = startDepth; return depth > 0 ? 0 : ShowWarnings(); }
             public void Reset() { PBLDFINPEMJLOCNCPDODKEFKCEHNBBNCKHOD(false); }
         }
 
