@@ -58,7 +58,8 @@ namespace EC2RC.Helper
 
 				win.Focusable = false;
 
-				win.ShowDialog();
+				// Shown, not as a dialog: nothing closes this hidden window, so ShowDialog would never return.
+				win.Show();
 
 				if ((a_visual as ViewerDV2) != null)
 				{
