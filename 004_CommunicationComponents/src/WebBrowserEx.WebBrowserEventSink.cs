@@ -28,7 +28,9 @@ namespace CommunicationComponents
             {
                 // The casts throw if the browser passes url, frame or statusCode as another type,
                 // or statusCode as null.
-                m_browser.OnNavigateError(new WebBrowserNavigateErrorEventArgs((string)url, (string)frame, (int)statusCode, cancel));
+                WebBrowserNavigateErrorEventArgs e = new WebBrowserNavigateErrorEventArgs((string)url, (string)frame, (int)statusCode, cancel);
+                m_browser.OnNavigateError(e);
+                cancel = e.Cancel;
             }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
