@@ -109,7 +109,10 @@ namespace BraveRex.Controls
             // Snaps up to the next multiple of the step, not Value + step. Example with step 1 and
             // Value 2.3: Floor(2.3) + 1 = 3, so the result is 3, not 3.3. The result is capped at
             // Maximum.
-            Value = Math.Min((Math.Floor(Value/multi) + 1)*multi, Maximum);
+            double next = (Math.Floor(Value/multi) + 1)*multi;
+            if (Math.Round(next, DecimalPlaces) <= Value)
+                next += multi;
+            Value = Math.Min(next, Maximum);
         }
         
         protected virtual void OnDecreaseSmall()
@@ -394,9 +397,9 @@ namespace BraveRex.Controls
             BindingExpression bindingExpression = _textBox.GetBindingExpression(TextBox.TextProperty);
 
             double result;
-            // Parsed values are clamped to Minimum/Maximum before reaching Value, then
-            // UpdateTarget pushes the coerced, rounded value back so the box shows what Value
-            // actually holds. Unparsable text still goes to UpdateSource, where the binding's
+            // Parsed values are clamped to Minimum/Maximum before reaching Value, then, when
+            // Value differs from the parsed number, UpdateTarget pushes the coerced, rounded value
+            // back so the box shows what Value actually holds. Unparsable text still goes to UpdateSource, where the binding's
             // conversion decides the outcome.
             if (double.TryParse(_textBox.Text, out result))
             {
@@ -407,7 +410,8 @@ namespace BraveRex.Controls
                 else
                     bindingExpression.UpdateSource();
 
-                bindingExpression.UpdateTarget();
+                if (Value != result)
+                    bindingExpression.UpdateTarget();
             }
             else
             {

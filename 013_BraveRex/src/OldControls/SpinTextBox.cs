@@ -148,7 +148,12 @@ namespace BraveRex.OldControls
          // Snaps to the next multiple of the step above the current value rather than adding the
          // step, so an off-grid value lands on the grid. Example: Value 3.7, step 1 gives (3 + 1)
          // * 1 = 4, not 4.7. The result is capped at Maximum.
-         this.Value = Math.Min((Math.Floor(this.Value / num) + 1.0) * num, this.Maximum);
+         double next = (Math.Floor(this.Value / num) + 1.0) * num;
+         if (Math.Round(next, this.DecimalPlaces) <= this.Value)
+         {
+            next += num;
+         }
+         this.Value = Math.Min(next, this.Maximum);
       }
       //
       // Summary:
@@ -503,9 +508,12 @@ namespace BraveRex.OldControls
                bindingExpression.UpdateSource();
             }
 
-            // Rewrites the text from the coerced Value, so clamping and rounding show up at once
-            // while the user types.
-            bindingExpression.UpdateTarget();
+            // Rewrites the text from the coerced Value when it differs from the typed number, so
+            // clamping and rounding show up at once while a trailing decimal point stays.
+            if (this.Value != num)
+            {
+               bindingExpression.UpdateTarget();
+            }
          }
 
          // Recorded after UpdateTarget so the stored text is the one shown, not the one typed.
