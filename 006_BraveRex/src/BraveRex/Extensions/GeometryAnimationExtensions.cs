@@ -244,8 +244,10 @@ namespace BraveRex.Extensions
             // empty Segments collection makes the index throw.
             if (!duration.HasTimeSpan)
             {
-                // No animation is cleared here before assigning, unlike the other Edit overloads.
+                // As in the other Edit overloads, each animation is cleared before assigning.
+                figure.BeginAnimation(PathFigure.StartPointProperty, null);
                 figure.StartPoint = startPoint;
+                (figure.Segments[0] as PolyLineSegment).BeginAnimation(PolyLineSegment.PointsProperty, null);
                 (figure.Segments[0] as PolyLineSegment).Points = points;
             }
             else
