@@ -207,10 +207,11 @@ namespace BraveRex.Media.Animation
                 case KeyTimeType.Uniform:
                 case KeyTimeType.Paced:
                 default:
-                    // Uniform, Paced and unknown types all get the same begin time, the duration
-                    // divided by the frame count, so with 2000 ms and 4 frames every such frame
-                    // begins at 500 ms.
-                    keyTimeBegin = TimeSpan.FromMilliseconds(duration.TotalMilliseconds / frameCount);
+                    // Uniform, Paced and unknown types are spaced evenly by their position in the
+                    // collection, so with 2000 ms and 4 frames they begin at 500, 1000, 1500 and
+                    // 2000 ms.
+                    int frameIndex = ((IList)KeyFrames).IndexOf(keyFrame);
+                    keyTimeBegin = TimeSpan.FromMilliseconds(duration.TotalMilliseconds * (frameIndex + 1) / frameCount);
                     break;
             }
 
@@ -314,8 +315,8 @@ namespace BraveRex.Media.Animation
                 baseValue = defaultOriginValue;
                 // Before the first key frame, interpolation runs from the origin value; at 100 ms
                 // toward a frame at 400 ms the progress is 0.25.
-                keyFrameProgress = currentKeyTime.TotalMilliseconds /
-                                   CalculateKeyFrameTime(toKeyFrame, singleDuration, divideCount).TotalMilliseconds;
+                double toTime = CalculateKeyFrameTime(toKeyFrame, singleDuration, divideCount).TotalMilliseconds;
+                keyFrameProgress = toTime > 0 ? currentKeyTime.TotalMilliseconds / toTime : 1.0;
             }
             else if (toKeyFrame == null)
             {
