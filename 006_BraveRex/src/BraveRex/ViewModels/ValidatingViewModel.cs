@@ -185,10 +185,10 @@ namespace BraveRex.ViewModels
             else
             {
                 // A result naming two members, say Start and End, lands in both groups, so each
-                // field shows the message. A result with no member names produces no group and is
-                // not stored.
+                // field shows the message. A result with no member names is stored under the
+                // model-level entry keyed by the empty string.
                 var groups = validationResults
-                    .SelectMany(a => a.MemberNames, (a, b) => new { PropertyName = b, ValidationResult = a })
+                    .SelectMany(a => a.MemberNames.DefaultIfEmpty(string.Empty), (a, b) => new { PropertyName = b, ValidationResult = a })
                     .GroupBy(v => v.PropertyName, v => v.ValidationResult)
                     .ToArray();
 
