@@ -501,13 +501,13 @@ namespace System
 		/// <summary>
 		/// The equality shortcut covers matching infinities, whose difference would be NaN and fail
 		/// the range test. The tolerance grows with the operands: comparing 2 and 3 allows a
-		/// difference below (2 + 3 + 10) * double.Epsilon.
+		/// difference below (2 + 3 + 10) times the machine epsilon of double.
 		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static bool IsCloseTo(this double value, double otherValue)
 		{
 			if (value == otherValue) return true;
-			var epsilon = (Math.Abs(value) + Math.Abs(otherValue) + 10) * double.Epsilon;
+			var epsilon = (Math.Abs(value) + Math.Abs(otherValue) + 10) * 2.2204460492503131e-16;
 			var difference = value - otherValue;
 			// Both bounds are strict. A NaN difference fails both, so NaN is never close to
 			// anything.
@@ -518,7 +518,7 @@ namespace System
 		public static bool IsCloseTo(this float value, float otherValue)
 		{
 			if (value == otherValue) return true;
-			var epsilon = (Math.Abs(value) + Math.Abs(otherValue) + 10) * float.Epsilon;
+			var epsilon = (Math.Abs(value) + Math.Abs(otherValue) + 10) * 1.1920929e-7f;
 			var difference = value - otherValue;
 			return -epsilon < difference && epsilon > difference;
 		}
