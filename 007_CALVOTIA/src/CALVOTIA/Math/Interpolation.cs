@@ -27,9 +27,9 @@ namespace EC2.Math
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static double Curve(Point2d a0, Point2d a1, Point2d a2, double x)
 		{
-			// The logarithms need a1.Y/a2.Y > 0 and both X offsets from a0.X to share a sign.
-			double num = System.Math.Log(a1.Y / a2.Y) / System.Math.Log((a1.X - a0.X) / (a2.X - a0.X));
-			double num2 = a1.Y / System.Math.Pow(a1.X - a0.X, num);
+			// The logarithms need (a1.Y - a0.Y)/(a2.Y - a0.Y) > 0 and both X offsets from a0.X to share a sign.
+			double num = System.Math.Log((a1.Y - a0.Y) / (a2.Y - a0.Y)) / System.Math.Log((a1.X - a0.X) / (a2.X - a0.X));
+			double num2 = (a1.Y - a0.Y) / System.Math.Pow(a1.X - a0.X, num);
 			return num2 * System.Math.Pow(x - a0.X, num) + a0.Y;
 		}
 
