@@ -56,6 +56,8 @@ namespace EC2.Tests.Calvotia
             Assert.True(seg.IntersectWith(new LineSeg2d(1, -1, 1, 1), out pt, out t1, out t2));
             Assert.True(pt == new Point2d(1, 0));
             Assert.False(seg.IntersectWith(new LineSeg2d(3, -1, 3, 1), out pt, out t1, out t2));
+            LineSeg2d slanted = new LineSeg2d(0.1, 0, 0, 0.1);
+            Assert.True(slanted.IsPointOn(slanted.PointAtParam(0.2)));
 
             seg.Scale(2);
             Assert.True(seg.EndPoint() == new Point2d(4, 0));

@@ -306,7 +306,7 @@ namespace EC2.Math
 
 		public bool IsPointOn( Point2d p )
 		{
-			return Function( p ) == 0;
+			return System.Math.Abs( Function( p ) ) <= Epsilon;
 		}
 
 		public double GetX()
