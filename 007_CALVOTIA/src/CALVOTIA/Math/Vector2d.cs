@@ -131,7 +131,7 @@ namespace EC2.Math
 
         public bool IsParallelTo(Vector2d v)
         {
-            return X / Y == v.X / v.Y;
+            return CrossProductValue(v) == 0.0;
         }
         /// <summary>
         /// A zero component in v skips its sign test and also the ratio test. E.g. (-1, 2) against
