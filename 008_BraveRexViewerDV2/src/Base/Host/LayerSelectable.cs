@@ -228,6 +228,7 @@ namespace BraveRex.ViewerDV2.Base.Host
                 if (CanHoverItem)
                 {
                     // Process the hoverable item under mouse cursor
+                    bool itemFound = false;
                     VisualTreeHelper.HitTest(this, null,
                         new HitTestResultCallback(delegate(HitTestResult ee)
                         {
@@ -235,6 +236,8 @@ namespace BraveRex.ViewerDV2.Base.Host
 
                             if (item == null || item.IsVisibleForMouse == false)
                                 return HitTestResultBehavior.Continue;
+
+                            itemFound = true;
 
                             // When the hovered item is unchanged, the hit test stops here, which
                             // avoids re-rendering it on every mouse move.
@@ -270,6 +273,15 @@ namespace BraveRex.ViewerDV2.Base.Host
                             return HitTestResultBehavior.Stop;
                         }),
                         new PointHitTestParameters(e.GetPosition(sender as UIElement)));
+
+                    // No item under the cursor, so the previous hover is cleared
+                    if (!itemFound && hoveredItemDV != null)
+                    {
+                        (hoveredItemDV as IHoverable).IsHovered = false;
+                        hoveredItemDV.Render();
+                        this.hoveredItemDV = null;
+                        Cursor = null;
+                    }
                 }
 
                 if (selectionDV.ShowRectangularSelection)
