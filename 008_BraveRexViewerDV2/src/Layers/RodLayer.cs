@@ -106,6 +106,11 @@ namespace BraveRex.ViewerDV2.Layers
 			}
 			IEnumerable newItems = x.NewItems;
 			IEnumerable oldItems = x.OldItems;
+			if (x.Action == NotifyCollectionChangedAction.Reset)
+			{
+				oldItems = this.rodDVs.Keys.ToArray<ISelectableValidatableRod>();
+				newItems = this.Rods;
+			}
 			// A Move keeps the same set of rods, so only the redraw is needed.
 			if (x.Action != NotifyCollectionChangedAction.Move)
 			{
