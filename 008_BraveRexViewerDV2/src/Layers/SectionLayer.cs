@@ -149,6 +149,12 @@ public class SectionLayer : LayerSelectable, IRefreshable
 
         IEnumerable newItems = x.NewItems;
         IEnumerable oldItems = x.OldItems;
+        if (x.Action == NotifyCollectionChangedAction.Reset)
+        {
+            oldItems = verticesCollection.Keys.ToList();
+            newItems = Vertices;
+        }
+
         // A move keeps the same items, so only the bars, which depend on order, are rebuilt.
         if (x.Action != NotifyCollectionChangedAction.Move)
         {
