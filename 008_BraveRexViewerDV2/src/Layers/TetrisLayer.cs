@@ -118,7 +118,7 @@ namespace BraveRex.ViewerDV2.Layers
                 SetBrick(_playground, _bricks[_brickMode], _brickX, _brickY, 0);
                 // Gravity applies on every second tick only. Sideways moves and rotation are still
                 // checked on every tick.
-                if (_tick % 2 == 0)
+                if (_tick % 2 == 0 && CanPlace(_playground, _bricks[_brickMode], _brickX, _brickY - 1, 0))
                 {
                     _brickY--;
                 }
