@@ -844,6 +844,10 @@ namespace BraveRex.ViewerDV2 {
 		}
 
 		protected void RenderRulersAndAxisGrid() {
+			// A spacing of zero gives no ticks to draw.
+			if (GridSpacing == 0d)
+				return;
+
 			List<RulerTick> x_rulerTicks = GetRulerTicks(ViewportX, ViewportWidth, GridSpacing, PresenterWidth, false);
 			var x_divisions = DivisionFittingBetweenPixels(x_rulerTicks.Count, PresenterWidth, 26d);
 
