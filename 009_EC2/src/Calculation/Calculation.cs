@@ -241,6 +241,7 @@ namespace EC2.Calculation.FEM
 			}
 			foreach (LoadCase2D loadCase in inputData.LoadCases)
 			{
+				index = 0;
 				List<Point> momentDiagram = new List<Point>();
 				List<Point> shearDiagram = new List<Point>();
 				List<Point> deflectionDiagram = new List<Point>();
@@ -389,6 +390,11 @@ namespace EC2.Calculation
 						result.Negative[count - 1] = new Point(result.Negative[count - 1].X, result.Negative[count - 2].Y);
 					}
 				}
+			}
+			else
+			{
+				result.Positive = envelopeIn.positive;
+				result.Negative = envelopeIn.negative;
 			}
 			return result;
 		}
