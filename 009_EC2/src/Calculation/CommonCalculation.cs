@@ -537,7 +537,7 @@ namespace EC2.Calculation
             double I_Ymin = (momentXtransf + momentYtransf) / 2 - Math.Sqrt(Math.Pow((momentXtransf - momentYtransf) / 2, 2) + Math.Pow(momentXYtransf, 2));
             double tanDoubleAlpha = (-2 * momentXYtransf) / (momentXtransf - momentYtransf);
             double alpha = 0.0;
-            if (Math.Abs(momentXtransf - momentYtransf) >= eps)
+            if (Math.Abs(momentXtransf - momentYtransf) >= eps || Math.Abs(momentXYtransf) >= eps)
             {
                 alpha = -0.5 * Math.Atan(tanDoubleAlpha);
             }
@@ -780,7 +780,10 @@ namespace EC2.Calculation
                             {
                                 lineEq = CalcLineEquationBetweenTwoPoints(pointA, pointB);
                                 x = neutralAxisEquation.Value.X0_ifNotFunc;
-                                edgePointWithNeutral.Add(new MyPoint(x, lineEq.ReturnY(x), true));
+                                if (x > minX && x < maxX)
+                                {
+                                    edgePointWithNeutral.Add(new MyPoint(x, lineEq.ReturnY(x), true));
+                                }
                             }
                         }
                     }
@@ -836,10 +839,10 @@ namespace EC2.Calculation
         public static bool CheckThatPointIsInsidePolygon(List<Point> polygon, Point point)
         {
             int count = 0;
-            for (int i = 0; i < polygon.Count - 1; i++)
+            for (int i = 0; i < polygon.Count; i++)
             {
                 Point vertex1 = polygon[i];
-                Point vertex2 = polygon[i + 1];
+                Point vertex2 = ((i + 1 < polygon.Count) ? polygon[i + 1] : polygon[0]);
 
                 if ((point.Y > Math.Min(vertex1.Y, vertex2.Y)) &&
                     (point.Y <= Math.Max(vertex1.Y, vertex2.Y)) &&
