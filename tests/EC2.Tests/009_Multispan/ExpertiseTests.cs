@@ -115,6 +115,8 @@ namespace EC2.Tests.Multispan
             // the bending tension less the compression of N, about −114 MPa.
             double rodStress = -AlphaE * (50000 * (0.45 - centroid) / inertia - 100000 / area);
             Assert.All(sls.ResultsForRodsInPhaseII, rod => Assert.Equal(rodStress, rod.Stress, 2e5));
+            // The peak concrete compression is at the bottom face, −N/A − M·ȳ/I.
+            Assert.Equal(-100000 / area - 50000 * centroid / inertia, sls.MaximumStressInConcretePHII, 5e4);
 
             // The same section turned a quarter, (x, y) → (y, 0.3 − x): 0.5 (x) × 0.3 (y) with the rods
             // at x = 0.45 under Mz = 50 kNm, which compresses its left face as My does the bottom one.

@@ -311,7 +311,7 @@ namespace EC2.Calculation.Expertise
                         // An empty compressed outline reports a maximum concrete stress of 0.
                         result.MaximumStressInConcretePHII = allResultsForVertices.Count == 0
                                                                  ? 0
-                                                                 : allResultsForVertices.Max(t => t.Stress);
+                                                                 : allResultsForVertices.Min(t => t.Stress);
 
                         result.ResultsForRodsInPhaseI = Stresses;
                         #endregion
@@ -416,7 +416,7 @@ namespace EC2.Calculation.Expertise
             // The section is either fully compressed (all stresses < 0) or has no compressed
             // outline. The previous axis is shifted by lineDisplacement along B, a vertical axis
             // along x, instead of being searched on the edges.
-            if (stressInEdge.Max() < 0 || edgePointList.Count == 0)
+            if (edgePointList.Count == 0 || stressInEdge.Max() < 0)
             {
                 neutralAxis = new LinearEquation { CoeffA = previousAxis.CoeffA, CoeffB = previousAxis.CoeffB + lineDisplacement,
                     IsNotFunction = previousAxis.IsNotFunction, X0_ifNotFunc = previousAxis.X0_ifNotFunc + lineDisplacement };
@@ -432,11 +432,10 @@ namespace EC2.Calculation.Expertise
                     var point = edge[k];
                     var nextPoint = k + 1 < edge.Count ? edge[k + 1] : edge[0];
                     var stressInPoint = stressInEdge[stressIndex];
-                    // The stress index runs across all contours, so on the last vertex of a
-                    // contour other than the last, the "next" stress belongs to the following
-                    // contour while the next point wraps to edge[0]. Only the very last vertex
-                    // wraps to stressInEdge[0].
-                    var stressInNextPoint = stressIndex + 1 < stressInEdge.Count ? stressInEdge[stressIndex + 1] : stressInEdge[0];
+                    // The stress index runs across all contours. On the last vertex of a
+                    // contour the next point wraps to edge[0], and the next stress wraps to the
+                    // stress of that same contour's first vertex.
+                    var stressInNextPoint = k + 1 < edge.Count ? stressInEdge[stressIndex + 1] : stressInEdge[stressIndex - k];
 
                     // A sign change between neighbouring vertices means the zero line crosses that
                     // segment. Equal signs, or a zero on either end, add no point.
