@@ -77,6 +77,20 @@ namespace EC2.Tests.Multispan
         }
 
         [Fact]
+        public void TrapezoidalLoadEndingInTheSpanKeepsItsResultant()
+        {
+            // q to 3q over the first half of the first span: (q + 3q)/2 · L/2 = qL, no more.
+            var beam = TwoSpans(LoadCaseExType.DesignCase, LoadCaseNature.DeadLoad, LoadCaseNature.LiveLoadA);
+            double L = Span(beam);
+            beam.AddLoad(beam.Cases[0].Id, beam.Spans[0].Id, LoadType.TrapezoidalLoad, Q, 3 * Q, 0, L / 2);
+
+            var input = new DiscretizationGenerator().GenerateInputDataToFEM(beam, E, Section, false, 0, 0);
+
+            var nodes = input.DiscreateModel.Nodes;
+            Assert.Equal(Q * L, input.LoadCases[0].ElementContinuesLoad.Sum(e => e.Value.V * (nodes[e.Key + 1].U - nodes[e.Key].U)), 1e-6 * Q * L);
+        }
+
+        [Fact]
         public void CombinationEnvelopeOverTheSupport()
         {
             // Dead load on both spans, live load on the first span only.

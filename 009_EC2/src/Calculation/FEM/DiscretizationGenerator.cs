@@ -122,29 +122,24 @@ namespace EC2.Calculation.FEM
                                 break;
                             case LoadType.TrapezoidalLoad:
                                 indexes = GetElementindex(nodesCoordinates, load.LeftPoint.X, load.RightPoint.X);
-                                int elementsCount = indexes.Count;
-                                // Starts at half a step so the first element samples the middle of
-                                // its own length, not the left end.
-                                double step = 0.5;
-                                // Each element takes the trapezoid ordinate at its midpoint: with
-                                // Q=2, Q2=6 over 4 elements the increment is 1 and elements get
-                                // 2.5, 3.5, 4.5, 5.5. This assumes the elements split the load
-                                // span into equal parts.
-                                double increment = (load.Q2 - load.Q) / elementsCount;
+                                // Each element takes the trapezoid ordinate at its midpoint, found
+                                // from its node coordinates, so the elements need not be equal:
+                                // with Q=2, Q2=6 over 4 equal elements they get 2.5, 3.5, 4.5, 5.5.
                                 foreach (int elementIndex in indexes)
                                 {
+                                    double middle = (nodesCoordinates[elementIndex].U + nodesCoordinates[elementIndex + 1].U) / 2d;
+                                    double ordinate = (load.Q2 - load.Q) * (middle - load.LeftPoint.X) / (load.RightPoint.X - load.LeftPoint.X);
                                     if (!loadCase.ElementContinuesLoad.ContainsKey(elementIndex))
                                     {
                                         UV elementLoad = new UV(0d, load.Q);
-                                        elementLoad.V += step * increment;
+                                        elementLoad.V += ordinate;
                                         loadCase.ElementContinuesLoad.Add(elementIndex, elementLoad);
                                     }
                                     else
                                     {
                                         loadCase.ElementContinuesLoad[elementIndex].V += load.Q;
-                                        loadCase.ElementContinuesLoad[elementIndex].V += step * increment;
+                                        loadCase.ElementContinuesLoad[elementIndex].V += ordinate;
                                     }
-                                    step++;
                                 }
                                 break;
                         }
@@ -301,11 +296,10 @@ namespace EC2.Calculation.FEM
                         divisions--;
                         length = (load.RightPoint.X - load.LeftPoint.X) / divisions;
                     }
-                    for (int i = 0; i < divisions; i++)
+                    for (int i = 0; i <= divisions; i++)
                     {
-                        // Only the left ends of the divisions are added; the right end is never
-                        // added here, so the element after the load may end at whatever node
-                        // follows.
+                        // The ends of all divisions are added, including the right end of the
+                        // load, so the last loaded element ends where the load ends.
                         nodes.Add(new UV(load.LeftPoint.X + i * length, 0d));
                     }
                 }
