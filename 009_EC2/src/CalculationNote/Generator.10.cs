@@ -435,10 +435,6 @@ namespace EC2.CalculationNote
 
 								designed = true;
 								replacer.AddDynamicBlock(NoteText.Get(117316), results);
-								// The rebar section is processed here once per critical case, and
-								// once more at the end of the method, so these sections can
-								// repeat.
-								processRebarData(data, element, noteReplacer, replacer);
 							}
 							break;
 
