@@ -150,7 +150,7 @@ namespace EC2.CalculationNote
                 if (doubleValue < minDouble || doubleValue > maxDouble)
                     value.Color = 16711680;
             }
-            else if (maxValue != null && maxValue.Text == null)
+            else
             {
                 double doubleValue = value.Text.ToDoubleCultured(Culture.CurrentUICulture);
                 double minDouble = minValue.Text.ToDoubleCultured(Culture.CurrentUICulture);
