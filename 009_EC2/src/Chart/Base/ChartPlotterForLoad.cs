@@ -180,14 +180,15 @@ namespace EC2.Chart.Base
                 blueBrush, 2);
 
             // Tick spacing divides the length into whole segments. Example: GeomLength 5.5 gives
-            // Floor 5 and step 1.1, so ticks fall at 0, 1.1 … 5.5. A length below 1 makes Floor
-            // zero and the step infinite.
-            double step = GeomLength / System.Math.Floor(GeomLength);
+            // Floor 5 and step 1.1, so ticks fall at 0, 1.1 … 5.5. A length below 1 uses a single
+            // segment, so ticks fall at both ends.
+            double count = System.Math.Max(1, System.Math.Floor(GeomLength));
+            double step = GeomLength / count;
 
             int i = 0;
             // The loop runs on the integer counter, not the position, so it draws
             // Floor(GeomLength)+1 arrows and the last one lands on the far end of the member.
-            while (i <= GeomLength)
+            while (i <= count)
             {
                 plotter.AddSegment(ConvertPoint(-Q, i * step), ConvertPoint(0, i * step),
                     blueBrush, 2);
