@@ -41,6 +41,9 @@ namespace EC2.Converters
             if (values == null || values.Length < 5)
                 return true;
             
+            if (Array.IndexOf(values, null, 0, 5) >= 0)
+                return true;
+
             var types = new Type[5];
 
             types[0] = values[0].GetType();
