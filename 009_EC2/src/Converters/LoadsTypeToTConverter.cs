@@ -84,14 +84,14 @@ namespace EC2.Converters
         }
 
         /// <summary>
-        /// Converter method. With a parameter, returns Visible when the load type flags share a flag with the parameter.
+        /// Converter method. With a parameter, returns Visible (true when T is bool) when the load type flags share a flag with the parameter.
         /// Without a parameter, returns the value related with the load type.
         /// </summary>
         /// <param name="value">Load type value.</param>
         /// <param name="targetType">Target type property.</param>
         /// <param name="parameter">Logicall LoadsType value to check.</param>
         /// <param name="culture">Culture info not use.</param>
-        /// <returns>Visibility for the parameter, or the value related with the load type.</returns>
+        /// <returns>Visibility (bool when T is bool) for the parameter, or the value related with the load type.</returns>
         public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
             // The value must be a boxed LoadsType (or its underlying type); any other value or
@@ -106,15 +106,15 @@ namespace EC2.Converters
                 // load type has at least one of its flags.
                 if ((loadsType & paramValue) > 0)
                 {
-                    // With a parameter the result is always a Visibility, even when T is bool, and
-                    // a miss falls through to Collapsed.
-                    return Visibility.Visible;
+                    // With a parameter the result is a Visibility, or a bool when T is bool, and
+                    // a miss falls through to the unmatched result.
+                    return typeof(T) == typeof(bool) ? (object)true : Visibility.Visible;
                 }
             }
             else
             {
                 // Without a parameter only an exact single value matches; a combination of flags
-                // reaches the default and returns Collapsed.
+                // reaches the default and returns the unmatched result.
                 switch (loadsType)
                 {
                     case LoadsType.AxialForce:
@@ -132,9 +132,9 @@ namespace EC2.Converters
                 }
             }
 
-            // This Visibility is returned for every unmatched case, whatever T is, so a binding
-            // target of type bool receives a Visibility here.
-            return Visibility.Collapsed;
+            // This result is returned for every unmatched case: false when T is bool,
+            // otherwise Collapsed.
+            return typeof(T) == typeof(bool) ? (object)false : Visibility.Collapsed;
         }
 
         /// <summary>
