@@ -100,6 +100,7 @@ namespace EC2.Data
 				OnPropertyChanged(nameof(IsPointLoadScheme));
 				OnPropertyChanged(nameof(IsCombinedScheme));
 				OnPropertyChanged(nameof(UseMomentsScheme));
+				OnPropertyChanged(nameof(Offset));
 			}
 		}
 
