@@ -825,11 +825,11 @@ namespace EC2.Data
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                // The guard uses the current supports, not the new value. The new value is
+                // The guard uses the new value together with the other current support. The new value is
                 // accepted only while the length exceeds the sum of both supports plus 1 cm. For
                 // example, with a length of 6 and supports of 0.2 each, 6 is greater than 0.41, so
                 // the value is accepted.
-                if ((double)GeomLength > (double)_SupportLeft + (double)_SupportRight + BraveRex.Converters.Units.CentiToValue(1))
+                if ((double)GeomLength > (double)value + (double)_SupportRight + BraveRex.Converters.Units.CentiToValue(1))
                 {
                     _SupportLeft = value;
                 }
@@ -848,7 +848,7 @@ namespace EC2.Data
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                if ((double)GeomLength > (double)_SupportLeft + (double)_SupportRight + BraveRex.Converters.Units.CentiToValue(1))
+                if ((double)GeomLength > (double)_SupportLeft + (double)value + BraveRex.Converters.Units.CentiToValue(1))
                 {
                     _SupportRight = value;
                 }
