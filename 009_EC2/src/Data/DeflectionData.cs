@@ -356,7 +356,7 @@ namespace EC2.Data
             set
             {
                 b1_ = value;
-                OnPropertyChanged("Ro");
+                OnPropertyChanged("B1");
             }
         }
 
@@ -366,7 +366,7 @@ namespace EC2.Data
             set
             {
                 ecs_ = value;
-                OnPropertyChanged("Ro");
+                OnPropertyChanged("Ecs");
             }
         }
         public DataCell B2
@@ -375,7 +375,7 @@ namespace EC2.Data
             set
             {
                 b2_ = value;
-                OnPropertyChanged("Ro");
+                OnPropertyChanged("B2");
             }
         }
 
