@@ -65,7 +65,7 @@ namespace EC2.Data.Expertise
 		}
 		
 		void HandleItemPropertyChangedItemCountChanged(object sender, PropertyChangedEventArgs e) {
-			if ((e.PropertyName == "HorizontalForce") || (e.PropertyName == "VerticalForce") || (e.PropertyName == "Angle"))
+			if ((e.PropertyName == "X") || (e.PropertyName == "Y") || (e.PropertyName == "Diameter"))
 				ValidateRods();
 		}
 		
@@ -693,6 +693,7 @@ namespace EC2.Data.Expertise
 			if ((Cover != null) && (Cover.Count == 1)) {
 				shapePolygon = new List<Point>(Vertices.Select<VertexRow, Point>(a => a.Coord));
 				coverPolygon = GeometricAlgorithms.PolygonOffsetting(shapePolygon, -(coverValue + diameter / 2), false);
+				if ((coverPolygon == null) || (coverPolygon.Count == 0)) return true;
 				localRodsSpacing = 0;
 				for (int j = 0; j < coverPolygon[0].Count; ++j) {
 					point1 = CyclicItem(coverPolygon[0], j - 1);
