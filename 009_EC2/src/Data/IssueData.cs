@@ -42,11 +42,17 @@ namespace EC2.Data
                 // The old bundle must be unhooked and detached from the element before the swap,
                 // or its change events keep triggering load-style updates and it stays bound to
                 // the element.
+                ProjectData mainProject = MainProject;
+                if (mainProject != null)
+                    mainProject.General.Inclinations.Selectors.Remove(reinforcement.VerticalForce.Shear.Inclination);
                 reinforcement.PropertyChanged -= OnAllCalcTypeBundleChanged;
                 reinforcement.Element = null;
                 reinforcement = value;
+                if (mainProject != null)
+                    mainProject.General.Inclinations.Selectors.Add(reinforcement.VerticalForce.Shear.Inclination);
                 reinforcement.PropertyChanged += OnAllCalcTypeBundleChanged;
                 reinforcement.Element = Element;
+                UpdateLoadStyle();
                 OnPropertyChanged("Reinforcement");
             }
         }
