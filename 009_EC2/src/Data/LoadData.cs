@@ -278,12 +278,12 @@ namespace  EC2.Data
             // The comparison follows the same split as IsEmpty. For a known load type, only that
             // type's fields decide the result. For other types, M must match before the shared
             // comparison runs.
+            if (other == null)
+            {
+                return false;
+            }
             if (!(EC2.ProductSpecific.IsExternalForces))
             {
-                if (other == null)
-                {
-                    return false;
-                }
                 // Two sets with different load types are never equal, even if every value is the
                 // same.
                 if (Type != other.Type)
