@@ -252,7 +252,7 @@ namespace EC2.Data
             }
 
             if (pnt.CompareTo(m_Points.Items[pos-1])==0)
-                 m_Points.Items[pos-1]=(MinMaxPoint)pnt.Expanded(pnt.Max,pnt.Min);
+                 m_Points.Items[pos-1]=(MinMaxPoint)m_Points.Items[pos-1].Expanded(pnt.Max,pnt.Min);
             else {
                  m_Points.Items.Insert(pos,new MinMaxPoint(pnt));
                   return true;
@@ -360,7 +360,7 @@ namespace EC2.Data
             // checked.
             int lower= IndexOfPoint(range.Lower);
             if (lower >= m_Points.Items.Count)
-                return true;
+                lower = m_Points.Items.Count - 1;
 
             //Move back to the first point at the lower bound
             while (lower >= 0 && m_Points.Items[lower].CompareTo(range.Lower) >= 0)
