@@ -716,6 +716,7 @@ namespace EC2.Data.MultispanBeam {
         public void UnitUpDate() {
             this.OnPropertyChanged("P");
             this.OnPropertyChanged("Q");
+            this.OnPropertyChanged("Q2");
             this.OnPropertyChanged("M");
             if ((this.Static != null)) {
                 this.Static.UnitUpDate();
