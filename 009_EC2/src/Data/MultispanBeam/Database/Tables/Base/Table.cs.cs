@@ -81,11 +81,19 @@ namespace EC2.Data.MultispanBeam.Database.Tables.Base
                 if (items != null)
                 {
                     items.CollectionChanged -= new NotifyCollectionChangedEventHandler(OnItemsCollectionChanged);
+                    foreach (T item in items)
+                    {
+                        item.PropertyChanged -= new PropertyChangedEventHandler(OnItemPropertyChanged);
+                    }
                 }
                 items = value;
                 if (items != null)
                 {
                     items.CollectionChanged += new NotifyCollectionChangedEventHandler(OnItemsCollectionChanged);
+                    foreach (T item in items)
+                    {
+                        item.PropertyChanged += new PropertyChangedEventHandler(OnItemPropertyChanged);
+                    }
                 }
             }
         }
