@@ -418,10 +418,10 @@ namespace EC2.Data
           {
             case ReinforcementDesignType.BendingMoment:
             case ReinforcementDesignType.Draw:
-              return !this.BMCurveULS.IsEmptyInRange(iv);
+              return this.BMCurveULS != null && !this.BMCurveULS.IsEmptyInRange(iv);
             case ReinforcementDesignType.VerticalForce:
-              bool vfze = !this.VFCurve.IsEmptyInRange(iv);
-              bool bmze = this.VerticalForce.OverrideMinimumReinforcement || !this.BMCurveULS.IsEmptyInRange(iv);
+              bool vfze = this.VFCurve != null && !this.VFCurve.IsEmptyInRange(iv);
+              bool bmze = this.VerticalForce.OverrideMinimumReinforcement || (this.BMCurveULS != null && !this.BMCurveULS.IsEmptyInRange(iv));
               return vfze && bmze;
           }
           return true;
