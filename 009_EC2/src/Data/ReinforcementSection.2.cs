@@ -404,7 +404,7 @@ namespace EC2.Data
 		public override String ToString()
 		{
 			StringBuilder builder = new StringBuilder();
-			builder.AppendFormat(SectionFormat, Section, Position);
+			builder.AppendFormat(SectionFormat, Name, Name, Position);
 
 			// Each flag present in the mask is listed once, in the enum's declared order.
 			foreach (Reason reason in Enum.GetValues(typeof(Reason)))
