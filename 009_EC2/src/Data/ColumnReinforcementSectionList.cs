@@ -77,8 +77,8 @@ namespace EC2.Data
             ColumnReinforcementSection section = null;
 
             // Characteristic reasons keep the index the caller gives. Any other section that
-            // already holds that index either loses its extremum reason or is moved to the free
-            // index, so no two sections share it.
+            // already holds that index is moved to the free index, and loses its extremum reason
+            // if it is characteristic, so no two sections share it.
             if (ColumnReinforcementSection.IsCharacteristicReason(reason))
             {
                 if (samePosition >= 0)
@@ -91,8 +91,7 @@ namespace EC2.Data
                         var other = Items[sameIndex];
                         if (other.IsCharacteristic)
                             other.RemoveReasons(ColumnReinforcementSection.Reason.CharExtremum);
-                        else
-                            other.Index = freeIndex;
+                        other.Index = freeIndex;
                     }
                 }
                 else if (sameIndex < 0)

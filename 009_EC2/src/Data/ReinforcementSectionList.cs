@@ -78,14 +78,15 @@ namespace EC2.Data
 					ReinforcementSection existing = Items[atPosition];
 					existing.AddReason(reason);
 					existing.Index = index;
-					// Two sections must not share the index. The other section either drops
-					// CharExtremum, if it is characteristic, or moves to the free index.
+					// Two sections must not share the index. The other section moves to the free
+					// index and, if it is characteristic, also drops CharExtremum.
 					if (withIndex >= 0 && atPosition != withIndex)
 					{
 						ReinforcementSection other = Items[withIndex];
 						if (other.IsCharacteristic)
 						{
 							other.RemoveReasons(ReinforcementSection.Reason.CharExtremum);
+							other.Index = freeIndex;
 						}
 						else
 						{
@@ -139,7 +140,7 @@ namespace EC2.Data
 			}
 
 			// dispatch change notification
-			if (raiseListChanged)
+			if (raiseListChanged && ListChanged != null)
 			{
 				ListChanged(this, new EventArgs());
 			}
@@ -183,7 +184,7 @@ namespace EC2.Data
 
 			raiseListChanged = notify;
 
-			if (raiseListChanged)
+			if (raiseListChanged && ListChanged != null)
 			{
 				ListChanged(this, new EventArgs());
 			}
@@ -222,7 +223,7 @@ namespace EC2.Data
 
 			raiseListChanged = notify;
 
-			if (raiseListChanged)
+			if (raiseListChanged && ListChanged != null)
 			{
 				ListChanged(this, new EventArgs());
 			}
@@ -264,7 +265,7 @@ namespace EC2.Data
 
 			raiseListChanged = notify;
 
-			if (raiseListChanged)
+			if (raiseListChanged && ListChanged != null)
 			{
 				ListChanged(this, new EventArgs());
 			}
@@ -298,7 +299,7 @@ namespace EC2.Data
 
 			raiseListChanged = notify;
 
-			if (raiseListChanged)
+			if (raiseListChanged && ListChanged != null)
 			{
 				ListChanged(this, new EventArgs());
 			}
@@ -347,7 +348,7 @@ namespace EC2.Data
 
 			raiseListChanged = notify;
 
-			if (raiseListChanged)
+			if (raiseListChanged && ListChanged != null)
 			{
 				ListChanged(this, new EventArgs());
 			}
