@@ -41,6 +41,8 @@ namespace EC2.Data
                 OnPropertyChanged("SharedCorners");
                 OnPropertyChanged("RodsNumbers");
                 OnPropertyChanged("RodsInstalled");
+                OnPropertyChanged("RodsProvided");
+                OnPropertyChanged("IsRodsDispatched");
                 OnPropertyChanged("NumberOfRodsDifference");
             }
         }
