@@ -102,6 +102,8 @@ namespace EC2.Data
             set
             {
                 _rodDiameter = value;
+                OnPropertyChanged("RodThickness");
+                OnPropertyChanged("RodDiameter");
                 OnPropertyChanged("RodDiameterPlot");
                 OnPropertyChanged("_rodDiameter");
             }
