@@ -642,10 +642,12 @@ namespace EC2.Data
       currShape.RodCount = rodCount;
       currShape.RodDiameter = rodDiam;
       // The distance is set before Width and Height because their checks compare against it. If
-      // the order were reversed, the checks would use the default 0.05.
+      // the order were reversed, the checks would use the default 0.05. It is set again afterwards
+      // because its own check reads the stored width and height.
       currShape.DistanceToEdge = distToEdge;
       currShape.Width = width;
       currShape.Height = height;
+      currShape.DistanceToEdge = distToEdge;
       finalShape = currShape;
       return finalShape;
     }
