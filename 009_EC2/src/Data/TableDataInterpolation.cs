@@ -971,7 +971,7 @@ namespace EC2.Data
         public static double KsiFromTable6FromCapacityCoeff(double m_cs, double d1d, bool use62a)
         {
             double ksiFromTable62;
-            // Values beyond the 6.2c maximum go straight to Table 6.3. Otherwise the 6.2c depth is
+            // Values beyond the 6.2c maximum go straight to Table 6.3. Otherwise the Table 6.2 depth is
             // kept only while it stays below 1 + d1d.
             if (m_cs > μ_cs_max_62c)
             {
@@ -979,7 +979,7 @@ namespace EC2.Data
             }
             else
             {
-                ksiFromTable62 = KsiFromTable62cFromCapacityCoeff(m_cs);
+                ksiFromTable62 = KsiFromTable62FromCapacityCoeff(m_cs, use62a);
             }
             return (ksiFromTable62 < 1 + d1d) ? ksiFromTable62 : KsiFromTable63FromCapacityCoeff(m_cs, d1d);
         }

@@ -31,6 +31,13 @@ namespace EC2.Tests.Data
             Assert.Equal(ksi, actual, 3);
         }
 
+        [Fact]
+        public void CapacityCoeffWith62aGivesTheDepthOfTable62a()
+        {
+            // μ_cs = 0.0437 on the 6.2a row ξ = 0.10: the depth comes from 6.2a, as CapacityCoeffFromTable6 does.
+            Assert.Equal(0.10, TableDataInterpolation.KsiFromTable6FromCapacityCoeff(0.0437, 0.1, true), 3);
+        }
+
         [Theory]
         [InlineData(-0.002, 0.6667, 0.375)]     // node at ε_c2
         [InlineData(-0.0035, 0.8095, 0.4160)]   // node at ε_cu2 (17/21 and 33/98 ÷ 17/21)
