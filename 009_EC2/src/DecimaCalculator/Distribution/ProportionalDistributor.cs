@@ -130,6 +130,8 @@ namespace DecimaCalculator.Distribution
                     // Highest-quotient rule: the unit goes to, or is taken from, the share whose
                     // value per unit would be highest after the change. Ties go to the highest
                     // index.
+                    if (shares[i].Count + step < 0)
+                        continue;
                     double quotient = shares[i].QuotientAfter(step);
                     if (quotient > best)
                     {
