@@ -153,7 +153,7 @@ namespace EC2.Forms
             // SelectedClone is cast directly to double, so the diameter selection must hold a
             // double value.
             double rodsArea = CircleArea((double)data.Element.MainBarsThickness.SelectedClone, data.Issue.Analysis.AFWithBABending.RodsNumber);
-            data.Issue.Analysis.AFWithBending.Case.Area.As.Value = rodsArea;
+            data.Issue.Analysis.AFWithBABending.Case.Area.As.Value = rodsArea;
         }
 
         #endregion
