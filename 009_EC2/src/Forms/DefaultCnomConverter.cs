@@ -75,7 +75,7 @@ namespace EC2.Forms
             double avaluePivot = (double)((values[2]));
             // Half the bar diameter is subtracted before unit conversion. For example, 0.03 and a
             // 0.012 pivot give 0.03 - 0.006 = 0.024.
-            double val = BraveRex.Converters.Units.ValueToMilli(BraveRex.Converters.Units.ValueToMilli(avalue - avaluePivot / 2.0));
+            double val = BraveRex.Converters.Units.ValueToMilli(avalue - avaluePivot / 2.0);
             val = System.Math.Round(val, this.DecimalDigits);
 
             return val.ToString();
