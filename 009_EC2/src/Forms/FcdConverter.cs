@@ -43,7 +43,7 @@ namespace EC2.Forms
 			Object firstValue;
 			Double resultValue;
 
-			if (targetType != typeof(Int32))
+			if (targetType != typeof(String))
 				return 0.0d;
 
 			if (values == null || values.Length < 2)
