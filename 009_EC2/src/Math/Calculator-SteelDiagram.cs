@@ -110,7 +110,7 @@ namespace EC2.Math
 
             // The fcd-30 term is never zero here because this line is only reached when fcd
             // exceeds 30 MPa.
-            return omega / (2 * Sqr(0.5 - omega / 6)) < fyd.ValueToPsi() / 200000 + 5 / Sqr(fcd.ValueToMega() - 30) ? fromFormula : 0.9;
+            return omega / (2 * Sqr(0.5 - omega / 6)) < fyd.ValueToMega() / 200000 + 5 / Sqr(fcd.ValueToMega() - 30) ? fromFormula : 0.9;
 
         }
 
