@@ -66,9 +66,8 @@ namespace EC2.Math
                         bool found = false;
                         for (int next = index + 1; next < count; next++)
                         {
-                            // Only an area with exactly this many bars restarts the run. An area
-                            // with a higher count is skipped over.
-                            if (areas[next].numRods1 == level)
+                            // Any area with at least this many bars restarts the run.
+                            if (areas[next].numRods1 >= level)
                             {
                                 found = true;
                                 index = next;
@@ -145,7 +144,7 @@ namespace EC2.Math
                         bool found = false;
                         for (int next = index + 1; next < count; next++)
                         {
-                            if (areas[next].numRods2 == level)
+                            if (areas[next].numRods2 >= level)
                             {
                                 found = true;
                                 index = next;
@@ -294,13 +293,14 @@ namespace EC2.Math
                         }
                         end = start + barLength - startLap - endLap + shift;
 
+                        double pieceStart = start;
                         for (int w = 0; w < rodCount; w++)
                         {
                             barLength = flip ? 12d : 11d;
                             shift = flip ? 0d : 1d;
                             // Bars on the 11 m pattern start 1 m higher, which staggers them
                             // against the 12 m bars.
-                            start = flip ? start : start + 1d;
+                            start = flip ? pieceStart : pieceStart + 1d;
                             end = CalculateReductionInDiameter(endLap, startLap, start, end, areas, flip) + shift;
                             flip = !flip;
                             AddMainRodToCollection(rods, GetRodType(rod), start + startLap, end, startLap, endLap, offset, GetRodSteelGrade(rod), GetRodDiameter(rod));
@@ -312,10 +312,11 @@ namespace EC2.Math
                     end = GetRodEndXPosition(rod) - GetRodRightLbd(rod);
                     startLap = FindMaxLbdIntXcoord(areas, start);
                     endLap = GetRodRightLbd(rod);
+                    double closeStart = start;
                     for (int x = 0; x < rodCount; x++)
                     {
                         barLength = flip ? 12d : 11d;
-                        start = flip ? start : start + 1d;
+                        start = flip ? closeStart : closeStart + 1d;
                         flip = !flip;
                         AddMainRodToCollection(rods, GetRodType(rod), start + startLap, end, startLap, GetRodRightLbd(rod), offset, GetRodSteelGrade(rod), GetRodDiameter(rod));
                     }
