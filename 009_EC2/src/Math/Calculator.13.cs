@@ -88,7 +88,7 @@ namespace EC2.Math
 			// that side's carry to zero.
 			int length = System.Math.Max(kMax, zoneList.Count - kMax - 1);
 			int kl = kMax - length, kr = kMax + length;
-			while (kl <= kMax)
+			while (kMax >= 0 && kl <= kMax)
 				{
 				// The widest-spacing zone absorbs the carried surplus from both sides, so the
 				// total height stays unchanged.
@@ -146,7 +146,7 @@ namespace EC2.Math
 			while (aggiustato && zoneList.Count > 1)
 				{
 				aggiustato = false;
-				for (int j = zoneList.Count - 1; j >= 0; j--)
+				for (int j = zoneList.Count - 1; j >= 0 && zoneList.Count > 1; j--)
 					{
 					var zone = zoneList[j];
 					double length = zone.Length - a.ExtremeGap(j);
