@@ -132,7 +132,7 @@ namespace EC2.Math
                     // steel at its trial stress, and the strain is solved again from it.
                     omega = (tensionArea * yieldStress - compressionArea * steelStress) / concreteForce;
                     strain = TableDataInterpolation.Es2FromTable62FromOmega(omega, coverRatio, assignCombinationTypes);
-                    difference = Rounded(Rounded(strain) - Rounded(previous));
+                    difference = System.Math.Abs(Rounded(Rounded(strain) - Rounded(previous)));
 
                     // After more than 1000 passes the compression strain falls back to zero, so
                     // the compression bars then carry no stress.
