@@ -45,8 +45,9 @@ namespace EC2.Math
 				{
 					ColumnCurve t1 = new ColumnCurve(c, fa, fc);
 					ColumnCurve_Z t2 = new ColumnCurve_Z(c, fa, fc);
-					// Only the first curve is differentiated before the extended min/max is taken.
+					// Both curves are differentiated before the extended min/max is taken.
 					t1.Differentiate();
+					t2.Differentiate();
 					Interval1d r1 = t1.CalculateExtendedMinMax(position, l, 0);
 					Interval1d r2 = t2.CalculateExtendedMinMax(position, l, 0);
 					// Adding intervals accumulates the contribution of every Type1 load case.
@@ -88,8 +89,9 @@ namespace EC2.Math
 				{
 					ColumnCurve t = new ColumnCurve(c, fa, fc);
 					ColumnCurve_Z tz = new ColumnCurve_Z(c, fa, fc);
-					// Here only the Z curve is differentiated before taking min/max over the
+					// Both curves are differentiated before taking min/max over the
 					// range.
+					t.Differentiate();
 					tz.Differentiate();
 					Interval1d r = t.CalculateMinMax(range);
 					Interval1d rz = tz.CalculateMinMax(range);
@@ -219,8 +221,12 @@ namespace EC2.Math
 
 	                foreach (ColumnCurve cc in columnCurves)
 						r += cc.CalculateValue(position1, DiscontinuitySide.Left);
+					Interval1d rz = new Interval1d(0);
+					foreach (ColumnCurve_Z cc in columnCurvesZ)
+						rz += cc.CalculateValue(position1, DiscontinuitySide.Left);
 							
                     points.Add(new MinMaxPoint(position1, r.Upper, r.Lower));
+					points.Add(new MinMaxPoint(position1, rz.Upper, rz.Lower));
                 }
             }
 			
