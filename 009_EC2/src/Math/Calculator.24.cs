@@ -91,13 +91,13 @@ namespace EC2.Math
                     case ReinforcementIncrement.MomentUtilization:
                         {
                             double x;
-                            var ratio0 = System.Math.Abs(M_Ed0 / M_Rd0);
+                            var ratio0 = System.Math.Abs(M_Ed0 / (M_Rd0 * 1000));
                             // The step factor follows the moment over-utilisation but is clamped
                             // to the range 1.01 to 2. A ratio of 1.5 gives 1.5, a ratio of 0.8
                             // gives 1.01, and a ratio of 3 gives 2.
                             if (ratio0 > 1 && ratio0 <= 2)
                             {
-                                x = System.Math.Abs(M_Ed0) / System.Math.Abs(M_Rd0);
+                                x = System.Math.Abs(M_Ed0) / System.Math.Abs(M_Rd0 * 1000);
                                 x = x > 1.01 ? x : 1.01;
                             }
                             else if (ratio0 >= 2) x = 2;
@@ -105,10 +105,10 @@ namespace EC2.Math
 
                             double y;
                             // The second direction uses the same clamping as the first.
-                            var ratio90 = System.Math.Abs(M_Ed90 / M_Rd90);
+                            var ratio90 = System.Math.Abs(M_Ed90 / (M_Rd90 * 1000));
                             if (ratio90 > 1 && ratio90 <= 2)
                             {
-                                y = System.Math.Abs(M_Ed90) / System.Math.Abs(M_Rd90);
+                                y = System.Math.Abs(M_Ed90) / System.Math.Abs(M_Rd90 * 1000);
                                 y = y > 1.01 ? y : 1.01;
                             }
                             else if (ratio90 >= 2) y = 2;
@@ -134,9 +134,9 @@ namespace EC2.Math
                         {
                             // Only the direction with the larger design moment gets a factor above
                             // 1. With |M_Ed0| = 300 and |M_Ed90| = 100, k0 is 3 and k90 is 1.
-                            var k0 = System.Math.Abs(M_Ed0) / System.Math.Abs(M_Ed90) > 1 ?
+                            var k0 = System.Math.Abs(M_Ed90) > 0 && System.Math.Abs(M_Ed0) / System.Math.Abs(M_Ed90) > 1 ?
                                 System.Math.Abs(M_Ed0) / System.Math.Abs(M_Ed90) : 1;
-                            var k90 = System.Math.Abs(M_Ed90) / System.Math.Abs(M_Ed0) > 1 ?
+                            var k90 = System.Math.Abs(M_Ed0) > 0 && System.Math.Abs(M_Ed90) / System.Math.Abs(M_Ed0) > 1 ?
                                 System.Math.Abs(M_Ed90) / System.Math.Abs(M_Ed0) : 1;
                             asc += k0 * koef;
                             asl += k90 * koef;
@@ -148,9 +148,9 @@ namespace EC2.Math
                                 settings.Height / settings.Width : 1;
                             var TIT = settings.Width / settings.Height > 1 ?
                                 settings.Width / settings.Height : 1;
-                            var k0 = System.Math.Abs(M_Ed0) / System.Math.Abs(M_Ed90) > 1 ?
+                            var k0 = System.Math.Abs(M_Ed90) > 0 && System.Math.Abs(M_Ed0) / System.Math.Abs(M_Ed90) > 1 ?
                                 System.Math.Abs(M_Ed0) / System.Math.Abs(M_Ed90) : 1;
-                            var k90 = System.Math.Abs(M_Ed90) / System.Math.Abs(M_Ed0) > 1 ?
+                            var k90 = System.Math.Abs(M_Ed0) > 0 && System.Math.Abs(M_Ed90) / System.Math.Abs(M_Ed0) > 1 ?
                                 System.Math.Abs(M_Ed90) / System.Math.Abs(M_Ed0) : 1;
                             // This combines the moment factors and the shape factors as a product.
                             // With the numbers above it gives asc a step of 3 * 2 * koef.
@@ -224,7 +224,7 @@ namespace EC2.Math
             // When the axial force is effectively zero, N times e_tot gives no moment, so the
             // relative moment comes from Mmax instead.
             if (System.Math.Abs(N) <= zeroAccuracy)
-                mi = Mmax /
+                mi = System.Math.Abs(Mmax) /
                     (2 * System.Math.PI * Radius * Radius
                     * Radius * Fcd);
             else
