@@ -193,10 +193,10 @@ namespace EC2.Math {
 				return ((Point2d)(GetCenter(v[0], v[1])));
 			}
 
-			// The divisor uses the absolute area while the sums carry the sign of the winding; for
-			// the unit square listed clockwise, x sums to -3, the divisor is 6, and the result is
-			// -0.5 instead of 0.5.
-			Aire = GetAreaOfContour(v);
+			// The divisor uses the signed area, so it carries the same sign as the sums; for the
+			// unit square listed clockwise, x sums to -3, the divisor is -6, and the result is
+			// 0.5.
+			Aire = GetSignedAreaOfContour(v);
 			c = v.Length;
 			p = v[(c - 1)];
 			x = 0;
