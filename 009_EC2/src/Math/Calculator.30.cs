@@ -58,7 +58,7 @@ namespace EC2.Math
       double limit = d - d_decenter;
       Point2d[] p = new Point2d[Calculator.NumBars];
       int count = 0;
-      bool wasBelow = false;
+      bool wasBelow = startPoint.Y < limit;
       for (int index = 0; index < Calculator.NumBars; ++index) {
         Point2d next = Matrix2d.Mul(current, withAngle);
         bool isBelow = next.Y < limit;
