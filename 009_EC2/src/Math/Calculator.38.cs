@@ -266,7 +266,7 @@ public static partial class Calculator
             section == SectionType.TShape ||
             section == SectionType.HShape)
         {
-            // For flanged sections, the span-to-depth ratio is reduced by 0.8 when the flange is
+            // For flanged sections, the limiting span-to-depth ratio is reduced by 0.8 when the flange is
             // more than three times the web width.
             if (FlangeWidth / B > 3d)
                 la = 0.8;
@@ -277,11 +277,11 @@ public static partial class Calculator
         // The first expression is used when the reference ratio ρ_0 is at least the tension ratio
         // ρ; the second is used otherwise and takes compression reinforcement into account.
         if (ρ_0 >= ρ)
-            return la * (span / d_eff) <= K * (11d + 1.5 * sqrt_fck * (ρ_0 / ρ) +
+            return (span / d_eff) <= la * K * (11d + 1.5 * sqrt_fck * (ρ_0 / ρ) +
                                              3.2 * sqrt_fck * AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(ρ_0 / ρ - 1d, 1.5));
 
         // If ρ equals ρ_2, the denominator becomes zero and the limit becomes infinite.
-        return la * (span / d_eff) <= K * (11d + 1.5 * sqrt_fck * (ρ_0 / (ρ - ρ_2)) +
+        return (span / d_eff) <= la * K * (11d + 1.5 * sqrt_fck * (ρ_0 / (ρ - ρ_2)) +
                                          1d / 12d * sqrt_fck * Sqrt(ρ_2 / ρ_0));
     }
 }
