@@ -124,7 +124,8 @@ namespace EC2.Math
 					// bending area.
 					double axialArea = 2.0 * System.Math.Min((double)(DataCell)firstLoadCase.Area.As1, (double)firstLoadCase.Area.As2);
 					IterateReinforcementArea(project, firstLoadCase, secondLoadCase, calculationType, LoadsType.AxialForce, crackWidthLimit, ref area, ref result, allowable, criterion, ref secondArea, symmetric);
-					if (bendingArea > axialArea)
+					bendingArea = area;
+					if (bendingArea > axialArea / 2.0)
 					{
 						area = bendingArea;
 					}
