@@ -65,13 +65,15 @@ namespace EC2.Math
 						applyCoefficientTables = true;
 					}
 
+					if (a == null && b == null)
+						continue;
+
 					StressAndCrack amaxCase;
 					if (a == null)
 					{
 						amaxCase = b;
-						// Reached only when the negative moment is present; if an SLS case has
-						// neither moment beyond zeroAccuracy, both results are null and this line
-						// throws.
+						// Reached only when the negative moment is present; an SLS case with
+						// neither moment beyond zeroAccuracy is skipped above.
 						b.UpdateArea(loadCase, maxCase, useSymmetricalReinforcement);
 					}
 					else if (b == null)
@@ -206,7 +208,7 @@ namespace EC2.Math
 					positive = ULSDesignCalcSimpleBendingForTForPositiveMoment_Obvivel(B, FlangeWidth, FlangeThickness, shape,
 						OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB, AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE, positiveMoment, axialForce);
 					negative = ULSDesignCalcSimpleBendingForTForPositiveMoment_Obvivel(B, FlangeWidth, FlangeThickness, shape,
-						OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB, AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE, -negativeMoment, axialForce);
+						AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE, OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB, -negativeMoment, axialForce);
 					break;
 			}
 			// Both branches above assign negative, so a section type not listed leaves it null and
