@@ -117,7 +117,7 @@ namespace EC2.Math
 			{
 				resultData.ε_s1 = -resultData.ε_c * (d - resultData.x) / resultData.x;
 				double sigma_s1 = resultData.ε_s1 * Es;
-				resultData.A_s1 = M_sd * s / sigma_s1;
+				resultData.A_s1 = M_sd / s / sigma_s1;
 				return resultData;
 			}
 
