@@ -122,17 +122,21 @@ namespace EC2.Math
             ShearZone[] maxZones = (ShearZone[])InvokeCalculateEndZones(project, column, EC2.Data.MinMaxPoint.CurveType.Max, startMax, endMax);
             ShearZone[] minZones = (ShearZone[])InvokeCalculateEndZones(project, column, EC2.Data.MinMaxPoint.CurveType.Min, startMin, endMin);
 
-            // When the force is the same at both ends, no end zone is kept on this curve. Only the
-            // boundaries are widened here, and IsRequired is left as CalculateEndZones set it.
+            // When the force is the same at both ends, no end zone is kept on this curve. The
+            // boundaries are widened here, and both end zones are marked as not required.
             if (AbsValue(startMax - endMax) < zeroAccuracy)
             {
                 maxZones[0].Boundary = double.NegativeInfinity;
                 maxZones[1].Boundary = double.PositiveInfinity;
+                maxZones[0].IsRequired = false;
+                maxZones[1].IsRequired = false;
             }
             if (AbsValue(startMin - endMin) < zeroAccuracy)
             {
                 minZones[0].Boundary = double.NegativeInfinity;
                 minZones[1].Boundary = double.PositiveInfinity;
+                minZones[0].IsRequired = false;
+                minZones[1].IsRequired = false;
             }
 
             Interval1d maxInterval = new Interval1d(maxZones[0].Boundary, maxZones[1].Boundary, true);
