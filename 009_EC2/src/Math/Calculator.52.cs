@@ -186,6 +186,7 @@ namespace EC2.Math
             /// Starts at 0.0, and the only other writer is Add_As_t_min.
             /// </summary>
             private double area_t_min = 0.0;
+            private bool has_area_t_min = false;
 
             /// <summary>
             /// Read-only from outside; it changes only through Add_As_t_min, not when items are
@@ -204,11 +205,11 @@ namespace EC2.Math
                 // Negative areas are ignored, so they can never become the stored minimum.
                 if (As_t < 0) return;
 
-                // A candidate replaces the stored value only when it is not greater than or equal
-                // to it. With a stored value of 0.0, a candidate of 0.0 or more leaves it
-                // unchanged. A NaN candidate passes the check above, fails every comparison here,
-                // and so is stored.
-                if (!(As_t >= area_t_min)) area_t_min = As_t;
+                // The first candidate is always stored; after that a candidate replaces the stored
+                // value only when it is not greater than or equal to it. A NaN candidate passes the
+                // check above, fails every comparison here, and so is stored.
+                if (!has_area_t_min || !(As_t >= area_t_min)) area_t_min = As_t;
+                has_area_t_min = true;
             }
         }
     }
