@@ -52,8 +52,8 @@ namespace EC2.Math
             double stiffness = 0d;
             bool reachedTop = false;
 
-            // The loop ends in one of four ways: the cut reaches the top, the cut leaves the
-            // section, the imbalance falls within tolerance, or the axis depth collapses to zero.
+            // The loop ends when the cut reaches the top, the cut leaves the section, the
+            // imbalance falls within tolerance or is zero, or the axis depth collapses to zero.
             while (true)
             {
                 Line2d cutLine = new Line2d(axis, ProjectPoint(topPoint, axis, cosAngle));
@@ -65,7 +65,7 @@ namespace EC2.Math
 
                 double imbalance = targetMoment - force * leverArm;
                 // The relative test divides by the larger moment. If both moments are zero, the
-                // result is NaN, the test fails, and the axis keeps stepping.
+                // result is NaN and the test fails; the zero imbalance ends the loop further down.
                 double scale = MaxValue(AbsValue(targetMoment), AbsValue(force * leverArm));
 
                 if (cutLine.GetY() <= 2d * zeroAccuracy)
@@ -86,6 +86,8 @@ namespace EC2.Math
                 // The step has a fixed size of 0.01 along the segment toward the top point, and
                 // its direction follows the sign of the imbalance. Convergence therefore depends
                 // on that resolution.
+                if (imbalance == 0d)
+                    break;
                 double step = -0.01 * System.Math.Sign(imbalance);
                 Point2d segmentStart = Intersect(verticalLine, axis);
                 LineSeg2d segment = new LineSeg2d(segmentStart, topPoint);
@@ -148,7 +150,7 @@ namespace EC2.Math
                 Line2d balancedLine = new Line2d(axis, ProjectPoint(topPoint, axis, cosAngle));
 
                 Point2d[] balancedZone = ClipPolygon(outline, balancedLine, topPoint);
-                Point2d balancedCenter = GetCenter(balancedZone);
+                Point2d balancedCenter = GetGravityCenterOfFigure(balancedZone);
                 area = GetArea(balancedZone);
                 force = densityFactor * sinAngle * area;
                 leverArm = AbsValue(GetY(balancedCenter) - offset);
