@@ -187,9 +187,9 @@ namespace EC2.Math
 			}
 
             Interval1d range = new Interval1d(0, bundle.GeomLength, true);
-            // This reads the factors as start = C and end = A.
-            double startDistance = bundle.ColumnBendingMoment.MomentFactorC;
-            double endDistance = bundle.ColumnBendingMoment.MomentFactorA;
+            // This reads the factors as start = A and end = C.
+            double startDistance = bundle.ColumnBendingMoment.MomentFactorA;
+            double endDistance = bundle.ColumnBendingMoment.MomentFactorC;
 			Interval1d result = new Interval1d();
 			ColumnCurve curve;
 			foreach (var cas in bundle.ColumnCases.Cases.Items)
@@ -224,8 +224,8 @@ namespace EC2.Math
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public static void CalculateBendingMomentExtremumsForColumn(ColumnBundle bundle, Interval1d range, MinMaxCurve extremums)
 		{
-            double startDistance = bundle.ColumnBendingMoment.MomentFactorC;
-            double endDistance = bundle.ColumnBendingMoment.MomentFactorA;
+            double startDistance = bundle.ColumnBendingMoment.MomentFactorA;
+            double endDistance = bundle.ColumnBendingMoment.MomentFactorC;
             foreach (var cas in bundle.ColumnCases.Cases.Items)
 			{
 				if (cas.LoadType != LoadCaseType.ULS)
