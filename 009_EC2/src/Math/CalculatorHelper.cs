@@ -521,7 +521,7 @@ namespace EC2.Math
                         stress = wk00005 +
                                  ((w_k - 0.00005) / (0.0001 - 0.00005)) * (wk0001 - wk00005);
                     }
-                    else
+                    else if (w_k <= 0.00005)
                     {
                         stress = RegresionCurveFormula(parameterInMilimeters, 4.346871736575121E-08, -7.839247670690494E-06,
                             0.0005760675091830395, -0.0229448311163736, 0.5663463490795821, -9.518801041180847,
