@@ -751,10 +751,10 @@ namespace EC2.Math
 
                 case BeamCurveType.TwoLinesV:
                     r.Set((Y - c1) / b1, (Y - c2) / b2, false);
-                    if (range.Contains(r.Lower))
+                    if (r.Lower <= X && range.Contains(r.Lower))
                         sols.Add(r.Lower);
 
-                    if (!r.IsEmpty && range.Contains(r.Upper))
+                    if (r.Upper >= X && (r.Upper > X || r.Lower != X) && range.Contains(r.Upper))
                         sols.Add(r.Upper);
                     break;
 
@@ -822,7 +822,7 @@ namespace EC2.Math
                 case BeamCurveType.Parabola:
                 case BeamCurveType.TwoParabolas:
                     if (a > epsilon) return true;
-                    if (a < epsilon) return false;
+                    if (a < -epsilon) return false;
                     return null;
                 case BeamCurveType.TwoLinesV:
                     if (b1 < epsilon && b2 > epsilon)

@@ -656,11 +656,11 @@ namespace EC2.Math
 
                 case ColumnCurveType.TwoLinesV:
                     // The third argument is false so that the two roots are not reordered. Each
-                    // root is checked only against range, not against its own side of X.
+                    // root is checked against range and against its own side of X.
                     sol.Set((Y - c1)/b1, (Y - c2)/b2, false);
-                    if (range.Contains(sol.Lower))
+                    if (sol.Lower <= X && range.Contains(sol.Lower))
                         sols.Add(sol.Lower);
-                    if (!sol.IsEmpty && range.Contains(sol.Upper))
+                    if (sol.Upper >= X && (sol.Upper > X || sol.Lower != X) && range.Contains(sol.Upper))
                         sols.Add(sol.Upper);
                     break;
 
@@ -709,11 +709,10 @@ namespace EC2.Math
             {
                 case ColumnCurveType.Parabola:
                 case ColumnCurveType.TwoParabolas:
-                    // Any a below Eps, including small positive values, returns false, so null is
-                    // never reached here.
+                    // An a within Eps of zero is undecided and returns null.
                     if (a > Eps)
                         return true;
-                    if (a < Eps)
+                    if (a < -Eps)
                         return false;
                     return null;
 

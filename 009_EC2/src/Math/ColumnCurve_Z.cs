@@ -887,9 +887,9 @@ namespace EC2.Math
                     // One crossing per line; a zero slope divides by zero and gives an infinite or
                     // NaN candidate that the range test is expected to reject.
                     u.Set((Y - c1) / b1, (Y - c2) / b2, false);
-                    if (range.Contains(u.Lower))
+                    if (u.Lower <= X && range.Contains(u.Lower))
                         sols.Add(u.Lower);
-                    if (!u.IsEmpty && range.Contains(u.Upper))
+                    if (u.Upper >= X && (u.Upper > X || u.Lower != X) && range.Contains(u.Upper))
                         sols.Add(u.Upper);
                     break;
 
