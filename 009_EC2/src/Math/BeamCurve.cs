@@ -342,7 +342,8 @@ namespace EC2.Math
 
                 case BeamCurveType.Line:
                     c1 = b1;
-                    a = b1 = b2 = double.NaN;
+                    a = b2 = double.NaN;
+                    b1 = 0;
                     break;
 
                 default:

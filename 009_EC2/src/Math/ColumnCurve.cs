@@ -234,7 +234,8 @@ namespace EC2.Math
 
                 case ColumnCurveType.Line:
                     c1 = b1;
-                    b1 = b2 = a = double.NaN;
+                    b2 = a = double.NaN;
+                    b1 = 0;
                     break;
 
                 case ColumnCurveType.TwoParabolas:

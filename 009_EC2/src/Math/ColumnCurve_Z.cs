@@ -112,7 +112,7 @@ namespace EC2.Math
 				// loaded span with both ends fixed; mfA and mfC scale that end moment at each end.
 				parabola_moment = a * (double)columnCase.GeomLength * (double)columnCase.GeomLength / 6;
 				b1 = -a * (double)columnCase.GeomLength + parabola_moment * (mfC - mfA) / (double)columnCase.GeomLength;
-				c1 = -mfA * parabola_moment;
+				c1 = mfA * parabola_moment;
 				break;
 
 			case ReinforcementScheme.PointFixedFixed:
@@ -373,11 +373,11 @@ namespace EC2.Math
             switch (Type)
             {
                 case ColumnCurveType.Line:
-                    // The derivative of b1*x + c1 is the constant b1, kept in c1 so that Type
-                    // still reports Line with a NaN slope... since b1 becomes NaN and b2, c2 are
-                    // NaN, the type now reads Unknown rather than a constant.
+                    // The derivative of b1*x + c1 is the constant b1, kept in c1 with a zero
+                    // slope so that Type still reports Line.
                     c1 = b1;
-                    a = b1 = b2 = double.NaN;
+                    a = b2 = double.NaN;
+                    b1 = 0;
                     break;
 
                 case ColumnCurveType.Parabola:
