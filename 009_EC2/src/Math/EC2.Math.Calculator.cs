@@ -55,10 +55,10 @@ namespace EC2.Math
 
 			double yieldStrain = -Fyd / Es;
 			// Relative zone depth at which the steel just reaches yield together with the concrete
-			// ultimate strain, scaled by the block factor. Dividing by 0.8 turns it back into a
-			// neutral-axis ratio.
+			// ultimate strain, scaled by the block factor. Dividing by the block factor turns it
+			// back into a neutral-axis ratio.
 			double blockDepthLimit = blockFactor * ultimateStrain / (ultimateStrain - yieldStrain);
-			double limitRatio = blockDepthLimit / 0.8;
+			double limitRatio = blockDepthLimit / blockFactor;
 			double ratio = flangeDepth / effectiveDepth;
 			double webFactor = 0d;
 			double webStrain = 0d;
