@@ -51,16 +51,16 @@ namespace EC2.Pages
 			{
 				// L / Floor(L) stretches whole-number steps so the last one lands exactly on L;
 				// e.g. L = 5.5 gives Floor 5 and a step of 1.1, so six ticks at 0, 1.1 … 5.5. L
-				// below 1 gives Floor 0 and an infinite step.
-				UnitLength = L / System.Math.Floor(L);
+				// below 1 is drawn as a single step of L.
+				UnitLength = L / System.Math.Max(1, System.Math.Floor(L));
 				// Runs Floor(L)+1 times, one vertical arrow per tick including both ends; the
 				// horizontal run to the next tick is skipped on the last pass so the load line
 				// ends at L.
-				for (LineCounter = 0; LineCounter <= L; LineCounter++)
+				for (LineCounter = 0; LineCounter <= System.Math.Max(1, System.Math.Floor(L)); LineCounter++)
 				{
 					Lines[0].Collection.Add(new Point(LineCounter * UnitLength, 0));
 					Lines[0].Collection.Add(new Point(LineCounter * UnitLength, LineLoad));
-					if (LineCounter + 1 <= L)
+					if (LineCounter + 1 <= System.Math.Max(1, System.Math.Floor(L)))
 						Lines[0].Collection.Add(new Point((LineCounter + 1) * UnitLength, LineLoad));
 					Lines[1].Collection.Add(new Point(LineCounter * UnitLength, 0));
 				}
