@@ -263,6 +263,7 @@ namespace EC2.Pages.DiagramImage
 			w.Close();
 			rtb = new RenderTargetBitmap(600, 400, 96, 96, PixelFormats.Default);
 			rtb.Render(m_ChartPlotter);
+			w.Content = null;
 
 			return rtb;
 		}
