@@ -21,8 +21,8 @@ namespace EC2.Pages
 
 		private void UserControl_Loaded(object sender, RoutedEventArgs e)
 		{
-			// Unlike the command handler, there is no null check here.
 			ProjectData project = DataContext as ProjectData;
+			if (project == null) return;
 			project.Issue.Expertise.Refresh();
 		}
 

@@ -28,6 +28,7 @@ namespace EC2.Pages
         private void Page_Loaded(object sender, RoutedEventArgs e)
         {
             ProjectData data = this.DataContext as ProjectData;
+            if (data == null) return;
             // Refreshed on every load, so returning to the page rebuilds the expertise state from
             // the current project.
             data.Issue.Expertise.Refresh();

@@ -15,6 +15,7 @@ namespace EC2.Pages {
         /// </summary>
         void Page_Loaded(object sender, RoutedEventArgs e) {
             var projectData = DataContext as ProjectData;
+            if (projectData == null) return;
             var multispanBeam = projectData.Issue.MultispanBeam;
             multispanBeam.Refresh();
         }

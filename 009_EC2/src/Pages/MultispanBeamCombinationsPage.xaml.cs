@@ -17,11 +17,12 @@ namespace EC2.Pages
 
         /// <summary>
         /// Runs on each Loaded event, so beam data refreshes whenever the page is shown;
-        /// DataContext must be a ProjectData with an Issue set.
+        /// nothing is refreshed while DataContext is not yet a ProjectData.
         /// </summary>
         private void Page_Loaded(object sender, RoutedEventArgs e)
         {
             var vm = DataContext as ProjectData;
+            if (vm == null) return;
             MultispanBeamBundle multispanBeamBundle = vm.Issue.MultispanBeam;
             multispanBeamBundle.Refresh();
         }

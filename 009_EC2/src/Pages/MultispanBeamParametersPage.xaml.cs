@@ -17,8 +17,9 @@ namespace EC2.Pages
 
         private void Page_Loaded(object sender, System.Windows.RoutedEventArgs e)
         {
-            // DataContext must hold a ProjectData with Issue set before the page loads.
+            // Loaded can fire before the DataContext is set, so nothing is refreshed then.
             EC2.Data.ProjectData projectData = this.DataContext as EC2.Data.ProjectData;
+            if (projectData == null) return;
             // Runs on every Loaded event, so the beam data is refreshed each time the page is
             // shown, not only on first creation.
             projectData.Issue.MultispanBeam.Refresh();

@@ -30,6 +30,7 @@ namespace EC2.Pages
         {
             // Refresh runs before Redraw so the drawing is built from current beam data.
             ProjectData projectData = this.DataContext as ProjectData;
+            if (projectData == null) return;
             ((MultispanBeamBundle)projectData.Issue.MultispanBeam).Refresh();
 
             this.ReinforcementDrawViewer.Redraw();

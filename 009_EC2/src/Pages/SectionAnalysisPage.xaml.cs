@@ -34,6 +34,7 @@ namespace EC2.Pages
         private void Page_Loaded(object sender, RoutedEventArgs e)
         {
             ProjectData data = this.DataContext as ProjectData;
+            if (data == null) return;
             SectionType sectionType = data.Element.ShapeData.SectionType;
             // Circular and polygonal sections do not offer simple bending or axial force with
             // bending. Such a load type is reset to AxialForce for both design and analysis, so
