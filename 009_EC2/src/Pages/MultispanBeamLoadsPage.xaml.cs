@@ -142,10 +142,14 @@ namespace EC2.Pages
 
 		private void cboxProductType_DropDownOpened(object sender, EventArgs e)
 		{
-			DataGrid dg = sender as DataGrid;
+			DependencyObject parent = sender as DependencyObject;
+			while (parent != null && !(parent is DataGrid))
+				parent = System.Windows.Media.VisualTreeHelper.GetParent(parent);
+			DataGrid dg = parent as DataGrid;
 			// Opening the drop-down puts the grid into edit mode so the chosen value is taken into
 			// the row.
-			dg.BeginEdit();
+			if (dg != null)
+				dg.BeginEdit();
 		}
 
 		private void loadCasesGrid_Selection_Changed(object sender, SelectionChangedEventArgs e)
