@@ -83,7 +83,7 @@ namespace EC2.Serialize
                     {
                         foreach (LoadCase lc in caseList.Cases.Items)
                         {
-                            if (lc.LoadType != LoadCaseType.SLS)
+                            if (lc == null || lc.LoadType != LoadCaseType.SLS)
                                 continue;
 
                             // For version-0 simple-bending SLS cases, the single stored moment

@@ -70,7 +70,7 @@ namespace EC2.Serialize
                     {
                         foreach (var loadCase in load.Cases.Items)
                         {
-                            if (loadCase.LoadType != LoadCaseType.SLS)
+                            if (loadCase == null || loadCase.LoadType != LoadCaseType.SLS)
                                 continue;
                             // Mmax must take the old M before M is cleared, or the moment is lost.
                             // Old SLS simple-bending cases end up with M = Mmin = 0 and the former

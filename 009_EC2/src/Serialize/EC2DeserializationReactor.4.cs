@@ -73,7 +73,7 @@ namespace EC2.Serialize
 					{
 						foreach (LoadCase lc in lcs.Cases.Items)
 						{
-							if (lc.LoadType != LoadCaseType.SLS)
+							if (lc == null || lc.LoadType != LoadCaseType.SLS)
 								continue;
 							LoadData sls = (LoadData)lc.Load;
 							// Old simple-bending SLS data kept one moment in M. It is copied to
