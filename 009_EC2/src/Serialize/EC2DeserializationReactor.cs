@@ -69,7 +69,7 @@ namespace EC2.Serialize
                         {
                             foreach (LoadCase loadCase in loadCases.Cases.Items)
                             {
-                                if (loadCase.LoadType != LoadCaseType.SLS)
+                                if (loadCase == null || loadCase.LoadType != LoadCaseType.SLS)
                                     continue;
 
                                 // For simple bending, an SLS moment stored in M moves to Mmax, and
