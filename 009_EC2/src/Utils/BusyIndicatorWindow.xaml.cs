@@ -34,9 +34,13 @@ namespace EC2.Utils
       t.IsBackground = true;
       t.SetApartmentState(ApartmentState.STA);
       t.Start(point);
+      // Wait until the window exists so that a following Stop can find and close it.
+      shown.WaitOne();
     }
 
     protected static BusyIndicatorWindow instance;
+
+    private static readonly AutoResetEvent shown = new AutoResetEvent(false);
 
     /// <summary>
     /// Closing must run on the window's own thread, so calls from other threads are marshalled
@@ -64,6 +68,7 @@ namespace EC2.Utils
       instance.Top = ((Point)point).Y;
       // build the window and then show it
       instance.Show();
+      shown.Set();
       // Blocks this thread pumping messages until the dispatcher is shut down when the window
       // closes.
       Dispatcher.Run();
