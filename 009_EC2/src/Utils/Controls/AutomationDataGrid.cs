@@ -25,9 +25,10 @@ namespace EC2.Utils.Controls
 				this.CellStyle = new Style(typeof(DataGridCell));
 			}
 			MultiBinding multiBinding = new MultiBinding();
-			// The prefix is the grid's Name as read here in the constructor. A later change to
+			// The prefix is the grid's Name as it stands once the grid is initialized. A later change to
 			// Name does not update the ids.
 			multiBinding.StringFormat = this.Name + OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(27682);
+			this.Initialized += delegate { multiBinding.StringFormat = this.Name + multiBinding.StringFormat; };
 
 			Binding binding = new Binding();
 			RelativeSource relativeSource = new RelativeSource();
