@@ -30,6 +30,8 @@ namespace EC2.Utils.Controls
             timer.Interval = new TimeSpan(0, 0, 0, 0, 50);
             timer.Tick += StartAnimation;
             timer.Start();
+            Loaded += (s, e) => timer.Start();
+            Unloaded += (s, e) => timer.Stop();
 
             dot.Fill = Brushes.Red;
             dot.Width = 10.0;
