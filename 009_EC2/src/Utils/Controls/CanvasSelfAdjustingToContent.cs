@@ -23,11 +23,13 @@ namespace EC2.Utils.Controls
                 }
                 element.Measure(constraint);
                 var top = Canvas.GetTop(element);
+                if (double.IsNaN(top)) top = 0.0;
                 var left = Canvas.GetLeft(element);
+                if (double.IsNaN(left)) left = 0.0;
 
                 var x = left + element.DesiredSize.Width;
-                // An unset Canvas.Left is NaN, which makes x NaN; the comparison is then false, so
-                // such a child adds nothing to the width.
+                // An unset Canvas.Left or Canvas.Top is NaN and is taken as 0, where the canvas
+                // places such a child.
                 w = (w < x) ? x : w;
                 var y = top + element.DesiredSize.Height;
                 h = (h < y) ? y : h;
