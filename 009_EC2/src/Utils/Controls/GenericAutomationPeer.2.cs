@@ -25,8 +25,8 @@ namespace EC2.Utils.Controls
         /// <returns>Vrací peery všech childrenů</returns>
         protected override List<AutomationPeer> GetChildrenCore()
         {
-            var result = base.GetChildrenCore();
-            // Adds the peers found by walking the owner's visual tree to those the base returns.
+            var result = new List<AutomationPeer>();
+            // Only this walk fills the list; the base walks the same tree and would add each peer twice.
             result.AddRange(GetChildrenFromVisual(Owner));
             return result;
         }
