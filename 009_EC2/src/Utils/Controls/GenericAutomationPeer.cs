@@ -29,7 +29,7 @@ namespace EC2.Utils.Controls
         /// <returns></returns>
         protected override List<AutomationPeer> GetChildrenCore()
         {
-            List<AutomationPeer> retVal = base.GetChildrenCore();
+            List<AutomationPeer> retVal = new List<AutomationPeer>();
 
             retVal.AddRange(GetChildrenPeersRecursive(Owner));
 
