@@ -20,7 +20,7 @@ namespace EC2.Utils
             ProjectDataProperty = DependencyProperty.Register("ProjectData", typeof(ProjectData), 
                                                                              typeof(ProjectDataResourcesBox), new UIPropertyMetadata(null));
 
-            CodeBehindProperty = DependencyProperty.Register("CodeBehind",typeof(ProjectData),
+            CodeBehindProperty = DependencyProperty.Register("CodeBehind",typeof(object),
                                                                             typeof(ProjectDataResourcesBox),new UIPropertyMetadata(null));
         }
 
