@@ -503,6 +503,7 @@ namespace EC2.Viewers.Column3DViewer
             if (System.Math.Abs(this.Q) > epsilon)
             {
                 EnsureBillboardIsVisible(quadQLabel);
+                EnsureBillboardIsVisible(quadQ);
                 quadQ.Visible = true;
                 // The shear is drawn as a band along the full column height on the -X side, and
                 // its width is normalQ. Its direction does not depend on the sign of Q.
@@ -522,6 +523,7 @@ namespace EC2.Viewers.Column3DViewer
             if (System.Math.Abs(this.Q_z) > epsilon)
             {
                 EnsureBillboardIsVisible(quadQ_zLabel);
+                EnsureBillboardIsVisible(quadQ_z);
                 this.quadQ_z.Visible = true;
                 // Same as Q, but on the -Y side.
                 quadQ_z.Point1 = new Point3D(0, -halfHeight, -halfLength);
