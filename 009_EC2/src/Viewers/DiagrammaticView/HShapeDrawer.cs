@@ -59,14 +59,15 @@ namespace EC2.Viewers.DiagrammaticView
         [MethodImpl(MethodImplOptions.NoInlining)]
         protected override void InitializeOutline()
         {
-            // Offsets that center the bottom flange and the web under the top flange. They are
-            // negative when the bottom flange is wider. For example, a top flange of 300, a bottom
+            // Offsets that center every part on the wider flange, which is pinned at x = 0. For
+            // example, a top flange of 300, a bottom
             // flange of 200 and a web of 100 give bottomLeft = 50 and webLeft = 100.
-            double bottomLeft = (scaledData.TopFlangeWidth - scaledData.BottomFlangeWidth) / 2;
+            double max = System.Math.Max(scaledData.TopFlangeWidth, scaledData.BottomFlangeWidth);
+            double bottomLeft = (max - scaledData.BottomFlangeWidth) / 2;
             double bottomTop = scaledData.Height - scaledData.BottomFlangeHeight;
-            double webLeft = (scaledData.TopFlangeWidth - scaledData.Width) / 2;
+            double webLeft = (max - scaledData.Width) / 2;
 
-            Geometry topFlange = new RectangleGeometry(new Rect(new Size(scaledData.TopFlangeWidth, scaledData.TopFlangeHeight)));
+            Geometry topFlange = new RectangleGeometry(new Rect(new Point((max - scaledData.TopFlangeWidth) / 2, 0), new Size(scaledData.TopFlangeWidth, scaledData.TopFlangeHeight)));
             Geometry web = new RectangleGeometry(new Rect(new Point(webLeft, 0), new Size(scaledData.Width, scaledData.Height)));
             Geometry bottomFlange = new RectangleGeometry(new Rect(new Point(bottomLeft, bottomTop), new Size(scaledData.BottomFlangeWidth, scaledData.BottomFlangeHeight)));
 
@@ -602,10 +603,10 @@ namespace EC2.Viewers.DiagrammaticView
                             _shortening = 0;
                         }
 
-                        (reinforecementGeometries[topFlangeRightName] as LineGeometry).Edit(new Point(topX + _topFlangeWidth, topY + _undefinedRodsShortening),
-                                                                                            new Point(topX + _topFlangeWidth, topY + _topFlangeHeight - _undefinedRodsShortening), this.Duration);
-                        (reinforecementGeometries[topFlangeLeftName] as LineGeometry).Edit(new Point(topX, webY - _undefinedRodsShortening),
-                                                                                           new Point(topX, topY + _undefinedRodsShortening), this.Duration);
+                        (reinforecementGeometries[topFlangeRightName] as LineGeometry).Edit(new Point(topX + _topFlangeWidth, topY + _shortening),
+                                                                                            new Point(topX + _topFlangeWidth, topY + _topFlangeHeight - _shortening), this.Duration);
+                        (reinforecementGeometries[topFlangeLeftName] as LineGeometry).Edit(new Point(topX, webY - _shortening),
+                                                                                           new Point(topX, topY + _shortening), this.Duration);
 
                         // The As4 shortening rule matches the one used for the bottom flange lines
                         // when they were built.
