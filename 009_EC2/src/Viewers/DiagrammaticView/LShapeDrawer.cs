@@ -494,7 +494,7 @@ namespace EC2.Viewers.DiagrammaticView
 
                     if (this.rods.IsRodsDispatched2 && !this.rods.IsRodsTooDense2 && this.rods.RodsNumbers2.Length >= 1)
                     {
-                        this.PenList.Add(ShapeDrawer.As2, this.CreateRodPen(this.innerHeight, this.rods.RodsNumbers2[0]));
+                        this.PenList.Add(ShapeDrawer.As2, this.CreateRodPen(this.flangeInnerWidth, this.rods.RodsNumbers2[0]));
                     }
                     else
                     {
@@ -512,7 +512,7 @@ namespace EC2.Viewers.DiagrammaticView
 
                     if (this.rods.IsRodsDispatched4 && !this.rods.IsRodsTooDense4 && this.rods.RodsNumbers4.Length >= 1)
                     {
-                        this.PenList.Add(ShapeDrawer.As4, this.CreateRodPen(this.flangeInnerWidth, this.rods.RodsNumbers4[0]));
+                        this.PenList.Add(ShapeDrawer.As4, this.CreateRodPen(this.innerHeight, this.rods.RodsNumbers4[0]));
                     }
                     else
                     {
