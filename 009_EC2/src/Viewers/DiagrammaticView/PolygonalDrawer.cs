@@ -323,7 +323,7 @@ namespace EC2.Viewers.DiagrammaticView
 
             // Existing bars are animated only when the stored geometry count equals the vertex
             // count; otherwise new bars are built without animation.
-            if (reinforecementGeometries.Count == scaledData.VertexCount)
+            if (reinforecementGeometries.Count - (reinforecementGeometries.ContainsKey(ShapeDrawer.strokeAreaName) ? 1 : 0) == scaledData.VertexCount)
             {
                 counter = 1;
                 while (counter <= scaledData.VertexCount)
@@ -342,13 +342,16 @@ namespace EC2.Viewers.DiagrammaticView
             }
             else
             {
+                // Bars from the previous layout are removed; the stroke-area entry is kept.
+                for (counter = 1; reinforecementGeometries.Remove(ShapeSkins.SkinName.Rod + counter); counter++)
+                {
+                }
+
+                GeometryList.Clear();
+
                 counter = 1;
                 while (counter <= scaledData.VertexCount)
                 {
-                    // The dictionary is cleared on every pass, so after the loop it holds only the
-                    // final bar.
-                    reinforecementGeometries.Clear();
-
                     angleConverter.Angle += angle;
 
                     reinforcementBar = new LineGeometry();
@@ -362,6 +365,8 @@ namespace EC2.Viewers.DiagrammaticView
 
                     counter++;
                 }
+
+                Geometries[ShapeSkins.SkinName.Rod] = BraveRex.Extensions.StringGeometryListExtensions.GetGeometriesLookup(GeometryList);
             }
         }
 
@@ -615,8 +620,8 @@ namespace EC2.Viewers.DiagrammaticView
 
             loadType = scaledData.LoadStyle;
 
-            // AxialForceWithBending gets no cover dimension; EditDimensions still moves
-            // topPinPoint and coverPinPoint, which stay from an earlier call or null.
+            // AxialForceWithBending gets no cover dimension; topPinPoint and coverPinPoint stay
+            // from an earlier call or null, and EditDimensions moves them only when they exist.
             switch (loadType)
             {
                 case LoadsType.AxialForce:
@@ -662,11 +667,14 @@ namespace EC2.Viewers.DiagrammaticView
                 flag = true;
             }
 
-            // Pin points and padding are always refreshed, even when the animation is skipped.
+            // Existing pin points and padding are always refreshed, even when the animation is skipped.
             leftPinPoint.Point = new Point(0, Xpoint);
             rightPinPoint.Point = new Point(scaledData.Diameter, Xpoint);
-            topPinPoint.Point = ApplyTransformation(new Point(Xpoint, 0.0));
-            coverPinPoint.Point = ApplyTransformation(new Point(Xpoint, strokeAreaWidth));
+            if (topPinPoint != null && coverPinPoint != null)
+            {
+                topPinPoint.Point = ApplyTransformation(new Point(Xpoint, 0.0));
+                coverPinPoint.Point = ApplyTransformation(new Point(Xpoint, strokeAreaWidth));
+            }
 
             xDimesionOffset = (Int32)(scaledData.Diameter / 2);
             diameterDimension.Padding = xDimesionOffset;
