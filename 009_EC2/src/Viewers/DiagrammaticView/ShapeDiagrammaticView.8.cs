@@ -114,9 +114,10 @@ namespace EC2.Viewers.DiagrammaticView {
 			currentDrawer.Offset = dimensionOffset;
 			currentDrawer.DrawLabels();
 
-			// The panel is only measured; it is rendered through a visual brush that does not
+			// The panel is measured and arranged; it is rendered through a visual brush that does not
 			// stretch it.
 			panel.Measure(new Size(width, height));
+			panel.Arrange(new Rect(new Point(0, 0), new Size(width, height)));
 
 			// The pixel size truncates width and height to whole pixels at 96 dpi.
 			var target = new RenderTargetBitmap((int) width, (int) height, dpix, dpiy, PixelFormats.Pbgra32);
