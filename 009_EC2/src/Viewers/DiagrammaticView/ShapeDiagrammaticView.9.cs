@@ -33,8 +33,7 @@ namespace EC2.Viewers.DiagrammaticView
       dxfSubDoc = new DxfDocument();
 
       //Labels (must be created first)
-      if (layer.Labels == null)
-        return;
+      if (layer.Labels != null)
 
       // Labels must be written before any geometry, because the text index m below relies on the
       // scratch document holding labels only.
@@ -220,29 +219,39 @@ namespace EC2.Viewers.DiagrammaticView
       else if (geo is RectangleGeometry || geo is CombinedGeometry || geo is PathGeometry)
       {
         // Rectangles, combined shapes and paths are flattened into straight segments so they can
-        // be written as one polyline.
+        // be written as polylines.
         PathGeometry pg = geo.GetFlattenedPathGeometry();
-
-        Polyline polyline = new Polyline();
-        polyline.Layer = layer;
-        polyline.Color = new AciColor(color.R, color.G, color.B);
-        polyline.Thickness = drawing.Pen.Thickness;
 
         foreach (PathFigure pf in pg.Figures)
         {
+          Polyline polyline = new Polyline();
+          polyline.Layer = layer;
+          polyline.Color = new AciColor(color.R, color.G, color.B);
+          polyline.Thickness = drawing.Pen.Thickness;
+
           polyline.Vertexes.Add(new PolylineVertex(pf.StartPoint.X, -1 * pf.StartPoint.Y));
 
-          // Only the first segment of each figure is read, and all figures are appended to the
-          // same polyline.
-          PolyLineSegment pgf = pf.Segments[0] as PolyLineSegment;
-          foreach (Point P in pgf.Points)
+          // Every segment of each figure is read, and each figure is written as its own polyline.
+          foreach (PathSegment ps in pf.Segments)
           {
-            polyline.Vertexes.Add(new PolylineVertex(P.X, -1 * P.Y));
+            PolyLineSegment pgf = ps as PolyLineSegment;
+            if (pgf != null)
+            {
+              foreach (Point P in pgf.Points)
+              {
+                polyline.Vertexes.Add(new PolylineVertex(P.X, -1 * P.Y));
+              }
+            }
+            else if (ps is LineSegment)
+            {
+              Point P = ((LineSegment)ps).Point;
+              polyline.Vertexes.Add(new PolylineVertex(P.X, -1 * P.Y));
+            }
           }
+          dxfDoc.AddEntity(polyline);
+          if (fragment != null)
+            fragment.Entities.Add(polyline);
         }
-        dxfDoc.AddEntity(polyline);
-        if (fragment != null)
-          fragment.Entities.Add(polyline);
       }
     }
   }
