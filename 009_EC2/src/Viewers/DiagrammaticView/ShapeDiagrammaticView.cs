@@ -225,8 +225,13 @@ namespace EC2.Viewers.DiagrammaticView
             {
             }
 
-            // Unlike the old value, the new value is not null-checked, so a null drawer dictionary
-            // throws here; every assignment must supply a dictionary.
+            // Like the old value, the new value may be null when the drawers are cleared; nothing
+            // is attached or configured then.
+            if (newValue == null)
+            {
+                return;
+            }
+
             newValue.DrawersChanged += this.OnDrawerDictionaryChanged;
 
             // This iterates base.Drawers rather than newValue, so the settings go to whatever the
