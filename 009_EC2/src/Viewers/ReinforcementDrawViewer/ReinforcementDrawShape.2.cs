@@ -174,8 +174,8 @@ namespace EC2.Viewers.ReinforcementDrawViewer
             }
             sectionList.Items.CollectionChanged += BeamSectionsCollectionChanged;
 
-            // Only items present now get a handler. Items added later are reported through
-            // BeamSectionsCollectionChanged alone.
+            // Only items present now get a handler here. Items added later get theirs in
+            // BeamSectionsCollectionChanged.
             foreach (ReinforcementSection section in sectionList.Items)
             {
                 section.PropertyChanged += BeamSectionChanged;
@@ -205,6 +205,20 @@ namespace EC2.Viewers.ReinforcementDrawViewer
         /// </summary>
         void BeamSectionsCollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
         {
+            if (e.OldItems != null)
+            {
+                foreach (ReinforcementSection section in e.OldItems)
+                {
+                    section.PropertyChanged -= BeamSectionChanged;
+                }
+            }
+            if (e.NewItems != null)
+            {
+                foreach (ReinforcementSection section in e.NewItems)
+                {
+                    section.PropertyChanged += BeamSectionChanged;
+                }
+            }
             RecalculateZonePosition();
             Refresh();
         }
