@@ -117,9 +117,17 @@ namespace EC2.Viewers.ReinforcementDrawViewer
 
 		private void OnMainRodsCollectionChanged(object a, System.Collections.Specialized.NotifyCollectionChangedEventArgs b)
 		{
-			// With no rods, or an empty list, the cached horizontal positions and the drawing stay
-			// as they were; only a non-empty list rebuilds them.
-			if (MainRods == null || MainRods.Count == 0)
+			if (b.OldItems != null)
+				foreach (MainRodData mainRod in b.OldItems)
+					mainRod.PropertyChanged -= OnMainRodPropertyChanged;
+
+			if (b.NewItems != null)
+				foreach (MainRodData mainRod in b.NewItems)
+					mainRod.PropertyChanged += OnMainRodPropertyChanged;
+
+			// With no rods the cached horizontal positions and the drawing stay as they were; any
+			// list, empty or not, rebuilds them.
+			if (MainRods == null)
 				return;
 
 			// Rebuilt as a new list on every change, so it keeps the rods' order from MainRods.
