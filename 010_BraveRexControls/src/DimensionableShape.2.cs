@@ -1191,9 +1191,9 @@ namespace BraveRex.Controls {
                 }
             } else {
                 // All remaining geometry types go into one polyline built from every figure of the
-                // outline. From each figure it takes the start point, plus the points of the first
-                // segment when that segment is a PolyLineSegment.
-                var path = geometry.GetOutlinedPathGeometry();
+                // flattened outline. From each figure it takes the start point, plus the points of
+                // each of its line and polyline segments.
+                var path = geometry.GetOutlinedPathGeometry().GetFlattenedPathGeometry();
                 var polyline = new netDxf.Entities.Polyline();
                 polyline.Layer = layer;
                 polyline.Color = new AciColor(scolor.R, scolor.G, scolor.B);
@@ -1203,15 +1203,15 @@ namespace BraveRex.Controls {
                         new netDxf.Entities.PolylineVertex(
                             (figure.StartPoint.X + horizontalOffset) * coeff,
                             -1d * coeff * (figure.StartPoint.Y - verticalOffset)));
-                    // Only the first segment of each figure is read here. Any later segments add
-                    // no vertices.
-                    var segment = figure.Segments[0] as PolyLineSegment;
-                    if (segment != null) {
-                        foreach (var point in segment.Points)
-                            polyline.Vertexes.Add(
-                                new netDxf.Entities.PolylineVertex(
-                                    (point.X + horizontalOffset) * coeff,
-                                    -1d * coeff * (point.Y - verticalOffset)));
+                    foreach (var segment in figure.Segments) {
+                        var points = segment is LineSegment line ? new PointCollection { line.Point } : (segment as PolyLineSegment)?.Points;
+                        if (points != null) {
+                            foreach (var point in points)
+                                polyline.Vertexes.Add(
+                                    new netDxf.Entities.PolylineVertex(
+                                        (point.X + horizontalOffset) * coeff,
+                                        -1d * coeff * (point.Y - verticalOffset)));
+                        }
                     }
                 }
                 dxf.AddEntity(polyline);

@@ -63,17 +63,21 @@ private void WriteShapeIntoDxf(Geometry shape, Pen pen, DxfDocument dxfDoc, stri
     if ((shape is RectangleGeometry) || (shape is CombinedGeometry) || (shape is PathGeometry)) {
         // Every figure of the outline is appended to one polyline, so separate figures end up
         // joined in a single entity.
-        var outlinedPath = shape.GetOutlinedPathGeometry();
+        var outlinedPath = shape.GetOutlinedPathGeometry().GetFlattenedPathGeometry();
         var dxfShape = new Polyline();
         dxfShape.Layer = layer;
         dxfShape.Color = new AciColor(color.R, color.G, color.B);
         dxfShape.Thickness = pen.Thickness;
         foreach (var item in outlinedPath.Figures) {
             dxfShape.Vertexes.Add(new PolylineVertex(item.StartPoint.X, -1 * item.StartPoint.Y));
-            // Each figure must have a PolyLineSegment as its first segment, or the loop below
-            // throws; any later segments are not read.
-            var polyline = item.Segments[0] as PolyLineSegment;
-            foreach (var p in polyline.Points) { dxfShape.Vertexes.Add(new PolylineVertex(p.X, -1 * p.Y)); } }
+            // Curves are flattened above, so every segment is read as a polyline or a line.
+            foreach (var segment in item.Segments) {
+                var polyline = segment as PolyLineSegment;
+                if (polyline != null) {
+                    foreach (var p in polyline.Points) { dxfShape.Vertexes.Add(new PolylineVertex(p.X, -1 * p.Y)); } }
+                else if (segment is LineSegment) {
+                    var p = ((LineSegment)segment).Point;
+                    dxfShape.Vertexes.Add(new PolylineVertex(p.X, -1 * p.Y)); } } }
         dxfDoc.AddEntity(dxfShape); }
 }
 
