@@ -332,11 +332,11 @@ namespace EC2.Viewers.SectionDrawViewer.Dimensions {
             // The drawer must be initialized after all dimensions are added, because the shape
             // parts are built from its Geometries.
             dimensionDrawer.Initialize();
+            this.dimensions.Clear();
             foreach (var item in dimensionDrawer.Geometries) {
                 this.dimensions.Add(new GeometryShapePart(item));
             }
-            // Applies the pen to every part in the collection, including parts that were already
-            // present.
+            // Applies the pen to every part in the collection.
             foreach (var part in this.dimensions) {
                 part.Pen = DimensionPen;
             }
@@ -366,6 +366,7 @@ namespace EC2.Viewers.SectionDrawViewer.Dimensions {
             d2Dimension = DimensionableShapePartProvider.CreateDimension<Dimension>(CreateDimension, a => a.ShiftDirection = ShiftDirection.Inside, dimensions, dimensionLabels, Localize.Localize.T(EC2SectionViewer.EC2SectionViewerTexts.Distancetoedge_dim2), d2BottomPinPoint, d2TopPinPoint, new Vector(0, 1));
 
             dimensionDrawer.Initialize();
+            this.dimensions.Clear();
             foreach (var item in dimensionDrawer.Geometries) {
                 this.dimensions.Add(new GeometryShapePart(item));
             }
