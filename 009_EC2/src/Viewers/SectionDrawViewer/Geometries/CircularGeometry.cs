@@ -148,6 +148,7 @@ namespace EC2.Viewers.SectionDrawViewer.Geometries
             {
                 _geometryContext = geometry.Open();
                 _geometryContext.BeginFigure(point, true, true);
+                _geometryContext.ArcTo(new Point(point.X + 2, point.Y), new Size(1, 1), 0, true, SweepDirection.Clockwise, true, true);
                 _geometryContext.ArcTo(point, new Size(1, 1), 0, true, SweepDirection.Clockwise, true, true);
             }
             finally
