@@ -232,7 +232,7 @@ namespace EC2.Viewers.SectionDrawViewer.Geometries
             {
                 // The figure is not filled, because a line has no area.
                 context.BeginFigure(beginPoint, false, true);
-                context.LineTo(endPoint, false, true);
+                context.LineTo(endPoint, true, true);
             }
         }
 
@@ -247,7 +247,8 @@ namespace EC2.Viewers.SectionDrawViewer.Geometries
                 context.BeginFigure(point, true, true);
                 // A radius of 1 keeps the mark at a fixed size whatever the section dimensions
                 // are.
-                context.ArcTo(point, new Size(1,1), 0.0, true, SweepDirection.Clockwise, true, true);
+                context.ArcTo(new Point(point.X + 2.0, point.Y), new Size(1,1), 0.0, false, SweepDirection.Clockwise, true, true);
+                context.ArcTo(point, new Size(1,1), 0.0, false, SweepDirection.Clockwise, true, true);
             }
         }
 

@@ -212,9 +212,9 @@ namespace EC2.Viewers.SectionDrawViewer.Geometries
         {
             using (var context = geometry.Open())
             {
-                // Not filled but closed; the segment is passed as not stroked.
+                // Not filled, because a line has no area; the segment is stroked.
                 context.BeginFigure(beginPoint, false, true);
-                context.LineTo(endPoint, false, true);
+                context.LineTo(endPoint, true, true);
             }
         }
 
@@ -222,10 +222,11 @@ namespace EC2.Viewers.SectionDrawViewer.Geometries
         {
             using (var context = geometry.Open())
             {
-                // The arc starts and ends at the same point with a radius of 1 in both directions,
-                // drawn as the large, clockwise arc.
+                // Two clockwise half arcs with a radius of 1 in both directions make a circle
+                // through the point.
                 context.BeginFigure(point, true, true);
-                context.ArcTo(point, new Size(1,1), 0, true, SweepDirection.Clockwise, true, true);
+                context.ArcTo(new Point(point.X + 2.0, point.Y), new Size(1,1), 0, false, SweepDirection.Clockwise, true, true);
+                context.ArcTo(point, new Size(1,1), 0, false, SweepDirection.Clockwise, true, true);
             }
         }
 
