@@ -152,7 +152,7 @@ namespace EC2.Viewers.SectionDrawViewer.Reinforcement {
                 var count = Rods.RodsNumbers[0];
                 // Each step turns the previous point by 360/count degrees, so 8 bars give 45
                 // degree steps.
-                RotateTransform rotateTransform1 = new RotateTransform(360.0 / count);
+                RotateTransform rotateTransform1 = new RotateTransform(360.0 / count, center.X, center.Y);
                 for(int i = 0; i < count; i++) {
 			        // Рисуем cлои продоьных стержней по заданному количеству 
                     cg.DrawDispatchedRod(p);
