@@ -293,9 +293,9 @@ namespace EC2.Viewers.SectionDrawViewer.Reinforcement
             Point sp = new Point(center.X - Bf / 2, center.Y - h / 2 - d1 + d2);
             double dx = 0;
 
-            // The guard reads RodsNumbers1 while the loop below divides by RodsNumbers2[0], so the
-            // two arrays are checked independently of each other.
-            if (Rods == null || Rods.IsRodsDispatched2 == false || Rods.IsRodsTooDense2 || Rods.RodsNumbers1.Length < 1)
+            // The guard reads RodsNumbers2, the same array that the loop below divides by
+            // RodsNumbers2[0].
+            if (Rods == null || Rods.IsRodsDispatched2 == false || Rods.IsRodsTooDense2 || Rods.RodsNumbers2.Length < 1)
             {
                 lg.DrawRod(sp, new Point(sp.X + Bf, sp.Y));
                 geoGroup.Children.Add(lg.GetGeometry());
