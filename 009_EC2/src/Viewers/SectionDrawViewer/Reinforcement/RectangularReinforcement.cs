@@ -264,7 +264,7 @@ namespace EC2.Viewers.SectionDrawViewer.Reinforcement
                 {
                     rg.DrawDispatchedRod(new Point(startRect.X + b1 - step, startRect.Y + h1 + h2));
                     this.geometryGroup.Children.Add(rg.GetGeometry());
-                    step += b2 / (rodsNumbers[2] - 1);
+                    step += b1 / (rodsNumbers[2] - 1);
                 }
 
                 // Стержни слева
