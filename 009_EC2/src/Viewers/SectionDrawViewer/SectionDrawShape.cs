@@ -450,6 +450,7 @@ namespace EC2.Viewers.SectionDrawViewer
         {
             // This selects the active shape, reinforcement and dimensions parts for the current
             // SectionType. A type outside the three cases leaves the previous parts in place.
+            if (Section == null) return;
             switch (Section.SectionType)
             {
                 case SectionType.Rectangular:
