@@ -180,7 +180,7 @@ namespace EC2.Viewers.SectionDrawViewer.Shapes
 
 		void OnVertexCountChanged(int value)
 		{
-			var newValue = (int)ScaleValue(value);
+			var newValue = value;
 			var oldValue = scaledData.VertexCount;
 			scaledData.VertexCount = newValue;
 			OnVertexCountChanged(oldValue, newValue);
@@ -256,7 +256,7 @@ namespace EC2.Viewers.SectionDrawViewer.Shapes
 		protected void UpdateScaledData()
 		{
 			scaledData.Diameter = ScaleValue(Diameter);
-			scaledData.VertexCount = (int)ScaleValue(VertexCount);
+			scaledData.VertexCount = VertexCount;
 		}
 
 		protected void UpdateGeometry()
