@@ -271,7 +271,7 @@ namespace EC2.Viewers.SimpleViewer
             IsScaleVisibleProperty = DependencyProperty.Register(nameof(IsScaleVisible),
                                             typeof(Visibility),
                                             typeof(SimpleViewer),
-                                            new UIPropertyMetadata(Visibility.Collapsed));
+                                            new UIPropertyMetadata(Visibility.Collapsed, new PropertyChangedCallback(OnIsScaleVisibleChanged)));
 
             DefaultStyleKeyProperty.OverrideMetadata(typeof(SimpleViewer), new FrameworkPropertyMetadata(typeof(SimpleViewer)));
 
@@ -467,9 +467,10 @@ namespace EC2.Viewers.SimpleViewer
             var topRight = clipRect.TopRight;
             ViewportPositionOnXEnd = (topRight.X - TranslateX) / (Presenter.ContentSize.Width * Zoom);
 
-            // Empty content height makes the fractions NaN or infinite. The rulers are then left
-            // as they are rather than filled with bad ticks. Only the Y begin value is checked.
-            if (double.IsNaN(ViewportPositionOnYBegin) || double.IsInfinity(ViewportPositionOnYBegin))
+            // Empty content width or height makes the fractions NaN or infinite. The rulers are then left
+            // as they are rather than filled with bad ticks. Only the X and Y begin values are checked.
+            if (double.IsNaN(ViewportPositionOnYBegin) || double.IsInfinity(ViewportPositionOnYBegin)
+                || double.IsNaN(ViewportPositionOnXBegin) || double.IsInfinity(ViewportPositionOnXBegin))
             {
                 return;
             }
@@ -887,6 +888,19 @@ namespace EC2.Viewers.SimpleViewer
         {
             var viewer = sender as SimpleViewer;
             viewer.ViewerModeApply();
+        }
+        private static void OnIsScaleVisibleChanged(DependencyObject sender, DependencyPropertyChangedEventArgs eventArgs)
+        {
+            var viewer = sender as SimpleViewer;
+            if (viewer == null || viewer.LeftPanel == null)
+            {
+                return;
+            }
+            var value = (Visibility)eventArgs.NewValue;
+            viewer.LeftPanel.Visibility = value;
+            viewer.RightPanel.Visibility = value;
+            viewer.TopPanel.Visibility = value;
+            viewer.BottomPanel.Visibility = value;
         }
         private static void OnGridSpacingChanged(DependencyObject sender, DependencyPropertyChangedEventArgs eventArgs)
         {
