@@ -437,6 +437,12 @@ namespace EC2.Viewers.ViewerDV.Beam.VisualHost
             object sender,
             System.Collections.Specialized.NotifyCollectionChangedEventArgs e)
         {
+            if (e.Action == NotifyCollectionChangedAction.Reset)
+            {
+                OnBeam_PropertyChanged(null, new PropertyChangedEventArgs(nameof(BeamDesignData.Supports)));
+                return;
+            }
+
             // New rows are added before old rows are removed, so a Replace event briefly holds
             // both visuals and then drops the old one.
             if (e.NewItems != null)
@@ -469,6 +475,12 @@ namespace EC2.Viewers.ViewerDV.Beam.VisualHost
             object sender,
             System.Collections.Specialized.NotifyCollectionChangedEventArgs e)
         {
+            if (e.Action == NotifyCollectionChangedAction.Reset)
+            {
+                OnBeam_PropertyChanged(null, new PropertyChangedEventArgs(nameof(BeamDesignData.Spans)));
+                return;
+            }
+
             // Each new row gets its own span visual, appended to the end of Children.
             if (e.NewItems != null)
             {
@@ -498,6 +510,12 @@ namespace EC2.Viewers.ViewerDV.Beam.VisualHost
             object sender,
             System.Collections.Specialized.NotifyCollectionChangedEventArgs e)
         {
+            if (e.Action == NotifyCollectionChangedAction.Reset)
+            {
+                OnBeam_PropertyChanged(null, new PropertyChangedEventArgs(nameof(BeamDesignData.Loads)));
+                return;
+            }
+
             if (e.NewItems != null)
             {
                 foreach (LoadRow row in e.NewItems)
