@@ -16,6 +16,7 @@ namespace EC2.Windows
 
         private void onOK(object sender, RoutedEventArgs e)
         {
+            dg.CommitEdit(DataGridEditingUnit.Row, true);
             Close();
         }
 
@@ -29,7 +30,7 @@ namespace EC2.Windows
 
         private void onClosing(object sender, CancelEventArgs e)
         {
-            // Closing, even through OK, discards an uncommitted cell edit.
+            // Closing without OK discards an uncommitted cell edit.
             dg.CancelEdit();
         }
     }
