@@ -146,6 +146,10 @@ namespace BraveRex.Controls
         protected override void OnMouseLeftButtonUp(MouseButtonEventArgs e)
         {
             base.OnMouseLeftButtonUp(e);
+            if (e.StylusDevice != null)
+            {
+                return;
+            }
             Point position = e.GetPosition(this);
             HitTestElements(new PointHitTestParameters(position));
         }
@@ -153,6 +157,10 @@ namespace BraveRex.Controls
         protected override void OnStylusUp(StylusEventArgs e)
         {
             base.OnStylusUp(e);
+            if (e.StylusDevice.TabletDevice != null && e.StylusDevice.TabletDevice.Type == TabletDeviceType.Touch)
+            {
+                return;
+            }
             Point point = e.GetPosition(this);
             HitTestElements(new PointHitTestParameters(point));
         }
@@ -294,10 +302,7 @@ namespace BraveRex.Controls
                                     // Every geometry drawing in the hovered visual gets the shared
                                     // hover pen; ClearHover later puts the provider's dimension
                                     // pen back.
-                                    foreach (GeometryDrawing drawing in hoveredGeometry.Drawing.Children.OfType<GeometryDrawing>())
-                                    {
-                                        drawing.Pen = hoverPen;
-                                    }
+                                    SetGeometryPen(hoveredGeometry, hoverPen);
                                     EndInit();
                                     // Labels are expected at the same index as their geometries,
                                     // each wrapped in a Decorator whose child is the TextBlock.
@@ -340,15 +345,29 @@ namespace BraveRex.Controls
                                     DrawingVisual dv = ((VisualCollection)(((ContainerVisual)geometries.Container).Children))[geometryIndex] as DrawingVisual;
                                     hoveredGeometry = dv;
                                     BeginInit();
-                                    foreach (GeometryDrawing drawing in hoveredGeometry.Drawing.Children.OfType<GeometryDrawing>())
-                                    {
-                                        drawing.Pen = hoverPen;
-                                    }
+                                    SetGeometryPen(hoveredGeometry, hoverPen);
                                     EndInit();
                                 }
                             }
                         }
                     }
+                }
+            }
+        }
+
+        private static void SetGeometryPen(DrawingVisual visual, Pen pen)
+        {
+            DrawingGroup content = visual.Drawing;
+            using (DrawingContext dc = visual.RenderOpen())
+            {
+                foreach (Drawing child in content.Children)
+                {
+                    GeometryDrawing geometryDrawing = child as GeometryDrawing;
+                    if (geometryDrawing != null)
+                    {
+                        geometryDrawing.Pen = pen;
+                    }
+                    dc.DrawDrawing(child);
                 }
             }
         }
@@ -366,10 +385,7 @@ namespace BraveRex.Controls
             if (hoveredGeometry != null)
             {
                 BeginInit();
-                foreach (GeometryDrawing gd in hoveredGeometry.Drawing.Children.OfType<GeometryDrawing>())
-                {
-                    gd.Pen = hoveredPen;
-                }
+                SetGeometryPen(hoveredGeometry, hoveredPen);
                 EndInit();
                 hoveredGeometry = null;
             }

@@ -162,6 +162,9 @@ namespace BraveRex.OldControls.Primitives
         protected override void OnMouseLeftButtonUp(MouseButtonEventArgs e)
         {
             base.OnMouseLeftButtonUp(e);
+            // Mouse input promoted from stylus or touch is already handled by those handlers.
+            if (e.StylusDevice != null)
+                return;
             var position = e.GetPosition(this);
             FindAndReportGeometryClick(position);
         }
@@ -169,6 +172,9 @@ namespace BraveRex.OldControls.Primitives
         protected override void OnStylusUp(StylusEventArgs e)
         {
             base.OnStylusUp(e);
+            // Touch contacts are handled by OnTouchUp.
+            if (e.StylusDevice.TabletDevice != null && e.StylusDevice.TabletDevice.Type == TabletDeviceType.Touch)
+                return;
             var position = e.GetPosition(this);
             FindAndReportGeometryClick(position);
         }
