@@ -753,9 +753,9 @@ namespace BraveRex.Controls
         }
 
         /// <summary>
-        /// Each UTF-16 unit with code 127 or above becomes the literal text "Char.ReplacementChar"
+        /// Each UTF-16 unit with code 127 or above becomes the DXF unicode escape "\U+"
         /// followed by its code as four hex digits, so 'é' (0xE9) is written as
-        /// Char.ReplacementChar00E9. The two halves of a surrogate pair are escaped separately. The
+        /// \U+00E9. The two halves of a surrogate pair are escaped separately. The
         /// title must not be null, because Length is read without a check.
         /// </summary>
         private string EscapeText(string title)
@@ -773,7 +773,7 @@ namespace BraveRex.Controls
                 }
                 else
                 {
-                    sb.Append("Char.ReplacementChar");
+                    sb.Append("\\U+");
                     sb.Append(((int)ch).ToString("X4"));
                 }
             }
