@@ -88,7 +88,7 @@ namespace IMNIMMCAOGHFIFOPOAKKJNPFBGCHGIKNGMAK
                 return true;
             return HashesMatch(this, e);
         }
-        static bool HashesMatch(Hover e, Hover o) => e.GetHashCode() == o.GetHashCode();
+        static bool HashesMatch(Hover e, Hover o) => object.Equals(e.Primary, o.Primary) && object.Equals(e.Secondary, o.Secondary);
         public static bool AreEqual(Hover e, Hover o)
         {
             if (ReferenceEquals(e, o))
