@@ -19,7 +19,7 @@ namespace BraveRex.Controls.Input
         /// Uses the parameterless base constructor, so no routed event is set here.
         /// </summary>
         public ShapeElementEventArgs(string elementName)
-            : this()
+            : base()
         {
             DrawingName = elementName;
         }
