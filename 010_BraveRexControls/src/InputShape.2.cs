@@ -1016,6 +1016,12 @@ namespace BraveRex.Controls
         {
             base.OnMouseLeftButtonUp(e);
 
+            // Mouse input promoted from stylus or touch is already handled by those handlers.
+            if (e.StylusDevice != null)
+            {
+                return;
+            }
+
             var position = e.GetPosition(this);
 
             this.HandleMouseUp(new PointHitTestParameters(position));
@@ -1028,6 +1034,12 @@ namespace BraveRex.Controls
         protected override void OnStylusUp(StylusEventArgs e)
         {
             base.OnStylusUp(e);
+
+            // Touch contacts are handled by OnTouchUp.
+            if (e.StylusDevice.TabletDevice != null && e.StylusDevice.TabletDevice.Type == TabletDeviceType.Touch)
+            {
+                return;
+            }
 
             var position = e.GetPosition(this);
 

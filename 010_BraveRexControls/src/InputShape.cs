@@ -1149,6 +1149,9 @@ namespace BraveRex.Controls
             // ElementClick, wherever the press began.
             base.OnMouseLeftButtonUp(e); //Notify the base type
 
+            // Mouse input promoted from stylus or touch is already handled by those handlers.
+            if (e.StylusDevice != null) return;
+
             // The position is taken relative to the shape because the hit test below runs in the
             // shape's own coordinate space.
             Point hitPoint = e.GetPosition(this);//to be relative to the shape
@@ -1164,6 +1167,9 @@ namespace BraveRex.Controls
         protected override void OnStylusUp(StylusEventArgs e)
         {
             base.OnStylusUp(e); //Notify the base type
+
+            // Touch contacts are handled by OnTouchUp.
+            if (e.StylusDevice.TabletDevice != null && e.StylusDevice.TabletDevice.Type == TabletDeviceType.Touch) return;
 
             // As for the mouse, the point must be relative to the shape to match the hit test's
             // coordinate space.
