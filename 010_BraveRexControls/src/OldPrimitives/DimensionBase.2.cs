@@ -87,7 +87,7 @@ namespace BraveRex.Controls.OldPrimitives
             // 112 units of space.
             if ((secondPoint - firstPoint).LengthSquared >= width * width * 1.25)
             {
-                if (label.StartPoint != firstPoint && label.EndPoint != secondPoint)
+                if (label.StartPoint != firstPoint || label.EndPoint != secondPoint)
                     label.Edit(firstPoint, secondPoint, label.AnimationDuration);
                 return;
             }

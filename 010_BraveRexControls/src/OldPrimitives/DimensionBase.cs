@@ -117,8 +117,8 @@ namespace BraveRex.Controls.OldPrimitives
             // negated.
             if (!(vector.LengthSquared < labelWidth * labelWidth * 1.25))
             {
-                // The edit is skipped when either label end already sits on its connection point.
-                if (labelDescription.StartPoint != point1 && labelDescription.EndPoint != point2)
+                // The edit is skipped only when both label ends already sit on their connection points.
+                if (labelDescription.StartPoint != point1 || labelDescription.EndPoint != point2)
                 {
                     labelDescription.Edit(point1, point2, labelDescription.AnimationDuration);
                 }

@@ -93,7 +93,7 @@ namespace BraveRex.OldControls.Primitives
             if (!(spanVector.LengthSquared < labelWidth * labelWidth * 1.25))
             {
                 // The label fits between the connection points
-                if (label.StartPoint != connectionPoint1 && label.EndPoint != connectionPoint2)
+                if (label.StartPoint != connectionPoint1 || label.EndPoint != connectionPoint2)
                     label.Edit(connectionPoint1, connectionPoint2, label.AnimationDuration);
 
                 return;
