@@ -25,19 +25,21 @@ namespace BraveRex.Controls.Primitives
 			// Sorts by the longer end vector's squared length; values within the rounding factor
 			// count as equal, e.g. 4.0000001 versus 4 gives 0.
 			var angleFactor = Math.Round(GetAngle(first) - GetAngle(second), BraveRex.Constants.RoundFactor);
-			// Equal lengths never return 0: a figure missing an end sorts after, otherwise before,
-			// so a tie is not symmetric.
+			// On equal lengths a figure missing an end sorts after a complete one; two figures
+			// of the same kind count as equal.
 			if (angleFactor == 0)
 			{
-				if (first.GetStart() == null || first.GetEnd() == null)
+				var firstIncomplete = first.GetStart() == null || first.GetEnd() == null;
+				var secondIncomplete = second.GetStart() == null || second.GetEnd() == null;
+				if (firstIncomplete == secondIncomplete)
 				{
-					return 1;
+					return 0;
 				}
-				return -1;
+				return firstIncomplete ? 1 : -1;
 			}
-			// Ceiling maps any positive difference to at least 1, e.g. 0.3 gives 1 and -0.3 gives
-			// 0.
-			return Convert.ToInt32(Math.Ceiling(angleFactor));
+			// The sign of the difference gives the order, e.g. 0.3 gives 1 and -0.3 gives
+			// -1.
+			return Math.Sign(angleFactor);
 		}
 		private static double GetAngle(DimensionFigure figure)
 		{
