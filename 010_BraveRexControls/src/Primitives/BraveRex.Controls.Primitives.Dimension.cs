@@ -218,14 +218,14 @@ namespace BraveRex.Controls.Primitives
 
             // The tested area has zero height and a width taken only from the X difference, so it
             // treats the line as horizontal; for a vertical dimension the width is zero.
-            Rect area = new Rect(ConnectionPoint1.Point, new Size(ConnectionPoint2.Point.X - ConnectionPoint1.Point.X, 0d));
+            Rect area = new Rect(ConnectionPoint1.Point, new Point(ConnectionPoint2.Point.X, ConnectionPoint1.Point.Y));
             if (GeometryToAvoid.Intersects(area))
             {
                 // Both connection points slide outward along their extension lines by the same
-                // distance, so the measurement line stays parallel. The method still returns
-                // false, so callers never learn of this move through the return value.
+                // distance, so the measurement line stays parallel.
                 ConnectionPoint1.Point = ConnectionPoint1.Point + ExtensionLine1.Vector * distance;
                 ConnectionPoint2.Point = ConnectionPoint2.Point + ExtensionLine2.Vector * distance;
+                return true;
             }
 
             return false;
