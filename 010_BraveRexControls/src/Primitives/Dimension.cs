@@ -237,6 +237,7 @@ namespace BraveRex.Controls.Primitives {
             o.Point = o.Point + ExtensionLine1.Vector * distance;
             ConnectionPoint c2 = ConnectionPoint2;
             c2.Point = c2.Point + ExtensionLine2.Vector * distance;
+            e = true;
             return e;
         }
 

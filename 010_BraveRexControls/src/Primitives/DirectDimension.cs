@@ -509,7 +509,7 @@ namespace BraveRex.Controls.Primitives
 			var connectionPoint2 = ConnectionPoint2;
 			connectionPoint2.Point = connectionPoint2.Point + ExtensionLine2.Vector * distance;
 
-			return false;
+			return true;
 		}
 
 		private void ShiftConnectionPoints(double distance)
