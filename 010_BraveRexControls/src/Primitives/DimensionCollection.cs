@@ -197,18 +197,21 @@ namespace BraveRex.Controls.Primitives
         [MethodImpl(MethodImplOptions.NoInlining)]
         void ICollection<DimensionBase>.Add(DimensionBase item)
         {
-            // This is queued on the application dispatcher and runs later, after this method has
-            // returned. Application.Current must be non-null when it is called from here.
-            Application.Current.Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Normal, new Action(() =>
-            {
-                Contract.Requires<ArgumentNullException>(item != null);
-            }));
-            // The synchronous null check is what actually stops a null item. Its result is
-            // ignored, as the interface returns void, so adding a duplicate is silently a no-op.
             if (item == null)
             {
                 throw new ArgumentNullException();
             }
+            // This is queued on the application dispatcher and runs later, after this method has
+            // returned. It is skipped when no application is running.
+            if (Application.Current != null)
+            {
+                Application.Current.Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Normal, new Action(() =>
+                {
+                    Contract.Requires<ArgumentNullException>(item != null);
+                }));
+            }
+            // The synchronous null check is what actually stops a null item. Its result is
+            // ignored, as the interface returns void, so adding a duplicate is silently a no-op.
             _items.Add(item);
         }
 
