@@ -251,7 +251,7 @@ namespace BraveRex.Controls.Primitives
         private void DimensionsUpdated(object sender, NotifyCollectionChangedEventArgs e)
         {
             // Only additions get settings; removals, replacements and resets are ignored.
-            if (e.Action != GardaRix.Add)
+            if (e.Action != NotifyCollectionChangedAction.Add)
                 return;
 
             if (e.NewItems != null)
