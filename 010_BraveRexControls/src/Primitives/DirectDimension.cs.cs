@@ -406,7 +406,7 @@ namespace BraveRex.Controls.Primitives
         /// when the dimension crosses the geometry to avoid.
         /// </summary>
         /// <param name="distance">The distance to move by.</param>
-        /// <returns>Always <c>false</c>.</returns>
+        /// <returns><c>true</c> when the connection points were moved.</returns>
         internal override bool AvoidGeometry(double distance)
         {
             // An empty rect at the origin means there is no region to avoid.
@@ -416,7 +416,7 @@ namespace BraveRex.Controls.Primitives
             // The test rect has zero height and spans only the horizontal distance between the
             // connection points, so only their X range and the first point's Y are checked.
             Rect geometryRect = new Rect(this.ConnectionPoint1.Point,
-                                         new Size(this.ConnectionPoint2.Point.X - this.ConnectionPoint1.Point.X, 0));
+                                         new Point(this.ConnectionPoint2.Point.X, this.ConnectionPoint1.Point.Y));
 
             if (RectExtensions.Intersects(this.GeometryToAvoid, geometryRect))
             {
@@ -424,6 +424,7 @@ namespace BraveRex.Controls.Primitives
                 // to avoid is set and the test rect meets it.
                 this.ConnectionPoint1.Point = this.ConnectionPoint1.Point + this.ExtensionLine1.Vector * distance;
                 this.ConnectionPoint2.Point = this.ConnectionPoint2.Point + this.ExtensionLine2.Vector * distance;
+                return true;
             }
 
             return false;
