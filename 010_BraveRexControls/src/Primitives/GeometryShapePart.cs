@@ -177,7 +177,7 @@ namespace BraveRex.Controls.Primitives
                     context.Close();
                 }
             }
-            return contained;
+            return !contained;
         }
 
         public void ExceptWith(IEnumerable<Geometry> other)
@@ -213,12 +213,14 @@ namespace BraveRex.Controls.Primitives
                     if (collection.Count == 0)
                     {
                         ClearInternal();
+                        UpdateBounds();
                         return;
                     }
                     var part = other as GeometryShapePart;
                     if (part != null)
                     {
                         IntersectWith(part);
+                        UpdateBounds();
                         return;
                     }
                 }
@@ -383,6 +385,7 @@ namespace BraveRex.Controls.Primitives
         {
             _mapping.Clear();
             _drawings.Clear();
+            _visual.RenderOpen().Close();
         }
 
         public bool Contains(Geometry item)
@@ -414,7 +417,20 @@ namespace BraveRex.Controls.Primitives
 
         protected bool RemoveInternal(Geometry item)
         {
-            return _mapping.Remove(item);
+            GeometryDrawing drawing;
+            if (!_mapping.TryGetValue(item, out drawing))
+            {
+                return false;
+            }
+            _mapping.Remove(item);
+            _drawings.Remove(drawing);
+            DrawingContext context = _visual.RenderOpen();
+            foreach (Drawing image in _drawings)
+            {
+                context.DrawDrawing(image);
+            }
+            context.Close();
+            return true;
         }
 
         public IEnumerator<Geometry> GetEnumerator()
