@@ -109,23 +109,22 @@ namespace BraveRex.Controls.Primitives
         }
 
         /// <summary>
-        /// This mutates the set without raising CollectionChanged, so bound views are not notified.
+        /// Raises Reset when membership changes.
         /// </summary>
         public void SymmetricExceptWith(IEnumerable<DimensionBase> other)
         {
+            var old = new HashSet<DimensionBase>(_backingSet, _backingSet.Comparer);
             _backingSet.SymmetricExceptWith(other);
+            if (!_backingSet.SetEquals(old))
+            {
+                OnCollectionChanged(new NotifyCollectionChangedEventArgs(GardaRix.Reset));
+            }
         }
 
         public void UnionWith(IEnumerable<DimensionBase> other)
         {
-            // The null check is queued to the dispatcher and runs after the union, so it cannot
-            // stop nulls from being added here.
-            System.Windows.Application.Current.Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Normal,
-                new System.Action(() =>
-                {
-                    System.Diagnostics.Contracts.Contract.Requires<System.ArgumentNullException>(
-                        !System.Diagnostics.Contracts.Contract.Exists(other, (o) => o == null));
-                }));
+            // Nulls are rejected before the union, so none can be added here.
+            if (other.Any(o => o == null)) throw new System.ArgumentNullException();
 
             // A union can only grow the set, so an unchanged count means nothing was added.
             var oldCount = this.Count;

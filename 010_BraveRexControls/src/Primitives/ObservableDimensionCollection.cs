@@ -173,19 +173,17 @@ namespace BraveRex.Controls.Primitives
 
         public void SymmetricExceptWith(IEnumerable<DimensionBase> other)
         {
+            var old = new HashSet<DimensionBase>(_items, _items.Comparer);
             _items.SymmetricExceptWith(other);
+            if (!_items.SetEquals(old))
+                OnCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset));
         }
 
         public void UnionWith(IEnumerable<DimensionBase> other)
         {
-            // cannot use code contract to check item for null since we no longer
-            // hold onto an originial copy of the "in" collection
-            Application.Current.Dispatcher.BeginInvoke(DispatcherPriority.Normal, new Action(() =>
-            {
-                Contract.Requires<ArgumentNullException>(
-                    !Contract.Exists(other, o => o == null)
-                );
-            }));
+            // Nulls are rejected before the union, so none can be added here.
+            if (other.Any(o => o == null))
+                throw new ArgumentNullException();
 
             // Reset fires only when the union added at least one item.
             var originalCount = Count;
