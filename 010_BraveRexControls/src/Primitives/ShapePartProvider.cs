@@ -86,7 +86,7 @@ namespace BraveRex.Controls.Primitives
         }
 
         /// <summary>
-        /// Unlike AddHitTestableContainer, this does not register the container in the hit-test
+        /// Like AddHitTestableContainer, this registers the container in the hit-test
         /// map.
         /// </summary>
         protected ShapePartContainer<T> CreateHitTestableContainer<T>() where T : class, IShapePart
@@ -97,6 +97,7 @@ namespace BraveRex.Controls.Primitives
 
             containerVisuals.Add(visual);
             AddLogicalChild(visual);
+            hitTestableShapeParts.Add(visual, container);
 
             return container;
         }
