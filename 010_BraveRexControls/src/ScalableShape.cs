@@ -8,10 +8,9 @@ namespace BraveRex.Controls
         protected const double defaultScale = 1.7;
 
         /// <summary>
-        /// Starts at 0, not Scale*PixelScale, so ScaleValue returns 0 until Scale or PixelScale is
-        /// first set to a value different from its default of 1.7.
+        /// Starts at the product of the default Scale and PixelScale, each 1.7.
         /// </summary>
-        private double m_TotalScale;
+        private double m_TotalScale = defaultScale*defaultScale;
 
         protected double TotalScale
         {
