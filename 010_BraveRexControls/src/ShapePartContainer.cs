@@ -195,9 +195,8 @@ namespace BraveRex.Controls
             // Index positions in the visual collection mirror the list, so the same index is used
             // in both.
             _visuals.Insert(index, visual);
-            // Unlike Add, a duplicate name throws here, and it throws after the visual has already
-            // been inserted.
-            _nameDict.Add(item.Name, item);
+            // Like Add, a duplicate name makes the lookup hold the newest part of that name.
+            _nameDict[item.Name] = item;
             _visualDict.Add(visual, item);
             _list.Insert(index, item);
         }
@@ -211,10 +210,12 @@ namespace BraveRex.Controls
         public bool Remove(T item)
         {
             // Visual and lookup entries are removed even when item is not in the list. The lookup
-            // for its name is then dropped even if another part holds that name.
+            // for its name is only dropped when it holds this item.
             Visual visual = item.Visual;
             _visuals.Remove(visual);
-            _nameDict.Remove(item.Name);
+            T named;
+            if (_nameDict.TryGetValue(item.Name, out named) && ReferenceEquals(named, item))
+                _nameDict.Remove(item.Name);
             _visualDict.Remove(visual);
             bool flag = _list.Remove(item);
             return flag;
@@ -233,7 +234,9 @@ namespace BraveRex.Controls
             _visuals.RemoveAt(index);
             T item = _list[index];
             Visual visual = item.Visual;
-            _nameDict.Remove(item.Name);
+            T named;
+            if (_nameDict.TryGetValue(item.Name, out named) && ReferenceEquals(named, item))
+                _nameDict.Remove(item.Name);
             _visualDict.Remove(visual);
             _list.RemoveAt(index);
             
@@ -283,12 +286,16 @@ namespace BraveRex.Controls
 
                 // The old entries are removed first, so a replacement that reuses the old name or
                 // visual does not collide in the lookups.
-                _nameDict.Remove(item.Name);
+                T named;
+                if (_nameDict.TryGetValue(item.Name, out named) && ReferenceEquals(named, item))
+                    _nameDict.Remove(item.Name);
                 _visualDict.Remove(item.Visual);
+                // An occupied visual slot must be emptied before it takes another visual.
+                _visuals[index] = null;
                 _visuals[index] = value.Visual;
-                // This throws if another part at a different index already uses the new name. The
-                // visual has already been swapped by this point.
-                _nameDict.Add(value.Name, value);
+                // If another part at a different index already uses the new name, the lookup now
+                // holds the new part. The visual has already been swapped by this point.
+                _nameDict[value.Name] = value;
                 _visualDict.Add(value.Visual, value);
                 _list[index] = value;
             }
