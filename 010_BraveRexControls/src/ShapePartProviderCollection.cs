@@ -247,10 +247,11 @@ namespace BraveRex.Controls
 				// re-measure.
 				if (!removed.Equals(value))
 				{
-					// The old part is detached logically before its visual slot is overwritten.
-					// The new part then takes both the visual slot and the logical link.
-					_logicalParent.RemoveLogicalChild(removed);
+					// The visual slot is emptied and then overwritten before the old part is
+					// detached logically. The new part then takes both the visual slot and the logical link.
+					_visualChildren[index] = null;
 					_visualChildren[index] = value;
+					_logicalParent.RemoveLogicalChild(removed);
 					_logicalParent.AddLogicalChild(value);
 					_collection[index] = value;
 					InvalidateVisualParent();
