@@ -21,13 +21,14 @@ namespace BraveRex.Controls.Viewers
             double d = MathExtensions.Round(GetLengthSquared(x) - GetLengthSquared(y), Constants.RoundFactor);
             if (d != 0.0)
             {
-                return Convert.ToInt32(MathExtensions.Ceiling(d));
+                return Math.Sign(d);
             }
-            // For distinct connections of equal length this never returns 0. x sorts after y when
-            // x lacks either line, otherwise before it.
+            // For connections of equal length, one that lacks either line sorts after one that
+            // has both; otherwise they count as equal.
             bool firstMissing = x.GetFirstLine() == null;
             bool secondMissing = x.GetSecondLine() == null;
-            return firstMissing || secondMissing ? 1 : -1;
+            bool otherMissing = y.GetFirstLine() == null || y.GetSecondLine() == null;
+            return (firstMissing || secondMissing) == otherMissing ? 0 : (otherMissing ? -1 : 1);
         }
 
         /// <summary>
