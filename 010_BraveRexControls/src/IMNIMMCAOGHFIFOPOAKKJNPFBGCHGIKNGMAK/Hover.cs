@@ -49,9 +49,9 @@ namespace IMNIMMCAOGHFIFOPOAKKJNPFBGCHGIKNGMAK
             // Pivoting on Position keeps the rotated cross line centred on the marker.
             _rotation.CenterX = Position.X;
             _rotation.CenterY = Position.Y;
-            _rotation.Angle = Vector.AngleBetween(o, _baseDirection);
-            // The cross line starts vertical, e long in total, then turns by the angle between the
-            // direction and (1, 1).
+            _rotation.Angle = Vector.AngleBetween(new Vector(1, 0), o);
+            // The cross line starts vertical, e long in total, then turns by the angle from (1, 0)
+            // to the direction, so it stays perpendicular to the axis line.
             _crossLine.StartPoint = _rotation.Transform(new Point(Position.X, Position.Y - (e * 0.500000)));
             _crossLine.EndPoint = _rotation.Transform(new Point(Position.X, Position.Y + (e * 0.500000)));
         }
@@ -68,7 +68,7 @@ namespace IMNIMMCAOGHFIFOPOAKKJNPFBGCHGIKNGMAK
             _axisLine.Edit(Position - p * o, Position + p * o, e, null);
             _rotation.CenterX = Position.X;
             _rotation.CenterY = Position.Y;
-            _rotation.Angle = Vector.AngleBetween(p, _baseDirection);
+            _rotation.Angle = Vector.AngleBetween(new Vector(1, 0), p);
             _crossLine.Edit(
                 _rotation.Transform(new Point(Position.X, Position.Y - (o * 0.500000))),
                 _rotation.Transform(new Point(Position.X, Position.Y + (o * 0.500000))),

@@ -78,9 +78,9 @@ namespace BraveRex.Controls.Viewers.Controls
             // would turn about a previous point.
             _angleTransform.CenterX = Location.X;
             _angleTransform.CenterY = Location.Y;
-            // The angle is the signed angle in degrees from the orientation to _axisLengths; for
-            // an orientation of (1,0) and (1,1) it is 45.
-            _angleTransform.Angle = Vector.AngleBetween(unitOrientation, _axisLengths);
+            // The angle is the signed angle in degrees from (1,0) to the orientation, so the
+            // vertical Y line turns to stay perpendicular to the X line.
+            _angleTransform.Angle = Vector.AngleBetween(new Vector(1, 0), unitOrientation);
 
             _yGeometry.StartPoint = _angleTransform.Transform(new Point(Location.X, Location.Y - length));
             _yGeometry.EndPoint = _angleTransform.Transform(new Point(Location.X, Location.Y + length));
@@ -105,7 +105,7 @@ namespace BraveRex.Controls.Viewers.Controls
 
             _angleTransform.CenterX = Location.X;
             _angleTransform.CenterY = Location.Y;
-            _angleTransform.Angle = Vector.AngleBetween(unitOrientation, _axisLengths);
+            _angleTransform.Angle = Vector.AngleBetween(new Vector(1, 0), unitOrientation);
 
             _yGeometry.Edit(_angleTransform.Transform(new Point(Location.X, Location.Y - length)),
                 _angleTransform.Transform(new Point(Location.X, Location.Y + length)),
