@@ -442,14 +442,13 @@ namespace BraveRex.Controls.Primitives
         }
 
         /// <summary>
-        /// Compares by squared length, truncated through Convert.ToInt32, which rounds to nearest
-        /// with ties to even. Segments of lengths 3 and 4 give 9 - 16 = -7, while differences under
-        /// 0.5 compare equal. A difference outside the Int32 range throws OverflowException.
+        /// Compares by squared length: segments of lengths 3 and 4 give 9 against 16, so the first
+        /// sorts before.
         /// </summary>
         private static Int32 CompareByLength(IDimensionSegment a, IDimensionSegment b)
         {
             Vector vector = a.Vector;
-            return Convert.ToInt32(vector.LengthSquared - b.Vector.LengthSquared);
+            return vector.LengthSquared.CompareTo(b.Vector.LengthSquared);
         }
     }
 }

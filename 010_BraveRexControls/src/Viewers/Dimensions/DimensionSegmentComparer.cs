@@ -15,9 +15,9 @@ namespace BraveRex.Controls.Viewers.Dimensions
             if ((first == null) || (second == null))
                 throw new ArgumentNullException();
 
-            // Squared lengths avoid a square root; for example 9 and 4 give 5, so the first sorts
-            // after.
-            return Convert.ToInt32(GetDiffSquaredLength(first) - GetDiffSquaredLength(second));
+            // Squared lengths avoid a square root; for example 9 and 4 give a positive result, so
+            // the first sorts after.
+            return GetDiffSquaredLength(first).CompareTo(GetDiffSquaredLength(second));
         }
 
         /// <summary>

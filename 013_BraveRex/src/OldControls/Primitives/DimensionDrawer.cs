@@ -56,7 +56,7 @@ namespace BraveRex.OldControls.Primitives {
       }
 
       dimensionSegments = ExtractDimensionSegments(Dimensions);
-      dimensionSegments.Sort((b, c) => Convert.ToInt32(b.Vector.LengthSquared - c.Vector.LengthSquared));
+      dimensionSegments.Sort((b, c) => b.Vector.LengthSquared.CompareTo(c.Vector.LengthSquared));
 
       bool modified;
       do {
@@ -92,10 +92,8 @@ namespace BraveRex.OldControls.Primitives {
         extensionLine.ClearSharedPoints();
       }
 
-      // Ascending by squared length, so shorter segments stay nearer the drawing. The difference
-      // goes through Convert.ToInt32, which rounds and throws OverflowException once it falls
-      // outside the Int32 range.
-      dimensionSegments.Sort((b, c) => Convert.ToInt32(b.Vector.LengthSquared - c.Vector.LengthSquared));
+      // Ascending by squared length, so shorter segments stay nearer the drawing.
+      dimensionSegments.Sort((b, c) => b.Vector.LengthSquared.CompareTo(c.Vector.LengthSquared));
 
       // Repeats until a whole pass changes nothing, because moving extension lines, connection
       // points or segments can create new overlaps.
