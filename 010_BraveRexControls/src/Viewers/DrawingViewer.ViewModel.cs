@@ -166,7 +166,7 @@ namespace BraveRex.Controls.Viewers
             // been built.
             firstLine.StartPoint = firstLine.StartPoint + Offset * perspective;
 
-            edgeLine = new LineGeometry(pt1, pt1 + Offset * crossSize);
+            EdgeLine = edgeLine = new LineGeometry(pt1, pt1 + Offset * crossSize);
             var lastPoint = points.Last();
             if (lastPoint.InboundConnection != null)
                 edgeGeometries.Add(new KeyValuePair<string, Geometry>(lastPoint.InboundConnection.Name, edgeLine));
