@@ -35,9 +35,9 @@ namespace BraveRex.Converters
             // Any other target type yields null, not an exception.
             if (targetType != typeof(bool) && targetType != typeof(bool?)) return null;
 
-            // A null source passes through as null even for a bool target, so NullValue is not
-            // used here.
-            if (value == null) return null;
+            // A null source passes through as null for a bool? target; a bool target receives
+            // NullValue.
+            if (value == null) return targetType == typeof(bool) ? (object)NullValue : null;
 
             if (value.GetType() == typeof(bool?))
             {
