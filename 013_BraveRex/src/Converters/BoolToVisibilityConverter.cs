@@ -20,10 +20,9 @@ namespace BraveRex.Converters {
             if (!(isRowMode || isVisibility))
                 return false;
 
-            // A null value always gives Visible in either mode and ignores the configured
-            // properties.
+            // A null value gives the configured null visibility for the target mode.
             if (value == null)
-                return isRowMode ? (object)DataGridRowDetailsVisibilityMode.Visible : Visibility.Visible;
+                return isRowMode ? (object)NullRowVisibility : NullVisibility;
 
             // Unboxing throws InvalidCastException for any value that is not a bool, such as a
             // string "True".
