@@ -27,8 +27,10 @@ namespace BraveRex.Converters
           str = dt.ToString(FormatString);
         else if (FormatType != null && FormatType.Length > 0)
         {
-          // Only the first character counts, so "Long" and "L" both mean the standard "L" format.
+          // Only the first character counts, so "Long" and "L" both mean the long date format "D",
+          // and "Short" and "S" both mean the short date format "d".
           string formatType = FormatType.Substring(0, 1);
+          if (formatType == "L") formatType = "D"; else if (formatType == "S") formatType = "d";
           str = dt.ToString(formatType, Culture.CurrentUICulture);
         }
         else
