@@ -33,9 +33,10 @@ namespace BraveRex.Converters
             // DependencyProperty.UnsetValue so the binding falls back to its default.
             if (targetType == typeof(Visibility))
             {
-                // The base class decides whether the value matches the parameter; the cast assumes
-                // it returns a bool when asked for typeof(bool).
-                bool isVisible = (bool)base.Convert(value,typeof(bool),parameter,culture);
+                // The base class decides whether the value matches the parameter; any result other
+                // than a bool is treated as no match.
+                object matched = base.Convert(value,typeof(bool),parameter,culture);
+                bool isVisible = matched is bool && (bool)matched;
                 // A matching value yields SelectVisibility, any other value yields
                 // DefaultVisibility.
                 ret = isVisible ? SelectVisibility : DefaultVisibility;
