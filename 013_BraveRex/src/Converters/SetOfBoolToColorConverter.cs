@@ -46,7 +46,7 @@ namespace BraveRex.Converters
 
             if (targetType == typeof(System.Windows.Media.Brush))
             {
-                check = values != null && values.Length >= 2;
+                check = values != null && values.Length >= 7;
                 if (check)
                 {
                     check =
@@ -57,7 +57,7 @@ namespace BraveRex.Converters
                         && values[4] is bool
                         && values[5] is double
                         && values[6] is double
-                        && values[7] is double;
+                        && (values.Length <= 7 || values[7] is double);
                 }
 
                 // Input that does not match the expected layout falls back to the transparent main
