@@ -172,8 +172,8 @@ namespace BraveRex.Converters
         /// </summary>
         public static double KipOnSquareInchToPascal(double value) => value * 6894760.0;
         public static double PascalToKipOnSquareInch(double value) => value / 6894760.0;
-        public static double KipOnCubicInchToNewtonOnCubicMeter(double value) => value * 2822564.75997;
-        public static double NewtonOnCubicMeterToKipOnCubicInch(double value) => value / 2822564.75997;
+        public static double KipOnCubicInchToNewtonOnCubicMeter(double value) => value * (4448.2216150 / 1.6387064e-5);
+        public static double NewtonOnCubicMeterToKipOnCubicInch(double value) => value / (4448.2216150 / 1.6387064e-5);
 
         /// <summary>
         /// The inch factors are powers of 0.0254. Squared this is 0.00064516, cubed it is

@@ -1,4 +1,5 @@
 using System.Linq;
+using BraveRex.Converters;
 using BraveRex.Data;
 using Xunit;
 
@@ -29,6 +30,13 @@ namespace EC2.Tests.BraveRexData
             {
                 units.ForceUnit = previous;
             }
+        }
+
+        [Fact]
+        public void ImperialSelfWeightBecomesNewtonPerCubicMetre()
+        {
+            // Steel, 490 lb/ft3 = 0.2836e-3 kip/in3, weighs about 77 kN/m3.
+            Assert.InRange(Units.KipOnCubicInchToNewtonOnCubicMeter(0.2836e-3), 76.5e3, 77.5e3);
         }
     }
 }
