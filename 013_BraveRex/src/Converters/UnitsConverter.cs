@@ -16,7 +16,7 @@ namespace BraveRex.Converters
 			}
 			else
 			{
-				result = Data.UnitsHelper.Instance.ForceFactor == m_Factor;
+				result = Data.UnitsHelper.Instance.ForceFactor == m_BackFactor;
 			}
 
 			if (result)
