@@ -88,9 +88,10 @@ namespace BraveRex.Data
 
             this.Personalization = pd;
 
-            // Through the ReportFactory setter path this is a no-op when ReportFactory is null,
-            // but here ReportFactory is dereferenced directly and must be set before loading.
-            ReportFactory.Personalization = pd;
+            // As in the Personalization setter, this is skipped when ReportFactory is null; a
+            // factory assigned later picks up the personalization through its own setter.
+            if (ReportFactory != null)
+               ReportFactory.Personalization = pd;
          }
       }
 
