@@ -141,11 +141,13 @@ namespace BraveRex.Data
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void Sort(IComparer<T> comparer)
 		{
-			int[] indexRemap;
+			int[] indexRemap, origin;
 			indexRemap = new int[this.items.Count];
+			origin = new int[this.items.Count];
 			for (int i = indexRemap.Length - 1; i >= 0; i--)
 			{
 				indexRemap[i] = i;
+				origin[i] = i;
 			}
 
 			#region insertion sort algorithm
@@ -164,15 +166,16 @@ namespace BraveRex.Data
 			{
 				item = this.items[i];
 				index = i;
-				// Only a compare result of exactly 1 shifts an element. Equal elements keep their
+				// Only a positive compare result shifts an element. Equal elements keep their
 				// order.
-				for (k = index; k > 0 && comparer.Compare(this.items[k - 1], item) == 1; k--)
+				for (k = index; k > 0 && comparer.Compare(this.items[k - 1], item) > 0; k--)
 				{
 					this.items[k] = this.items[k - 1];
+					origin[k] = origin[k - 1];
 
 					// Each element shifted one slot right records its new position under its old
 					// index, so selections can follow it.
-					indexRemap[k - 1] = k;
+					indexRemap[origin[k]] = k;
 				}
                 if (!Object.ReferenceEquals(this.items[k], item))
 				{
@@ -180,6 +183,7 @@ namespace BraveRex.Data
 				}
 
 				// store new spot
+				origin[k] = i;
 				indexRemap[i] = k;
 			}
 			#endregion //insertion sort algorithm
@@ -215,7 +219,7 @@ namespace BraveRex.Data
 			{
 				// The scan always covers the whole list. A match anywhere returns false, and index
 				// then holds the match's position.
-				switch (comparer.Compare(this.Items[index], newItem))
+				switch (Math.Sign(comparer.Compare(this.Items[index], newItem)))
 				{
 					case 0:
 						return false;
@@ -360,10 +364,12 @@ namespace BraveRex.Data
 						index -= e.OldStartingIndex;
 						index += e.NewStartingIndex;
 					}
-					else if (index >= e.NewStartingIndex && index < e.NewStartingIndex + e.NewItems.Count)
+					else if (e.NewStartingIndex > e.OldStartingIndex
+						? (index >= e.OldStartingIndex + e.OldItems.Count && index < e.NewStartingIndex + e.NewItems.Count)
+						: (index >= e.NewStartingIndex && index < e.OldStartingIndex))
 					{
-						// A selection inside the destination range is displaced by the moved block
-						// toward its old side.
+						// A selection between the old and new positions is displaced by the moved
+						// block toward its old side.
 						if (e.NewStartingIndex > e.OldStartingIndex)
 						{
 							index -= e.NewItems.Count;
@@ -447,6 +453,14 @@ namespace BraveRex.Data
 		public class SelectorList<S> : ObservableCollection<Selector<S>>
 		where S : BaseData, new()
 		{
+			// Removing one by one raises Remove for each selector, so each one is detached.
+			protected override void ClearItems()
+			{
+				for (int i = this.Count - 1; i >= 0; i--)
+				{
+					this.RemoveAt(i);
+				}
+			}
 		}
 	}
 
