@@ -734,7 +734,7 @@ namespace BraveRex.Data
                 // The H group also holds type -1, so that code gets the I-shape formula.
                 if (SectionHFilter.Contains(Type))
                     return m_MSY.Value != 0 ? m_MSY :
-                        new DataCell((double)ES * (double)B * ((double)H - (double)ES / 2) + (double)EA * Math.Pow((double)H - 2 * (double)ES, 2) / 4);
+                        new DataCell((double)ES * (double)B * ((double)H - (double)ES) + (double)EA * Math.Pow((double)H - 2 * (double)ES, 2) / 4);
                 if (SectionCircleTubeFilter.Contains(Type))
                     return m_MSY.Value != 0 ? m_MSY :
                         new DataCell((Math.Pow((double)H, 3) - Math.Pow((double)H - (double)ES * 2, 3)) / 6);
@@ -763,7 +763,7 @@ namespace BraveRex.Data
             {
                 if (SectionHFilter.Contains(Type))
                     return m_MSZ.Value != 0 ? m_MSZ :
-                        new DataCell(Math.Pow((double)ES, 3) * (double)B * ((double)H - (double)ES) + Math.Pow((double)H - 2 * (double)ES, 2) * (double)EA / 4);
+                        new DataCell((double)ES * Math.Pow((double)B, 2) / 2 + ((double)H - 2 * (double)ES) * Math.Pow((double)EA, 2) / 4);
                 if (SectionCircleTubeFilter.Contains(Type))
                     return m_MSZ.Value != 0 ? m_MSZ :
                         new DataCell((Math.Pow((double)B, 3) - Math.Pow((double)B - (double)EA * 2, 3)) / 6);
