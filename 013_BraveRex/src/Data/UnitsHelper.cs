@@ -94,7 +94,7 @@ namespace BraveRex.Data
             {
                 // The name must match one of the five entries exactly, since the comparison is
                 // case-sensitive.
-                UnitType unit = _combo_box_force_unit.First(n => (string)n.Name == value);
+                UnitType unit = _combo_box_force_unit.FirstOrDefault(n => (string)n.Name == value);
                 if (unit == null) return;
                 _forceunit = (string)unit.Name;
                 // The factor is switched together with the unit, so the values shown and the unit
@@ -171,12 +171,12 @@ namespace BraveRex.Data
         {
             set
             {
-                _instance.ForceDigits = value.ForceDigits;
-                _instance.ForceFactor = value.ForceFactor;
+                Instance.ForceDigits = value.ForceDigits;
+                Instance.ForceFactor = value.ForceFactor;
                 // ForceUnit is assigned last, so the factor ends up taken from the matching list
                 // entry, replacing the one copied above, and the change notification fires only
                 // after the digits are already in place.
-                _instance.ForceUnit = value.ForceUnit;
+                Instance.ForceUnit = value.ForceUnit;
             }
         }
     }
