@@ -201,7 +201,7 @@ namespace BraveRex.Database
                 // Selecting a type resets the project selector to the first project profile
                 // whenever the project has any.
                 LoadProfiles();
-                if (projectProfiles.Items.Count > 0)
+                if (projectProfiles != null && projectProfiles.Items.Count > 0)
                     projectSelector.Index = 0;
                 OnPropertyChanged("SelectedType");
             }
