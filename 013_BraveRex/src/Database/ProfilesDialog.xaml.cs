@@ -80,6 +80,8 @@ namespace BraveRex.Database
 				item.IsSelected = false;
 			else if (item != null)
 				item.IsSelected = true;
+			if ( item != null )
+				e.Handled = true;
 		}
 
 		private void btAddProfile_Click( object sender, RoutedEventArgs e )
