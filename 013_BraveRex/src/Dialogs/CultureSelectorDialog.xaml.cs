@@ -144,13 +144,13 @@ namespace BraveRex.Dialogs
             cb = UICultureCombo.SelectedItem as System.Windows.Controls.ComboBoxItem;
             // Tags are culture names such as "fr-FR". An unchanged selection is skipped, so its
             // setter is not called.
-            if ((string)cb.Tag != OriginalUICulture)
+            if (cb != null && (string)cb.Tag != OriginalUICulture)
                 Culture.CurrentCulture = CultureInfo.GetCultureInfo((string)cb.Tag);
             cb = ReportCultureCombo.SelectedItem as System.Windows.Controls.ComboBoxItem;
-            if ((string)cb.Tag != OriginalReportCulture)
+            if (cb != null && (string)cb.Tag != OriginalReportCulture)
                 Culture.CurrentReportCulture = CultureInfo.GetCultureInfo((string)cb.Tag);
             cb = NationalAnnexCombo.SelectedItem as System.Windows.Controls.ComboBoxItem;
-            if ((string)cb.Tag != OriginalNationalAnnex)
+            if (cb != null && (string)cb.Tag != OriginalNationalAnnex)
                 Culture.CurrentNationalAnnex = CultureInfo.GetCultureInfo((string)cb.Tag);
             // Closes only after all three settings have been applied.
             this.Close();
