@@ -206,6 +206,16 @@ namespace BraveRex.Controls
         /// </summary>
         /// <param name="item">要移除的图形部分</param>
         /// <returns>是否成功移除图形部分</returns>
+        /// <summary>
+        /// Drops the name lookup of item only when it holds this item, not another part of that name.
+        /// </summary>
+        private void RemoveName(T item)
+        {
+            T named;
+            if (_nameDict.TryGetValue(item.Name, out named) && ReferenceEquals(named, item))
+                _nameDict.Remove(item.Name);
+        }
+
         [MethodImpl(MethodImplOptions.NoInlining)]
         public bool Remove(T item)
         {
@@ -213,9 +223,7 @@ namespace BraveRex.Controls
             // for its name is only dropped when it holds this item.
             Visual visual = item.Visual;
             _visuals.Remove(visual);
-            T named;
-            if (_nameDict.TryGetValue(item.Name, out named) && ReferenceEquals(named, item))
-                _nameDict.Remove(item.Name);
+            RemoveName(item);
             _visualDict.Remove(visual);
             bool flag = _list.Remove(item);
             return flag;
@@ -234,9 +242,7 @@ namespace BraveRex.Controls
             _visuals.RemoveAt(index);
             T item = _list[index];
             Visual visual = item.Visual;
-            T named;
-            if (_nameDict.TryGetValue(item.Name, out named) && ReferenceEquals(named, item))
-                _nameDict.Remove(item.Name);
+            RemoveName(item);
             _visualDict.Remove(visual);
             _list.RemoveAt(index);
             
@@ -286,9 +292,7 @@ namespace BraveRex.Controls
 
                 // The old entries are removed first, so a replacement that reuses the old name or
                 // visual does not collide in the lookups.
-                T named;
-                if (_nameDict.TryGetValue(item.Name, out named) && ReferenceEquals(named, item))
-                    _nameDict.Remove(item.Name);
+                RemoveName(item);
                 _visualDict.Remove(item.Visual);
                 // An occupied visual slot must be emptied before it takes another visual.
                 _visuals[index] = null;
