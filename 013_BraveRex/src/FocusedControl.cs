@@ -85,22 +85,26 @@ namespace BraveRex
                         {
                             // Changing the size and restoring it forces a new layout pass, while
                             // the final size stays as before.
-                            element.Height = element.Height + step;
-                            element.Height = element.Height - step;
+                            double height = element.Height;
+                            element.Height = (Double.IsNaN(height) ? element.ActualHeight : height) + step;
+                            element.Height = height;
                             break;
                         }
                     case RefreshDirection.Horizontal:
                         {
-                            element.Width = element.Width + step;
-                            element.Width = element.Width - step;
+                            double width = element.Width;
+                            element.Width = (Double.IsNaN(width) ? element.ActualWidth : width) + step;
+                            element.Width = width;
                             break;
                         }
                     case RefreshDirection.Both:
                         {
-                            element.Height = element.Height + step;
-                            element.Width = element.Width + step;
-                            element.Height = element.Height - step;
-                            element.Width = element.Width - step;
+                            double height = element.Height;
+                            double width = element.Width;
+                            element.Height = (Double.IsNaN(height) ? element.ActualHeight : height) + step;
+                            element.Width = (Double.IsNaN(width) ? element.ActualWidth : width) + step;
+                            element.Height = height;
+                            element.Width = width;
                             break;
                         }
                 }
