@@ -98,6 +98,7 @@ namespace BraveRex.OldControls
 			this.lineGeometry.Children.Clear();
 			this.transformGroup.Children.Clear();
 			this.lineTransformGroup.Children.Clear();
+			this.pathPoints.Clear();
 			this.boltPath.Data = null;
 			this.linePath.Data = null;
 			BoltmapType boltmapType = this.type;
@@ -136,8 +137,14 @@ namespace BraveRex.OldControls
 			this.lineTransformGroup.Children.Add(this.rotateTransform);
 			this.boltPath.Tag = ShapeNames.BoltMap;
 			this.linePath.Tag = ShapeNames.BoltMap;
-			c.Children.Add(this.boltPath);
-			c.Children.Add(this.linePath);
+			if (!c.Children.Contains(this.boltPath))
+			{
+				c.Children.Add(this.boltPath);
+			}
+			if (!c.Children.Contains(this.linePath))
+			{
+				c.Children.Add(this.linePath);
+			}
 		}
 
 		public bool IsSensitive

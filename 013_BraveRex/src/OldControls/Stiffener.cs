@@ -105,7 +105,7 @@ namespace BraveRex.OldControls
          splShapeStiffener.StrokeThickness = splStrokeThickness;
          splShapeStiffener.Fill = splFillColor;
          splShapeStiffener.Tag = ShapeNames.Stiffeners;
-         c.Children.Add(splShapeStiffener);
+         if (!c.Children.Contains(splShapeStiffener)) c.Children.Add(splShapeStiffener);
       }
 
       public bool IsSensitive
