@@ -106,7 +106,7 @@ namespace BraveRex.OldControls
 			this.figure.Segments.Clear();
 			this.figure.StartPoint = this.points[0];
 			// The loop runs through patternCount inclusive, so the last cycle starts at the final
-			// pattern point and can draw up to one cycle past the end point.
+			// pattern point; MovePoint stops at the end point, so that cycle is cut off there.
 			for (int i = 0; i <= this.patternCount; i++)
 			{
 				this.AddPattern(this.points[i]);
@@ -164,6 +164,7 @@ namespace BraveRex.OldControls
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private Point MovePoint(Vector b, Point c, double d)
 		{
+			d = Math.Min(d, this.Distance(c, this.endPoint));
 			Point result = new Point(c.X + b.X * d, c.Y + b.Y * d);
 			return result;
 		}
