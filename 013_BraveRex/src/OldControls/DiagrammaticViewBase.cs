@@ -32,6 +32,7 @@ namespace BraveRex.OldControls
 		protected Drawer _currentDrawer;
 		protected ZoomViewer _zoomViewer;
 		protected Panel _panel;
+		private bool _ownsZoomViewer;
 
 		#endregion
 
@@ -103,6 +104,7 @@ namespace BraveRex.OldControls
 				// than this control.
 				_zoomViewer.SetBinding(ZoomViewer.WheelZoomKeyProperty, new Binding("WheelZoomKey"));
 				this.AddVisualChild(_zoomViewer);
+				_ownsZoomViewer = true;
 			}
 
 			_panel = GetTemplateChild(ElementPanel) as Panel;
@@ -114,6 +116,35 @@ namespace BraveRex.OldControls
 
 			_panel = new Grid();
 			_zoomViewer.Content = _panel;
+		}
+
+		protected override int VisualChildrenCount
+		{
+			get { return base.VisualChildrenCount + (_ownsZoomViewer ? 1 : 0); }
+		}
+
+		protected override Visual GetVisualChild(int index)
+		{
+			if (_ownsZoomViewer && index == base.VisualChildrenCount)
+				return _zoomViewer;
+			return base.GetVisualChild(index);
+		}
+
+		protected override Size MeasureOverride(Size constraint)
+		{
+			Size size = base.MeasureOverride(constraint);
+			if (!_ownsZoomViewer)
+				return size;
+			_zoomViewer.Measure(constraint);
+			return new Size(Math.Max(size.Width, _zoomViewer.DesiredSize.Width), Math.Max(size.Height, _zoomViewer.DesiredSize.Height));
+		}
+
+		protected override Size ArrangeOverride(Size arrangeBounds)
+		{
+			Size size = base.ArrangeOverride(arrangeBounds);
+			if (_ownsZoomViewer)
+				_zoomViewer.Arrange(new Rect(arrangeBounds));
+			return size;
 		}
 
 		#endregion
