@@ -238,11 +238,9 @@ namespace BraveRex.OldControls
             set
             {
                 this._textScale = value;
-                // Multiplies the current size rather than replacing it, so the effect builds up:
-                // setting 2 twice on size 12 gives 48. The TextSize setter instead uses size times
-                // scale.
-                this._textSize *= value;
-                this._textBlock.FontSize *= value;
+                // The font size is the base size times the scale, as in the TextSize setter, so
+                // setting 2 twice on size 12 gives 24.
+                this._textBlock.FontSize = this._textSize * value;
             }
         }
 
@@ -359,8 +357,8 @@ namespace BraveRex.OldControls
         /// <summary>
         /// Rebuilds everything from scratch on each call. Shared geometry and transform collections
         /// are cleared first, so a repeated Draw does not stack duplicate lines or transforms. The
-        /// path and text block are then added to the given canvas. They are not removed from an
-        /// earlier canvas, so that is the caller's job before drawing again.
+        /// path and text block are then added to the given canvas unless already on it. They are
+        /// not removed from an earlier canvas, so that is the caller's job before drawing on another.
         /// </summary>
         public void Draw(Canvas c)
         {
@@ -395,13 +393,14 @@ namespace BraveRex.OldControls
             this._pathDimmension.Tag = ShapeNames.Dimmension;
             this._textBlock.Tag = ShapeNames.DimText;
 
-            c.Children.Add(this._pathDimmension);
-            c.Children.Add(this._textBlock);
+            if (!c.Children.Contains(this._pathDimmension)) c.Children.Add(this._pathDimmension);
+            if (!c.Children.Contains(this._textBlock)) c.Children.Add(this._textBlock);
         }
 
         private void DrawDimension(Canvas c)
         {
             this.AdjustTextLocation();
+            double extFromDimLine = this._extFromDimLine;
 
             switch (this._locationDim)
             {
@@ -418,6 +417,8 @@ namespace BraveRex.OldControls
                     this.DrawVerticalRight(c);
                     break;
             }
+
+            this._extFromDimLine = extFromDimLine;
         }
 
         private void DrawHorizontalUp(Canvas c)
@@ -466,8 +467,8 @@ namespace BraveRex.OldControls
                 // For text below the line, the offset becomes negative and includes the text
                 // height, so subtracting it from the line's Y moves the label down. Example:
                 // offset 5 and text height 16 give -21, so the label point sits 21 units below the
-                // dimension line. The new value is stored in the property and is the starting
-                // value for the next Draw.
+                // dimension line. The new value is stored in the property for this Draw only and
+                // is restored afterwards.
                 ExtFromDimLine = -(ExtFromDimLine + textY);
             }
 
@@ -558,13 +559,13 @@ namespace BraveRex.OldControls
             {
                 // For text below, the text height is added to the offset, which is then added to
                 // the line's Y. Example: offset 5 and height 16 put the label point 21 units below
-                // the line. The changed value is stored and carries over to the next Draw.
+                // the line. The changed value is used for this Draw only and is restored afterwards.
                 ExtFromDimLine += textY;
             }
             else
             {
                 // For text above, the offset is negated so that adding it to the line's Y moves
-                // the label upward. Each Draw on this path flips the stored sign again.
+                // the label upward. The stored value is restored after the Draw.
                 ExtFromDimLine = -ExtFromDimLine;
             }
 
@@ -652,8 +653,8 @@ namespace BraveRex.OldControls
             if (this._textLocation == Location.Up)
             {
                 // For text on the Up side, the text width is added to the offset, so the label
-                // clears the vertical line by its full width. The result is stored and carries
-                // over to the next Draw.
+                // clears the vertical line by its full width. The result is used for this Draw
+                // only and is restored afterwards.
                 ExtFromDimLine += textX;
             }
             else
@@ -744,7 +745,7 @@ namespace BraveRex.OldControls
             {
                 // For text not on the Up side, the offset becomes negative and includes the text
                 // width, so adding it to the line's X moves the label left by its width plus the
-                // gap. The value is stored in the property.
+                // gap. The stored value is restored after the Draw.
                 ExtFromDimLine = -(textX + ExtFromDimLine);
             }
 
