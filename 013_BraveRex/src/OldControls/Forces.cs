@@ -535,9 +535,9 @@ namespace BraveRex.OldControls
 					CreateGeometryForLineForce(b); break;
 				case FType.Moment:
 
-					// The rotation vectors start at -1 and are only ever set to 1 here, never
-					// reset, so once a clockwise moment has been drawn a later counterclockwise
-					// redraw of the same instance keeps the clockwise arrowhead offsets.
+					// The rotation vectors are reset to -1 on each Draw and set to 1 for a
+					// clockwise moment, so a redraw follows the current MomentDirection.
+					xRotVector = yRotVector = -1;
 					if(direction1 == SweepDirection.Clockwise)
 					{
 						xRotVector = 1;
@@ -577,8 +577,10 @@ namespace BraveRex.OldControls
 			// Adding the same Path and TextBlock to a second Canvas while they are still children
 			// of another panel throws in WPF; the caller has to remove them before redrawing
 			// elsewhere.
-			b.Children.Add(MarkPath);
-			b.Children.Add(TextBlock);
+			if(!b.Children.Contains(MarkPath))
+				b.Children.Add(MarkPath);
+			if(!b.Children.Contains(TextBlock))
+				b.Children.Add(TextBlock);
 		}
 	}
 }
