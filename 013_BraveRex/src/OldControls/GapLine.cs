@@ -100,6 +100,7 @@ namespace BraveRex.OldControls
 		}
 		private void DrawStraightLine()
 		{
+			_pathFigure.Segments.Clear();
 			_pathFigure.StartPoint = _tStart;
 			_pathFigure.IsClosed = false;
 			_pathFigure.Segments.Add(new LineSegment(_tEnd, true));
