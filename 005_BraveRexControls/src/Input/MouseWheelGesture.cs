@@ -27,13 +27,13 @@ namespace BraveRex.Controls.Input
 
     #region Override
     /// <summary>
-    /// Matches only wheel events, never clicks, and ignores the mouse action and modifiers of the
-    /// base gesture.
+    /// Matches only wheel events, never clicks, and ignores the mouse action of the base gesture;
+    /// its modifiers must be held when it sets any.
     /// </summary>
     public override bool Matches(object targetElement, InputEventArgs inputEventArgs)
     {
       var args = inputEventArgs as MouseWheelEventArgs;
-      if (args == null)
+      if (args == null || (this.Modifiers != ModifierKeys.None && this.Modifiers != Keyboard.Modifiers))
         return false;
       // None matches a turn in either direction.
       if (this.MouseWheelDirection == MouseWheelDirection.None)

@@ -27,6 +27,10 @@ namespace BraveRex.OldControls.Input
             {
                 result = false;
             }
+            else if (this.Modifiers != ModifierKeys.None && this.Modifiers != Keyboard.Modifiers)
+            {
+                result = false;
+            }
             else if (this.MouseWheelDirection == default(MouseWheelDirection))
             {
                 result = true;
