@@ -196,8 +196,8 @@ namespace BraveRex.OldControls
 					sectionPath.StrokeThickness = strokeThickness * 3;
 					sectionPath.RenderTransform = transformGroup;
 					isSensitive = false;
-					c.Children.Add(sectionPath);
-					c.Children.Add(secondTextBlock);
+					if (!c.Children.Contains(sectionPath)) c.Children.Add(sectionPath);
+					if (!c.Children.Contains(secondTextBlock)) c.Children.Add(secondTextBlock);
 					break;
 				case MType.SectionDesc:
 					DrawSectionDesc(c);
@@ -209,8 +209,8 @@ namespace BraveRex.OldControls
 			markPath.Data = markGeom;
 			markPath.RenderTransform = transformGroup;
 			textBlock.RenderTransform = textTransformGroup;
-			c.Children.Add(markPath);
-			c.Children.Add(textBlock);
+			if (!c.Children.Contains(markPath)) c.Children.Add(markPath);
+			if (!c.Children.Contains(textBlock)) c.Children.Add(textBlock);
 		}
 		public bool IsSensitive
 		{
@@ -232,6 +232,8 @@ namespace BraveRex.OldControls
 			set
 			{
 				rotationAngle = value;
+				rotateTransform.Angle = value;
+				textRotateTransform.Angle = value;
 			}
 		}
 		public double ScaleFactor
@@ -459,9 +461,8 @@ namespace BraveRex.OldControls
 			set
 			{
 				textScale = value;
-				textSize *= value;
 				TextBlock scaledText = textBlock;
-				scaledText.FontSize = scaledText.FontSize * value;
+				scaledText.FontSize = textSize * value;
 			}
 		}
 		private void DrawWeld(Canvas canvas)
@@ -489,7 +490,7 @@ namespace BraveRex.OldControls
 			Canvas.SetRight(textBlock, canvas.Width - points[8].X);
 			textBlock.Padding = new Thickness(5);
 			textBlock.Text = markText;
-			textBlock.FontSize = textSize;
+			textBlock.FontSize = textSize * textScale;
 			textBlock.Foreground = Brushes.Black;
 			textScaleTransOrigin.X = scaleTransOrigin.X;
 			textScaleTransOrigin.Y = scaleTransOrigin.Y;
@@ -512,7 +513,7 @@ namespace BraveRex.OldControls
 			Point insertPoint = GetTextInsertPoint();
 			textBlock.Margin = new Thickness(insertPoint.X, insertPoint.Y, 0, 0);
 			textBlock.Text = markText;
-			textBlock.FontSize = textSize;
+			textBlock.FontSize = textSize * textScale;
 			textBlock.Foreground = Brushes.Black;
 		}
 		private void DrawDescription(Canvas canvas)
@@ -534,7 +535,7 @@ namespace BraveRex.OldControls
 			}
 			textBlock.Text = markText;
 			textBlock.Padding = new Thickness(5);
-			textBlock.FontSize = textSize;
+			textBlock.FontSize = textSize * textScale;
 			textBlock.Foreground = Brushes.Black;
 			textScaleTransOrigin.X = scaleTransOrigin.X;
 			textScaleTransOrigin.Y = scaleTransOrigin.Y;
@@ -587,11 +588,11 @@ namespace BraveRex.OldControls
 			}
 			textBlock.Text = markText;
 			textBlock.Padding = new Thickness(3);
-			textBlock.FontSize = textSize;
+			textBlock.FontSize = textSize * textScale;
 			textBlock.Foreground = Brushes.Black;
 			secondTextBlock.Text = markText;
 			secondTextBlock.Padding = new Thickness(3);
-			secondTextBlock.FontSize = textSize;
+			secondTextBlock.FontSize = textSize * textScale;
 			secondTextBlock.Foreground = Brushes.Black;
 			textScaleTransOrigin.X = scaleTransOrigin.X;
 			textScaleTransOrigin.Y = scaleTransOrigin.Y;
@@ -612,7 +613,7 @@ namespace BraveRex.OldControls
 			Canvas.SetLeft(textBlock, start.X);
 			Canvas.SetBottom(textBlock, canvas.Height - start.Y);
 			textBlock.Text = markText;
-			textBlock.FontSize = textSize;
+			textBlock.FontSize = textSize * textScale;
 			textBlock.Foreground = Brushes.Black;
 		}
 		private void DrawSectionArrow(Point point, int direction)
@@ -661,6 +662,9 @@ namespace BraveRex.OldControls
 			// Measure the text before adding points, because the leader's tail, points[2], runs
 			// one text width horizontally from the bend at P2, away from P1.
 			DrawCanvasUtils.GetTextBlockSize(textBlock, ref textWidth, ref textHeight);
+			points.Clear();
+			directionX = -1;
+			directionY = -1;
 			points.Add(point1);
 			points.Add(point2);
 			if (points[1].X < points[0].X)
@@ -678,6 +682,9 @@ namespace BraveRex.OldControls
 			// The weld leader starts at whichever of P1 and P2 lies nearer to P3. That end becomes
 			// points[0], the other end points[1], and P3 becomes points[2]. The later offsets
 			// depend on this order.
+			points.Clear();
+			directionX = -1;
+			directionY = -1;
 			if (Distance(point3, point1) < Distance(point3, point2))
 			{
 				points.Add(point1);
