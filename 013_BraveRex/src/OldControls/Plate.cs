@@ -303,6 +303,8 @@ namespace BraveRex.OldControls
             // shape from the current type, view and dimensions.
             figurePath.Figures.Clear();
             figureGemometry.Children.Clear();
+            pathPoints.Clear();
+            figures.Clear();
             modelPath.Data = null;
             transformGroup.Children.Clear();
 
@@ -331,11 +333,11 @@ namespace BraveRex.OldControls
             modelPath.Data = figureGemometry;
             modelPath.RenderTransform = transformGroup;
             // A WPF element can have only one parent, so modelPath must not already be a child of
-            // a panel when this runs.
+            // another panel when this runs.
             figures.Add(modelPath);
             // The tag lets canvas code recognise this path as a plate.
             modelPath.Tag = ShapeNames.Plate;
-            c.Children.Add(modelPath);
+            if (!c.Children.Contains(modelPath)) c.Children.Add(modelPath);
         }
 
         /// <summary>
