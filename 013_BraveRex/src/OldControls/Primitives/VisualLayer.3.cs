@@ -204,11 +204,11 @@ namespace BraveRex.OldControls.Primitives
 
             // Add throws on a duplicate key, so ClearChildrenGeometries must run before the same
             // groups are added again.
-            _geometryDrawings.Add(geometries.Key, d);
+            _geometryDrawings.Add(geometries.Key ?? String.Empty, d);
 
             DrawingVisual v = CreateDrawingVisual(d);
 
-            _childrenGeometries.Add(v, geometries.Key);
+            _childrenGeometries.Add(v, geometries.Key ?? String.Empty);
             AddVisualChild(v);
             AddLogicalChild(v);
         }
@@ -264,10 +264,10 @@ namespace BraveRex.OldControls.Primitives
                         PresentationSource.FromVisual(Application.Current.MainWindow)
                             .CompositionTarget.TransformFromDevice;
 
-                    // TransformFromDevice maps device pixels to DIPs, so 1 / M11 is the device
-                    // pixels per DIP; at 144 DPI M11 is 0.6667 and a thickness of 1 becomes 1.5
+                    // TransformFromDevice maps device pixels to DIPs, so M11 is the DIPs per
+                    // device pixel; at 144 DPI M11 is 0.6667 and a thickness of 1 becomes 0.6667
                     // DIPs, which is one device pixel wide.
-                    double scaleFac = 1 / m.M11;
+                    double scaleFac = m.M11;
                     thikness *= scaleFac;
                 }
                 catch
@@ -318,7 +318,7 @@ namespace BraveRex.OldControls.Primitives
 
         protected virtual void AddLabels(IGrouping<string, LabelDescription> geometries)
         {
-            string key = geometries.Key;
+            string key = geometries.Key ?? String.Empty;
 
             Brush foreground = null;
             // The key is used even when null or empty, unlike geometry groups, so every label
