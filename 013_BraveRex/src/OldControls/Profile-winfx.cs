@@ -52,10 +52,10 @@ namespace BraveRex.OldControls
             line = new LineSegment(new Point(pos.X, pos.Y), true);
             ug(ti(figure), line);
 
-            // This step uses ra while the arc below is sized by innerSize, so the arc only lands
-            // as a true quarter circle when ra equals that inner radius field.
-            pos.X -= ra;
-            pos.Y += ra;
+            // This step uses the inner radius field that also sizes the arc below, so the arc
+            // lands as a true quarter circle.
+            pos.X -= ICJBJPPEKANHLLFEAHKFHMABDLJNNGIFHDMI;
+            pos.Y += ICJBJPPEKANHLLFEAHKFHMABDLJNNGIFHDMI;
             BELJIIEFMMDNFBBNKKBJKOKCNIPGNCJGMFPJ.Add(new Point(pos.X, pos.Y));
             // Outer corners sweep clockwise and inner corners counterclockwise, so the outline
             // turns one way round the outer bend and back round the inner one.
