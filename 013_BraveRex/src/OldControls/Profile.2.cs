@@ -173,11 +173,11 @@ namespace BraveRex.OldControls
             paths.Add(profilePath);
             profilePath.Cursor = profileCursor;
             profilePath.Tag = Tag;
-            c.Children.Add(profilePath);
+            if (!c.Children.Contains(profilePath)) c.Children.Add(profilePath);
 
             // Side and top views need PathPoints to hold at least four points, with 1 and 2 at the
-            // start end and 0 and 3 at the far end. The end gap line gets no render transform of
-            // its own here. This branch returns early, so the auxiliary shape is never added in
+            // start end and 0 and 3 at the far end. Both gap lines share the profile transform.
+            // This branch returns early, so the auxiliary shape is never added in
             // these views.
             if (View == ViewType.Side || View == ViewType.Top)
             {
@@ -188,6 +188,7 @@ namespace BraveRex.OldControls
 
                 endGapLine = new GapLine(PathPoints[0], PathPoints[3]);
                 endGapLine.Stroke = GetGapStroke();
+                endGapLine.RenderTransform = transformGroup;
                 endGapLine.IsGaped = IsEndGaped;
 
                 centerLine.Stroke = System.Windows.Media.Brushes.Black;
@@ -195,7 +196,7 @@ namespace BraveRex.OldControls
 
                 c.Children.Add(startGapLine);
                 c.Children.Add(endGapLine);
-                c.Children.Add(centerLine);
+                if (!c.Children.Contains(centerLine)) c.Children.Add(centerLine);
                 return;
             }
 
@@ -205,14 +206,14 @@ namespace BraveRex.OldControls
             {
                 centerLine.Stroke = GetDefaultStroke();
                 centerLine.RenderTransform = transformGroup;
-                c.Children.Add(centerLine);
+                if (!c.Children.Contains(centerLine)) c.Children.Add(centerLine);
             }
 
             if (auxiliaryShape != null)
             {
                 auxiliaryShape.Stroke = GetDefaultStroke();
                 auxiliaryShape.RenderTransform = transformGroup;
-                c.Children.Add(auxiliaryShape);
+                if (!c.Children.Contains(auxiliaryShape)) c.Children.Add(auxiliaryShape);
             }
         }
     }
