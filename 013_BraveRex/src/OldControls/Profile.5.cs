@@ -85,10 +85,9 @@ namespace BraveRex.OldControls
                 case ViewType.Section:
                 {
                     System.Windows.Point start = new System.Windows.Point(origin.X - (this.ALLAIDIFJGOCNEAMPGJKEBMIFBAAAPMKDCMP / 2.0), origin.Y - (this.IECOAPEGMPEFOMAOBPGJGEOACPHGGLOMCLJF / 2.0));
-                    // Only the start point is set here. The reset helper used in the other section
-                    // views is not called for this figure, and the figure that gets filled and
-                    // added is a different one.
-                    this.GFAFGNHMABMPLFKHEALDHGEBBLCDJFEOOJFP.StartPoint = start;
+                    // The figure that gets filled and added is reset to the start point first, as
+                    // in the other section views.
+                    this.AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(this.ABNMOBDOHOHOCFPAILIKGGNFKCAANEIDMAOJ, start);
                     double flangeGap = this.GDFLFKAJNKNFCKGMJNFKNKIGJIJPNLCJHNHG - this.LCPKNJLJCOEPPMMOFKDCHMMOPDDJAMDFGCKN;
                     double width = this.ALLAIDIFJGOCNEAMPGJKEBMIFBAAAPMKDCMP;
                     // The full width is used here, with the whole thickness and one of each radius
