@@ -15,7 +15,7 @@ namespace BraveRex.OldControls
         /// </summary>
         private void CreateSideProfile(Point origin)
         {
-            Point startPoint = new Point(origin.X + SideHorizontalOffset, origin.Y - StringerBarImageWidth / 2);
+            Point startPoint = new Point(origin.X + SideHorizontalOffset, origin.Y - StringerBarImageHeight / 2);
             points.Add(startPoint);
 
             Point endPoint = new Point(startPoint.X - SideHorizontalOffset, startPoint.Y);
@@ -25,7 +25,7 @@ namespace BraveRex.OldControls
             pathFigure.StartPoint = startPoint;
             pathFigure.Segments.Add(lineSegment);
 
-            endPoint = new Point(endPoint.X, endPoint.Y + StringerBarImageWidth);
+            endPoint = new Point(endPoint.X, endPoint.Y + StringerBarImageHeight);
             points.Add(endPoint);
             lineSegment = new LineSegment(endPoint, false);
             pathFigure.Segments.Add(lineSegment);

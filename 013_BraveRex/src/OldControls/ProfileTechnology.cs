@@ -99,7 +99,7 @@ namespace BraveRex.OldControls
         {
             // The start lies half the height above outsidePoint. With a height of 40, it sits 20
             // above and the end edge finishes 20 below, so outsidePoint stays on the axis.
-            Point start = new Point(outsidePoint.X + IFKFBGBJMAMAJGLMICKNNFPMOFENHOFMGMEN, outsidePoint.Y - ALLAIDIFJGOCNEAMPGJKEBMIFBAAAPMKDCMP / 2);
+            Point start = new Point(outsidePoint.X + IFKFBGBJMAMAJGLMICKNNFPMOFENHOFMGMEN, outsidePoint.Y - IECOAPEGMPEFOMAOBPGJGEOACPHGGLOMCLJF / 2);
             BELJIIEFMMDNFBBNKKBJKOKCNIPGNCJGMFPJ.Add(start);
 
             Point A = new Point(start.X - IFKFBGBJMAMAJGLMICKNNFPMOFENHOFMGMEN, start.Y);
@@ -107,7 +107,7 @@ namespace BraveRex.OldControls
             inFig.StartPoint = start;
             inFig.Segments.Add(new LineSegment(A, true));
 
-            A = new Point(A.X, A.Y + ALLAIDIFJGOCNEAMPGJKEBMIFBAAAPMKDCMP);
+            A = new Point(A.X, A.Y + IECOAPEGMPEFOMAOBPGJGEOACPHGGLOMCLJF);
             BELJIIEFMMDNFBBNKKBJKOKCNIPGNCJGMFPJ.Add(A);
             inFig.Segments.Add(new LineSegment(A, true));
 
@@ -122,8 +122,8 @@ namespace BraveRex.OldControls
             Point second = BELJIIEFMMDNFBBNKKBJKOKCNIPGNCJGMFPJ[1];
             Point first = BELJIIEFMMDNFBBNKKBJKOKCNIPGNCJGMFPJ[0];
             EOLOBBNLNIKBLGLHDEBIOKDKMBIKILDHBCOE = new DashedLine(
-                new Point(second.X, second.Y + ALLAIDIFJGOCNEAMPGJKEBMIFBAAAPMKDCMP / 2),
-                new Point(first.X, first.Y + ALLAIDIFJGOCNEAMPGJKEBMIFBAAAPMKDCMP / 2));
+                new Point(second.X, second.Y + IECOAPEGMPEFOMAOBPGJGEOACPHGGLOMCLJF / 2),
+                new Point(first.X, first.Y + IECOAPEGMPEFOMAOBPGJGEOACPHGGLOMCLJF / 2));
         }
 
         /// <summary>
