@@ -60,12 +60,12 @@ namespace BraveRex.OldControls {
         }
         public ZoomViewer() {
             isPanning = false;
-            // The class handlers are registered with handledEventsToo = true so that panning still
+            // The handlers are registered with handledEventsToo = true so that panning still
             // sees mouse events already handled by children such as the scroll viewer. They are
-            // registered from the instance constructor, so this runs again for every new instance.
-            EventManager.RegisterClassHandler(typeof(ZoomViewer), UIElement.MouseDownEvent, new RoutedEventHandler(OnMouseDown), true);
-            EventManager.RegisterClassHandler(typeof(ZoomViewer), UIElement.MouseUpEvent, new RoutedEventHandler(OnMouseUp), true);
-            EventManager.RegisterClassHandler(typeof(ZoomViewer), UIElement.MouseMoveEvent, new RoutedEventHandler(OnMouseMove), true);
+            // added to this instance only, so each viewer pans on its own.
+            AddHandler(UIElement.MouseDownEvent, new RoutedEventHandler(OnMouseDown), true);
+            AddHandler(UIElement.MouseUpEvent, new RoutedEventHandler(OnMouseUp), true);
+            AddHandler(UIElement.MouseMoveEvent, new RoutedEventHandler(OnMouseMove), true);
         }
         public override void OnApplyTemplate() {
             base.OnApplyTemplate();
@@ -352,6 +352,10 @@ namespace BraveRex.OldControls {
         protected void OnMouseMove(object sender, RoutedEventArgs e) {
             if (!isPanning)
                 return;
+            if (Mouse.Captured != null && Mouse.Captured != scrollViewer) {
+                isPanning = false;
+                return;
+            }
             panEnd = Mouse.GetPosition(scrollViewer);
             // Capture and the scroll-all cursor begin only once the pointer actually moves, so a
             // plain click does not capture the mouse. The cursor in use beforehand is kept in
