@@ -345,21 +345,21 @@ namespace BraveRex.Reporting
 
     private void BtnUpClickHandler(object sender, ExecutedRoutedEventArgs e)
     {
-      // ReportFactory is not null-checked, and a combo with nothing selected passes null to
+      // With no ReportFactory nothing happens, and a combo with nothing selected passes null to
       // LocalizedToSectionName.
-      ReportFactory.MoveReplacerUp(
+      ReportFactory?.MoveReplacerUp(
         BraveRex.Reporting.ReportFactory.LocalizedToSectionName((string)CurTextBlockCombo.SelectedItem));
     }
 
     private void BtnDownClickHandler(object sender, ExecutedRoutedEventArgs e)
     {
-      ReportFactory.MoveReplacerDown(
+      ReportFactory?.MoveReplacerDown(
         BraveRex.Reporting.ReportFactory.LocalizedToSectionName((string)CurTextBlockCombo.SelectedItem));
     }
 
     private void BtnDelClickHandler(object sender, ExecutedRoutedEventArgs e)
     {
-      ReportFactory.RemoveBlock(
+      ReportFactory?.RemoveBlock(
         BraveRex.Reporting.ReportFactory.LocalizedToSectionName((string)CurTextBlockCombo.SelectedItem));
     }
     #endregion // METHODS PRIVATE
