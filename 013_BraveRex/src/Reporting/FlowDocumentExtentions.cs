@@ -274,7 +274,7 @@ namespace BraveRex.Reporting
         {
             Section[] current = blocks.Sections();
             int elements = current.GetLength(0);
-            List<string> toremove = new List<string>();
+            List<Section> toremove = new List<Section>();
             for (int i = 0; i < elements; i++)
             {
                 // This cast throws InvalidCastException when a section's Tag is not a string.
@@ -291,13 +291,13 @@ namespace BraveRex.Reporting
                 }
                 if (found)
                     continue;
-                toremove.Add(tag);
+                toremove.Add(current[i]);
             }
             // The removals are collected first and applied afterwards so that the block collection
-            // is not changed while the snapshot is being scanned. Each removal looks up its tag
-            // again and takes out the first section that matches.
+            // is not changed while the snapshot is being scanned. Each removal takes out the
+            // collected section itself.
             foreach (var s in toremove)
-                blocks.RemoveSection(s);
+                blocks.Remove(s);
         }      
 
         /// <summary>
