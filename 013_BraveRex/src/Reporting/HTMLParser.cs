@@ -335,10 +335,12 @@ namespace BraveRex.Reporting
 
                 if (blockType != "STATIC")
                 {
-                    // The child replacer for this pass goes on top of the stack, so nested DIV
-                    // blocks look up their names in it. It is popped after the children, which
+                    // The child replacer for this pass goes on top of the stack (the header pass,
+                    // which has none, repeats the enclosing one), so nested DIV blocks look up
+                    // their names in it. It is popped after the children, which
                     // keeps the stack depth equal to the nesting of dynamic blocks.
-                    replacerStack.Push((StringReplacer)replacer.GetDynamicBlockByNum(index));
+                    replacerStack.Push((StringReplacer)replacer.GetDynamicBlockByNum(
+                        blockType == "HEADER" ? index - 1 : index) ?? replacerStack.Peek());
                     if (elem.HasElements)
                     {
                         foreach (XElement child in elem.Elements())

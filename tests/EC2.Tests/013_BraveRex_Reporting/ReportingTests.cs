@@ -181,6 +181,49 @@ namespace EC2.Tests.BraveRexReporting
         }
 
         [Fact]
+        public void HeaderBlockPassesNestEachEntrysOwnBlocks()
+        {
+            StringReplacer values = new StringReplacer();
+            foreach (string load in new[] { "10", "20" })
+            {
+                StringReplacer entry = new StringReplacer();
+                entry.AddReplacementString("Q", load);
+                for (int i = 0; i < (load == "10" ? 1 : 2); i++)
+                {
+                    StringReplacer part = new StringReplacer();
+                    part.AddReplacementString("P", "p" + load + i);
+                    entry.AddDynamicBlock("parts", part);
+                }
+                values.AddDynamicBlock("loads", entry);
+            }
+            Reporter reporter = new Reporter();
+            reporter.CreateDocument();
+            CallbackParser callback = new CallbackParser(null, reporter, values, CallbackParser.eGenerate.egRTF);
+            HTMLParser parser = new HTMLParser(null, callback.ComeElement2, values);
+            // The template as XExtensions reads it: names in lower case, text as #text elements.
+            string text = System.Xml.XmlConvert.EncodeLocalName("#text");
+            System.Xml.Linq.XElement template = System.Xml.Linq.XElement.Parse(string.Format("<body><div blockname='loads' blocktype='HEADER'>"
+                + "<p><{0} value='Q [Q]'/></p><div blockname='parts'><p><{0} value='P [P]'/></p></div></div></body>", text));
+            // Parse and ParseXDocument show errors in a MessageBox, which Mono cannot load; the
+            // walk they run is this one.
+            typeof(HTMLParser).GetMethod("ParseXElement", BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(parser, new object[] { template });
+
+            string rtfPath = Path.Combine(dir, "nested-blocks.rtf");
+            reporter.RenderRTF(rtfPath);
+            string rtf = File.ReadAllText(rtfPath);
+            // The heading pass, then each load with its own parts: one for 10, two for 20.
+            string[] marks = { "Q [Q]", "Q 10", "P p100", "Q 20", "P p200", "P p201" };
+            int at = 0;
+            foreach (string mark in marks)
+            {
+                Assert.True(rtf.IndexOf(mark, at) > at, mark);
+                at = rtf.IndexOf(mark, at);
+            }
+            Assert.DoesNotContain("[P]", rtf);
+        }
+
+        [Fact]
         public void HeaderBandMergesASingleEntryColumnDown()
         {
             Reporter reporter = new Reporter();
