@@ -136,10 +136,10 @@ namespace BraveRex.Reporting
 
                         while (true)
                         {
-                            // Stride is whole bytes per row, so the integer division drops any
-                            // partial byte. A 100-pixel-wide Bgra32 picture (32 bits) gives 100 *
+                            // Stride is whole bytes per row, rounded up so a partial byte counts
+                            // as one. A 100-pixel-wide Bgra32 picture (32 bits) gives 100 *
                             // 4 = 400 bytes per row.
-                            stride = w * (format.BitsPerPixel / 8);
+                            stride = (w * format.BitsPerPixel + 7) / 8;
                             buf = new byte[stride * h];
                             image.CopyPixels(buf, stride, 0);
                             break;
@@ -150,7 +150,7 @@ namespace BraveRex.Reporting
                             // Redrawing copies the pixels as they are and only relabels them at 96
                             // DPI, so pixel width and height stay the same and only the reported
                             // physical size changes.
-                            image = BitmapSource.Create(w, h, dpi, dpi, format, null, buf, stride);
+                            image = BitmapSource.Create(w, h, dpi, dpi, format, image.Palette, buf, stride);
                             break;
                         }
 
@@ -246,10 +246,9 @@ namespace BraveRex.Reporting
 
                                     while (true)
                                     {
-                                        // The result of storing the bytes is ignored, so the
-                                        // method reports true whenever the file exists and was
-                                        // opened, even if the bytes were not a valid picture.
-                                        PutImage(name, byteArray);
+                                        // The result of storing the bytes is what the method
+                                        // reports.
+                                        result = PutImage(name, byteArray);
                                         break;
                                     }
 
@@ -259,7 +258,6 @@ namespace BraveRex.Reporting
                                         break;
                                     }
                                 }
-                                result = true;
                             }
                             break;
                         }
