@@ -91,16 +91,16 @@ namespace BraveRex.Reporting
 
 				var reportFileInfo = Regex.Match(reportFileName, @"(\s*(?<localization>(_Lng)?),(?<name>(Rep_\w+)))");
 
-				LocalizationFileName = reportFileInfo.Groups[1].Value + reportFileInfo.Groups[2].Value + ".lng";
+				LocalizationFileName = Path.ChangeExtension(reportFileName, ".lng");
 
 				// Localization is turned on only when the derived .lng file exists on disk.
-				UseLocalizationFiles = File.Exists(reportFileInfo.Groups[1].Value + reportFileInfo.Groups[2].Value + ".lng");
+				UseLocalizationFiles = File.Exists(LocalizationFileName);
 			}
 			else
 			{
 				LanguageName = localizationFileInfo.Groups[3].Value;
 
-				ReportFileName = localizationFileInfo.Groups[1].Value + localizationFileInfo.Groups[2].Value + ".rep";
+				ReportFileName = reportFileName.Substring(0, localizationFileInfo.Groups["second"].Index) + ".rep";
 
 				LocalizationFileName = reportFileName;
 
@@ -119,7 +119,10 @@ namespace BraveRex.Reporting
 			// are translated as well.
 			SubstituteLocalizationParameters();
 
-			LoadReportLocalization();
+			if (UseLocalizationFiles)
+			{
+				LoadReportLocalization();
+			}
 		}
 
 		/// <summary>
@@ -150,7 +153,7 @@ namespace BraveRex.Reporting
 				// For example, {parts/Header} next to C:\Reports\Rep_A.rep resolves to
 				// C:\Reports\parts\Header.tpl. A marker with no matching file stays in the content
 				// unchanged.
-				string templateFileName = Path.GetDirectoryName(ReportFileName) + @"\" + matchSubst.Groups[1].Value.Replace('/', '\\') + ".tpl";
+				string templateFileName = Path.Combine(Path.GetDirectoryName(ReportFileName), matchSubst.Groups[1].Value.Replace('/', '\\') + ".tpl");
 
 				if (File.Exists(templateFileName))
 				{
