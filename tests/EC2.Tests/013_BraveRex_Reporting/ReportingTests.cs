@@ -89,6 +89,8 @@ namespace EC2.Tests.BraveRexReporting
             values.AddReplacementString("M", "120");
             Reporter reporter = ParseNote(values);
             reporter.Unicode = false;
+            Feed(new CallbackParser(null, reporter, values, CallbackParser.eGenerate.egRTF),
+                "p", "span style=mso-bidi-font-weight:bold", "#text value=Plain", "/span", "/p");
 
             string rtfPath = Path.Combine(dir, "note.rtf");
             Assert.True(reporter.RenderRTF(rtfPath));
@@ -112,6 +114,9 @@ namespace EC2.Tests.BraveRexReporting
             Assert.Equal(1, rows[2].Split(new[] { @"\cellx" }, StringSplitOptions.None).Length - 1);
             Assert.Contains(@"\{check\} [Unknown]", rtf);
             Assert.DoesNotContain("Note", rtf);
+            // A property is found by its own name, not as the end of a longer one before it.
+            Assert.Contains(" Plain}", rtf);
+            Assert.DoesNotMatch(@"\\b[^ ]* Plain\}", rtf);
 
             // RenderPDF(path) asks Workspace whether the program is a demo, and Workspace needs the
             // program's entry assembly; the stream form renders the same document without asking.

@@ -24,9 +24,9 @@ namespace BraveRex.Reporting.rMigraDoc
             return 0.0f;
         }
         /// <summary>
-        /// Returns the text after the first occurrence of `what`, skipping one separator character
-        /// after the key, up to the next ';' or the end of `source`. Returns null when `what` does
-        /// not occur.
+        /// Returns the text after the first occurrence of `what` that starts a property, skipping one
+        /// separator character after the key, up to the next ';' or the end of `source`. Returns
+        /// null when `what` does not occur.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static string FindStyle(string source, string what)
@@ -34,6 +34,8 @@ namespace BraveRex.Reporting.rMigraDoc
             string style = null;
 
             int start = source.IndexOf(what);
+            while (start > 0 && source[start - 1] != ';' && !char.IsWhiteSpace(source[start - 1]))
+                start = source.IndexOf(what, start + 1);
             if (start != -1)
             {
                 int end = source.IndexOf(';', start);
@@ -58,7 +60,7 @@ namespace BraveRex.Reporting.rMigraDoc
             Font newFont = null;
 
             bool FontSizeFound = false, FontFamilyFound = false, FontHeightFound = false;
-            int fontHeight = 0;
+            int fontHeight = sharedIndex;
             float fontSize = baseSize;
 
             if (contextStack.Count > 0)
