@@ -223,6 +223,7 @@ namespace BraveRex.Reporting.rMigraDoc
                 try
                 {
                     BinaryFormatter deserializer = new BinaryFormatter();
+                    deserializer.Binder = new NotesSerializationBinder();
                     collection = (ObservableCollection<BraveRex.Reporting.ReportFactory.SectionInfo>)deserializer.Deserialize(s);
                 }
                 finally
@@ -354,6 +355,37 @@ namespace BraveRex.Reporting.rMigraDoc
                 }
             }
             SetCurrentBlock(BraveRex.Reporting.ReportFactory.HeaderSectionName);
+        }
+
+        private sealed class NotesSerializationBinder : System.Runtime.Serialization.SerializationBinder
+        {
+            public override System.Type BindToType(string assemblyName, string typeName)
+            {
+                System.Type type = System.Type.GetType(typeName + ", " + assemblyName);
+                if (!IsAllowedNotesType(type))
+                {
+                    throw new System.Runtime.Serialization.SerializationException("Unexpected type in notes data.");
+                }
+                return type;
+            }
+
+            private static bool IsAllowedNotesType(System.Type type)
+            {
+                if (type == null) return false;
+                if (type.IsArray) return IsAllowedNotesType(type.GetElementType());
+                if (type.IsPrimitive || type.IsEnum || type == typeof(string) || type == typeof(object) || type == typeof(System.Collections.ArrayList)) return true;
+                if (type.IsGenericType)
+                {
+                    System.Type definition = type.GetGenericTypeDefinition();
+                    if (definition != typeof(List<>) && definition != typeof(ObservableCollection<>) && definition.DeclaringType != typeof(ObservableCollection<>)) return false;
+                    foreach (System.Type argument in type.GetGenericArguments())
+                    {
+                        if (!IsAllowedNotesType(argument)) return false;
+                    }
+                    return true;
+                }
+                return type.Assembly == typeof(BraveRex.Reporting.ReportFactory.SectionInfo).Assembly;
+            }
         }
 
         #endregion
