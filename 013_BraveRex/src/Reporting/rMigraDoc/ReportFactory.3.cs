@@ -86,9 +86,10 @@ namespace BraveRex.Reporting.rMigraDoc
                     if (table != null)
                     {
                         System.Windows.Point pnt = MeasureTable(section, table);
-                        // The top margin is set to the header table height plus the demo line
-                        // height, so body text starts below the page header.
-                        section.PageSetup.TopMargin = pnt.Y + PreScreenHeight;
+                        // The top margin is set to the header distance plus the header table height
+                        // plus the demo line height, so body text starts below the page header.
+                        section.PageSetup.TopMargin = pnt.Y + PreScreenHeight +
+                            (section.PageSetup.HeaderDistance.IsEmpty ? document.DefaultPageSetup.HeaderDistance : section.PageSetup.HeaderDistance).Point;
                         header = section.Headers.Primary;
                         if (paragraph != null)
                             header.Add(paragraph);
@@ -96,9 +97,10 @@ namespace BraveRex.Reporting.rMigraDoc
                     }
                     else if (paragraph != null)
                     {
-                        // With no header table, the top margin is only the height of the demo
-                        // line.
-                        section.PageSetup.TopMargin = PreScreenHeight;
+                        // With no header table, the top margin is the header distance plus the
+                        // height of the demo line.
+                        section.PageSetup.TopMargin = PreScreenHeight +
+                            (section.PageSetup.HeaderDistance.IsEmpty ? document.DefaultPageSetup.HeaderDistance : section.PageSetup.HeaderDistance).Point;
                         header = section.Headers.Primary;
                         header.Add(paragraph);
                     }
@@ -141,9 +143,10 @@ namespace BraveRex.Reporting.rMigraDoc
                     if (mReporter.IsFooterOnEachPage)
                     {
                         System.Windows.Point pnt = MeasureTable(section, table);
-                        // The bottom margin is set to the footer table height so the footer does
-                        // not overlap the body.
-                        section.PageSetup.BottomMargin = pnt.Y;
+                        // The bottom margin is set to the footer distance plus the footer table
+                        // height so the footer does not overlap the body.
+                        section.PageSetup.BottomMargin = pnt.Y +
+                            (section.PageSetup.FooterDistance.IsEmpty ? document.DefaultPageSetup.FooterDistance : section.PageSetup.FooterDistance).Point;
                         section.Footers.Primary.Add(table);
                     }
                     else
