@@ -122,8 +122,9 @@ namespace EC2.Tests.BraveRexReporting
             // program's entry assembly; the stream form renders the same document without asking.
             MemoryStream stream = new MemoryStream();
             Assert.True(reporter.RenderPDF(stream));
-            // RenderPDF closes the stream; its bytes stay readable.
-            PdfDocument pdf = PdfReader.Open(new MemoryStream(stream.ToArray()), PdfDocumentOpenMode.Import);
+            // RenderPDF leaves the stream open for the caller to read.
+            stream.Position = 0;
+            PdfDocument pdf = PdfReader.Open(stream, PdfDocumentOpenMode.Import);
             Assert.Equal(1, pdf.PageCount);
             string content = PageContent(pdf.Pages[0]);
             Assert.Contains("(Beam)", content);

@@ -393,11 +393,11 @@ namespace BraveRex.Reporting.rMigraDoc
             bool bResult = false;
 
             // Writes without a watermark or security settings, whatever the application type; the
-            // second argument to Save closes the stream once the document is written.
+            // second argument to Save leaves the stream open for the caller.
             PdfDocumentRenderer pdf = new PdfDocumentRenderer(Unicode);
             pdf.Document = mDocument;
             pdf.RenderDocument();
-            pdf.PdfDocument.Save(stream, true);
+            pdf.PdfDocument.Save(stream, false);
             bResult = true;
             return bResult;
         }
