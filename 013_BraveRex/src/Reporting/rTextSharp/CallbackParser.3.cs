@@ -78,8 +78,8 @@ namespace BraveRex.Reporting.rTextSharp
 		#region Helpers
 
 		/// <summary>
-		/// Returns the text after the first match of what, skipping one separator character, up to
-		/// the next ';' or the end of the string. For example, "font-size:12pt;color:red" with
+		/// Returns the text after the first match of what that starts a property, skipping one
+		/// separator character, up to the next ';' or the end of the string. For example, "font-size:12pt;color:red" with
 		/// "font-size" gives "12pt". Returns null when what is absent. The value is not trimmed.
 		/// </summary>
 		public static string FindStyle(string source, string what)
@@ -90,6 +90,10 @@ namespace BraveRex.Reporting.rTextSharp
                 posEnd;
 
 			pos = source.IndexOf(what);
+			while (pos > 0 && source[pos - 1] != ';' && !char.IsWhiteSpace(source[pos - 1]))
+			{
+				pos = source.IndexOf(what, pos + 1);
+			}
 			if (pos != -1)
 			{
 				posEnd = source.IndexOf(';', pos);
