@@ -83,12 +83,11 @@ namespace BraveRex.Serialize
             }
             catch (SerializationException ex)
             {
-                // Failures return the exception message in place of a hash, so callers cannot tell
-                // an error from a fingerprint by type.
-                return ex.Message;
+                // Failures are passed on to the caller rather than returned in place of a hash.
+                throw;
             }
             catch (Exception ex) {
-                return ex.Message;
+                throw;
             }
             return hash;
         }
@@ -99,7 +98,7 @@ namespace BraveRex.Serialize
             bool shouldExcludeNs = exludeNamespace != null && exludeNamespace.Length > 0;
             string hash;
             try {
-                // A null obj throws here, and its message is returned as the result.
+                // A null obj throws here, and the exception is passed on to the caller.
                 XmlSerializer serializer = new XmlSerializer(obj.GetType());
                 using (MemoryStream ms = new MemoryStream())
                 {
@@ -119,10 +118,10 @@ namespace BraveRex.Serialize
             }
             catch (SerializationException ex)
             {
-                return ex.Message;
+                throw;
             }
             catch (Exception ex) {
-                return ex.Message;
+                throw;
             }
             return hash;
         }
