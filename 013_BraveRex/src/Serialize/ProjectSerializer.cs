@@ -216,8 +216,8 @@ namespace BraveRex.Serialize
 
         /// <summary>
         /// Returns true when the user cancels, meaning the caller must stop. It returns false when
-        /// nothing is modified, when the user declines to save, and after Yes even if the save
-        /// failed or its dialog was cancelled.
+        /// nothing is modified, when the user declines to save, and after Yes when the save
+        /// succeeded.
         /// </summary>
         public bool AbortClosing()
         {
@@ -235,8 +235,7 @@ namespace BraveRex.Serialize
                 switch (result)
                 {
                     case MessageBoxResult.Yes:
-                        Save();
-                        ready = false;
+                        ready = !Save();
                         break;
                     case MessageBoxResult.No:
                         ready = false;
@@ -571,16 +570,6 @@ namespace BraveRex.Serialize
                         reading.Personalization.IsChanged = true;
                         reading.Element.ClearUserNames(reading.Element.Name);
                         reactor.AfterDeserialization(dataSerializer, reading);
-                        project = reading;
-
-                        if (bindedElement != null)
-                        {
-                            bindedElement.DataContext = project;
-                        }
-                        // Once the new project is installed, a later failure in the report part
-                        // must not roll the version back, because the data in memory now belongs
-                        // to the file just read.
-                        originalVersion = reactor.ReadedVersion;
                     }
 
                     partName = MandatoryConstants.SlashSymbolString + reportPartName;
@@ -591,16 +580,25 @@ namespace BraveRex.Serialize
                         ObservableCollection<StringReplacer> notes = new ObservableCollection<StringReplacer>();
                         // One replacer per issue is built from the loaded project so that the
                         // report notes can be matched to its issues.
-                        foreach (TIssue issue in project.Issues)
+                        foreach (TIssue issue in reading.Issues)
                         {
                             StringReplacer replacer;
                             replacer = issue.CreateReplacer();
                             notes.Add(replacer);
                         }
-                        project.ReportFactory.LoadNotes(selectedStream, notes);
-                        ObservableCollection<string> names = project.ReportFactory.GetBlocksNameList();
+                        reading.ReportFactory.LoadNotes(selectedStream, notes);
+                        ObservableCollection<string> names = reading.ReportFactory.GetBlocksNameList();
                         md5 = md5 + MD5Calculator.CalculateMD5Hash(names, null, MD5ReadString);
                     }
+                    project = reading;
+
+                    if (bindedElement != null)
+                    {
+                        bindedElement.DataContext = project;
+                    }
+                    // The new project is installed only after every part has been read, so the
+                    // version is not rolled back once the data in memory belongs to this file.
+                    originalVersion = reactor.ReadedVersion;
                 }
                 // The snapshot is replaced only after every part has been read; on any failure the
                 // previous hash stays, so IsModified still compares against the last good load or
