@@ -16,7 +16,7 @@ namespace BraveRex.Serialize
         {
             string result;
             if (!string.IsNullOrEmpty(innerProperty))
-                result = string.Format(PropertyFormat, outerType.Name, element.InnerXml, innerProperty);
+                result = string.Format(PropertyFormat, outerType.Name, innerProperty, element.InnerXml);
             else
                 result = string.Format(OuterFormat, outerType.Name, element.InnerXml);
 

@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Xml;
 using System.Xml.Serialization;
 using BraveRex;
 using BraveRex.Data;
@@ -70,6 +72,22 @@ namespace EC2.Tests.BraveRexData
 
             Assert.Equal(2.5, (double)cell);
             Assert.True(handled);
+        }
+
+        [Fact]
+        public void OldElementIsReadIntoTheNamedPropertyOfItsHolder()
+        {
+            var document = new XmlDocument();
+            document.LoadXml("<Reasons><string>a</string><string>b</string></Reasons>");
+
+            ListHolder holder = document.DocumentElement.Deserialize<ListHolder>("Items");
+
+            Assert.Equal(new[] { "a", "b" }, holder.Items);
+        }
+
+        public class ListHolder
+        {
+            public List<string> Items;
         }
 
         [Fact]
