@@ -344,7 +344,7 @@ namespace BraveRex.SideMenu
 
 			// Re-selecting the current item returns false without raising ItemChanged or
 			// renavigating.
-			if (item == this.selectedItem)
+			if (item == null || item == this.selectedItem)
 			{
 				return false;
 			}
@@ -966,10 +966,10 @@ namespace BraveRex.SideMenu
 			// The previous index and type are captured before assignment so ProjectChanged reports
 			// both old and new values.
 			int previousProjectIndex = this.ProjectIndex;
+			Enum previousProjectType = this.ProjectType;
 			this.ProjectIndex = projectIndex;
 
 			Enum newProjectType = GetEnumValueByIndex(this.ProjectIndex, this.ProjectType);
-			Enum previousProjectType = this.ProjectType;
 
 			if (newProjectType != null)
 			{
