@@ -278,7 +278,7 @@ namespace BraveRex
                     key.SetValue(String.Empty, description);
                     using (var icon = key.CreateSubKey(DefaultIconSubKey))
                         icon.SetValue(String.Empty, String.Format(IconValueFormat, iconFile, iconIdx));
-                    using (var shell = key.CreateSubKey(ShellSubKey))
+                    using (var shell = key.CreateSubKey(ShellSubKey + @"\open\command"))
                         shell.SetValue(String.Empty, String.Format(CommandValueFormat, executeable));
                 }
             }
