@@ -173,7 +173,7 @@ namespace BraveRex.Controls
         {
 
             var numericUpDown = sender as SpinTextBox;
-            if (numericUpDown != null)
+            if (numericUpDown != null && !numericUpDown.IsReadOnly)
             {
                 numericUpDown.OnIncreaseSmall();
             }
@@ -183,7 +183,7 @@ namespace BraveRex.Controls
         {
 
             var numericUpDown = sender as SpinTextBox;
-            if (numericUpDown != null)
+            if (numericUpDown != null && !numericUpDown.IsReadOnly)
             {
                 numericUpDown.OnDecreaseSmall();
             }
@@ -279,16 +279,18 @@ namespace BraveRex.Controls
         private static void HandleKeyDown(object sender, KeyEventArgs e)
         {
             var spinTextBox = sender as SpinTextBox;
-            if (spinTextBox == null)
+            if (spinTextBox == null || spinTextBox.IsReadOnly)
                 return;
 
             switch (e.Key)
             {
                 case Key.Down:
                     spinTextBox.OnDecreaseSmall();
+                    e.Handled = true;
                     break;
                 case Key.Up:
                     spinTextBox.OnIncreaseSmall();
+                    e.Handled = true;
                     break;
                 case Key.PageUp:
                     spinTextBox.OnIncreaseLarge();

@@ -230,7 +230,7 @@ namespace BraveRex.OldControls
       private static void OnIncreaseCommandExecuted(object sender, ExecutedRoutedEventArgs e)
       {
          SpinTextBox spinTextBox = sender as SpinTextBox;
-         if (spinTextBox != null)
+         if (spinTextBox != null && !spinTextBox.IsReadOnly)
          {
             spinTextBox.OnIncreaseSmall();
          }
@@ -241,7 +241,7 @@ namespace BraveRex.OldControls
       private static void OnDecreaseCommandExecuted(object sender, ExecutedRoutedEventArgs e)
       {
          SpinTextBox spinTextBox = sender as SpinTextBox;
-         if (spinTextBox != null)
+         if (spinTextBox != null && !spinTextBox.IsReadOnly)
          {
             spinTextBox.OnDecreaseSmall();
          }
@@ -311,7 +311,7 @@ namespace BraveRex.OldControls
          KeyboardNavigation.TabNavigationProperty.OverrideMetadata(typeof(SpinTextBox), new FrameworkPropertyMetadata(KeyboardNavigationMode.Once));
          KeyboardNavigation.ControlTabNavigationProperty.OverrideMetadata(typeof(SpinTextBox), new FrameworkPropertyMetadata(KeyboardNavigationMode.Once));
          // The final argument true makes this handler run even for keys already marked handled,
-         // such as those the inner text box or the Up/Down command binding consumed.
+         // such as those the inner text box consumed.
          EventManager.RegisterClassHandler(typeof(SpinTextBox), Keyboard.KeyDownEvent, new KeyEventHandler(SpinTextBox.OnKeyDownClass), true);
          EventManager.RegisterClassHandler(typeof(SpinTextBox), UIElement.GotFocusEvent, new RoutedEventHandler(SpinTextBox.OnGotFocusClass));
       }
@@ -363,6 +363,11 @@ namespace BraveRex.OldControls
          SpinTextBox spinTextBox = sender as SpinTextBox;
          // The result of the as cast is used without a null check; the handler is registered only
          // for SpinTextBox, so sender is expected to be one.
+         if (spinTextBox.IsReadOnly)
+         {
+            return;
+         }
+
          switch (e.Key)
          {
             case Key.Prior:
@@ -373,9 +378,11 @@ namespace BraveRex.OldControls
                break;
             case Key.Up:
                spinTextBox.OnIncreaseSmall();
+               e.Handled = true;
                break;
             case Key.Down:
                spinTextBox.OnDecreaseSmall();
+               e.Handled = true;
                break;
          }
       }
