@@ -89,6 +89,8 @@ namespace EC2.Tests.BraveRexReporting
             values.AddReplacementString("M", "120");
             Reporter reporter = ParseNote(values);
             reporter.Unicode = false;
+            Feed(new CallbackParser(null, reporter, values, CallbackParser.eGenerate.egRTF),
+                "p", "span style=mso-bidi-font-weight:bold", "#text value=Plain", "/span", "/p");
 
             string rtfPath = Path.Combine(dir, "note.rtf");
             Assert.True(reporter.RenderRTF(rtfPath));
@@ -112,13 +114,17 @@ namespace EC2.Tests.BraveRexReporting
             Assert.Equal(1, rows[2].Split(new[] { @"\cellx" }, StringSplitOptions.None).Length - 1);
             Assert.Contains(@"\{check\} [Unknown]", rtf);
             Assert.DoesNotContain("Note", rtf);
+            // A property is found by its own name, not as the end of a longer one before it.
+            Assert.Contains(" Plain}", rtf);
+            Assert.DoesNotMatch(@"\\b[^ ]* Plain\}", rtf);
 
             // RenderPDF(path) asks Workspace whether the program is a demo, and Workspace needs the
             // program's entry assembly; the stream form renders the same document without asking.
             MemoryStream stream = new MemoryStream();
             Assert.True(reporter.RenderPDF(stream));
-            // RenderPDF closes the stream; its bytes stay readable.
-            PdfDocument pdf = PdfReader.Open(new MemoryStream(stream.ToArray()), PdfDocumentOpenMode.Import);
+            // RenderPDF leaves the stream open for the caller to read.
+            stream.Position = 0;
+            PdfDocument pdf = PdfReader.Open(stream, PdfDocumentOpenMode.Import);
             Assert.Equal(1, pdf.PageCount);
             string content = PageContent(pdf.Pages[0]);
             Assert.Contains("(Beam)", content);
@@ -178,6 +184,49 @@ namespace EC2.Tests.BraveRexReporting
             int heading = rtf.IndexOf("Loads: [Q]"), first = rtf.IndexOf("Loads: 10"), second = rtf.IndexOf("Loads: 20");
             Assert.True(heading > 0 && first > heading && second > first);
             Assert.Contains("[Q] after", rtf);
+        }
+
+        [Fact]
+        public void HeaderBlockPassesNestEachEntrysOwnBlocks()
+        {
+            StringReplacer values = new StringReplacer();
+            foreach (string load in new[] { "10", "20" })
+            {
+                StringReplacer entry = new StringReplacer();
+                entry.AddReplacementString("Q", load);
+                for (int i = 0; i < (load == "10" ? 1 : 2); i++)
+                {
+                    StringReplacer part = new StringReplacer();
+                    part.AddReplacementString("P", "p" + load + i);
+                    entry.AddDynamicBlock("parts", part);
+                }
+                values.AddDynamicBlock("loads", entry);
+            }
+            Reporter reporter = new Reporter();
+            reporter.CreateDocument();
+            CallbackParser callback = new CallbackParser(null, reporter, values, CallbackParser.eGenerate.egRTF);
+            HTMLParser parser = new HTMLParser(null, callback.ComeElement2, values);
+            // The template as XExtensions reads it: names in lower case, text as #text elements.
+            string text = System.Xml.XmlConvert.EncodeLocalName("#text");
+            System.Xml.Linq.XElement template = System.Xml.Linq.XElement.Parse(string.Format("<body><div blockname='loads' blocktype='HEADER'>"
+                + "<p><{0} value='Q [Q]'/></p><div blockname='parts'><p><{0} value='P [P]'/></p></div></div></body>", text));
+            // Parse and ParseXDocument show errors in a MessageBox, which Mono cannot load; the
+            // walk they run is this one.
+            typeof(HTMLParser).GetMethod("ParseXElement", BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(parser, new object[] { template });
+
+            string rtfPath = Path.Combine(dir, "nested-blocks.rtf");
+            reporter.RenderRTF(rtfPath);
+            string rtf = File.ReadAllText(rtfPath);
+            // The heading pass, then each load with its own parts: one for 10, two for 20.
+            string[] marks = { "Q [Q]", "Q 10", "P p100", "Q 20", "P p200", "P p201" };
+            int at = 0;
+            foreach (string mark in marks)
+            {
+                Assert.True(rtf.IndexOf(mark, at) > at, mark);
+                at = rtf.IndexOf(mark, at);
+            }
+            Assert.DoesNotContain("[P]", rtf);
         }
 
         [Fact]
