@@ -1,4 +1,4 @@
-// The other names under which the parts call the protection runtime (DESIGN.md section 3): each is a
+// The other names under which the parts call the protection runtime: each is a
 // one-line face of the string table or the guard in ProtectionRuntime.cs, in the namespace its callers
 // import, compiled with it into CALVOTIA. The guard stays in force and hidden strings stay hidden.
 using System.Runtime.CompilerServices;

@@ -1,4 +1,4 @@
-// Protection runtime faces (DESIGN.md section 3): the scrambled runtime classes that the code calls,
+// Protection runtime faces: the scrambled runtime classes that the code calls,
 // each written once and forwarding to the readable LicenseProtector beside this file. They are compiled
 // once, into CALVOTIA, the lowest assembly that calls them (see CALVOTIA.csproj), and are public so that
 // every calling assembly sees them. The encrypted tables that LicenseProtector reads are absent: a hidden
