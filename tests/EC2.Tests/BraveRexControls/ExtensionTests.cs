@@ -7,7 +7,7 @@ using Xunit;
 namespace EC2.Tests.BraveRexControls
 {
     // The extension rules that the zoom limits, the dimension layout and the geometry helpers of
-    // BraveRex.Controls rest on (006). These load without PresentationCore.
+    // BraveRex.Controls rest on. These load without PresentationCore.
     public class ExtensionTests
     {
         [Fact]

@@ -4,7 +4,7 @@ using Xunit;
 namespace EC2.Tests.BraveRexShell
 {
     // The labels of reinforcement sections (letters, NumberToAAA) and zones (Roman numerals,
-    // NumberToRoman) that 009's data classes show and print.
+    // NumberToRoman) that EC2's data classes show and print.
     public class StringsTests
     {
         [Fact]
