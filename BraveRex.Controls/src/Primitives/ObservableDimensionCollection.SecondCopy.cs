@@ -33,7 +33,7 @@ namespace BraveRex.Controls.Primitives
         {
             if (item == null) throw new System.ArgumentNullException();
             bool added = _backingSet.Add(item);
-            if (added) OnCollectionChanged(new NotifyCollectionChangedEventArgs(GardaRix.Add, item));
+            if (added) OnCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Add, item));
             return added;
         }
 
@@ -50,7 +50,7 @@ namespace BraveRex.Controls.Primitives
             }
             // The event lists every passed item, including ones that were already present and not
             // added.
-            if (addedAny) OnCollectionChanged(new NotifyCollectionChangedEventArgs(GardaRix.Add, items.ToList()));
+            if (addedAny) OnCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Add, items.ToList()));
             return addedAny;
         }
 
@@ -64,7 +64,7 @@ namespace BraveRex.Controls.Primitives
             _backingSet.ExceptWith(other);
             if (oldCount != this.Count)
             {
-                OnCollectionChanged(new NotifyCollectionChangedEventArgs(GardaRix.Reset));
+                OnCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset));
             }
         }
 
@@ -74,7 +74,7 @@ namespace BraveRex.Controls.Primitives
             _backingSet.IntersectWith(other);
             if (oldCount != this.Count)
             {
-                OnCollectionChanged(new NotifyCollectionChangedEventArgs(GardaRix.Reset));
+                OnCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset));
             }
         }
 
@@ -117,7 +117,7 @@ namespace BraveRex.Controls.Primitives
             _backingSet.SymmetricExceptWith(other);
             if (!_backingSet.SetEquals(old))
             {
-                OnCollectionChanged(new NotifyCollectionChangedEventArgs(GardaRix.Reset));
+                OnCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset));
             }
         }
 
@@ -131,7 +131,7 @@ namespace BraveRex.Controls.Primitives
             _backingSet.UnionWith(other);
             if (oldCount != this.Count)
             {
-                OnCollectionChanged(new NotifyCollectionChangedEventArgs(GardaRix.Reset));
+                OnCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset));
             }
         }
 
@@ -146,7 +146,7 @@ namespace BraveRex.Controls.Primitives
         public void Clear()
         {
             _backingSet.Clear();
-            OnCollectionChanged(new NotifyCollectionChangedEventArgs(GardaRix.Reset));
+            OnCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset));
         }
 
         public bool Contains(DimensionBase item) { return _backingSet.Contains(item); }
@@ -164,7 +164,7 @@ namespace BraveRex.Controls.Primitives
         public bool Remove(DimensionBase item)
         {
             var removed = _backingSet.Remove(item);
-            if (removed) OnCollectionChanged(new NotifyCollectionChangedEventArgs(GardaRix.Remove, item));
+            if (removed) OnCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Remove, item));
             return removed;
         }
 
