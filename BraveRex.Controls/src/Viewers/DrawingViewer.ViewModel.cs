@@ -22,8 +22,8 @@ namespace BraveRex.Controls.Viewers
         LineGeometry edgeLine;
         protected readonly Dictionary<DxPinPoint, LineGeometry> CrossLines;
         private readonly List<KeyValuePair<string, Geometry>> edgeGeometries;
-        private Duration d;
-        private IEasingFunction e;
+        private Duration animationDuration;
+        private IEasingFunction animationEasingFunction;
         private SortedSet<DxPinPoint> connectedPoints;
         private Geometry edgeGeometry;
 
@@ -31,11 +31,11 @@ namespace BraveRex.Controls.Viewers
         {
             get
             {
-                return d;
+                return animationDuration;
             }
             set
             {
-                d = value;
+                animationDuration = value;
             }
         }
 
@@ -43,11 +43,11 @@ namespace BraveRex.Controls.Viewers
         {
             get
             {
-                return e;
+                return animationEasingFunction;
             }
             set
             {
-                e = value;
+                animationEasingFunction = value;
             }
         }
 
