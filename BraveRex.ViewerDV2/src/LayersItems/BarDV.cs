@@ -1,7 +1,7 @@
 using System.Windows;
 using System.Windows.Media;
 using BraveRex.ViewerDV2.Base.Item;
-using BraveRex.ViewerDV2.Utlis;
+using BraveRex.ViewerDV2.Utils;
 using BraveRex.ViewerDV2.Interfaces;
 
 namespace BraveRex.ViewerDV2.LayersItems

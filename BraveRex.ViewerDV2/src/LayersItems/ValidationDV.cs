@@ -4,7 +4,7 @@ using System.Windows;
 using System.Windows.Media;
 using BraveRex.ViewerDV2.Base.Item;
 using BraveRex.ViewerDV2.Interfaces;
-using BraveRex.ViewerDV2.Utlis;
+using BraveRex.ViewerDV2.Utils;
 
 namespace BraveRex.ViewerDV2.LayersItems
 {

@@ -1,4 +1,4 @@
 using System.Runtime.CompilerServices;
 
-// The helpers of Utlis are internal; the tests reach them.
+// The helpers of Utils are internal; the tests reach them.
 [assembly: InternalsVisibleTo("EC2.Tests")]

@@ -1,7 +1,7 @@
 using System;
 using System.Windows;
 using BraveRex.ViewerDV2.Interfaces;
-using BraveRex.ViewerDV2.Utlis;
+using BraveRex.ViewerDV2.Utils;
 using Xunit;
 
 namespace EC2.Tests.ViewerDV2

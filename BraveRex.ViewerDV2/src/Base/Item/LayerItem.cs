@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System.Windows;
 using BraveRex.ViewerDV2.Base.Host;
 using BraveRex.ViewerDV2.Interfaces;
-using BraveRex.ViewerDV2.Utlis;
+using BraveRex.ViewerDV2.Utils;
 
 namespace BraveRex.ViewerDV2.Base.Item
 {

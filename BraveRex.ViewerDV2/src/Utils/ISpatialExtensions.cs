@@ -1,7 +1,7 @@
 using System.Windows;
 using BraveRex.ViewerDV2.Interfaces;
 
-namespace BraveRex.ViewerDV2.Utlis
+namespace BraveRex.ViewerDV2.Utils
 {
     static class ISpatialExtensions
     {

@@ -1,6 +1,6 @@
 using System.Windows;
 
-namespace BraveRex.ViewerDV2.Utlis
+namespace BraveRex.ViewerDV2.Utils
 {
     static class FreezableExtensions
     {

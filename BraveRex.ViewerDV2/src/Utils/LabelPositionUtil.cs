@@ -2,7 +2,7 @@ using System;
 using System.Windows;
 using EC2.Math;
 
-namespace BraveRex.ViewerDV2.Utlis
+namespace BraveRex.ViewerDV2.Utils
 {
     static class LabelPositionUtil
     {

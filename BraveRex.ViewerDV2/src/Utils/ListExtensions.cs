@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 
-namespace BraveRex.ViewerDV2.Utlis
+namespace BraveRex.ViewerDV2.Utils
 {
     internal static class ListExtensions
     {
