@@ -28,7 +28,7 @@ namespace BraveRex.Controls
         {
             // Each caller gets its own clone, so changing the returned pen never alters the shared
             // template or dimensions that already took a copy.
-            get { return (Pen)dimensionPen.Clone(); }
+            get { return dimensionPen.Clone(); }
         }
 
         /// <summary>

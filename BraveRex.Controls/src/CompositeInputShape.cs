@@ -193,7 +193,7 @@ namespace BraveRex.Controls
                             // Only dimensionable providers expose hit-testable geometries; others
                             // are passed over.
                             ShapePartContainer<GeometryShapePart> container = returningProvider.GetHitTestableGeometries();
-                            foreach (DrawingVisual v in ((ContainerVisual)container.Container).Children)
+                            foreach (DrawingVisual v in container.Container.Children)
                             {
                                 // Clicked geometry is found by identity among the container's
                                 // drawing visuals, then the matching part supplies the name
@@ -239,7 +239,7 @@ namespace BraveRex.Controls
                                     // The geometry's index in the container is used as its
                                     // position among the container's visuals, so parts and visuals
                                     // must be kept in the same order.
-                                    DrawingVisual dv = ((VisualCollection)(((ContainerVisual)container.Container).Children))[clickedIndex] as DrawingVisual;
+                                    DrawingVisual dv = container.Container.Children[clickedIndex] as DrawingVisual;
                                     OnClick(dv, clickedGeometry.Name);
                                 }
                             }
@@ -270,7 +270,7 @@ namespace BraveRex.Controls
         {
             // Hover is set once when the pointer enters the shape; there is no mouse-move handler,
             // so moving between parts inside the shape does not change the highlight.
-            HitTestResult result = VisualTreeHelper.HitTest(this, p) as HitTestResult;
+            HitTestResult result = VisualTreeHelper.HitTest(this, p);
             UpdateHover(result);
         }
 
@@ -291,7 +291,7 @@ namespace BraveRex.Controls
                             // provider visited, not necessarily the one that owns the hovered
                             // part.
                             hoveredPen = dimensionableShapePartProvider.DimensionPen;
-                            foreach (DrawingVisual visual in ((ContainerVisual)geometries.Container).Children)
+                            foreach (DrawingVisual visual in geometries.Container.Children)
                             {
                                 if (visual.Equals(result.VisualHit as DrawingVisual))
                                 {
@@ -306,7 +306,7 @@ namespace BraveRex.Controls
                                     EndInit();
                                     // Labels are expected at the same index as their geometries,
                                     // each wrapped in a Decorator whose child is the TextBlock.
-                                    Decorator labelDecorator = ((ContainerVisual)labels.Container).Children[geometryIndex] as Decorator;
+                                    Decorator labelDecorator = labels.Container.Children[geometryIndex] as Decorator;
                                     hoveredLabel = labelDecorator.Child as TextBlock;
                                     // The label's current foreground is cloned before it is
                                     // replaced, so ClearHover can restore the colour it had before
@@ -342,7 +342,7 @@ namespace BraveRex.Controls
                                     hoveredLabel.Foreground = hoverBrush;
                                     EndInit();
                                     int geometryIndex = geometries.IndexOf(geometry);
-                                    DrawingVisual dv = ((VisualCollection)(((ContainerVisual)geometries.Container).Children))[geometryIndex] as DrawingVisual;
+                                    DrawingVisual dv = geometries.Container.Children[geometryIndex] as DrawingVisual;
                                     hoveredGeometry = dv;
                                     BeginInit();
                                     SetGeometryPen(hoveredGeometry, hoverPen);

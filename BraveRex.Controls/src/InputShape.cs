@@ -163,7 +163,7 @@ namespace BraveRex.Controls
         /// <summary>
         /// Gets a pen used for rendering shape parts that are created by geometries.
         /// </summary>
-        protected Pen Pen { get { return (Pen)pen.Clone(); } }
+        protected Pen Pen { get { return pen.Clone(); } }
         /// <summary>
         /// Gets or sets the zero offset value.
         /// </summary>
@@ -855,7 +855,7 @@ namespace BraveRex.Controls
         {
             // VisualCollection throws ArgumentOutOfRangeException for an index outside 0 to
             // VisualChildrenCount − 1.
-            return (Visual)containerVisuals[index];
+            return containerVisuals[index];
         }
 
         /// <summary>
@@ -931,7 +931,7 @@ namespace BraveRex.Controls
             //Add to logical tree on the shape
             AddLogicalChild(containerVisual);
             //Map the visual and shape part container together
-            hitTestableShapeParts.Add(containerVisual, (IShapePartContainer<IShapePart>)container);
+            hitTestableShapeParts.Add(containerVisual, container);
             
             return container;
         }

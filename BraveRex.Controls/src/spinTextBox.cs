@@ -420,7 +420,7 @@ namespace BraveRex.Controls
                 bindingExpression.UpdateSource();
             }
 
-            _oldValueOfTextBox = (string) _textBox.Text;
+            _oldValueOfTextBox = _textBox.Text;
             _userInputChangedValue = false;
         }
 

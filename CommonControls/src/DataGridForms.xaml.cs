@@ -107,7 +107,7 @@ namespace CommonControls
                 // header leaves it unchanged.
                 if (info.ColumnIndex >= 0)
                 {
-                    HitColumnPropertyName = (string)dgv.Columns[info.ColumnIndex].DataPropertyName;
+                    HitColumnPropertyName = dgv.Columns[info.ColumnIndex].DataPropertyName;
                 }
 
                 // Converts e.X and e.Y, which are grid coordinates, through this control's screen

@@ -109,12 +109,12 @@ namespace BraveRex.Controls.Primitives
         {
             // The boxed List enumerator is returned, so changing the list while enumerating fails
             // as it does for List.
-            return (IEnumerator<DimensionFigure>)this.items.GetEnumerator();
+            return this.items.GetEnumerator();
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         IEnumerator IEnumerable.GetEnumerator()
         {
-            return (IEnumerator)this.items.GetEnumerator();
+            return this.items.GetEnumerator();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -185,7 +185,7 @@ namespace BraveRex.Controls.Primitives
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return (object)this.items[index];
+                return this.items[index];
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
@@ -241,7 +241,7 @@ namespace BraveRex.Controls.Primitives
                 this.collection = list;
                 // The index is the position of the next item to return, not of Current.
                 this.index = 0;
-                this.current = (DimensionFigure)null;
+                this.current = null;
             }
 
             public DimensionFigure Current
@@ -262,7 +262,7 @@ namespace BraveRex.Controls.Primitives
                 [MethodImpl(MethodImplOptions.NoInlining)]
                 get
                 {
-                    return (object)this.current;
+                    return this.current;
                 }
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
@@ -279,7 +279,7 @@ namespace BraveRex.Controls.Primitives
                 // Moving past the end clears Current and sets the index beyond Count, so later
                 // calls keep returning false until Reset.
                 this.index = this.collection.Count + 1;
-                this.current = (DimensionFigure)null;
+                this.current = null;
                 return false;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
@@ -287,7 +287,7 @@ namespace BraveRex.Controls.Primitives
             {
                 // Reset returns to the start, so the next MoveNext yields the first item again.
                 this.index = 0;
-                this.current = (DimensionFigure)null;
+                this.current = null;
             }
         }
     }

@@ -37,7 +37,7 @@ namespace BraveRex.Controls.Primitives
             {
                 return;
             }
-            initializedEvent((object)this, new EventArgs());
+            initializedEvent(this, new EventArgs());
         }
         /// <summary>
         /// Setting true runs Initialize at once. Initialize never clears this flag, so each later

@@ -75,7 +75,7 @@ namespace BraveRex.Controls.Primitives {
 			private set { _bounds = value; }
 		}
 		public InlineCollection Inlines {
-			get { return ((TextBlock)_textBlock).Inlines; }
+			get { return _textBlock.Inlines; }
 		}
 		[Localizability(LocalizationCategory.Text)]
 		public string Text {

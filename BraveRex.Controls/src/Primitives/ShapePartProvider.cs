@@ -22,7 +22,7 @@ namespace BraveRex.Controls.Primitives
         /// <summary>
         /// Returns a clone so callers cannot change the shared pen instance.
         /// </summary>
-        protected Pen Pen { get { return (Pen)pen.Clone(); } }
+        protected Pen Pen { get { return pen.Clone(); } }
 
         public ShapePartProvider()
         {

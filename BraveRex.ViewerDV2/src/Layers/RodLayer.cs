@@ -272,7 +272,7 @@ namespace BraveRex.ViewerDV2.Layers
 		protected override void PointAddToolMouseMove(object sender, MouseEventArgs e, Point mousePositionInModel, Point snapedMousePositionInModel)
 		{
 			this.ignorePropertyChanged = true;
-			((ViewerDV2)this.Viewer).InfoText = Properties.Resources.RodsPointAddToolTip;
+			this.Viewer.InfoText = Properties.Resources.RodsPointAddToolTip;
 			this.selectionDV.ShowCross = true;
 			this.selectionDV.CrossPosition = snapedMousePositionInModel;
 			this.selectionDV.Render();

@@ -365,7 +365,7 @@ public class SectionLayer : LayerSelectable, IRefreshable
         Point snapedMousePositionInModel)
     {
         ignorePropertyChanged = true;
-        ((ViewerDV2)Viewer).InfoText = Properties.Resources.SectionPointAddToolTip;
+        Viewer.InfoText = Properties.Resources.SectionPointAddToolTip;
         selectionDV.ShowCross = true;
         selectionDV.CrossPosition = snapedMousePositionInModel;
         selectionDV.Render();

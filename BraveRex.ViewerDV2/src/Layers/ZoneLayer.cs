@@ -48,7 +48,7 @@ namespace BraveRex.ViewerDV2.Layers
         }
         public Pen ZoneBorder
         {
-            get => (Pen)zonesDV.Pen;
+            get => zonesDV.Pen;
             set => zonesDV.Pen = value;
         }
 

@@ -151,11 +151,11 @@ namespace BraveRex.Media
 		{
 			// The result must hold at least seven points, because indices 1 to 6 are read below and
 			// index 0 is never drawn.
-			Point[] points = (Point[])GeometryCalculator.CalculateDiscontinuityLine(start, end, height);
+			Point[] points = GeometryCalculator.CalculateDiscontinuityLine(start, end, height);
 
 			// Opening the StreamGeometry replaces its whole previous content, so each call redraws
 			// the marker from scratch rather than adding to it.
-			using (StreamGeometryContext context = ((StreamGeometry)geometry).Open())
+			using (StreamGeometryContext context = geometry.Open())
 			{
 				// The figure is neither filled nor closed, so the marker is an open stroke from
 				// the overshoot at points[1] to the one at points[6].

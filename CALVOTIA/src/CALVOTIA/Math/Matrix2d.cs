@@ -62,7 +62,7 @@ namespace EC2.Math
             XAxis = new Vector2d(vX);
             // The Y axis is the negated perpendicular of vX; the copy of vX keeps later edits to
             // XAxis from reaching the caller's vector.
-            YAxis = (Vector2d)(-(Vector2d)vX.GetPerpendicularVector());
+            YAxis = -vX.GetPerpendicularVector();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

@@ -108,7 +108,7 @@ namespace EC2.Math
             result = new Vector2d
             (
                 vIn * mx.XAxis,
-                vIn * (Vector2d)mx.YAxis
+                vIn * mx.YAxis
             );
             return result;
         }

@@ -323,13 +323,13 @@ namespace BraveRex.Media.Animation
                 // Past the last key frame, the value is held at that frame's value with full
                 // progress.
                 frame = fromKeyFrame;
-                baseValue = (PointCollection)fromKeyFrame.Value;
+                baseValue = fromKeyFrame.Value;
                 keyFrameProgress = 1.0;
             }
             else
             {
                 frame = toKeyFrame;
-                baseValue = (PointCollection)fromKeyFrame.Value;
+                baseValue = fromKeyFrame.Value;
                 double fromTime = CalculateKeyFrameTime(fromKeyFrame, singleDuration, divideCount).TotalMilliseconds;
                 double toTime = CalculateKeyFrameTime(toKeyFrame, singleDuration, divideCount).TotalMilliseconds;
                 // Progress is the fraction of the gap between the two frames; from 200 ms to 600
@@ -341,7 +341,7 @@ namespace BraveRex.Media.Animation
 
             // The chosen frame interpolates from the base value toward its own value by its own
             // interpolation rule.
-            currentValue = (PointCollection)frame.InterpolateValue(baseValue, keyFrameProgress);
+            currentValue = frame.InterpolateValue(baseValue, keyFrameProgress);
 
             if (IsAdditive)
             {
@@ -374,7 +374,7 @@ namespace BraveRex.Media.Animation
                 {
                     // The last frame is the one with the latest begin time within the
                     // single-iteration duration.
-                    PointCollection lastValue = (PointCollection)GetLastKeyFrame(singleDuration).Value;
+                    PointCollection lastValue = GetLastKeyFrame(singleDuration).Value;
                     int count = Math.Min(currentValue.Count, lastValue.Count);
 
                     for (int i = 0; i < count; i++)
