@@ -101,7 +101,6 @@ namespace BraveRex.Controls
 
         protected virtual Point CalculateZeroOffset(Size finalSize)
         {
-            double strokeThickness = StrokeThickness;
             return new Point(finalSize.Width / 2, finalSize.Height / 2);
         }
 

@@ -59,7 +59,7 @@ namespace CommonControls.TreeViewHelper
         {
             // The result is not passed on; when the search is deferred, false does not mean the
             // item is absent.
-            bool success = SelectItemInternal(treeView, item);
+            SelectItemInternal(treeView, item);
         }
 
         /// <summary>
