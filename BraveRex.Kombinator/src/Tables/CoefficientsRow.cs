@@ -99,19 +99,15 @@ namespace BraveRex.Kombinator.Tables
 		{
 			[Ms(Mo.NoInlining)] get
 			{
-				// Accidental, soil-pressure and prestress rows, together with the nature whose
-				// underlying value is 0, count as permanent. Every other nature counts as
-				// variable.
+				// Accidental, soil-pressure, prestress and dead-load rows count as permanent. Every
+				// other nature counts as variable.
 				switch (this._rowNature)
 				{
 					case LoadCaseNature.Accidental:
 					case LoadCaseNature.SoilPressures:
 						return true;
 					default:
-						// This compares the underlying integer rather than a named member, so
-						// whichever nature is declared with value 0 is permanent. Renumbering the
-						// enum changes this result.
-						return (int)this._rowNature == 0 ||
+						return this._rowNature == LoadCaseNature.DeadLoad ||
 							this._rowNature == LoadCaseNature.Prestress;
 				}
 			}
