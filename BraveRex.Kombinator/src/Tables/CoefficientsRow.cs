@@ -4,8 +4,7 @@ namespace BraveRex.Kombinator.Tables
 
 	using BraveRex.Kombinator.Interfaces;
 
-	using Ms = System.Runtime.CompilerServices.MethodImplAttribute;
-	using Mo = System.Runtime.CompilerServices.MethodImplOptions;
+	using System.Runtime.CompilerServices;
 
 	/// <summary>
 	/// Header for any row in the table of coefficients.
@@ -33,7 +32,7 @@ namespace BraveRex.Kombinator.Tables
 		/// <summary>
 		/// Initializes a new instance of the <see cref="CoefficientsRow"/> class.
 		/// </summary>
-		[Ms(Mo.NoInlining)] public CoefficientsRow()
+		[MethodImpl(MethodImplOptions.NoInlining)] public CoefficientsRow()
 		{
 			// Every factor starts as NaN, so any product formed from a row that was never filled
 			// stays NaN instead of silently reading as zero. The row nature is left at the enum's
@@ -49,7 +48,7 @@ namespace BraveRex.Kombinator.Tables
 		/// <param name="safetyFactorUnfavourable">Value for the <see cref="SafetyFactorUnfavourable"/> property.</param>
 		/// <param name="combinationCoefficientsMain">Value for the <see cref="CombinationCoefficientsMain"/> property.</param>
 		/// <param name="combinationCoefficientsAccompanying">Value for the <see cref="CombinationCoefficientsAccompanying"/> property.</param>
-		[Ms(Mo.NoInlining)] public CoefficientsRow(LoadCaseNature rowNature,
+		[MethodImpl(MethodImplOptions.NoInlining)] public CoefficientsRow(LoadCaseNature rowNature,
 			double safetyFactorFavourable, double safetyFactorUnfavourable,
 			double combinationCoefficientsMain, double combinationCoefficientsAccompanying)
 		{
@@ -70,34 +69,34 @@ namespace BraveRex.Kombinator.Tables
 		/// Nature of the rows values.
 		/// </summary>
 		/// <value>A valid <see cref="LoadCaseNature"/> value.</value>
-		public LoadCaseNature RowNature { [Ms(Mo.NoInlining)] get { return this._rowNature; } [Ms(Mo.NoInlining)] set { this._rowNature = value; } }
+		public LoadCaseNature RowNature { [MethodImpl(MethodImplOptions.NoInlining)] get { return this._rowNature; } [MethodImpl(MethodImplOptions.NoInlining)] set { this._rowNature = value; } }
 		/// <summary>
 		/// Favourable safety-factor <i>γ<sub><small>fav</small></sub></i>.
 		/// </summary>
 		/// <value>A real number for favourable permanent effects.</value>
-		public double SafetyFactorFavourable { [Ms(Mo.NoInlining)] get { return this._safetyFactorFavourable; } [Ms(Mo.NoInlining)] set { this._safetyFactorFavourable = value; } }
+		public double SafetyFactorFavourable { [MethodImpl(MethodImplOptions.NoInlining)] get { return this._safetyFactorFavourable; } [MethodImpl(MethodImplOptions.NoInlining)] set { this._safetyFactorFavourable = value; } }
 		/// <summary>
 		/// Unfavourable safety-factor <i>γ<sub><small>unf</small></sub></i>.
 		/// </summary>
 		/// <value>A real number for unfavourable permanent effects.</value>
-		public double SafetyFactorUnfavourable { [Ms(Mo.NoInlining)] get { return this._safetyFactorUnfavourable; } [Ms(Mo.NoInlining)] set { this._safetyFactorUnfavourable = value; } }
+		public double SafetyFactorUnfavourable { [MethodImpl(MethodImplOptions.NoInlining)] get { return this._safetyFactorUnfavourable; } [MethodImpl(MethodImplOptions.NoInlining)] set { this._safetyFactorUnfavourable = value; } }
 		/// <summary>
 		/// Main combination coefficient <i>ψ<sub><small>0</small></sub></i>.
 		/// </summary>
 		/// <value>A percentage (equal or less than 100%).</value>
-		public double CombinationCoefficientsMain { [Ms(Mo.NoInlining)] get { return this._combinationCoefficientsMain; } [Ms(Mo.NoInlining)] set { this._combinationCoefficientsMain = value; } }
+		public double CombinationCoefficientsMain { [MethodImpl(MethodImplOptions.NoInlining)] get { return this._combinationCoefficientsMain; } [MethodImpl(MethodImplOptions.NoInlining)] set { this._combinationCoefficientsMain = value; } }
 		/// <summary>
 		/// Accompanying combination coefficient <i>ψ<sub><small>2</small></sub></i>.
 		/// </summary>
 		/// <value>A percentage (equal or less than 100%).</value>
 		public double CombinationCoefficientsAccompanying
-		{ [Ms(Mo.NoInlining)] get { return this._combinationCoefficientsAccompanying; } [Ms(Mo.NoInlining)] set { this._combinationCoefficientsAccompanying = value; } }
+		{ [MethodImpl(MethodImplOptions.NoInlining)] get { return this._combinationCoefficientsAccompanying; } [MethodImpl(MethodImplOptions.NoInlining)] set { this._combinationCoefficientsAccompanying = value; } }
 		/// <summary>
 		/// Gets a value indicating whether the nature of this row is a permanent one.
 		/// </summary>
 		public bool IsPermanent
 		{
-			[Ms(Mo.NoInlining)] get
+			[MethodImpl(MethodImplOptions.NoInlining)] get
 			{
 				// Accidental, soil-pressure, prestress and dead-load rows count as permanent. Every
 				// other nature counts as variable.

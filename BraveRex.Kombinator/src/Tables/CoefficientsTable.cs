@@ -4,8 +4,7 @@ namespace BraveRex.Kombinator.Tables
 
 	using BraveRex.Kombinator.Interfaces;
 
-	using Ms = System.Runtime.CompilerServices.MethodImplAttribute;
-	using Mo = System.Runtime.CompilerServices.MethodImplOptions;
+	using System.Runtime.CompilerServices;
 
 	/// <summary>
 	/// Header for any class that implements <see cref="ICoefficientsTable"/>.
@@ -24,7 +23,7 @@ namespace BraveRex.Kombinator.Tables
 		/// <summary>
 		/// Initializes a new instance of the <see cref="CoefficientsTable"/> class.
 		/// </summary>
-		[Ms(Mo.NoInlining)]
+		[MethodImpl(MethodImplOptions.NoInlining)]
 		public CoefficientsTable()
 		{
 			var names = Enum.GetNames(typeof(LoadCaseNature));
@@ -44,7 +43,7 @@ namespace BraveRex.Kombinator.Tables
 		/// <summary>
 		/// Assigns values to the specified row.
 		/// </summary>
-		[Ms(Mo.NoInlining)] internal void SetCoef(LoadCaseNature x,
+		[MethodImpl(MethodImplOptions.NoInlining)] internal void SetCoef(LoadCaseNature x,
 			double d1, double d2, double d3, double d4) { this.Rows[(int)x] = new CoefficientsRow(x, d1, d2, d3, d4); }
 
 		#endregion
@@ -55,14 +54,14 @@ namespace BraveRex.Kombinator.Tables
 		/// Coefficients rows
 		/// </summary>
 		/// <returns>An array of rows.</returns>
-		public CoefficientsRow[] Rows { [Ms(Mo.NoInlining)] get { return this._rows; } [Ms(Mo.NoInlining)] set { this._rows = value; } }
+		public CoefficientsRow[] Rows { [MethodImpl(MethodImplOptions.NoInlining)] get { return this._rows; } [MethodImpl(MethodImplOptions.NoInlining)] set { this._rows = value; } }
 
 		/// <summary>
 		/// Gets the specified row by nature.
 		/// </summary>
 		/// <param name="caseNature">Nature of the row to get.</param>
 		/// <returns>The row of the given nature.</returns>
-		[Ms(Mo.NoInlining)]
+		[MethodImpl(MethodImplOptions.NoInlining)]
 		public ICoefficientsRow GetRow(LoadCaseNature caseNature)
 		{
 			// The integer value of the nature is used directly as the array index. A value outside
@@ -74,7 +73,7 @@ namespace BraveRex.Kombinator.Tables
 		/// Type of the limit-state table.
 		/// </summary>
 		/// <returns>A valid <see cref="LimitStateType"/> enum value.</returns>
-		public LimitStateType Type { [Ms(Mo.NoInlining)] get { return this._type; } [Ms(Mo.NoInlining)] set { this._type = value; } }
+		public LimitStateType Type { [MethodImpl(MethodImplOptions.NoInlining)] get { return this._type; } [MethodImpl(MethodImplOptions.NoInlining)] set { this._type = value; } }
 
 		#endregion
 	}
