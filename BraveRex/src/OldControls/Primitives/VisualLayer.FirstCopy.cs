@@ -1,6 +1,6 @@
 // Left out of the build (BraveRex.csproj): the first commit's VisualLayer.cs bodies of these
-// members, moved here unchanged. VisualLayer.2.cs holds the brush coerce and change handlers with
-// another policy (a frozen brush is cloned, an unfrozen one kept) and VisualLayer.3.cs the font
+// members, moved here unchanged. VisualLayer.BrushProperties.cs holds the brush coerce and change handlers with
+// another policy (a frozen brush is cloned, an unfrozen one kept) and VisualLayer.FontsAndDrawings.cs the font
 // change handlers; those copies build.
 using System;
 using System.Windows;
