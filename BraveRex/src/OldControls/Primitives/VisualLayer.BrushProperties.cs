@@ -126,11 +126,11 @@ namespace BraveRex.OldControls.Primitives {
             // The hover fill goes straight onto the GeometryDrawing children of this group, so
             // until that group exists a new HoveredFill is only stored and nothing is drawn with
             // it.
-            if (PLNIBPPIIADPMLOLIFKNGIBLMOBGBLEPDDBM==null) return;
+            if (hoveredGeometryDrawing==null) return;
 
             // Only GeometryDrawing children get the new brush; children of other drawing types in
             // the group are left alone.
-            foreach (var drawing in PLNIBPPIIADPMLOLIFKNGIBLMOBGBLEPDDBM.Children.OfType<GeometryDrawing>())
+            foreach (var drawing in hoveredGeometryDrawing.Children.OfType<GeometryDrawing>())
                 drawing.Brush = newValue;
         }
 
@@ -223,7 +223,7 @@ namespace BraveRex.OldControls.Primitives {
 		{
             // RefreshHoveredForeground is only run once this field is set, so a HoveredForeground
             // set earlier is only stored.
-            if (LHELKPFPFCBGCPMKOLLECCKNMJLHJDAJHBBF==null) return;
+            if (hoveredLabelDrawing==null) return;
 
             UpdateTextBrushes();
         }

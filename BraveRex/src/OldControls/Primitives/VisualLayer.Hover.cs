@@ -35,7 +35,7 @@ namespace BraveRex.OldControls.Primitives
 
             // The matched drawing group is kept in a field because ClearBrushes needs it on leave,
             // and leaving resets it to null.
-            if (this._geometryDrawings.TryGetValue(tag, out this.PLNIBPPIIADPMLOLIFKNGIBLMOBGBLEPDDBM))
+            if (this._geometryDrawings.TryGetValue(tag, out this.hoveredGeometryDrawing))
             {
                 if (null != this.HoveredStroke && 0 < this.HoveredStrokeThikness)
                 {
@@ -52,7 +52,7 @@ namespace BraveRex.OldControls.Primitives
             }
 
             // A shape without a label stops here, after its geometry has already been highlighted.
-            if (!this._labelDrawings.TryGetValue(tag, out this.LHELKPFPFCBGCPMKOLLECCKNMJLHJDAJHBBF))
+            if (!this._labelDrawings.TryGetValue(tag, out this.hoveredLabelDrawing))
             {
                 return;
             }
@@ -90,7 +90,7 @@ namespace BraveRex.OldControls.Primitives
 
             if (this.hoveredPen != null)
             {
-                foreach (var drawing in this.PLNIBPPIIADPMLOLIFKNGIBLMOBGBLEPDDBM.Children.OfType<GeometryDrawing>())
+                foreach (var drawing in this.hoveredGeometryDrawing.Children.OfType<GeometryDrawing>())
                 {
                     drawing.Pen = this.hoverPen;
                 }
@@ -98,7 +98,7 @@ namespace BraveRex.OldControls.Primitives
 
             if (this.hoveredBrush != null)
             {
-                foreach (var drawing in this.PLNIBPPIIADPMLOLIFKNGIBLMOBGBLEPDDBM.Children.OfType<GeometryDrawing>())
+                foreach (var drawing in this.hoveredGeometryDrawing.Children.OfType<GeometryDrawing>())
                 {
                     drawing.Brush = this.HoveredFill;
                 }
@@ -113,7 +113,7 @@ namespace BraveRex.OldControls.Primitives
 
             if (this.hoveredForegroundBrush != null)
             {
-                foreach (var drawing in this.LHELKPFPFCBGCPMKOLLECCKNMJLHJDAJHBBF.Children.OfType<GlyphRunDrawing>())
+                foreach (var drawing in this.hoveredLabelDrawing.Children.OfType<GlyphRunDrawing>())
                 {
                     drawing.ForegroundBrush = this.HoveredForeground;
                 }
@@ -136,12 +136,12 @@ namespace BraveRex.OldControls.Primitives
 
         private void ClearBrushes()
         {
-            if (this.PLNIBPPIIADPMLOLIFKNGIBLMOBGBLEPDDBM != null)
+            if (this.hoveredGeometryDrawing != null)
             {
                 ClearGeometryBrushes();
             }
 
-            if (this.LHELKPFPFCBGCPMKOLLECCKNMJLHJDAJHBBF != null)
+            if (this.hoveredLabelDrawing != null)
             {
                 ClearTextBrushes();
             }
@@ -155,7 +155,7 @@ namespace BraveRex.OldControls.Primitives
             // afterwards, so a second leave changes nothing.
             if (this.hoveredPen != null)
             {
-                foreach (var drawing in this.PLNIBPPIIADPMLOLIFKNGIBLMOBGBLEPDDBM.Children.OfType<GeometryDrawing>())
+                foreach (var drawing in this.hoveredGeometryDrawing.Children.OfType<GeometryDrawing>())
                 {
                     drawing.Pen = this.hoveredPen;
                 }
@@ -164,7 +164,7 @@ namespace BraveRex.OldControls.Primitives
 
             if (this.hoveredBrush != null)
             {
-                foreach (var drawing in this.PLNIBPPIIADPMLOLIFKNGIBLMOBGBLEPDDBM.Children.OfType<GeometryDrawing>())
+                foreach (var drawing in this.hoveredGeometryDrawing.Children.OfType<GeometryDrawing>())
                 {
                     drawing.Brush = this.hoveredBrush;
                 }
@@ -174,7 +174,7 @@ namespace BraveRex.OldControls.Primitives
             this.EndInit();
             // Clearing the group makes ClearBrushes skip this step until a new hit sets the group
             // again.
-            this.PLNIBPPIIADPMLOLIFKNGIBLMOBGBLEPDDBM = null;
+            this.hoveredGeometryDrawing = null;
         }
 
         private void ClearTextBrushes()
@@ -183,7 +183,7 @@ namespace BraveRex.OldControls.Primitives
 
             if (this.hoveredForegroundBrush != null)
             {
-                foreach (var drawing in this.LHELKPFPFCBGCPMKOLLECCKNMJLHJDAJHBBF.Children.OfType<GlyphRunDrawing>())
+                foreach (var drawing in this.hoveredLabelDrawing.Children.OfType<GlyphRunDrawing>())
                 {
                     drawing.ForegroundBrush = this.hoveredForegroundBrush;
                 }
@@ -191,7 +191,7 @@ namespace BraveRex.OldControls.Primitives
             }
 
             this.EndInit();
-            this.LHELKPFPFCBGCPMKOLLECCKNMJLHJDAJHBBF = null;
+            this.hoveredLabelDrawing = null;
         }
 
         protected override Size MeasureOverride(Size availableSize)

@@ -745,8 +745,8 @@ namespace BraveRex.OldControls.Primitives
         /// <summary>
         /// The shape and label drawings under the pointer, set on enter and cleared on leave.
         /// </summary>
-        private DrawingGroup PLNIBPPIIADPMLOLIFKNGIBLMOBGBLEPDDBM;
-        private DrawingGroup LHELKPFPFCBGCPMKOLLECCKNMJLHJDAJHBBF;
+        private DrawingGroup hoveredGeometryDrawing;
+        private DrawingGroup hoveredLabelDrawing;
 
         /// <summary>
         /// The reference direction of upright labels, the X axis.
