@@ -28,7 +28,7 @@ namespace BraveRex.OldControls.Primitives
             // Angle to the reference vector, rounded to DimensionBase.RoundingDecimals so that a
             // direction lying almost exactly on the flip boundary settles on one side instead of
             // flickering.
-            var angle = Math.Round(Vector.AngleBetween(ANCINIOPGOCOFNEPPMJGOKFODFPAINJFECHF, direction), DimensionBase.RoundingDecimals);
+            var angle = Math.Round(Vector.AngleBetween(referenceDirection, direction), DimensionBase.RoundingDecimals);
 
             Point start;
             Point end;

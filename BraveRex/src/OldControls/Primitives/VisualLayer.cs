@@ -751,7 +751,7 @@ namespace BraveRex.OldControls.Primitives
         /// <summary>
         /// The reference direction of upright labels, the X axis.
         /// </summary>
-        private static readonly Vector ANCINIOPGOCOFNEPPMJGOKFODFPAINJFECHF = new Vector(1.0, 0.0);
+        private static readonly Vector referenceDirection = new Vector(1.0, 0.0);
 
         /// <summary>
         /// Where the left button went down; cleared when the pointer moves farther than the system
