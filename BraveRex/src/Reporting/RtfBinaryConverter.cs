@@ -4,7 +4,7 @@ using System.Text;
 using System.IO;
 using OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK;
 
-namespace KLJIGLKMLGPKBPDMMJLOLOOHPMDBAEKGKHEJ
+namespace BraveRex.Reporting
 {
     class RtfBinaryConverter
     {
