@@ -44,9 +44,8 @@ namespace BraveRex.Reporting
 		{
 			XDocument doc = new XDocument();
 			doc.Declaration = new XDeclaration("1.0", "utf-8", "yes");
-			LoadHtmlDoc((XDocument)doc, (XContainer)null, (XmlReader)reader, includeText, includeCDATA);
-			XDocument xdocument = (XDocument)doc;
-			return xdocument;
+			LoadHtmlDoc(doc, null, reader, includeText, includeCDATA);
+			return doc;
 		}
 		/// <summary>
 		/// Возвращает DOM-дерево (XML документ) созданное на основе содержимого <see cref="TextReader"/>-а с привизкой к HTML.
@@ -65,8 +64,7 @@ namespace BraveRex.Reporting
 			// Disposing the SgmlReader also applies to the TextReader passed as InputStream.
 			using (sr)
 			{
-				XDocument result = (XDocument)sr.AsXDocument(true, true);
-				return result;
+				return sr.AsXDocument(true, true);
 			}
 		}
 
@@ -83,10 +81,10 @@ namespace BraveRex.Reporting
 			{
 				current = doc;
 			}
-			xcontainer = (XContainer)current;
+			xcontainer = current;
 			// With no element given, nodes are added directly to the document; a second top-level
 			// element would make XDocument throw, caught below.
-			while ((bool)reader.Read())
+			while (reader.Read())
 			{
 				try
 				{
@@ -99,18 +97,18 @@ namespace BraveRex.Reporting
 						{
 							XElement xelementcdata = new XElement(XName.Get(XmlConvert.EncodeLocalName("#cdata")));
 							xcontainer.Add(xelementcdata);
-							xelementcdata.Add(new XCData((string)reader.Value));
+							xelementcdata.Add(new XCData(reader.Value));
 						}
 
 						continue;
 					case XmlNodeType.Comment:
 						XElement xelementcomment = new XElement(XName.Get(XmlConvert.EncodeLocalName("#comment")));
 						xcontainer.Add(xelementcomment);
-						xelementcomment.Add(new XAttribute(XName.Get("value"), (string)(string.IsNullOrEmpty((string)reader.Value) ? string.Empty : reader.Value)));
+						xelementcomment.Add(new XAttribute(XName.Get("value"), string.IsNullOrEmpty(reader.Value) ? string.Empty : reader.Value));
 						continue;
 					case XmlNodeType.Whitespace:
 						XElement parentElement = element as XElement;
-						if (parentElement != null && (XName)parentElement.Name == (XName)"whitespace-parent" && includeText)
+						if (parentElement != null && parentElement.Name == "whitespace-parent" && includeText)
 						{
 							XElement xelementwhitespace = new XElement(XName.Get("whitespace-element"));
 							xcontainer.Add(xelementwhitespace);
@@ -122,20 +120,20 @@ namespace BraveRex.Reporting
 					case XmlNodeType.Element:
 						// A colon is replaced with an underscore because XName.Get treats a
 						// colon-qualified name as invalid outside an expanded namespace form.
-						XElement xelementstart = new XElement(XName.Get(((string)reader.Name).Replace(':', '_')));
+						XElement xelementstart = new XElement(XName.Get(reader.Name.Replace(':', '_')));
 						string value;
 						if (reader.HasAttributes)
 						{
 							while (reader.MoveToNextAttribute())
 							{
-								value = (string)(string.IsNullOrEmpty((string)reader.Value) ? string.Empty : reader.Value);
+								value = string.IsNullOrEmpty(reader.Value) ? string.Empty : reader.Value;
 								if (value != string.Empty)
 								{
 									// Line breaks are removed only as whole Environment.NewLine
 									// sequences, so a lone '\n' or '\r' is kept.
-									value = (string)value.Replace(Environment.NewLine, string.Empty);
+									value = value.Replace(Environment.NewLine, string.Empty);
 								}
-								xelementstart.Add(new XAttribute(XName.Get(((string)reader.Name).Replace(':', '_')), value));
+								xelementstart.Add(new XAttribute(XName.Get(reader.Name.Replace(':', '_')), value));
 							}
 							// Returns the reader to the element node, so IsEmptyElement and the
 							// following Read refer to the element, not its last attribute.
@@ -145,7 +143,7 @@ namespace BraveRex.Reporting
 						// When isAttributeElement is false, only a lowercase basefont is excluded;
 						// while set by the bgsound branch, every element except BASEFONT enters
 						// this block, so nested elements with a class can also be wrapped.
-						if (!((isAttributeElement || (XName)xelementstart.Name != (XName)"basefont") && (XName)xelementstart.Name != (XName)"BASEFONT"))
+						if (!((isAttributeElement || xelementstart.Name != "basefont") && xelementstart.Name != "BASEFONT"))
 						{
 							bool isBGSoundInNoFrame = false;
 							string param = string.Empty;
@@ -156,7 +154,7 @@ namespace BraveRex.Reporting
 									string attrName = obj.Name.ToString();
 									if (attrName == "class")
 									{
-										param = (string)obj.Value;
+										param = obj.Value;
 										isBGSoundInNoFrame = true;
 										break;
 									}
@@ -168,12 +166,12 @@ namespace BraveRex.Reporting
 								bool isCustom = false;
 								XElement newDivElement = new XElement(XName.Get("Video"));
 								newDivElement.Add(new XAttribute(XName.Get("className"), param));
-								if ((XName)xelementstart.Name == (XName)"bgsound")
+								if (xelementstart.Name == "bgsound")
 								{
 									newDivElement.Add(new XAttribute(XName.Get("tagName"), "bgsound"));
 									isCustom = true;
 								}
-								else if ((XName)xelementstart.Name == (XName)"noframes")
+								else if (xelementstart.Name == "noframes")
 								{
 									newDivElement.Add(new XAttribute(XName.Get("tagName"), "noframes"));
 									isDone = true;
@@ -196,9 +194,9 @@ namespace BraveRex.Reporting
 									// so a nested bgsound branch clears it before the outer one
 									// finishes.
 									isAttributeElement = true;
-									if (!(bool)reader.IsEmptyElement)
+									if (!reader.IsEmptyElement)
 									{
-										LoadHtmlDoc((XDocument)doc, (XContainer)xelementstart, (XmlReader)reader, (bool)includeText, (bool)includeCDATA);
+										LoadHtmlDoc(doc, xelementstart, reader, includeText, includeCDATA);
 									}
 									isAttributeElement = false;
 									// break skips the default add below; the element is already in
@@ -208,16 +206,16 @@ namespace BraveRex.Reporting
 							}
 						}
 						xcontainer.Add(xelementstart);
-						if (!(bool)reader.IsEmptyElement)
-							LoadHtmlDoc((XDocument)doc, (XContainer)xelementstart, (XmlReader)reader, (bool)includeText, (bool)includeCDATA);
+						if (!reader.IsEmptyElement)
+							LoadHtmlDoc(doc, xelementstart, reader, includeText, includeCDATA);
 						break;
 					case XmlNodeType.Text:
 						if (includeText)
 						{
 							XElement xelementstext = new XElement(XName.Get(XmlConvert.EncodeLocalName("#text")));
 							xcontainer.Add(xelementstext);
-							string value1 = (string)(string.IsNullOrEmpty((string)reader.Value) ? string.Empty : reader.Value);
-							value1 = (string)value1.Replace(Environment.NewLine, string.Empty);
+							string value1 = string.IsNullOrEmpty(reader.Value) ? string.Empty : reader.Value;
+							value1 = value1.Replace(Environment.NewLine, string.Empty);
 							xelementstext.Add(new XAttribute(XName.Get("value"), value1));
 							MakeReplacement(value1);
 							break;
@@ -234,8 +232,8 @@ namespace BraveRex.Reporting
 				}
 				catch (Exception ex)
 				{
-					string errorMessage = string.Format(string.Concat((string)BraveRex.Properties.Resources.Error, " {0}"), (string)ex.Message);
-					MessageBox.Show(errorMessage, BraveRex.Properties.Resources.Error, (MessageBoxButton)MessageBoxButton.OK);
+					string errorMessage = string.Format(string.Concat(BraveRex.Properties.Resources.Error, " {0}"), ex.Message);
+					MessageBox.Show(errorMessage, BraveRex.Properties.Resources.Error, MessageBoxButton.OK);
 				}
 			}
 		}
