@@ -141,7 +141,7 @@ namespace BraveRex.Reporting
 
     public void ParseSubSupElements()
     {
-      var doc = (FlowDocument)this.richTextBox1.Document;
+      var doc = this.richTextBox1.Document;
       // With no factory or with TextSharp, the default conversion runs. A factory that is neither
       // TextSharp nor MigraDoc leaves the document unchanged.
       if (this.ReportFactory != null && !this.ReportFactory.IsTextSharp())
@@ -175,12 +175,12 @@ namespace BraveRex.Reporting
       {
         if ((bool)radioButton1.IsChecked)
         {
-          FullDoc = (FlowDocument)richTextBox1.Document;
+          FullDoc = richTextBox1.Document;
           SimpleDoc = new FlowDocument();
         }
         else
         {
-          SimpleDoc = (FlowDocument)richTextBox1.Document;
+          SimpleDoc = richTextBox1.Document;
           FullDoc = new FlowDocument();
         }
         // Tags name each document by mode, so code that only gets the FlowDocument can tell full

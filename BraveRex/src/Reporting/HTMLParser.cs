@@ -306,7 +306,7 @@ namespace BraveRex.Reporting
             // Block names are looked up in the replacer on top of the stack, that is, in the
             // innermost enclosing dynamic block. When no block matches, the DIV and all its
             // children are skipped, and no start or end is announced for them.
-            replacer = (StringReplacer)replacerStack.Peek().GetDynamicBlockByName(blockName);
+            replacer = replacerStack.Peek().GetDynamicBlockByName(blockName);
             if (replacer == null)
                 return;
 
@@ -339,7 +339,7 @@ namespace BraveRex.Reporting
                     // which has none, repeats the enclosing one), so nested DIV blocks look up
                     // their names in it. It is popped after the children, which
                     // keeps the stack depth equal to the nesting of dynamic blocks.
-                    replacerStack.Push((StringReplacer)replacer.GetDynamicBlockByNum(
+                    replacerStack.Push(replacer.GetDynamicBlockByNum(
                         blockType == "HEADER" ? index - 1 : index) ?? replacerStack.Peek());
                     if (elem.HasElements)
                     {

@@ -181,12 +181,12 @@ namespace BraveRex.Reporting
       {
         if (fullButton.IsChecked == true)
         {
-          FullDoc = (FlowDocument)richTextBox1.Document;
+          FullDoc = richTextBox1.Document;
           SimpleDoc = new FlowDocument();
         }
         else
         {
-          SimpleDoc = (FlowDocument)richTextBox1.Document;
+          SimpleDoc = richTextBox1.Document;
           FullDoc = new FlowDocument();
         }
         // The tags let the factory tell which FlowDocument is the full one and which is the simple

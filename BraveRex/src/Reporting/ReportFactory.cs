@@ -73,7 +73,7 @@ namespace BraveRex.Reporting
             }
             set
             {
-                Preview = value as PreviewPage;
+                Preview = value;
             }
         }
         #endregion
@@ -386,7 +386,7 @@ namespace BraveRex.Reporting
                 if (CalcNotePage.FullDoc == null || CalcNotePage.SimpleDoc == null)
                     CalcNotePage.CheckFullSimpleMode();
 
-                string name = replacer.Name, oldName = (string)replacer.OldName;
+                string name = replacer.Name, oldName = replacer.OldName;
 
                 if (name != null)
                 {

@@ -258,7 +258,7 @@ namespace BraveRex.Reporting.PreviewControl {
         public void ParseSubSupElements() {
             FlowDocument fDoc;
 
-            fDoc = (FlowDocument)richTextBox1.Document;
+            fDoc = richTextBox1.Document;
             if (!(ReportFactory is null) && !ReportFactory.IsTextSharp()) {
                 if (!ReportFactory.IsMigraDoc())
                     return;
@@ -299,7 +299,7 @@ namespace BraveRex.Reporting.PreviewControl {
                 // IsChecked.Value throws if IsChecked is null. These radio buttons are only ever
                 // set to true or false here.
                 if (!fullButton.IsChecked.Value) {
-                    SimpleDoc = (FlowDocument)richTextBox1.Document;
+                    SimpleDoc = richTextBox1.Document;
                     FullDoc = new FlowDocument();
                 } else {
                     FullDoc = richTextBox1.Document;

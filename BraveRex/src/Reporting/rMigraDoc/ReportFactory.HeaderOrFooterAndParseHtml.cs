@@ -57,12 +57,12 @@ namespace BraveRex.Reporting.rMigraDoc
 					if (loc == BraveRex.Data.Personalization.Location.Header) {
 						if (!isHeader)
 							continue;
-						fh = (FooterOrHeader)(mReporter.Header);
+						fh = mReporter.Header;
 					}
 					else if (loc == BraveRex.Data.Personalization.Location.Footer) {
 						if (isHeader)
 							continue;
-						fh = (FooterOrHeader)(mReporter.Footer);
+						fh = mReporter.Footer;
 					}
 					if (fh == null)
 						continue;
@@ -97,8 +97,8 @@ namespace BraveRex.Reporting.rMigraDoc
 					}
 				}
 				FooterOrHeader part = isHeader
-					? (FooterOrHeader)(mReporter.Header)
-					: (FooterOrHeader)(mReporter.Footer);
+					? mReporter.Header
+					: mReporter.Footer;
 				int count = part.Count;
 				// Alignment is applied after all items are added, so every element takes the
 				// alignment of the column it sits in; columns beyond the third keep their own.

@@ -36,7 +36,7 @@ namespace BraveRex.Reporting.rMigraDoc
                 // Usable width in points that the header and footer tables are fitted to. For
                 // example, 595 − 72 − 72 = 451.
                 contentWidth = (float)doc.DefaultPageSetup.PageWidth.Point - (float)doc.DefaultPageSetup.LeftMargin.Point - (float)doc.DefaultPageSetup.RightMargin.Point;
-                currentSection = (MigraDocCore.DocumentObjectModel.Section)doc.AddSection(); //Создаем новую секцию
+                currentSection = doc.AddSection(); //Создаем новую секцию
             }
 
             // With no document there is no section, so the header, closing text and footer are all

@@ -55,7 +55,7 @@ namespace BraveRex.Reporting.rMigraDoc
 
             if (mReporter.Header != null && hSection != null)
             {
-                MigraDocCore.DocumentObjectModel.Tables.Table table = (MigraDocCore.DocumentObjectModel.Tables.Table)mReporter.Header.GetAsTable(width, true, true);
+                MigraDocCore.DocumentObjectModel.Tables.Table table = mReporter.Header.GetAsTable(width, true, true);
                 if (table != null)
                 {
                     hSection.Add(table);
@@ -138,7 +138,7 @@ namespace BraveRex.Reporting.rMigraDoc
 
                 if (mReporter.Footer != null && document != null)
                 {
-                    MigraDocCore.DocumentObjectModel.Tables.Table footer = (MigraDocCore.DocumentObjectModel.Tables.Table)mReporter.Footer.GetAsTable(width, true, true);
+                    MigraDocCore.DocumentObjectModel.Tables.Table footer = mReporter.Footer.GetAsTable(width, true, true);
                     if (footer != null)
                     {
                         hSection.Add(footer);
@@ -320,7 +320,7 @@ namespace BraveRex.Reporting.rMigraDoc
                                             int M = images.Length;
                                             for (int j = 0; j < M; j++)
                                             {
-                                                string tag = collection[i].Images[j] as string;
+                                                string tag = collection[i].Images[j];
                                                 images[j].Tag = tag;
                                                 if (tag == CallbackParser.StaticImage) continue;
 

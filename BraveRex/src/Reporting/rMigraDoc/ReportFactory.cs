@@ -131,7 +131,7 @@ namespace BraveRex.Reporting.rMigraDoc
                 System.Windows.Documents.Section secIdx;
                 // A section already present in the full document and already executed is skipped,
                 // so only new or not-yet-run replacers are rendered again.
-                if (FlowDocumentExtentions.ContainSection(((FlowDocument)CalcNotePage.FullDoc).Blocks, secName, out secIdx) && sr.HasSection)
+                if (FlowDocumentExtentions.ContainSection(CalcNotePage.FullDoc.Blocks, secName, out secIdx) && sr.HasSection)
                 {
                     continue;
                 }
@@ -187,12 +187,12 @@ namespace BraveRex.Reporting.rMigraDoc
                     // the stream.
                     byte[] tmpRTF = str.ToArray();
                     Stream stmpRTF = new MemoryStream(tmpRTF);
-                    LoadPreviewSection(stmpRTF, secName, i, (FlowDocument)CalcNotePage.FullDoc);
+                    LoadPreviewSection(stmpRTF, secName, i, CalcNotePage.FullDoc);
                     stmpRTF.Close();
 
                     byte[] tmpSimple = str1.ToArray();
                     Stream stmpSimple = new MemoryStream(tmpSimple);
-                    LoadPreviewSection(stmpSimple, secName, i, (FlowDocument)CalcNotePage.SimpleDoc);
+                    LoadPreviewSection(stmpSimple, secName, i, CalcNotePage.SimpleDoc);
                     stmpSimple.Close();
 
                     // Marking the replacer as executed only after both documents are loaded lets
@@ -202,7 +202,7 @@ namespace BraveRex.Reporting.rMigraDoc
                     if (images != null && images.Count > 0)
                     {
                         Section sec;
-                        if (FlowDocumentExtentions.ContainSection(((FlowDocument)CalcNotePage.FullDoc).Blocks, secName, out sec))
+                        if (FlowDocumentExtentions.ContainSection(CalcNotePage.FullDoc.Blocks, secName, out sec))
                         {
                             Image[] imgs = FlowDocumentExtentions.Images(sec.Blocks);
                             // Tags are assigned by position, so they are applied only when the
@@ -227,13 +227,13 @@ namespace BraveRex.Reporting.rMigraDoc
                 return;
             }
 
-            Section[] ss = FlowDocumentExtentions.Sections(((FlowDocument)CalcNotePage.FullDoc).Blocks);
+            Section[] ss = FlowDocumentExtentions.Sections(CalcNotePage.FullDoc.Blocks);
             for (int i = 0; i < ss.Length; i++)
             {
                 ss[i].Style = CalcNotePage.Resources["section_style"] as Style;
             }
 
-            ss = FlowDocumentExtentions.Sections(((FlowDocument)CalcNotePage.SimpleDoc).Blocks);
+            ss = FlowDocumentExtentions.Sections(CalcNotePage.SimpleDoc.Blocks);
             for (int i = 0; i < ss.Length; i++)
             {
                 ss[i].Style = CalcNotePage.Resources["selection_section_style"] as Style;
@@ -305,7 +305,7 @@ namespace BraveRex.Reporting.rMigraDoc
                     byte[] tmpSimple = str1.ToArray();
                     using (Stream stmpSimple = new MemoryStream(tmpSimple))
                     {
-                        LoadPreviewSection(stmpSimple, secName, 0, (FlowDocument)Preview.SimpleDoc);
+                        LoadPreviewSection(stmpSimple, secName, 0, Preview.SimpleDoc);
                         stmpSimple.Close();
                     }
                 }
@@ -317,13 +317,13 @@ namespace BraveRex.Reporting.rMigraDoc
                 return;
             }
 
-            Section[] ss = FlowDocumentExtentions.Sections(((FlowDocument)Preview.FullDoc).Blocks);
+            Section[] ss = FlowDocumentExtentions.Sections(Preview.FullDoc.Blocks);
             for (int i = 0; i < ss.Length; i++)
             {
                 ss[i].Style = Preview.Resources["section_style"] as Style;
             }
 
-            ss = FlowDocumentExtentions.Sections(((FlowDocument)Preview.SimpleDoc).Blocks);
+            ss = FlowDocumentExtentions.Sections(Preview.SimpleDoc.Blocks);
             for (int i = 0; i < ss.Length; i++)
             {
                 ss[i].Style = Preview.Resources["selection_section_style"] as Style;
