@@ -22,7 +22,7 @@ namespace BraveRex
 
 
             // When switching is disabled, no element is inspected and the method returns 0.
-            FrameworkElement focusedElement = FocusedControl.EnableDataContextSwiching ? (FrameworkElement)FocusedControl.FocusedElement : null;
+            FrameworkElement focusedElement = FocusedControl.EnableDataContextSwiching ? FocusedControl.FocusedElement : null;
             if (focusedElement != null)
             {
                 // Only locally set values are enumerated, so bindings that come from styles or
@@ -38,7 +38,7 @@ namespace BraveRex
                     {
                         // A MultiBinding or PriorityBinding is data-bound but is not a
                         // BindingExpression, so this cast throws for such properties.
-                        BindingExpression bindingExpression = (BindingExpression)focusedElement.GetBindingExpression(entry.Property);
+                        BindingExpression bindingExpression = focusedElement.GetBindingExpression(entry.Property);
                         if (bindingExpression != null)
                         {
                             // Pushes the typed value before focus leaves the control, so a save
@@ -66,7 +66,7 @@ namespace BraveRex
         {
             // The cast is on an already typed value, so a null focus gives null here and Refresh
             // returns false.
-            return FocusedControl.Refresh((FrameworkElement)FocusedControl.FocusedElement, direction, step);
+            return FocusedControl.Refresh(FocusedControl.FocusedElement, direction, step);
         }
 
         /// <summary>Обновить визуальное состояние потомка</summary>
@@ -129,7 +129,7 @@ namespace BraveRex
         {
             get
             {
-                IInputElement focusedElement = (IInputElement)Keyboard.FocusedElement;
+                IInputElement focusedElement = Keyboard.FocusedElement;
 
                 FrameworkElement result = (focusedElement as FrameworkElement);
 
@@ -140,7 +140,7 @@ namespace BraveRex
             {
                 // The element returned by Keyboard.Focus is ignored; a null value clears keyboard
                 // focus.
-                IInputElement result = (IInputElement)Keyboard.Focus(value);
+                IInputElement result = Keyboard.Focus(value);
             }
         }
 

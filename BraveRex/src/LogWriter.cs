@@ -35,7 +35,7 @@ namespace BraveRex
             { return; }
             // The path is resolved once and cached, so later calls reuse it.
             if (FullFileName == null)
-                FullFileName = Path.Combine(Workspace.GetDataFolder(Workspace.SubFolderType.AppDataRoot) as string, FILE_NAME);
+                FullFileName = Path.Combine(Workspace.GetDataFolder(Workspace.SubFolderType.AppDataRoot), FILE_NAME);
             if (FullFileName == null)
                 return;
             try
@@ -79,7 +79,7 @@ namespace BraveRex
             { return; }
             if (FullFileName == null)
                 FullFileName =
-                    Path.Combine(Workspace.GetDataFolder(Workspace.SubFolderType.AppDataRoot) as string, FILE_NAME);
+                    Path.Combine(Workspace.GetDataFolder(Workspace.SubFolderType.AppDataRoot), FILE_NAME);
             if (FullFileName == null)
                 return;
 

@@ -33,9 +33,9 @@ namespace BraveRex.Converters
         {
             // The Brushes members are SolidColorBrush instances, so these casts hold. They are
             // frozen, so one instance can be shared by every converter and screen.
-            this.TrueColor = (SolidColorBrush)Brushes.Black;
-            this.FalseColor = (SolidColorBrush)Brushes.Red;
-            this.DefaultColor = (SolidColorBrush)Brushes.Black;
+            this.TrueColor = Brushes.Black;
+            this.FalseColor = Brushes.Red;
+            this.DefaultColor = Brushes.Black;
         }
 
         /// <summary>

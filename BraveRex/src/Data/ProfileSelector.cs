@@ -160,7 +160,7 @@ namespace BraveRex.Data
 
 		private void this_CollectionChanged(Object sender, NotifyCollectionChangedEventArgs e)
 		{
-			index = (int)this_CollectionChanged(items, items, index, index);
+			index = this_CollectionChanged(items, items, index, index);
 		}
 		private int this_CollectionChanged(IList oldItems, IList newItems, int oldIndex, int newIndex)
 		{	

@@ -29,7 +29,7 @@ namespace BraveRex.Data
             _combo_box_force_unit.Add(new UnitType("tf", 9806.65));
             _combo_box_force_unit.Add(new UnitType(Constants.omega, 1000000.0));
             // The default is the second entry, with a factor of 1000.0, shown with 3 digits.
-            _forceunit = (string)_combo_box_force_unit[1].Name;
+            _forceunit = _combo_box_force_unit[1].Name;
             _forcefactor = _combo_box_force_unit[1].Factor;
             _forcedigits = 3;
         }
@@ -94,9 +94,9 @@ namespace BraveRex.Data
             {
                 // The name must match one of the five entries exactly, since the comparison is
                 // case-sensitive.
-                UnitType unit = _combo_box_force_unit.FirstOrDefault(n => (string)n.Name == value);
+                UnitType unit = _combo_box_force_unit.FirstOrDefault(n => n.Name == value);
                 if (unit == null) return;
-                _forceunit = (string)unit.Name;
+                _forceunit = unit.Name;
                 // The factor is switched together with the unit, so the values shown and the unit
                 // label always agree. For example, choosing "tf" gives a factor of 9806.65.
                 Instance.ForceFactor = unit.Factor;

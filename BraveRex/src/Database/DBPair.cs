@@ -118,7 +118,7 @@ namespace BraveRex.Database
             {
               comm.CommandType = System.Data.CommandType.Text;
               comm.Parameters.AddRange(parameters);
-              using (SQLiteDataReader reader = (SQLiteDataReader)comm.ExecuteReader())
+              using (SQLiteDataReader reader = comm.ExecuteReader())
               {
                 // A condition query that returns no row leaves the description empty, so IsEmpty
                 // is true and the file name fallback is not applied.

@@ -221,7 +221,7 @@ namespace BraveRex.Database
             }
             try
             {
-                string sPath = (string)Workspace.GetDataFolder(Workspace.SubFolderType.Profiles);
+                string sPath = Workspace.GetDataFolder(Workspace.SubFolderType.Profiles);
                 // The mask is a regular expression over the file name, not a search pattern.
                 string[] sFiles = Array.FindAll(Directory.GetFiles(sPath), f => System.Text.RegularExpressions.Regex.IsMatch(Path.GetFileName(f), DBPair.FileMaskFormat));
                 // The type filter query is built once and used for every file.

@@ -58,7 +58,7 @@ namespace BraveRex.Dialogs
             UnitBase item = panel.DataContext as UnitBase;
 
             // Falls back to the current issue when the panel carries no unit of its own.
-            if (item == null) item = data.CurrentIssue as UnitBase;
+            if (item == null) item = data.CurrentIssue;
 
             if (item == null) return;
 
@@ -121,7 +121,7 @@ namespace BraveRex.Dialogs
 
             var u = panel.DataContext as UnitBase;
 
-            if (u == null) u = data.CurrentIssue as UnitBase;
+            if (u == null) u = data.CurrentIssue;
 
             if (u == null) return;
 

@@ -18,7 +18,7 @@ namespace BraveRex.OldControls
             var _maxT = Children.OfType<VisualLayer>().Select(b => b.StrokeThickness).DefaultIfEmpty(0.0).Max();
             double _fudge = 0.1;
 
-            IEnumerator _layers = (this as Panel).Children.GetEnumerator();
+            IEnumerator _layers = this.Children.GetEnumerator();
 
             try
             {
@@ -67,7 +67,7 @@ namespace BraveRex.OldControls
             // Children are measured unconstrained, so the panel asks for their full natural size.
             Size _available = new Size(double.PositiveInfinity, double.PositiveInfinity);
             
-            IEnumerator _layers = (this as Panel).Children.GetEnumerator();
+            IEnumerator _layers = this.Children.GetEnumerator();
 
             try
             {

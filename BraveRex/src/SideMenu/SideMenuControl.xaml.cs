@@ -227,7 +227,7 @@ namespace BraveRex.SideMenu
 				return;
 			}
 
-			SideMenuGroup group = (SideMenuGroup)obj.selectedItem.ParentGroup;
+			SideMenuGroup group = obj.selectedItem.ParentGroup;
 
 			if (group == null)
 			{
@@ -340,7 +340,7 @@ namespace BraveRex.SideMenu
 			}
 
 			// The enum's position is used directly as the item index in the group.
-			SideMenuItem item = (SideMenuItem)menuGroup[itemIndex];
+			SideMenuItem item = menuGroup[itemIndex];
 
 			// Re-selecting the current item returns false without raising ItemChanged or
 			// renavigating.
@@ -418,14 +418,14 @@ namespace BraveRex.SideMenu
 			}
 			else
 			{
-				group = (SideMenuGroup)this.selectedItem.ParentGroup;
+				group = this.selectedItem.ParentGroup;
 			}
 
 			// Only when the selection is in the first group, and a project selector is active,
 			// does a project change also move the selected item to the matching first-group entry.
 			if (this.projectSelector != ProjectSelection.TypeNone && group == this.FirstGroup)
 			{
-				SideMenuItem item = group == null ? null : (SideMenuItem)group[projectIndex];
+				SideMenuItem item = group == null ? null : group[projectIndex];
 
 				if (item != this.selectedItem)
 				{
@@ -636,12 +636,12 @@ namespace BraveRex.SideMenu
                 menuGroup.Name = "Group" + this.mainControlStack.Children.Count;
             }
 
-            ((FrameworkElement)menuGroup.Header).Name = "GroupHeader" + this.mainControlStack.Children.Count;
+            menuGroup.Header.Name = "GroupHeader" + this.mainControlStack.Children.Count;
 
 			// Walks the items until the indexer returns null and names any unnamed item after its
 			// group and position, e.g. GroupSettingsItem2.
 			int i = 0;
-			SideMenuItem menuItem = (SideMenuItem)menuGroup[i];
+			SideMenuItem menuItem = menuGroup[i];
 
 			while (menuItem != null)
 			{
@@ -651,7 +651,7 @@ namespace BraveRex.SideMenu
 				}
 
 				i++;
-				menuItem = (SideMenuItem)menuGroup[i];
+				menuItem = menuGroup[i];
 			}
 
             this.mainControlStack.Children.Add(menuGroup);
@@ -673,7 +673,7 @@ namespace BraveRex.SideMenu
                 }
             }
 
-            SideMenuItem groupSelectedItem = (SideMenuItem)menuGroup.SelectedItem;
+            SideMenuItem groupSelectedItem = menuGroup.SelectedItem;
 
             if (groupSelectedItem == null)
             {
@@ -802,7 +802,7 @@ namespace BraveRex.SideMenu
 				return true;
 			}
 
-			SideMenuGroup menuGroup = (SideMenuGroup)newItem.ParentGroup;
+			SideMenuGroup menuGroup = newItem.ParentGroup;
 
 			if (this.projectSelector != ProjectSelection.TypeNone && menuGroup == this.FirstGroup)
 			{
@@ -999,7 +999,7 @@ namespace BraveRex.SideMenu
 				return false;
 			}
 
-			SideMenuItem item = (SideMenuItem)firstGroup[projectIndex];
+			SideMenuItem item = firstGroup[projectIndex];
 
 			if (item == null)
 			{
@@ -1016,7 +1016,7 @@ namespace BraveRex.SideMenu
 			// Label for the sub label.
 			if (!this.HaveSimpleHeader)
 			{
-				SideMenuItem header = (SideMenuItem)firstGroup.Header;
+				SideMenuItem header = firstGroup.Header;
 				header.SubLabel = string.IsNullOrEmpty(item.TypeDescription) ? item.Label : item.TypeDescription;
 				header.ImagePath = item.ImagePath;
 			}

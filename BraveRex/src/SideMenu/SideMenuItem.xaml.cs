@@ -129,7 +129,7 @@ namespace BraveRex.SideMenu {
 
                 //select previous visible item in this group
                 for (int index = itemIndex - 1; index >= 0; index--) {
-                    SideMenuItem visibleItem = group[index] as SideMenuItem;
+                    SideMenuItem visibleItem = group[index];
                     if (visibleItem != null && visibleItem.Visibility == Visibility.Visible) {
                         group.ParentMenu.SelectedItem = visibleItem;
                         return;
@@ -138,7 +138,7 @@ namespace BraveRex.SideMenu {
 
                 //select next visible item in this group
                 for (int index = itemIndex + 1; ; index++) {
-                    SideMenuItem visibleItem = group[index] as SideMenuItem;
+                    SideMenuItem visibleItem = group[index];
                     if (visibleItem == null)
                         return;
 
@@ -247,7 +247,7 @@ namespace BraveRex.SideMenu {
         }
 
         public Style ImageStyle {
-            get { return (icon.Style as Style); }
+            get { return icon.Style; }
             set { icon.Style = value; }
         }
 
@@ -257,7 +257,7 @@ namespace BraveRex.SideMenu {
         }
         
         public string SubLabel {
-            get { return subText.Text as string; }
+            get { return subText.Text; }
             set { 
                 subText.Text = value;
                 // An empty sub-label hides the sub-label element, while the text itself goes to
@@ -280,7 +280,7 @@ namespace BraveRex.SideMenu {
         }
 
         public Brush TextForeground {
-            get { return text.Foreground as Brush; }
+            get { return text.Foreground; }
             set {
                 text.Foreground = value;
                 subText.Foreground = value;
