@@ -55,8 +55,8 @@ namespace BraveRex.OldControls.Primitives
             // Assumes the drawing's transform is a TransformGroup holding a RotateTransform and a
             // TranslateTransform; First and Last throw if either one is missing.
             TransformCollection transformCollection = (drawingGroup.Transform as TransformGroup).Children;
-            var bugFixRotateTransform = transformCollection.First(x => x is RotateTransform) as RotateTransform;
-            bugFixRotateTransform.Angle = angle;
+            var rotateTransform = transformCollection.First(x => x is RotateTransform) as RotateTransform;
+            rotateTransform.Angle = angle;
 
             TranslateTransform translateTransform =
                 transformCollection.Last(x => x is TranslateTransform) as TranslateTransform;
