@@ -73,32 +73,32 @@ namespace BraveRex.Collections.Specialized
         /// Callers pass only Add or Remove; any other action would leave every field at its
         /// default.
         /// </summary>
-        void InitializeAddOrRemove(NotifyDictionaryChangedAction b, IDictionary c)
+        void InitializeAddOrRemove(NotifyDictionaryChangedAction changeAction, IDictionary changedItems)
         {
-            if (b == NotifyDictionaryChangedAction.Add)
-                InitializeAdd(b, c);
-            else if (b == NotifyDictionaryChangedAction.Remove)
-                InitializeRemove(b, c);
+            if (changeAction == NotifyDictionaryChangedAction.Add)
+                InitializeAdd(changeAction, changedItems);
+            else if (changeAction == NotifyDictionaryChangedAction.Remove)
+                InitializeRemove(changeAction, changedItems);
         }
 
-        void InitializeAdd(NotifyDictionaryChangedAction b, IDictionary c)
+        void InitializeAdd(NotifyDictionaryChangedAction changeAction, IDictionary addedItems)
         {
-            action = b;
-            newItems = c;
+            action = changeAction;
+            newItems = addedItems;
         }
 
-        void InitializeRemove(NotifyDictionaryChangedAction b, IDictionary c)
+        void InitializeRemove(NotifyDictionaryChangedAction changeAction, IDictionary removedItems)
         {
-            action = b;
-            oldItems = c;
+            action = changeAction;
+            oldItems = removedItems;
         }
 
-        void InitializeReplace(NotifyDictionaryChangedAction b, IDictionary c, IDictionary d)
+        void InitializeReplace(NotifyDictionaryChangedAction changeAction, IDictionary addedItems, IDictionary removedItems)
         {
             // Both helpers set the same action, so calling them in sequence still leaves action as
             // Replace.
-            InitializeAdd(b, c);
-            InitializeRemove(b, d);
+            InitializeAdd(changeAction, addedItems);
+            InitializeRemove(changeAction, removedItems);
         }
 
         private NotifyDictionaryChangedAction action;

@@ -8,13 +8,13 @@ namespace BraveRex.OldControls.Primitives {
     public partial class VisualLayer : FrameworkElement
     {
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        static void HoveredStrokeChangedCallback (DependencyObject b, DependencyPropertyChangedEventArgs c) 
+        static void HoveredStrokeChangedCallback (DependencyObject d, DependencyPropertyChangedEventArgs e) 
 		{
             // The callbacks are static, so the owner is recovered from the sender; any other
             // DependencyObject is ignored.
-            VisualLayer visualLayer = b as VisualLayer;
+            VisualLayer visualLayer = d as VisualLayer;
             if (visualLayer == null) return;
-            visualLayer.OnHoveredStrokeChanged((Brush)c.OldValue, (Brush)c.NewValue);
+            visualLayer.OnHoveredStrokeChanged((Brush)e.OldValue, (Brush)e.NewValue);
         }
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -44,24 +44,24 @@ namespace BraveRex.OldControls.Primitives {
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        static object CoerceHoveredStrokeCallback (DependencyObject b, object c) 
+        static object CoerceHoveredStrokeCallback (DependencyObject d, object value) 
 		{
-            VisualLayer visualLayer = b as VisualLayer;
+            VisualLayer visualLayer = d as VisualLayer;
             // For an owner that is not a VisualLayer the value is kept uncoerced, so a frozen
             // brush is stored as it came in.
-            if (visualLayer == null) return c;
-            return visualLayer.OnCoerceHoveredStroke((Brush)c);
+            if (visualLayer == null) return value;
+            return visualLayer.OnCoerceHoveredStroke((Brush)value);
         }
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        static void FillChangedCallback (DependencyObject b, DependencyPropertyChangedEventArgs c) 
+        static void FillChangedCallback (DependencyObject d, DependencyPropertyChangedEventArgs e) 
 		{
-            VisualLayer visualLayer = b as VisualLayer;
+            VisualLayer visualLayer = d as VisualLayer;
             if (visualLayer == null) return;
 
             // The old and new brushes are passed on, though the fill handler rebuilds from
             // Geometries rather than using them.
-            visualLayer.OnFillChanged((Brush)c.OldValue, (Brush)c.NewValue);
+            visualLayer.OnFillChanged((Brush)e.OldValue, (Brush)e.NewValue);
         }
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -92,21 +92,21 @@ namespace BraveRex.OldControls.Primitives {
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        static object CoerceFillCallback (DependencyObject b, object c) 
+        static object CoerceFillCallback (DependencyObject d, object value) 
 		{
-            VisualLayer visualLayer = b as VisualLayer;
+            VisualLayer visualLayer = d as VisualLayer;
             // A value for any other owner passes through without the frozen-brush clone.
-            if (visualLayer == null) return c;
+            if (visualLayer == null) return value;
 
-            return visualLayer.OnCoerceFill((Brush)c);
+            return visualLayer.OnCoerceFill((Brush)value);
         }
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        static void HoveredFillChangedCallback (DependencyObject b, DependencyPropertyChangedEventArgs c) 
+        static void HoveredFillChangedCallback (DependencyObject d, DependencyPropertyChangedEventArgs e) 
 		{
-            VisualLayer visualLayer = b as VisualLayer;
+            VisualLayer visualLayer = d as VisualLayer;
             if (visualLayer == null) return;
-            visualLayer.OnHoveredFillChanged((Brush)c.OldValue, (Brush)c.NewValue);
+            visualLayer.OnHoveredFillChanged((Brush)e.OldValue, (Brush)e.NewValue);
         }
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -143,23 +143,23 @@ namespace BraveRex.OldControls.Primitives {
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        static object CoerceHoveredFillCallback (DependencyObject b, object c) 
+        static object CoerceHoveredFillCallback (DependencyObject d, object value) 
 		{
-            VisualLayer visualLayer = b as VisualLayer;
+            VisualLayer visualLayer = d as VisualLayer;
             // Only a VisualLayer gets the clone of a frozen hover fill; other owners keep the
             // value as given.
-            if (visualLayer == null) return c;
+            if (visualLayer == null) return value;
 
-            return visualLayer.OnCoerceHoveredFill((Brush)c);
+            return visualLayer.OnCoerceHoveredFill((Brush)value);
         }
         
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        static void ForegroundChangedCallback (DependencyObject b, DependencyPropertyChangedEventArgs c) 
+        static void ForegroundChangedCallback (DependencyObject d, DependencyPropertyChangedEventArgs e) 
 		{
-            VisualLayer visualLayer = b as VisualLayer;
+            VisualLayer visualLayer = d as VisualLayer;
             if (visualLayer == null) return;
 
-            visualLayer.OnForegroundChanged((Brush)c.OldValue, (Brush)c.NewValue);
+            visualLayer.OnForegroundChanged((Brush)e.OldValue, (Brush)e.NewValue);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -190,22 +190,22 @@ namespace BraveRex.OldControls.Primitives {
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        static object CoerceForegroundCallback (DependencyObject b, object c) 
+        static object CoerceForegroundCallback (DependencyObject d, object value) 
 		{
-            VisualLayer visualLayer = b as VisualLayer;
+            VisualLayer visualLayer = d as VisualLayer;
             // Other owners keep the foreground brush as given.
-            if (visualLayer == null) return c;
+            if (visualLayer == null) return value;
 
-            return visualLayer.OnCoerceForeground((Brush)c);
+            return visualLayer.OnCoerceForeground((Brush)value);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        static void HoveredForegroundChangedCallback (DependencyObject b, DependencyPropertyChangedEventArgs c) 
+        static void HoveredForegroundChangedCallback (DependencyObject d, DependencyPropertyChangedEventArgs e) 
 		{
-            VisualLayer visualLayer = b as VisualLayer;
+            VisualLayer visualLayer = d as VisualLayer;
             if (visualLayer == null) return;
 
-            visualLayer.OnHoveredForegroundChanged((Brush)c.OldValue, (Brush)c.NewValue);
+            visualLayer.OnHoveredForegroundChanged((Brush)e.OldValue, (Brush)e.NewValue);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -237,12 +237,12 @@ namespace BraveRex.OldControls.Primitives {
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        static void FontFamilyChangedCallback (DependencyObject b, DependencyPropertyChangedEventArgs c) 
+        static void FontFamilyChangedCallback (DependencyObject d, DependencyPropertyChangedEventArgs e) 
 		{
-            VisualLayer visualLayer = b as VisualLayer;
+            VisualLayer visualLayer = d as VisualLayer;
             if (visualLayer == null) return;
 
-            visualLayer.OnFontFamilyChanged((FontFamily)c.OldValue, (FontFamily)c.NewValue);
+            visualLayer.OnFontFamilyChanged((FontFamily)e.OldValue, (FontFamily)e.NewValue);
         }
 
         /// <summary>

@@ -388,11 +388,11 @@ namespace BraveRex.OldControls.Primitives
 
         #region private behavior
 
-        private void OnLabelChanged(object b, EventArgs c)
+        private void OnLabelChanged(object sender, EventArgs e)
         {
             // The sender is cast with as, so a sender that is not a LabelDescription passes null
             // to Position.
-            Position(b as LabelDescription);
+            Position(sender as LabelDescription);
         }
 
         #endregion

@@ -179,9 +179,9 @@ namespace BraveRex.OldControls.Primitives
             FindAndReportGeometryClick(position);
         }
 
-        private void FindAndReportGeometryClick(Point b)
+        private void FindAndReportGeometryClick(Point position)
         {
-            HitTestResult hitTestResult = VisualTreeHelper.HitTest(this, b);
+            HitTestResult hitTestResult = VisualTreeHelper.HitTest(this, position);
             FindAndReportGeometryClick(hitTestResult);
         }
 
@@ -229,9 +229,9 @@ namespace BraveRex.OldControls.Primitives
             FindAndReportGeometryEnter(position);
         }
 
-        private void FindAndReportGeometryEnter(Point b)
+        private void FindAndReportGeometryEnter(Point position)
         {
-            HitTestResult hitTestResult = VisualTreeHelper.HitTest(this, b);
+            HitTestResult hitTestResult = VisualTreeHelper.HitTest(this, position);
             HandleHitTestResult(hitTestResult);
         }
     }

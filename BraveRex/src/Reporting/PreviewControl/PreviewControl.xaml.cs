@@ -16,8 +16,8 @@ namespace BraveRex.Reporting.PreviewControl {
 
         public static readonly DependencyProperty ReplacerProperty =
             DependencyProperty.Register(nameof(Replacer), typeof(StringReplacer), typeof(PreviewControl), new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.AffectsRender,
-    delegate(DependencyObject b, DependencyPropertyChangedEventArgs c) {
-            var target = b as PreviewControl;
+    delegate(DependencyObject d, DependencyPropertyChangedEventArgs e) {
+            var target = d as PreviewControl;
             var valid = target != null;
 
             if (valid) {
@@ -32,8 +32,8 @@ namespace BraveRex.Reporting.PreviewControl {
 
         public static readonly DependencyProperty ShowSaveToDXFProperty =
             DependencyProperty.Register(nameof(ShowSaveToDXF), typeof(bool), typeof(PreviewControl), new FrameworkPropertyMetadata(false, FrameworkPropertyMetadataOptions.AffectsRender,
-    delegate(DependencyObject b, DependencyPropertyChangedEventArgs c) {
-            var target = b as PreviewControl;
+    delegate(DependencyObject d, DependencyPropertyChangedEventArgs e) {
+            var target = d as PreviewControl;
             var valid = target != null;
 
             if (!valid)
@@ -333,7 +333,7 @@ namespace BraveRex.Reporting.PreviewControl {
         /// exists. Until then only IsFullMode is recorded, and the swap waits for
         /// CheckFullSimpleMode.
         /// </summary>
-        private void ModeButton_Checked(object b, RoutedEventArgs c) {
+        private void ModeButton_Checked(object sender, RoutedEventArgs e) {
             bool valid;
 
             valid = fullButton.IsChecked.Value;
@@ -381,18 +381,18 @@ namespace BraveRex.Reporting.PreviewControl {
             }
         }
 
-        private void richTextBox1_MouseLeave(object b, MouseEventArgs c) {
+        private void richTextBox1_MouseLeave(object sender, MouseEventArgs e) {
             if (!(ReportFactory is null))
-                ReportFactory.RTB_MouseLeave(b, c);
+                ReportFactory.RTB_MouseLeave(sender, e);
         }
 
-        private void DockPanel_GotFocus(object b, RoutedEventArgs c) {
+        private void DockPanel_GotFocus(object sender, RoutedEventArgs e) {
         }
 
         /// <summary>
         /// The document pair must exist before the factory works out the note page.
         /// </summary>
-        private void PreviewControl_Loaded(object b, RoutedEventArgs c) {
+        private void PreviewControl_Loaded(object sender, RoutedEventArgs e) {
             CheckFullSimpleMode();
 
             var reportFactory = ReportFactory;
