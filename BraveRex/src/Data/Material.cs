@@ -718,12 +718,8 @@ namespace BraveRex.Data
             ConditionKey1 = "HEM";
             ConditionKey3 = "A";
             ConditionKey4 = "0";
-            char[] c1 = new char[1];
-            c1[0] = 'C';
-            ConcretePrefix = c1;
-            char[] c2 = new char[1];
-            c2[0] = '/';
-            StrengthSeparator = c2;
+            ConcretePrefix = new char[] { 'C' };
+            StrengthSeparator = new char[] { '/' };
         }
 #endregion
     }
