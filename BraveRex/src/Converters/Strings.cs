@@ -48,19 +48,19 @@ namespace BraveRex.Converters
         {
             if (string.IsNullOrWhiteSpace(value))
                 return -1;
-            int num1 = 0;
+            int number = 0;
             for (int index = 0; index < value.Length; ++index)
             {
                 // Horner form in base 26. "BB" gives 1 * 26 + 1 = 27, which reverses NumberToAAA.
-                num1 *= 26;
+                number *= 26;
                 char ch = char.ToUpper(value[index]);
-                int num3 = Strings.Alphabet.IndexOf(ch);
+                int digit = Strings.Alphabet.IndexOf(ch);
                 // Any character outside A-Z, in either case, makes the whole text invalid.
-                if (num3 < 0)
+                if (digit < 0)
                     return -1;
-                num1 += num3;
+                number += digit;
             }
-            return num1;
+            return number;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -73,16 +73,16 @@ namespace BraveRex.Converters
                 if (value != 0)
                 {
                     StringBuilder stringBuilder = new StringBuilder();
-                    int index1 = 0;
+                    int index = 0;
                     // romanNumbers and romanNumerals are parallel arrays in descending order and
                     // must stay index-aligned.
-                    int index2 = Strings.romanNumbers.Length;
-                    while (index1 < index2)
+                    int count = Strings.romanNumbers.Length;
+                    while (index < count)
                     {
                         // Greedy subtraction turns 1994 into M, CM, XC, IV, giving "MCMXCIV".
-                        for (; value >= Strings.romanNumerals[index1]; value -= Strings.romanNumerals[index1])
-                            stringBuilder.Append(Strings.romanNumbers[index1]);
-                        ++index1;
+                        for (; value >= Strings.romanNumerals[index]; value -= Strings.romanNumerals[index])
+                            stringBuilder.Append(Strings.romanNumbers[index]);
+                        ++index;
                     }
                     str = isUpperCase ? stringBuilder.ToString() : stringBuilder.ToString().ToLower();
                 }

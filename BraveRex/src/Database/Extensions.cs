@@ -48,20 +48,20 @@ namespace BraveRex.Database
 			object parameter,
 			CultureInfo culture )
 		{
-			bool flag;
+			bool isMaterialType;
 			if ( targetType == typeof( int ) )
 			{
 				// Exact type match, so a boxed int or string holding the same enum value is
 				// rejected.
-				flag = ( value != null ) && ( value.GetType() == typeof( MaterialType ) );
+				isMaterialType = ( value != null ) && ( value.GetType() == typeof( MaterialType ) );
 			}
 			else
 			{
-				flag = false;
+				isMaterialType = false;
 			}
 
 			object result;
-			if ( flag )
+			if ( isMaterialType )
 			{
 				switch ( ( MaterialType )value )
 				{
