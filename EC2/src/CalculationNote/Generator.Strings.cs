@@ -3,9 +3,9 @@ using EncodedStrings;
 namespace EC2.BuildingCode.CalculationNote
 {
 	/// <summary>
-	/// The keys Generator.3.cs (as Fx) gives the multispan beam's pictures in the note: each is
+	/// The keys Generator.MultispanBeamImages.cs (as Fx) gives the multispan beam's pictures in the note: each is
 	/// the placeholder of the same name in the note's template. The drawing's scale is bound to the
-	/// same viewer property as the single beam's drawing in Generator.2.cs.
+	/// same viewer property as the single beam's drawing in Generator.CreateReplacer.cs.
 	/// </summary>
 	internal static class Strings
 	{

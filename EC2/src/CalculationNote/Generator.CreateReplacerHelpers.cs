@@ -20,7 +20,7 @@ namespace EC2.CalculationNote
 	public static partial class Generator
 	{
 		/// <summary>
-		/// The replacer of the note being built; the deflection sheet of Generator.8.cs (left out) places its
+		/// The replacer of the note being built; the deflection sheet of Generator.DeflectionSections.cs (left out) places its
 		/// diagram in it.
 		/// </summary>
 		private static StringReplacer CurrentReplacer;
@@ -211,7 +211,7 @@ namespace EC2.CalculationNote
 		}
 
 		/// <summary>
-		/// The bending-moment, shear-force and deflection envelopes of one limit state (Generator.3.cs).
+		/// The bending-moment, shear-force and deflection envelopes of one limit state (Generator.MultispanBeamImages.cs).
 		/// </summary>
 		private static void AddEnvelopeDiagram(StringReplacer replacer, IssueData issue, LoadCaseType caseType)
 		{
