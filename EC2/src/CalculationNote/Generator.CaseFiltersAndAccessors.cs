@@ -17,42 +17,42 @@ namespace EC2.CalculationNote
     public static partial class Generator
     {
         /// <summary>
-        /// Both case filters compare the same gzd result, so a case counts as ULS, SLS or neither,
+        /// Both case filters compare the same GetCaseType result, so a case counts as ULS, SLS or neither,
         /// never both.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private static LoadCaseType gzd(CaseRow a)
+        private static LoadCaseType GetCaseType(CaseRow a)
         {
             return a.CaseType;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private static double gtq(SpanDeflection a)
+        private static double GetDeflection(SpanDeflection a)
         {
             return a.Deflection;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         private static bool IsUlsCase(CaseRow a)
         {
-            return gzd(a) == LoadCaseType.ULS;
+            return GetCaseType(a) == LoadCaseType.ULS;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         private static bool IsSlsCase(CaseRow a)
         {
-            return gzd(a) == LoadCaseType.SLS;
+            return GetCaseType(a) == LoadCaseType.SLS;
         }
         /// <summary>
-        /// This and SelectSpanDeflectionValue both return gtq, so they always give the same number
+        /// This and SelectSpanDeflectionValue both return GetDeflection, so they always give the same number
         /// for the same span.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         private static double SelectDeflectionValue(SpanDeflection a)
         {
-            return gtq(a);
+            return GetDeflection(a);
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         private static double SelectSpanDeflectionValue(SpanDeflection a)
         {
-            return gtq(a);
+            return GetDeflection(a);
         }
 
         /// <summary>
