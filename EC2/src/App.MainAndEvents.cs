@@ -27,58 +27,58 @@ namespace EC2
 		{
 			if (e.CultureType != CultureType.UICulture)
 				return;
-			if (dnv(e) == null)
+			if (GetNextCulture(e) == null)
 				return;
 
 			// The new window is built before the old one is handed off, so the application always
 			// has a window to show during a language switch.
-			RootWindow previousWindow = InitializeWindows((CultureInfo)dnv(e));
-			SelectCalculationGroup(dls(mainProject.Data.Issue));
+			RootWindow previousWindow = InitializeWindows((CultureInfo)GetNextCulture(e));
+			SelectCalculationGroup(GetCalcGroup(mainProject.Data.Issue));
 			mainWindow.Show();
 			if (previousWindow != null)
-				dlz(previousWindow);
+				CloseWindow(previousWindow);
 		}
 
 		private void OnPageAttached(object sender, AttachedPageEventArgs e)
 		{
 			Type reportPageType = typeof(CalculationNotePage);
-			if (dnw(e).GetType() == reportPageType)
+			if (GetNextPage(e).GetType() == reportPageType)
 			{
-				doq(reportFactory, true);
-				dor(dnx(reportFactory), true);
-				dny(reportFactory);
+				SetPreviewModeIsPartial(reportFactory, true);
+				SetDataIsOutOfDate(GetCalcNotePage(reportFactory), true);
+				CalcNotePageOnLoad(reportFactory);
 			}
 
 			// Nothing more happens when no page was attached before or the same page is attached
 			// again.
-			if (dnz(e) == null || dnz(e) == dnw(e))
+			if (GetPreviousPage(e) == null || GetPreviousPage(e) == GetNextPage(e))
 				return;
 
-			if (dnw(e) is SectionSelectorPage)
+			if (GetNextPage(e) is SectionSelectorPage)
 				ProjectChanged(false);
 		}
 
 		private void OnMainWindowClosing(object sender, CancelEventArgs e)
 		{
-			dos(e, doa(mainProject));
+			SetCancel(e, AbortClosing(mainProject));
 			// A cancelled close keeps the application running; only an accepted close shuts it
 			// down with exit code 0.
 			if (!e.Cancel)
-				don(Application.Current, 0);
+				ShutdownApplication(Application.Current, 0);
 		}
 
 		private void OnProjectNameChanged(object sender, EventArgs e)
 		{
-			StringBuilder title = new StringBuilder((string)dhp());
-			string projectName = (string)dob(mainProject);
+			StringBuilder title = new StringBuilder((string)GetApplicationTitle());
+			string projectName = (string)GetProjectFileName(mainProject);
 			// An empty or missing project name leaves the title as the base text alone, without
 			// the separator.
 			if (!string.IsNullOrEmpty(projectName))
 			{
-				djm(title, constantText14);
-				djm(title, projectName);
+				AppendText(title, constantText14);
+				AppendText(title, projectName);
 			}
-			djn(mainWindow, title.ToString());
+			SetWindowTitle(mainWindow, title.ToString());
 		}
 
 		protected override void OnExit(ExitEventArgs e)
@@ -116,17 +116,17 @@ namespace EC2
 			if (data == null)
 				return;
 
-			if (!doc(data))
+			if (!GetIsNewElement(data))
 			{
-				MessageBoxResult result = MessageBox.Show((string)dhw(), mainWindow.Title, MessageBoxButton.YesNo);
+				MessageBoxResult result = MessageBox.Show((string)GetSaveChangesText(), mainWindow.Title, MessageBoxButton.YesNo);
 				if (result == MessageBoxResult.Yes)
-					dot(data, true);
+					SetIsNewElement(data, true);
 				FocusedControl.Refresh(mainWindow, RefreshDirection.Vertical, 1d);
 			}
 
 			// The element is refreshed only when the type changed, after the check above has run.
 			if (isTypeChanged)
-				dod(data.Element);
+				RefreshElement(data.Element);
 		}
 
 		public void InitializeComponent()
@@ -148,26 +148,26 @@ namespace EC2
 
 		#region Member access helpers
 
-		private static object dnv(CultureChangingEventArgs e) { return e.NextCulture; }
-		private static CalculationGroup dls(IssueData issue) { return issue.CalcGroup; }
-		private static void dlz(Window window) { window.Close(); }
-		private static Page dnw(AttachedPageEventArgs e) { return e.NextPage; }
-		private static Page dnz(AttachedPageEventArgs e) { return e.PreviousPage; }
-		private static void doq(ReportFactory factory, bool value) { factory.PreviewModeIsPartial = value; }
-		private static CalculationNotePage dnx(ReportFactory factory) { return factory.CalcNotePage; }
-		private static void dor(CalculationNotePage page, bool value) { page.DataIsOutOfDate = value; }
-		private static void dny(ReportFactory factory) { factory.CalcNotePageOnLoad(); }
-		private static void dos(CancelEventArgs e, bool value) { e.Cancel = value; }
-		private static bool doa(ProjectSerializer<ProjectData, GeneralData, ElementData, IssueData> project) { return project.AbortClosing(); }
-		private static void don(Application application, int exitCode) { application.Shutdown(exitCode); }
-		private static object dhp() { return EC2.Properties.Resources.ApplicationTitle; }
-		private static object dob(ProjectSerializer<ProjectData, GeneralData, ElementData, IssueData> project) { return project.FileName; }
-		private static void djm(StringBuilder builder, string value) { builder.Append(value); }
-		private static void djn(Window window, string title) { window.Title = title; }
-		private static bool doc(ProjectData data) { return data.IsNewElement; }
-		private static object dhw() { return EC2.Properties.Resources.SaveChanges; }
-		private static void dot(ProjectData data, bool value) { data.IsNewElement = value; }
-		private static void dod(ElementData element) { element.Refresh(); }
+		private static object GetNextCulture(CultureChangingEventArgs e) { return e.NextCulture; }
+		private static CalculationGroup GetCalcGroup(IssueData issue) { return issue.CalcGroup; }
+		private static void CloseWindow(Window window) { window.Close(); }
+		private static Page GetNextPage(AttachedPageEventArgs e) { return e.NextPage; }
+		private static Page GetPreviousPage(AttachedPageEventArgs e) { return e.PreviousPage; }
+		private static void SetPreviewModeIsPartial(ReportFactory factory, bool value) { factory.PreviewModeIsPartial = value; }
+		private static CalculationNotePage GetCalcNotePage(ReportFactory factory) { return factory.CalcNotePage; }
+		private static void SetDataIsOutOfDate(CalculationNotePage page, bool value) { page.DataIsOutOfDate = value; }
+		private static void CalcNotePageOnLoad(ReportFactory factory) { factory.CalcNotePageOnLoad(); }
+		private static void SetCancel(CancelEventArgs e, bool value) { e.Cancel = value; }
+		private static bool AbortClosing(ProjectSerializer<ProjectData, GeneralData, ElementData, IssueData> project) { return project.AbortClosing(); }
+		private static void ShutdownApplication(Application application, int exitCode) { application.Shutdown(exitCode); }
+		private static object GetApplicationTitle() { return EC2.Properties.Resources.ApplicationTitle; }
+		private static object GetProjectFileName(ProjectSerializer<ProjectData, GeneralData, ElementData, IssueData> project) { return project.FileName; }
+		private static void AppendText(StringBuilder builder, string value) { builder.Append(value); }
+		private static void SetWindowTitle(Window window, string title) { window.Title = title; }
+		private static bool GetIsNewElement(ProjectData data) { return data.IsNewElement; }
+		private static object GetSaveChangesText() { return EC2.Properties.Resources.SaveChanges; }
+		private static void SetIsNewElement(ProjectData data, bool value) { data.IsNewElement = value; }
+		private static void RefreshElement(ElementData element) { element.Refresh(); }
 
 		#endregion
 	}
