@@ -29,31 +29,31 @@ namespace EC2
             // Each side-menu selector is bound two-way, so a change made in the menu is written
             // back to the project property named by the path and a change in the project updates
             // the menu.
-            Binding projectTypeProperty = new Binding(constantText1);
+            Binding projectTypeProperty = new Binding(projectTypePath);
             projectTypeProperty.Mode = BindingMode.TwoWay;
             mainWindow.SideMenu.SetBinding(SideMenuControl.ProjectTypeProperty, projectTypeProperty);
 
-            Binding groupTypeProperty = new Binding(constantText2);
+            Binding groupTypeProperty = new Binding(groupTypePath);
             groupTypeProperty.Mode = BindingMode.TwoWay;
             mainWindow.SideMenu.SetBinding(SideMenuControl.GroupTypeProperty, groupTypeProperty);
 
-            Binding secondPropertty = new Binding(constantText3);
+            Binding secondPropertty = new Binding(secondGroupTypePath);
             secondPropertty.Mode = BindingMode.TwoWay;
             mainWindow.SideMenu.SetBinding(SideMenuControl.SecondGroupTypeProperty, secondPropertty);
 
-            Binding fourthProperty = new Binding(constantText4);
+            Binding fourthProperty = new Binding(fourthGroupTypePath);
             fourthProperty.Mode = BindingMode.TwoWay;
             mainWindow.SideMenu.SetBinding(SideMenuControl.FourthGroupTypeProperty, fourthProperty);
 
-            Binding fifthProperty = new Binding(constantText5);
+            Binding fifthProperty = new Binding(fifthGroupTypePath);
             fifthProperty.Mode = BindingMode.TwoWay;
             mainWindow.SideMenu.SetBinding(SideMenuControl.FifthGroupTypeProperty, fifthProperty);
 
-            Binding sixthProperty = new Binding(constantText6);
+            Binding sixthProperty = new Binding(sixthGroupTypePath);
             sixthProperty.Mode = BindingMode.TwoWay;
             mainWindow.SideMenu.SetBinding(SideMenuControl.SixGroupTypeProperty, sixthProperty);
 
-            Binding thirdProperty = new Binding(constantText7);
+            Binding thirdProperty = new Binding(thirdGroupTypePath);
             thirdProperty.Mode = BindingMode.TwoWay;
             mainWindow.SideMenu.SetBinding(SideMenuControl.ThirdGroupTypeProperty, thirdProperty);
 
@@ -94,7 +94,7 @@ namespace EC2
             {
                 Material firstConcrete;
                 firstConcrete = new Material();
-                firstConcrete.Name = folderNames[0];
+                firstConcrete.Name = defaultConcreteNames[0];
                 firstConcrete.Type = Material.MaterialType.Concrete;
                 firstConcrete.Database = MaterialDatabase.EurocodePrefix;
                 // Values are in base SI units: this strength is 7.5e6 Pa, that is 7.5 MPa, and the
@@ -108,7 +108,7 @@ namespace EC2
 
                 Material secondConcrete;
                 secondConcrete = new Material();
-                secondConcrete.Name = folderNames[1];
+                secondConcrete.Name = defaultConcreteNames[1];
                 secondConcrete.Type = Material.MaterialType.Concrete;
                 secondConcrete.Database = MaterialDatabase.EurocodePrefix;
                 secondConcrete.Resistance = 1e7;
@@ -127,7 +127,7 @@ namespace EC2
             {
                 Material firstSteel;
                 firstSteel = new Material();
-                firstSteel.Name = fileNames[0];
+                firstSteel.Name = defaultSteelNames[0];
                 firstSteel.Type = Material.MaterialType.Steel;
                 firstSteel.Database = MaterialDatabase.EurocodePrefix;
                 // For steel, Strength 2.45e8 Pa is 245 MPa and Maximum 4.3e8 Pa is 430 MPa.
@@ -141,7 +141,7 @@ namespace EC2
 
                 Material secondSteel;
                 secondSteel = new Material();
-                secondSteel.Name = fileNames[1];
+                secondSteel.Name = defaultSteelNames[1];
                 secondSteel.Type = Material.MaterialType.Steel;
                 secondSteel.Database = MaterialDatabase.EurocodePrefix;
                 secondSteel.Resistance = 4.5e8;

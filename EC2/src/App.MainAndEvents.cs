@@ -75,7 +75,7 @@ namespace EC2
 			// the separator.
 			if (!string.IsNullOrEmpty(projectName))
 			{
-				AppendText(title, constantText14);
+				AppendText(title, titleSeparator);
 				AppendText(title, projectName);
 			}
 			SetWindowTitle(mainWindow, title.ToString());

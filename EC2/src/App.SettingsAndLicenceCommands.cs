@@ -192,10 +192,10 @@ namespace EC2
       [MethodImpl(MethodImplOptions.NoInlining)]
       get
       {
-        StringBuilder sb = new StringBuilder(constantText8);
-        sb.Append(constantText9).Append(BraveRex.Workspace.CompanySubfolder);
+        StringBuilder sb = new StringBuilder(regKeyRoot);
+        sb.Append(regKeySeparator).Append(BraveRex.Workspace.CompanySubfolder);
 
-        sb.Append(constantText9).Append(BraveRex.Workspace.GetApplicationSubfolder());
+        sb.Append(regKeySeparator).Append(BraveRex.Workspace.GetApplicationSubfolder());
         return sb.ToString();
       }
     }

@@ -107,7 +107,7 @@ namespace EC2
 
             sectParameters = new SideMenuItem();
             sectParameters.Label = EC2.Properties.Resources.Reinforcement;
-            sectParameters.ImageStyle = Resources[constantText10] as Style;
+            sectParameters.ImageStyle = Resources[reinforcementImageStyleKey] as Style;
             item = sectParameters;
             item.Pages.Add(sectionParametersPage);
             group.InsertMenuItem(item);
@@ -208,7 +208,7 @@ namespace EC2
 
             calcIssue = new SideMenuItem();
             calcIssue.Label = EC2.Properties.Resources.Issues;
-            calcIssue.ImageStyle = Resources[constantText11] as Style;
+            calcIssue.ImageStyle = Resources[issuesImageStyleKey] as Style;
             item = calcIssue;
             item.Pages.Add(issueSelectorPage);
             // The issue selector item is kept in a field so that opening a project can land on it.
@@ -221,7 +221,7 @@ namespace EC2
 
             calcNote = new SideMenuItem();
             calcNote.Label = EC2.Properties.Resources.CalculationNote;
-            calcNote.ImageStyle = Resources[constantText12] as Style;
+            calcNote.ImageStyle = Resources[calculationNoteImageStyleKey] as Style;
             item = calcNote;
             item.Pages.Add(calcNotePage);
             group.InsertMenuItem(item);
@@ -232,7 +232,7 @@ namespace EC2
 
             calcPersonalization = new SideMenuItem();
             calcPersonalization.Label = EC2.Properties.Resources.Settings;
-            calcPersonalization.ImageStyle = Resources[constantText13] as Style;
+            calcPersonalization.ImageStyle = Resources[settingsImageStyleKey] as Style;
             item = calcPersonalization;
             item.Pages.Add(personalizationPage);
             group.InsertMenuItem(item);

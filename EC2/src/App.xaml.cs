@@ -123,35 +123,35 @@ namespace EC2
 		/// Application engine.
 		private static AppEngine appEngine = new AppEngine();
 
-		/// Folder names.
-		private static readonly string[] folderNames;
-		/// File names.
-		private static readonly string[] fileNames;
+		/// Names of the two default concrete materials of a new project.
+		private static readonly string[] defaultConcreteNames;
+		/// Names of the two default steel materials of a new project.
+		private static readonly string[] defaultSteelNames;
 
 		/// <summary>
 		/// These readonly static strings can only be assigned by an initializer or by the static
 		/// constructor of App. Any text not set there stays null for the life of the process, so
 		/// callers should expect null.
 		/// </summary>
-		private static readonly string constantText1;
+		private static readonly string projectTypePath;
 		/// <summary>
 		/// Like the field above, this is fixed once the type is initialized, and nothing else in
 		/// App can reassign it.
 		/// </summary>
-		private static readonly string constantText2;
-		private static readonly string constantText3;
-		private static readonly string constantText4;
-		private static readonly string constantText5;
-		private static readonly string constantText6;
-		private static readonly string constantText7;
-		private static readonly string constantText8;
-		private static readonly string constantText9;
-		private static readonly string constantText10;
+		private static readonly string groupTypePath;
+		private static readonly string secondGroupTypePath;
+		private static readonly string fourthGroupTypePath;
+		private static readonly string fifthGroupTypePath;
+		private static readonly string sixthGroupTypePath;
+		private static readonly string thirdGroupTypePath;
+		private static readonly string regKeyRoot;
+		private static readonly string regKeySeparator;
+		private static readonly string reinforcementImageStyleKey;
 		/// <summary>
 		/// This is the last of the first group of readonly texts. The side menu item fields between
 		/// the groups are not readonly, so they can be replaced at run time.
 		/// </summary>
-		private static readonly string constantText11;
+		private static readonly string issuesImageStyleKey;
 
 		/// First side menu item.
 		private static BraveRex.SideMenu.SideMenuItem firstSideMenuItem = null;
@@ -162,9 +162,9 @@ namespace EC2
 		/// This second group of readonly texts follows the same rule: it is assigned only during
 		/// type initialization and is otherwise null.
 		/// </summary>
-		private static readonly string constantText12;
-		private static readonly string constantText13;
-		private static readonly string constantText14;
+		private static readonly string calculationNoteImageStyleKey;
+		private static readonly string settingsImageStyleKey;
+		private static readonly string titleSeparator;
 
 		/// <summary>
 		/// This flag is static and internal, so it is shared by every App instance and by any code
