@@ -19,8 +19,8 @@ namespace EC2
 	{
 		internal static bool SuppressSideMenuGroupChange
 		{
-			get { return staticFlag; }
-			set { staticFlag = value; }
+			get { return suppressSideMenuGroupChange; }
+			set { suppressSideMenuGroupChange = value; }
 		}
 
 		private void OnCultureChanging(object sender, CultureChangingEventArgs e)
@@ -89,7 +89,7 @@ namespace EC2
 		{
 			// While the flag is set, calls leave the side menu as it is, so group changes raised
 			// during a rebuild do not switch the visible group.
-			if (staticFlag)
+			if (suppressSideMenuGroupChange)
 				return;
 
 			// Every CalculationGroup name is hidden first and only the requested one is shown
@@ -131,9 +131,9 @@ namespace EC2
 
 		public void InitializeComponent()
 		{
-			if (instanceFlag)
+			if (contentLoaded)
 				return;
-			instanceFlag = true;
+			contentLoaded = true;
 			Startup += OnStartup;
 			Resources = (ResourceDictionary)LoadComponent(new Uri("/EC2;component/src/App.xaml", UriKind.Relative));
 		}

@@ -170,12 +170,12 @@ namespace EC2
 		/// This flag is static and internal, so it is shared by every App instance and by any code
 		/// in the assembly. A change made anywhere is seen everywhere, and it starts as false.
 		/// </summary>
-		internal static bool staticFlag = false;
+		internal static bool suppressSideMenuGroupChange = false;
 		/// <summary>
 		/// This flag belongs to one App instance and defaults to false. Unlike the static flag
 		/// above, it is not shared.
 		/// </summary>
-		private bool instanceFlag;
+		private bool contentLoaded;
 		#endregion
 
 		/// <summary>
