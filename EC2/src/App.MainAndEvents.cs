@@ -97,9 +97,9 @@ namespace EC2
 			string[] groupNames = Enum.GetNames(typeof(CalculationGroup));
 			for (int i = 0; i < groupNames.Length; i++)
 			{
-				((SideMenuControl)mainWindow.SideMenu).SideMenuGroupVisibilite(groupNames[i], false);
+				mainWindow.SideMenu.SideMenuGroupVisibilite(groupNames[i], false);
 			}
-			((SideMenuControl)mainWindow.SideMenu).SideMenuGroupVisibilite(calculationGroup.ToString(), true);
+			mainWindow.SideMenu.SideMenuGroupVisibilite(calculationGroup.ToString(), true);
 		}
 
 		public static void SideMenuItemVisibiliteVisibilite(string SideMenuGroupAsosiatedType, int[] sideMenuItemIndex, bool isVisibilite)

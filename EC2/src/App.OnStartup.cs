@@ -29,7 +29,7 @@ namespace EC2
             Culture.CultureChanging += new EventHandler<CultureChangingEventArgs>(OnCultureChanging);
             // The splash image is chosen per culture; if no file exists for the current one,
             // startup continues without a splash.
-            string splashScreenPath = Path.Combine(BraveRex.Workspace.GetDataFolder(BraveRex.Workspace.SubFolderType.Help), string.Format("Resources/Splash/Splash_{0}.png", (object)Culture.CurrentCulture));
+            string splashScreenPath = Path.Combine(BraveRex.Workspace.GetDataFolder(BraveRex.Workspace.SubFolderType.Help), string.Format("Resources/Splash/Splash_{0}.png", Culture.CurrentCulture));
             if (File.Exists(splashScreenPath))
             {
                 splashScreen = new SplashScreen(splashScreenPath);

@@ -34,11 +34,11 @@ namespace EC2
             SideMenuItem sectRect, sectTshape, sectLshape, sectPolygonal, sectHprofile, sectUser, sectCircular, sectParameters;
             SideMenuItem calcIssue, calcNote, calcPersonalization;
 
-            ((SideMenuControl)mainWindow.SideMenu).ProjectSelector = SideMenuControl.ProjectSelection.TypeNone;
+            mainWindow.SideMenu.ProjectSelector = SideMenuControl.ProjectSelection.TypeNone;
             // The main window binds to the current project data object; anything that replaces
             // that object has to reset this context again.
             mainWindow.DataContext = mainProject.Data;
-            ((SideMenuControl)mainWindow.SideMenu).HaveSimpleHeader = true;
+            mainWindow.SideMenu.HaveSimpleHeader = true;
 
             #region Section
 
@@ -148,7 +148,7 @@ namespace EC2
 
             SideMenuBuilder.AddSideMenuItemsToGroup(group, new Data.Core.CalculationGroupSection());
 
-            ((SideMenuControl)mainWindow.SideMenu).InsertMenuGroup(group);
+            mainWindow.SideMenu.InsertMenuGroup(group);
 
             #endregion
 
@@ -336,8 +336,8 @@ namespace EC2
             string version = typeof(App).Assembly.GetName().Version.ToString();
             // Index [0] throws if the assembly carries no AssemblyTitleAttribute; the title is
             // trimmed before the suffix is cut off below.
-            string product = (((object[])
-                typeof(App).Assembly.GetCustomAttributes(typeof(System.Reflection.AssemblyTitleAttribute), false))[0] as System.Reflection.AssemblyTitleAttribute).Title.Trim();
+            string product = (
+                typeof(App).Assembly.GetCustomAttributes(typeof(System.Reflection.AssemblyTitleAttribute), false)[0] as System.Reflection.AssemblyTitleAttribute).Title.Trim();
 
             // The product name drops its last four characters and the version keeps only its first
             // six, so a title shorter than four characters or a version string shorter than six

@@ -49,8 +49,8 @@ namespace EC2.CalculationNote
 			{
 				ElementData element = issueData.Element;
 				GeneralData general = issueData.MainProject.General;
-				ShearCoefficients shearCoefficients = (ShearCoefficients)general.CurrentCoefficients.ShearCoefficients;
-				ShapeSettings shapeSettings = (ShapeSettings)element.ShapeData;
+				ShearCoefficients shearCoefficients = general.CurrentCoefficients.ShearCoefficients;
+				ShapeSettings shapeSettings = element.ShapeData;
 				RodsData rodsData = null;
 				if (issueData.CalcGroup == CalculationGroup.Reinforcement)
 				{
@@ -58,7 +58,7 @@ namespace EC2.CalculationNote
 					// SimpleBending here leaves the element's own settings untouched. In every
 					// other group shapeSettings is element.ShapeData itself, so the LoadsType
 					// assignments further down write to the element.
-					shapeSettings = DeepCloner.XMLClone<ShapeSettings>((ShapeSettings)element.ShapeData);
+					shapeSettings = DeepCloner.XMLClone<ShapeSettings>(element.ShapeData);
 					shapeSettings.LoadStyle = LoadsType.SimpleBending;
 					// Only the first reinforcement section's rods feed the general section
 					// picture. An empty section list throws here, and the outer catch turns that
@@ -750,7 +750,7 @@ namespace EC2.CalculationNote
 						}
 						// The envelope rows are built from an XML clone, so AddEnvelopeRow cannot
 						// alter the beam's design data.
-						BeamDesignData beamDesignData = DeepCloner.XMLClone<BeamDesignData>((BeamDesignData)issueData.MultispanBeam.DesignData);
+						BeamDesignData beamDesignData = DeepCloner.XMLClone<BeamDesignData>(issueData.MultispanBeam.DesignData);
 						if (hasUltimateCases)
 						{
 							StringReplacer ultimateEnvelope = new StringReplacer();
@@ -917,7 +917,7 @@ namespace EC2.CalculationNote
 						AddProjectValues(issueData, text);
 						AddElementValues(issueData, values);
 						// The expertise data is cloned, so drawing and listing work on a copy.
-						ExpertiseDesignData expertiseDesignData = DeepCloner.XMLClone<ExpertiseDesignData>((ExpertiseDesignData)issueData.Expertise.DesignData);
+						ExpertiseDesignData expertiseDesignData = DeepCloner.XMLClone<ExpertiseDesignData>(issueData.Expertise.DesignData);
 						// A null compression area gives the plain section picture. The per-load
 						// pictures below pass the load's own compression area.
 						AddExpertiseImage(text, expertiseDesignData, StringTable.Get(101006), null);
