@@ -123,7 +123,7 @@ namespace EC2.Forms
         /// </summary>
         private void AddLoadCase(EC2.Data.ProjectData project)
         {
-            var sc = (EC2.Data.AllCalcTypeData)project.Issue.Design.Current;
+            var sc = project.Issue.Design.Current;
             EC2.Data.LoadsType loadType = project.Issue.Design.LoadType;
 
             EC2.Data.LoadCaseType load1 = EC2.Data.LoadCaseType.ULS;
@@ -193,7 +193,7 @@ namespace EC2.Forms
 
             // Bindings are flushed again after CancelEdit and before Remove.
             BraveRex.FocusedControl.UpdateBindingSource();
-            ((EC2.Data.AllCalcTypeData)project.Issue.Design.Current).LoadCases.Remove(loadCase);
+            project.Issue.Design.Current.LoadCases.Remove(loadCase);
         }
 
         private void ClearLoadCasesCommand_Executed(object sender, ExecutedRoutedEventArgs e)
@@ -204,7 +204,7 @@ namespace EC2.Forms
             if (project == null)
                 return;
 
-            ((EC2.Data.AllCalcTypeData)project.Issue.Design.Current).LoadCases.Clear();
+            project.Issue.Design.Current.LoadCases.Clear();
         }
 
         private void TextBox_LostKeyboardFocus(object sender, RoutedEventArgs e)
@@ -390,7 +390,7 @@ namespace EC2.Forms
             if (project != null)
             {
                 BraveRex.FocusedControl.UpdateBindingSource();
-                var buckingSelectorWindow = new EC2.Windows.BucklingSelectorWindow((Window)App.mainWindow);
+                var buckingSelectorWindow = new EC2.Windows.BucklingSelectorWindow(App.mainWindow);
                 buckingSelectorWindow.DataContext = project;
                 buckingSelectorWindow.Data = data;
                 buckingSelectorWindow.ShowDialog();
@@ -641,7 +641,7 @@ namespace EC2.Forms
             if (project == null)
                 return;
             BraveRex.FocusedControl.UpdateBindingSource();
-            var newWin = new EC2.Windows.CrackRestrictionParametersWindow((Window)App.mainWindow);
+            var newWin = new EC2.Windows.CrackRestrictionParametersWindow(App.mainWindow);
             newWin.DataContext = project;
             newWin.ShowDialog();
         }

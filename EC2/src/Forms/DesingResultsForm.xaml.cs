@@ -92,9 +92,9 @@ namespace EC2.Forms
 				return;
 			}
 
-			AllCalcTypeBase design = (AllCalcTypeBase)project.Issue.Design;
+			AllCalcTypeBase design = project.Issue.Design;
 
-			AllCalcTypeData data = (AllCalcTypeData)design.Current;
+			AllCalcTypeData data = design.Current;
 
 
 

@@ -117,7 +117,7 @@ namespace EC2.Forms
 			BindingExpression binding = textBox.GetBindingExpression(TextBox.TextProperty);
 			if (binding != null)
 			{
-				string propertyName = ((System.Windows.PropertyPath)(binding.ParentBinding.Path)).Path;
+				string propertyName = binding.ParentBinding.Path.Path;
 				string oldText = Reflections.GetPropertyData(binding.DataItem, propertyName) as string;
 				if (oldText == null)
 					return;

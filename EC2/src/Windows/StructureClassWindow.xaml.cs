@@ -38,7 +38,7 @@ namespace EC2.Windows
             if (binding == null)
                 return;
 
-            var contentBinding = binding.ParentBinding as Binding;
+            var contentBinding = binding.ParentBinding;
             if (contentBinding == null)
                 return;
 

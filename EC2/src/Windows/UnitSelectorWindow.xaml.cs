@@ -38,7 +38,7 @@ namespace EC2.Windows
       var data = DataContext as ProjectData;
       if (data == null)
         return;
-      var unitsHelper = (UnitsHelper)data.Issue.Element.Calculation.UnitHelper;
+      var unitsHelper = data.Issue.Element.Calculation.UnitHelper;
       if (unitsHelper == null)
         return;
       // Captured here so Cancel can return to the unit active at load time.
@@ -51,7 +51,7 @@ namespace EC2.Windows
     private void CloseCommand_Executed(object sender, ExecutedRoutedEventArgs e)
     {
       var data = DataContext as ProjectData;
-      var unitsHelper = data == null ? null : (UnitsHelper)data.Issue.Element.Calculation.UnitHelper;
+      var unitsHelper = data == null ? null : data.Issue.Element.Calculation.UnitHelper;
       // Detach so the helper no longer calls into this closed window; the chosen unit stays in
       // effect.
       if (unitsHelper != null)
@@ -62,7 +62,7 @@ namespace EC2.Windows
     private void CancelCommand_Executed(object sender, ExecutedRoutedEventArgs e)
     {
       var data = DataContext as ProjectData;
-      var unitsHelper = data == null ? null : (UnitsHelper)data.Issue.Element.Calculation.UnitHelper;
+      var unitsHelper = data == null ? null : data.Issue.Element.Calculation.UnitHelper;
       if (unitsHelper == null)
       {
         Close();
