@@ -297,7 +297,7 @@ namespace EC2.Pages
 			}
 
 			double extension = bendingMoment.ShiftMomentCurve
-				? Calculator.CalculateCurveExtension((ShapeSettings)project.Element.ShapeData, reinforcement, default(bool?))
+				? Calculator.CalculateCurveExtension(project.Element.ShapeData, reinforcement, default(bool?))
 				: 0d;
 			// The small tolerance keeps the last sample at the beam end, even when the sum of the
 			// steps lands just past the length through rounding. The next line clamps that sample
@@ -326,7 +326,7 @@ namespace EC2.Pages
 			MinMaxCurve curve = reinforcement.BMCurve;
 			BendingMomentData bendingMoment = reinforcement.BendingMoment;
 			double extension = bendingMoment.ShiftMomentCurve
-				? Calculator.CalculateCurveExtension((ShapeSettings)project.Element.ShapeData, reinforcement, default(bool?))
+				? Calculator.CalculateCurveExtension(project.Element.ShapeData, reinforcement, default(bool?))
 				: 0d;
 
 			MinMaxCurve pointsInRange = curve.MinMaxPointsInRange(beamRange, extension);
@@ -543,7 +543,7 @@ namespace EC2.Pages
 			else
 			{
 				int count = 0;
-				((CommonData)project).Calculate(out count);
+				project.Calculate(out count);
 				// The focused control is refreshed only when more than one item was calculated.
 				if (count > 1)
 					FocusedControl.Refresh(App.mainWindow, default(RefreshDirection), 0.5);

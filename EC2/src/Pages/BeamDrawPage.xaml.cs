@@ -67,7 +67,7 @@ namespace EC2.Pages
 				return;
 
 			// Kreas novan projekton.
-			project.AddIssue(dialog.Result as string);
+			project.AddIssue(dialog.Result);
 		}
 
 		private void CommandBinding_ModifyIssue(object sender, System.Windows.Input.ExecutedRoutedEventArgs e)
@@ -91,7 +91,7 @@ namespace EC2.Pages
 				return;
 
 			// Modifas la trauakshintaĵon.
-			project.UpdateIssue(dialog.Result as string);
+			project.UpdateIssue(dialog.Result);
 		}
 
 		#endregion
@@ -189,7 +189,7 @@ namespace EC2.Pages
 			if (project == null)
 				return;
 
-			ICollectionView dataView = project.Issue.Reinforcement.BendingMoment.RDListSelector.View.View as ICollectionView;
+			ICollectionView dataView = project.Issue.Reinforcement.BendingMoment.RDListSelector.View.View;
 			if (dataView != null && dataView.CanSort == true)
 			{
 				// Loaded can fire more than once for the same page, so the old sort is cleared

@@ -19,7 +19,7 @@ namespace EC2.Pages {
             SetVisibility(VFPoints, IsItemSelected(VFEnvelope) ? System.Windows.Visibility.Visible : System.Windows.Visibility.Collapsed);
             SetVisibility(KIMJGOOOEMGPGHKLDLCDNAIFGBKNOLDLNMGJ, System.Windows.Visibility.Visible);
 
-            EC2.Data.ReinforcementBundle bundle = (EC2.Data.ReinforcementBundle)GetReinforcement(project.Issue);
+            EC2.Data.ReinforcementBundle bundle = GetReinforcement(project.Issue);
             EC2.Math.Interval1d span = new EC2.Math.Interval1d(0d, ToDouble((BraveRex.Data.DataCell)GetBundleLength(bundle)), true);
 
             object profiles;
@@ -110,7 +110,7 @@ namespace EC2.Pages {
             SetPosition(lowerMaxMarker, GetCanvasCoordinates(GetLower(span), lowerMax));
 
             EC2.Chart.Markers.TextMarker lowerMinMarker = new EC2.Chart.Markers.TextMarker();
-            ((System.Windows.Controls.Control)lowerMinMarker).VerticalContentAlignment = System.Windows.VerticalAlignment.Top;
+            lowerMinMarker.VerticalContentAlignment = System.Windows.VerticalAlignment.Top;
             SetMarkerText(lowerMinMarker, OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(56942));
             SetPosition(lowerMinMarker, GetCanvasCoordinates(GetLower(span), lowerMin));
 
@@ -124,10 +124,10 @@ namespace EC2.Pages {
             SetMarkerText(upperMinMarker, OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(56954));
             SetPosition(upperMinMarker, GetCanvasCoordinates(GetUpper(span), upperMin));
 
-            ((System.Collections.ObjectModel.Collection<Microsoft.Research.DynamicDataDisplay.IPlotterElement>)GetPlotterChildren(plotter)).Add((Microsoft.Research.DynamicDataDisplay.IPlotterElement)lowerMinMarker);
-            ((System.Collections.ObjectModel.Collection<Microsoft.Research.DynamicDataDisplay.IPlotterElement>)GetPlotterChildren(plotter)).Add((Microsoft.Research.DynamicDataDisplay.IPlotterElement)lowerMaxMarker);
-            ((System.Collections.ObjectModel.Collection<Microsoft.Research.DynamicDataDisplay.IPlotterElement>)GetPlotterChildren(plotter)).Add((Microsoft.Research.DynamicDataDisplay.IPlotterElement)upperMinMarker);
-            ((System.Collections.ObjectModel.Collection<Microsoft.Research.DynamicDataDisplay.IPlotterElement>)GetPlotterChildren(plotter)).Add((Microsoft.Research.DynamicDataDisplay.IPlotterElement)upperMaxMarker);
+            GetPlotterChildren(plotter).Add(lowerMinMarker);
+            GetPlotterChildren(plotter).Add(lowerMaxMarker);
+            GetPlotterChildren(plotter).Add(upperMinMarker);
+            GetPlotterChildren(plotter).Add(upperMaxMarker);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -189,12 +189,12 @@ namespace EC2.Pages {
 
             // The value is read through the converter of the Text binding. Without a binding or a
             // converter the edit is left alone.
-            System.Windows.Data.BindingExpression expression = (System.Windows.Data.BindingExpression)GetElementBindingExpression(textBox, System.Windows.Controls.TextBox.TextProperty);
+            System.Windows.Data.BindingExpression expression = GetElementBindingExpression(textBox, System.Windows.Controls.TextBox.TextProperty);
             if (expression == null) {
                 return;
             }
 
-            System.Windows.Data.Binding binding = (System.Windows.Data.Binding)GetParentBinding(expression);
+            System.Windows.Data.Binding binding = GetParentBinding(expression);
             if (binding == null) {
                 return;
             }
@@ -233,7 +233,7 @@ namespace EC2.Pages {
             double width = GetActualWidth(tabControl);
             width /= count;
 
-            System.Collections.IEnumerator enumerator = (System.Collections.IEnumerator)GetCollectionEnumerator(GetItems(tabControl));
+            System.Collections.IEnumerator enumerator = GetCollectionEnumerator(GetItems(tabControl));
             try {
                 while (MoveNext(enumerator)) {
                     System.Windows.Controls.TabItem tab = (System.Windows.Controls.TabItem)GetCurrent(enumerator);
@@ -268,7 +268,7 @@ namespace EC2.Pages {
                 return;
             }
 
-            ((EC2.Data.ReinforcementBundle)GetReinforcement(project.Issue)).Case = new EC2.Data.BeamCase(GetCaseLoadType(beamCase), beamCase, 1u);
+            GetReinforcement(project.Issue).Case = new EC2.Data.BeamCase(GetCaseLoadType(beamCase), beamCase, 1u);
         }
     }
 }

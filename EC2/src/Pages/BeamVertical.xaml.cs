@@ -320,7 +320,7 @@ namespace EC2.Pages
 			Plotter.Children.Add(_markerEndMin);
 			Plotter.Children.Add(_markerEndMax);
 
-			ReinforcementZoneList zones = ((VerticalForceData)r.VerticalForce).ZoneList;
+			ReinforcementZoneList zones = r.VerticalForce.ZoneList;
 			int zoneCount = zones.Items.Count;
 			double position = 0.0;
 
@@ -369,8 +369,8 @@ namespace EC2.Pages
 			ReinforcementBundle r = data.Issue.Reinforcement;
 			Interval1d range = new Interval1d(0, (double)r.LengthI, true);
 
-			MinMaxCurve envelop = (MinMaxCurve) r.VFCurve;
-			MinMaxCurve points = (MinMaxCurve) envelop.MinMaxPointsInRange(range, 0.0);
+			MinMaxCurve envelop = r.VFCurve;
+			MinMaxCurve points = envelop.MinMaxPointsInRange(range, 0.0);
 
 			if (points != null)
 			{
@@ -402,7 +402,7 @@ namespace EC2.Pages
 		Interval1d GetMinMaxVFInterval(ProjectData data)
 		{
 			ReinforcementBundle r = data.Issue.Reinforcement;
-			BendingMomentData moment = (BendingMomentData) r.BendingMoment;
+			BendingMomentData moment = r.BendingMoment;
 			Interval1d range = new Interval1d(0, (double)r.LengthI, true);
 
 			// Sampling uses a fixed step of 1/128 (_nSteps is 2 << 6), independent of beam length,
@@ -508,7 +508,7 @@ namespace EC2.Pages
 
 		void FitToView()
 		{
-			RoutedUICommand command = (RoutedUICommand) ChartCommands.FitToView;
+			RoutedUICommand command = ChartCommands.FitToView;
 			if (command == null)
 				return;
 

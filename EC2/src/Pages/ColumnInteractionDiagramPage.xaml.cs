@@ -106,7 +106,7 @@ namespace EC2.Pages
 		
 		protected void SetupSlider()
 		{
-			var drawData = (ColumnReinforcementDrawData)_projectData.Issue.ColumnReinforcement.ColumnReinforcementDraw;
+			var drawData = _projectData.Issue.ColumnReinforcement.ColumnReinforcementDraw;
 			// Both diagrams must have points; otherwise the slider keeps its previous bounds and
 			// force, which start at -10 to 10.
 			if (drawData.InteractionDiagramNMy.Collection.Count > 0
@@ -133,7 +133,7 @@ namespace EC2.Pages
 
 		protected void RecalculateInteractionDiagramMyMzWithNFromSlider()
 		{
-			var drawData = (ColumnReinforcementDrawData)_projectData.Issue.ColumnReinforcement.ColumnReinforcementDraw;
+			var drawData = _projectData.Issue.ColumnReinforcement.ColumnReinforcementDraw;
 			this._interactionDiagramMyMzWithNFromSlider.ReplaceAllPointsBy(
 				InteractionMethods.
 					GetInteractionDiagramForColumnBetweenBendingMoments(_projectData, AxialForceOnSlider,

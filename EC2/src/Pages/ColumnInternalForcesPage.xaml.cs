@@ -87,7 +87,7 @@ namespace EC2.Pages
 		/// </summary>
 		protected void RefreshPage()
 		{
-			ICollectionView view = (ICollectionView)((CollectionViewSource)projectData.Issue.ColumnReinforcement.ColumnBendingMoment.BMTableSelector.View).View;
+			ICollectionView view = projectData.Issue.ColumnReinforcement.ColumnBendingMoment.BMTableSelector.View.View;
 			// Sorting is applied only where the view supports it; otherwise rows keep their source
 			// order.
 			if (view.CanSort)
@@ -182,7 +182,7 @@ namespace EC2.Pages
 
 		private void CommandBinding_AddSection(object sender, ExecutedRoutedEventArgs e)
 		{
-			ColumnBundle columnBundle= (ColumnBundle)projectData.Issue.ColumnReinforcement;
+			ColumnBundle columnBundle= projectData.Issue.ColumnReinforcement;
 			ColumnReinforcementSectionList sectionList = columnBundle.ColumnBendingMoment.SectionList;
 			double length = columnBundle.GeomLength;
 			double position = (double)columnBundle.Distance;

@@ -28,7 +28,7 @@ namespace EC2.Pages
       ProjectData projectData = DataContext as ProjectData;
       LoadCaseType caseType = LoadCaseType.ULS;
       // Requires DataContext to be a ProjectData whose issue holds a ColumnBundle.
-      ColumnBundle columnBundle = (ColumnBundle)projectData.Issue.ColumnReinforcement;
+      ColumnBundle columnBundle = projectData.Issue.ColumnReinforcement;
       // Add returns false when the case is refused, for example when it is empty; only then is the
       // warning shown.
       if (columnBundle.ColumnCases.Add(columnBundle.Case, caseType))
@@ -43,7 +43,7 @@ namespace EC2.Pages
     private void cbRemoveLoad_Executed(object sender, ExecutedRoutedEventArgs e)
     {
       ProjectData projectData = DataContext as ProjectData;
-      ColumnBundle columnBundle = (ColumnBundle)projectData.Issue.ColumnReinforcement;
+      ColumnBundle columnBundle = projectData.Issue.ColumnReinforcement;
       DataGrid dataGrid = e.Source as DataGrid;
       _ = columnBundle.ColumnCases.Selector.Selected;
       // Removes the row selected in the grid that raised the command.
@@ -114,7 +114,7 @@ namespace EC2.Pages
         // Commit any pending cell edit first, so the copy below takes the edited values rather
         // than the stale ones.
         dgLoadsY.CommitEdit();
-        ((ColumnBundle)projectData.Issue.ColumnReinforcement).Case = new ColumnCase(columnCase.LoadType, columnCase, 1u);
+        projectData.Issue.ColumnReinforcement.Case = new ColumnCase(columnCase.LoadType, columnCase, 1u);
       }
     }
   }

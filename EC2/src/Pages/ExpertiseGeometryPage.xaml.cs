@@ -29,15 +29,15 @@ namespace EC2.Pages
 		{
 			ProjectData datacontext = this.DataContext as ProjectData;
 
-			(datacontext.Issue.Expertise as ExpertiseBundle).Refresh();
+			datacontext.Issue.Expertise.Refresh();
 		}
 
 		private void GeometryNewClassicExecuted(object sender, ExecutedRoutedEventArgs e)
 		{
 			ProjectData datacontext = this.DataContext as ProjectData;
 
-			ExpertiseViewModel data = ((ExpertiseBundle)datacontext.Issue.Expertise).ViewModel;
-			ExpertiseDesignData design = ((ExpertiseBundle)datacontext.Issue.Expertise).DesignData;
+			ExpertiseViewModel data = datacontext.Issue.Expertise.ViewModel;
+			ExpertiseDesignData design = datacontext.Issue.Expertise.DesignData;
 
 			// The new vertex is inserted at the selected index. Incrementing the selection
 			// afterwards keeps it on the inserted row, so repeated adds append in sequence.
@@ -51,7 +51,7 @@ namespace EC2.Pages
 		{
 			ProjectData datacontext = this.DataContext as ProjectData;
 
-			ExpertiseDesignData design = ((ExpertiseBundle)datacontext.Issue.Expertise).DesignData;
+			ExpertiseDesignData design = datacontext.Issue.Expertise.DesignData;
 			DataGrid grid = e.Source as DataGrid;
 			
 			// Only the rows selected in the grid raising the command are deleted. The command is
@@ -63,8 +63,8 @@ namespace EC2.Pages
 		{
 			ProjectData datacontext = this.DataContext as ProjectData;
 
-			ExpertiseViewModel data = ((ExpertiseBundle)datacontext.Issue.Expertise).ViewModel;
-			ExpertiseDesignData design = ((ExpertiseBundle)datacontext.Issue.Expertise).DesignData;
+			ExpertiseViewModel data = datacontext.Issue.Expertise.ViewModel;
+			ExpertiseDesignData design = datacontext.Issue.Expertise.DesignData;
 
 			// Clear reuses the same delete path, handing it the whole vertex collection.
 			design.DeleteVertices(design.Vertices);
@@ -74,8 +74,8 @@ namespace EC2.Pages
 		{
 			ProjectData datacontext = this.DataContext as ProjectData;
 
-			ExpertiseViewModel data = ((ExpertiseBundle)datacontext.Issue.Expertise).ViewModel;
-			ExpertiseDesignData design = ((ExpertiseBundle)datacontext.Issue.Expertise).DesignData;
+			ExpertiseViewModel data = datacontext.Issue.Expertise.ViewModel;
+			ExpertiseDesignData design = datacontext.Issue.Expertise.DesignData;
 
 			design.MoveVertexUp(data.Design.SelectedVertexIndex);
 		}
@@ -85,7 +85,7 @@ namespace EC2.Pages
 			ProjectData datacontext = this.DataContext as ProjectData;
 
 			ExpertiseViewModel data = datacontext.Issue.Expertise.ViewModel;
-			ExpertiseDesignData design = ((ExpertiseBundle)datacontext.Issue.Expertise).DesignData;
+			ExpertiseDesignData design = datacontext.Issue.Expertise.DesignData;
 
 			design.MoveVertexDown(data.Design.SelectedVertexIndex);
 		}
@@ -95,7 +95,7 @@ namespace EC2.Pages
 			Point LeftTop, RightBottom;
 			ProjectData datacontext = this.DataContext as ProjectData;
 
-			ExpertiseDesignData design = ((ExpertiseBundle)datacontext.Issue.Expertise).DesignData;
+			ExpertiseDesignData design = datacontext.Issue.Expertise.DesignData;
 
 			// The extents come from the bounding corners of the current vertices. Every generator
 			// calls this afterwards, so a newly built shape is always framed in the viewer.
@@ -107,8 +107,8 @@ namespace EC2.Pages
 		{
 			ProjectData datacontext = this.DataContext as ProjectData;
 
-			ExpertiseViewModel data = ((ExpertiseBundle)datacontext.Issue.Expertise).ViewModel;
-			ExpertiseDesignData design = ((ExpertiseBundle)datacontext.Issue.Expertise).DesignData;
+			ExpertiseViewModel data = datacontext.Issue.Expertise.ViewModel;
+			ExpertiseDesignData design = datacontext.Issue.Expertise.DesignData;
 
 			design.GenerateRectangular(data.Design.SectionDefinitionRectangularB, data.Design.SectionDefinitionRectangularH, data.Design.SectionDefinitionRectangularN, data.Design.SectionDefinitionRectangularM);
 			
@@ -121,8 +121,8 @@ namespace EC2.Pages
 		{
 			ProjectData datacontext = this.DataContext as ProjectData;
 
-			ExpertiseViewModel data = ((ExpertiseBundle)datacontext.Issue.Expertise).ViewModel;
-			ExpertiseDesignData design = ((ExpertiseBundle)datacontext.Issue.Expertise).DesignData;
+			ExpertiseViewModel data = datacontext.Issue.Expertise.ViewModel;
+			ExpertiseDesignData design = datacontext.Issue.Expertise.DesignData;
 
 			// The L shape is built as a Bf by H rectangle with one corner cut out, sized Bf - B
 			// wide and H - Hf high. For example, Bf = 40, B = 15, H = 60 and Hf = 20 leave a 25 by
@@ -137,8 +137,8 @@ namespace EC2.Pages
 		{
 			ProjectData datacontext = this.DataContext as ProjectData;
 
-			ExpertiseViewModel data = ((ExpertiseBundle)datacontext.Issue.Expertise).ViewModel;
-			ExpertiseDesignData design = ((ExpertiseBundle)datacontext.Issue.Expertise).DesignData;
+			ExpertiseViewModel data = datacontext.Issue.Expertise.ViewModel;
+			ExpertiseDesignData design = datacontext.Issue.Expertise.DesignData;
 
 			design.GenerateTShape(data.Design.SectionDefinitionTShapeB, data.Design.SectionDefinitionTShapeBf, data.Design.SectionDefinitionTShapeBw, data.Design.SectionDefinitionTShapeH, data.Design.SectionDefinitionTShapeHf);
 
@@ -149,8 +149,8 @@ namespace EC2.Pages
 		{
 			ProjectData datacontext = this.DataContext as ProjectData;
 
-			ExpertiseViewModel data = ((ExpertiseBundle)datacontext.Issue.Expertise).ViewModel;
-			ExpertiseDesignData design = ((ExpertiseBundle)datacontext.Issue.Expertise).DesignData;
+			ExpertiseViewModel data = datacontext.Issue.Expertise.ViewModel;
+			ExpertiseDesignData design = datacontext.Issue.Expertise.DesignData;
 
 			design.GenerateHShape(data.Design.SectionDefinitionHShapeB, data.Design.SectionDefinitionHShapeBf, data.Design.SectionDefinitionHShapeBfp, data.Design.SectionDefinitionHShapeH, data.Design.SectionDefinitionHShapeHf, data.Design.SectionDefinitionHShapeHfp);
 			
@@ -161,8 +161,8 @@ namespace EC2.Pages
 		{
 			ProjectData datacontext = this.DataContext as ProjectData;
 
-			ExpertiseViewModel data = ((ExpertiseBundle)datacontext.Issue.Expertise).ViewModel;
-			ExpertiseDesignData design = ((ExpertiseBundle)datacontext.Issue.Expertise).DesignData;
+			ExpertiseViewModel data = datacontext.Issue.Expertise.ViewModel;
+			ExpertiseDesignData design = datacontext.Issue.Expertise.DesignData;
 
 			// A trapezoid reuses the T-shape generator with the web width and flange height at
 			// zero, so only B, Bf and H shape the outline.
@@ -175,8 +175,8 @@ namespace EC2.Pages
 		{
 			ProjectData datacontext = this.DataContext as ProjectData;
 
-			ExpertiseViewModel data = ((ExpertiseBundle)datacontext.Issue.Expertise).ViewModel;
-			ExpertiseDesignData design = ((ExpertiseBundle)datacontext.Issue.Expertise).DesignData;
+			ExpertiseViewModel data = datacontext.Issue.Expertise.ViewModel;
+			ExpertiseDesignData design = datacontext.Issue.Expertise.DesignData;
 
 			// A regular polygon is an ellipse whose two diameters are both D, sampled at N points
 			// around the full 0 to 360 range. The two D / 2 arguments are passed as the centre
@@ -191,8 +191,8 @@ namespace EC2.Pages
 		{
 			ProjectData datacontext = this.DataContext as ProjectData;
 
-			ExpertiseViewModel data = ((ExpertiseBundle)datacontext.Issue.Expertise).ViewModel;
-			ExpertiseDesignData design = ((ExpertiseBundle)datacontext.Issue.Expertise).DesignData;
+			ExpertiseViewModel data = datacontext.Issue.Expertise.ViewModel;
+			ExpertiseDesignData design = datacontext.Issue.Expertise.DesignData;
 
 			// The horizontal diameter is D2 and the vertical one D1, so the offsets are crossed.
 			// D1 / 2 goes in the slot that pairs with D2, and D2 / 2 in the slot that pairs with
@@ -206,8 +206,8 @@ namespace EC2.Pages
 		{
 			ProjectData datacontext = this.DataContext as ProjectData;
 
-			ExpertiseViewModel data = ((ExpertiseBundle)datacontext.Issue.Expertise).ViewModel;
-			ExpertiseDesignData design = ((ExpertiseBundle)datacontext.Issue.Expertise).DesignData;
+			ExpertiseViewModel data = datacontext.Issue.Expertise.ViewModel;
+			ExpertiseDesignData design = datacontext.Issue.Expertise.DesignData;
 
 			design.Generate3Points(new System.Windows.Point(data.Design.SectionDefinition3pointsP1X, data.Design.SectionDefinition3pointsP1Y),
 				new System.Windows.Point(data.Design.SectionDefinition3pointsP2X, data.Design.SectionDefinition3pointsP2Y),
@@ -266,7 +266,7 @@ namespace EC2.Pages
 		{
 			ProjectData datacontext = this.DataContext as ProjectData;
 
-			ExpertiseDesignData design = ((ExpertiseBundle)datacontext.Issue.Expertise).DesignData;
+			ExpertiseDesignData design = datacontext.Issue.Expertise.DesignData;
 
 			List<ISelectablePoint> listdelete = new List<ISelectablePoint>();
 			listdelete.Add(point);
@@ -283,7 +283,7 @@ namespace EC2.Pages
 		{
 			ProjectData datacontext = this.DataContext as ProjectData;
 
-			ExpertiseDesignData design = ((ExpertiseBundle)datacontext.Issue.Expertise).DesignData;
+			ExpertiseDesignData design = datacontext.Issue.Expertise.DesignData;
 
 			design.AddVertex(phaseIndex, x, y, true);
 

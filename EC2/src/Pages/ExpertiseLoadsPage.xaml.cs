@@ -31,15 +31,15 @@ namespace EC2.Pages
 			ProjectData projectData = this.DataContext as ProjectData;
 
 			ExpertiseDesignData expertiseDesignData;
-			var experiseViewModel = (ExpertiseViewModel)projectData.Issue.Expertise.ViewModel;
-			expertiseDesignData = (ExpertiseDesignData)projectData.Issue.Expertise.DesignData;
+			var experiseViewModel = projectData.Issue.Expertise.ViewModel;
+			expertiseDesignData = projectData.Issue.Expertise.DesignData;
 			expertiseDesignData.AddLoad(experiseViewModel.Design.NewLoadCaseType, experiseViewModel.Design.NewLoadMy, experiseViewModel.Design.NewLoadMz, experiseViewModel.Design.NewLoadN);
 		}
 
 		private void ExpertiseRequestExecuteHandler(object sender, ExecutedRoutedEventArgs e)
 		{
 			ProjectData projectData = this.DataContext as ProjectData;
-			ExpertiseDesignData expertiseDesignData = (ExpertiseDesignData)projectData.Issue.Expertise.DesignData;
+			ExpertiseDesignData expertiseDesignData = projectData.Issue.Expertise.DesignData;
 			// Removes every load case, which is what clearing all rows does.
 			expertiseDesignData.DeleteLoads(expertiseDesignData.Loads);
 		}
@@ -47,7 +47,7 @@ namespace EC2.Pages
 		private void DeleteLoadsHandler(object sender, ExecutedRoutedEventArgs e)
 		{
 			ProjectData projectData = this.DataContext as ProjectData;
-			ExpertiseDesignData expertiseDesignData = (ExpertiseDesignData)projectData.Issue.Expertise.DesignData;
+			ExpertiseDesignData expertiseDesignData = projectData.Issue.Expertise.DesignData;
 			DataGrid dataGrid = e.Source as DataGrid;
 			// Only the selected rows are removed. This needs the command to be raised by a
 			// DataGrid; any other source gives null here.

@@ -34,7 +34,7 @@ namespace EC2.Pages
 
 			// Every rod is deselected first, so after the loop the model selection matches exactly
 			// the rows selected in the sending grid.
-			foreach(var row in (project.Issue.Expertise.DesignData as ExpertiseDesignData).Rods)
+			foreach(var row in project.Issue.Expertise.DesignData.Rods)
 				if (row.IsSelected)
 					row.IsSelected = false;
 
@@ -44,7 +44,7 @@ namespace EC2.Pages
 			{
 				var rfn = item as ResultsForRod;
 				if (null != rfn)
-					(project.Issue.Expertise.DesignData as ExpertiseDesignData).Rods[rfn.RodNumber - 1].IsSelected = true;
+					project.Issue.Expertise.DesignData.Rods[rfn.RodNumber - 1].IsSelected = true;
 			}
 		}
 
@@ -57,7 +57,7 @@ namespace EC2.Pages
 
 			var project = DataContext as ProjectData;
 
-			foreach (var elem in (project.Issue.Expertise.DesignData as ExpertiseDesignData).Rods)
+			foreach (var elem in project.Issue.Expertise.DesignData.Rods)
 			{
 				if (elem.IsSelected)
 				{

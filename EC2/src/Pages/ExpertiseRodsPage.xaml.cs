@@ -38,8 +38,8 @@ namespace EC2.Pages
         private void AddRod_Executed(object sender, ExecutedRoutedEventArgs e)
         {
             ProjectData data = this.DataContext as ProjectData;
-            ExpertiseViewModel viewModel = data.Issue.Expertise.ViewModel as ExpertiseViewModel;
-            ExpertiseDesignData designData = data.Issue.Expertise.DesignData as ExpertiseDesignData;
+            ExpertiseViewModel viewModel = data.Issue.Expertise.ViewModel;
+            ExpertiseDesignData designData = data.Issue.Expertise.DesignData;
             // Coordinates and diameter are read from the "New rod" fields bound to the view model.
             designData.AddRod(viewModel.Design.NewRodXCoord, viewModel.Design.NewRodYCoord, viewModel.Design.NewRodDiameter, true);
         }
@@ -53,8 +53,8 @@ namespace EC2.Pages
         private bool RodLayer_RodAdded(double x, double y)
         {
             ProjectData data = this.DataContext as ProjectData;
-            ExpertiseViewModel viewModel = data.Issue.Expertise.ViewModel as ExpertiseViewModel;
-            ExpertiseDesignData designData = data.Issue.Expertise.DesignData as ExpertiseDesignData;
+            ExpertiseViewModel viewModel = data.Issue.Expertise.ViewModel;
+            ExpertiseDesignData designData = data.Issue.Expertise.DesignData;
             designData.AddRod(x, y, viewModel.Design.NewRodDiameter, true);
             return true;
         }
@@ -67,7 +67,7 @@ namespace EC2.Pages
         private bool RodLayer_RodRemoved(ISelectableValidatableRod removedRod)
         {
             ProjectData data = this.DataContext as ProjectData;
-            ExpertiseDesignData issue = data.Issue.Expertise.DesignData as ExpertiseDesignData;
+            ExpertiseDesignData issue = data.Issue.Expertise.DesignData;
             List<ISelectableValidatableRod> rod = new List<ISelectableValidatableRod>();
             rod.Add(removedRod);
             issue.DeleteRods(rod);
@@ -78,17 +78,17 @@ namespace EC2.Pages
         private void DeleteSelectedRods_Executed(object sender, ExecutedRoutedEventArgs e)
         {
             ProjectData data = this.DataContext as ProjectData;
-            ExpertiseDesignData designData = data.Issue.Expertise.DesignData as ExpertiseDesignData;
+            ExpertiseDesignData designData = data.Issue.Expertise.DesignData;
             // The "Delete selected" button sets CommandTarget to dgRod, so e.Source is the grid
             // here. Invoking the command from anywhere else would leave the cast null.
-            designData.DeleteRods((System.Collections.IList)(e.Source as System.Windows.Controls.DataGrid).SelectedItems);
+            designData.DeleteRods((e.Source as System.Windows.Controls.DataGrid).SelectedItems);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void DeleteAllRods_Executed(object sender, ExecutedRoutedEventArgs e)
         {
             ProjectData data = this.DataContext as ProjectData;
-            ExpertiseDesignData designData = data.Issue.Expertise.DesignData as ExpertiseDesignData;
+            ExpertiseDesignData designData = data.Issue.Expertise.DesignData;
             // The live Rods collection is passed as the list to delete, so every rod present at
             // the time of the call is targeted.
             designData.DeleteRods(designData.Rods);
@@ -98,7 +98,7 @@ namespace EC2.Pages
         private void ZoomAll_Click(object sender, RoutedEventArgs e)
         {
             ProjectData data = this.DataContext as ProjectData;
-            ExpertiseDesignData designData = data.Issue.Expertise.DesignData as ExpertiseDesignData;
+            ExpertiseDesignData designData = data.Issue.Expertise.DesignData;
             System.Windows.Point p1;
             System.Windows.Point p2;
             // The two points are opposite corners of the section's bounding box, and the same
@@ -122,8 +122,8 @@ namespace EC2.Pages
         private void GenerateRodsInCorners_Executed(object sender, ExecutedRoutedEventArgs e)
         {
             ProjectData data = this.DataContext as ProjectData;
-            ExpertiseViewModel viewModel = data.Issue.Expertise.ViewModel as ExpertiseViewModel;
-            ExpertiseDesignData designData = data.Issue.Expertise.DesignData as ExpertiseDesignData;
+            ExpertiseViewModel viewModel = data.Issue.Expertise.ViewModel;
+            ExpertiseDesignData designData = data.Issue.Expertise.DesignData;
             // Only the diameter is taken from the UI, and the corner positions come from the
             // design data.
             designData.GenerateRodsInCorners(viewModel.Design.RodGeneratorCornerRodDiameter);
@@ -141,8 +141,8 @@ namespace EC2.Pages
         private void GenerateRodsOnCover_Executed(object sender, ExecutedRoutedEventArgs e)
         {
             ProjectData data = this.DataContext as ProjectData;
-            ExpertiseViewModel viewModel = data.Issue.Expertise.ViewModel as ExpertiseViewModel;
-            ExpertiseDesignData designData = data.Issue.Expertise.DesignData as ExpertiseDesignData;
+            ExpertiseViewModel viewModel = data.Issue.Expertise.ViewModel;
+            ExpertiseDesignData designData = data.Issue.Expertise.DesignData;
             // A cover with more than one entry cannot be followed by the generator, so nothing is
             // generated and the user gets a message instead. A null cover or a single entry goes
             // on to generation.
@@ -168,8 +168,8 @@ namespace EC2.Pages
         private void GenerateRodsOnGrid_Executed(object sender, ExecutedRoutedEventArgs e)
         {
             ProjectData data = this.DataContext as ProjectData;
-            ExpertiseViewModel viewModel = data.Issue.Expertise.ViewModel as ExpertiseViewModel;
-            ExpertiseDesignData designData = data.Issue.Expertise.DesignData as ExpertiseDesignData;
+            ExpertiseViewModel viewModel = data.Issue.Expertise.ViewModel;
+            ExpertiseDesignData designData = data.Issue.Expertise.DesignData;
             // SV and SH are passed before DX and DY, in the order the grid generator's signature
             // expects them.
             designData.GenerateRodsOnGrid(viewModel.Design.RodGeneratorGridRodDiameter, viewModel.Design.RodGeneratorGridSV, viewModel.Design.RodGeneratorGridSH, viewModel.Design.RodGeneratorGridDX, viewModel.Design.RodGeneratorGridDY);
@@ -179,8 +179,8 @@ namespace EC2.Pages
         private void GenerateRodsOnLineSegment_Executed(object sender, ExecutedRoutedEventArgs e)
         {
             ProjectData data = this.DataContext as ProjectData;
-            ExpertiseViewModel viewModel = data.Issue.Expertise.ViewModel as ExpertiseViewModel;
-            ExpertiseDesignData designData = data.Issue.Expertise.DesignData as ExpertiseDesignData;
+            ExpertiseViewModel viewModel = data.Issue.Expertise.ViewModel;
+            ExpertiseDesignData designData = data.Issue.Expertise.DesignData;
             // As for the cover, ByRodsSpacing passes the spacing and every other type passes the
             // number of rods. P1 and P2 are built fresh from the four coordinate fields on each
             // run.

@@ -26,7 +26,7 @@ namespace EC2.Pages
             var multispanBeamContext = DataContext as ProjectData;
             // DataContext must be a ProjectData whose Issue.MultispanBeam is a
             // MultispanBeamBundle; otherwise this line throws.
-            var mb = (MultispanBeamBundle)multispanBeamContext.Issue.MultispanBeam;
+            var mb = multispanBeamContext.Issue.MultispanBeam;
             mb.Refresh();
         }
     }

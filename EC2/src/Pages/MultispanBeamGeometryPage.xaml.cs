@@ -19,8 +19,8 @@ namespace EC2.Pages
         private void AddBars_Execute(object sender, ExecutedRoutedEventArgs e) // przycisk Add span
         {
             ProjectData pd = DataContext as ProjectData;
-            MultispanBeamBundle mbb =(MultispanBeamBundle) pd.Issue.MultispanBeam;
-            BeamDesignData bd = (BeamDesignData) mbb.DesignData;
+            MultispanBeamBundle mbb = pd.Issue.MultispanBeam;
+            BeamDesignData bd = mbb.DesignData;
             
             // Passes the selected index and the current span count with the defaults, so the new
             // spans go in after the selected one.
@@ -31,7 +31,7 @@ namespace EC2.Pages
             ProjectData pd = DataContext as ProjectData;
             BeamDesignData bd;
             
-            bd = (BeamDesignData)((MultispanBeamBundle)pd.Issue.MultispanBeam).DesignData;
+            bd = pd.Issue.MultispanBeam.DesignData;
             // The command must be raised from the grid itself; any other source makes dg null.
             DataGrid dg = e.Source as DataGrid;
             bd.DeleteSpans(dg.SelectedItems);
@@ -41,7 +41,7 @@ namespace EC2.Pages
         private void AddSupportWidth_Execute(object sender, ExecutedRoutedEventArgs e)
         {
             ProjectData pd = DataContext as ProjectData;
-            BeamDesignData bd = (BeamDesignData) ((MultispanBeamBundle)pd.Issue.MultispanBeam).DesignData;
+            BeamDesignData bd = pd.Issue.MultispanBeam.DesignData;
             
             // Passes the whole Spans collection, so this command clears every span.
             bd.DeleteSpans(bd.Spans);
@@ -70,7 +70,7 @@ namespace EC2.Pages
             // Loaded can fire before the DataContext is set, so nothing is refreshed then.
             if (pd == null)
                 return;
-            ((MultispanBeamBundle)pd.Issue.MultispanBeam).ViewModel.RefreshLoadsVisibility();
+            pd.Issue.MultispanBeam.ViewModel.RefreshLoadsVisibility();
         }
 
         private void dgGeometry_SelectionChanged(object sender, SelectionChangedEventArgs e)

@@ -33,7 +33,7 @@ namespace EC2.Pages {
                 caseExType = selectedRow.CaseExType;
                 caseNature = selectedRow.CaseNature;
             }
-            ((BeamDesignData) (issue.MultispanBeam.DesignData)).AddCase(caseType, null, caseExType, caseNature);
+            issue.MultispanBeam.DesignData.AddCase(caseType, null, caseExType, caseNature);
             // Selects the last item on the assumption that AddCase appends the new case at the end
             // of the bound Cases list.
             BeamCasesTable.SelectedIndex = (BeamCasesTable.Items.Count - 1) ;
@@ -42,7 +42,7 @@ namespace EC2.Pages {
         private void DeleteCases_Executed(object sender, ExecutedRoutedEventArgs e)
         {
             ProjectData projectData = (DataContext as ProjectData);
-            EC2.Data.MultispanBeam.BeamDesignData data = (EC2.Data.MultispanBeam.BeamDesignData) (projectData.Issue.MultispanBeam.DesignData);
+            EC2.Data.MultispanBeam.BeamDesignData data = projectData.Issue.MultispanBeam.DesignData;
             // Bound on the grid to DataGrid.DeleteCommand, so the source is the grid and only its
             // selected rows are deleted.
             var table = e.Source as DataGrid;
@@ -52,7 +52,7 @@ namespace EC2.Pages {
         private void DeleteAllCases_Executed(object sender, ExecutedRoutedEventArgs e)
         {
             ProjectData projectData = (DataContext as ProjectData);
-            EC2.Data.MultispanBeam.BeamDesignData data = (EC2.Data.MultispanBeam.BeamDesignData) (projectData.Issue.MultispanBeam.DesignData);
+            EC2.Data.MultispanBeam.BeamDesignData data = projectData.Issue.MultispanBeam.DesignData;
             // The Delete toolbar button targets the grid, and ApplicationCommands.Delete removes
             // every case, not just the selection.
             data.DeleteCases(data.Cases);

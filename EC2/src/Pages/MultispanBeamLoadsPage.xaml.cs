@@ -25,7 +25,7 @@ namespace EC2.Pages
 		private void AddLoad_Executed(object sender, ExecutedRoutedEventArgs e)
 		{
 			ProjectData projectData = DataContext as ProjectData;
-			BeamDesignData multispanBeam = (BeamDesignData)projectData.Issue.MultispanBeam.DesignData;
+			BeamDesignData multispanBeam = projectData.Issue.MultispanBeam.DesignData;
 			BeamViewModel multispanBeamViewModel = projectData.Issue.MultispanBeam.ViewModel;
 
 			LoadType loadType = multispanBeamViewModel.SelectedLoadType;
@@ -88,7 +88,7 @@ namespace EC2.Pages
 			if (dgCase.SelectedIndex > -1)
 				loadCaseType = (dgCase.SelectedItem as CaseRow).CaseType;
 
-			((BeamDesignData)projectData.Issue.MultispanBeam.DesignData).AddCase(loadCaseType, null, BraveRex.Kombinator.Interfaces.LoadCaseExType.DesignCase, default(BraveRex.Kombinator.Interfaces.LoadCaseNature));
+			projectData.Issue.MultispanBeam.DesignData.AddCase(loadCaseType, null, BraveRex.Kombinator.Interfaces.LoadCaseExType.DesignCase, default(BraveRex.Kombinator.Interfaces.LoadCaseNature));
 			// The new case is assumed to be the last grid item; selecting it raises the selection
 			// handler, which refreshes visible loads.
 			dgCase.SelectedIndex = dgCase.Items.Count - 1;
@@ -97,7 +97,7 @@ namespace EC2.Pages
 		private void DeleteLoad_Executed(object sender, ExecutedRoutedEventArgs e)
 		{
 			ProjectData projectData = DataContext as ProjectData;
-			BeamDesignData multispanBeamData = (BeamDesignData)projectData.Issue.MultispanBeam.DesignData;
+			BeamDesignData multispanBeamData = projectData.Issue.MultispanBeam.DesignData;
 			// The command is assumed to be raised by the grid whose selected rows should be
 			// deleted.
 			DataGrid dataGrid = e.Source as DataGrid;
@@ -108,7 +108,7 @@ namespace EC2.Pages
 		private void DeleteCase_Executed(object sender, ExecutedRoutedEventArgs e)
 		{
 			ProjectData projectData = DataContext as ProjectData;
-			BeamDesignData multispanBeamData = (BeamDesignData)projectData.Issue.MultispanBeam.DesignData;
+			BeamDesignData multispanBeamData = projectData.Issue.MultispanBeam.DesignData;
 			DataGrid dataGrid = e.Source as DataGrid;
 
 			multispanBeamData.DeleteCases(dataGrid.SelectedItems);
@@ -117,7 +117,7 @@ namespace EC2.Pages
 		private void DeleteAllCases_Executed(object sender, ExecutedRoutedEventArgs e)
 		{
 			ProjectData projectData = DataContext as ProjectData;
-			BeamDesignData multispanBeamData = (BeamDesignData)projectData.Issue.MultispanBeam.DesignData;
+			BeamDesignData multispanBeamData = projectData.Issue.MultispanBeam.DesignData;
 			// Every case is deleted, with no regard to the grid selection.
 			multispanBeamData.DeleteCases(multispanBeamData.Cases);
 		}
@@ -125,7 +125,7 @@ namespace EC2.Pages
 		private void DeleteAllLoads_Executed(object sender, ExecutedRoutedEventArgs e)
 		{
 			ProjectData projectData = DataContext as ProjectData;
-			BeamDesignData multispanBeamData = (BeamDesignData)projectData.Issue.MultispanBeam.DesignData;
+			BeamDesignData multispanBeamData = projectData.Issue.MultispanBeam.DesignData;
 			// Only loads currently shown are deleted, so loads hidden by the case filter survive
 			// "delete all".
 			List<LoadRow> loadRows = multispanBeamData.Loads.Where(load => load.IsVisible).ToList();
@@ -157,10 +157,10 @@ namespace EC2.Pages
 			ProjectData projectData = DataContext as ProjectData;
 			if (projectData != null)
 			{
-				((BeamViewModel)projectData.Issue.MultispanBeam.ViewModel).SelectedCasesId.Clear();
+				projectData.Issue.MultispanBeam.ViewModel.SelectedCasesId.Clear();
 				foreach (CaseRow loadCase in dgCase.SelectedItems)
-					((BeamViewModel)projectData.Issue.MultispanBeam.ViewModel).SelectedCasesId.Add(loadCase.Id);
-				((BeamViewModel)projectData.Issue.MultispanBeam.ViewModel).RefreshLoadsVisibility();
+					projectData.Issue.MultispanBeam.ViewModel.SelectedCasesId.Add(loadCase.Id);
+				projectData.Issue.MultispanBeam.ViewModel.RefreshLoadsVisibility();
 			}
 		}
 		#endregion Datagrid Events Handlers
@@ -178,7 +178,7 @@ namespace EC2.Pages
 
 			if (projectData != null)
 			{
-				((BeamViewModel)projectData.Issue.MultispanBeam.ViewModel).RefreshLoadsVisibility();
+				projectData.Issue.MultispanBeam.ViewModel.RefreshLoadsVisibility();
 			}
 		}
 

@@ -31,7 +31,7 @@ namespace EC2.Pages
             // Refresh runs before Redraw so the drawing is built from current beam data.
             ProjectData projectData = this.DataContext as ProjectData;
             if (projectData == null) return;
-            ((MultispanBeamBundle)projectData.Issue.MultispanBeam).Refresh();
+            projectData.Issue.MultispanBeam.Refresh();
 
             this.ReinforcementDrawViewer.Redraw();
             this.ReinforcementDrawViewer.FitToViewer(true);
@@ -45,10 +45,10 @@ namespace EC2.Pages
             int index = 0;
             // Bars are matched by comparing each rod's Index as text with the clicked drawing
             // name; the loop position, not the Index value, becomes the selected row.
-            for (index = 0; index < ((MultispanBeamBundle)projectData.Issue.MultispanBeam).ReinforcementData.RodList.Count; index++)
-                if (((MultispanBeamBundle)projectData.Issue.MultispanBeam).ReinforcementData.RodList[index].Index.ToString() == e.DrawingName)
+            for (index = 0; index < projectData.Issue.MultispanBeam.ReinforcementData.RodList.Count; index++)
+                if (projectData.Issue.MultispanBeam.ReinforcementData.RodList[index].Index.ToString() == e.DrawingName)
                 {
-                    ((MultispanBeamBundle)projectData.Issue.MultispanBeam).ViewModel.Reinforcement.SelectedRodIndex = index;
+                    projectData.Issue.MultispanBeam.ViewModel.Reinforcement.SelectedRodIndex = index;
                     // Assumes setting SelectedRodIndex has already moved the grid's SelectedItem
                     // to that rod, so the grid scrolls to the new selection.
                     this.dgRods.ScrollIntoView(this.dgRods.SelectedItem);
@@ -126,7 +126,7 @@ namespace EC2.Pages
             if (projectData == null)
                 return;
 
-            BeamReinforcementViewModel reinforcement = ((MultispanBeamBundle)projectData.Issue.MultispanBeam).ViewModel.Reinforcement;
+            BeamReinforcementViewModel reinforcement = projectData.Issue.MultispanBeam.ViewModel.Reinforcement;
             reinforcement.SectionList.SortDescriptions.Clear();
             // Sorting is by the SortKey property of each section; earlier sort descriptions are
             // cleared first so repeated clicks do not stack keys.

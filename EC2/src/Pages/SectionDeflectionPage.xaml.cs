@@ -135,7 +135,7 @@ namespace EC2.Pages
             // A null or false result means the dialog was cancelled, and no case is added.
             if (dialogResult != null && (bool)dialogResult)
             {
-                projectData.AddIssue((string)issueDescriptionDialog.Result);
+                projectData.AddIssue(issueDescriptionDialog.Result);
             }
 
             App.mainWindow.StopBusyIndicator();
@@ -157,7 +157,7 @@ namespace EC2.Pages
                 issueDescriptionDialog =
                     new IssueDescriptionDialog(App.mainWindow);
                 // The dialog opens with the current case name so it can be edited in place.
-                issueDescriptionDialog.Result = (string)projectData.Issue.Name;
+                issueDescriptionDialog.Result = projectData.Issue.Name;
                 issueDescriptionDialog.Project = projectData;
             }
 
@@ -168,7 +168,7 @@ namespace EC2.Pages
             // A null or false result means the dialog was cancelled, and the name stays as it was.
             if (dialogResult != null && (bool)dialogResult)
             {
-                projectData.UpdateIssue((string)issueDescriptionDialog.Result);
+                projectData.UpdateIssue(issueDescriptionDialog.Result);
             }
 
             App.mainWindow.StopBusyIndicator();

@@ -32,7 +32,7 @@ namespace EC2.Pages.DiagramImage
             m_ChartPlotter.Children.RemoveItems(typeof(Segment));
             m_ChartPlotter.Children.RemoveItems(typeof(TextMarker));
 
-            var reinfBundle = (ReinforcementBundle)issueData.Reinforcement;
+            var reinfBundle = issueData.Reinforcement;
             if (reinfBundle.EnvelopeType == BeamEnvelopeType.Manual)
                 UpdateManualPlot(issueData, loadCase);
             else if (reinfBundle.EnvelopeType == BeamEnvelopeType.LoadCases)
@@ -41,7 +41,7 @@ namespace EC2.Pages.DiagramImage
             SuspendClear(SourceAction.Resume);
 
             Calculator.UpdateBendingMomentCharacteristicSections(reinfBundle, double.NaN);
-            ReinforcementSectionList sectionList = ((BendingMomentData)reinfBundle.BendingMoment).SectionList;
+            ReinforcementSectionList sectionList = reinfBundle.BendingMoment.SectionList;
             foreach (ReinforcementSection section in sectionList.Items)
             {
                 double position = (double)section.Position;
@@ -91,15 +91,15 @@ namespace EC2.Pages.DiagramImage
         }
         private void UpdateLSPlot(IssueData issueData, LoadCaseType loadCase)
         {
-            var reinfBundle = (ReinforcementBundle)issueData.Reinforcement;
-            BendingMomentData bendingMoment = (BendingMomentData)reinfBundle.BendingMoment;
+            var reinfBundle = issueData.Reinforcement;
+            BendingMomentData bendingMoment = reinfBundle.BendingMoment;
             Interval1d interval = new Interval1d(0, (double)reinfBundle.LengthI, true);
 
             // The step is one over numberOfPoints, as a beam length unit. For example, 100 points
             // gives dx = 0.01, and a length of 5 gives about 500 samples.
             double dx = 1d / numberOfPoints;
             double X = 0d;
-            double extension = bendingMoment.ShiftMomentCurve ? Calculator.CalculateCurveExtension((EC2.Data.ShapeSettings)((ElementData)issueData.Element).ShapeData, reinfBundle) : 0d;
+            double extension = bendingMoment.ShiftMomentCurve ? Calculator.CalculateCurveExtension(issueData.Element.ShapeData, reinfBundle) : 0d;
             // A small tolerance past the end lets the accumulated floating-point steps still reach
             // the last point; e.g. x may land at 5.0000000001 after many additions.
             double roundError = interval.Upper + 0.00001;
@@ -149,17 +149,17 @@ namespace EC2.Pages.DiagramImage
         } 
         private void UpdateManualPlot(IssueData issueData, LoadCaseType loadCase)
         {
-            var reinfBundle = (ReinforcementBundle)issueData.Reinforcement;
+            var reinfBundle = issueData.Reinforcement;
             Interval1d interval = new Interval1d(0, (double)reinfBundle.LengthI, true);
 
             // Any load case other than ULS uses the SLS curve.
-            MinMaxCurve bmCurve = loadCase == LoadCaseType.ULS ? (MinMaxCurve)reinfBundle.BMCurveULS : (MinMaxCurve)reinfBundle.BMCurveSLS;
-            BendingMomentData bendingMoment = (BendingMomentData)reinfBundle.BendingMoment;
-            double extension = bendingMoment.ShiftMomentCurve ? Calculator.CalculateCurveExtension((EC2.Data.ShapeSettings)((ElementData)issueData.Element).ShapeData, reinfBundle) : 0d;
+            MinMaxCurve bmCurve = loadCase == LoadCaseType.ULS ? reinfBundle.BMCurveULS : reinfBundle.BMCurveSLS;
+            BendingMomentData bendingMoment = reinfBundle.BendingMoment;
+            double extension = bendingMoment.ShiftMomentCurve ? Calculator.CalculateCurveExtension(issueData.Element.ShapeData, reinfBundle) : 0d;
 
             // The manual curve is cut to the beam length, extended by the shift when
             // ShiftMomentCurve is set; a null result leaves the envelope sources empty.
-            MinMaxCurve minMaxCurve = (MinMaxCurve)(bmCurve.MinMaxPointsInRange(interval, extension));
+            MinMaxCurve minMaxCurve = bmCurve.MinMaxPointsInRange(interval, extension);
 
             if (minMaxCurve != null)
             {

@@ -87,7 +87,7 @@ namespace EC2.Pages.DiagramImage
 			m_ChartPlotter.Children.Add(m_MarkerEndMin);
 			m_ChartPlotter.Children.Add(m_MarkerEndMax);
 
-			zoneList = (ReinforcementZoneList)issue.Reinforcement.VerticalForce.ZoneList;
+			zoneList = issue.Reinforcement.VerticalForce.ZoneList;
 			count = zoneList.Items.Count;
 			x = 0;
 			// Runs count + 1 times because n zones need n + 1 dividers. The last pass draws only
@@ -130,8 +130,8 @@ namespace EC2.Pages.DiagramImage
 		{
 			ReinforcementBundle bundle = issue.Reinforcement;
 			Interval1d interval2 = new Interval1d(0, (double)bundle.LengthI, true);
-			MinMaxCurve curve = (MinMaxCurve)bundle.VFCurve;
-			MinMaxCurve range = (MinMaxCurve)curve.MinMaxPointsInRange(interval2, 0.0);
+			MinMaxCurve curve = bundle.VFCurve;
+			MinMaxCurve range = curve.MinMaxPointsInRange(interval2, 0.0);
 
 			if (range != null)
 			{
@@ -180,7 +180,7 @@ namespace EC2.Pages.DiagramImage
 			// A missing moment factor counts as 1, which leaves the curves unscaled.
 			double num = ((moment.MomentFactorA == null) ? 1d : (double)moment.MomentFactorA);
 			double num3 = ((moment.MomentFactorC == null) ? 1d : (double)moment.MomentFactorC);
-			foreach (BeamCase beamCase in ((BaseCaseList<BeamCase>)bundle.BeamCases).Cases.Items)
+			foreach (BeamCase beamCase in bundle.BeamCases.Cases.Items)
 			{
 				if (beamCase.LoadType != LoadCaseType.ULS)
 				{
@@ -192,7 +192,7 @@ namespace EC2.Pages.DiagramImage
 			}
 			if (sources [2] != null)
 			{
-				foreach (BeamCase beamCase in ((BaseCaseList<BeamCase>)bundle.BeamCases).Cases.Items)
+				foreach (BeamCase beamCase in bundle.BeamCases.Cases.Items)
 				{
 					if (beamCase.LoadType != LoadCaseType.ULS)
 					{
