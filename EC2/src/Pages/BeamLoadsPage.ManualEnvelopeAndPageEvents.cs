@@ -22,14 +22,13 @@ namespace EC2.Pages {
             EC2.Data.ReinforcementBundle bundle = GetReinforcement(project.Issue);
             EC2.Math.Interval1d span = new EC2.Math.Interval1d(0d, ToDouble((BraveRex.Data.DataCell)GetBundleLength(bundle)), true);
 
-            object profiles;
+            EC2.Data.MinMaxCurve curve;
             if (IsItemSelected(BMEnvelope)) {
-                profiles = GetBMCurve(bundle);
+                curve = GetBMCurve(bundle);
             }
             else {
-                profiles = GetVFCurve(bundle);
+                curve = GetVFCurve(bundle);
             }
-            EC2.Data.MinMaxCurve curve = (EC2.Data.MinMaxCurve)profiles;
 
             // Both curves start with a zero point at the lower span end, so each drawn envelope
             // closes onto the beam axis rather than starting in mid-air.
