@@ -16,8 +16,8 @@ namespace EC2.Viewers.DiagrammaticView
 
     /// <summary>
     /// The members the other pieces call and no piece holds: the default values and DimensionStroke
-    /// callbacks of .4's registrations, the section change handler of .cs, the picture of the view
-    /// (DiagrammaticViewBase.ToImage), the two flags of .7 and .7's short call helpers, each a plain
+    /// callbacks of the static constructor's registrations, the section change handler of .cs, the picture of the view
+    /// (DiagrammaticViewBase.ToImage), the two flags of DrawingUpdates and its short call helpers, each a plain
     /// member access written from what its callers pass and expect.
     /// </summary>
     public partial class ShapeDiagrammaticView
@@ -32,7 +32,7 @@ namespace EC2.Viewers.DiagrammaticView
         /// </summary>
         private bool NJKBOAFJKKFMBFDFOBNGIBOAHMPAKBOBBDAO;
 
-        #region Default values and callbacks of the registrations (.4)
+        #region Default values and callbacks of the registrations (Registrations)
 
         private static Brush SectionStrokeDefaultValue()
         {
