@@ -5,7 +5,7 @@ using EC2.Data;
 using EC2.Viewers.SectionDrawViewer.Geometries;
 using BraveRex.Controls.Primitives;
 
-namespace EEC2.Viewers.SectionDrawViewer.Shapes
+namespace EC2.Viewers.SectionDrawViewer.Shapes
 {
     /// <summary>
     /// H-shaped section whose six dimensions are bindable. Each change is scaled and pushed into an
