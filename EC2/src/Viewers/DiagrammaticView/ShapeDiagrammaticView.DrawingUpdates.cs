@@ -40,29 +40,29 @@ namespace EC2.Viewers.DiagrammaticView
             leftColumn.MinWidth = column;
             double row = contentBounds.Height / 3;
             centerRow.MinHeight = row;
-            csx(bottomRow, row);
+            SetMinHeight(bottomRow, row);
             // The fit scale is computed before the drawer is configured, because the drawer's
             // pixel ratio is 1 / scale.
             double scale = GetFitScale(contentBounds);
-            EGBMHMINDLINNJHFOLJKOCEBHNELKCGPHEMF(scale);
+            SetZoom(scale);
             SetZoomRange(scale);
 
             // The drawer is configured only when this check on the section passes. The sizing and
             // zoom range above are applied either way.
-            if (!cpd(this, cqq(section)))
+            if (!ChooseDrawerFor(this, GetSectionType(section)))
                 return;
 
             var drawer = _currentDrawer as ShapeDrawer;
-            cqr(drawer);
+            BeginDrawerSetUp(drawer);
             // The drawer's settings are applied in this order before it draws: padding, pixel
             // ratio, section, calculation group, then rods.
             drawer.DimensionExPadding = 3;
-            csy(drawer, 1 / scale);
-            cpe(drawer, section);
-            AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(drawer, CalcGroup);
-            cot(drawer, Rods);
-            cqs(drawer);
-            cqt(drawer);
+            SetDrawerZoom(drawer, 1 / scale);
+            SetDrawerSection(drawer, section);
+            SetDrawerCalcGroup(drawer, CalcGroup);
+            SetDrawerRods(drawer, Rods);
+            EndDrawerSetUp(drawer);
+            InvalidateDrawerShape(drawer);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -71,7 +71,7 @@ namespace EC2.Viewers.DiagrammaticView
             // The bounds are widened by the margin factor before fitting, so the section does not
             // touch the viewer's edges.
             contentBounds.Scale(DefaultScaleFactor, DefaultScaleFactor);
-            return AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(crd(_zoomViewer) / contentBounds.Width, cre(_zoomViewer) / contentBounds.Height);
+            return Min(GetViewerWidth(_zoomViewer) / contentBounds.Width, GetViewerHeight(_zoomViewer) / contentBounds.Height);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -79,9 +79,9 @@ namespace EC2.Viewers.DiagrammaticView
         {
             // The content area is the union of three sizes anchored at the origin, so it covers
             // the widest and tallest of the section's parts.
-            Rect contentBounds = new Rect(new Size(section.Width, cqz(section)));
-            contentBounds.Union(new Rect(new Size(cra(section), crb(section))));
-            contentBounds.Union(new Rect(new Size(crc(section), section.BottomFlangeHeight)));
+            Rect contentBounds = new Rect(new Size(section.Width, GetHeight(section)));
+            contentBounds.Union(new Rect(new Size(GetTopFlangeWidth(section), GetTopFlangeHeight(section))));
+            contentBounds.Union(new Rect(new Size(GetBottomFlangeWidth(section), section.BottomFlangeHeight)));
             // Section sizes are converted to pixels here, before any fitting or column sizing.
             contentBounds.Scale(PixelScale, PixelScale);
             return contentBounds;
@@ -92,31 +92,31 @@ namespace EC2.Viewers.DiagrammaticView
         {
             // All zoom limits are fractions of the fit scale. At a fit scale of 1, the viewer
             // receives 0.25, 0.1 and 0.04.
-            cta(_zoomViewer, scale / 4);
-            ctb(_zoomViewer, scale / 10);
-            ctc(_zoomViewer, scale / 25);
+            SetLargeChange(_zoomViewer, scale / 4);
+            SetSmallChange(_zoomViewer, scale / 10);
+            SetMinimumZoom(_zoomViewer, scale / 25);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void ScaleChanged(object sender, DependencyPropertyChangedEventArgs e)
         {
-            cqu(cpf(reinforcementLayer, ScalableLayer.LabelsScaleProperty));
-            cqu(cpf(dimensionLayer, ScalableLayer.LabelsScaleProperty));
+            UpdateTarget(GetBindingExpressionOf(reinforcementLayer, ScalableLayer.LabelsScaleProperty));
+            UpdateTarget(GetBindingExpressionOf(dimensionLayer, ScalableLayer.LabelsScaleProperty));
 
             // The flag is set by LayoutPropertyChanged. When it is set, this scale change is
             // consumed once: the flag is cleared and the drawer keeps its current pixel ratio
             // instead of being redrawn.
-            if (BEDPEEHEDCGFNBKMKIOGFLFJIFPFBDBCOHED)
+            if (ignoreNextScaleChange)
             {
-                BEDPEEHEDCGFNBKMKIOGFLFJIFPFBDBCOHED = false;
+                ignoreNextScaleChange = false;
                 return;
             }
 
             var drawer = _currentDrawer as ShapeDrawer;
             // The drawer gets the inverse of the current zoom, so dimension strokes and text keep
             // a constant on-screen size. At zoom 2 it gets 0.5.
-            csy(drawer, 1 / cqv(_zoomViewer));
-            cqw(drawer);
+            SetDrawerZoom(drawer, 1 / GetViewerScale(_zoomViewer));
+            EditDrawerDimensionZoom(drawer);
         }
         #endregion
 
@@ -126,7 +126,7 @@ namespace EC2.Viewers.DiagrammaticView
         {
             // The key comes from the event arguments as an object; a null key names no layer, so
             // nothing is refreshed.
-            string layerKey = (string)crf(e);
+            string layerKey = (string)GetReasonText(e);
             if (layerKey == null)
                 return;
 
@@ -135,43 +135,43 @@ namespace EC2.Viewers.DiagrammaticView
 
             // Each layer key picks the geometry and label groups to refresh. Groups the drawer did
             // not produce are skipped.
-            if (cpg(layerKey, OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(33610)))
+            if (AreEqual(layerKey, OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(33610)))
             {
                 if (_currentDrawer.Geometries.TryGetValue(ShapeSkins.SkinName.Contour, out geoms))
                 {
-                    PLPPDAIPDCJJMDEBMIGLLMFMDDDNEEGOIJIA(geoms);
+                    SetOutlineGeometries(geoms);
                 }
             }
             else if (layerKey == OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(33628))
             {
                 if (_currentDrawer.Geometries.TryGetValue(ShapeSkins.SkinName.Hatch, out geoms))
                 {
-                    KJKMFOFEENIMJPJNICINNMOEABHPJALGKEMG(geoms);
+                    SetShearGeometries(geoms);
                 }
 
                 // The rod pens are passed before the rod geometries and labels in this branch.
-                JLIGGGJCLLNEJAKCOIAMLKBKNKOILDAEKNFF((_currentDrawer as ShapeDrawer).RodPens);
+                SetRodPens((_currentDrawer as ShapeDrawer).RodPens);
 
                 if (_currentDrawer.Geometries.TryGetValue(ShapeSkins.SkinName.Rod, out geoms))
                 {
-                    OCGLNEOPDHIGMOACGOJNDGAINGJLFBPLENOK(geoms);
+                    SetReinforcementGeometries(geoms);
                 }
 
                 if (_currentDrawer.Labels.TryGetValue(ShapeSkins.SkinName.Rod, out labels))
                 {
-                    JILPLJJDNCIIDAEMLLGEHJHOOMLAPILNCAJM(labels);
+                    SetReinforcementLabels(labels);
                 }
             }
-            else if (cpg(layerKey, OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(33658)))
+            else if (AreEqual(layerKey, OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(33658)))
             {
                 if (_currentDrawer.Geometries.TryGetValue(ShapeSkins.SkinName.Dimensions, out geoms))
                 {
-                    OOAFPOIIKDGEBNFEMNIJCHGJFLLKMLPLLOFB(geoms);
+                    SetDimensionGeometries(geoms);
                 }
 
                 if (_currentDrawer.Labels.TryGetValue(ShapeSkins.SkinName.Dimensions, out labels))
                 {
-                    GDKJHNMFLKEMPHEMDLPDKKNPEAKNAPMIHBOF(labels);
+                    SetDimensionLabels(labels);
                 }
             }
         }
@@ -189,15 +189,15 @@ namespace EC2.Viewers.DiagrammaticView
         {
             // The flag is toggled rather than set, so two layout changes before a scale change
             // cancel each other out.
-            BEDPEEHEDCGFNBKMKIOGFLFJIFPFBDBCOHED = !BEDPEEHEDCGFNBKMKIOGFLFJIFPFBDBCOHED;
+            ignoreNextScaleChange = !ignoreNextScaleChange;
 
-            double column = cqx(rightColumn) / 3;
-            csz(centerColumn, column);
-            csz(leftColumn, column);
+            double column = GetActualWidth(rightColumn) / 3;
+            SetMinWidth(centerColumn, column);
+            SetMinWidth(leftColumn, column);
 
-            double row = cqy(topRow) / 3;
-            csx(centerRow, row);
-            csx(bottomRow, row);
+            double row = GetActualHeight(topRow) / 3;
+            SetMinHeight(centerRow, row);
+            SetMinHeight(bottomRow, row);
         }
         #endregion
 
@@ -209,8 +209,8 @@ namespace EC2.Viewers.DiagrammaticView
         {
             // The command parameter is set from the drawing event before the event is raised and
             // before the command runs, so both see the same parameter.
-            coh(this, CommandParameterPropertyKey, crg(e));
-            cph(this, e);
+            SetReadOnlyValue(this, CommandParameterPropertyKey, GetDrawingName(e));
+            RaiseClick(this, e);
 
             if (Command == null)
                 return;
@@ -220,14 +220,14 @@ namespace EC2.Viewers.DiagrammaticView
             RoutedCommand routedCommand = Command as RoutedCommand;
             if (routedCommand != null)
             {
-                if (coi(routedCommand, CommandParameter, CommandTarget))
+                if (CanExecuteCommand(routedCommand, CommandParameter, CommandTarget))
                 {
-                    coj(routedCommand, CommandParameter, CommandTarget);
+                    ExecuteCommand(routedCommand, CommandParameter, CommandTarget);
                 }
             }
-            else if (cpi(Command, CommandParameter))
+            else if (CanExecuteCommand(Command, CommandParameter))
             {
-                cpj(Command, CommandParameter);
+                ExecuteCommand(Command, CommandParameter);
             }
         }
         #endregion
@@ -235,7 +235,7 @@ namespace EC2.Viewers.DiagrammaticView
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void HideDispatchingOnceInImage()
         {
-            NJKBOAFJKKFMBFDFOBNGIBOAHMPAKBOBBDAO = true;
+            hideDispatchingOnce = true;
         }
     }
 }

@@ -25,12 +25,12 @@ namespace EC2.Viewers.DiagrammaticView
         /// <summary>
         /// Set by LayoutPropertyChanged; the next scale change is then consumed without a redraw.
         /// </summary>
-        private bool BEDPEEHEDCGFNBKMKIOGFLFJIFPFBDBCOHED;
+        private bool ignoreNextScaleChange;
 
         /// <summary>
         /// Set by HideDispatchingOnceInImage for the next picture of the view.
         /// </summary>
-        private bool NJKBOAFJKKFMBFDFOBNGIBOAHMPAKBOBBDAO;
+        private bool hideDispatchingOnce;
 
         #region Default values and callbacks of the registrations (Registrations)
 
@@ -107,93 +107,93 @@ namespace EC2.Viewers.DiagrammaticView
 
         #region Call helpers of .7
 
-        private static void csx(RowDefinition row, double value) { row.MinHeight = value; }
+        private static void SetMinHeight(RowDefinition row, double value) { row.MinHeight = value; }
 
-        private static void csz(ColumnDefinition column, double value) { column.MinWidth = value; }
+        private static void SetMinWidth(ColumnDefinition column, double value) { column.MinWidth = value; }
 
-        private static double cqx(ColumnDefinition column) { return column.ActualWidth; }
+        private static double GetActualWidth(ColumnDefinition column) { return column.ActualWidth; }
 
-        private static double cqy(RowDefinition row) { return row.ActualHeight; }
+        private static double GetActualHeight(RowDefinition row) { return row.ActualHeight; }
 
-        private void EGBMHMINDLINNJHFOLJKOCEBHNELKCGPHEMF(double scale) { _zoomViewer.Zoom = scale; }
+        private void SetZoom(double scale) { _zoomViewer.Zoom = scale; }
 
-        private static bool cpd(ShapeDiagrammaticView view, object key) { return view.ChooseDrawer(key); }
+        private static bool ChooseDrawerFor(ShapeDiagrammaticView view, object key) { return view.ChooseDrawer(key); }
 
-        private static object cqq(ShapeSettings section) { return section.SectionType; }
+        private static object GetSectionType(ShapeSettings section) { return section.SectionType; }
 
-        private static void cqr(ShapeDrawer drawer) { drawer.isInitializing = true; }
+        private static void BeginDrawerSetUp(ShapeDrawer drawer) { drawer.isInitializing = true; }
 
-        private static void cqs(ShapeDrawer drawer) { drawer.isInitializing = false; }
+        private static void EndDrawerSetUp(ShapeDrawer drawer) { drawer.isInitializing = false; }
 
-        private static void cqt(ShapeDrawer drawer) { drawer.InvalidateShape(); }
+        private static void InvalidateDrawerShape(ShapeDrawer drawer) { drawer.InvalidateShape(); }
 
-        private static void cqw(ShapeDrawer drawer) { drawer.EditDimensionZoom(); }
+        private static void EditDrawerDimensionZoom(ShapeDrawer drawer) { drawer.EditDimensionZoom(); }
 
-        private static void csy(ShapeDrawer drawer, double zoom) { drawer.Zoom = zoom; }
+        private static void SetDrawerZoom(ShapeDrawer drawer, double zoom) { drawer.Zoom = zoom; }
 
-        private static void cpe(ShapeDrawer drawer, ShapeSettings section) { drawer.Section = section; }
+        private static void SetDrawerSection(ShapeDrawer drawer, ShapeSettings section) { drawer.Section = section; }
 
-        private static void AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(ShapeDrawer drawer, CalculationGroup calcGroup) { drawer.CalcGroup = calcGroup; }
+        private static void SetDrawerCalcGroup(ShapeDrawer drawer, CalculationGroup calcGroup) { drawer.CalcGroup = calcGroup; }
 
-        private static double AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(double a, double b) { return Math.Min(a, b); }
+        private static double Min(double a, double b) { return Math.Min(a, b); }
 
-        private static void cot(ShapeDrawer drawer, RodsData rods) { drawer.Rods = rods; }
+        private static void SetDrawerRods(ShapeDrawer drawer, RodsData rods) { drawer.Rods = rods; }
 
-        private static double crd(ZoomViewer zoomViewer) { return zoomViewer.ActualWidth; }
+        private static double GetViewerWidth(ZoomViewer zoomViewer) { return zoomViewer.ActualWidth; }
 
-        private static double cre(ZoomViewer zoomViewer) { return zoomViewer.ActualHeight; }
+        private static double GetViewerHeight(ZoomViewer zoomViewer) { return zoomViewer.ActualHeight; }
 
-        private static double cqv(ZoomViewer zoomViewer) { return zoomViewer.Scale; }
+        private static double GetViewerScale(ZoomViewer zoomViewer) { return zoomViewer.Scale; }
 
-        private static void cta(ZoomViewer zoomViewer, double value) { zoomViewer.LargeChange = value; }
+        private static void SetLargeChange(ZoomViewer zoomViewer, double value) { zoomViewer.LargeChange = value; }
 
-        private static void ctb(ZoomViewer zoomViewer, double value) { zoomViewer.SmallChange = value; }
+        private static void SetSmallChange(ZoomViewer zoomViewer, double value) { zoomViewer.SmallChange = value; }
 
-        private static void ctc(ZoomViewer zoomViewer, double value) { zoomViewer.Minimum = value; }
+        private static void SetMinimumZoom(ZoomViewer zoomViewer, double value) { zoomViewer.Minimum = value; }
 
-        private static double cqz(ShapeSettings section) { return section.Height; }
+        private static double GetHeight(ShapeSettings section) { return section.Height; }
 
-        private static double cra(ShapeSettings section) { return section.TopFlangeWidth; }
+        private static double GetTopFlangeWidth(ShapeSettings section) { return section.TopFlangeWidth; }
 
-        private static double crb(ShapeSettings section) { return section.TopFlangeHeight; }
+        private static double GetTopFlangeHeight(ShapeSettings section) { return section.TopFlangeHeight; }
 
-        private static double crc(ShapeSettings section) { return section.BottomFlangeWidth; }
+        private static double GetBottomFlangeWidth(ShapeSettings section) { return section.BottomFlangeWidth; }
 
-        private static BindingExpression cpf(DependencyObject target, DependencyProperty property) { return BindingOperations.GetBindingExpression(target, property); }
+        private static BindingExpression GetBindingExpressionOf(DependencyObject target, DependencyProperty property) { return BindingOperations.GetBindingExpression(target, property); }
 
-        private static void cqu(BindingExpression expression) { expression.UpdateTarget(); }
+        private static void UpdateTarget(BindingExpression expression) { expression.UpdateTarget(); }
 
-        private static object crf(LayerChangedEventArgs e) { return e.Reason.ToString(); }
+        private static object GetReasonText(LayerChangedEventArgs e) { return e.Reason.ToString(); }
 
-        private static bool cpg(string a, string b) { return a == b; }
+        private static bool AreEqual(string a, string b) { return a == b; }
 
-        private void PLPPDAIPDCJJMDEBMIGLLMFMDDDNEEGOIJIA(ILookup<string, Geometry> geometries) { outlineLayer.Geometries = geometries; }
+        private void SetOutlineGeometries(ILookup<string, Geometry> geometries) { outlineLayer.Geometries = geometries; }
 
-        private void KJKMFOFEENIMJPJNICINNMOEABHPJALGKEMG(ILookup<string, Geometry> geometries) { shearLayer.Geometries = geometries; }
+        private void SetShearGeometries(ILookup<string, Geometry> geometries) { shearLayer.Geometries = geometries; }
 
-        private void JLIGGGJCLLNEJAKCOIAMLKBKNKOILDAEKNFF(ILookup<string, Pen> pens) { reinforcementLayer.RodPens = pens; }
+        private void SetRodPens(ILookup<string, Pen> pens) { reinforcementLayer.RodPens = pens; }
 
-        private void OCGLNEOPDHIGMOACGOJNDGAINGJLFBPLENOK(ILookup<string, Geometry> geometries) { reinforcementLayer.Geometries = geometries; }
+        private void SetReinforcementGeometries(ILookup<string, Geometry> geometries) { reinforcementLayer.Geometries = geometries; }
 
-        private void JILPLJJDNCIIDAEMLLGEHJHOOMLAPILNCAJM(ILookup<string, LabelDescription> labels) { reinforcementLayer.Labels = labels; }
+        private void SetReinforcementLabels(ILookup<string, LabelDescription> labels) { reinforcementLayer.Labels = labels; }
 
-        private void OOAFPOIIKDGEBNFEMNIJCHGJFLLKMLPLLOFB(ILookup<string, Geometry> geometries) { dimensionLayer.Geometries = geometries; }
+        private void SetDimensionGeometries(ILookup<string, Geometry> geometries) { dimensionLayer.Geometries = geometries; }
 
-        private void GDKJHNMFLKEMPHEMDLPDKKNPEAKNAPMIHBOF(ILookup<string, LabelDescription> labels) { dimensionLayer.Labels = labels; }
+        private void SetDimensionLabels(ILookup<string, LabelDescription> labels) { dimensionLayer.Labels = labels; }
 
-        private static void coh(DependencyObject target, DependencyPropertyKey key, object value) { target.SetValue(key, value); }
+        private static void SetReadOnlyValue(DependencyObject target, DependencyPropertyKey key, object value) { target.SetValue(key, value); }
 
-        private static string crg(LayerDrawingEventArgs e) { return e.DrawingName; }
+        private static string GetDrawingName(LayerDrawingEventArgs e) { return e.DrawingName; }
 
-        private static void cph(ShapeDiagrammaticView view, LayerDrawingEventArgs e) { view.OnClick(e.Source, e.DrawingName); }
+        private static void RaiseClick(ShapeDiagrammaticView view, LayerDrawingEventArgs e) { view.OnClick(e.Source, e.DrawingName); }
 
-        private static bool coi(RoutedCommand command, object parameter, IInputElement target) { return command.CanExecute(parameter, target); }
+        private static bool CanExecuteCommand(RoutedCommand command, object parameter, IInputElement target) { return command.CanExecute(parameter, target); }
 
-        private static void coj(RoutedCommand command, object parameter, IInputElement target) { command.Execute(parameter, target); }
+        private static void ExecuteCommand(RoutedCommand command, object parameter, IInputElement target) { command.Execute(parameter, target); }
 
-        private static bool cpi(ICommand command, object parameter) { return command.CanExecute(parameter); }
+        private static bool CanExecuteCommand(ICommand command, object parameter) { return command.CanExecute(parameter); }
 
-        private static void cpj(ICommand command, object parameter) { command.Execute(parameter); }
+        private static void ExecuteCommand(ICommand command, object parameter) { command.Execute(parameter); }
 
         #endregion
     }

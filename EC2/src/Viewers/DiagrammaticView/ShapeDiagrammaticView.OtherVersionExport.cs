@@ -26,7 +26,7 @@ namespace EC2.Viewers.DiagrammaticView {
 			// Works on a clone so that scaling and label layout for the picture leave the
 			// on-screen drawer untouched.
 			var currentDrawer = (ShapeDrawer) (_currentDrawer as ShapeDrawer).Clone();
-			if (NJKBOAFJKKFMBFDFOBNGIBOAHMPAKBOBBDAO) {
+			if (hideDispatchingOnce) {
 				// The rods are deep-copied before clearing selection; if the copy fails, the clone
 				// keeps the original rods and selection marks stay in the picture.
 				var rodData = DeepCloner.XMLClone<RodsData>((RodsData) currentDrawer.Rods);
@@ -42,7 +42,7 @@ namespace EC2.Viewers.DiagrammaticView {
 				}
 				// The flag is cleared after one use, so selection is stripped only on the first
 				// export after it is set.
-				NJKBOAFJKKFMBFDFOBNGIBOAHMPAKBOBBDAO = false;
+				hideDispatchingOnce = false;
 			}
 
 			PresentationSource.FromVisual(Application.Current.MainWindow);
