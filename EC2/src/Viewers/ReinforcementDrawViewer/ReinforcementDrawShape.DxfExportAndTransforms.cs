@@ -48,7 +48,7 @@ namespace EC2.Viewers.ReinforcementDrawViewer
 
             WriteLabelsIntoDxf(dimensionLabels, drawing, "dimensionLabels");
 
-            AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(drawing, stream, DxfVersion.AutoCad2000);
+            SaveDxf(drawing, stream, DxfVersion.AutoCad2000);
 
             // Restores the height kept at the start. If a step above throws, this line is skipped
             // and the export height stays.

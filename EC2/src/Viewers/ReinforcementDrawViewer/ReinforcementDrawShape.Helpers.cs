@@ -31,25 +31,23 @@ namespace EC2.Viewers.ReinforcementDrawViewer
 
         #region Call helpers
 
-        private static Brush fna() { return Brushes.Black; }
+        private static Brush GetBlackBrush() { return Brushes.Black; }
 
-        private static double fkl(ReinforcementDrawShape shape) { return shape.StrokeThickness; }
+        private static double GetStrokeThickness(ReinforcementDrawShape shape) { return shape.StrokeThickness; }
 
-        private static SupportType fkm(SupportRow support) { return support.Type; }
+        private static SupportType GetSupportType(SupportRow support) { return support.Type; }
 
-        private static Point fkn(SupportRow support) { return support.AxialPoint; }
+        private static Point GetAxialPoint(SupportRow support) { return support.AxialPoint; }
 
-        private static double fko(SupportRow support) { return support.Width; }
+        private static double GetSupportWidth(SupportRow support) { return support.Width; }
 
-        private static Point fjo(LineGeometry line) { return line.StartPoint; }
+        private static Point GetStartPoint(LineGeometry line) { return line.StartPoint; }
 
-        private static void fne(LineGeometry line, Point point) { line.EndPoint = point; }
+        private static void SetEndPoint(LineGeometry line, Point point) { line.EndPoint = point; }
 
-        private static void AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(LineGeometry line, Point point) { line.StartPoint = point; }
+        private static void SetStartPoint(LineGeometry line, Point point) { line.StartPoint = point; }
 
-        private double AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(double x) { return TransformX(x); }
-
-        private static void AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(DxfDocument document, Stream stream, DxfVersion version) { document.Save(stream, version); }
+        private static void SaveDxf(DxfDocument document, Stream stream, DxfVersion version) { document.Save(stream, version); }
 
         #endregion
 
@@ -152,11 +150,11 @@ namespace EC2.Viewers.ReinforcementDrawViewer
         }
 
         /// <summary>Sets the padding of a dimension's label (the closure of CreateRodAlongAlignmentForDirectDimension).</summary>
-        private sealed class am
+        private sealed class LabelPaddingSetter
         {
             public double labelPadding;
 
-            public void ch(LabelShapePart label) { label.Padding = new Thickness(labelPadding); }
+            public void Apply(LabelShapePart label) { label.Padding = new Thickness(labelPadding); }
         }
     }
 }

@@ -17,14 +17,14 @@ namespace EC2.Viewers.ReinforcementDrawViewer
             var dimensions = (ObservableDimensionCollection) dimensionDrawer.Dimensions;
             // When no display text is given, the direction string is used as the label.
             if (displayText == null) displayText = dir;
-            var frm = new am()
+            var frm = new LabelPaddingSetter()
             {
                 labelPadding = labelPadding
             };
 
             var p1 = new PinPoint(new PointWPF(x1, y));
             var p2 = new PinPoint(new PointWPF(x2, y));
-            CreateDimension<DirectDimension>(CreateDirectDimension, frm.ch, dimensions,
+            CreateDimension<DirectDimension>(CreateDirectDimension, frm.Apply, dimensions,
                 dimensionLabels, displayText, dir, p1, p2, null, false, true);
         }
 
