@@ -16,7 +16,7 @@ namespace DecimaCalculator.Distribution
         /// <summary>
         /// Constructor hook for another part of this class; none implements it, so the call does nothing.
         /// </summary>
-        partial void egk(ProportionalDistributor distributor);
+        partial void OnCreated(ProportionalDistributor distributor);
 
         private List<Share> shares;
 
@@ -32,7 +32,7 @@ namespace DecimaCalculator.Distribution
         {
             OOLGACIPNHKMMHEGJDGFLKCBAHHMBKHANPGO.SLV0fFIsptsZtjvFft17();
             shares = new List<Share>();
-            egk(this);
+            OnCreated(this);
         }
 
         /// <summary>
@@ -188,7 +188,7 @@ namespace DecimaCalculator.Distribution
             /// <summary>
             /// Constructor hook for another part of this class; none implements it, so the call does nothing.
             /// </summary>
-            partial void AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(Share share);
+            partial void OnCreated(Share share);
 
             public int Count;
 
@@ -214,7 +214,7 @@ namespace DecimaCalculator.Distribution
             public Share()
             {
                 OOLGACIPNHKMMHEGJDGFLKCBAHHMBKHANPGO.SLV0fFIsptsZtjvFft17();
-                AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(this);
+                OnCreated(this);
             }
         }
     }

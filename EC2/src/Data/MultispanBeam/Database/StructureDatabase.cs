@@ -15,7 +15,7 @@ namespace EC2.Data.MultispanBeam.Database
         /// <summary>
         /// Constructor hook for another part of this class; none implements it, so the call does nothing.
         /// </summary>
-        partial void ael(StructureDatabase database);
+        partial void OnCreated(StructureDatabase database);
 
         private LoadTable _loadTable;
         private BarTable _barTable;
@@ -192,7 +192,7 @@ namespace EC2.Data.MultispanBeam.Database
         {
             // The load table is assigned first, because the bar and case handlers delete through
             // LoadTable as soon as their own tables raise changes.
-            ael(this);
+            OnCreated(this);
             this.LoadTable = new LoadTable(create);
             this.BarTable = new BarTable(create);
             this.CaseTable = new CaseTable(create);
