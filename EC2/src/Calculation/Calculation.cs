@@ -219,7 +219,7 @@ namespace EC2.Calculation.FEM
 			double position = 0.0;
 			// Sampling fractions along each element: numberOfSection=4 gives 0, 0.25, 0.5, 0.75, 1
 			// (floating sums may drift slightly).
-			double step = 1.0 / (double)numberOfSection;
+			double step = 1.0 / numberOfSection;
 			int j;
 			for (j = 0; j <= numberOfSection; j++)
 			{

@@ -44,16 +44,16 @@ namespace EC2.Calculation
             botLeftCorner = 0d;
             botRightCorner = 0d;
 
-            pointsPartWhereSectionExist = (double[][])sectionEdge.partsOfEdge;
+            pointsPartWhereSectionExist = sectionEdge.partsOfEdge;
 
             for (int i = 0; i < pointsPartWhereSectionExist.Length; i++)
             {
                 parts = pointsPartWhereSectionExist[i];
 
-                topLeftCorner = ((double[])sectionEdge.ReturnTopAndBottomvalueOfEdge(parts[0]))[0];
-                topRightCorner = ((double[])sectionEdge.ReturnTopAndBottomvalueOfEdge(parts[1]))[0];
-                botLeftCorner = ((double[])sectionEdge.ReturnTopAndBottomvalueOfEdge(parts[0]))[1];
-                botRightCorner = ((double[])sectionEdge.ReturnTopAndBottomvalueOfEdge(parts[1]))[1];
+                topLeftCorner = sectionEdge.ReturnTopAndBottomvalueOfEdge(parts[0])[0];
+                topRightCorner = sectionEdge.ReturnTopAndBottomvalueOfEdge(parts[1])[0];
+                botLeftCorner = sectionEdge.ReturnTopAndBottomvalueOfEdge(parts[0])[1];
+                botRightCorner = sectionEdge.ReturnTopAndBottomvalueOfEdge(parts[1])[1];
 
                 partWidth = parts[1] - parts[0];
                 leftHeight = topLeftCorner - botLeftCorner;
@@ -1023,7 +1023,7 @@ namespace EC2.Calculation
             {
                 int pointX = (int)(point.X * 100000.0);
                 int pointY = (int)(point.Y * 100000.0);
-                result.Add(new IntPoint((long)pointX, (long)pointY));
+                result.Add(new IntPoint(pointX, pointY));
             }
             return result;
         }

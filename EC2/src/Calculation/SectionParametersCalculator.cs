@@ -20,7 +20,7 @@ namespace EC2.Calculation
                 case SectionType.Rectangular:
                     // Iy bends about the horizontal axis, so Height is cubed: a 200 wide by 400
                     // high section gives 200*400^3/12 ≈ 1.067e9 mm^4 and A = 80000 mm^2.
-                    var shapeData = (ShapeSettings)element.ShapeData;
+                    var shapeData = element.ShapeData;
                     result.Iy = shapeData.Width * Math.Pow(shapeData.Height, 3) / 12;
                     result.Iz = shapeData.Height * Math.Pow(shapeData.Width, 3) / 12;
                     result.A = shapeData.Width * shapeData.Height;
@@ -28,12 +28,12 @@ namespace EC2.Calculation
                 case SectionType.HShape:
                     result = FooForHShape(element);
                     // A is overwritten with the stored Area because the helper leaves it unset.
-                    result.A = ((ShapeSettings)element.ShapeData).Area;
+                    result.A = element.ShapeData.Area;
                     break;
                 case SectionType.LShape:
                 case SectionType.TShape:
                     result = BarForLOrTShape(element);
-                    result.A = ((ShapeSettings)element.ShapeData).Area;
+                    result.A = element.ShapeData.Area;
                     break;
                 default:
                     throw new NotImplementedException();
@@ -49,7 +49,7 @@ namespace EC2.Calculation
         {
             SectionParameters sectionParams = new SectionParameters();
 
-            var shapeData = (ShapeSettings)a.ShapeData;
+            var shapeData = a.ShapeData;
 
             //鉄骨
             double tb = shapeData.BottomFlangeHeight;
@@ -93,7 +93,7 @@ namespace EC2.Calculation
         {
             SectionParameters sectionParams = new SectionParameters();
 
-            var shapeData = ((ShapeSettings)a.ShapeData);
+            var shapeData = a.ShapeData;
 
             double ts = shapeData.TopFlangeHeight;
             double bf = shapeData.TopFlangeWidth;

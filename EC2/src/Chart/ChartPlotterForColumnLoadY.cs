@@ -15,13 +15,13 @@ namespace EC2.Chart
 		public override void InitializeText(System.Resources.ResourceSet resourcesSet)
         {
             // ヘッダー部テキストの初期化
-            this.HeaderText = (string)resourcesSet.GetString("おもて面位置");
+            this.HeaderText = resourcesSet.GetString("おもて面位置");
 
             // 柱に対する操作
-            this.HorizontalAxisTitle = (string)resourcesSet.GetString("Col")
-                + "\n" + (string)resourcesSet.GetString("L1")
-                + (string)resourcesSet.GetString("0");
-            this.VerticalAxisTitle = (string)resourcesSet.GetString("Xch"); ;
+            this.HorizontalAxisTitle = resourcesSet.GetString("Col")
+                + "\n" + resourcesSet.GetString("L1")
+                + resourcesSet.GetString("0");
+            this.VerticalAxisTitle = resourcesSet.GetString("Xch"); ;
 
             // The direction is set here with the texts, so it takes effect only once
             // InitializeText has run.

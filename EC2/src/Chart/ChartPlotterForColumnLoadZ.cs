@@ -15,13 +15,13 @@ namespace EC2.Chart
 		public override void InitializeText(System.Resources.ResourceSet resourcesSet)
         {
             // ヘッダー部テキストの初期化
-            this.HeaderText = (string)resourcesSet.GetString("おもて面位置");
+            this.HeaderText = resourcesSet.GetString("おもて面位置");
 
             // 柱に対する操作
             this.HorizontalAxisTitle = resourcesSet.GetString("Col")
                 + "\n" + resourcesSet.GetString("L1")
-                + (string)resourcesSet.GetString("0");
-            this.VerticalAxisTitle = (string)resourcesSet.GetString("Ych");
+                + resourcesSet.GetString("0");
+            this.VerticalAxisTitle = resourcesSet.GetString("Ych");
             // The direction is set only inside InitializeText, so a chart whose texts were never
             // initialized keeps its previous direction.
             this.direction = Direction.Z;

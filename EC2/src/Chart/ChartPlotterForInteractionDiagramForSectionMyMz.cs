@@ -13,9 +13,9 @@ namespace EC2.Chart
     {
         public override void InitializeText(ResourceSet resourcesSet)
         {
-            HorizontalAxisTitle = (string)resourcesSet.GetString("MaxAxBxReinforcement");
-            VerticalAxisTitle = (string)resourcesSet.GetString("MaxAxByReinforcement");
-            HeaderText = (string)resourcesSet.GetString("InteractionDiagramForMyMzModule");
+            HorizontalAxisTitle = resourcesSet.GetString("MaxAxBxReinforcement");
+            VerticalAxisTitle = resourcesSet.GetString("MaxAxByReinforcement");
+            HeaderText = resourcesSet.GetString("InteractionDiagramForMyMzModule");
         }
 
         /// <summary>

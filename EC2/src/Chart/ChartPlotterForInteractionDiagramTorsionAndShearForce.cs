@@ -16,9 +16,9 @@ namespace EC2.Chart
         /// </summary>
         public override void InitializeText(ResourceSet resourcesSet)
         {
-            HorizontalAxisTitle = (string)resourcesSet.GetString("VtdReinforcement");
-            HeaderText = (string)resourcesSet.GetString("InteractionDiagramForTorsionAndVerticalShearForceModule");
-            VerticalAxisTitle = (string)resourcesSet.GetString("VqdReinforcement");
+            HorizontalAxisTitle = resourcesSet.GetString("VtdReinforcement");
+            HeaderText = resourcesSet.GetString("InteractionDiagramForTorsionAndVerticalShearForceModule");
+            VerticalAxisTitle = resourcesSet.GetString("VqdReinforcement");
         }
 
         /// <summary>

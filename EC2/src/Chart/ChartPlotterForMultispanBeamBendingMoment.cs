@@ -74,9 +74,9 @@ namespace EC2.Chart
 
         public override void InitializeText(ResourceSet resourcesSet)
         {
-            HeaderText = (string)resourcesSet.GetString("BendingMomentDistributionDiagramAlongTheBeamModule");
-            HorizontalAxisTitle = (string)resourcesSet.GetString("CoordinateLengthTitle");
-            VerticalAxisTitle = (string)resourcesSet.GetString("BendingMomentTitle");
+            HeaderText = resourcesSet.GetString("BendingMomentDistributionDiagramAlongTheBeamModule");
+            HorizontalAxisTitle = resourcesSet.GetString("CoordinateLengthTitle");
+            VerticalAxisTitle = resourcesSet.GetString("BendingMomentTitle");
         }
 
         // sign of the moment is changed for correct presentation

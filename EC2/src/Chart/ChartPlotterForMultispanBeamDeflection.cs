@@ -85,7 +85,7 @@ namespace EC2.Chart
     /// </summary>
     public override void InitializeText(System.Resources.ResourceSet resourcesSet)
     {
-      HeaderText = (string)resourcesSet.GetString("MsBeDeHeaderTextAmplitude");
+      HeaderText = resourcesSet.GetString("MsBeDeHeaderTextAmplitude");
       VerticalAxisTitle = resourcesSet.GetString("MsBeDeVerticalAxisTitle");
       HorizontalAxisTitle = resourcesSet.GetString("MsBeDeHorizontalAxisTitle");
     }

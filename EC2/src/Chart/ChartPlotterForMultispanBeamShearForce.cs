@@ -81,7 +81,7 @@ namespace EC2.Chart
             // the last zone, so n zones give n+1 lines.
             sgSectors.Elements.Add(new VerticalLineElement(_length) { Pen = PlotPenSelected });
             string _ID = _ReinforcementZone.Zone;
-            double _double = (double)(BraveRex.Data.DataCell)_ReinforcementZone.Length;
+            double _double = (double)_ReinforcementZone.Length;
             // Label sits at the zone midpoint, e.g. start 2.0 and length 3.0 give 3.5.
             double _X = _length + _double /2;
             Rect _PlotterRect = plotter.Viewport.Visible;
@@ -89,7 +89,7 @@ namespace EC2.Chart
             // viewport as it was at render time.
             Point _position = new Point(_X, _PlotterRect.Bottom);
             sgSectors.AddTextElement(_ID, null, _position, PlotBrushSelected, 1, System.Windows.HorizontalAlignment.Center, System.Windows.VerticalAlignment.Bottom);
-            _length += (double)(BraveRex.Data.DataCell)_ReinforcementZone.Length;
+            _length += (double)_ReinforcementZone.Length;
           }
           sgSectors.Elements.Add(new VerticalLineElement(_length) { Pen = PlotPenSelected });
         }

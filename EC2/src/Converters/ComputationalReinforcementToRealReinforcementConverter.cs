@@ -34,7 +34,7 @@ namespace EC2.Converters
             {
                 // Works on a deep copy so overwriting the rod counts leaves the section's own rods
                 // untouched.
-                rods = (RodsData)section.Area.Rods.DeepCopy();
+                rods = section.Area.Rods.DeepCopy();
                 int i = 0;
                 int j = 0;
                 foreach (var rod in mainRods)

@@ -108,7 +108,7 @@ namespace EC2.Converters
                 {
                     // With a parameter the result is a Visibility, or a bool when T is bool, and
                     // a miss falls through to the unmatched result.
-                    return typeof(T) == typeof(bool) ? (object)true : Visibility.Visible;
+                    return typeof(T) == typeof(bool) ? true : Visibility.Visible;
                 }
             }
             else
@@ -134,7 +134,7 @@ namespace EC2.Converters
 
             // This result is returned for every unmatched case: false when T is bool,
             // otherwise Collapsed.
-            return typeof(T) == typeof(bool) ? (object)false : Visibility.Collapsed;
+            return typeof(T) == typeof(bool) ? false : Visibility.Collapsed;
         }
 
         /// <summary>

@@ -1085,8 +1085,8 @@ namespace EC2.Data
         /// </summary>
         public UnitsHelper UnitHelper
         {
-            get { return (UnitsHelper)UnitsHelper.Instance; }
-            set { UnitsHelper.SetValues = (UnitsHelper)value; }
+            get { return UnitsHelper.Instance; }
+            set { UnitsHelper.SetValues = value; }
         }
         #endregion
 
@@ -1115,13 +1115,13 @@ namespace EC2.Data
         {
             if (e==null && m_Cnom > 0)
                 return;
-            var material = e==null? null : (Material)e.NewItem;
+            var material = e==null? null : e.NewItem;
             if (material == null)
             {
                 var selector = sender as MaterialSelector;
                 if (selector == null)
                     return;
-                material = (Material)selector.SelectedClone;
+                material = selector.SelectedClone;
                 if (material == null)
                     return;
             }
@@ -1152,13 +1152,13 @@ namespace EC2.Data
         {
             if (e == null && m_Cnom > 0)
                 return;
-            var thickness = e==null? null : (BarThickness)e.NewItem;
+            var thickness = e==null? null : e.NewItem;
             if (thickness == null)
             {
                 var selector = sender as BarThicknessSelector;
                 if (selector == null)
                     return;
-                thickness = (BarThickness)selector.SelectedClone;
+                thickness = selector.SelectedClone;
                 if (thickness == null)
                     return;
             }
@@ -1176,7 +1176,7 @@ namespace EC2.Data
         {
             if (e == null && m_Cnom > 0)
                 return;
-            var culture = e == null ? Culture.CurrentNationalAnnex : (CultureInfo)e.NextCulture;
+            var culture = e == null ? Culture.CurrentNationalAnnex : e.NextCulture;
             if (e != null && e.CultureType != CultureType.NationalAnnex)
                 return;
             // The order matters. ConstructionStandard is set first so that the Cnom recomputed on

@@ -747,7 +747,7 @@ namespace EC2.Data
                 // fire, which resets a rejected value shown in the UI.
                 if (!double.IsNaN(value) && value >= 0.05 && value < 27d)
                 {
-                    _ColumnGeometryLength = (double)value;
+                    _ColumnGeometryLength = value;
                     foreach (ColumnCase item in this.ColumnCases.Cases.Items)
                     {
                         item.Length = this._ColumnGeometryLength;
@@ -799,7 +799,7 @@ namespace EC2.Data
                 // early with no notification, while NaN skips the assignment but still notifies.
                 if (!double.IsNaN((double)value))
                 {
-                    if ((double)value < (double)0)
+                    if ((double)value < 0)
                     {
                         return;
                     }
@@ -921,7 +921,7 @@ namespace EC2.Data
             // Cases raise LoadType changes to switch which moment curve BMCurve shows. Changes to
             // self weight are copied from the current case to every case in the list, so all cases
             // share one self-weight setting.
-            var str = e.PropertyName as string;
+            var str = e.PropertyName;
             if (str == null)
             {
                 return;
@@ -1058,7 +1058,7 @@ namespace EC2.Data
             // makes stored results stale. HASH is passed so that members tagged with that XML
             // namespace, such as CalculatedHash itself and ColumnDesignType, can be left out of
             // the input.
-            return (string)MD5Calculator.CalculateMD5Hash((object[])objArray, HASH, propertyForHashList);
+            return MD5Calculator.CalculateMD5Hash(objArray, HASH, propertyForHashList);
         }
 
         /// <summary>

@@ -125,7 +125,7 @@ namespace EC2.Data
         /// </summary>
         public override Enum ElementType
         {
-            get { return (Enum)Type; }
+            get { return Type; }
         }
 
         /// <summary>
@@ -516,7 +516,7 @@ namespace EC2.Data
                     case (SectionType.Polygonal):
                         // Polygonal sections use a different resource key for the big icon than
                         // for the small one.
-                        return ((System.Windows.Application)System.Windows.Application.Current).Resources[Welvidex.Components.Element.Properties.Resources.tileStyleKey] as Style;
+                        return System.Windows.Application.Current.Resources[Welvidex.Components.Element.Properties.Resources.tileStyleKey] as Style;
                     default:
 
                         return System.Windows.Application.Current.Resources[Welvidex.Components.Element.Properties.Resources.PNG_Element_C_P_Picture] as Style;

@@ -522,11 +522,11 @@ namespace EC2.Data
 
             if (load == LoadsType.SimpleBending)
             {
-                baseAll = (AllCalcTypeData)design.SimpleBending;
+                baseAll = design.SimpleBending;
                 switch (toCalcType)
                 {
                     case CalculationType.Analysis:
-                        toAll = (AllCalcTypeData)analysis.SimpleBending;
+                        toAll = analysis.SimpleBending;
                         toAll.Case.Area.As1 = baseAll.Case.Area.As1;
                         toAll.Case.Area.As2 = baseAll.Case.Area.As2;
                         toAll.UseCrackRestriction = baseAll.UseCrackRestriction;
@@ -556,8 +556,8 @@ namespace EC2.Data
                         // Every deflection type gets the same moment and reinforcement areas.
                         foreach (DeflectionType deflectionType in Enum.GetValues(typeof(DeflectionType)))
                         {
-                            DeflectionData deflectionData = (DeflectionData)deflection[deflectionType];
-                            ((LoadData)deflectionData.Case.Load).Mmax = (DataCell)momentMax;
+                            DeflectionData deflectionData = deflection[deflectionType];
+                            deflectionData.Case.Load.Mmax = (DataCell)momentMax;
                             deflectionData.Case.Area.As1 = baseAll.Case.Area.As1;
                             deflectionData.Case.Area.As2 = baseAll.Case.Area.As2;
                         }
@@ -569,10 +569,10 @@ namespace EC2.Data
 
             if (load == LoadsType.ShearAndTorsion)
             {
-                baseAll = (AllCalcTypeData)design.ShearAndTorsion;
-                toAll = (AllCalcTypeData)analysis.ShearAndTorsion;
+                baseAll = design.ShearAndTorsion;
+                toAll = analysis.ShearAndTorsion;
 
-                ((LoadData)toAll.Case.Load).N = ((LoadData)baseAll.Case.Load).N;
+                toAll.Case.Load.N = baseAll.Case.Load.N;
                 toAll.Case.Area.As = baseAll.Case.Area.As;
                 toAll.Shear.NumberOfArms = baseAll.Shear.NumberOfArms;
                 toAll.Shear.Inclination = baseAll.Shear.Inclination;
@@ -583,8 +583,8 @@ namespace EC2.Data
                 return true;
             }
 
-            baseAll = (AllCalcTypeData)design[load];
-            toAll = (AllCalcTypeData)analysis[load];
+            baseAll = design[load];
+            toAll = analysis[load];
 
             toAll.Case.Area.As = baseAll.Case.Area.As;
             toAll.Case.Area.As1 = baseAll.Case.Area.As1;

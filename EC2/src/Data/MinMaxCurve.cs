@@ -252,7 +252,7 @@ namespace EC2.Data
             }
 
             if (pnt.CompareTo(m_Points.Items[pos-1])==0)
-                 m_Points.Items[pos-1]=(MinMaxPoint)m_Points.Items[pos-1].Expanded(pnt.Max,pnt.Min);
+                 m_Points.Items[pos-1]=m_Points.Items[pos-1].Expanded(pnt.Max,pnt.Min);
             else {
                  m_Points.Items.Insert(pos,new MinMaxPoint(pnt));
                   return true;
@@ -458,7 +458,7 @@ namespace EC2.Data
 
             //Between two points: approximate value of min and max in the position x
             if (fromIndex != count && left.CompareTo(x) != 0)
-                return (MinMaxPoint)left.ApproximateTo(x, m_Points.Items[fromIndex]);
+                return left.ApproximateTo(x, m_Points.Items[fromIndex]);
 
             // x sits on a stored point, or lies past the end. left is the right-hand value of a
             // step, because equal positions come before fromIndex. DiscontinuitySide.Right

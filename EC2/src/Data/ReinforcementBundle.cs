@@ -710,7 +710,7 @@ namespace EC2.Data
     /// </summary>
     protected void OnCaseChanged(object sender, PropertyChangedEventArgs e)
     {
-      switch (e.PropertyName as string)
+      switch (e.PropertyName)
       {
         case "Scheme":
           OnPropertyChanged("ReinforcementSchemeI");

@@ -70,7 +70,7 @@ namespace EC2RC
             double dis = Distance();
             // The cast only holds because InLine has already put the corners on opposite sides of
             // the line or on it, so the diagonal meets the line.
-            Point2d point = (Point2d)left.LineIntersect(line);
+            Point2d point = left.LineIntersect(line);
             if (top.IsIntersect(line))
                 SetEndPoint(point);
             else
@@ -95,7 +95,7 @@ namespace EC2RC
                 return false;
             }
             double dis = Distance();//空白盒对角长度
-            Point2d pt1 = (Point2d)left.LineIntersect(line2d);
+            Point2d pt1 = left.LineIntersect(line2d);
             // Same trim as Intersect with the ends swapped: here the start corner moves when the
             // line crosses the segment from pt.
             if (top.IsIntersect(line2d))

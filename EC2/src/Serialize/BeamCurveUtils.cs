@@ -54,7 +54,7 @@ namespace EC2.Serialize
 
             // A null result means the lines have no intersection point within the tolerance, so
             // only the zero crossings are kept.
-            Math.Point2d intersect = (Math.Point2d)curvesB.LineIntersect(curvesA, MinMaxPoint.tol);
+            Math.Point2d intersect = curvesB.LineIntersect(curvesA, MinMaxPoint.tol);
             if (!ReferenceEquals(intersect, null))
             {
                 // The intersection is skipped when it lands on an X that was already added as a

@@ -254,7 +254,7 @@ namespace EC2.Serialize
             {
                 #region Self weight and section area
 
-                double selfWeight = (double)((BraveRex.Data.Selector<BraveRex.Data.Material>)projData.Element.ConcreteMaterial).SelectedClone.SelfWeight;
+                double selfWeight = (double)projData.Element.ConcreteMaterial.SelectedClone.SelfWeight;
 
                 rBundle.Case.ConcreteSelfWeight = selfWeight;
                 foreach (BeamCase bCase in rBundle.BeamCases.Cases.Items)
@@ -273,7 +273,7 @@ namespace EC2.Serialize
 
             MaterialList steelMaterials = projData.General.SteelMaterials;
 
-            foreach (BraveRex.Data.Material material in ((BraveRex.Data.MultiSelectableCollection<BraveRex.Data.Material>)steelMaterials).Items)
+            foreach (BraveRex.Data.Material material in steelMaterials.Items)
             {
                 if (material._MaterialVersion._ReadedVersion >= 1)
                     continue;
@@ -322,23 +322,23 @@ namespace EC2.Serialize
                         return true;
 
                     case "NumRodsRow":
-                        ((RodsData)iData.ColumnReinforcement.Area.Rods).NumRods = BraveRex.Serialize.XmlElementExtension.Deserialize<int>(e.Element);
+                        iData.ColumnReinforcement.Area.Rods.NumRods = BraveRex.Serialize.XmlElementExtension.Deserialize<int>(e.Element);
                         return true;
 
                     case "NumRodsLeft":
-                        ((RodsData)iData.ColumnReinforcement.Area.Rods).NumRods1 = BraveRex.Serialize.XmlElementExtension.Deserialize<int>(e.Element);
+                        iData.ColumnReinforcement.Area.Rods.NumRods1 = BraveRex.Serialize.XmlElementExtension.Deserialize<int>(e.Element);
                         return true;
 
                     case "NumRodsRight":
-                        ((RodsData)iData.ColumnReinforcement.Area.Rods).NumRods2 = BraveRex.Serialize.XmlElementExtension.Deserialize<int>(e.Element);
+                        iData.ColumnReinforcement.Area.Rods.NumRods2 = BraveRex.Serialize.XmlElementExtension.Deserialize<int>(e.Element);
                         return true;
 
                     case "NumRodsMiddle":
-                        ((RodsData)iData.ColumnReinforcement.Area.Rods).NumRods3 = BraveRex.Serialize.XmlElementExtension.Deserialize<int>(e.Element);
+                        iData.ColumnReinforcement.Area.Rods.NumRods3 = BraveRex.Serialize.XmlElementExtension.Deserialize<int>(e.Element);
                         return true;
 
                     case "NumRodsUser":
-                        ((RodsData)iData.ColumnReinforcement.Area.Rods).NumRods4 = BraveRex.Serialize.XmlElementExtension.Deserialize<int>(e.Element);
+                        iData.ColumnReinforcement.Area.Rods.NumRods4 = BraveRex.Serialize.XmlElementExtension.Deserialize<int>(e.Element);
                         return true;
 
                     case "As":

@@ -72,7 +72,7 @@ namespace EC2.Utils
         /// </summary>
         public object CodeBehind
         {
-            get { return (object)this.GetValue(ProjectDataResourcesBox.CodeBehindProperty); }
+            get { return this.GetValue(ProjectDataResourcesBox.CodeBehindProperty); }
             set { SetValue(ProjectDataResourcesBox.CodeBehindProperty, value); }
         }
         #endregion

@@ -451,7 +451,7 @@ namespace EC2.Calculation.Expertise
                 // far. Crossings from later contours are kept but never used once two exist.
                 neutralAxis = zeroStressPoints.Count >= 2
                                   ? CommonCalculation.CalcLineEquationBetweenTwoPoints(zeroStressPoints[0], zeroStressPoints[1])
-                                  : (LinearEquation?)null;
+                                  : null;
             }
 
             return neutralAxis;

@@ -159,7 +159,7 @@ namespace EC2.Data.Column
         {
             var project = parameter as ProjectData;
             // The cast throws if the reinforcement is not a ColumnBundle.
-            var column = (ColumnBundle)project.Issue.ColumnReinforcement;
+            var column = project.Issue.ColumnReinforcement;
             // Zeroes the current case in both directions, the plain fields and their _z
             // counterparts; other cases are untouched.
             column.Case.Q = 0d;
@@ -178,7 +178,7 @@ namespace EC2.Data.Column
         protected void DeleteAllCommand_Executed(object parameter)
         {
             var project = parameter as ProjectData;
-            var column = (ColumnBundle)project.Issue.ColumnReinforcement;
+            var column = project.Issue.ColumnReinforcement;
 
             // Removes every load case with no confirmation.
             column.ColumnCases.Cases.Items.Clear();

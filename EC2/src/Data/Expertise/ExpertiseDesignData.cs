@@ -667,7 +667,7 @@ namespace EC2.Data.Expertise
 					} else {
 						currentLength = spacing;
 						while (currentLength <= segment.Length) {
-							rodPointVector = (Vector2d)vector.Normalize() * currentLength;
+							rodPointVector = vector.Normalize() * currentLength;
 							AddRod(point1.X + rodPointVector.X, point1.Y + rodPointVector.Y, diameter, false);
 							currentLength += rodsSpacing;
 						}
@@ -723,7 +723,7 @@ namespace EC2.Data.Expertise
 			// The 0.001 tolerance lets a rod land on p2 when the length is an exact multiple of
 			// the spacing.
 			while (currentLength <= segment.Length + 0.001) {
-				rodPointVector = (Vector2d)vector.Normalize() * currentLength;
+				rodPointVector = vector.Normalize() * currentLength;
 				AddRod(p1.X + rodPointVector.X, p1.Y + rodPointVector.Y, diameter, false);
 				currentLength += rodsSpacing;
 			}
@@ -745,7 +745,7 @@ namespace EC2.Data.Expertise
 
 			int k = 0;
 			while (k < numberOfRods) {
-				rodPointVector = (Vector2d)((Vector2d)vector.Normalize() * length * ((double) k));
+				rodPointVector = vector.Normalize() * length * k;
 				AddRod(p1.X + rodPointVector.X, p1.Y + rodPointVector.Y, diameter, false);
 				k++;
 			}

@@ -135,7 +135,7 @@ namespace EC2.Data.MultispanBeam
 
             if (bar != null)
             {
-                leftSupport = (SupportRow)bar.RightSupport;
+                leftSupport = bar.RightSupport;
             }
             else
             {
@@ -199,8 +199,8 @@ namespace EC2.Data.MultispanBeam
 
             SupportRow leftSupport, rightSupport;
 
-            leftSupport = (SupportRow)bar.LeftSupport;
-            rightSupport = (SupportRow)bar.RightSupport;
+            leftSupport = bar.LeftSupport;
+            rightSupport = bar.RightSupport;
             // The neighbours must be read before the bar is deleted, because deletion shifts the
             // indices.
             barAfterBar = db.BarTable.SelectByIndex(bar.Index + 1);

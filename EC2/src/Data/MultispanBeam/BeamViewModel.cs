@@ -144,11 +144,11 @@ namespace EC2.Data.MultispanBeam {
             this.Reinforcement = new BeamReinforcementViewModel(newData);
             // A sort that is already present on the section list is kept. EditIndex ordering is
             // added only when the list has none.
-            if ((((System.Collections.ObjectModel.Collection<System.ComponentModel.SortDescription>)(this.Reinforcement.SectionList.SortDescriptions)).Count != 0)) {
+            if ((this.Reinforcement.SectionList.SortDescriptions.Count != 0)) {
                 return;
             }
-            ((System.Windows.Data.CollectionView)(this.Reinforcement.SectionList)).SortDescriptions.Clear();
-            ((System.Collections.ObjectModel.Collection<System.ComponentModel.SortDescription>)(this.Reinforcement.SectionList.SortDescriptions)).Add(new System.ComponentModel.SortDescription("EditIndex", System.ComponentModel.ListSortDirection.Ascending));
+            this.Reinforcement.SectionList.SortDescriptions.Clear();
+            this.Reinforcement.SectionList.SortDescriptions.Add(new System.ComponentModel.SortDescription("EditIndex", System.ComponentModel.ListSortDirection.Ascending));
             // Refresh is called so the new sort order takes effect in the bound view at once.
             this.Reinforcement.SectionList.Refresh();
         }

@@ -63,12 +63,12 @@ namespace EC2.Utils.Controls
             {
                 if (m_Child != null)
                 {
-                    RemoveVisualChild((Visual)m_Child);
+                    RemoveVisualChild(m_Child);
                 }
                 m_Child = value;
                 if (m_Child != null)
                 {
-                    AddVisualChild((Visual)m_Child);
+                    AddVisualChild(m_Child);
                 }
             }
         }
@@ -92,7 +92,7 @@ namespace EC2.Utils.Controls
         {
             // The child is placed at the adorner's origin and fills the full size it is given.
             m_Child.Arrange(new Rect(new Point(0, 0), finalSize));
-            return new Size(((FrameworkElement)m_Child).ActualWidth, ((FrameworkElement)m_Child).ActualHeight);
+            return new Size(m_Child.ActualWidth, m_Child.ActualHeight);
         }
 
         #endregion

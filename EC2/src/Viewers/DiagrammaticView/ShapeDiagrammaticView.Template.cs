@@ -55,7 +55,7 @@ namespace EC2.Viewers.DiagrammaticView
             // The shear layer takes its scale from this control, while the other layers take it
             // from _zoomViewer. Each layer acts as its own converter, so it must implement
             // IValueConverter or the cast throws.
-            shearLayer.SetBinding(ScalableLayer.GeometriesScaleProperty, new Binding("GeometryScale") { Source = this, Converter = (IValueConverter)shearLayer });
+            shearLayer.SetBinding(ScalableLayer.GeometriesScaleProperty, new Binding("GeometryScale") { Source = this, Converter = shearLayer });
             shearLayer.SetBinding(VisualLayer.GeometriesProperty, new Binding("Geometries") { Source = this });
 
             outlineLayer = GetTemplateChild("PART_OutlineLayer") as ScalableLayer;
@@ -75,7 +75,7 @@ namespace EC2.Viewers.DiagrammaticView
             // to read.
             outlineLayer.SetBinding(
                 ScalableLayer.GeometriesScaleProperty,
-                new Binding("GeometryScale") { Source = _zoomViewer, Converter = (IValueConverter)outlineLayer });
+                new Binding("GeometryScale") { Source = _zoomViewer, Converter = outlineLayer });
             outlineLayer.SetBinding(
                 VisualLayer.GuideLinesProperty,
                 new Binding("GuideLines") { Source = this });
@@ -93,10 +93,10 @@ namespace EC2.Viewers.DiagrammaticView
                 reinforcementLayer.SetBinding(VisualLayer.LabelPaddingProperty, new Binding("LabelPadding"));
                 reinforcementLayer.SetBinding(ReinforcementLayer.SectionProperty, new Binding("Section") { Source = this });
             }
-            reinforcementLayer.SetBinding(ScalableLayer.GeometriesScaleProperty, new Binding("GeometryScale") { Source = _zoomViewer, Converter = (IValueConverter)reinforcementLayer });
+            reinforcementLayer.SetBinding(ScalableLayer.GeometriesScaleProperty, new Binding("GeometryScale") { Source = _zoomViewer, Converter = reinforcementLayer });
             // UpdateSourceTrigger.Explicit only affects writes back to the source; reading
             // LabelScale from _zoomViewer is unchanged.
-            Binding labelBinding = new Binding("LabelScale") { Source = _zoomViewer, Converter = (IValueConverter)reinforcementLayer, UpdateSourceTrigger = UpdateSourceTrigger.Explicit };
+            Binding labelBinding = new Binding("LabelScale") { Source = _zoomViewer, Converter = reinforcementLayer, UpdateSourceTrigger = UpdateSourceTrigger.Explicit };
             reinforcementLayer.SetBinding(ScalableLayer.LabelsScaleProperty, labelBinding);
             reinforcementLayer.SetBinding(ReinforcementLayer.RodPensProperty, new Binding("RodPens") { Source = this });
             reinforcementLayer.SetBinding(VisualLayer.GuideLinesProperty, new Binding("GuideLines") { Source = this });
@@ -115,8 +115,8 @@ namespace EC2.Viewers.DiagrammaticView
                 dimensionLayer.SetBinding(VisualLayer.LabelPaddingProperty, new Binding("LabelPadding"));
             }
 
-            dimensionLayer.SetBinding(ScalableLayer.GeometriesScaleProperty, new Binding("GeometryScale") { Source = _zoomViewer, Converter = (IValueConverter)dimensionLayer });
-            dimensionLayer.SetBinding(ScalableLayer.LabelsScaleProperty, new Binding("LabelScale") { Source = _zoomViewer, Converter = (IValueConverter)dimensionLayer, UpdateSourceTrigger = UpdateSourceTrigger.Explicit });
+            dimensionLayer.SetBinding(ScalableLayer.GeometriesScaleProperty, new Binding("GeometryScale") { Source = _zoomViewer, Converter = dimensionLayer });
+            dimensionLayer.SetBinding(ScalableLayer.LabelsScaleProperty, new Binding("LabelScale") { Source = _zoomViewer, Converter = dimensionLayer, UpdateSourceTrigger = UpdateSourceTrigger.Explicit });
             dimensionLayer.SetBinding(VisualLayer.GuideLinesProperty, new Binding("GuideLines") { Source = this });
             dimensionLayer.SetBinding(VisualLayer.GeometriesProperty, new Binding("Geometries") { Source = this });
             dimensionLayer.SetBinding(VisualLayer.LabelsProperty, new Binding("Labels") { Source = this });

@@ -132,7 +132,7 @@ private void WriteLabelIntoDxf(LabelShapePart labelPart, DxfDocument dxfDoc, str
     else
         x = (labelPart.StartPoint.X + labelPart.EndPoint.X) / 2;
     // Text must be a non-null string; anything else makes RemoveAccents throw on Length.
-    text = RemoveAccents(labelPart.Text as string);
+    text = RemoveAccents(labelPart.Text);
     Text textEntity = new Text(text, new Vector3f(x, -1 * y, 0), textHeight);
     textEntity.Alignment = netDxf.TextAlignment.BottomCenter;
     textEntity.Layer = new Layer(layerName);

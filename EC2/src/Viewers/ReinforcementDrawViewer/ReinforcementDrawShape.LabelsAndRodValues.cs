@@ -27,7 +27,7 @@ namespace EC2.Viewers.ReinforcementDrawViewer {
             this.labels.Clear();
             // All label outlines go to the section-line layer as one unnamed part using that pen's
             // brush.
-            InputShape.AddShapePart(new KeyValuePair<string, System.Windows.Media.Geometry>((string) null, (System.Windows.Media.Geometry) geometryGroup), this.sectionLinesPen, this.sectionLinesPen.Brush, this.sectionLinesContainer);
+            InputShape.AddShapePart(new KeyValuePair<string, System.Windows.Media.Geometry>(null, geometryGroup), this.sectionLinesPen, this.sectionLinesPen.Brush, this.sectionLinesContainer);
         }
 
         private void ChangeLabelGeometry(LabelShapePart label, GeometryGroup desc) {

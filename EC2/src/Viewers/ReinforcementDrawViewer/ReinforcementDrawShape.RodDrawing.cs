@@ -14,7 +14,7 @@ namespace EC2.Viewers.ReinforcementDrawViewer
         private void CreateRodAlongAlignmentForDirectDimension(string dir, double x1, double x2,
             double y, double labelPadding, string displayText = null)
         {
-            var dimensions = (ObservableDimensionCollection) dimensionDrawer.Dimensions;
+            var dimensions = dimensionDrawer.Dimensions;
             // When no display text is given, the direction string is used as the label.
             if (displayText == null) displayText = dir;
             var frm = new LabelPaddingSetter()

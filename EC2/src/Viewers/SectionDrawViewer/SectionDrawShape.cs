@@ -171,7 +171,7 @@ namespace EC2.Viewers.SectionDrawViewer
                                                                         "Command",
                                                                         typeof(ICommand),
                                                                         typeof(SectionDrawShape),
-                                                                        new UIPropertyMetadata((ICommand)null,
+                                                                        new UIPropertyMetadata(null,
                                                                             new PropertyChangedCallback(OnCommandChanged)));
 
         private static void OnCommandChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
@@ -204,7 +204,7 @@ namespace EC2.Viewers.SectionDrawViewer
                                                         DependencyProperty.Register("CommandTarget",
                                                                                     typeof(IInputElement),
                                                                                     typeof(SectionDrawShape),
-                                                                                    new UIPropertyMetadata((IInputElement)null, OnCommandTargetChanged));
+                                                                                    new UIPropertyMetadata(null, OnCommandTargetChanged));
 
         private static void OnCommandTargetChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {

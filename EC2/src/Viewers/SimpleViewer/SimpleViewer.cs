@@ -255,18 +255,18 @@ namespace EC2.Viewers.SimpleViewer
             GridSpacingProperty = DependencyProperty.Register("GridSpacing",
                                                         typeof(double),
                                                         typeof(SimpleViewer),
-                                                        new UIPropertyMetadata((double)0.1, OnGridSpacingChanged));
+                                                        new UIPropertyMetadata(0.1, OnGridSpacingChanged));
 
             MaxZoomProperty = DependencyProperty.Register("MaxZoom",
                                          typeof(double),
                                          typeof(SimpleViewer),
-                                         new UIPropertyMetadata((double)MaxZoomDefault));
+                                         new UIPropertyMetadata(MaxZoomDefault));
 
             // Meze zoomu
             MinZoomProperty = DependencyProperty.Register(nameof(MinZoom),
                                                typeof(double),
                                                typeof(SimpleViewer),
-                                               new UIPropertyMetadata((double)4.9));
+                                               new UIPropertyMetadata(4.9));
 
             IsScaleVisibleProperty = DependencyProperty.Register(nameof(IsScaleVisible),
                                             typeof(Visibility),
@@ -281,7 +281,7 @@ namespace EC2.Viewers.SimpleViewer
             ZoomProperty = DependencyProperty.Register("Zoom",
                                                         typeof(double),
                                                         typeof(SimpleViewer),
-                                                        new UIPropertyMetadata((double)100.0,
+                                                        new UIPropertyMetadata(100.0,
                                                        new PropertyChangedCallback(OnZoomChanged),
                                                        new CoerceValueCallback(CoerceZoom)));
 
@@ -298,7 +298,7 @@ namespace EC2.Viewers.SimpleViewer
                 nameof(ViewportPositionOnYBegin),
                 typeof(double),
                 typeof(SimpleViewer),
-                new UIPropertyMetadata((double)0.0, new PropertyChangedCallback(OnViewportPositionOnYBeginChanged)));
+                new UIPropertyMetadata(0.0, new PropertyChangedCallback(OnViewportPositionOnYBeginChanged)));
         }
 
 

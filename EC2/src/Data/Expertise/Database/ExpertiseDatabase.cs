@@ -34,13 +34,13 @@ namespace EC2.Data.Expertise.Database
         if (loadTable != null)
         {
           loadTable.ItemsChanged -= new NotifyCollectionChangedEventHandler(OnLoadTableItemsChanged);
-          SetDatabase((IList) loadTable.Items, null);
+          SetDatabase(loadTable.Items, null);
         }
         loadTable = value;
         if (loadTable != null)
         {
           loadTable.ItemsChanged += new NotifyCollectionChangedEventHandler(OnLoadTableItemsChanged);
-          SetDatabase((IList) loadTable.Items, this);
+          SetDatabase(loadTable.Items, this);
         }
         OnPropertyChanged("LoadTable");
       }
@@ -59,13 +59,13 @@ namespace EC2.Data.Expertise.Database
         if (vertexTable != null)
         {
           vertexTable.ItemsChanged -= new NotifyCollectionChangedEventHandler(OnVertexTableItemsChanged);
-          SetDatabase((IList) vertexTable.Items, null);
+          SetDatabase(vertexTable.Items, null);
         }
         vertexTable = value;
         if (vertexTable != null)
         {
           vertexTable.ItemsChanged += new NotifyCollectionChangedEventHandler(OnVertexTableItemsChanged);
-          SetDatabase((IList) vertexTable.Items, this);
+          SetDatabase(vertexTable.Items, this);
         }
         OnPropertyChanged("VertexTable");
       }
@@ -84,13 +84,13 @@ namespace EC2.Data.Expertise.Database
         if (rodTable != null)
         {
           rodTable.ItemsChanged -= new NotifyCollectionChangedEventHandler(OnRodTableItemsChanged);
-          SetDatabase((IList) rodTable.Items, null);
+          SetDatabase(rodTable.Items, null);
         }
         rodTable = value;
         if (rodTable != null)
         {
           rodTable.ItemsChanged += new NotifyCollectionChangedEventHandler(OnRodTableItemsChanged);
-          SetDatabase((IList) rodTable.Items, this);
+          SetDatabase(rodTable.Items, this);
         }
         OnPropertyChanged("RodTable");
       }

@@ -122,11 +122,11 @@ namespace EC2.Data.MultispanBeam.Database
             // unlinked.
             if (e.NewItems != null)
             {
-                SetDatabase(((IList)e.NewItems), this);
+                SetDatabase(e.NewItems, this);
             }
             if (e.OldItems != null)
             {
-                SetDatabase(((IList)e.OldItems), null);
+                SetDatabase(e.OldItems, null);
             }
         }
 
@@ -135,14 +135,14 @@ namespace EC2.Data.MultispanBeam.Database
         {
             if (e.NewItems != null)
             {
-                SetDatabase(((IList)e.NewItems), this);
+                SetDatabase(e.NewItems, this);
             }
             if (e.OldItems != null)
             {
-                SetDatabase(((IList)e.OldItems), null);
+                SetDatabase(e.OldItems, null);
                 // The loads that reference a removed bar go with it. The removed rows are unlinked
                 // first, then their loads are deleted by the bar Id.
-                DeleteLoadsOfBars(((IList)e.OldItems));
+                DeleteLoadsOfBars(e.OldItems);
             }
         }
 
@@ -151,14 +151,14 @@ namespace EC2.Data.MultispanBeam.Database
         {
             if (e.NewItems != null)
             {
-                SetDatabase(((IList)e.NewItems), this);
+                SetDatabase(e.NewItems, this);
             }
             if (e.OldItems != null)
             {
-                SetDatabase(((IList)e.OldItems), null);
+                SetDatabase(e.OldItems, null);
                 // The loads that reference a removed case are deleted by the case Id, the same way
                 // as for bars.
-                DeleteLoadsOfCases(((IList)e.OldItems));
+                DeleteLoadsOfCases(e.OldItems);
             }
         }
 
@@ -170,11 +170,11 @@ namespace EC2.Data.MultispanBeam.Database
         {
             if (e.NewItems != null)
             {
-                SetDatabase(((IList)e.NewItems), this);
+                SetDatabase(e.NewItems, this);
             }
             if (e.OldItems != null)
             {
-                SetDatabase(((IList)e.OldItems), null);
+                SetDatabase(e.OldItems, null);
             }
         }
 
@@ -204,7 +204,7 @@ namespace EC2.Data.MultispanBeam.Database
         {
             // Every removed item must be a CaseRow, or the cast in the loop throws
             // InvalidCastException.
-            foreach (CaseRow row in ((IList)items))
+            foreach (CaseRow row in items)
             {
                 this.LoadTable.DeleteByCaseFK(row.Id);
             }
@@ -215,7 +215,7 @@ namespace EC2.Data.MultispanBeam.Database
         {
             // Every removed item must be a BarRow, or the cast in the loop throws
             // InvalidCastException.
-            foreach (BarRow row in ((IList)items))
+            foreach (BarRow row in items)
             {
                 this.LoadTable.DeleteByBarFK(row.Id);
             }

@@ -289,7 +289,7 @@ namespace EC2.Viewers.SectionDrawViewer.Dimensions
                 DimensionableShapePartProvider.CreateDimension<Dimension>(
                 BraveRex.Controls.Primitives.DimensionableShapePartProvider.
                 CreateDimension,
-                (Action<LabelShapePart>)null,
+                null,
                 drawerDimensions,
                 dimensionLabels,
                 "D",
@@ -301,7 +301,6 @@ namespace EC2.Viewers.SectionDrawViewer.Dimensions
                 CreateDimension<DirectDimension>(
                 BraveRex.Controls.Primitives.DimensionableShapePartProvider.
                 CreateDirectDimension,
-                (Action<LabelShapePart>)
                 delegate(LabelShapePart label)
                 {
                     // The d1 label is shifted to the side so it stays readable next to its short

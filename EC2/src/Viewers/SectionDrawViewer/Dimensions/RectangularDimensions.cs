@@ -189,15 +189,15 @@ namespace EC2.Viewers.SectionDrawViewer.Dimensions
             this.geometryShape = CalculateGeometryRect(new Point(this.data.b / 2, this.data.h), this.data.b, this.data.h);
             this.UpdateGeometryDimensions();
 
-            ((ObservableDimensionCollection)this.dimensionDrawer.Dimensions).Clear();
+            this.dimensionDrawer.Dimensions.Clear();
             this.dimensionLabels.Clear();
 
-            var dimensionCollection = (ObservableDimensionCollection)this.dimensionDrawer.Dimensions;
+            var dimensionCollection = this.dimensionDrawer.Dimensions;
 
             this.bDimension = CreateDimension<Dimension>(
                 CreateDimension,
                 null,
-                (ISet<DimensionBase>)dimensionCollection,
+                dimensionCollection,
                 this.dimensionLabels,
                 "b",
                 this.bottomRightPinPoint,
@@ -209,7 +209,7 @@ namespace EC2.Viewers.SectionDrawViewer.Dimensions
             this.hDimension = CreateDimension<Dimension>(
                 CreateDimension,
                 null,
-                (ISet<DimensionBase>)dimensionCollection,
+                dimensionCollection,
                 this.dimensionLabels,
                 "h",
                 this.topRightPinPoint,
@@ -219,7 +219,7 @@ namespace EC2.Viewers.SectionDrawViewer.Dimensions
             this.d1Dimension = CreateDimension<Dimension>(
                 CreateDimension,
                 label => label.ShiftDirection = ShiftDirection.Down,
-                (ISet<DimensionBase>)dimensionCollection,
+                dimensionCollection,
                 this.dimensionLabels,
                 "d1",
                 this.d1TopPinPoint,
@@ -254,15 +254,15 @@ namespace EC2.Viewers.SectionDrawViewer.Dimensions
             this.geometryShape = CalculateGeometryRect(new Point(this.data.b / 2, this.data.h), this.data.b, this.data.h);
             this.UpdateGeometryDimensions();
 
-            ((ObservableDimensionCollection)this.dimensionDrawer.Dimensions).Clear();
+            this.dimensionDrawer.Dimensions.Clear();
             this.dimensionLabels.Clear();
 
-            var dimensionCollection = (ObservableDimensionCollection)this.dimensionDrawer.Dimensions;
+            var dimensionCollection = this.dimensionDrawer.Dimensions;
 
             this.bDimension = CreateDimension<Dimension>(
                 CreateDimension,
                 null,
-                (ISet<DimensionBase>)dimensionCollection,
+                dimensionCollection,
                 this.dimensionLabels,
                 "b",
                 this.bottomRightPinPoint,
@@ -272,7 +272,7 @@ namespace EC2.Viewers.SectionDrawViewer.Dimensions
             this.hDimension = CreateDimension<Dimension>(
                 CreateDimension,
                 null,
-                (ISet<DimensionBase>)dimensionCollection,
+                dimensionCollection,
                 this.dimensionLabels,
                 "h",
                 this.topRightPinPoint,
@@ -282,7 +282,7 @@ namespace EC2.Viewers.SectionDrawViewer.Dimensions
             this.d1Dimension = CreateDimension<Dimension>(
                 CreateDimension,
                 label => label.ShiftDirection = ShiftDirection.Down,
-                (ISet<DimensionBase>)dimensionCollection,
+                dimensionCollection,
                 this.dimensionLabels,
                 "d1",
                 this.d1TopPinPoint,
@@ -292,7 +292,7 @@ namespace EC2.Viewers.SectionDrawViewer.Dimensions
             this.d2Dimension = CreateDimension<Dimension>(
                 CreateDimension,
                 label => label.ShiftDirection = ShiftDirection.Up,
-                (ISet<DimensionBase>)dimensionCollection,
+                dimensionCollection,
                 this.dimensionLabels,
                 "d2",
                 this.d2TopPinPoint,

@@ -14,7 +14,7 @@ namespace EC2.Viewers.SectionDrawViewer.Reinforcement
         /// <summary>
         /// Goes through GeometryBase to reach the WPF Geometry.
         /// </summary>
-        protected override Geometry DefiningGeometry => (Geometry)(GeometryBase)geometry;
+        protected override Geometry DefiningGeometry => (Geometry)geometry;
 
 	private TGeometry geometry;
         

@@ -410,7 +410,7 @@ namespace EC2.Viewers.SectionDrawViewer.Shapes
         {
             Size size;
             Rect rect = geometry.Bounds;
-            double sw = (this as Shape).StrokeThickness;
+            double sw = this.StrokeThickness;
             size = rect.Size;
             size.Height += sw;
             size.Width += sw;

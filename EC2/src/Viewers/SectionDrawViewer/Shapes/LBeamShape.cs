@@ -49,7 +49,7 @@ namespace EC2.Viewers.SectionDrawViewer.Shapes
         protected override Size MeasureOverride(Size availableSize)
         {
             Size sz = new Size();
-            Rect bounds = ((BraveRex.Media.GeometryBase)geometry).Bounds;
+            Rect bounds = geometry.Bounds;
             // Adds the full stroke thickness so that half the stroke on each side still fits. For
             // example, 100×50 bounds with stroke 2 measure 102×52. The available size is ignored.
             sz.Height += bounds.Size.Height + base.StrokeThickness;
@@ -58,7 +58,7 @@ namespace EC2.Viewers.SectionDrawViewer.Shapes
         }
         protected override System.Windows.Media.Geometry DefiningGeometry
         {
-            get { return (System.Windows.Media.Geometry)(BraveRex.Media.GeometryBase)geometry; }
+            get { return (System.Windows.Media.Geometry)geometry; }
         }
         protected override void OnScaleChanged(double oldValue, double newValue)
         {

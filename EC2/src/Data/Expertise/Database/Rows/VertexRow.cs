@@ -15,7 +15,7 @@ namespace EC2.Data.Expertise.Database.Rows
             get
             {
                 // Without a database the neighbours cannot be looked up, so both links are null.
-                if ((object)db != null)
+                if (db != null)
                 {
                     // The previous vertex is the row at Index - 1 in the database's vertex list;
                     // for the first vertex this index is -1.
@@ -31,7 +31,7 @@ namespace EC2.Data.Expertise.Database.Rows
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                if ((object)db != null)
+                if (db != null)
                 {
                     // The next vertex is the row at Index + 1; for the last vertex this index
                     // equals the list length.

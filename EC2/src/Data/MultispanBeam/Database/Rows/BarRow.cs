@@ -45,13 +45,13 @@ namespace EC2.Data.MultispanBeam.Database.Rows {
         public SupportRow LeftSupport {
             // Returns null when the row is not in a database; CalculateLeftAndRightPoint
             // dereferences both supports without a check.
-            get { return db != null ? ((StructureDatabase)db).SupportTable.Select(leftSupportId) : null; }
+            get { return db != null ? db.SupportTable.Select(leftSupportId) : null; }
             set { if(value != null) LeftSupportId = value.Id; }
         }
         [XmlIgnore]
         /// <summary>Sloup v pravém uzlu</summary>
         public SupportRow RightSupport {
-            get { return db != null ? ((StructureDatabase)db).SupportTable.Select(rightSupportId) : null; }
+            get { return db != null ? db.SupportTable.Select(rightSupportId) : null; }
             set { if(value != null) RightSupportId = value.Id; }
         }
 

@@ -268,7 +268,7 @@ namespace EC2.Data.MultispanBeam.Database.Rows
             {
                 // Resolved through the database on every read. Only the id is serialized, which is
                 // why this and Bar are XmlIgnore.
-                return db == null? null : ((StructureDatabase)db).CaseTable.Select(cid);
+                return db == null? null : db.CaseTable.Select(cid);
             }
             set
             {

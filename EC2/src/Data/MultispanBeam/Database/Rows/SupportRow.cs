@@ -125,7 +125,7 @@ namespace EC2.Data.MultispanBeam.Database.Rows
         {
             if (_barsId.Count > 0)
             {
-                var firstBar = ((StructureDatabase)db).BarTable.Select(_barsId.First());
+                var firstBar = db.BarTable.Select(_barsId.First());
 
                 if (_barsId.Count == 1)
                 {

@@ -167,7 +167,7 @@ namespace EC2.Viewers.ViewerDV.Beam.DrawingVisual
             // size; at zoom 2 the size is 6 units.
             FormattedText ftext = new FormattedText(length.ToString(OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(29854)), CultureInfo.GetCultureInfo(OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(29866)), FlowDirection.LeftToRight, new Typeface(OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(29880)), 12.0 / base.ZoomMultiplier, textBrush);
             Point point5 = SpanData.LeftPoint;
-            SupportRow leftSupport = (SupportRow)SpanData.LeftSupport;
+            SupportRow leftSupport = SpanData.LeftSupport;
             // The dimension line starts at the centre of the left support; for a support with
             // Width 0.4 it begins 0.2 right of the left point.
             double num4 = point5.X + leftSupport.Width / 2.0;

@@ -27,7 +27,7 @@ namespace EC2.Viewers.ViewerDV.Beam.DrawingVisual
       [MethodImpl(MethodImplOptions.NoInlining)]
       set
       {
-        SetValue(SupportControl.SupportDataProperty, (object) value);
+        SetValue(SupportControl.SupportDataProperty, value);
       }
     }
 
@@ -100,7 +100,7 @@ namespace EC2.Viewers.ViewerDV.Beam.DrawingVisual
         double width = this.SupportData.Width;
         // Dividing the font size and tick offsets by ZoomMultiplier keeps them the same size on
         // screen, e.g. 12 / 2.0 gives 6 drawing units at 2x zoom.
-        FormattedText formattedText = new FormattedText(width.ToString("0.##"), CultureInfo.GetCultureInfo("en-US"), FlowDirection.LeftToRight, new Typeface("Arial"), 12.0 / this.ZoomMultiplier, (Brush) Brushes.Black);
+        FormattedText formattedText = new FormattedText(width.ToString("0.##"), CultureInfo.GetCultureInfo("en-US"), FlowDirection.LeftToRight, new Typeface("Arial"), 12.0 / this.ZoomMultiplier, Brushes.Black);
         drawingContext.DrawText(formattedText, new Point((leftX + rightX) / 2.0 - formattedText.Width / 2.0, this.MediaKit.ButtomTextUpperLine));
         drawingContext.DrawLine(this.MediaKit.RulerBorderPen, new Point(leftX, (this.MediaKit.RulerLowerLine + this.MediaKit.RulerUpperLine) / 2.0), new Point(rightX, (this.MediaKit.RulerLowerLine + this.MediaKit.RulerUpperLine) / 2.0));
         drawingContext.DrawLine(this.MediaKit.RulerBorderPen, new Point(rightX, this.MediaKit.RulerLowerLine), new Point(rightX, this.MediaKit.RulerUpperLine));
@@ -132,7 +132,7 @@ namespace EC2.Viewers.ViewerDV.Beam.DrawingVisual
       SupportControl.SupportBrush = new LinearGradientBrush(Colors.WhiteSmoke, (Color) ColorConverter.ConvertFromString("Silver"), 45.0);
       // The callback hooks the row's PropertyChanged so that edits made inside the row also
       // trigger a redraw.
-      SupportControl.SupportDataProperty = DependencyProperty.Register("SupportData", typeof (SupportRow), typeof (SupportControl), new PropertyMetadata((object) null, new PropertyChangedCallback(SupportControl.SupportDataDependencyPropertyChanged)));
+      SupportControl.SupportDataProperty = DependencyProperty.Register("SupportData", typeof (SupportRow), typeof (SupportControl), new PropertyMetadata(null, new PropertyChangedCallback(SupportControl.SupportDataDependencyPropertyChanged)));
     }
   }
 }
