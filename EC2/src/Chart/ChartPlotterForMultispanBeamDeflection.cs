@@ -98,8 +98,7 @@ namespace EC2.Chart
     protected override double VerticalAxisConverter(double y)
     {
       //V inverznim smeru, protoze diagram deformace grafu je otocen o 180 stupnu
-      double _point = -y;
-      return _point;
+      return -y;
     }
 
     /// <summary>
@@ -109,8 +108,7 @@ namespace EC2.Chart
     protected override Point XYMapping(Point point)
     {
       //V inverznim smeru, protoze diagram deformace grafu je otocen o 180 stupnu
-      Point p = new Point(point.X, -BraveRex.Converters.Units.ValueToMilli(point.Y));
-      return p;
+      return new Point(point.X, -BraveRex.Converters.Units.ValueToMilli(point.Y));
     }
   }
 }

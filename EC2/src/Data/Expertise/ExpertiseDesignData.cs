@@ -543,8 +543,7 @@ namespace EC2.Data.Expertise
 		/// <summary>Validates the maximum distance of rods in the reinforced concrete section.
 		/// </summary>
 		protected bool ValidateRodsMaxDistance() {
-			bool output = true;
-			return output;
+			return true;
 		}
 
 		/// <summary>Calculates the smallest distance from point to the polygon (reinforced concrete shape border)

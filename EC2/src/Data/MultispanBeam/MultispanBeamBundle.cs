@@ -150,8 +150,7 @@ namespace EC2.Data.MultispanBeam
 				data[0] = _designData;
 				data[1] = _parameters;
 				data[2] = _element;
-				var md5 = MD5Calculator.CalculateMD5Hash(data, desiredFormat, language);
-				return md5;
+				return MD5Calculator.CalculateMD5Hash(data, desiredFormat, language);
 			}
 		}
 

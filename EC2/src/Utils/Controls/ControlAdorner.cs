@@ -44,8 +44,7 @@ namespace EC2.Utils.Controls
             {
                 throw new ArgumentOutOfRangeException();
             }
-            UIElement retVal = m_Child;
-            return retVal;
+            return m_Child;
         }
 
         #endregion

@@ -93,8 +93,7 @@ namespace EC2.Viewers.SectionDrawViewer.Reinforcement {
         }
 
         protected override System.Windows.Size ArrangeOverride(System.Windows.Size finalSize) {
-            var r = base.ArrangeOverride(finalSize);
-            return r;
+            return base.ArrangeOverride(finalSize);
         }
 
         protected override Size MeasureOverride(Size availableSize) {

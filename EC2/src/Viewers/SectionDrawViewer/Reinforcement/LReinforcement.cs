@@ -96,8 +96,7 @@ namespace EC2.Viewers.SectionDrawViewer.Reinforcement
 
         protected override Size ArrangeOverride(Size finalSize)
         {
-            var s = base.ArrangeOverride(finalSize);
-            return s;
+            return base.ArrangeOverride(finalSize);
         }
 
         protected override Size MeasureOverride(Size availableSize)

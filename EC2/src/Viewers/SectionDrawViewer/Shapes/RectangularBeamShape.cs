@@ -70,8 +70,7 @@ namespace EC2.Viewers.SectionDrawViewer.Shapes
 
         protected override Size ArrangeOverride(Size finalSize)
         {
-            Size result = base.ArrangeOverride(finalSize);
-            return result;
+            return base.ArrangeOverride(finalSize);
         }
 
         protected override Size MeasureOverride(Size availableSize)
