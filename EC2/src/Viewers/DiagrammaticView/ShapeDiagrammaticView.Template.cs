@@ -45,7 +45,7 @@ namespace EC2.Viewers.DiagrammaticView
             // Colour and width bindings are set only on layers created here, so a layer supplied
             // by the template keeps the values it was given there. Scale, geometry and label
             // bindings are set on found and created layers alike.
-            shearLayer = GetTemplateChild("PART_ShearLayer") as ScalableLayer;
+            shearLayer = GetTemplateChild(ElementShearLayer) as ScalableLayer;
             if (shearLayer == null)
             {
                 shearLayer = new ScalableLayer();
@@ -58,7 +58,7 @@ namespace EC2.Viewers.DiagrammaticView
             shearLayer.SetBinding(ScalableLayer.GeometriesScaleProperty, new Binding("GeometryScale") { Source = this, Converter = shearLayer });
             shearLayer.SetBinding(VisualLayer.GeometriesProperty, new Binding("Geometries") { Source = this });
 
-            outlineLayer = GetTemplateChild("PART_OutlineLayer") as ScalableLayer;
+            outlineLayer = GetTemplateChild(ElementOutlineLayer) as ScalableLayer;
             if (outlineLayer == null)
             {
                 outlineLayer = new ScalableLayer();
@@ -81,7 +81,7 @@ namespace EC2.Viewers.DiagrammaticView
                 new Binding("GuideLines") { Source = this });
             outlineLayer.SetBinding(VisualLayer.GeometriesProperty, new Binding("Geometries") { Source = this });
 
-            reinforcementLayer = GetTemplateChild("PART_ReinforcementLayer") as ReinforcementLayer;
+            reinforcementLayer = GetTemplateChild(ElementReinforcementLayer) as ReinforcementLayer;
             if (reinforcementLayer == null)
             {
                 reinforcementLayer = new ReinforcementLayer();
@@ -105,7 +105,7 @@ namespace EC2.Viewers.DiagrammaticView
             reinforcementLayer.SetBinding(VisualLayer.GeometriesProperty, new Binding("TransverseReo") { Source = this });
             reinforcementLayer.SetBinding(VisualLayer.LabelsProperty, new Binding("Labels") { Source = this });
 
-            dimensionLayer = GetTemplateChild("PART_DimensionLayer") as DimensionsLayer;
+            dimensionLayer = GetTemplateChild(ElementDimensionLayer) as DimensionsLayer;
             if (dimensionLayer == null)
             {
                 dimensionLayer = new DimensionsLayer();

@@ -11,7 +11,7 @@ namespace EC2.Viewers.SimpleViewer
 {
     using Math = System.Math;
 
-    [TemplatePart(Name = "PART_Presenter", Type = typeof(SimpleContentPresenter))]
+    [TemplatePart(Name = PartPresenter, Type = typeof(SimpleContentPresenter))]
     public partial class SimpleViewer : ContentControl, INotifyPropertyChanged
     {
         #region fields

@@ -78,16 +78,16 @@ namespace EC2.Viewers.ViewerDV.Ruler.VisualHost {
 					continue;
 
 				if (i % omit == 0) {
-					tickHeight = 6;
+					tickHeight = BigTickLength;
 				} else {
-					tickHeight = 4;
+					tickHeight = SmallTickLength;
 				}
 				dc.DrawLine(_pen, new Point(point.Position, ActualHeight - tickHeight), new Point(point.Position, ActualHeight));
 
 				if (i % omit == 0) {
 					FormattedText text = DoubleToText(point.Value);
 					// The label sits above the 6 px tick with a 2 px gap, centred on the tick.
-					dc.DrawText(text, new Point(point.Position - (text.Width / 2), ActualHeight - 6 - 2 - text.Height));
+					dc.DrawText(text, new Point(point.Position - (text.Width / 2), ActualHeight - BigTickLength - TextMargin - text.Height));
 				}
 			}
 		}
@@ -101,9 +101,9 @@ namespace EC2.Viewers.ViewerDV.Ruler.VisualHost {
 				if (omit >= 5 && i % omit != 0)
 					continue;
 				if (i % omit == 0) {
-					tickTop = 6;
+					tickTop = BigTickLength;
 				} else {
-					tickTop = 4;
+					tickTop = SmallTickLength;
 				}
 
 				dc.DrawLine(_pen, new Point(point.Position, 0), new Point(point.Position, tickTop));
@@ -126,9 +126,9 @@ namespace EC2.Viewers.ViewerDV.Ruler.VisualHost {
 				if (omit >= 5 && i % omit != 0)
 					continue;
 				if (i % omit == 0) {
-					tickWidth = 6;
+					tickWidth = BigTickLength;
 				} else {
-					tickWidth = 4;
+					tickWidth = SmallTickLength;
 				}
 				
 				dc.DrawLine(_pen, new Point(0, point.Position), new Point(tickWidth, point.Position));
@@ -149,9 +149,9 @@ namespace EC2.Viewers.ViewerDV.Ruler.VisualHost {
 				if (omit >= 5 && i % omit != 0)
 					continue;
 				if (i % omit == 0) {
-					tickWidth = 6;
+					tickWidth = BigTickLength;
 				} else {
-					tickWidth = 4;
+					tickWidth = SmallTickLength;
 				}
 
 				dc.DrawLine(_pen, new Point(ActualWidth - tickWidth, point.Position), new Point(ActualWidth, point.Position));
@@ -160,7 +160,7 @@ namespace EC2.Viewers.ViewerDV.Ruler.VisualHost {
 					FormattedText text = DoubleToText(point.Value);
 					// The label is right-aligned against the 6 px tick plus a 2 px gap, and
 					// centred vertically on the tick.
-					dc.DrawText(text, new Point(ActualWidth - 6 - 2 - text.Width, point.Position - (text.Height / 2)));
+					dc.DrawText(text, new Point(ActualWidth - BigTickLength - TextMargin - text.Width, point.Position - (text.Height / 2)));
 				}
 			}
 		}
