@@ -33,27 +33,27 @@ namespace EC2.Viewers.ReinforcementDrawViewer {
         private void ChangeLabelGeometry(LabelShapePart label, GeometryGroup desc) {
             if (label == null)
                 return;
-            double num1;
+            double textX;
             // Vertical anchor sits 5 units above the label's midpoint, half the fixed 10-unit font
             // size.
-            double num2 = (label.StartPoint.Y + label.EndPoint.Y) / 2.0 - 5.0;
+            double textY = (label.StartPoint.Y + label.EndPoint.Y) / 2.0 - 5.0;
             ShiftDirection shift = label.ShiftDirection;
             if (shift == ShiftDirection.Left) {
                 // Left shift centres the text half its measured width before StartPoint, so its
                 // right edge meets the start.
-                num1 = label.StartPoint.X - label.Bounds.Width / 2.0;
+                textX = label.StartPoint.X - label.Bounds.Width / 2.0;
             } else if (shift == ShiftDirection.Right) {
                 // Right shift centres the text half its width past EndPoint, so its left edge
                 // meets the end.
-                num1 = label.EndPoint.X + label.Bounds.Width / 2.0;
+                textX = label.EndPoint.X + label.Bounds.Width / 2.0;
             } else {
-                num1 = (label.StartPoint.X + label.EndPoint.X) / 2.0;
+                textX = (label.StartPoint.X + label.EndPoint.X) / 2.0;
             }
             FormattedText formattedText = new FormattedText(label.Text, CultureInfo.CurrentCulture, FlowDirection.LeftToRight, new Typeface(label.FontFamily, label.FontStyle, label.FontWeight, label.FontStretch), 10.0, Brushes.Black);
             formattedText.TextAlignment = TextAlignment.Center;
             // BuildGeometry places the text's top-left at the given point, so subtracting Baseline
-            // puts the baseline on num2; with centre alignment the text is centred on num1.
-            desc.Children.Add(formattedText.BuildGeometry(new Point(num1, num2 - formattedText.Baseline)));
+            // puts the baseline on textY; with centre alignment the text is centred on textX.
+            desc.Children.Add(formattedText.BuildGeometry(new Point(textX, textY - formattedText.Baseline)));
         }
 
         private static double GetUpMiddleStart(MainRodData rod) {

@@ -166,24 +166,24 @@ namespace EC2.Viewers.ViewerDV.Beam.DrawingVisual
             // Font size is divided by the zoom multiplier, so the label keeps a constant on-screen
             // size; at zoom 2 the size is 6 units.
             FormattedText ftext = new FormattedText(length.ToString(OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(29854)), CultureInfo.GetCultureInfo(OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(29866)), FlowDirection.LeftToRight, new Typeface(OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(29880)), 12.0 / base.ZoomMultiplier, textBrush);
-            Point point5 = SpanData.LeftPoint;
+            Point leftPoint = SpanData.LeftPoint;
             SupportRow leftSupport = SpanData.LeftSupport;
             // The dimension line starts at the centre of the left support; for a support with
             // Width 0.4 it begins 0.2 right of the left point.
-            double num4 = point5.X + leftSupport.Width / 2.0;
+            double lineStart = leftPoint.X + leftSupport.Width / 2.0;
             // A support listed by only one bar is an end support, so the line starts at its
             // outer... rather, at its far face, a full Width past the left point.
             if (leftSupport.BarsId.Count == 1)
             {
-                num4 += leftSupport.Width / 2.0;
+                lineStart += leftSupport.Width / 2.0;
             }
 
             // The line spans exactly the span length from its start, so it follows Length rather
             // than the drawn rectangle's width.
-            double num5 = num4 + SpanData.Length;
+            double lineEnd = lineStart + SpanData.Length;
             // The label is centred on the dimension line by subtracting half its measured width.
-            drawingContext.DrawText(ftext, new Point((num4 + num5) / 2.0 - ftext.Width / 2.0, base.MediaKit.ButtomTextUpperLine));
-            drawingContext.DrawLine(pen, new Point(num4, (base.MediaKit.RulerLowerLine + base.MediaKit.RulerUpperLine) / 2.0), new Point(num5, (base.MediaKit.RulerLowerLine + base.MediaKit.RulerUpperLine) / 2.0));
+            drawingContext.DrawText(ftext, new Point((lineStart + lineEnd) / 2.0 - ftext.Width / 2.0, base.MediaKit.ButtomTextUpperLine));
+            drawingContext.DrawLine(pen, new Point(lineStart, (base.MediaKit.RulerLowerLine + base.MediaKit.RulerUpperLine) / 2.0), new Point(lineEnd, (base.MediaKit.RulerLowerLine + base.MediaKit.RulerUpperLine) / 2.0));
             // Closing the context commits the drawing; every drawing path above must finish before
             // this.
             drawingContext.Close();
