@@ -593,7 +593,7 @@ namespace EC2.Data
 
         /// <summary>
         /// Reinforcement ratio limit ρ that the axial-force analysis hands from the issue to its element
-        /// (Calculator.13); a calculation value, not stored.
+        /// (Calculator.BeamStirrupZones); a calculation value, not stored.
         /// </summary>
         [XmlIgnore]
         public DataCell PMRoas { get; set; }

@@ -819,7 +819,7 @@ namespace EC2.Data
     }
 
     /// <summary>
-    /// Base of the biaxial bending exponent a = ExponentFactor^|N_Ed/N_Rd| (Calculator.24): a runs from 1 with no
+    /// Base of the biaxial bending exponent a = ExponentFactor^|N_Ed/N_Rd| (Calculator.BiaxialBending): a runs from 1 with no
     /// axial force up to 2 at N_Ed = N_Rd, the range of EN 1992-1-1, 5.8.9 (4).
     /// </summary>
     public double ExponentFactor

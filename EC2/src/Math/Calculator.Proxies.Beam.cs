@@ -3,10 +3,10 @@ using EC2.Data;
 
 namespace EC2.Math
 {
-    // Helpers the beam and column pieces (Calculator.2-20) call and no file holds, each written from its callers.
+    // Helpers the beam and column pieces call and no file holds, each written from its callers.
     public static partial class Calculator
     {
-        /// <summary>Counts the inner design runs of a beam calculation (Calculator.11, .50).</summary>
+        /// <summary>Counts the inner design runs of a beam calculation (Calculator.MainBarAreas, .CallHelpers.ShearAndMessages).</summary>
         internal class ProgressCounter
         {
             private int count;
@@ -21,7 +21,7 @@ namespace EC2.Math
                 IncrementCounter(progressCounter);
         }
 
-        /// <summary>Stirrup spacing for one shear force (Calculator.6, .13): the design spacing, the largest
+        /// <summary>Stirrup spacing for one shear force (Calculator.ColumnStirrupZones, .BeamStirrupZones): the design spacing, the largest
         /// allowed spacing, and whether the minimum (largest) spacing alone governs.</summary>
         private struct SpacingResult
         {
@@ -47,7 +47,7 @@ namespace EC2.Math
             return result;
         }
 
-        // Comparisons of forces and positions with the calculator's tolerance (Calculator.2).
+        // Comparisons of forces and positions with the calculator's tolerance (Calculator.ColumnVerticalForces).
         internal static bool IsLess(this double value, double other) { return value < other - zeroAccuracy; }
         internal static bool IsGreater(this double value, double other) { return value > other + zeroAccuracy; }
 
@@ -125,7 +125,7 @@ namespace EC2.Math
             return count > 1 && length / (count - 1) - dia < System.Math.Max(dia, 0.02);
         }
 
-        /// <summary>Start of a section analysis run (Calculator.13, .14, .20, EC2.Math.Calculator), the analysis
+        /// <summary>Start of a section analysis run (Calculator.BeamStirrupZones, .StressAndCrackAnalysis, .BiaxialBendingAnalysis, .BendingWithAxialForceAnalysis), the analysis
         /// counterpart of CalculateDesign: the warnings are cleared and the section (the given shape, else the
         /// element's), material and issue data read. The case keeps its areas: they are the analysis input.</summary>
         private static void InitAnalysisAxial(ProjectData project, ShapeSettings shapeSettings)
@@ -137,10 +137,10 @@ namespace EC2.Math
             coefficients = project.General.CurrentCoefficients;
         }
 
-        // Sets the concrete equivalent (modular ratio) of a calculation row (Calculator.14, EC2.Math.Calculator).
+        // Sets the concrete equivalent (modular ratio) of a calculation row (Calculator.StressAndCrackAnalysis, .BendingWithAxialForceAnalysis).
         private static void bhp(object calcTypeData, double value) { ((AllCalcTypeData)calcTypeData).ConcreteEquivalent = value; }
 
-        // Calculation rows, load values and results of the section analysis (Calculator.14, .MomentAndNormalForce).
+        // Calculation rows, load values and results of the section analysis (Calculator.StressAndCrackAnalysis, .MomentAndNormalForce).
         private static object ari(object bundle) => ((AllCalcTypeBundle)bundle).AxialForce;
         private static double arl(object calcTypeData) => ((AllCalcTypeData)calcTypeData).ConcreteEquivalent;
         private static object arm(object calcTypeData) => ((AllCalcTypeData)calcTypeData).LongTermParticipation;
@@ -166,10 +166,10 @@ namespace EC2.Math
         private static double bjf(ElementData element, LoadCase loadCase, double reinforcementRatio) => CalcLimitSteelStress(element, loadCase, reinforcementRatio);
         private static double bje(ElementData element, object calcTypeData, double factor) => CalculatorHelper.CalculateStressInSteelForSLS(element, (AllCalcTypeData)calcTypeData, factor);
 
-        // Largest crack spacing s_r,max (EN 1992-1-1, 7.3.4 (7.11)) of the section (Calculator.14).
+        // Largest crack spacing s_r,max (EN 1992-1-1, 7.3.4 (7.11)) of the section (Calculator.StressAndCrackAnalysis).
         private static double AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(object element, object loadCase, double reinforcementRatio, double strain1, double strain2) => GetS_r_max((ElementData)element, (LoadCase)loadCase, reinforcementRatio, strain1, strain2);
 
-        // Stresses of the cracked section (Calculator.14).
+        // Stresses of the cracked section (Calculator.StressAndCrackAnalysis).
         private static object AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(object element, LoadsType loadsType, object coeffs, double force, double moment, double area, double longTerm, double modularRatio) => GetStresses((ElementData)element, loadsType, (PhaseIICoeffs)coeffs, force, moment, area, longTerm, modularRatio);
 
         /// <summary>The factor a bar diameter is divided by to enter Table 7.2N (EN 1992-1-1, 7.3.3 (7.6N)):
@@ -182,7 +182,7 @@ namespace EC2.Math
             return Fctm / 2.9e6 * kc * (H - coeffs.x0i_phaseOne) / (2d * cover);
         }
 
-        // Results of the bending analysis (Calculator.15): resistances in the case's load, over-reinforcement and depth in its result.
+        // Results of the bending analysis (Calculator.BendingResistance): resistances in the case's load, over-reinforcement and depth in its result.
         private static void SetPositiveResistance(object load, DataCell value) => SetMmax(load, value);
         private static void SetNegativeResistance(object load, DataCell value) => SetMmin(load, value);
         private static void SetPositiveLimitExceeded(object result, bool value) => ((ResultData)result).IsOverReinforced1 = value;
@@ -208,7 +208,7 @@ namespace EC2.Math
             return System.Math.Min(2d, 1.5 + (relativeAxialForce - 0.7) / 0.3 * 0.5);
         }
 
-        /// <summary>A helper the stress and crack analysis creates and drops (Calculator.14); nothing of it is read
+        /// <summary>A helper the stress and crack analysis creates and drops (Calculator.StressAndCrackAnalysis); nothing of it is read
         /// there. Partial, so the other pieces can add the members they use.</summary>
         internal partial class FAGIPJKDFHJCGKPLAPCKEIFGGOMACOBLCAIH
         {
@@ -221,7 +221,7 @@ namespace EC2.Math
 
 namespace EC2.Calculation
 {
-    /// <summary>Interaction curve of two resistances (Calculator.20, .21): |x/x_R|^a + |y/y_R|^a = 1 through the four
+    /// <summary>Interaction curve of two resistances (Calculator.BiaxialBendingAnalysis, .ShearAnalysis): |x/x_R|^a + |y/y_R|^a = 1 through the four
     /// points on the axes; a = 1 gives straight lines between them, a = 2 an ellipse (EN 1992-1-1, 5.8.9).</summary>
     public class DiagramForBABAnalysisGenerator
     {

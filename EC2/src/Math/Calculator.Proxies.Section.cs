@@ -4,7 +4,7 @@ using EC2.Data;
 
 namespace EC2.Math
 {
-    // Helpers the section pieces (Calculator.21-55) call and no file holds, each written from its callers.
+    // Helpers the section pieces call and no file holds, each written from its callers.
     public static partial class Calculator
     {
         private static SectionType asu(object element) => ((ElementData)element).ShapeData.SectionType;
@@ -13,7 +13,7 @@ namespace EC2.Math
         /// <summary>Imperfection moment of one direction (EN 1992-1-1 5.2(7)): N times the eccentricity of CalculateNUEcc.</summary>
         private static double CalculateDD(ForcesData forces) => (double)forces.Forces.N * CalculateNUEcc(forces);
 
-        /// <summary>The design runs of a biaxial case (Calculator.23): each direction raises the two areas its own way
+        /// <summary>The design runs of a biaxial case (Calculator.BucklingReinforcement): each direction raises the two areas its own way
         /// (CalculateShortcuts); Third, tried alone for symmetric sections, raises both by the same step.</summary>
         private static double[] CalculatePoint(double areaAs1, double areaAs2, double factorY, double factorZ, double momentY, double momentZ, double normalForce, ShapeSettings shape, CalculationDirection direction, ProjectData data)
         {
@@ -45,7 +45,7 @@ namespace EC2.Math
             return etot;
         }
 
-        /// <summary>Second-order effects of the two directions by Calculator.36 (nominal curvature, EN 1992-1-1 5.8.8,
+        /// <summary>Second-order effects of the two directions by Calculator.SecondOrderEffects (nominal curvature, EN 1992-1-1 5.8.8,
         /// with the imperfection of 5.2(7)): stores Ei and E2 in each result and returns true while a slender direction's
         /// E2 still changes, so the design around it repeats with the new reinforcement.</summary>
         private static bool CalcBuckling(object element, object material, BucklingContext first, BucklingContext second,
@@ -83,7 +83,7 @@ namespace EC2.Math
 
         /// <summary>Flanged section under M and N with the compressed flange bf × hf: a compression zone inside the
         /// flange is a rectangle of width bf, a deeper one goes to DesignReinforcementWithAxialForce. Used for a negative
-        /// moment designed with its sign flipped (Calculator.44), so the compressed zone is the bottom one; returns the
+        /// moment designed with its sign flipped (Calculator.UlsBendingWithAxialForce), so the compressed zone is the bottom one; returns the
         /// compressed concrete area.</summary>
         private static double ULSDesignFlangedWithAxialForce(double bf, double hf, ShapeSettings shape, double d1, double d2, double moment, double axialForce, BucklingContext buckling,
             out double As1, out double As2, out double εs1, out double εs2, out double x, out double εc)
@@ -96,7 +96,7 @@ namespace EC2.Math
 
         private static void ApplyPolygonSides(int numberOfSides, ShapeSettings shape) => shape.VertexCount = numberOfSides;
 
-        /// <summary>The bar diameter the rods of the issue are counted with (as Calculator.41 sets it).</summary>
+        /// <summary>The bar diameter the rods of the issue are counted with (as Calculator.SimpleBendingDesign sets it).</summary>
         private static void Set20mmBarDiameterWhenSumOfReinforcementAreIsMoreThanOne(ElementData element, double barDiameter)
             => element.MainProject.Issue.CurrentRods.RodThickness = barDiameter;
 
@@ -117,7 +117,7 @@ namespace EC2.Math
             return size <= 0.3 ? 1d : size >= 0.8 ? 0.65 : 1d - 0.35 * (size - 0.3) / 0.5;
         }
 
-        /// <summary>Polygon helpers of the flanged-section design (Calculator.43).</summary>
+        /// <summary>Polygon helpers of the flanged-section design (Calculator.AxialForceWithBendingDesign).</summary>
         private static class cara
         {
             /// <summary>The point at lambda of the way from p to its foot on the line.</summary>

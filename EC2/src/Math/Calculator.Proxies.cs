@@ -5,7 +5,7 @@ using EC2.Data.Core;
 
 namespace EC2.Math
 {
-    // Short call helpers that Calculator.48-52 hold no readable twin for, each written from what its callers pass and expect.
+    // Short call helpers that the Calculator.CallHelpers pieces hold no readable twin for, each written from what its callers pass and expect.
     public static partial class Calculator
     {
         private static object ajb(object cell) => (double)(DataCell)cell;
@@ -61,15 +61,15 @@ namespace EC2.Math
         private static bool IsColumnDesignType(ColumnBundle bundle, ColumnDesignType designType) => bundle.ColumnDesignType == designType;
         private static string GetUnsupportedDesignTypeMessage() => (string)GetCalculationIsNotImplementedMessage();
 
-        // Beam bars (Calculator.10): cached selectors of the largest bar count of a layer (GetRodCount1/2).
+        // Beam bars (Calculator.MainRodLayout): cached selectors of the largest bar count of a layer (GetRodCount1/2).
         private static Func<AreaNums, int> EGMKJCOAAODJJHNIPBJPGFBJMFJGLGBFKNBJ, IFDGCEEAILDNGFCMICALMFIHAJGHCIKHPOEM;
 
-        // Geometry helpers of the section routines (Calculator.26).
+        // Geometry helpers of the section routines (Calculator.FigureGeometry).
         private static double GetAreaOfTriangle(Triangle triangle) => triangle.GetArea();
         private static Point2d GetCentroidOfTriangle(Triangle triangle) => triangle.GetGravityCenter();
         private static double GetAngle(Vector2d from, Vector2d to) => from.AngleTo(to);
 
-        // Section and material values of the creep and cracked-section routines (Calculator.37).
+        // Section and material values of the creep and cracked-section routines (Calculator.CreepAndSecondMoment).
         private static double GetOverallWidth(ShapeSettings section) => section.TopFlangeWidth;
         private static double GetWebWidth(ShapeSettings section) => section.Width;
         private static double AreaOfConcreteSection(ShapeSettings section) => section.Area;

@@ -5,7 +5,7 @@ namespace EC2.Math
     // Small holders the calculator's pieces use and no file declares, written from their uses.
     public static partial class Calculator
     {
-        /// <summary>Shear state of the beam at one position (Calculator.11, .12).</summary>
+        /// <summary>Shear state of the beam at one position (Calculator.MainBarAreas, .VerticalForceReinforcement).</summary>
         private struct FJJHPFCOFIDMMFCILABGLODCFFMKOEEGFCMA
         {
             public double MOHFHIMMMECKHLGAMKNAKDDDMLPINFDIPFCG;
@@ -19,7 +19,7 @@ namespace EC2.Math
             public bool BAAPEOAPLCKFELNPPJAIIFHFPPMJEBKHAJJN;
         }
 
-        /// <summary>One stirrup zone: its length, its spacing and its stirrup count (Calculator.6).</summary>
+        /// <summary>One stirrup zone: its length, its spacing and its stirrup count (Calculator.ColumnStirrupZones).</summary>
         private class EFJHBAHJAIDGMHLJNNIJIBMDAEEHFNCNFGDN
         {
             public double MOHFHIMMMECKHLGAMKNAKDDDMLPINFDIPFCG;
@@ -34,7 +34,7 @@ namespace EC2.Math
             public object OMAAIIEELFMJPLLLFEPAPJEKIFALBCPKMECN;
         }
     
-        /// <summary>The warnings collector's recording side (its list and ShowWarnings are in Calculator.54).
+        /// <summary>The warnings collector's recording side (its list and ShowWarnings are in Calculator.StressAndCrack).
         /// Between Begin/Start/StartGroup/OBHOKILJ… and End/Stop/FinishGroup/Clear the inner calculations add to the
         /// outer list and their own clearing and showing are skipped, so the outermost run shows every warning once.</summary>
         private partial class AEMBLLDAKBDDALPPGDJEOIDMIAFDFIAGEPJA
@@ -59,7 +59,7 @@ namespace EC2.Math
 
             // Clears the collected warnings (after they were shown, or before a new run), except inside a group.
             public void PBLDFINPEMJLOCNCPDODKEFKCEHNBBNCKHOD(bool shown) { if (depth == 0) EDOHBIJNCCHAKPONOIBJBKCLAKILKLGPIFGP.Clear(); }
-            // Ends the group OBHOKILJ… began (Calculator.12); its warnings stay for the outer run to show.
+            // Ends the group OBHOKILJ… began (Calculator.VerticalForceReinforcement); its warnings stay for the outer run to show.
             public void Clear() { End(); }
             public int Depth { get { return depth; } }
             // Shows the warnings at the outermost calculation only (Calculator.Calculate); a nested one leaves them to it.
@@ -77,13 +77,13 @@ namespace EC2.Math
         /// <summary>Which buckling set a buckling context reads (Y or Z direction, shape or section).</summary>
         internal enum BucklingOptions { Y, Z, Shape, Section, Column }
 
-        /// <summary>The direction an interaction point is computed in (Calculator.23, .50).</summary>
+        /// <summary>The direction an interaction point is computed in (Calculator.BucklingReinforcement, .CallHelpers.ShearAndMessages).</summary>
         internal enum CalculationDirection { First, Second, Third, Fourth, Fifth, Sixth, Seventh }
 
-        /// <summary>How the biaxial design raises the reinforcement in each step (Calculator.24).</summary>
+        /// <summary>How the biaxial design raises the reinforcement in each step (Calculator.BiaxialBending).</summary>
         internal enum ReinforcementIncrement { FirstDirection, SecondDirection, MomentUtilization, SectionProportion, MomentProportion, MomentAndSectionProportion }
 
-        /// <summary>Length, stirrup count and largest spacing of one stirrup zone (Calculator.13).</summary>
+        /// <summary>Length, stirrup count and largest spacing of one stirrup zone (Calculator.BeamStirrupZones).</summary>
         private class SpacingData
         {
             public double Length;
@@ -91,7 +91,7 @@ namespace EC2.Math
             public double SpacingMax;
         }
 
-        /// <summary>Forces of one direction with its buckling data (Calculator.36).</summary>
+        /// <summary>Forces of one direction with its buckling data (Calculator.SecondOrderEffects).</summary>
         private class ForcesData
         {
             public BucklingData Buckling;
@@ -99,11 +99,11 @@ namespace EC2.Math
             public LoadData Forces;
             public bool IsActive;
             public bool IsImperfectionConsidered;
-            // What Calculator.36 works out for the direction: the added force DD and the second-order eccentricity E2.
+            // What Calculator.SecondOrderEffects works out for the direction: the added force DD and the second-order eccentricity E2.
             public double DD, E2;
         }
 
-        /// <summary>Results kept between the column calculations (Calculator_57020).</summary>
+        /// <summary>Results kept between the column calculations (Calculator.ColumnAndMultispanStatic).</summary>
         private class CalculationCache
         {
         }

@@ -4,7 +4,7 @@ using Xunit;
 namespace EC2.Tests.Data
 {
     /// <summary>
-    /// Tables 6.2–6.4 that the bending design reads (Calculator.15/16/41/50 …): parabola-rectangle
+    /// Tables 6.2–6.4 that the bending design reads (Calculator.BendingResistance, .CompressionInteraction, .SimpleBendingDesign, .CallHelpers.ShearAndMessages …): parabola-rectangle
     /// block, ε_cu2 = 3.5‰; 6.2a keeps ε_s1 at 10‰, 6.3 is for the whole section compressed.
     /// </summary>
     public class TableInterpolationTests

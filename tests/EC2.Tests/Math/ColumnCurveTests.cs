@@ -4,7 +4,7 @@ using Xunit;
 namespace EC2.Tests.Math
 {
     /// <summary>
-    /// Column moment curves (ColumnCurve_Z) that the vertical-force envelopes differentiate (Calculator.2).
+    /// Column moment curves (ColumnCurve_Z) that the vertical-force envelopes differentiate (Calculator.ColumnVerticalForces).
     /// </summary>
     public class ColumnCurveTests
     {

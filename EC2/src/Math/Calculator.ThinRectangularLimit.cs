@@ -1,4 +1,4 @@
-// LimitForThinRectangular, moved out of Calculator.13.cs: nothing calls it and it is written against a section
+// LimitForThinRectangular, moved out of Calculator.BeamStirrupZones.cs: nothing calls it and it is written against a section
 // data API that exists nowhere (Section.LimitType/Input/Output, SectionLimitType, ComputeSectionLimit, PhaseIICalc,
 // PhaseIICoeffs.Zeta, StressCoefficients.Rho). It stays out of the build (EC2.csproj, group Calculator).
 using System;

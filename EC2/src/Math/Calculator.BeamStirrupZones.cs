@@ -303,7 +303,7 @@ namespace EC2.Math
 
 		/// <summary>
 		/// A wall takes the ratio multipliers of the "column or wall" reinforcement type, 0.002 and 0.04 of the
-		/// concrete area (EN 1992-1-1, 9.6.2 (1)), which CalcRoAndAsMaxMin then applies; Calculator.3 sets the
+		/// concrete area (EN 1992-1-1, 9.6.2 (1)), which CalcRoAndAsMaxMin then applies; Calculator.ColumnSectionReinforcement sets the
 		/// same type for a column.
 		/// </summary>
 		private static void InitusValueMultiplierWall(ProjectData data)

@@ -1,5 +1,5 @@
-// CalcVerticalForceZones, moved out of Calculator.12.cs, with its helpers EvaluateShearAt and EvaluateShearRange
-// (moved out of Calculator.11.cs): nothing calls it (the Vrdc arrangement runs
+// CalcVerticalForceZones, moved out of Calculator.VerticalForceReinforcement.cs, with its helpers EvaluateShearAt and EvaluateShearRange
+// (moved out of Calculator.MainBarAreas.cs): nothing calls it (the Vrdc arrangement runs
 // CalcVerticalForcePoints) and it needs CalcVerticalForceZoneAreas and members (VerticalForceData.Top/Bottom,
 // the shear state's ToReinforcementZone) that exist nowhere. It stays out of the build (EC2.csproj, group Calculator).
 using System;

@@ -1,8 +1,8 @@
-// Readable call helpers of Calculator.48-52 that can't compile, moved here unchanged from their pieces: each forwards to a
+// Readable call helpers of the Calculator.CallHelpers pieces that can't compile, moved here unchanged from their pieces: each forwards to a
 // method, type or member that exists nowhere (ComputeVrdcReq, DictionaryAccessMethod, ReinforcementZoneList's
 // DeleteReinfZoneWithCorrectLink, BuildShearData, CotManual, SectionFactor, calculateAsmin, ShearCalc ...), and nothing calls
 // them. CalcShearSolution and MergeSegments are the twins of EvaluateShearRange and CalcVerticalForceZoneAreas, which stand
-// in Calculator.12.VrdcZones.cs, also out of the build. This file stays out of the build (EC2.csproj, group Calculator).
+// in Calculator.VerticalForceZones.cs, also out of the build. This file stays out of the build (EC2.csproj, group Calculator).
 using System;
 using System.Runtime.CompilerServices;
 using BraveRex.Data;
@@ -13,7 +13,7 @@ namespace EC2.Math
 {
     public static partial class Calculator
     {
-        // From Calculator.48.cs
+        // From Calculator.CallHelpers.ForcesAndRods.cs
 	///<summary>Init dictionary</summary>
 	///<param name="session">Dictionary access method</param>
 	[MethodImpl(MethodImplOptions.NoInlining)]
@@ -60,7 +60,7 @@ namespace EC2.Math
 	[MethodImpl(MethodImplOptions.NoInlining)]
     internal static object DeleteRequiredReinforcementZones(object spacingReinforcement, int i) => ((ReinforcementZoneList)spacingReinforcement).DeleteReinfZoneWithCorrectLink(i);
 
-        // From Calculator.49.cs
+        // From Calculator.CallHelpers.CurvesAndSections.cs
         /// <summary>
         /// The returned object is whatever BuildShearData creates. It is not stored on the project
         /// here; SetShear does that.
@@ -91,7 +91,7 @@ namespace EC2.Math
             CombineSegments((Calculator.Segment)first, (Calculator.Segment)second, (Calculator.Segment)target, d, e);
         }
 
-        // From Calculator.50.cs
+        // From Calculator.CallHelpers.ShearAndMessages.cs
     [MethodImpl(MethodImplOptions.NoInlining)]
     internal static double InvokeCotManual(double first, double second)
     {
@@ -140,7 +140,7 @@ namespace EC2.Math
       return SectionCoefficient(section, value);
     }
 
-        // From Calculator.51.cs
+        // From Calculator.CallHelpers.GeometryAndDeflection.cs
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static bool CheckValue(object checker, double value)
         {
@@ -155,7 +155,7 @@ namespace EC2.Math
             return GJPCHOBNPILMDHFJAIMAHKHIDIMJGGEFMOPI(data);
         }
 
-        // From Calculator.52.cs
+        // From Calculator.CallHelpers.BendingDesign.cs
         internal static void CalcBendingMomentForNecessarySteelArea(object project, object loadCase) { calculateBendingMomentForNecessarySteelArea((ProjectData)project, (LoadCase)loadCase); }
 
         internal static double ComputeMuCsFor(object element, object loadCase, object stressAndCrack) { return computeMu_cs((ElementData)element, (LoadCase)loadCase, (Calculator.StressAndCrack)stressAndCrack); }
