@@ -247,24 +247,24 @@ namespace EC2.Math
 					// and on how the total area compares with the thresholds.
 					if ((double)loadCase.Load.M > 0d)
 					{
-						if (ast < AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE)
+						if (ast < TopCover)
 						{
 							loadCase.Area.As2 = (DataCell)Rounded(System.Math.Max((double)loadCase.Area.As2, symetricReinforcemntValue));
 						}
 
-						if (ast < H - OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB)
+						if (ast < H - BottomCover)
 						{
 							loadCase.Area.As1 = (DataCell)Rounded(System.Math.Max((double)loadCase.Area.As1, symetricReinforcemntValue));
 						}
                     }
 					else
 					{
-						if (ast < OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB)
+						if (ast < BottomCover)
 						{
 							loadCase.Area.As1 = (DataCell)Rounded(System.Math.Max((double)loadCase.Area.As1, symetricReinforcemntValue));
 						}
 
-						if (ast < H - AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE)
+						if (ast < H - TopCover)
 						{
 							loadCase.Area.As2 = (DataCell)Rounded(System.Math.Max((double)loadCase.Area.As2, symetricReinforcemntValue));
 						}

@@ -8,12 +8,12 @@ namespace EC2.Math
         {
             // Effective depth is the section height minus the tension cover. The same expression
             // is repeated in the other two methods and must stay consistent with them.
-            double effectiveDepth = H - OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB;
+            double effectiveDepth = H - BottomCover;
             // Only the magnitude of the eccentricity is used, so a load with either sign gives the
             // same resistance.
             double absEccentricity = System.Math.Abs(eccentricity);
-            double tensionArm = absEccentricity + H / 2d - OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB;
-            double compressionArm = System.Math.Abs(absEccentricity - H / 2d + AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE);
+            double tensionArm = absEccentricity + H / 2d - BottomCover;
+            double compressionArm = System.Math.Abs(absEccentricity - H / 2d + TopCover);
             double concreteForce = B * effectiveDepth * Fcd;
             double m = 1d - tensionArm / effectiveDepth;
             double n = areaTension * tensionArm * Fyd / effectiveDepth / concreteForce;
@@ -22,7 +22,7 @@ namespace EC2.Math
             // The branch is chosen by whether the tension-side arm exceeds the lever between the
             // two bar layers. Beyond it the compression steel term o enters with a minus sign,
             // otherwise with a plus.
-            if (tensionArm > effectiveDepth - AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE)
+            if (tensionArm > effectiveDepth - TopCover)
                 relativeDepth = m + System.Math.Sqrt(System.Math.Pow(m, 2) + 2d * (n - o));
             else
                 relativeDepth = m + System.Math.Sqrt(System.Math.Pow(m, 2) + 2d * (n + o));
@@ -37,10 +37,10 @@ namespace EC2.Math
                 // bars, only the tension steel is counted. The resistance is its moment about the
                 // compression bars divided by the signed arm, and the method returns before the
                 // general formula.
-                if (relativeDepth < 2d * AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE / effectiveDepth)
+                if (relativeDepth < 2d * TopCover / effectiveDepth)
                 {
-                    compressionArm = absEccentricity - H / 2d + AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE;
-                    axialResistance = areaTension * Fyd * (effectiveDepth - AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE) / compressionArm;
+                    compressionArm = absEccentricity - H / 2d + TopCover;
+                    axialResistance = areaTension * Fyd * (effectiveDepth - TopCover) / compressionArm;
                     return;
                 }
             }
@@ -59,12 +59,12 @@ namespace EC2.Math
             // moment about the tension bars, divided by the tension arm. A zero tension arm gives
             // an infinite or NaN result.
             axialResistance = (relativeDepth * (1d - 0.5 * relativeDepth) * effectiveDepth * concreteForce
-                + areaCompression * Fyd * (effectiveDepth - AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE)) / tensionArm;
+                + areaCompression * Fyd * (effectiveDepth - TopCover)) / tensionArm;
         }
 
         private static void FindLimitForce(double areaTension, double areaCompression, double eccentricity, out double force, out double relativeDepth)
         {
-            double effectiveDepth = H - OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB;
+            double effectiveDepth = H - BottomCover;
             relativeDepth = 0d;
             force = 0d;
             double tensionCapacity = 0d;
@@ -83,7 +83,7 @@ namespace EC2.Math
                 // A large eccentricity is one past the tension bars, measured from mid-height, and
                 // is handled with a compressed concrete zone. A smaller one is checked against the
                 // steel alone.
-                if (eccentricity > 0.5 * H - OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB)
+                if (eccentricity > 0.5 * H - BottomCover)
                 {
                     double limit = 1d / (1d + EpsilonYd / System.Math.Abs(StrainInConcrete2));
                     // Relative depth comes from the force balance (As·fs - A's·fs - N) / (fc·d·b).
@@ -99,27 +99,27 @@ namespace EC2.Math
                         relativeDepth = limit;
                         coefficient = GetCapacityCoeffFromTable62(relativeDepth * effectiveDepth, false);
                         compressionCapacity = coefficient * B * effectiveDepth * effectiveDepth * Fcd
-                            + areaCompression * Fyd * (effectiveDepth - AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE);
-                        tensionArm = eccentricity - 0.5 * H + OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB;
+                            + areaCompression * Fyd * (effectiveDepth - TopCover);
+                        tensionArm = eccentricity - 0.5 * H + BottomCover;
                     }
-                    else if (relativeDepth <= 2d * AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE / effectiveDepth)
+                    else if (relativeDepth <= 2d * TopCover / effectiveDepth)
                     {
-                        tensionCapacity = areaTension * Fyd * (effectiveDepth - AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE);
-                        compressionArm = eccentricity + 0.5 * H - AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE;
+                        tensionCapacity = areaTension * Fyd * (effectiveDepth - TopCover);
+                        compressionArm = eccentricity + 0.5 * H - TopCover;
                     }
                     else
                     {
                         compressionCapacity = coefficient * B * effectiveDepth * effectiveDepth * Fcd
-                            + areaCompression * Fyd * (effectiveDepth - AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE);
-                        tensionArm = eccentricity - 0.5 * H + OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB;
+                            + areaCompression * Fyd * (effectiveDepth - TopCover);
+                        tensionArm = eccentricity - 0.5 * H + BottomCover;
                     }
                 }
                 else
                 {
-                    compressionCapacity = areaCompression * Fyd * (effectiveDepth - AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE);
-                    tensionCapacity = areaTension * Fyd * (effectiveDepth - OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB);
-                    tensionArm = 0.5 * H - OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB - eccentricity;
-                    compressionArm = eccentricity + 0.5 * H - AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE;
+                    compressionCapacity = areaCompression * Fyd * (effectiveDepth - TopCover);
+                    tensionCapacity = areaTension * Fyd * (effectiveDepth - BottomCover);
+                    tensionArm = 0.5 * H - BottomCover - eccentricity;
+                    compressionArm = eccentricity + 0.5 * H - TopCover;
                 }
 
                 // The force is compared before it is incremented, so the loop ends on the first
@@ -169,9 +169,9 @@ namespace EC2.Math
                 double stiffness = Fcd * barArea;
 
                 double p = -2d * FlangeWidth * (H + offset - ordinate);
-                double depth = H - OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB;
-                double r = Fyd * ((compression - tension) * (offset - ordinate + OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB)
-                    - tension * (depth - AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE)) / stiffness;
+                double depth = H - BottomCover;
+                double r = Fyd * ((compression - tension) * (offset - ordinate + BottomCover)
+                    - tension * (depth - TopCover)) / stiffness;
                 double s = r * 2d * FlangeWidth;
                 double t = Equation.QuadraticMinRoot(1d, p, s);
                 Equation.QuadraticRoots(1d, p, s);

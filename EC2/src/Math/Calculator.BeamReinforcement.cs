@@ -327,7 +327,7 @@ namespace EC2.Math
             double normalK1 = redistributionCoefficients.K1;
             double normalK3 = redistributionCoefficients.K3;
             double normalK6 = NationalAnnexContext.GetAnnex().Get_k6_ForRedistributionFactor(Fck);
-            double d = H - System.Math.Max(OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB, AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE);
+            double d = H - System.Math.Max(BottomCover, TopCover);
 
             JPNBCNJOIONDKLNLDCNNPIOJFOHMIABPOAMO.StartGroup();
             foreach (ReinforcementSection section in bm.SectionList.Items)

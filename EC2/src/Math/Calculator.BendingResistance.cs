@@ -26,8 +26,8 @@ namespace EC2.Math
 
             // Both the tension-only and the doubly reinforced sections are checked; the depth and
             // limit flag kept are those of the doubly reinforced call.
-            var mRdSingle = CalcBendingResistance(B, OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB, AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE, as1, 0, out depthPositive, out exceedsPositive);
-            var mRdDouble = CalcBendingResistance(B, OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB, AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE, as1, as2, out depthPositive, out exceedsPositive);
+            var mRdSingle = CalcBendingResistance(B, BottomCover, TopCover, as1, 0, out depthPositive, out exceedsPositive);
+            var mRdDouble = CalcBendingResistance(B, BottomCover, TopCover, as1, as2, out depthPositive, out exceedsPositive);
             var mRdPositive = System.Math.Max(mRdSingle, mRdDouble);
 
             SetPositiveLimitExceeded(GetRoData(loadCase), exceedsPositive);
@@ -41,8 +41,8 @@ namespace EC2.Math
 
             // For hogging the faces swap: the top bars become the tension steel and the covers
             // change places.
-            var mRdNegativeSingle = CalcBendingResistance(B, AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE, OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB, as2, 0, out depthNegative, out exceedsNegative);
-            var mRdNegativeDouble = CalcBendingResistance(B, AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE, OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB, as2, as1, out depthNegative, out exceedsNegative);
+            var mRdNegativeSingle = CalcBendingResistance(B, TopCover, BottomCover, as2, 0, out depthNegative, out exceedsNegative);
+            var mRdNegativeDouble = CalcBendingResistance(B, TopCover, BottomCover, as2, as1, out depthNegative, out exceedsNegative);
             var mRdNegative = System.Math.Max(mRdNegativeSingle, mRdNegativeDouble);
 
             SetNegativeLimitExceeded(GetRoData(loadCase), exceedsNegative);
@@ -224,7 +224,7 @@ namespace EC2.Math
 
             #region Positive bending
 
-            var mRdPositive = MNkxxC1(FlangeWidth, FlangeThickness, OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB, AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE, as1, as2, out depthPositive, out exceedsPositive);
+            var mRdPositive = MNkxxC1(FlangeWidth, FlangeThickness, BottomCover, TopCover, as1, as2, out depthPositive, out exceedsPositive);
 
             SetLimitExceeded(GetRoData(loadCase), exceedsPositive);
             SetPositiveResistance(loadCase.Load, ToDataCell(mRdPositive < 0 ? 0 : mRdPositive));
@@ -245,12 +245,12 @@ namespace EC2.Math
                 case SectionType.TShape:
                     // Rectangular, L and T sections act as plain rectangles in hogging because the
                     // flange lies on the tension side.
-                    mRdNegative = CalcBendingResistance(B, AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE, OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB, as2, as1, out depthNegative, out exceedsNegative);
+                    mRdNegative = CalcBendingResistance(B, TopCover, BottomCover, as2, as1, out depthNegative, out exceedsNegative);
                     break;
                 case SectionType.HShape:
                     // H sections have a flange on both faces, so hogging uses the flanged
                     // calculation with the faces swapped.
-                    mRdNegative = MNkxxC1(BottomFlangeWidth, BottomFlangeThickness, AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE, OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB, as2, as1, out depthNegative, out exceedsNegative);
+                    mRdNegative = MNkxxC1(BottomFlangeWidth, BottomFlangeThickness, TopCover, BottomCover, as2, as1, out depthNegative, out exceedsNegative);
                     break;
             }
 

@@ -258,14 +258,14 @@ namespace EC2.Math
 			// When the covers are not kept, both covers are overwritten with one shared value
 			// before any depth is derived.
 			if (!keepCovers) {
-				OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB = Cover;
-				AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE = Cover;
+				BottomCover = Cover;
+				TopCover = Cover;
 			}
 
-			double effectiveDepth = (DrawInZDirection ? B : H) - OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB;
+			double effectiveDepth = (DrawInZDirection ? B : H) - BottomCover;
 			Point2d referencePoint = (Point2d)InvokeGetCentroidOfContour(InputSectionPointsShapes((EC2.Data.ShapeSettings)GetShapeData(data.Element)));
-			double relativeCover1 = OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB / (DrawInZDirection ? B : H);
-			double relativeCover2 = AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE / (DrawInZDirection ? B : H);
+			double relativeCover1 = BottomCover / (DrawInZDirection ? B : H);
+			double relativeCover2 = TopCover / (DrawInZDirection ? B : H);
 			asn(referencePoint);
 
 			double maxRatio = 0.9;
@@ -304,8 +304,8 @@ namespace EC2.Math
 				double normalForce = force1 - concreteForce + force2;
 
 				// Steel lever arms are measured from the section mid-depth.
-				double lever1 = (DrawInZDirection ? B : H) / 2d - OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB;
-				double lever2 = (DrawInZDirection ? B : H) / 2d - AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE;
+				double lever1 = (DrawInZDirection ? B : H) / 2d - BottomCover;
+				double lever2 = (DrawInZDirection ? B : H) / 2d - TopCover;
 				double concreteArm = concreteLever - lever1;
 				double moment = force1 * lever1 - force2 * lever2 + concreteForce * concreteArm;
 

@@ -36,12 +36,12 @@ namespace EC2.Math
 			double momentZ = bfz((double)ajb(GetLoadMz(GetLoad(lc))));
 			if (!ask(s))
 			{
-				OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB = Cover;
-				AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE = Cover;
+				BottomCover = Cover;
+				TopCover = Cover;
 			}
 
-			CalcSAR(B, H, OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB, OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB, momentY, normalForce, bucklingData, out lowerY, out upperY, out unusedA, out unusedB, out factorY, out unusedC);
-			CalcSAR(H, B, OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB, OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB, momentZ, normalForce, antibucklingData, out lowerZ, out upperZ, out unusedA, out unusedB, out factorZ, out unusedC);
+			CalcSAR(B, H, BottomCover, BottomCover, momentY, normalForce, bucklingData, out lowerY, out upperY, out unusedA, out unusedB, out factorY, out unusedC);
+			CalcSAR(H, B, BottomCover, BottomCover, momentZ, normalForce, antibucklingData, out lowerZ, out upperZ, out unusedA, out unusedB, out factorZ, out unusedC);
 
 			// Initial estimate of both reinforcement areas
 			var areaAs1 = 0d;

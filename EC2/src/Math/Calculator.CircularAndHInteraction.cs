@@ -122,12 +122,12 @@ namespace EC2.Math
             settings.Options = default(BucklingOptions);
             settings.IsCalculated = false;
 
-            double d = H - OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB;
+            double d = H - BottomCover;
             Point2d[] pointsArray = (Point2d[])InputSectionPointsShapes((EC2.Data.ShapeSettings)GetShapeData(data.Element));
             Point2d P3 = (Point2d)InvokeGetCentroidOfContour(pointsArray);
             // Both geometric ratios are taken relative to the same reference value.
-            double h = OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB / H;
-            double j = AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE / H;
+            double h = BottomCover / H;
+            double j = TopCover / H;
             double centroid = asn(P3);
 
             int arraySize = 100;
@@ -159,7 +159,7 @@ namespace EC2.Math
                 double Fs1 = As1 * σs1;
                 double Fs2 = As2 * σs2;
                 double z1 = d - centroid;
-                double z2 = centroid - AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE;
+                double z2 = centroid - TopCover;
 
                 double Δz1 = 0, ΔFc1 = 0, Δz2 = 0, ΔFc2 = 0;
                 // The first correction applies only when ν * d exceeds the first depth, so the

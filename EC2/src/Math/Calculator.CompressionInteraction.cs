@@ -33,14 +33,14 @@ namespace EC2.Math
             bool hasCovers = ask(GetShapeData(data.Element));
             if (!hasCovers)
             {
-                OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB = Cover;
-                AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE = Cover;
+                BottomCover = Cover;
+                TopCover = Cover;
             }
 
             double h = DrawInZDirection ? B : H; // višina preseka
-            double d = h - OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB; // statična višina
-            double coverRatio1 = OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB / h;
-            double coverRatio2 = AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE / h;
+            double d = h - BottomCover; // statična višina
+            double coverRatio1 = BottomCover / h;
+            double coverRatio2 = TopCover / h;
 
             // The neutral-axis depth ratio xi starts at delXi, not zero. With nmax = 100 it runs
             // 0.008, 0.016, … up to 0.8, giving one diagram point per step.
@@ -92,8 +92,8 @@ namespace EC2.Math
 
                 // The bar lever arms are measured from mid-height, so the moment is about the
                 // centroid of the symmetric section.
-                double a_1 = h / 2.0 - OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB;
-                double a_2 = h / 2.0 - AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE;
+                double a_1 = h / 2.0 - BottomCover;
+                double a_2 = h / 2.0 - TopCover;
                 double lever = z - a_1;
 
                 double MEd = F_s1 * a_1 - F_s2 * a_2 + F_c * lever;
@@ -140,15 +140,15 @@ namespace EC2.Math
 
             // Depth and cover ratios here always use the same section dimension; there is no
             // direction choice as in the rectangular case.
-            double d = H - OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB; // statična višina
+            double d = H - BottomCover; // statična višina
 
             Point2d[] points_2d = (Point2d[])InputSectionPointsShapes((EC2.Data.ShapeSettings)data.Element.ShapeData);
             // Lever arms are taken about this centroid, because a T-section is not symmetric about
             // mid-height.
             Point2d T_0 = GetGravityCenterOfFigure(points_2d); // težišče preseka
 
-            double coverRatio1 = OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB / H;
-            double coverRatio2 = AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE / H;
+            double coverRatio1 = BottomCover / H;
+            double coverRatio2 = TopCover / H;
             double z_T = asn(T_0);
 
             int nmax = 100;
@@ -184,7 +184,7 @@ namespace EC2.Math
 
                 double shift = 0.0;
                 double a_1 = d - z_T;
-                double a_2 = z_T - AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE;
+                double a_2 = z_T - TopCover;
 
                 double F_c;
                 // Compare the compressed depth xi*d with the flange value. At or below it, the

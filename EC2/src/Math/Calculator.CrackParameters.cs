@@ -99,9 +99,9 @@ namespace EC2.Math
 
             // Steel areas enter transformed by α_e.
             double area = (x - hf) * b + hf * b_eff + α_e * (A_s1 + A_s2);
-            double firstMoment = (x - hf) * b * (0.5 * (x - hf) + hf) + hf * b_eff * 0.5 * hf + α_e * A_s1 * d_eff + α_e * A_s2 * AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE;
+            double firstMoment = (x - hf) * b * (0.5 * (x - hf) + hf) + hf * b_eff * 0.5 * hf + α_e * A_s1 * d_eff + α_e * A_s2 * TopCover;
             double centroid = firstMoment / area;
-            double inertia = b * System.Math.Pow(x - hf, 3) / 12 + hf * hf * hf * b_eff / 12 + hf * b_eff * (centroid - 0.5 * hf) * (centroid - 0.5 * hf) + b * (x - hf) * AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(x - 0.5 * (x - hf) - centroid, 2d) + α_e * A_s1 * (d_eff - centroid) * (d_eff - centroid) + α_e * A_s2 * (centroid - AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE) * (centroid - AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE);
+            double inertia = b * System.Math.Pow(x - hf, 3) / 12 + hf * hf * hf * b_eff / 12 + hf * b_eff * (centroid - 0.5 * hf) * (centroid - 0.5 * hf) + b * (x - hf) * AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(x - 0.5 * (x - hf) - centroid, 2d) + α_e * A_s1 * (d_eff - centroid) * (d_eff - centroid) + α_e * A_s2 * (centroid - TopCover) * (centroid - TopCover);
             double stress = Nc / area + (x - centroid) * (Mc * eccentricity) / inertia;
 
             // These are overwritten on every trial depth, so they keep the values of the last
@@ -203,7 +203,7 @@ namespace EC2.Math
 
                         // The sign of the moment, matched against
                         // applyCoefficientTables, picks which face distance applies.
-                        cover = (moment < 0d == applyCoefficientTables) ? AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE : OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB;
+                        cover = (moment < 0d == applyCoefficientTables) ? TopCover : BottomCover;
                         break;
                 }
 

@@ -15,7 +15,7 @@ namespace EC2.Math
         public static int NumBars;
         public static double Fyk, Fyd, Fck, Fcd, Fctm, Es, Ecm, EpsilonYd, StrainInConcrete1, StrainInConcrete2;
         // Cover to the first and the second reinforcement layer.
-        private static double OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB, AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE;
+        private static double BottomCover, TopCover;
         // Warnings collected during a calculation (set in the static constructor).
         private static AEMBLLDAKBDDALPPGDJEOIDMIAFDFIAGEPJA JPNBCNJOIONDKLNLDCNNPIOJFOHMIABPOAMO;
 
@@ -112,8 +112,8 @@ namespace EC2.Math
             BarDiameter = shape.RodDiameter;
             Cover = shape.DistanceToEdge;
             // The two layer covers d1 (bottom) and d2 (top); callers use Cover instead unless UseD1D2.
-            OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB = shape.BottomDistanceToEdge;
-            AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE = shape.TopDistanceToEdge;
+            BottomCover = shape.BottomDistanceToEdge;
+            TopCover = shape.TopDistanceToEdge;
             B = shape.Width;
             FlangeWidth = shape.TopFlangeWidth;
             FlangeThickness = shape.TopFlangeHeight;

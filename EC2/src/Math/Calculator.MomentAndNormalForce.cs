@@ -15,11 +15,11 @@ namespace EC2.Math
             var lc = (EC2.Data.LoadCase)GetCaseForCheckboxes(arw(akt(data.Issue)));
             double As1 = (double)(BraveRex.Data.DataCell)GetAs1(GetCaseArea(lc));
             double As2 = (double)ajb(GetAs2(GetCaseArea(lc)));
-            double hd = H - OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB;
+            double hd = H - BottomCover;
             Point2d[] pts = (Point2d[])InputSectionPointsShapes((EC2.Data.ShapeSettings)GetShapeData(data.Element));
             var g = GetGravityCenterOfFigure(pts);
-            double relCover1 = OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB / H;
-            double relCover2 = AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE / H;
+            double relCover1 = BottomCover / H;
+            double relCover2 = TopCover / H;
             double xG = asn(g);
 
             const int n = 100;
@@ -54,7 +54,7 @@ namespace EC2.Math
                 double F1 = As1 * sig1;
                 double F2 = As2 * sig2;
                 double z1 = hd - xG;
-                double z2 = xG - AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE;
+                double z2 = xG - TopCover;
 
                 double cg = 0d;
                 double ck = 0d;
@@ -158,15 +158,15 @@ namespace EC2.Math
         {
             double ka = bgm(Fck);
             double bw = bgn(Fck);
-            double d = H - OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB;
+            double d = H - BottomCover;
             double Fc = bw * ka * B * Fcd;
             double qa = ka / 2d;
             // ddd shifts the eccentricity e by d/2 plus the cover offset; it is the linear
             // coefficient of the quadratic solved below.
-            double ddd = e - d / 2d - OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB;
+            double ddd = e - d / 2d - BottomCover;
             // qc balances the moments of both steel areas about the shifted axis, normalised by
             // Fc. Fc must be non-zero, or the division gives infinity or NaN.
-            double qc = Fyd * (A_s2 * (ddd + AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE) - A_s1 * (ddd + d)) / Fc;
+            double qc = Fyd * (A_s2 * (ddd + TopCover) - A_s1 * (ddd + d)) / Fc;
             double[] roots = Equation.QuadraticRoots(qa, ddd, qc);
             x1 = roots[0];
             x2 = roots[1];
@@ -180,11 +180,11 @@ namespace EC2.Math
         {
             double ka = bgm(Fck);
             double bw = bgn(Fck);
-            double d = H - OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB;
+            double d = H - BottomCover;
             double Fc = bw * ka * B * Fcd;
             double qa = ka / 2d;
-            double ddd = e - d / 2d - OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB;
-            double qc = Fyd * (A_s2 * (ddd + AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE) - A_s1 * (ddd + d)) / Fc;
+            double ddd = e - d / 2d - BottomCover;
+            double qc = Fyd * (A_s2 * (ddd + TopCover) - A_s1 * (ddd + d)) / Fc;
             double[] roots = Equation.QuadraticRoots(qa, ddd, qc);
             double x1 = roots[0];
             double x2 = roots[1];

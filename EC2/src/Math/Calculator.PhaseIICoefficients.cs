@@ -101,10 +101,10 @@ namespace EC2.Math
 				: (double)ULSCase.Area.As1;
 
 			double d = H
-				- (applyCoefficientTables ? OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB : AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE);
+				- (applyCoefficientTables ? BottomCover : TopCover);
 			// k is the compression-steel distance over d, rho are modular-scaled steel ratios, and
 			// n is the height over d.
-			double k = (applyCoefficientTables ? AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE : OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB) / d;
+			double k = (applyCoefficientTables ? TopCover : BottomCover) / d;
 			double rho1 = alpha_e * A_s1 / (B * d);
 			double rho2 = alpha_e * A_s2 / (B * d);
 			double n = H / d;
@@ -164,7 +164,7 @@ namespace EC2.Math
 
 						// The effective tension height is 2.5 times the distance on the tension
 						// side.
-						double h_ceff = 2.5 * (applyCoefficientTables ? OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB : AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE);
+						double h_ceff = 2.5 * (applyCoefficientTables ? BottomCover : TopCover);
 						phaseIICoeffs.A_ceff = B * h_ceff;
 						break;
 					}
@@ -250,7 +250,7 @@ namespace EC2.Math
 
 						if (sectionType == SectionType.HShape)
 						{
-							double h_ceff = 2.5 * (applyCoefficientTables ? OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB : AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE);
+							double h_ceff = 2.5 * (applyCoefficientTables ? BottomCover : TopCover);
 							// For H sections, the effective tension height is capped by the depth
 							// of the flange on that side.
 							h_ceff = System.Math.Min(h_ceff, applyCoefficientTables ? BottomFlangeThickness : FlangeThickness);
@@ -258,7 +258,7 @@ namespace EC2.Math
 						}
 						else
 						{
-							double h_ceff = 2.5 * OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB;
+							double h_ceff = 2.5 * BottomCover;
 							phaseIICoeffs.A_ceff = B * h_ceff;
 						}
 
@@ -269,7 +269,7 @@ namespace EC2.Math
 					{
 						// The effective depth is the diameter minus the distance on the tension
 						// side.
-						d = 2.0 * Radius - OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB;
+						d = 2.0 * Radius - BottomCover;
 
 						var shape = new ShapeSettings();
 						shape.SectionType = sectionType;

@@ -177,7 +177,7 @@ namespace EC2.Math
         /// concrete stress σc, hcr the depth of the tension zone before cracking.</summary>
         private static double bjd(PhaseIICoeffs coeffs, ProjectData data, double sigmaC)
         {
-            double cover = applyCoefficientTables ? OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB : AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE;
+            double cover = applyCoefficientTables ? BottomCover : TopCover;
             double kc = 0.4 * (1d - sigmaC / (1.5 * Fctm));
             return Fctm / 2.9e6 * kc * (H - coeffs.x0i_phaseOne) / (2d * cover);
         }

@@ -194,8 +194,8 @@ namespace EC2.Math
             double secondArea = As2;
 
             bool useD1D2 = shapeSettings.UseD1D2;
-            double d1 = useD1D2 ? OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB : Cover;
-            double d2 = useD1D2 ? AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE : Cover;
+            double d1 = useD1D2 ? BottomCover : Cover;
+            double d2 = useD1D2 ? TopCover : Cover;
 
             // This is the relative normal force n. A zero area or a zero material value gives
             // infinity or NaN here, and NaN makes every later comparison false.
@@ -257,7 +257,7 @@ namespace EC2.Math
                 double Kphi = 1.0 + beta * creepRatio;
                 // Kphi is never below 1, so a negative beta cannot reduce the curvature.
                 Kphi = Kphi < 1.0 ? 1.0 : Kphi;
-                double curvature = Kr * Kphi * EpsilonYd / (0.45 * (Calculator.B - OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB));
+                double curvature = Kr * Kphi * EpsilonYd / (0.45 * (Calculator.B - BottomCover));
                 // This is the added eccentricity from curvature times l0²/10. For example, a
                 // curvature of 0.01 with l0 = 3 gives 0.009.
                 forces1.E2 = curvature * (firstLength * firstLength / 10.0);
@@ -271,7 +271,7 @@ namespace EC2.Math
                 double beta = 0.35 + BraveRex.Converters.Units.ValueToMega(Fck) / 200.0 - secondLambda / 150.0;
                 double Kphi = 1.0 + beta * creepRatio;
                 Kphi = Kphi < 1.0 ? 1.0 : Kphi;
-                double curvature = Kr * Kphi * EpsilonYd / (0.45 * (H - OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB));
+                double curvature = Kr * Kphi * EpsilonYd / (0.45 * (H - BottomCover));
                 forces2.E2 = curvature * (secondLength * secondLength / 10.0);
             }
 

@@ -193,8 +193,8 @@ public static partial class Calculator
         double As2 = applyCoefficientTables ? aiz(GetAs2(area)) : aiz(GetAs1(area));
         double b_f = applyCoefficientTables ? FlangeWidth : BottomFlangeWidth;
         double h_f = applyCoefficientTables ? FlangeThickness : BottomFlangeThickness;
-        double a_1 = applyCoefficientTables ? OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB : AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE;
-        double a_2 = applyCoefficientTables ? AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE : OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB;
+        double a_1 = applyCoefficientTables ? BottomCover : TopCover;
+        double a_2 = applyCoefficientTables ? TopCover : BottomCover;
         SectionType sectionType = GetSectionType(GetShapeData(data.Element));
 
         bool flanged;
@@ -244,8 +244,8 @@ public static partial class Calculator
     public static bool ConditionForDeflectionIsSatisfied(ProjectData data, out double d_eff, out double A_c)
     {
         d_eff = applyCoefficientTables
-            ? H - OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB
-            : H - AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE;
+            ? H - BottomCover
+            : H - TopCover;
         var deflection = (DeflectionData)GetCurrentDeflection(data.Issue.Deflection);
         double sqrt_fck = Sqrt(Fck / upperLimit);
         double ρ_0 = sqrt_fck * 0.001;

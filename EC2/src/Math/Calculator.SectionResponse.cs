@@ -107,7 +107,7 @@ namespace EC2.Math
       }
       double cover;
       if (Calculator.ask(shapeSetting)) {
-        cover = isPositiveAxialForce ? Calculator.OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB : Calculator.AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE;
+        cover = isPositiveAxialForce ? Calculator.BottomCover : Calculator.TopCover;
       }
       else {
         cover = Calculator.Cover;

@@ -197,18 +197,18 @@ namespace EC2.Math
 			switch (shape.SectionType)
 			{
 				case SectionType.Rectangular:
-					positive = ULSDesignCalcSimpleBendingForRectangleForPositiveMoment(OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB, AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE, positiveMoment);
+					positive = ULSDesignCalcSimpleBendingForRectangleForPositiveMoment(BottomCover, TopCover, positiveMoment);
 					// The negative moment is designed as a positive one with the two cover values
 					// swapped and the sign flipped; Swap12 then maps the faces back.
-					negative = ULSDesignCalcSimpleBendingForRectangleForPositiveMoment(AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE, OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB, -negativeMoment);
+					negative = ULSDesignCalcSimpleBendingForRectangleForPositiveMoment(TopCover, BottomCover, -negativeMoment);
 					break;
 				case SectionType.LShape:
 				case SectionType.TShape:
 				case SectionType.HShape:
 					positive = ULSDesignCalcSimpleBendingForTForPositiveMoment_Obvivel(B, FlangeWidth, FlangeThickness, shape,
-						OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB, AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE, positiveMoment, axialForce);
+						BottomCover, TopCover, positiveMoment, axialForce);
 					negative = ULSDesignCalcSimpleBendingForTForPositiveMoment_Obvivel(B, FlangeWidth, FlangeThickness, shape,
-						AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE, OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB, -negativeMoment, axialForce);
+						TopCover, BottomCover, -negativeMoment, axialForce);
 					break;
 			}
 			// Both branches above assign negative, so a section type not listed leaves it null and

@@ -146,8 +146,8 @@ namespace EC2.Math
 					// which was toggled above when the second reinforcement area is the larger
 					// one.
 					double distance = applyCoefficientTables
-						? H - OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB
-						: H - AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE;
+						? H - BottomCover
+						: H - TopCover;
 					// Steel stress per unit moment for a cracked section: n*(d - x)/Iii. Dividing
 					// the allowed steel stress by it gives the moment at which that stress is
 					// reached.
@@ -174,8 +174,8 @@ namespace EC2.Math
 					double eccentricity = (double) (BraveRex.Data.DataCell) asa(GetCaseArea(loadCase));
 					bfz(eccentricity);
 					double leverDistance = eccentricity > 0d
-						? H - OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB
-						: H - AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE;
+						? H - BottomCover
+						: H - TopCover;
 					asb(shapeSettings);
 					modularRatio = arl(aku(akt(((BraveRex.Data.UnitData<ProjectData, GeneralData, ElementData, IssueData>) data.Element).MainProject.Issue)));
 					// Inverts the stress at the steel level: sigma = n*(N/Aii + N*e*(d - x)/Iii),

@@ -20,15 +20,15 @@ namespace EC2.Math {
           // any other value, including a negative one, is used as passed.
           if (α_e == 0) α_e = arl(aku(GetIssueNumber(element.MainProject.Issue)));
           double q = applyCoefficientTables
-            ? H - OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB
-            : H - AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE;
+            ? H - BottomCover
+            : H - TopCover;
           // Positive root of the quadratic for the cracked neutral-axis depth x, with the
           // width-like term as the leading coefficient; only the root with the added square root
           // is kept.
           double x = 1 / B * (-α_e * A_s_ceff +
             Sqrt(α_e * α_e * A_s_ceff * A_s_ceff + 2 * B * α_e * A_s_ceff * q));
           Result.σ_s = Result.σ_s1 = α_e * M_kα * (q - x) / coeffs.Iii;
-          Result.σ_s2 = -α_e * M_kα * (x - AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE) / coeffs.Iii;
+          Result.σ_s2 = -α_e * M_kα * (x - TopCover) / coeffs.Iii;
           Result.σ_cu = -coeffs.x0 * M_kα / coeffs.Iii;
           Result.σ_c = M_kα * (H - coeffs.x0i_phaseOne) / coeffs.Ii;
           break;
@@ -41,10 +41,10 @@ namespace EC2.Math {
             SetStressesFromAxialForce(A_s_ceff, Result, Shape, N_k, значение_c);
           } else {
             double Різниця = applyCoefficientTables
-              ? H - OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB
-              : H - AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE;
+              ? H - BottomCover
+              : H - TopCover;
             Result.σ_s = Result.σ_s1 = α_e * (значение_c / coeffs.Aii + M_ка * (Різниця - coeffs.x0) / coeffs.Iii);
-            Result.σ_s2 = α_e * (значение_c / coeffs.Aii - M_ка * (coeffs.x0 - AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE) / coeffs.Iii);
+            Result.σ_s2 = α_e * (значение_c / coeffs.Aii - M_ка * (coeffs.x0 - TopCover) / coeffs.Iii);
             Result.σ_cu = значение_c / coeffs.Aii - coeffs.x0 * M_ка / coeffs.Iii;
             Result.σ_c = значение_c / coeffs.Ai + M_ка * (H - coeffs.x0i_phaseOne) / coeffs.Ii;
           }
@@ -65,8 +65,8 @@ namespace EC2.Math {
       double предел = 0;
       double высота = 0;
       double второй = applyCoefficientTables
-        ? H - OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB
-        : H - AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE;
+        ? H - BottomCover
+        : H - TopCover;
       switch (loadsType) {
         case LoadsType.AxialForce:
           предел = 1;

@@ -46,13 +46,13 @@ namespace EC2.Math
             bool tensionIs = ask(GetShapeData(data.Element));
             if (!tensionIs)
             {
-                OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB = Cover;
-                AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE = Cover;
+                BottomCover = Cover;
+                TopCover = Cover;
             }
 
             double h = DrawInZDirection
-                ? B - OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB
-                : H - OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB;
+                ? B - BottomCover
+                : H - BottomCover;
 
             Point2d[] shape = (Point2d[])InputSectionPointsShapes((EC2.Data.ShapeSettings)data.Element.ShapeData);
             Point2d point = (Point2d)InvokeGetCentroidOfContour(shape);
@@ -60,12 +60,12 @@ namespace EC2.Math
             // r0 and alfa are the two reinforcement offsets expressed as fractions of the section
             // dimension chosen by DrawInZDirection.
             double r0 = DrawInZDirection
-                ? OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB / B
-                : OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB / H;
+                ? BottomCover / B
+                : BottomCover / H;
             double alfa;
             alfa = DrawInZDirection
-                ? AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE / B
-                : AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE / H;
+                ? TopCover / B
+                : TopCover / H;
 
             // The strain is stepped in nmax equal parts up to 1.35, so nmax = 100 gives a step of
             // 0.0135. The first point is one step in, not zero, and the last lands at 1.35 apart
@@ -111,11 +111,11 @@ namespace EC2.Math
                 double Nti = -fs1 - Nb + fs2;
 
                 double y1 = DrawInZDirection
-                    ? B / 2d - OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB
-                    : H / 2d - OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB;
+                    ? B / 2d - BottomCover
+                    : H / 2d - BottomCover;
                 double y2 = DrawInZDirection
-                    ? B / 2d - AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE
-                    : H / 2d - AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE;
+                    ? B / 2d - TopCover
+                    : H / 2d - TopCover;
                 // The lever arm of the concrete resultant is measured from the same reference as
                 // y1.
                 double yb = xc - y1;
@@ -158,11 +158,11 @@ namespace EC2.Math
             nFMt.Options = default(BucklingOptions);
             nFMt.IsCalculated = false;
 
-            double h = H - OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB;
+            double h = H - BottomCover;
             Point2d[] shape = (Point2d[])InputSectionPointsShapes((EC2.Data.ShapeSettings)GetShapeData(data.Element));
             Point2d point = (Point2d)InvokeGetCentroidOfContour(shape);
-            double r0 = OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB / H;
-            double alfa = AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE / H;
+            double r0 = BottomCover / H;
+            double alfa = TopCover / H;
             double fydd = asn(point);
 
             int nmax = 100;
@@ -219,7 +219,7 @@ namespace EC2.Math
                 double fs2 = b * sigma2;
                 double xc = ec * h;
                 double y1 = h - fydd;
-                double y2 = fydd - AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE;
+                double y2 = fydd - TopCover;
                 // xf moves the concrete resultant's lever arm to account for the flange block. It
                 // is zero while the flange is inactive.
                 double yb = xc - y1 - xf;

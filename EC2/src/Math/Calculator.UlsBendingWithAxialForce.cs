@@ -28,8 +28,8 @@ namespace EC2.Math
             CalculateDesign(data, designShape);
             // Unreinforced shapes fall back to the value in Cover
             // for both covers.
-            OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB = designShape.UseD1D2 ? OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB : Cover;
-            AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE = designShape.UseD1D2 ? AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE : Cover;
+            BottomCover = designShape.UseD1D2 ? BottomCover : Cover;
+            TopCover = designShape.UseD1D2 ? TopCover : Cover;
 
             Collection<LoadCase> cases = GetValidLoadCases(data, LoadCaseType.ULS);
             // Each ultimate case is designed, then given rod counts and reinforcement ratio
@@ -161,12 +161,12 @@ namespace EC2.Math
                         switch (shape.SectionType)
                         {
                             case SectionType.Rectangular:
-                                CalcSAR(B, H, OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB, AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE, moment, axialForce, settings, out areaTension, out areaCompression, out steelStrain1, out steelStrain2, out compressionZone, out concreteStrain);
+                                CalcSAR(B, H, BottomCover, TopCover, moment, axialForce, settings, out areaTension, out areaCompression, out steelStrain1, out steelStrain2, out compressionZone, out concreteStrain);
                                 break;
                             case SectionType.LShape:
                             case SectionType.TShape:
                             case SectionType.HShape:
-                                DesignReinforcementWithAxialForce(B, FlangeWidth, FlangeThickness, shape, OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB, AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE, moment, axialForce, settings, out areaTension, out areaCompression);
+                                DesignReinforcementWithAxialForce(B, FlangeWidth, FlangeThickness, shape, BottomCover, TopCover, moment, axialForce, settings, out areaTension, out areaCompression);
                                 break;
                         }
                     }
@@ -181,10 +181,10 @@ namespace EC2.Math
                                 // all paired outputs are swapped, so the layer on the other face
                                 // is treated as the tension layer; the results still land in the
                                 // tension and compression variables by their physical role.
-                                CalcSAR(B, H, AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE, OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB, -moment, axialForce, settings, out areaCompression, out areaTension, out steelStrain2, out steelStrain1, out compressionZone, out concreteStrain);
+                                CalcSAR(B, H, TopCover, BottomCover, -moment, axialForce, settings, out areaCompression, out areaTension, out steelStrain2, out steelStrain1, out compressionZone, out concreteStrain);
                                 break;
                             case SectionType.HShape:
-                                acc = ULSDesignFlangedWithAxialForce(FlangeWidth, FlangeThickness, shape, AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE, OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB, -moment, axialForce, settings, out areaCompression, out areaTension, out steelStrain2, out steelStrain1, out compressionZone, out concreteStrain);
+                                acc = ULSDesignFlangedWithAxialForce(FlangeWidth, FlangeThickness, shape, TopCover, BottomCover, -moment, axialForce, settings, out areaCompression, out areaTension, out steelStrain2, out steelStrain1, out compressionZone, out concreteStrain);
                                 break;
                         }
                         // The Etot value of the buckling result is negated after each

@@ -41,8 +41,8 @@ namespace EC2.Math
             };
             StressAndCrack stressAndCrackSlsLoadCaseA = new StressAndCrack();
             double h = applyCoefficientTables
-                ? H - OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB
-                : H - AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE;
+                ? H - BottomCover
+                : H - TopCover;
             double I = reinforcementSection.Result.MomentOfInertia;
             double MomentCrack, MomentCrack_negative;
             double IiA = 0;
@@ -86,7 +86,7 @@ namespace EC2.Math
             var σ_s2 = IiA / p_eff_negLoadB;
             MomentCrack = Fctm * σ_s1;
             MomentCrack_negative = Fctm * σ_s2;
-            double εsm_εcm = 2.5 * (applyCoefficientTables ? OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB : AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE);
+            double εsm_εcm = 2.5 * (applyCoefficientTables ? BottomCover : TopCover);
             double Acr = B * εsm_εcm;
 
 
