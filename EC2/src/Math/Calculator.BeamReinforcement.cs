@@ -252,7 +252,7 @@ namespace EC2.Math
             {
                 if (reinforcement.ReinforcementType == Data.Core.ReinforcementDesignType.BendingMoment && !reinforcement.IsVFCalculated)
                 {
-                    JPNBCNJOIONDKLNLDCNNPIOJFOHMIABPOAMO.AddError("Calculation of reinforcement for bending moment.", null);
+                    warningCollector.AddError("Calculation of reinforcement for bending moment.", null);
                 }
                 // Bending runs first and is told whether shear will also be designed; main bars
                 // run last because they read the areas from bending and, when present, the stirrup
@@ -329,7 +329,7 @@ namespace EC2.Math
             double normalK6 = NationalAnnexContext.GetAnnex().Get_k6_ForRedistributionFactor(Fck);
             double d = H - System.Math.Max(BottomCover, TopCover);
 
-            JPNBCNJOIONDKLNLDCNNPIOJFOHMIABPOAMO.StartGroup();
+            warningCollector.StartGroup();
             foreach (ReinforcementSection section in bm.SectionList.Items)
             {
                 // The shared case is emptied for each section, so each design sees only that
@@ -439,7 +439,7 @@ namespace EC2.Math
                     }
                 }
             }
-            JPNBCNJOIONDKLNLDCNNPIOJFOHMIABPOAMO.FinishGroup();
+            warningCollector.FinishGroup();
             bundle.IsBMCalculated = true;
         }
 

@@ -80,7 +80,7 @@ namespace EC2.Math
             if (omega > TableDataInterpolation.ω_max_62c)
             {
                 exceedsLimit = true;
-                JPNBCNJOIONDKLNLDCNNPIOJFOHMIABPOAMO.AddWarning(Properties.Resources.SectionIsOverReinforced, null);
+                warningCollector.AddWarning(Properties.Resources.SectionIsOverReinforced, null);
             }
 
             EpsilonYd = Fyd / Es;

@@ -25,9 +25,9 @@ namespace EC2.Math
 
             vfData = columnBundle.ColumnVerticalForce;
             aggregateExtension = columnBundle.GeomLength;
-            JPNBCNJOIONDKLNLDCNNPIOJFOHMIABPOAMO.Start();
+            warningCollector.Start();
             prd.Calculate(out _);
-            JPNBCNJOIONDKLNLDCNNPIOJFOHMIABPOAMO.Stop();
+            warningCollector.Stop();
             issueData = prd.Issue.Current.Current;
             forceLimit = (double)((ShearData)issueData.Shear).Vrdc;
             vfIntervals = CalculateVerticalForceGreaterThenIntervals(columnBundle, forceLimit);
@@ -45,7 +45,7 @@ namespace EC2.Math
             {
                 vfData.Arrangement = ArrangementType.ConstantSpacing;
                 CalculateConstantSpacingZones(prd, columnBundle, -1);
-                JPNBCNJOIONDKLNLDCNNPIOJFOHMIABPOAMO.IONDIDBIAEPBJCOJHDOHBBFCMGIGJHMHGNHF("", null);
+                warningCollector.AddWarning("", null);
             }
             ShapeSettings el = prd.Element.ShapeData;
             aggregateSpace = el.Height - el.DistanceToEdge;

@@ -34,7 +34,7 @@ namespace EC2.Math
             applyCoefficientTables = true;
             assignCombinationTypes = false;
             coefficients = null;
-            JPNBCNJOIONDKLNLDCNNPIOJFOHMIABPOAMO = new AEMBLLDAKBDDALPPGDJEOIDMIAFDFIAGEPJA();
+            warningCollector = new WarningCollector();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -71,7 +71,7 @@ namespace EC2.Math
                         // regardless of sign.
                         if (caseType == LoadCaseType.SLS && (double)loadCase.Load.N < zeroAccuracy)
                         {
-                            JPNBCNJOIONDKLNLDCNNPIOJFOHMIABPOAMO.IONDIDBIAEPBJCOJHDOHBBFCMGIGJHMHGNHF(EC2.Properties.Resources.NkIsNotPositive, loadCase.Name);
+                            warningCollector.AddWarning(EC2.Properties.Resources.NkIsNotPositive, loadCase.Name);
                             // A rejected case is reported by name and skipped, so filtering
                             // continues with the remaining cases.
                             break;
@@ -84,13 +84,13 @@ namespace EC2.Math
                         // down to -1e-6 still count as valid.
                         if ((double)loadCase.Load.Mmin > zeroAccuracy)
                         {
-                            JPNBCNJOIONDKLNLDCNNPIOJFOHMIABPOAMO.IONDIDBIAEPBJCOJHDOHBBFCMGIGJHMHGNHF(EC2.Properties.Resources.MminMustBeNegative, loadCase.Name);
+                            warningCollector.AddWarning(EC2.Properties.Resources.MminMustBeNegative, loadCase.Name);
                             break;
                         }
 
                         if ((double)loadCase.Load.Mmax < -zeroAccuracy)
                         {
-                            JPNBCNJOIONDKLNLDCNNPIOJFOHMIABPOAMO.IONDIDBIAEPBJCOJHDOHBBFCMGIGJHMHGNHF(EC2.Properties.Resources.MmaxMustBePositive, loadCase.Name);
+                            warningCollector.AddWarning(EC2.Properties.Resources.MmaxMustBePositive, loadCase.Name);
                             break;
                         }
 
@@ -99,13 +99,13 @@ namespace EC2.Math
                     case LoadsType.AxialForceWithBending:
                         if (Math.Abs((double)loadCase.Load.N) < zeroAccuracy)
                         {
-                            JPNBCNJOIONDKLNLDCNNPIOJFOHMIABPOAMO.IONDIDBIAEPBJCOJHDOHBBFCMGIGJHMHGNHF(EC2.Properties.Resources.NMustBeNonZero, loadCase.Name);
+                            warningCollector.AddWarning(EC2.Properties.Resources.NMustBeNonZero, loadCase.Name);
                             break;
                         }
 
                         if (Math.Abs((double)loadCase.Load.M) < zeroAccuracy)
                         {
-                            JPNBCNJOIONDKLNLDCNNPIOJFOHMIABPOAMO.IONDIDBIAEPBJCOJHDOHBBFCMGIGJHMHGNHF(EC2.Properties.Resources.MMustBeNonZero, loadCase.Name);
+                            warningCollector.AddWarning(EC2.Properties.Resources.MMustBeNonZero, loadCase.Name);
                             break;
                         }
 
@@ -116,7 +116,7 @@ namespace EC2.Math
                         // non-zero component is enough.
                         if (Math.Abs((double)loadCase.Load.My) < zeroAccuracy && Math.Abs((double)loadCase.Load.Mz) < zeroAccuracy && Math.Abs((double)loadCase.Load.N) < zeroAccuracy)
                         {
-                            JPNBCNJOIONDKLNLDCNNPIOJFOHMIABPOAMO.IONDIDBIAEPBJCOJHDOHBBFCMGIGJHMHGNHF(EC2.Properties.Resources.NMustBeNonZeroIfMyMzAreZero, loadCase.Name);
+                            warningCollector.AddWarning(EC2.Properties.Resources.NMustBeNonZeroIfMyMzAreZero, loadCase.Name);
                             break;
                         }
 
@@ -134,7 +134,7 @@ namespace EC2.Math
                     case LoadCaseType.ULS:
                         throw new Exception(EC2.Properties.Resources.NoULSCases);
                     case LoadCaseType.SLS:
-                        JPNBCNJOIONDKLNLDCNNPIOJFOHMIABPOAMO.IONDIDBIAEPBJCOJHDOHBBFCMGIGJHMHGNHF(EC2.Properties.Resources.NoSLSLoad, null);
+                        warningCollector.AddWarning(EC2.Properties.Resources.NoSLSLoad, null);
                         break;
                 }
             }
@@ -359,7 +359,7 @@ namespace EC2.Math
         {
             // The argument is false, which is set at the start of every design run before any load
             // case is processed.
-            JPNBCNJOIONDKLNLDCNNPIOJFOHMIABPOAMO.PBLDFINPEMJLOCNCPDODKEFKCEHNBBNCKHOD(false);
+            warningCollector.ClearWarnings(false);
 
             // Shear and torsion take their own path; every other load type needs at least one ULS
             // case first.

@@ -154,9 +154,9 @@ namespace EC2.Math
 				curLoadCase.Load.Mmin = (DataCell)minElongationSLS;
 				redist.LoadCases.Add(curLoadCase, LoadsType.SimpleBending, true);
 
-				JPNBCNJOIONDKLNLDCNNPIOJFOHMIABPOAMO.Begin();
+				warningCollector.Begin();
 				reinfArea = DesignCalcSimpleBending(tempData, platesInTension);
-				JPNBCNJOIONDKLNLDCNNPIOJFOHMIABPOAMO.End();
+				warningCollector.End();
 
 				areaNums = new AreaNums();
 				result = (ResultData)((LoadCase)((AllCalcTypeData)tempData.Issue.Design.SimpleBending).Case).Result;
@@ -206,9 +206,9 @@ namespace EC2.Math
 			interval = new Interval1d(xcoord, xcoord + (double)zone.Length, true);
 			point = (MinMaxPoint)CalculateMinMaxVerticalForce(reinf, interval);
 			((LoadData)((LoadCase)design.Case).Load).V = (DataCell)System.Math.Max(System.Math.Abs(point.Max), System.Math.Abs(point.Min));
-			JPNBCNJOIONDKLNLDCNNPIOJFOHMIABPOAMO.Begin();
+			warningCollector.Begin();
 			data.Calculate(out _);
-			JPNBCNJOIONDKLNLDCNNPIOJFOHMIABPOAMO.End();
+			warningCollector.End();
 			// The shear results are cloned because later calls to data.Calculate reuse
 			// design.Shear.
 			zone.Shear = BraveRex.Data.DeepCloner.XMLClone<ShearData>((ShearData)design.Shear);

@@ -17,7 +17,7 @@ namespace EC2.Math
         // Cover to the first and the second reinforcement layer.
         private static double BottomCover, TopCover;
         // Warnings collected during a calculation (set in the static constructor).
-        private static AEMBLLDAKBDDALPPGDJEOIDMIAFDFIAGEPJA JPNBCNJOIONDKLNLDCNNPIOJFOHMIABPOAMO;
+        private static WarningCollector warningCollector;
 
         /// <summary> 
         /// Method main calculations.
@@ -28,7 +28,7 @@ namespace EC2.Math
         public static bool Calculate(ProjectData data, out int warnings)
         {
             warnings = 0;
-            int depth = JPNBCNJOIONDKLNLDCNNPIOJFOHMIABPOAMO.Depth;
+            int depth = warningCollector.Depth;
 
             try
             {
@@ -42,7 +42,7 @@ namespace EC2.Math
                 // Warnings collected during the calculation are shown (once, by the outermost
                 // calculation) and added to the caller's count, so the out value covers both this call and the calculation's own
                 // reports.
-                warnings += JPNBCNJOIONDKLNLDCNNPIOJFOHMIABPOAMO.ShowWarningsOnce(depth);
+                warnings += warningCollector.ShowWarningsOnce(depth);
 
                 return true;
             }
@@ -50,7 +50,7 @@ namespace EC2.Math
             {
                 // Warnings raised before the failure are still counted, and the failure itself
                 // adds one more, so a failed run always reports at least one warning.
-                warnings += JPNBCNJOIONDKLNLDCNNPIOJFOHMIABPOAMO.ShowWarningsOnce(depth);
+                warnings += warningCollector.ShowWarningsOnce(depth);
 
                 MessageBox.Show(ex.Message, Workspace.GetApplicationName(), MessageBoxButton.OK, MessageBoxImage.Warning, MessageBoxResult.OK);
 
@@ -60,7 +60,7 @@ namespace EC2.Math
             {
                 // Any other exception is shown in full, including its stack trace, with an error
                 // icon; the count still grows by one.
-                warnings += JPNBCNJOIONDKLNLDCNNPIOJFOHMIABPOAMO.ShowWarningsOnce(depth);
+                warnings += warningCollector.ShowWarningsOnce(depth);
 
                 MessageBox.Show(ex.ToString(), Workspace.GetApplicationName(), MessageBoxButton.OK, MessageBoxImage.Error, MessageBoxResult.OK);
 

@@ -36,9 +36,9 @@ namespace EC2.Math
         {
             var design = (AllCalcTypeData)data.Issue.Design.ShearAndTorsion;
             ((LoadData)((LoadCase)design.Case).Load).V = (DataCell)V;
-            JPNBCNJOIONDKLNLDCNNPIOJFOHMIABPOAMO.Begin();
+            warningCollector.Begin();
             data.Calculate(out _);
-            JPNBCNJOIONDKLNLDCNNPIOJFOHMIABPOAMO.End();
+            warningCollector.End();
             var shear = (ShearData)design.Shear;
             var result = new SpacingResult();
             result.Reference = shear.IsNotRequired;
@@ -130,7 +130,7 @@ namespace EC2.Math
         /// element's), material and issue data read. The case keeps its areas: they are the analysis input.</summary>
         private static void InitAnalysisAxial(ProjectData project, ShapeSettings shapeSettings)
         {
-            JPNBCNJOIONDKLNLDCNNPIOJFOHMIABPOAMO.PBLDFINPEMJLOCNCPDODKEFKCEHNBBNCKHOD(false);
+            warningCollector.ClearWarnings(false);
             InvokeGetSectionData((object)shapeSettings ?? GetShapeData(project.Element));
             GetMaterialsData(project);
             GetIssueCalcDataOf(project);

@@ -8,7 +8,7 @@ public static partial class Calculator
     public static void CalcDeflection(ProjectData data)
     {
         ResetDeflection(data);
-        JPNBCNJOIONDKLNLDCNNPIOJFOHMIABPOAMO.PBLDFINPEMJLOCNCPDODKEFKCEHNBBNCKHOD(false);
+        warningCollector.ClearWarnings(false);
         InvokeGetMaterialsData(data);
         InvokeGetSectionData(GetShapeData(data.Element));
 
@@ -99,7 +99,7 @@ public static partial class Calculator
                 // of the span and must not exceed 1; the small tolerance absorbs rounding.
                 fi = (double)ajb(GetXLo(deflection)) / L;
                 if (fi > 1.0000001)
-                    JPNBCNJOIONDKLNLDCNNPIOJFOHMIABPOAMO.IONDIDBIAEPBJCOJHDOHBBFCMGIGJHMHGNHF(EC2.Properties.Resources.XL0MustBeLessThanL0, null);
+                    warningCollector.AddWarning(EC2.Properties.Resources.XL0MustBeLessThanL0, null);
                 break;
         }
 
@@ -176,9 +176,9 @@ public static partial class Calculator
         // Only the magnitude is compared with the limit, so upward and downward deflections are
         // treated alike.
         if (System.Math.Abs(δ) <= δ_lim)
-            JPNBCNJOIONDKLNLDCNNPIOJFOHMIABPOAMO.IONDIDBIAEPBJCOJHDOHBBFCMGIGJHMHGNHF(EC2.Properties.Resources.DeflectionNotExceedAllowable, null);
+            warningCollector.AddWarning(EC2.Properties.Resources.DeflectionNotExceedAllowable, null);
         else
-            JPNBCNJOIONDKLNLDCNNPIOJFOHMIABPOAMO.IONDIDBIAEPBJCOJHDOHBBFCMGIGJHMHGNHF((string)GetDeflectionExceedsAllowableMessage(), null);
+            warningCollector.AddWarning((string)GetDeflectionExceedsAllowableMessage(), null);
 
         applyCoefficientTables = true;
     }

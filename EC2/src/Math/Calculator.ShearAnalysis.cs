@@ -110,7 +110,7 @@ namespace EC2.Math
             // ctgTheta outside 1 to 2.5 stops the analysis before any result is written.
             if (ctgTheta < 1d || ctgTheta > 2.5)
             {
-                JPNBCNJOIONDKLNLDCNNPIOJFOHMIABPOAMO.IONDIDBIAEPBJCOJHDOHBBFCMGIGJHMHGNHF((string)GetCalculationNotPossibleText(), null);
+                warningCollector.AddWarning((string)GetCalculationNotPossibleText(), null);
                 return;
             }
 
@@ -120,7 +120,7 @@ namespace EC2.Math
             // values entered as degrees still pass.
             if (alpha - System.Math.PI / 4d < -accuracy || alpha - System.Math.PI / 2d > accuracy)
             {
-                JPNBCNJOIONDKLNLDCNNPIOJFOHMIABPOAMO.IONDIDBIAEPBJCOJHDOHBBFCMGIGJHMHGNHF((string)GetNMustBeNonZeroText(), null);
+                warningCollector.AddWarning((string)GetNMustBeNonZeroText(), null);
                 return;
             }
 
@@ -172,7 +172,7 @@ namespace EC2.Math
             // spacing.
             if (spacing > maxSpacing)
             {
-                JPNBCNJOIONDKLNLDCNNPIOJFOHMIABPOAMO.IONDIDBIAEPBJCOJHDOHBBFCMGIGJHMHGNHF((string)GetShearIsNotRequiredText(), null);
+                warningCollector.AddWarning((string)GetShearIsNotRequiredText(), null);
             }
 
             double steelSafetyFactor = (double)ajb(GetSafetyS(GetCalculation(data.Element)));
@@ -245,7 +245,7 @@ namespace EC2.Math
         /// </summary>
         private static void PrepareCalculation(ProjectData data, ShapeSettings shapeSettings = null)
         {
-            JPNBCNJOIONDKLNLDCNNPIOJFOHMIABPOAMO.PBLDFINPEMJLOCNCPDODKEFKCEHNBBNCKHOD(false);
+            warningCollector.ClearWarnings(false);
             // Shear-and-torsion loads take a different setup path from other load types.
             if (ark(akt(data.Issue)) == LoadsType.ShearAndTorsion)
             {

@@ -18,7 +18,7 @@ namespace EC2.Math
             // degrees; outside this range nothing is calculated.
             if (cotTheta < 1d || cotTheta > 2.5)
             {
-                JPNBCNJOIONDKLNLDCNNPIOJFOHMIABPOAMO.IONDIDBIAEPBJCOJHDOHBBFCMGIGJHMHGNHF((string)GetCalculationNotPossibleText(), null);
+                warningCollector.AddWarning((string)GetCalculationNotPossibleText(), null);
                 return;
             }
 
@@ -28,7 +28,7 @@ namespace EC2.Math
             // pi/4 and pi/2 pass despite rounding.
             if (alpha - System.Math.PI / 4 < -tolerance || alpha - System.Math.PI / 2 > tolerance)
             {
-                JPNBCNJOIONDKLNLDCNNPIOJFOHMIABPOAMO.IONDIDBIAEPBJCOJHDOHBBFCMGIGJHMHGNHF(PC.AlphaMustBe45_90, null);
+                warningCollector.AddWarning(PC.AlphaMustBe45_90, null);
                 return;
             }
 
@@ -102,7 +102,7 @@ namespace EC2.Math
             if (shearForce / (vRdc + zeroAccuracy) + torsionMoment / (torsionResistanceConcrete + zeroAccuracy) < 1d)
             {
                 SetIsNotRequired(GetForShearCheckbox((object)current), true);
-                JPNBCNJOIONDKLNLDCNNPIOJFOHMIABPOAMO.IONDIDBIAEPBJCOJHDOHBBFCMGIGJHMHGNHF((string)GetShearIsNotRequiredText(), null);
+                warningCollector.AddWarning((string)GetShearIsNotRequiredText(), null);
                 return;
             }
 
@@ -124,7 +124,7 @@ namespace EC2.Math
             // only just above the limit may be rounded back onto it.
             stirrupSpacing = AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(stirrupSpacing, 3);
             if (stirrupSpacing > maxSpacing)
-                JPNBCNJOIONDKLNLDCNNPIOJFOHMIABPOAMO.IONDIDBIAEPBJCOJHDOHBBFCMGIGJHMHGNHF((string)GetShearIsNotRequiredText(), null);
+                warningCollector.AddWarning((string)GetShearIsNotRequiredText(), null);
 
             // A spacing of near zero would make the ratio infinite, so NaN is reported instead.
             double shearReinforcementRatio = stirrupSpacing < zeroAccuracy
@@ -136,7 +136,7 @@ namespace EC2.Math
             double requiredLongitudinalArea = torsionMoment * cotTheta * torsion.EffectiveCircuitOfTorsionModel /
                 (2d * torsion.EffectiveAreaOfTorsionModel * Fyd);
             if (longitudinalArea < requiredLongitudinalArea)
-                JPNBCNJOIONDKLNLDCNNPIOJFOHMIABPOAMO.IONDIDBIAEPBJCOJHDOHBBFCMGIGJHMHGNHF((string)GetTooSmallReinfAreaText(), null);
+                warningCollector.AddWarning((string)GetTooSmallReinfAreaText(), null);
 
             SetSpacing((object)current.Shear, AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(stirrupSpacing));
             ((ShearData)GetForShearCheckbox((object)current)).Trdc = (DataCell)AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(2d * torsion.EffectiveAreaOfTorsionModel * torsion.EffectiveWidthOfPipeModel * fctd);
@@ -166,7 +166,7 @@ namespace EC2.Math
                 if (shearForce / shearResistanceMax + torsionMoment / torsionResistanceMax > 1d)
                 {
                     SetIsStressTooBig(GetForShearCheckbox((object)current), true);
-                    JPNBCNJOIONDKLNLDCNNPIOJFOHMIABPOAMO.IONDIDBIAEPBJCOJHDOHBBFCMGIGJHMHGNHF((string)GetStressInConcreteTooBigText(), null);
+                    warningCollector.AddWarning((string)GetStressInConcreteTooBigText(), null);
                 }
             }
             else
@@ -178,7 +178,7 @@ namespace EC2.Math
                 if (shearForce / shearResistanceMax + torsionMoment / torsionResistanceMax > 1d)
                 {
                     SetIsStressTooBig(GetForShearCheckbox((object)current), true);
-                    JPNBCNJOIONDKLNLDCNNPIOJFOHMIABPOAMO.IONDIDBIAEPBJCOJHDOHBBFCMGIGJHMHGNHF(PC.StressInConcreteTooBig, null);
+                    warningCollector.AddWarning(PC.StressInConcreteTooBig, null);
                 }
                 spacingShear = designShear != 0d ? stirrupArea / designShear * leverArm * fywd * (cotTheta + cotAlpha) * Sin(alpha) : 0d;
                 spacingTorsion = torsionMoment != 0d ? 2d * stirrupArea * enclosedArea * fywd * cotTheta / torsionMoment : 0d;

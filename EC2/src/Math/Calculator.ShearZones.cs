@@ -10,10 +10,10 @@ namespace EC2.Math
             EC2.Data.IssueData issue = project.Issue;
             EC2.Data.AllCalcTypeData calcType = (EC2.Data.AllCalcTypeData)GetActiveCalcType(GetIssueCalcTypes(issue));
             SetProgress(1d);
-            BeginCalculation(JPNBCNJOIONDKLNLDCNNPIOJFOHMIABPOAMO);
+            BeginCalculation(warningCollector);
             SetShearForce(GetLoads(GetCase(calcType)), CreateCell(force));
             CalculateProject(project);
-            EndCalculation(JPNBCNJOIONDKLNLDCNNPIOJFOHMIABPOAMO);
+            EndCalculation(warningCollector);
             // The limit takes the sign of the design force, so for a negative force it is compared
             // as a negative value in the excess checks that follow.
             zone.ForceLimit = force >= 0d ? GetMagnitude(GetResistance(GetShear(calcType))) : -GetMagnitude(GetResistance(GetShear(calcType)));
@@ -94,9 +94,9 @@ namespace EC2.Math
             EC2.Data.MinMaxPoint shearRange = (EC2.Data.MinMaxPoint)FindMinMaxShearForce(column, zoneInterval);
             // The zone is checked against the largest absolute shear anywhere in its range.
             SetShearForce(GetLoads(GetCase(calcType)), CreateCell((double)MaxValue(System.Math.Abs(GetMax(shearRange)), AbsValue(GetMin(shearRange)))));
-            JPNBCNJOIONDKLNLDCNNPIOJFOHMIABPOAMO.Reset();
+            warningCollector.Reset();
             CalculateProject(project);
-            EndCalculation(JPNBCNJOIONDKLNLDCNNPIOJFOHMIABPOAMO);
+            EndCalculation(warningCollector);
             // The shear data is cloned, so the zone keeps its own copy and later calculations on
             // the shared calc type do not change it.
             SetZoneShear(zone, BraveRex.Data.DeepCloner.XMLClone<EC2.Data.ShearData>((EC2.Data.ShearData)GetShear(calcType)));
@@ -153,7 +153,7 @@ namespace EC2.Math
                 columnForce.Arrangement = EC2.Data.ArrangementType.ConstantSpacing;
                 SetSpacingFactor(columnForce, CreateCell(0.3333333333333333));
                 UpdateColumn(project, column, -1);
-                JPNBCNJOIONDKLNLDCNNPIOJFOHMIABPOAMO.AddMessage((string)GetMessageText(), null);
+                warningCollector.AddMessage((string)GetMessageText(), null);
                 return;
             }
 

@@ -129,7 +129,7 @@ namespace EC2.Math
 		{
 			if (System.Math.Abs(a.As) < 5e-08 && System.Math.Abs(a.As1) < 5e-08 && System.Math.Abs(a.As2) < 5e-08 && System.Math.Abs(a.As3) < 5e-08 && System.Math.Abs(a.As4) < 5e-08)
 			{
-				JPNBCNJOIONDKLNLDCNNPIOJFOHMIABPOAMO.IONDIDBIAEPBJCOJHDOHBBFCMGIGJHMHGNHF((string)GetReinforcementNotRequiredText(), null);
+				warningCollector.AddWarning((string)GetReinforcementNotRequiredText(), null);
 			}
 		}
 

@@ -9,21 +9,21 @@ namespace EC2.Math
 {
     public static partial class Calculator
     {
-        private partial class AEMBLLDAKBDDALPPGDJEOIDMIAFDFIAGEPJA
+        private partial class WarningCollector
         {
-            public AEMBLLDAKBDDALPPGDJEOIDMIAFDFIAGEPJA()
+            public WarningCollector()
             {
-                EDOHBIJNCCHAKPONOIBJBKCLAKILKLGPIFGP = new List<Calculator.MPGDBBIOCNKHLEPNHGCFCHBKHLPALNJNNMOI>();
+                warnings = new List<Calculator.CalculationWarning>();
             }
 
             public int Count
             {
-                get { return EDOHBIJNCCHAKPONOIBJBKCLAKILKLGPIFGP.Count; }
+                get { return warnings.Count; }
             }
 
-            public List<Calculator.MPGDBBIOCNKHLEPNHGCFCHBKHLPALNJNNMOI> Warnings
+            public List<Calculator.CalculationWarning> Warnings
             {
-                get { return EDOHBIJNCCHAKPONOIBJBKCLAKILKLGPIFGP; }
+                get { return warnings; }
             }
 
             /// <summary>
@@ -33,20 +33,20 @@ namespace EC2.Math
             /// </summary>
             public int ShowWarnings()
             {
-                int count = EDOHBIJNCCHAKPONOIBJBKCLAKILKLGPIFGP.Count;
-                foreach (Calculator.MPGDBBIOCNKHLEPNHGCFCHBKHLPALNJNNMOI warning in EDOHBIJNCCHAKPONOIBJBKCLAKILKLGPIFGP)
+                int count = warnings.Count;
+                foreach (Calculator.CalculationWarning warning in warnings)
                 {
                     string caption = EC2.Properties.Resources.Warning;
                     // A warning with a null case value gets the plain caption. Otherwise the case
                     // value is put into the per-case caption format.
-                    if (warning.OMAAIIEELFMJPLLLFEPAPJEKIFALBCPKMECN != null)
-                        caption = string.Format(EC2.Properties.Resources.WarningForCase, warning.OMAAIIEELFMJPLLLFEPAPJEKIFALBCPKMECN);
-                    MessageBox.Show(warning.ILPCNFHBAFDDIADLGCACOBADOHDDPHOCJEKC, caption,
+                    if (warning.CaseName != null)
+                        caption = string.Format(EC2.Properties.Resources.WarningForCase, warning.CaseName);
+                    MessageBox.Show(warning.Text, caption,
                         MessageBoxButton.OK, MessageBoxImage.Exclamation, MessageBoxResult.OK);
                 }
                 // Called only after every box has been closed, since MessageBox.Show blocks until
                 // the user answers.
-                PBLDFINPEMJLOCNCPDODKEFKCEHNBBNCKHOD(true);
+                ClearWarnings(true);
                 return count;
             }
         }

@@ -28,18 +28,18 @@ namespace EC2.Math
         }
 
         /// <summary>One warning of the warnings collector: its text and the case it names.</summary>
-        private class MPGDBBIOCNKHLEPNHGCFCHBKHLPALNJNNMOI
+        private class CalculationWarning
         {
-            public string ILPCNFHBAFDDIADLGCACOBADOHDDPHOCJEKC;
-            public object OMAAIIEELFMJPLLLFEPAPJEKIFALBCPKMECN;
+            public string Text;
+            public object CaseName;
         }
     
         /// <summary>The warnings collector's recording side (its list and ShowWarnings are in Calculator.StressAndCrack).
-        /// Between Begin/Start/StartGroup/OBHOKILJ… and End/Stop/FinishGroup/Clear the inner calculations add to the
+        /// Between Begin/Start/StartGroup and End/Stop/FinishGroup/Clear the inner calculations add to the
         /// outer list and their own clearing and showing are skipped, so the outermost run shows every warning once.</summary>
-        private partial class AEMBLLDAKBDDALPPGDJEOIDMIAFDFIAGEPJA
+        private partial class WarningCollector
         {
-            private System.Collections.Generic.List<MPGDBBIOCNKHLEPNHGCFCHBKHLPALNJNNMOI> EDOHBIJNCCHAKPONOIBJBKCLAKILKLGPIFGP;
+            private System.Collections.Generic.List<CalculationWarning> warnings;
             private int depth;
 
             public void Begin() { depth++; }
@@ -48,24 +48,22 @@ namespace EC2.Math
             public void Stop() { End(); }
             public void StartGroup() { Begin(); }
             public void FinishGroup() { End(); }
-            public void OBHOKILJJHKILIOKJEBPFAODONINHOIKFECP() { Begin(); }
 
             public void AddWarning(string text, object caseName)
             {
-                EDOHBIJNCCHAKPONOIBJBKCLAKILKLGPIFGP.Add(new MPGDBBIOCNKHLEPNHGCFCHBKHLPALNJNNMOI { ILPCNFHBAFDDIADLGCACOBADOHDDPHOCJEKC = text, OMAAIIEELFMJPLLLFEPAPJEKIFALBCPKMECN = caseName });
+                warnings.Add(new CalculationWarning { Text = text, CaseName = caseName });
             }
-            public void IONDIDBIAEPBJCOJHDOHBBFCMGIGJHMHGNHF(string text, object caseName) { AddWarning(text, caseName); }
             public void AddError(string text, object caseName) { AddWarning(text, caseName); }
 
             // Clears the collected warnings (after they were shown, or before a new run), except inside a group.
-            public void PBLDFINPEMJLOCNCPDODKEFKCEHNBBNCKHOD(bool shown) { if (depth == 0) EDOHBIJNCCHAKPONOIBJBKCLAKILKLGPIFGP.Clear(); }
-            // Ends the group OBHOKILJ… began (Calculator.VerticalForceReinforcement); its warnings stay for the outer run to show.
+            public void ClearWarnings(bool shown) { if (depth == 0) warnings.Clear(); }
+            // Ends the group Begin began (Calculator.VerticalForceReinforcement); its warnings stay for the outer run to show.
             public void Clear() { End(); }
             public int Depth { get { return depth; } }
             // Shows the warnings at the outermost calculation only (Calculator.Calculate); a nested one leaves them to it.
             // The calculation hands in the depth it began at, so a group that a throw left open ends here.
             public int ShowWarningsOnce(int startDepth) { depth = startDepth; return depth > 0 ? 0 : ShowWarnings(); }
-            public void Reset() { PBLDFINPEMJLOCNCPDODKEFKCEHNBBNCKHOD(false); }
+            public void Reset() { ClearWarnings(false); }
         }
 
         public partial class ColumnAreaSet

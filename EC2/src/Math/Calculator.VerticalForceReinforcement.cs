@@ -125,9 +125,9 @@ namespace EC2.Math
 
             double length = (double)reinforcementState.Length;
 
-            JPNBCNJOIONDKLNLDCNNPIOJFOHMIABPOAMO.OBHOKILJJHKILIOKJEBPFAODONINHOIKFECP();
+            warningCollector.Begin();
             data.Calculate(out _);
-            JPNBCNJOIONDKLNLDCNNPIOJFOHMIABPOAMO.Clear();
+            warningCollector.Clear();
 
             var allCalcType = (EC2.Data.AllCalcTypeData)data.Issue.Current.Current;
 
@@ -152,7 +152,7 @@ namespace EC2.Math
                 vfData.Arrangement = EC2.Data.ArrangementType.ConstantSpacing;
 
                 CalculateMinMaxVerticalForces(data, reinforcementState, -1);
-                JPNBCNJOIONDKLNLDCNNPIOJFOHMIABPOAMO.IONDIDBIAEPBJCOJHDOHBBFCMGIGJHMHGNHF(string.Empty, null);
+                warningCollector.AddWarning(string.Empty, null);
             }
 
             var height = (EC2.Data.ShapeSettings)data.Element.ShapeData;

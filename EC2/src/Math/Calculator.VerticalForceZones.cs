@@ -65,7 +65,7 @@ namespace EC2.Math
                 vfData.ConstantSpacing = (BraveRex.Data.DataCell)(1.0 / 3.0);
 
                 LOKIIAGBCDCPOOAOKNBIBOAAINMAHEEDFAEI(data, reinforcementState, -1);
-                JPNBCNJOIONDKLNLDCNNPIOJFOHMIABPOAMO.IONDIDBIAEPBJCOJHDOHBBFCMGIGJHMHGNHF(string.Empty, null);
+                warningCollector.AddWarning(string.Empty, null);
                 return;
             }
 
@@ -120,10 +120,10 @@ namespace EC2.Math
 			issue = data.Issue;
 			shear = ((AllCalcTypeBundle)issue.Design).ShearAndTorsion;
 			ReportProgress(1);
-			JPNBCNJOIONDKLNLDCNNPIOJFOHMIABPOAMO.Begin();
+			warningCollector.Begin();
 			((LoadData)((LoadCase)shear.Case).Load).V = (DataCell)xcoord;
 			data.Calculate();
-			JPNBCNJOIONDKLNLDCNNPIOJFOHMIABPOAMO.End();
+			warningCollector.End();
 			// Vrdc gets the sign of xcoord so it can be matched against the signed curve in
 			// FindIntervalAt.
 			shearState.OMIJBOMAOJNENGHOPBNABKFNDCGKKLMKBHHJ = xcoord >= 0 ? (double)((ShearData)shear.Shear).Vrdc : -(double)((ShearData)shear.Shear).Vrdc;
