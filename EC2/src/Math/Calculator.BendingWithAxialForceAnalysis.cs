@@ -175,7 +175,7 @@ namespace EC2.Math
 				case EC2.Data.SectionType.Rectangular | EC2.Data.SectionType.LShape:
 					break;
 				case EC2.Data.SectionType.Rectangular:
-					ODKOIJKHNJNOEFJBCGAOHJPOJCGDBKIIGHLG(data);
+					AnalysisCalcRectangleBendingWithAxForce(data);
 					break;
 				case EC2.Data.SectionType.LShape:
 				case EC2.Data.SectionType.TShape:

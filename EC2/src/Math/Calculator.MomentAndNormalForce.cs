@@ -104,7 +104,7 @@ namespace EC2.Math
         /// interakce ohyb s normalovou silou
         /// </summary>
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        private static void ODKOIJKHNJNOEFJBCGAOHJPOJCGDBKIIGHLG(ProjectData a)
+        private static void AnalysisCalcRectangleBendingWithAxForce(ProjectData a)
         {
             var lc = (EC2.Data.LoadCase)GetCaseForCheckboxes(arw(akt(a.Issue)));
             double A_s1 = (double)ajb(GetAs1(GetCaseArea(lc)));
