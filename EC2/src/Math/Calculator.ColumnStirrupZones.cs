@@ -254,28 +254,28 @@ namespace EC2.Math
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        private static void DistributeZoneRemainder(EFJHBAHJAIDGMHLJNNIJIBMDAEEHFNCNFGDN a, EFJHBAHJAIDGMHLJNNIJIBMDAEEHFNCNFGDN b, EFJHBAHJAIDGMHLJNNIJIBMDAEEHFNCNFGDN c, double stepGapDistance, double gapExtentsionValue)
+        private static void DistributeZoneRemainder(StirrupZone a, StirrupZone b, StirrupZone c, double stepGapDistance, double gapExtentsionValue)
         {
             double x1Limit, x2Limit, x3Limit, ratio, currX1, currX2, currX3, sumLen;
             int J0, J1, J2;
 
             // Each limit is rounded down to a whole step.
-            x1Limit = System.Math.Floor(a.LIFODHGOONCFMBEBBIPEEEIAIJFJJBPFKOMP / stepGapDistance) * stepGapDistance;
-            x2Limit = System.Math.Floor(b.LIFODHGOONCFMBEBBIPEEEIAIJFJJBPFKOMP / stepGapDistance) * stepGapDistance;
-            x3Limit = System.Math.Floor(c.LIFODHGOONCFMBEBBIPEEEIAIJFJJBPFKOMP / stepGapDistance) * stepGapDistance;
+            x1Limit = System.Math.Floor(a.Spacing / stepGapDistance) * stepGapDistance;
+            x2Limit = System.Math.Floor(b.Spacing / stepGapDistance) * stepGapDistance;
+            x3Limit = System.Math.Floor(c.Spacing / stepGapDistance) * stepGapDistance;
             // The gap extension is removed from a and c before counting and added back when the
             // results are stored.
-            a.MOHFHIMMMECKHLGAMKNAKDDDMLPINFDIPFCG -= gapExtentsionValue;
-            c.MOHFHIMMMECKHLGAMKNAKDDDMLPINFDIPFCG -= gapExtentsionValue;
+            a.Length -= gapExtentsionValue;
+            c.Length -= gapExtentsionValue;
             // b keeps only a whole number of x2Limit lengths. The remainder sumLen goes to a and
             // c: half each if their limits match within half a step, otherwise all to the side
             // with the larger limit.
-            ratio = b.MOHFHIMMMECKHLGAMKNAKDDDMLPINFDIPFCG / x2Limit;
+            ratio = b.Length / x2Limit;
             J1 = (int)System.Math.Floor(ratio);
             currX2 = J1 * x2Limit;
-            currX1 = a.MOHFHIMMMECKHLGAMKNAKDDDMLPINFDIPFCG;
-            currX3 = c.MOHFHIMMMECKHLGAMKNAKDDDMLPINFDIPFCG;
-            sumLen = b.MOHFHIMMMECKHLGAMKNAKDDDMLPINFDIPFCG - currX2;
+            currX1 = a.Length;
+            currX3 = c.Length;
+            sumLen = b.Length - currX2;
             if (System.Math.Abs(x1Limit - x3Limit) < 0.5 * stepGapDistance)
             {
                 currX1 += 0.5 * sumLen;
@@ -292,55 +292,55 @@ namespace EC2.Math
             J0 = (int)System.Math.Floor(currX1 / x1Limit);
             // If the pitch that results exceeds the original limit, the limit is lowered by one
             // step and the count is redone.
-            if (currX1 / J0 > a.LIFODHGOONCFMBEBBIPEEEIAIJFJJBPFKOMP)
+            if (currX1 / J0 > a.Spacing)
             {
                 x1Limit -= stepGapDistance;
                 J0 = (int)System.Math.Floor(currX1 / x1Limit);
             }
             J2 = (int)System.Math.Floor(currX3 / x3Limit);
-            if (currX3 / J2 > c.LIFODHGOONCFMBEBBIPEEEIAIJFJJBPFKOMP)
+            if (currX3 / J2 > c.Spacing)
             {
                 x3Limit -= stepGapDistance;
                 J2 = (int)System.Math.Floor(currX3 / x3Limit);
             }
-            a.LIFODHGOONCFMBEBBIPEEEIAIJFJJBPFKOMP = x1Limit;
-            b.LIFODHGOONCFMBEBBIPEEEIAIJFJJBPFKOMP = x2Limit;
-            c.LIFODHGOONCFMBEBBIPEEEIAIJFJJBPFKOMP = x3Limit;
-            a.MOHFHIMMMECKHLGAMKNAKDDDMLPINFDIPFCG = currX1 + gapExtentsionValue;
-            b.MOHFHIMMMECKHLGAMKNAKDDDMLPINFDIPFCG = currX2;
-            c.MOHFHIMMMECKHLGAMKNAKDDDMLPINFDIPFCG = currX3 + gapExtentsionValue;
+            a.Spacing = x1Limit;
+            b.Spacing = x2Limit;
+            c.Spacing = x3Limit;
+            a.Length = currX1 + gapExtentsionValue;
+            b.Length = currX2;
+            c.Length = currX3 + gapExtentsionValue;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]        
-        private static void FitZoneCounts(EFJHBAHJAIDGMHLJNNIJIBMDAEEHFNCNFGDN a, EFJHBAHJAIDGMHLJNNIJIBMDAEEHFNCNFGDN b, EFJHBAHJAIDGMHLJNNIJIBMDAEEHFNCNFGDN c, double stepGapDistance, double gapExtentsionValue)
+        private static void FitZoneCounts(StirrupZone a, StirrupZone b, StirrupZone c, double stepGapDistance, double gapExtentsionValue)
         {
             double x1Limit, x2Limit, x3Limit, currX1, currX3, sumLen;
 
             // A limit below one step becomes zero. That side then gets a zero count and keeps its
             // length unchanged.
-            x1Limit = (a.LIFODHGOONCFMBEBBIPEEEIAIJFJJBPFKOMP < stepGapDistance) ? 0 : System.Math.Floor(a.LIFODHGOONCFMBEBBIPEEEIAIJFJJBPFKOMP / stepGapDistance) * stepGapDistance;
-            x2Limit = System.Math.Floor(b.LIFODHGOONCFMBEBBIPEEEIAIJFJJBPFKOMP / stepGapDistance) * stepGapDistance;
-            x3Limit = (c.LIFODHGOONCFMBEBBIPEEEIAIJFJJBPFKOMP < stepGapDistance) ? 0 : System.Math.Floor(c.LIFODHGOONCFMBEBBIPEEEIAIJFJJBPFKOMP / stepGapDistance) * stepGapDistance;
-            a.CANFMONDGLCKPBFAJCGDOKKHKGJHKCJEFGLO = x1Limit < stepGapDistance ? 0 : (int)System.Math.Ceiling((a.MOHFHIMMMECKHLGAMKNAKDDDMLPINFDIPFCG - gapExtentsionValue) / x1Limit);
-            currX1 = (a.LIFODHGOONCFMBEBBIPEEEIAIJFJJBPFKOMP < stepGapDistance) ? a.MOHFHIMMMECKHLGAMKNAKDDDMLPINFDIPFCG : a.CANFMONDGLCKPBFAJCGDOKKHKGJHKCJEFGLO * x1Limit + gapExtentsionValue;
-            c.CANFMONDGLCKPBFAJCGDOKKHKGJHKCJEFGLO = x3Limit < stepGapDistance ? 0 : (int)System.Math.Ceiling((c.MOHFHIMMMECKHLGAMKNAKDDDMLPINFDIPFCG - gapExtentsionValue) / x3Limit);
-            currX3 = (c.LIFODHGOONCFMBEBBIPEEEIAIJFJJBPFKOMP < stepGapDistance) ? c.MOHFHIMMMECKHLGAMKNAKDDDMLPINFDIPFCG : c.CANFMONDGLCKPBFAJCGDOKKHKGJHKCJEFGLO * x3Limit + gapExtentsionValue;
+            x1Limit = (a.Spacing < stepGapDistance) ? 0 : System.Math.Floor(a.Spacing / stepGapDistance) * stepGapDistance;
+            x2Limit = System.Math.Floor(b.Spacing / stepGapDistance) * stepGapDistance;
+            x3Limit = (c.Spacing < stepGapDistance) ? 0 : System.Math.Floor(c.Spacing / stepGapDistance) * stepGapDistance;
+            a.Count = x1Limit < stepGapDistance ? 0 : (int)System.Math.Ceiling((a.Length - gapExtentsionValue) / x1Limit);
+            currX1 = (a.Spacing < stepGapDistance) ? a.Length : a.Count * x1Limit + gapExtentsionValue;
+            c.Count = x3Limit < stepGapDistance ? 0 : (int)System.Math.Ceiling((c.Length - gapExtentsionValue) / x3Limit);
+            currX3 = (c.Spacing < stepGapDistance) ? c.Length : c.Count * x3Limit + gapExtentsionValue;
             // b's length loses whatever a and c gained by rounding up to whole counts.
-            sumLen = b.MOHFHIMMMECKHLGAMKNAKDDDMLPINFDIPFCG - (currX1 - a.MOHFHIMMMECKHLGAMKNAKDDDMLPINFDIPFCG) - (currX3 - c.MOHFHIMMMECKHLGAMKNAKDDDMLPINFDIPFCG);
-            b.CANFMONDGLCKPBFAJCGDOKKHKGJHKCJEFGLO = (int)System.Math.Floor(sumLen / x2Limit);
+            sumLen = b.Length - (currX1 - a.Length) - (currX3 - c.Length);
+            b.Count = (int)System.Math.Floor(sumLen / x2Limit);
             // x2Limit is lowered one step at a time until sumLen divided by the count is no larger
             // than b's original limit.
-            while (sumLen / b.CANFMONDGLCKPBFAJCGDOKKHKGJHKCJEFGLO > b.LIFODHGOONCFMBEBBIPEEEIAIJFJJBPFKOMP)
+            while (sumLen / b.Count > b.Spacing)
             {
                 x2Limit -= stepGapDistance;
-                b.CANFMONDGLCKPBFAJCGDOKKHKGJHKCJEFGLO = (int)System.Math.Floor(sumLen / x2Limit);
+                b.Count = (int)System.Math.Floor(sumLen / x2Limit);
             }
-            a.LIFODHGOONCFMBEBBIPEEEIAIJFJJBPFKOMP = x1Limit;
-            b.LIFODHGOONCFMBEBBIPEEEIAIJFJJBPFKOMP = x2Limit;
-            c.LIFODHGOONCFMBEBBIPEEEIAIJFJJBPFKOMP = x3Limit;
-            a.MOHFHIMMMECKHLGAMKNAKDDDMLPINFDIPFCG = currX1;
-            b.MOHFHIMMMECKHLGAMKNAKDDDMLPINFDIPFCG = sumLen;
-            c.MOHFHIMMMECKHLGAMKNAKDDDMLPINFDIPFCG = currX3;
+            a.Spacing = x1Limit;
+            b.Spacing = x2Limit;
+            c.Spacing = x3Limit;
+            a.Length = currX1;
+            b.Length = sumLen;
+            c.Length = currX3;
         }
 
 

@@ -6,25 +6,25 @@ namespace EC2.Math
     public static partial class Calculator
     {
         /// <summary>Shear state of the beam at one position (Calculator.MainBarAreas, .VerticalForceReinforcement).</summary>
-        private struct FJJHPFCOFIDMMFCILABGLODCFFMKOEEGFCMA
+        private struct ShearState
         {
-            public double MOHFHIMMMECKHLGAMKNAKDDDMLPINFDIPFCG;
-            public double LIFODHGOONCFMBEBBIPEEEIAIJFJJBPFKOMP;
-            public double OMIJBOMAOJNENGHOPBNABKFNDCGKKLMKBHHJ;
-            public double LHAJLIDJDOKELAJFKJNDKOLEKABLIJNOOCIN;
-            public double IPLBGMGDFADKDKNCIIHANFMMLNBNNOOLLNCN;
-            public double ELLBKFOCFILNGHCCPNIIOHJBJLLFNDLPJFEM;
-            public bool HGGKPGAJJFABEGDPAHIAAEGMIDKOKPBFCOBA;
-            public double DCNIEKLFMPKCNKJKIJEFGLJOIAOPHKBPBGLJ;
-            public bool BAAPEOAPLCKFELNPPJAIIFHFPPMJEBKHAJJN;
+            public double Length;
+            public double Shear;
+            public double Vrdc;
+            public double Shear0;
+            public double MaxCriticalShear;
+            public double Boundary;
+            public bool HasZone;
+            public double Position;
+            public bool IsStressTooBig;
         }
 
         /// <summary>One stirrup zone: its length, its spacing and its stirrup count (Calculator.ColumnStirrupZones).</summary>
-        private class EFJHBAHJAIDGMHLJNNIJIBMDAEEHFNCNFGDN
+        private class StirrupZone
         {
-            public double MOHFHIMMMECKHLGAMKNAKDDDMLPINFDIPFCG;
-            public double LIFODHGOONCFMBEBBIPEEEIAIJFJJBPFKOMP;
-            public int CANFMONDGLCKPBFAJCGDOKKHKGJHKCJEFGLO;
+            public double Length;
+            public double Spacing;
+            public int Count;
         }
 
         /// <summary>One warning of the warnings collector: its text and the case it names.</summary>

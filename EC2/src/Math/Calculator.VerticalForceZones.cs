@@ -39,18 +39,18 @@ namespace EC2.Math
             // interval, so its bounds are opened to infinity.
             if (System.Math.Abs(startMax - endMax) < zeroAccuracy)
             {
-                maxResults[0].ELLBKFOCFILNGHCCPNIIOHJBJLLFNDLPJFEM = double.NegativeInfinity;
-                maxResults[1].ELLBKFOCFILNGHCCPNIIOHJBJLLFNDLPJFEM = double.PositiveInfinity;
+                maxResults[0].Boundary = double.NegativeInfinity;
+                maxResults[1].Boundary = double.PositiveInfinity;
             }
 
             if (System.Math.Abs(startMin - endMin) < zeroAccuracy)
             {
-                minResults[0].ELLBKFOCFILNGHCCPNIIOHJBJLLFNDLPJFEM = double.NegativeInfinity;
-                minResults[1].ELLBKFOCFILNGHCCPNIIOHJBJLLFNDLPJFEM = double.PositiveInfinity;
+                minResults[0].Boundary = double.NegativeInfinity;
+                minResults[1].Boundary = double.PositiveInfinity;
             }
 
-            var maxInterval = new Interval1d(maxResults[0].ELLBKFOCFILNGHCCPNIIOHJBJLLFNDLPJFEM, maxResults[1].ELLBKFOCFILNGHCCPNIIOHJBJLLFNDLPJFEM, true);
-            var minInterval = new Interval1d(minResults[0].ELLBKFOCFILNGHCCPNIIOHJBJLLFNDLPJFEM, minResults[1].ELLBKFOCFILNGHCCPNIIOHJBJLLFNDLPJFEM, true);
+            var maxInterval = new Interval1d(maxResults[0].Boundary, maxResults[1].Boundary, true);
+            var minInterval = new Interval1d(minResults[0].Boundary, minResults[1].Boundary, true);
 
             var interval = maxInterval * minInterval;
             // The interval is clipped to the beam length, so zone lengths cannot run past either
@@ -72,16 +72,16 @@ namespace EC2.Math
             // Each end zone takes its result from whichever curve has the larger absolute value at
             // that end.
             var left = System.Math.Abs(startMax) > System.Math.Abs(startMin) ? maxResults[0] : minResults[0];
-            left.MOHFHIMMMECKHLGAMKNAKDDDMLPINFDIPFCG = interval.Lower;
+            left.Length = interval.Lower;
 
             var right = System.Math.Abs(endMax) > System.Math.Abs(endMin) ? maxResults[1] : minResults[1];
             // The right zone length is measured back from the beam end to the upper bound of the
             // interval.
-            right.MOHFHIMMMECKHLGAMKNAKDDDMLPINFDIPFCG = (double)reinforcementState.Length - interval.Upper;
+            right.Length = (double)reinforcementState.Length - interval.Upper;
 
-            var middle = new FJJHPFCOFIDMMFCILABGLODCFFMKOEEGFCMA();
-            middle.LIFODHGOONCFMBEBBIPEEEIAIJFJJBPFKOMP = System.Math.Max(left.LHAJLIDJDOKELAJFKJNDKOLEKABLIJNOOCIN, right.LHAJLIDJDOKELAJFKJNDKOLEKABLIJNOOCIN);
-            middle.MOHFHIMMMECKHLGAMKNAKDDDMLPINFDIPFCG = interval.Length;
+            var middle = new ShearState();
+            middle.Shear = System.Math.Max(left.Shear0, right.Shear0);
+            middle.Length = interval.Length;
 
             CalcVerticalForceZoneAreas(left, middle, right, calcTop, calcBottom);
 
@@ -92,31 +92,31 @@ namespace EC2.Math
             reinforcementState.IsVFCalculated = false;
             vfData.ZoneList.Items.Clear();
 
-            if (left.HGGKPGAJJFABEGDPAHIAAEGMIDKOKPBFCOBA)
+            if (left.HasZone)
             {
                 vfData.ZoneList.Items.Add(left.ToReinforcementZone(zoneNumber++));
             }
 
             vfData.ZoneList.Items.Add(middle.ToReinforcementZone(zoneNumber++));
 
-            if (right.HGGKPGAJJFABEGDPAHIAAEGMIDKOKPBFCOBA)
+            if (right.HasZone)
             {
                 vfData.ZoneList.Items.Add(right.ToReinforcementZone(zoneNumber++));
             }
         }
 
 		/// <summary>
-		/// Vraci objekt FJJHPFCOFIDMMFCILABGLODCFFMKOEEGFCMA s vysledky smyku pro zadanou polohu
+		/// Vraci objekt ShearState s vysledky smyku pro zadanou polohu
 		/// </summary>
 		[MethodImplAttribute(MethodImplOptions.NoInlining)]
-		private static FJJHPFCOFIDMMFCILABGLODCFFMKOEEGFCMA EvaluateShearAt(ProjectData data, double xcoord)
+		private static ShearState EvaluateShearAt(ProjectData data, double xcoord)
 		{
-			FJJHPFCOFIDMMFCILABGLODCFFMKOEEGFCMA shearState;
+			ShearState shearState;
 			IssueData issue;
 			AllCalcTypeData shear;
 
-			shearState = new FJJHPFCOFIDMMFCILABGLODCFFMKOEEGFCMA();
-			shearState.DCNIEKLFMPKCNKJKIJEFGLJOIAOPHKBPBGLJ = xcoord;
+			shearState = new ShearState();
+			shearState.Position = xcoord;
 			issue = data.Issue;
 			shear = ((AllCalcTypeBundle)issue.Design).ShearAndTorsion;
 			ReportProgress(1);
@@ -126,60 +126,60 @@ namespace EC2.Math
 			warningCollector.End();
 			// Vrdc gets the sign of xcoord so it can be matched against the signed curve in
 			// FindIntervalAt.
-			shearState.OMIJBOMAOJNENGHOPBNABKFNDCGKKLMKBHHJ = xcoord >= 0 ? (double)((ShearData)shear.Shear).Vrdc : -(double)((ShearData)shear.Shear).Vrdc;
-			shearState.LHAJLIDJDOKELAJFKJNDKOLEKABLIJNOOCIN = (double)((ShearData)shear.Shear).Shear0;
-			shearState.LIFODHGOONCFMBEBBIPEEEIAIJFJJBPFKOMP = (double)((ShearData)shear.Shear).Shear;
-			shearState.IPLBGMGDFADKDKNCIIHANFMMLNBNNOOLLNCN = (double)((ShearData)shear.Shear).MaxCriticalShear;
-			shearState.BAAPEOAPLCKFELNPPJAIIFHFPPMJEBKHAJJN = ((ShearData)shear.Shear).IsStressTooBig;
+			shearState.Vrdc = xcoord >= 0 ? (double)((ShearData)shear.Shear).Vrdc : -(double)((ShearData)shear.Shear).Vrdc;
+			shearState.Shear0 = (double)((ShearData)shear.Shear).Shear0;
+			shearState.Shear = (double)((ShearData)shear.Shear).Shear;
+			shearState.MaxCriticalShear = (double)((ShearData)shear.Shear).MaxCriticalShear;
+			shearState.IsStressTooBig = ((ShearData)shear.Shear).IsStressTooBig;
 			return shearState;
 		}
 		
 		/// <summary>
-		/// Naplni pole dvou objektu FJJHPFCOFIDMMFCILABGLODCFFMKOEEGFCMA pro zacatek a konec useku a urci jejich meze
+		/// Naplni pole dvou objektu ShearState pro zacatek a konec useku a urci jejich meze
 		/// </summary>
 		[MethodImplAttribute(MethodImplOptions.NoInlining)]
-		private static FJJHPFCOFIDMMFCILABGLODCFFMKOEEGFCMA[] EvaluateShearRange(ProjectData data, ReinforcementBundle reinf, MinMaxPoint.CurveType curveType, double begin, double end)
+		private static ShearState[] EvaluateShearRange(ProjectData data, ReinforcementBundle reinf, MinMaxPoint.CurveType curveType, double begin, double end)
 		{
-			FJJHPFCOFIDMMFCILABGLODCFFMKOEEGFCMA[] shearStates;
+			ShearState[] shearStates;
 			Interval1d beginInterval, endInterval, wholeInterval;
 			double tolerance, diffBegin, diffEnd;
 
-			shearStates = new FJJHPFCOFIDMMFCILABGLODCFFMKOEEGFCMA[2];
+			shearStates = new ShearState[2];
 			shearStates[0] = EvaluateShearAt(data, begin);
 			shearStates[1] = EvaluateShearAt(data, end);
-			beginInterval = (Interval1d)reinf.FindIntervalAt(shearStates[0].OMIJBOMAOJNENGHOPBNABKFNDCGKKLMKBHHJ, curveType);
-			endInterval = (Interval1d)reinf.FindIntervalAt(shearStates[1].OMIJBOMAOJNENGHOPBNABKFNDCGKKLMKBHHJ, curveType);
+			beginInterval = (Interval1d)reinf.FindIntervalAt(shearStates[0].Vrdc, curveType);
+			endInterval = (Interval1d)reinf.FindIntervalAt(shearStates[1].Vrdc, curveType);
 			wholeInterval = new Interval1d(0, (double)reinf.LengthI, true);
 
 			// For the Min curve the tolerance and both differences are negated so one comparison
 			// serves both curve types.
 			tolerance = curveType == MinMaxPoint.CurveType.Min ? -zeroAccuracy : zeroAccuracy;
-			diffBegin = curveType == MinMaxPoint.CurveType.Min ? begin - shearStates[0].OMIJBOMAOJNENGHOPBNABKFNDCGKKLMKBHHJ : shearStates[0].OMIJBOMAOJNENGHOPBNABKFNDCGKKLMKBHHJ - begin;
-			diffEnd = curveType == MinMaxPoint.CurveType.Min ? end - shearStates[1].OMIJBOMAOJNENGHOPBNABKFNDCGKKLMKBHHJ : shearStates[1].OMIJBOMAOJNENGHOPBNABKFNDCGKKLMKBHHJ - end;
+			diffBegin = curveType == MinMaxPoint.CurveType.Min ? begin - shearStates[0].Vrdc : shearStates[0].Vrdc - begin;
+			diffEnd = curveType == MinMaxPoint.CurveType.Min ? end - shearStates[1].Vrdc : shearStates[1].Vrdc - end;
 
 			// A bound is kept only if an interval was found, it starts inside 0..LengthI, and its
 			// difference is not below the tolerance. Otherwise the begin bound becomes -infinity
 			// and the end bound +infinity, leaving that side open.
 			if (!beginInterval.IsEmpty && wholeInterval.Contains(beginInterval.Lower) && !(diffBegin < tolerance))
 			{
-				shearStates[0].ELLBKFOCFILNGHCCPNIIOHJBJLLFNDLPJFEM = beginInterval.Upper;
-				shearStates[0].HGGKPGAJJFABEGDPAHIAAEGMIDKOKPBFCOBA = true;
+				shearStates[0].Boundary = beginInterval.Upper;
+				shearStates[0].HasZone = true;
 			}
 			else
 			{
-				shearStates[0].ELLBKFOCFILNGHCCPNIIOHJBJLLFNDLPJFEM = double.NegativeInfinity;
-				shearStates[0].HGGKPGAJJFABEGDPAHIAAEGMIDKOKPBFCOBA = false;
+				shearStates[0].Boundary = double.NegativeInfinity;
+				shearStates[0].HasZone = false;
 			}
 
 			if (!endInterval.IsEmpty && wholeInterval.Contains(endInterval.Lower) && !(diffEnd < tolerance))
 			{
-				shearStates[1].ELLBKFOCFILNGHCCPNIIOHJBJLLFNDLPJFEM = endInterval.Upper;
-				shearStates[1].HGGKPGAJJFABEGDPAHIAAEGMIDKOKPBFCOBA = true;
+				shearStates[1].Boundary = endInterval.Upper;
+				shearStates[1].HasZone = true;
 			}
 			else
 			{
-				shearStates[1].ELLBKFOCFILNGHCCPNIIOHJBJLLFNDLPJFEM = double.PositiveInfinity;
-				shearStates[1].HGGKPGAJJFABEGDPAHIAAEGMIDKOKPBFCOBA = false;
+				shearStates[1].Boundary = double.PositiveInfinity;
+				shearStates[1].HasZone = false;
 			}
 			return shearStates;
 		}
