@@ -26,9 +26,9 @@ namespace EC2.Math
 
             // The selector delegate is created once and cached in the static field, then reused on
             // later calls.
-            if (EGMKJCOAAODJJHNIPBJPGFBJMFJGLGBFKNBJ == null)
-                EGMKJCOAAODJJHNIPBJPGFBJMFJGLGBFKNBJ = new Func<AreaNums, int>(GetRodCount1);
-            int maxRods = areas.Max(EGMKJCOAAODJJHNIPBJPGFBJMFJGLGBFKNBJ);
+            if (rodCount1Selector == null)
+                rodCount1Selector = new Func<AreaNums, int>(GetRodCount1);
+            int maxRods = areas.Max(rodCount1Selector);
             int count = GetAreaCount(areas);
 
             // Bottom bars, one run per bar level
@@ -109,9 +109,9 @@ namespace EC2.Math
                 pending = false;
             }
 
-            if (IFDGCEEAILDNGFCMICALMFIHAJGHCIKHPOEM == null)
-                IFDGCEEAILDNGFCMICALMFIHAJGHCIKHPOEM = new Func<AreaNums, int>(GetRodCount2);
-            maxRods = areas.Max(IFDGCEEAILDNGFCMICALMFIHAJGHCIKHPOEM);
+            if (rodCount2Selector == null)
+                rodCount2Selector = new Func<AreaNums, int>(GetRodCount2);
+            maxRods = areas.Max(rodCount2Selector);
             // Top bars reuse count, start, end and the laps left over from the bottom pass. The
             // first search of each level overwrites start and startLap.
             pending = false;

@@ -62,7 +62,7 @@ namespace EC2.Math
         private static string GetUnsupportedDesignTypeMessage() => (string)GetCalculationIsNotImplementedMessage();
 
         // Beam bars (Calculator.MainRodLayout): cached selectors of the largest bar count of a layer (GetRodCount1/2).
-        private static Func<AreaNums, int> EGMKJCOAAODJJHNIPBJPGFBJMFJGLGBFKNBJ, IFDGCEEAILDNGFCMICALMFIHAJGHCIKHPOEM;
+        private static Func<AreaNums, int> rodCount1Selector, rodCount2Selector;
 
         // Geometry helpers of the section routines (Calculator.FigureGeometry).
         private static double GetAreaOfTriangle(Triangle triangle) => triangle.GetArea();
