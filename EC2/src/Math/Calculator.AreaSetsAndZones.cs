@@ -159,7 +159,7 @@ namespace EC2.Math
                 if (isLocked && !force)
                     return false;
 
-                AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(elements);
+                GetColumnReinforcement(elements);
                 isLocked = false;
                 return true;
             }

@@ -228,7 +228,7 @@ namespace EC2.Math
 			// The coefficients run from the 10th power down to the constant term, so A[0]
 			// multiplies ξ^10 and A[10] is the constant.
 			for (int i = 0; i <= 10; i++) {
-				b = A[i] * AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(ξ, (double)(10 - i)) + b;
+				b = A[i] * PowOperator(ξ, (double)(10 - i)) + b;
 			}
 			return b;
 		}
@@ -281,7 +281,7 @@ namespace EC2.Math
 				double leverFactor = ζInterpolation(ratio);
 				double forceFactor = GetOmegaFromTable62(ratio, assignCombinationTypes);
 				double strain1 = GetEs1FromTable6(ratio, relativeCover1, true);
-				double strain2 = AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(ratio, relativeCover1, relativeCover2, true);
+				double strain2 = GetEs2FromTable6(ratio, relativeCover1, relativeCover2, true);
 				double stress1 = strain1 * Es;
 				double stress2 = strain2 * Es;
 				// Stress is elastic until its magnitude reaches the design yield stress, then it

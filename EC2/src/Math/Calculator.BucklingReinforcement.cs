@@ -54,7 +54,7 @@ namespace EC2.Math
 				areaAs2 = 0.96 * GetMaxExternalMoment(lowerZ, upperZ);
 
 			// Helper variables that do not change
-			double barArea = AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(aiz(data.Element.MainBarsThickness.SelectedClone), 2d) * System.Math.PI / 4d;
+			double barArea = PowOperator(aiz(data.Element.MainBarsThickness.SelectedClone), 2d) * System.Math.PI / 4d;
 			// An empty starting face gets a tiny positive area scaled from GetColumnArea(s), so later steps
 			// never see a zero area.
 			if (areaAs1 <= 0d)
@@ -109,8 +109,8 @@ namespace EC2.Math
 				// Round to whole bars and store
 				var barCountAs1 = (int)Ceiling(areaAs1 / barArea);
 				var barCountAs2 = (int)Ceiling(areaAs2 / barArea);
-				SetAs1(GetCaseArea(lc), AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(barCountAs1 * barArea));
-				((AreaData)GetCaseArea(lc)).As2 = (BraveRex.Data.DataCell)AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(barCountAs2 * barArea);
+				SetAs1(GetCaseArea(lc), ToDataCell(barCountAs1 * barArea));
+				((AreaData)GetCaseArea(lc)).As2 = (BraveRex.Data.DataCell)ToDataCell(barCountAs2 * barArea);
 				// Read the stored areas back from the load case so the next pass starts from the
 				// rounded whole-bar layout, not from the raw optimum.
 				areaAs1 = (double)ajb(GetAs1(lc.Area));
@@ -173,13 +173,13 @@ namespace EC2.Math
 						Result = (BucklingResult)asy(GetRoData(lc)),
 						CalculationType = CalculationType.Design,
 						IsCalculated = (double)(BraveRex.Data.DataCell)GetNValue(GetLoad(lc)) < 0d,
-						IsEnabled = CheckForGeometricalImperfection(alw(AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL((object)data.Issue))),
+						IsEnabled = CheckForGeometricalImperfection(alw(GetColumnReinforcement((object)data.Issue))),
 						Options = BucklingOptions.Section
 					};
-				SetBucklingCoefficient(antibucklingData.Data, GetManualBucklingOnZ(AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL((object)data.Issue)));
+				SetBucklingCoefficient(antibucklingData.Data, GetManualBucklingOnZ(GetColumnReinforcement((object)data.Issue)));
 				// The antibuckling length is set after construction from the same value as the
 				// buckling length below, so both directions share one length.
-				SetBucklingLength(antibucklingData.Data, AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL((double)GetColumnLength(AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL((object)data.Issue))));
+				SetBucklingLength(antibucklingData.Data, ToDataCell((double)GetColumnLength(GetColumnReinforcement((object)data.Issue))));
 
 				bucklingData = new BucklingContext
 					{
@@ -187,11 +187,11 @@ namespace EC2.Math
 						Result = (BucklingResult)asp(GetRoData(lc)),
 						CalculationType = CalculationType.Design,
 						IsCalculated = (double)ajb(GetNValue(GetLoad(lc))) < 0d,
-						IsEnabled = CheckForGeometricalImperfection(alw(AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL((object)data.Issue))),
+						IsEnabled = CheckForGeometricalImperfection(alw(GetColumnReinforcement((object)data.Issue))),
 						Options = BucklingOptions.Shape
 					};
 				SetBucklingCoefficient(bucklingData.Data, data.Issue.ColumnReinforcement.ManualBucklingOnY);
-				bucklingData.Data.Length = (BraveRex.Data.DataCell)AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL((double)GetColumnLength(AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL((object)data.Issue)));
+				bucklingData.Data.Length = (BraveRex.Data.DataCell)ToDataCell((double)GetColumnLength(GetColumnReinforcement((object)data.Issue)));
 			}
 		}
 

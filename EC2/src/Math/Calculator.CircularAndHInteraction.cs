@@ -19,7 +19,7 @@ namespace EC2.Math
             double Ac, M1, M2;
 
             GetCaseForCheckboxes(arw(data.Issue.Analysis));
-            Ac = (double)ajb(GetAs(((EC2.Data.ColumnBundle)AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(data.Issue)).Area));
+            Ac = (double)ajb(GetAs(((EC2.Data.ColumnBundle)GetColumnReinforcement(data.Issue)).Area));
             if (aso(data.Issue) == EC2.Data.Core.CalculationGroup.Section)
                 Ac = (double)ajb(GetAs(GetCaseArea(GetCaseForCheckboxes(arw(akt(data.Issue))))));
 
@@ -145,7 +145,7 @@ namespace EC2.Math
                 double ζ = ζInterpolation(ν);
                 double ω = EC2.Data.TableDataInterpolation.OmegaFromTable62(ν, assignCombinationTypes);
                 double εs1 = GetEs1FromTable6(ν, h, appliesSmallStrainPrincipleForTensileReinforcement);
-                double εs2 = AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(ν, h, j, appliesSmallStrainPrincipleForTensileReinforcement);
+                double εs2 = GetEs2FromTable6(ν, h, j, appliesSmallStrainPrincipleForTensileReinforcement);
 
                 // The elastic stress applies until the strain test times the modulus reaches the
                 // limit. At that point the value is replaced by one based on the limit.

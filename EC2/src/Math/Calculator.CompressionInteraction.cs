@@ -68,7 +68,7 @@ namespace EC2.Math
                 double omega = TableDataInterpolation.OmegaFromTable62(xi, Mirror_bool);
 
                 double eps1 = GetEs1FromTable6(xi, coverRatio1, Mirror_bool);
-                double eps2 = AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(xi, coverRatio1, coverRatio2, Mirror_bool);
+                double eps2 = GetEs2FromTable6(xi, coverRatio1, coverRatio2, Mirror_bool);
 
                 double sigma1 = eps1 * Es;
                 double sigma2 = eps2 * Es;
@@ -170,7 +170,7 @@ namespace EC2.Math
                 double alpha = GetOmegaFromTable62(xi, assignCombinationTypes);
 
                 double eps1 = GetEs1FromTable6(xi, coverRatio1, Mirror_bool);
-                double eps2 = AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(xi, coverRatio1, coverRatio2, Mirror_bool);
+                double eps2 = GetEs2FromTable6(xi, coverRatio1, coverRatio2, Mirror_bool);
 
                 double sigma1 = eps1 * Es;
                 double sigma2 = eps2 * Es;

@@ -101,7 +101,7 @@ namespace EC2.Math
             double area = (x - hf) * b + hf * b_eff + α_e * (A_s1 + A_s2);
             double firstMoment = (x - hf) * b * (0.5 * (x - hf) + hf) + hf * b_eff * 0.5 * hf + α_e * A_s1 * d_eff + α_e * A_s2 * TopCover;
             double centroid = firstMoment / area;
-            double inertia = b * System.Math.Pow(x - hf, 3) / 12 + hf * hf * hf * b_eff / 12 + hf * b_eff * (centroid - 0.5 * hf) * (centroid - 0.5 * hf) + b * (x - hf) * AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(x - 0.5 * (x - hf) - centroid, 2d) + α_e * A_s1 * (d_eff - centroid) * (d_eff - centroid) + α_e * A_s2 * (centroid - TopCover) * (centroid - TopCover);
+            double inertia = b * System.Math.Pow(x - hf, 3) / 12 + hf * hf * hf * b_eff / 12 + hf * b_eff * (centroid - 0.5 * hf) * (centroid - 0.5 * hf) + b * (x - hf) * PowOperator(x - 0.5 * (x - hf) - centroid, 2d) + α_e * A_s1 * (d_eff - centroid) * (d_eff - centroid) + α_e * A_s2 * (centroid - TopCover) * (centroid - TopCover);
             double stress = Nc / area + (x - centroid) * (Mc * eccentricity) / inertia;
 
             // These are overwritten on every trial depth, so they keep the values of the last
@@ -214,9 +214,9 @@ namespace EC2.Math
 
             CrackCoefficients crackCoefficients = (CrackCoefficients)GetCrackCoefficients(coefficients);
             double k1 = (double)ajb(GetK1(crackCoefficients));
-            double k2 = AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(GetLoadType(loadData), ε1, ε2);
+            double k2 = GetK2ByLoadType(GetLoadType(loadData), ε1, ε2);
             // k3 is taken from both the element cover and the cover actually used.
-            double k3 = AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(EC2.NationalAnnex.NationalAnnexContext.GetAnnex(), elementCover, cover);
+            double k3 = GetK3ForCrackCalculation(EC2.NationalAnnex.NationalAnnexContext.GetAnnex(), elementCover, cover);
             double k4 = (double)ajb(GetK4(crackCoefficients));
 
             // For this culture with the EN1992_3 standard, fixed coefficients replace those read
@@ -247,7 +247,7 @@ namespace EC2.Math
         [MethodImpl(MethodImplOptions.NoInlining)]
         private static double ScaleValue(double value)
         {
-            double function = value * AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(10d, 9d);
+            double function = value * PowOperator(10d, 9d);
             return function;
         }
     }

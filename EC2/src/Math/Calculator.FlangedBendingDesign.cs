@@ -159,7 +159,7 @@ namespace EC2.Math
             double limitRatio = StrainInConcrete1 * (ξ - Hf / d) / ξ;
             webFactor = EC2.Data.TableDataInterpolation.OmegaXFromTable64(limitRatio);
             webCentroid = EC2.Data.TableDataInterpolation.KcFromTable64(limitRatio);
-            double limitMoment = α * Bf * AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(d, 2.0) * Fcd
+            double limitMoment = α * Bf * PowOperator(d, 2.0) * Fcd
                 - webFactor * (Bf - b) * (ξ * d - Hf) * Fcd * (d - Hf - webCentroid * (ξ * d - Hf));
             double concreteArea = (ω * Bf * d * Fcd
                 - webFactor * (Bf - b) * (ξ * d - Hf) * Fcd) / Fyd;
@@ -167,7 +167,7 @@ namespace EC2.Math
 
             double depthToTension = H - d1;
             double depthToCompression = H - d2;
-            double ε_s2 = AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(ξ, depthToTension, depthToCompression, true);
+            double ε_s2 = GetEs2FromTable6(ξ, depthToTension, depthToCompression, true);
             double σ_s2 = ε_s2 * Es;
             // Compression area = excess moment / lever arm d − d2 / stress; the same force is
             // added to tension steel at design yield.

@@ -430,7 +430,7 @@ namespace EC2.Math
 
             // The combined case result gets a NaN value, so it cannot be confused with a real zero
             // result.
-            SetResultRo(((LoadCase)GetCaseForCheckboxes(allCalc)).Result, AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(double.NaN));
+            SetResultRo(((LoadCase)GetCaseForCheckboxes(allCalc)).Result, ToDataCell(double.NaN));
 
             _ = new Interpolation();
         }

@@ -292,8 +292,8 @@ namespace EC2.Math
             // applied, so those three factors together cannot cut the length by more than 30%.
             double alpha = alpha1 * System.Math.Max(alpha2 * alpha3 * alpha5, 0.7) * alpha4;
 
-            d.Result.Lbd_comp = AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(System.Math.Max(alpha * lbRqd, lbMinComp));
-            d.Result.Lbd_tens = AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(System.Math.Max(alpha * lbRqd, lbMinTens));
+            d.Result.Lbd_comp = ToDataCell(System.Math.Max(alpha * lbRqd, lbMinComp));
+            d.Result.Lbd_tens = ToDataCell(System.Math.Max(alpha * lbRqd, lbMinTens));
         }
         #endregion
 

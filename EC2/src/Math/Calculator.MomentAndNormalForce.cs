@@ -38,7 +38,7 @@ namespace EC2.Math
                 double kAs = ζInterpolation(xi);
                 double kAt = GetOmegaFromTable62(xi, assignCombinationTypes);
                 double eps1 = GetEs1FromTable6(xi, relCover1, useLimit);
-                double eps2 = AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(xi, relCover1, relCover2, useLimit);
+                double eps2 = GetEs2FromTable6(xi, relCover1, relCover2, useLimit);
                 double sig1 = eps1 * Es;
                 double sig2 = eps2 * Es;
                 // Once the elastic stress reaches the cap, it is replaced by the cap with the sign
@@ -144,13 +144,13 @@ namespace EC2.Math
             }
             while (CalcBuckling(a.Element, ((BraveRex.Data.Selector<BraveRex.Data.Material>)aix(a.Element)).SelectedClone, r, r, A_s1, A_s2, 0d, 0d, N_rd1) && i < nstep);
 
-            bbi(lc.Load, AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(N_rd2));
+            bbi(lc.Load, ToDataCell(N_rd2));
             // Moments are written as -N * etot, so each one uses the same total eccentricity as
             // its force.
-            bax(GetLoad(lc), AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(-N_rd2 * etot));
-            bbj(lc.Load, AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(N_rd1));
-            bay(lc.Load, AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(-N_rd1 * etot));
-            SetAs(GetCaseArea(lc), AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(A_s1 + A_s2));
+            bax(GetLoad(lc), ToDataCell(-N_rd2 * etot));
+            bbj(lc.Load, ToDataCell(N_rd1));
+            bay(lc.Load, ToDataCell(-N_rd1 * etot));
+            SetAs(GetCaseArea(lc), ToDataCell(A_s1 + A_s2));
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

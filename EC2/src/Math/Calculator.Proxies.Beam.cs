@@ -167,10 +167,10 @@ namespace EC2.Math
         private static double bje(ElementData element, object calcTypeData, double factor) => CalculatorHelper.CalculateStressInSteelForSLS(element, (AllCalcTypeData)calcTypeData, factor);
 
         // Largest crack spacing s_r,max (EN 1992-1-1, 7.3.4 (7.11)) of the section (Calculator.StressAndCrackAnalysis).
-        private static double AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(object element, object loadCase, double reinforcementRatio, double strain1, double strain2) => GetS_r_max((ElementData)element, (LoadCase)loadCase, reinforcementRatio, strain1, strain2);
+        private static double GetS_r_maxOf(object element, object loadCase, double reinforcementRatio, double strain1, double strain2) => GetS_r_max((ElementData)element, (LoadCase)loadCase, reinforcementRatio, strain1, strain2);
 
         // Stresses of the cracked section (Calculator.StressAndCrackAnalysis).
-        private static object AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(object element, LoadsType loadsType, object coeffs, double force, double moment, double area, double longTerm, double modularRatio) => GetStresses((ElementData)element, loadsType, (PhaseIICoeffs)coeffs, force, moment, area, longTerm, modularRatio);
+        private static object GetStressesOf(object element, LoadsType loadsType, object coeffs, double force, double moment, double area, double longTerm, double modularRatio) => GetStresses((ElementData)element, loadsType, (PhaseIICoeffs)coeffs, force, moment, area, longTerm, modularRatio);
 
         /// <summary>The factor a bar diameter is divided by to enter Table 7.2N (EN 1992-1-1, 7.3.3 (7.6N)):
         /// fct,eff / 2.9 MPa * kc * hcr / (2 (h - d)), with kc = 0.4 (1 - σc / (1.5 fct,eff)) (7.2) for a mean

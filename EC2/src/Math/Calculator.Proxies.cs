@@ -28,7 +28,7 @@ namespace EC2.Math
         private static void bbq(object result, object buckling) => ((ResultData)result).BucklingY = (BucklingResult)buckling;
         private static double aiz(object cell) => (double)(DataCell)cell;
         // Crack width coefficient k2 (EN 1992-1-1, 7.3.4): 0.5 for bending, 1.0 for pure tension, else (ε1 + ε2) / (2 ε1).
-        private static double AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(LoadsType loadsType, double strain1, double strain2)
+        private static double GetK2ByLoadType(LoadsType loadsType, double strain1, double strain2)
         {
             if (loadsType == LoadsType.SimpleBending)
                 return 0.5;
@@ -56,7 +56,6 @@ namespace EC2.Math
         private static void asg(object collection) => ((System.Collections.IList)collection).Clear();
         private static double bgg(double promil) => promil.PromilToValue();
         // Column design (CalcColumnReinforcement).
-        private static object AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(object issue) => GetColumnReinforcement(issue);
         private static object alw(object column) => ((ColumnBundle)column).ColumnBendingMoment;
         private static bool IsColumnDesignType(ColumnBundle bundle, ColumnDesignType designType) => bundle.ColumnDesignType == designType;
         private static string GetUnsupportedDesignTypeMessage() => (string)GetCalculationIsNotImplementedMessage();
@@ -86,17 +85,11 @@ namespace EC2.Math
         // Strains are compared with the yield strain after rounding off the last digits of floating-point noise.
         private static double Rounded(double value) => System.Math.Round(value, 9);
 
-        // Crack coefficient k3 of the national annex.
-        private static double AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(EC2.NationalAnnex.NationalAnnex annex, double cnom, double diameter) => annex.Get_k3_ForCrackCalculation(cnom, diameter);
-
         // Table 6.2 and 6.3 values (EC2.Data.TableDataInterpolation).
         internal static double GetCapacityCoeffFromTable62(double x, bool use62a) => TableDataInterpolation.CapacityCoeffFromTable62(x, use62a);
         internal static double GetOmegaFromTable62(double x, bool use62a) => TableDataInterpolation.OmegaFromTable62(x, use62a);
         internal static double GetEs1FromTable6(double x, double d1d, bool use62a) => TableDataInterpolation.Es1FromTable6(x, d1d, use62a);
-        private static double AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(double x, double d1d, double d2d, bool use62a) => TableDataInterpolation.Es2FromTable6(x, d1d, d2d, use62a);
+        private static double GetEs2FromTable6(double x, double d1d, double d2d, bool use62a) => TableDataInterpolation.Es2FromTable6(x, d1d, d2d, use62a);
 
-        private static DataCell AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(double value) => (DataCell)value;
-        private static double AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(double value, double power) => PowOperator(value, power);
-        private static double AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(double value, int digits) => Round(value, digits);
     }
 }

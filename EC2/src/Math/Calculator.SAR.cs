@@ -331,7 +331,7 @@ namespace EC2.Math
                     edgeDistance = aru (shape);
                     parameters.EffectiveWidthOfPipeModel = GetMaxExternalMoment(2.0 * edgeDistance, areaPerCircuit);
                     // Enclosed area is a circle of diameter reduced by twice the wall thickness.
-                    parameters.EffectiveAreaOfTorsionModel = AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL (art (shape) - 2.0 * parameters.EffectiveWidthOfPipeModel, 2.0) * System.Math.PI / 4.0;
+                    parameters.EffectiveAreaOfTorsionModel = PowOperator (art (shape) - 2.0 * parameters.EffectiveWidthOfPipeModel, 2.0) * System.Math.PI / 4.0;
                     break;
 
                 case SectionType.Polygonal:
@@ -346,7 +346,7 @@ namespace EC2.Math
                     parameters.EffectiveWidthOfPipeModel = GetMaxExternalMoment(2.0 * edgeDistance, areaPerCircuit);
                     // The polygon's enclosed area is approximated as a circle, here reduced by one
                     // wall thickness only.
-                    parameters.EffectiveAreaOfTorsionModel = AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL (shape.Diameter - parameters.EffectiveWidthOfPipeModel, 2.0) * System.Math.PI / 4.0;
+                    parameters.EffectiveAreaOfTorsionModel = PowOperator (shape.Diameter - parameters.EffectiveWidthOfPipeModel, 2.0) * System.Math.PI / 4.0;
                     break;
 
                 default:

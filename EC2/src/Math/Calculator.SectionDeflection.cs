@@ -78,7 +78,7 @@ public static partial class Calculator
         double L = (double)ajb(deflection.Lo);
         // Drying is taken to start at age zero, so β_ds depends only on t and h_0.
         double t_s = 0d;
-        double β_ds = (t - t_s) / (t - t_s + 0.04 * AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(h_0, 1.5));
+        double β_ds = (t - t_s) / (t - t_s + 0.04 * PowOperator(h_0, 1.5));
         double ε_cd0 = CalcDryingShrinkageStrain(f_cm, RH);
         double ε_cd = β_ds * k_h * ε_cd0;
         double β_as = 1d - Exp(-0.2 * Sqrt(t));
@@ -165,13 +165,13 @@ public static partial class Calculator
         }
 
         double δ_lim = (double)(BraveRex.Data.DataCell)GetMaxDeflection(deflection);
-        SetDeflection(deflection, AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(δ));
-        ((LoadData)GetLoad(GetDeflectionCase(deflection))).M = (BraveRex.Data.DataCell)AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(M_cr);
+        SetDeflection(deflection, ToDataCell(δ));
+        ((LoadData)GetLoad(GetDeflectionCase(deflection))).M = (BraveRex.Data.DataCell)ToDataCell(M_cr);
         SetFi(deflection, (BraveRex.Data.DataCell)φ);
-        deflection.AlphaE = (BraveRex.Data.DataCell)AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(α_e);
-        SetEcs(deflection, AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(ε_cs));
-        deflection.B1 = (BraveRex.Data.DataCell)AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(EI_1);
-        deflection.B2 = (BraveRex.Data.DataCell)AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(EI_2);
+        deflection.AlphaE = (BraveRex.Data.DataCell)ToDataCell(α_e);
+        SetEcs(deflection, ToDataCell(ε_cs));
+        deflection.B1 = (BraveRex.Data.DataCell)ToDataCell(EI_1);
+        deflection.B2 = (BraveRex.Data.DataCell)ToDataCell(EI_2);
 
         // Only the magnitude is compared with the limit, so upward and downward deflections are
         // treated alike.
@@ -258,7 +258,7 @@ public static partial class Calculator
         A_c = GetColumnArea(GetShapeData(data.Element)) - (As1 + As2);
         double ρ = As1 / A_c;
         double ρ_2 = As2 / A_c;
-        SetRo(deflection, AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(ρ));
+        SetRo(deflection, ToDataCell(ρ));
 
         double la = 1d;
         SectionType section = GetSectionType(GetShapeData(data.Element));
@@ -278,7 +278,7 @@ public static partial class Calculator
         // ρ; the second is used otherwise and takes compression reinforcement into account.
         if (ρ_0 >= ρ)
             return (span / d_eff) <= la * K * (11d + 1.5 * sqrt_fck * (ρ_0 / ρ) +
-                                             3.2 * sqrt_fck * AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(ρ_0 / ρ - 1d, 1.5));
+                                             3.2 * sqrt_fck * PowOperator(ρ_0 / ρ - 1d, 1.5));
 
         // If ρ equals ρ_2, the denominator becomes zero and the limit becomes infinite.
         return (span / d_eff) <= la * K * (11d + 1.5 * sqrt_fck * (ρ_0 / (ρ - ρ_2)) +

@@ -198,12 +198,12 @@ namespace EC2.Math
             double minShearStress = ShearCoefficientNiMin(GetNationalAnnex(), sizeFactor, Fck, concreteSafetyFactor, effectiveDepth);
             concreteShear = System.Math.Max(concreteShear,
                 (minShearStress + k1 * compressiveStress) * B * effectiveDepth);
-            SetVrdc(tData.Shear, AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(concreteShear));
+            SetVrdc(tData.Shear, ToDataCell(concreteShear));
 
             // кручение
             TorsionParameters torsion = GetTorsionParameters(data.Element);
             double torsionConcrete = 2d * torsion.EffectiveAreaOfTorsionModel * torsion.EffectiveWidthOfPipeModel * designConcreteStrength;
-            tData.Shear.Trdc = (DataCell)AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(torsionConcrete);
+            tData.Shear.Trdc = (DataCell)ToDataCell(torsionConcrete);
 
             double sinAlpha = System.Math.Sin(alpha);
             // Stirrup shear grows with (ctgTheta + cotAlpha) times sin(alpha); with vertical
@@ -216,19 +216,19 @@ namespace EC2.Math
             // The resistance is the smaller of the stirrup and strut limits, so whichever of the
             // two fails first governs.
             double shearResistance = System.Math.Min(stirrupShear, strutShear);
-            ((LoadData)GetLoad(tData.Case)).V = (DataCell)AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(shearResistance);
+            ((LoadData)GetLoad(tData.Case)).V = (DataCell)ToDataCell(shearResistance);
 
             double torsionStrut = CalcTorsionCapacity(torsion, data.Element);
             double torsionStirrups = 2d * torsion.EffectiveAreaOfTorsionModel * designSteelStrength * (stirrupArea / spacing) * ctgTheta;
-            SetLoadT(GetLoad(tData.Case), AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(System.Math.Min(torsionStrut, torsionStirrups)));
-            SetMaxSpacing(tData.Shear, AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(maxSpacing));
+            SetLoadT(GetLoad(tData.Case), ToDataCell(System.Math.Min(torsionStrut, torsionStirrups)));
+            SetMaxSpacing(tData.Shear, ToDataCell(maxSpacing));
 
             // коэффициент поперечного армирования
             double stirrupRatio = spacing < zeroAccuracy
                 ? double.NaN
                 : stirrupArea / (spacing * B * System.Math.Sin(alpha));
-            SetResultRo(GetRoData(tData.Case), AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(stirrupRatio));
-            SetRomin(tData.Shear, AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(
+            SetResultRo(GetRoData(tData.Case), ToDataCell(stirrupRatio));
+            SetRomin(tData.Shear, ToDataCell(
                 0.08 * System.Math.Sqrt(Fck / upperLimit)
                 / (Fyk / upperLimit)));
 
@@ -280,7 +280,7 @@ namespace EC2.Math
             LoadsType loadType = ((LoadData)GetLoad(loadCase)).Type;
             SetLoad(loadCase, new LoadData());
             SetLoadDataType(GetLoad(loadCase), loadType);
-            SetAs(GetCaseArea(loadCase), AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(double.NaN));
+            SetAs(GetCaseArea(loadCase), ToDataCell(double.NaN));
         }
 
         /// <summary>

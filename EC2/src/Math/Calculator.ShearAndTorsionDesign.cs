@@ -42,7 +42,7 @@ namespace EC2.Math
             double concreteArea = grossArea - longitudinalArea;
 
             var shearCoefficients = (ShearCoefficients)GetShearCoefficients((object)coefficients);
-            SetCrd(GetForShearCheckbox((object)current), AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL((double)(GetIsAuto(GetCRdc((object)shearCoefficients)) ? 0.18 : aiz(GetCRdc((object)shearCoefficients)))));
+            SetCrd(GetForShearCheckbox((object)current), ToDataCell((double)(GetIsAuto(GetCRdc((object)shearCoefficients)) ? 0.18 : aiz(GetCRdc((object)shearCoefficients)))));
 
             double cRdc = ShearCoefficientCRdc(GetNationalAnnex(), gammaC);
             double axialForce = -(double)ajb(GetNValue(GetLoad(GetCaseForCheckboxes((object)current))));
@@ -63,7 +63,7 @@ namespace EC2.Math
             // Concrete shear resistance never falls below the minimum term (vMin + k1 * sigmaCp)
             // times the width and depth product.
             vRdc = GetMaxExternalMoment(vRdc, (vMin + k1 * sigmaCp) * B * effectiveDepth);
-            SetVrdc(GetForShearCheckbox((object)current), AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(vRdc));
+            SetVrdc(GetForShearCheckbox((object)current), ToDataCell(vRdc));
 
             double shearForce = bfz((double)ajb(GetShearForce(GetLoad(GetCaseForCheckboxes((object)current)))));
             var torsion = GetTorsionParameters(data.Element);
@@ -88,8 +88,8 @@ namespace EC2.Math
                     maxSpacing = GetMinimum(0.75 * effectiveDepth * (1d + cotAlpha), 0.6);
             }
 
-            SetMaxSpacing(GetForShearCheckbox((object)current), AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(maxSpacing));
-            SetTrdc(GetForShearCheckbox((object)current), AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(2d * torsion.EffectiveAreaOfTorsionModel * torsion.EffectiveWidthOfPipeModel * fctd));
+            SetMaxSpacing(GetForShearCheckbox((object)current), ToDataCell(maxSpacing));
+            SetTrdc(GetForShearCheckbox((object)current), ToDataCell(2d * torsion.EffectiveAreaOfTorsionModel * torsion.EffectiveWidthOfPipeModel * fctd));
             // When only VRd,c and the spacing limit are wanted, the method stops once those values
             // and the torsion cracking resistance are stored.
             if (VrdcAndMaxSpacingOnly)
@@ -122,7 +122,7 @@ namespace EC2.Math
                 torsionResistanceMax, torsionMoment, torsion.EffectiveAreaOfTorsionModel);
             // Spacing is rounded to 3 decimals before being compared with the limit, so a value
             // only just above the limit may be rounded back onto it.
-            stirrupSpacing = AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(stirrupSpacing, 3);
+            stirrupSpacing = Round(stirrupSpacing, 3);
             if (stirrupSpacing > maxSpacing)
                 warningCollector.AddWarning((string)GetShearIsNotRequiredText(), null);
 
@@ -138,10 +138,10 @@ namespace EC2.Math
             if (longitudinalArea < requiredLongitudinalArea)
                 warningCollector.AddWarning((string)GetTooSmallReinfAreaText(), null);
 
-            SetSpacing((object)current.Shear, AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(stirrupSpacing));
-            ((ShearData)GetForShearCheckbox((object)current)).Trdc = (DataCell)AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(2d * torsion.EffectiveAreaOfTorsionModel * torsion.EffectiveWidthOfPipeModel * fctd);
-            SetResultRo(GetRoData(GetCaseForCheckboxes((object)current)), AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(shearReinforcementRatio));
-            SetRomin(GetForShearCheckbox((object)current), AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(0.08 * Sqrt(Fck / upperLimit) /
+            SetSpacing((object)current.Shear, ToDataCell(stirrupSpacing));
+            ((ShearData)GetForShearCheckbox((object)current)).Trdc = (DataCell)ToDataCell(2d * torsion.EffectiveAreaOfTorsionModel * torsion.EffectiveWidthOfPipeModel * fctd);
+            SetResultRo(GetRoData(GetCaseForCheckboxes((object)current)), ToDataCell(shearReinforcementRatio));
+            SetRomin(GetForShearCheckbox((object)current), ToDataCell(0.08 * Sqrt(Fck / upperLimit) /
                 (Fyk / upperLimit)));
         }
 

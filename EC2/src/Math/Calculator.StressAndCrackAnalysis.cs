@@ -24,7 +24,7 @@ namespace EC2.Math
 			// remainder, each with its own factor.
 			double caseValue = -(issueValue*Fyd + (shapeValue - issueValue)*Fcd);
 			bbi(((LoadCase) GetCaseForCheckboxes(ari(data.Issue.Analysis))).Load, (BraveRex.Data.DataCell) loadValue);
-			bbj(GetLoad(((AllCalcTypeData) ari(akt(data.Issue))).Case), AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(caseValue));
+			bbj(GetLoad(((AllCalcTypeData) ari(akt(data.Issue))).Case), ToDataCell(caseValue));
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -40,7 +40,7 @@ namespace EC2.Math
 			ara(aku(aqz(data.Issue)));
 			double modularRatio = arl(aku(akt(((BraveRex.Data.UnitData<ProjectData, GeneralData, ElementData, IssueData>) data.Element).MainProject.Issue)));
 			double issueParameter = (double) ajb(arm(calcTypeData));
-			azq(loadCase.Result, AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL((double) aiz(arn(data.Element.Calculation))));
+			azq(loadCase.Result, ToDataCell((double) aiz(arn(data.Element.Calculation))));
 
 			if (aro(calculationData) == CalculationData.CrackCalculationStandardType.EN1992_3 &&
 			    bbk(arq(arp(calculationData)), OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(24922)) &&
@@ -55,7 +55,7 @@ namespace EC2.Math
 				}
 				else if (ars(calculationData) == CalculationData.WaterProofType.two)
 				{
-					azq(GetRoData(loadCase), AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(0.00012));
+					azq(GetRoData(loadCase), ToDataCell(0.00012));
 				}
 			}
 
@@ -91,8 +91,8 @@ namespace EC2.Math
 					// area is taken as an annulus of outer diameter D and inner diameter D -
 					// 3*cover. For example, D = 0.5 and cover = 0.05 give pi/4*(0.25 - 0.1225) ≈
 					// 0.100.
-					coeffs.A_ceff = System.Math.PI*AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(diameter, 2d)/4d -
-					                System.Math.PI*AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(diameter - 3d*cover, 2d)/4d;
+					coeffs.A_ceff = System.Math.PI*PowOperator(diameter, 2d)/4d -
+					                System.Math.PI*PowOperator(diameter - 3d*cover, 2d)/4d;
 				}
 			}
 			else
@@ -137,7 +137,7 @@ namespace EC2.Math
 			{
 			case LoadsType.AxialForce:
 				force = steelStress*tensionArea;
-				bbl(GetRoData(loadCase), AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(force));
+				bbl(GetRoData(loadCase), ToDataCell(force));
 				break;
 			case LoadsType.SimpleBending:
 				{
@@ -153,7 +153,7 @@ namespace EC2.Math
 					// reached.
 					double stressPerMoment = modularRatio*(distance - coeffs.x)/coeffs.Iii;
 					moment = steelStress/stressPerMoment;
-					bbm(GetRoData(loadCase), AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(moment));
+					bbm(GetRoData(loadCase), ToDataCell(moment));
 					break;
 				}
 			case LoadsType.AxialForceWithBending:
@@ -184,8 +184,8 @@ namespace EC2.Math
 					// 333e3.
 					force = steelStress/(modularRatio*(1d/coeffs.Aii + (leverDistance - coeffs.x)*eccentricity/coeffs.Iii));
 					moment = force*eccentricity;
-					bbl(GetRoData(loadCase), AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(force));
-					bbm(GetRoData(loadCase), AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(moment));
+					bbl(GetRoData(loadCase), ToDataCell(force));
+					bbm(GetRoData(loadCase), ToDataCell(moment));
 				}
 				else if (sectionType == SectionType.Circular)
 				{
@@ -195,8 +195,8 @@ namespace EC2.Math
 					bfz(eccentricity);
 					asb(shapeSettings);
 					modularRatio = ((AllCalcTypeData) aku(akt(((BraveRex.Data.UnitData<ProjectData, GeneralData, ElementData, IssueData>) data.Element).MainProject.Issue))).ConcreteEquivalent;
-					bbl(GetRoData(loadCase), AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(force));
-					bbm(GetRoData(loadCase), AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(moment));
+					bbl(GetRoData(loadCase), ToDataCell(force));
+					bbm(GetRoData(loadCase), ToDataCell(moment));
 				}
 				break;
 			}
@@ -209,13 +209,13 @@ namespace EC2.Math
 				loadsType = LoadsType.AxialForceWithBending;
 			}
 
-			StressAndCrack result = (StressAndCrack) AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL((object) data.Element, loadsType, (object) coeffs, force,
+			StressAndCrack result = (StressAndCrack) GetStressesOf((object) data.Element, loadsType, (object) coeffs, force,
 				(double) ajb(asc(GetRoData(loadCase))), tensionArea, issueParameter, modularRatio);
 			double minDepth = GetMinimum(0.05, 0.2*H);
 			// Depth floor: the larger of 0.05 and a fifth of the section height, e.g. height 0.5
 			// gives max(0.05, 0.1) = 0.1.
 			result.x_min = minDepth;
-			bbn(GetRoData(loadCase), AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(coeffs.x));
+			bbn(GetRoData(loadCase), ToDataCell(coeffs.x));
 			bbo(result, loadCase);
 		}
 
@@ -227,7 +227,7 @@ namespace EC2.Math
 			// Tension term: 0.4 times the stored factor divided by the ratio rho, multiplied by (1
 			// + n*rho).
 			double tensionTerm = 0.4*Fctm/reinforcementRatio*(1d + modularRatio*reinforcementRatio);
-			double divisor = AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL((object) element, (object) loadCase, reinforcementRatio, 1d, 0d);
+			double divisor = GetS_r_maxOf((object) element, (object) loadCase, reinforcementRatio, 1d, 0d);
 			double scaledValue = baseValue/divisor;
 			double stress = scaledValue*Es + tensionTerm;
 			// The limit is the scaled value times the factor divided by 0.6. It is replaced by

@@ -88,7 +88,7 @@ namespace EC2.Math
                 double ec = ζInterpolation(epin);
                 double es = GetOmegaFromTable62(epin, assignCombinationTypes);
                 double eps1 = GetEs1FromTable6(epin, r0, true);
-                double eps2 = AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(epin, r0, alfa, true);
+                double eps2 = GetEs2FromTable6(epin, r0, alfa, true);
 
                 double sigma1 = eps1 * Es;
                 double sigma2 = eps2 * Es;
@@ -188,7 +188,7 @@ namespace EC2.Math
                 double ec = ζInterpolation(eps);
                 double es = GetOmegaFromTable62(eps, assignCombinationTypes);
                 double eps1 = GetEs1FromTable6(eps, r0, true);
-                double eps2 = AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(eps, r0, alfa, true);
+                double eps2 = GetEs2FromTable6(eps, r0, alfa, true);
 
                 double sigma1 = eps1 * Es;
                 double sigma2 = eps2 * Es;
