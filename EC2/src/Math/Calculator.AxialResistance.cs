@@ -133,11 +133,11 @@ namespace EC2.Math
 
         private static void CalculateSectionResults(EC2.Data.ProjectData data)
         {
-            EC2.Data.LoadCase loadCase = (EC2.Data.LoadCase)GetCaseForCheckboxes(arw(akt(data.Issue)));
+            EC2.Data.LoadCase loadCase = (EC2.Data.LoadCase)GetCaseForCheckboxes(GetAFWithBending(GetAnalysis(data.Issue)));
 
-            double compression = (double)ajb(GetAs2(GetCaseArea(loadCase)));
-            double tension = (double)ajb(GetAs1(GetCaseArea(loadCase)));
-            double eccentricity = (double)ajb(asa(GetCaseArea(loadCase)));
+            double compression = (double)CellToBoxedDouble(GetAs2(GetCaseArea(loadCase)));
+            double tension = (double)CellToBoxedDouble(GetAs1(GetCaseArea(loadCase)));
+            double eccentricity = (double)CellToBoxedDouble(GetAreaEccentricity(GetCaseArea(loadCase)));
 
             // At least one of the two forces must be nonzero.
             if (compression == 0d && tension == 0d)
@@ -148,8 +148,8 @@ namespace EC2.Math
                 throw new Exception(EC2.Properties.Resources.EccentricityShouldBeNonZero);
 
             BucklingContext settings = default(BucklingContext);
-            settings.Data = (EC2.Data.BucklingData)GetBucklingY(arw(akt(data.Issue)));
-            settings.Result = (EC2.Data.BucklingResult)asp(GetRoData(loadCase));
+            settings.Data = (EC2.Data.BucklingData)GetBucklingY(GetAFWithBending(GetAnalysis(data.Issue)));
+            settings.Result = (EC2.Data.BucklingResult)GetResultBucklingY(GetRoData(loadCase));
             settings.Options = BucklingOptions.Section;
             settings.CalculationType = EC2.Data.Core.CalculationType.Analysis;
             settings.IsCalculated = true;
@@ -165,7 +165,7 @@ namespace EC2.Math
                 Point2d[] outline = InputSectionPointsShapes((EC2.Data.ShapeSettings)GetShapeData(data.Element));
                 Point2d firstPoint = outline[0];
                 double ordinate = firstPoint.Y;
-                double barArea = bgn(Fck);
+                double barArea = GetStressBlockEta(Fck);
                 double stiffness = Fcd * barArea;
 
                 double p = -2d * FlangeWidth * (H + offset - ordinate);
@@ -192,14 +192,14 @@ namespace EC2.Math
                 // bar stiffness times the root t.
                 force = (compression - tension) * Fyd - stiffness * t;
             }
-            while (CalcBuckling(data.Element, ((BraveRex.Data.Selector<BraveRex.Data.Material>)aix(data.Element)).SelectedClone,
+            while (CalcBuckling(data.Element, ((BraveRex.Data.Selector<BraveRex.Data.Material>)GetConcreteMaterial(data.Element)).SelectedClone,
                 settings, settings, compression, tension, 0d, 0d, force));
 
             // The results are written back to the active load case. The moment is the eccentricity
             // times the final force, and the stored total is compression plus tension, not their
             // difference.
-            bbi(GetLoad(loadCase), ToDataCell(force));
-            bax(GetLoad(loadCase), ToDataCell(eccentricity * force));
+            SetNmax(GetLoad(loadCase), ToDataCell(force));
+            SetMmax(GetLoad(loadCase), ToDataCell(eccentricity * force));
             SetAs(GetCaseArea(loadCase), ToDataCell(compression + tension));
         }
     }

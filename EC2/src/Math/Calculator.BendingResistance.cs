@@ -14,8 +14,8 @@ namespace EC2.Math
         {
             var loadCase = (LoadCase)GetCaseForCheckboxes(project.Issue.Analysis.SimpleBending);
 
-            var as1 = (double)ajb(GetAs1(GetCaseArea(loadCase)));
-            var as2 = (double)ajb(GetAs2(GetCaseArea(loadCase)));
+            var as1 = (double)CellToBoxedDouble(GetAs1(GetCaseArea(loadCase)));
+            var as2 = (double)CellToBoxedDouble(GetAs2(GetCaseArea(loadCase)));
             if (as1 == 0 && as2 == 0)
                 throw new Exception(Properties.Resources.ValueOfAs1OrAs2ShouldBeNonZero);
 
@@ -214,8 +214,8 @@ namespace EC2.Math
         {
             var loadCase = (LoadCase)GetCaseForCheckboxes(project.Issue.Analysis.SimpleBending);
 
-            var as1 = (double)ajb(GetAs1(GetCaseArea(loadCase)));
-            var as2 = (double)ajb(GetAs2(GetCaseArea(loadCase)));
+            var as1 = (double)CellToBoxedDouble(GetAs1(GetCaseArea(loadCase)));
+            var as2 = (double)CellToBoxedDouble(GetAs2(GetCaseArea(loadCase)));
             if (as1 == 0 && as2 == 0)
                 throw new Exception(Properties.Resources.ValueOfAs1OrAs2ShouldBeNonZero);
 

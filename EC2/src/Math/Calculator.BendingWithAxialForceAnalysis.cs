@@ -66,8 +66,8 @@ namespace EC2.Math
 			// The first step is half the distance between the flange ratio and the limit ratio.
 			// The step is halved each time the search changes direction, so it narrows like a
 			// bisection.
-			double increment = 0.5 * bfz(limitRatio - ratio);
-			double edgeStrain = bgg(-3.5);
+			double increment = 0.5 * Abs(limitRatio - ratio);
+			double edgeStrain = FromPromilValue(-3.5);
 
 			while (true) {
 				double usedRatio = ratio > limitRatio ? limitRatio : ratio;
@@ -164,9 +164,9 @@ namespace EC2.Math
 
 			InitAnalysisAxial(data, null);
 			SetMaxAndMinReinforcementArea(data.Issue.Element, data.Issue.Analysis);
-			bhp(aku(akt(data.Issue)), ComputeConcreteEquivalent(data));
-			asg(((EC2.Data.AllCalcTypeData)arw(akt(data.Issue))).InteractionDiagramForSection.Collection);
-			((EC2.Data.AllCalcTypeData)arw(akt(data.Issue))).InteractionDiagramPoints.Collection.Clear();
+			SetConcreteEquivalent(GetBundleCurrent(GetAnalysis(data.Issue)), ComputeConcreteEquivalent(data));
+			ClearList(((EC2.Data.AllCalcTypeData)GetAFWithBending(GetAnalysis(data.Issue))).InteractionDiagramForSection.Collection);
+			((EC2.Data.AllCalcTypeData)GetAFWithBending(GetAnalysis(data.Issue))).InteractionDiagramPoints.Collection.Clear();
 
 			EC2.Data.SectionType sectionType = GetSectionType(GetShapeData(data.Element));
 			switch (sectionType) {
@@ -190,9 +190,9 @@ namespace EC2.Math
 
 			EC2.Data.SectionType currentType = GetSectionType(GetShapeData(data.Element));
 			if (currentType == EC2.Data.SectionType.Rectangular || currentType == EC2.Data.SectionType.Circular || currentType == EC2.Data.SectionType.Polygonal) {
-				reinforcementArea1 = (double)ajb(GetAs1(GetCaseArea(GetCaseForCheckboxes(arw(akt(data.Issue))))));
-				reinforcementArea2 = (double)ajb(GetAs2(GetCaseArea(GetCaseForCheckboxes(arw(akt(data.Issue))))));
-				ajb(GetAs(GetCaseArea(GetCaseForCheckboxes(arw(akt(data.Issue))))));
+				reinforcementArea1 = (double)CellToBoxedDouble(GetAs1(GetCaseArea(GetCaseForCheckboxes(GetAFWithBending(GetAnalysis(data.Issue))))));
+				reinforcementArea2 = (double)CellToBoxedDouble(GetAs2(GetCaseArea(GetCaseForCheckboxes(GetAFWithBending(GetAnalysis(data.Issue))))));
+				CellToBoxedDouble(GetAs(GetCaseArea(GetCaseForCheckboxes(GetAFWithBending(GetAnalysis(data.Issue))))));
 
 				// The column interaction diagram is rebuilt only for non-rectangular sections, for
 				// symmetric reinforcement, or when either area is zero.
@@ -201,13 +201,13 @@ namespace EC2.Math
 					|| reinforcementArea1 == 0d
 					|| reinforcementArea2 == 0d) {
 					// Existing diagram points are replaced as a whole rather than appended to.
-					EC2.Utils.Extensions.ObservableDataSourceExtensions.ReplaceAllPointsBy<System.Windows.Point>(((EC2.Data.AllCalcTypeBundle)akt(data.Issue)).AFWithBending.InteractionDiagramForSection, InteractionMethods.GetInteractionDiagramForColumn(data, reinforcementArea1, reinforcementArea2, false, 100));
+					EC2.Utils.Extensions.ObservableDataSourceExtensions.ReplaceAllPointsBy<System.Windows.Point>(((EC2.Data.AllCalcTypeBundle)GetAnalysis(data.Issue)).AFWithBending.InteractionDiagramForSection, InteractionMethods.GetInteractionDiagramForColumn(data, reinforcementArea1, reinforcementArea2, false, 100));
 				}
 			}
 
 			// The crack check runs before the ratio limits, and only when crack restriction is
 			// enabled.
-			if (((EC2.Data.AllCalcTypeData)aku(aqz(data.Issue))).UseCrackRestriction) {
+			if (((EC2.Data.AllCalcTypeData)GetBundleCurrent(GetIssueCurrent(data.Issue))).UseCrackRestriction) {
 				AnalysisCalcStressAndCrack(data);
 			}
 			CalcRoAndAsMaxMin(data, false, null);
@@ -254,7 +254,7 @@ namespace EC2.Math
 				A_s1 = swap;
 			}
 
-			bool keepCovers = ask(GetShapeData(data.Element));
+			bool keepCovers = GetUseD1D2(GetShapeData(data.Element));
 			// When the covers are not kept, both covers are overwritten with one shared value
 			// before any depth is derived.
 			if (!keepCovers) {
@@ -266,7 +266,7 @@ namespace EC2.Math
 			Point2d referencePoint = (Point2d)InvokeGetCentroidOfContour(InputSectionPointsShapes((EC2.Data.ShapeSettings)GetShapeData(data.Element)));
 			double relativeCover1 = BottomCover / (DrawInZDirection ? B : H);
 			double relativeCover2 = TopCover / (DrawInZDirection ? B : H);
-			asn(referencePoint);
+			GetPoint2dY(referencePoint);
 
 			double maxRatio = 0.9;
 			// Neutral-axis ratios step from 0.9/nmax up to 0.9 inclusive and never start at zero.
@@ -286,11 +286,11 @@ namespace EC2.Math
 				double stress2 = strain2 * Es;
 				// Stress is elastic until its magnitude reaches the design yield stress, then it
 				// is capped at ±yield with the sign of the strain.
-				if (bfz(strain1) * Es >= Fyd) {
-					stress1 = bgk(strain1) * Fyd;
+				if (Abs(strain1) * Es >= Fyd) {
+					stress1 = Sign(strain1) * Fyd;
 				}
-				if (bfz(strain2) * Es >= Fyd) {
-					stress2 = bgk(strain2) * Fyd;
+				if (Abs(strain2) * Es >= Fyd) {
+					stress2 = Sign(strain2) * Fyd;
 				}
 
 				double concreteForce = !DrawInZDirection

@@ -19,22 +19,22 @@ namespace EC2.Math
 				return;
 
 			// Buckling data for both directions
-			var hasNegativeForce = (double)ajb(GetNValue(GetLoad(lc))) < 0d;
+			var hasNegativeForce = (double)CellToBoxedDouble(GetNValue(GetLoad(lc))) < 0d;
 			BucklingContext bucklingData, antibucklingData;
 			PrepareBuckling(data, lc, hasNegativeForce, out bucklingData, out antibucklingData);
 
 			// Shortcuts
 			double lowerY, upperY, lowerZ, upperZ, factorY, factorZ, unusedA, unusedB, unusedC;
-			double normalForce = (double)ajb(((LoadData)GetLoad(lc)).N);
+			double normalForce = (double)CellToBoxedDouble(((LoadData)GetLoad(lc)).N);
 			// A zero normal force is replaced by a tiny compression, because the eccentricities
 			// below divide the moments by it. This keeps the division finite and makes the load
 			// take the compressive branch.
 			if (normalForce == 0d)
 				normalForce = -1e-08;
 
-			double momentY = bfz((double)ajb(GetExternalMz(GetLoad(lc))));
-			double momentZ = bfz((double)ajb(GetLoadMz(GetLoad(lc))));
-			if (!ask(s))
+			double momentY = Abs((double)CellToBoxedDouble(GetExternalMz(GetLoad(lc))));
+			double momentZ = Abs((double)CellToBoxedDouble(GetLoadMz(GetLoad(lc))));
+			if (!GetUseD1D2(s))
 			{
 				BottomCover = Cover;
 				TopCover = Cover;
@@ -54,7 +54,7 @@ namespace EC2.Math
 				areaAs2 = 0.96 * GetMaxExternalMoment(lowerZ, upperZ);
 
 			// Helper variables that do not change
-			double barArea = PowOperator(aiz(data.Element.MainBarsThickness.SelectedClone), 2d) * System.Math.PI / 4d;
+			double barArea = PowOperator(CellToDouble(data.Element.MainBarsThickness.SelectedClone), 2d) * System.Math.PI / 4d;
 			// An empty starting face gets a tiny positive area scaled from GetColumnArea(s), so later steps
 			// never see a zero area.
 			if (areaAs1 <= 0d)
@@ -71,9 +71,9 @@ namespace EC2.Math
 			{
 				// The section is rebuilt with the current areas before the eccentricities are
 				// recomputed, so each pass uses the reinforcement from the previous pass.
-				CalcBuckling((object)data.Element, (object)((BraveRex.Data.Selector<BraveRex.Data.Material>)aix(data.Element)).SelectedClone, bucklingData, antibucklingData, areaAs1, areaAs1, areaAs2, areaAs2, normalForce);
-				double eccentricityY = CalcTotalEccentricity(bfz((double)ajb(GetExternalMz(GetLoad(lc))) / normalForce), bucklingData);
-				double eccentricityZ = CalcTotalEccentricity(bfz((double)ajb(GetLoadMz(GetLoad(lc))) / normalForce), antibucklingData);
+				CalcBuckling((object)data.Element, (object)((BraveRex.Data.Selector<BraveRex.Data.Material>)GetConcreteMaterial(data.Element)).SelectedClone, bucklingData, antibucklingData, areaAs1, areaAs1, areaAs2, areaAs2, normalForce);
+				double eccentricityY = CalcTotalEccentricity(Abs((double)CellToBoxedDouble(GetExternalMz(GetLoad(lc))) / normalForce), bucklingData);
+				double eccentricityZ = CalcTotalEccentricity(Abs((double)CellToBoxedDouble(GetLoadMz(GetLoad(lc))) / normalForce), antibucklingData);
 				// The design moments are rebuilt as N times the eccentricity, so their sign
 				// follows N.
 				momentY = normalForce * eccentricityY;
@@ -90,7 +90,7 @@ namespace EC2.Math
 				var listOfOptimizedResults = new List<double[]>();
 				// The Third layout gets the load case's own force, not the adjusted normalForce.
 				// That matters when N was zero and was replaced.
-				listOfOptimizedResults.Add((double[])InvokeCalculatePoint(areaAs1, areaAs2, factorY, factorZ, momentY, momentZ, (double)ajb(GetNValue(GetLoad(lc))), (object)s, CalculationDirection.Third, (object)data));
+				listOfOptimizedResults.Add((double[])InvokeCalculatePoint(areaAs1, areaAs2, factorY, factorZ, momentY, momentZ, (double)CellToBoxedDouble(GetNValue(GetLoad(lc))), (object)s, CalculationDirection.Third, (object)data));
 				if (!isSymmetric)
 				{
 					listOfOptimizedResults.Add((double[])InvokeCalculatePoint(areaAs1, areaAs2, factorY, factorZ, momentY, momentZ, normalForce, (object)s, CalculationDirection.First, (object)data));
@@ -113,8 +113,8 @@ namespace EC2.Math
 				((AreaData)GetCaseArea(lc)).As2 = (BraveRex.Data.DataCell)ToDataCell(barCountAs2 * barArea);
 				// Read the stored areas back from the load case so the next pass starts from the
 				// rounded whole-bar layout, not from the raw optimum.
-				areaAs1 = (double)ajb(GetAs1(lc.Area));
-				areaAs2 = (double)ajb(GetAs2(lc.Area));
+				areaAs1 = (double)CellToBoxedDouble(GetAs1(lc.Area));
+				areaAs2 = (double)CellToBoxedDouble(GetAs2(lc.Area));
 			}
 		}
 
@@ -139,14 +139,14 @@ namespace EC2.Math
 			// In the Section group, both directions take their buckling input from the bundle's
 			// data. In the Column group, they take it from the column settings, and their lengths
 			// are set afterwards.
-			if (aso(data.Issue) == CalculationGroup.Section)
+			if (GetCalcGroup(data.Issue) == CalculationGroup.Section)
 			{
 				var bucklingResult = new BucklingResult();
-				bbq(GetRoData(lc), bucklingResult);
+				SetResultBucklingY(GetRoData(lc), bucklingResult);
 				bucklingData = new BucklingContext
 					{
 						Data = ((AllCalcTypeData)GetAFWithBABending(GetIssueNumber(data.Issue))).BucklingY,
-						IsEnabled = asj(GetAFWithBABending(GetIssueNumber(data.Issue))),
+						IsEnabled = GetUseBuckling(GetAFWithBABending(GetIssueNumber(data.Issue))),
 						Result = bucklingResult,
 						CalculationType = CalculationType.Design,
 						Options = BucklingOptions.Shape,
@@ -158,22 +158,22 @@ namespace EC2.Math
 				antibucklingData = new BucklingContext
 					{
 						Data = (BucklingData)GetBucklingZ(GetAFWithBABending(GetIssueNumber(data.Issue))),
-						IsEnabled = asj(((AllCalcTypeBundle)GetIssueNumber(data.Issue)).AFWithBABending),
+						IsEnabled = GetUseBuckling(((AllCalcTypeBundle)GetIssueNumber(data.Issue)).AFWithBABending),
 						Result = antibucklingResult,
 						CalculationType = CalculationType.Design,
 						Options = BucklingOptions.Section,
 						IsCalculated = hasNegativeForce
 					};
 			}
-			else if (aso(data.Issue) == CalculationGroup.Column)
+			else if (GetCalcGroup(data.Issue) == CalculationGroup.Column)
 			{
 				antibucklingData = new BucklingContext
 					{
-						Data = (BucklingData)GetBucklingZ(arw(GetIssueNumber(data.Issue))),
-						Result = (BucklingResult)asy(GetRoData(lc)),
+						Data = (BucklingData)GetBucklingZ(GetAFWithBending(GetIssueNumber(data.Issue))),
+						Result = (BucklingResult)GetResultBucklingZ(GetRoData(lc)),
 						CalculationType = CalculationType.Design,
 						IsCalculated = (double)(BraveRex.Data.DataCell)GetNValue(GetLoad(lc)) < 0d,
-						IsEnabled = CheckForGeometricalImperfection(alw(GetColumnReinforcement((object)data.Issue))),
+						IsEnabled = CheckForGeometricalImperfection(GetColumnBendingMoment(GetColumnReinforcement((object)data.Issue))),
 						Options = BucklingOptions.Section
 					};
 				SetBucklingCoefficient(antibucklingData.Data, GetManualBucklingOnZ(GetColumnReinforcement((object)data.Issue)));
@@ -183,11 +183,11 @@ namespace EC2.Math
 
 				bucklingData = new BucklingContext
 					{
-						Data = (BucklingData)GetBucklingY(arw(GetIssueNumber(data.Issue))),
-						Result = (BucklingResult)asp(GetRoData(lc)),
+						Data = (BucklingData)GetBucklingY(GetAFWithBending(GetIssueNumber(data.Issue))),
+						Result = (BucklingResult)GetResultBucklingY(GetRoData(lc)),
 						CalculationType = CalculationType.Design,
-						IsCalculated = (double)ajb(GetNValue(GetLoad(lc))) < 0d,
-						IsEnabled = CheckForGeometricalImperfection(alw(GetColumnReinforcement((object)data.Issue))),
+						IsCalculated = (double)CellToBoxedDouble(GetNValue(GetLoad(lc))) < 0d,
+						IsEnabled = CheckForGeometricalImperfection(GetColumnBendingMoment(GetColumnReinforcement((object)data.Issue))),
 						Options = BucklingOptions.Shape
 					};
 				SetBucklingCoefficient(bucklingData.Data, data.Issue.ColumnReinforcement.ManualBucklingOnY);

@@ -18,14 +18,14 @@ namespace EC2.Math
         {
             double Ac, M1, M2;
 
-            GetCaseForCheckboxes(arw(data.Issue.Analysis));
-            Ac = (double)ajb(GetAs(((EC2.Data.ColumnBundle)GetColumnReinforcement(data.Issue)).Area));
-            if (aso(data.Issue) == EC2.Data.Core.CalculationGroup.Section)
-                Ac = (double)ajb(GetAs(GetCaseArea(GetCaseForCheckboxes(arw(akt(data.Issue))))));
+            GetCaseForCheckboxes(GetAFWithBending(data.Issue.Analysis));
+            Ac = (double)CellToBoxedDouble(GetAs(((EC2.Data.ColumnBundle)GetColumnReinforcement(data.Issue)).Area));
+            if (GetCalcGroup(data.Issue) == EC2.Data.Core.CalculationGroup.Section)
+                Ac = (double)CellToBoxedDouble(GetAs(GetCaseArea(GetCaseForCheckboxes(GetAFWithBending(GetAnalysis(data.Issue))))));
 
             BucklingContext settings = default(BucklingContext);
-            settings.Data = (EC2.Data.BucklingData)GetBucklingY(((EC2.Data.AllCalcTypeBundle)akt(data.Issue)).AFWithBending);
-            settings.IsEnabled = asj(arw(akt(data.Issue)));
+            settings.Data = (EC2.Data.BucklingData)GetBucklingY(((EC2.Data.AllCalcTypeBundle)GetAnalysis(data.Issue)).AFWithBending);
+            settings.IsEnabled = GetUseBuckling(GetAFWithBending(GetAnalysis(data.Issue)));
             settings.CalculationType = EC2.Data.Core.CalculationType.Analysis;
             settings.Options = default(BucklingOptions);
 
@@ -111,13 +111,13 @@ namespace EC2.Math
         /// <param name="Nc">The normal array.</param>
         public static void InteractionCompressionHSection(EC2.Data.ProjectData data, out double[] Mc, out double[] Nc)
         {
-            EC2.Data.LoadCase LC = (EC2.Data.LoadCase)GetCaseForCheckboxes(arw(akt(data.Issue)));
-            double As1 = (double)ajb(GetAs1(GetCaseArea(LC)));
-            double As2 = (double)ajb(((EC2.Data.AreaData)GetCaseArea(LC)).As2);
+            EC2.Data.LoadCase LC = (EC2.Data.LoadCase)GetCaseForCheckboxes(GetAFWithBending(GetAnalysis(data.Issue)));
+            double As1 = (double)CellToBoxedDouble(GetAs1(GetCaseArea(LC)));
+            double As2 = (double)CellToBoxedDouble(((EC2.Data.AreaData)GetCaseArea(LC)).As2);
 
             BucklingContext settings = default(BucklingContext);
-            settings.Data = (EC2.Data.BucklingData)GetBucklingY(arw(akt(data.Issue)));
-            settings.IsEnabled = asj(arw(akt(data.Issue)));
+            settings.Data = (EC2.Data.BucklingData)GetBucklingY(GetAFWithBending(GetAnalysis(data.Issue)));
+            settings.IsEnabled = GetUseBuckling(GetAFWithBending(GetAnalysis(data.Issue)));
             settings.CalculationType = EC2.Data.Core.CalculationType.Analysis;
             settings.Options = default(BucklingOptions);
             settings.IsCalculated = false;
@@ -128,7 +128,7 @@ namespace EC2.Math
             // Both geometric ratios are taken relative to the same reference value.
             double h = BottomCover / H;
             double j = TopCover / H;
-            double centroid = asn(P3);
+            double centroid = GetPoint2dY(P3);
 
             int arraySize = 100;
             // With 100 points, the ratio steps by 0.007 from 0.007 up to 0.7. It is never 0, which
@@ -151,10 +151,10 @@ namespace EC2.Math
                 // limit. At that point the value is replaced by one based on the limit.
                 double σs1 = εs1 * Es;
                 double σs2 = εs2 * Es;
-                if (bfz(εs1) * Es >= Fyd)
-                    σs1 = bgk(εs1) * Fyd;
-                if (bfz(εs2) * Es >= Fyd)
-                    σs2 = bgk(εs2) * Fyd;
+                if (Abs(εs1) * Es >= Fyd)
+                    σs1 = Sign(εs1) * Fyd;
+                if (Abs(εs2) * Es >= Fyd)
+                    σs2 = Sign(εs2) * Fyd;
 
                 double Fs1 = As1 * σs1;
                 double Fs2 = As2 * σs2;

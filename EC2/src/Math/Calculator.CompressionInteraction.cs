@@ -30,7 +30,7 @@ namespace EC2.Math
 
             // Without covers, both covers take the same value, so the effective depth and both bar
             // lever arms come from that one value.
-            bool hasCovers = ask(GetShapeData(data.Element));
+            bool hasCovers = GetUseD1D2(GetShapeData(data.Element));
             if (!hasCovers)
             {
                 BottomCover = Cover;
@@ -75,10 +75,10 @@ namespace EC2.Math
                 // Each bar keeps its elastic stress until that stress reaches the limit used here.
                 // Past that, its stress is taken from bgk(eps) times the limit, for compression
                 // and tension alike.
-                if (bfz(eps1) * Es >= Fyd)
-                    sigma1 = bgk(eps1) * Fyd;
-                if (bfz(eps2) * Es >= Fyd)
-                    sigma2 = bgk(eps2) * Fyd;
+                if (Abs(eps1) * Es >= Fyd)
+                    sigma1 = Sign(eps1) * Fyd;
+                if (Abs(eps2) * Es >= Fyd)
+                    sigma2 = Sign(eps2) * Fyd;
 
                 double width = DrawInZDirection ? H : B; // širina preseka
                 double F_c = omega * width * d * Fcd;
@@ -128,13 +128,13 @@ namespace EC2.Math
                 return;
             }
 
-            LoadCase loadCase = (LoadCase)GetCaseForCheckboxes(arw(akt(data.Issue)));
-            double A_s1 = (double)ajb(GetAs1(GetCaseArea(loadCase)));
-            double A_s2 = (double)ajb(GetAs2(GetCaseArea(loadCase)));
+            LoadCase loadCase = (LoadCase)GetCaseForCheckboxes(GetAFWithBending(GetAnalysis(data.Issue)));
+            double A_s1 = (double)CellToBoxedDouble(GetAs1(GetCaseArea(loadCase)));
+            double A_s2 = (double)CellToBoxedDouble(GetAs2(GetCaseArea(loadCase)));
             // Swapping keeps A_s1 as the larger of the two reinforcement areas.
             if (A_s2 > A_s1)
             {
-                A_s1 = (double)ajb(((AreaData)GetCaseArea(loadCase)).As2);
+                A_s1 = (double)CellToBoxedDouble(((AreaData)GetCaseArea(loadCase)).As2);
                 A_s2 = (double)(DataCell)GetAs1(GetCaseArea(loadCase));
             }
 
@@ -149,7 +149,7 @@ namespace EC2.Math
 
             double coverRatio1 = BottomCover / H;
             double coverRatio2 = TopCover / H;
-            double z_T = asn(T_0);
+            double z_T = GetPoint2dY(T_0);
 
             int nmax = 100;
             double xiMax = 0.9;
@@ -174,10 +174,10 @@ namespace EC2.Math
 
                 double sigma1 = eps1 * Es;
                 double sigma2 = eps2 * Es;
-                if (bfz(eps1) * Es >= Fyd)
-                    sigma1 = bgk(eps1) * Fyd;
-                if (bfz(eps2) * Es >= Fyd)
-                    sigma2 = bgk(eps2) * Fyd;
+                if (Abs(eps1) * Es >= Fyd)
+                    sigma1 = Sign(eps1) * Fyd;
+                if (Abs(eps2) * Es >= Fyd)
+                    sigma2 = Sign(eps2) * Fyd;
 
                 double F_s1 = A_s1 * sigma1;
                 double F_s2 = A_s2 * sigma2;

@@ -36,7 +36,7 @@ namespace EC2.Math
                         double h = isShear ? 0 : (isM ? v : -v);
                         double w = isShear ? (isM ? v : -v) : 0;
                         Point2d p = new Point2d(h, w);
-                        Matrix2d r = bgu(2 * System.Math.PI / NumBars);
+                        Matrix2d r = CreateRotationMatrix(2 * System.Math.PI / NumBars);
                         // m starts at positive infinity so the first vertex always sets it. If
                         // IJKP is zero the loop never runs, and the method returns IOII minus
                         // infinity, which is negative infinity.
@@ -46,9 +46,9 @@ namespace EC2.Math
 			            // is tested exactly once.
 			            for (int i = 0; i < NumBars; i++)
                         {
-                            if (asn(p) < m)
+                            if (GetPoint2dY(p) < m)
                             {
-                                m = asn(p);
+                                m = GetPoint2dY(p);
                             }
                             p = (Point2d)MultiplyPointByMatrix(p, r);
                         }

@@ -146,7 +146,7 @@ namespace EC2.Math
             // aqs accepts it.
             if (!GetIsAuto(GetK2(crackCoefficients)))
             {
-                return aiz(GetK2(crackCoefficients));
+                return CellToDouble(GetK2(crackCoefficients));
             }
 
             switch (loadType)
@@ -174,7 +174,7 @@ namespace EC2.Math
             LoadData loadData = (LoadData)GetLoad(SLSCase);
             double cover = 0d;
             bool useElementCover = GetUseCnom(GetCalculation(element));
-            double elementCover = (double)ajb(GetCnom(GetCalculation(element)));
+            double elementCover = (double)CellToBoxedDouble(GetCnom(GetCalculation(element)));
 
             if (useElementCover)
             {
@@ -194,11 +194,11 @@ namespace EC2.Math
                     case LoadsType.AxialForceWithBending:
                         if (loadsType == LoadsType.SimpleBending)
                         {
-                            moment = (double)ajb(GetMmin(loadData));
+                            moment = (double)CellToBoxedDouble(GetMmin(loadData));
                         }
                         else
                         {
-                            moment = (double)ajb(loadData.M);
+                            moment = (double)CellToBoxedDouble(loadData.M);
                         }
 
                         // The sign of the moment, matched against
@@ -213,16 +213,16 @@ namespace EC2.Math
             }
 
             CrackCoefficients crackCoefficients = (CrackCoefficients)GetCrackCoefficients(coefficients);
-            double k1 = (double)ajb(GetK1(crackCoefficients));
+            double k1 = (double)CellToBoxedDouble(GetK1(crackCoefficients));
             double k2 = GetK2ByLoadType(GetLoadType(loadData), ε1, ε2);
             // k3 is taken from both the element cover and the cover actually used.
             double k3 = GetK3ForCrackCalculation(EC2.NationalAnnex.NationalAnnexContext.GetAnnex(), elementCover, cover);
-            double k4 = (double)ajb(GetK4(crackCoefficients));
+            double k4 = (double)CellToBoxedDouble(GetK4(crackCoefficients));
 
             // For this culture with the EN1992_3 standard, fixed coefficients replace those read
             // above.
-            if (bbk(((CultureInfo)arp(GetCalculation(element))).Name, OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(24988))
-                && aro(GetCalculation(element)) == EC2.Data.CalculationData.CrackCalculationStandardType.EN1992_3)
+            if (AreEqual(((CultureInfo)GetConstructionStandard(GetCalculation(element))).Name, OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(24988))
+                && GetCrackCalculationStandard(GetCalculation(element)) == EC2.Data.CalculationData.CrackCalculationStandardType.EN1992_3)
             {
                 k1 = 1d;
                 k2 = 1d;

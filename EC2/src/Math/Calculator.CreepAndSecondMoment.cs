@@ -166,7 +166,7 @@ namespace EC2.Math
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static double CalcCreepCoefficient(ShapeSettings section, Material material, double A_c, double RH, double t, double t0)
         {
-            var fcm = GetMeanStrength((double)ajb(GetConcreteMat(material)));
+            var fcm = GetMeanStrength((double)CellToBoxedDouble(GetConcreteMat(material)));
             var u = GetDryingPerimeter(section);
             // The reduction factors alfa1 to alfa3 apply only above a mean strength of 35. At 35
             // or below they stay at exactly 1.
@@ -204,7 +204,7 @@ namespace EC2.Math
             double inertia, staticMoment, xi;
             // Multiplying by (1 + creepCoefficient) raises the steel-to-concrete ratio for
             // sustained loading. A creep coefficient of 0 gives the short-term ratio.
-            var alpha = Es * (1.0 + creepCoefficient) / (double)ajb(GetElasticMaterial(material));
+            var alpha = Es * (1.0 + creepCoefficient) / (double)CellToBoxedDouble(GetElasticMaterial(material));
 
             switch (type)
             {

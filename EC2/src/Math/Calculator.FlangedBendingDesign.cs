@@ -71,8 +71,8 @@ namespace EC2.Math
             sbData.ε_s2 = -0.0035 * (ξ_lim - δ2) / ξ_lim;
             // Stress is elastic E·|ε| below the threshold strain and the design yield stress above
             // it.
-            double σ_s2 = bfz(sbData.ε_s2) < EpsilonYd
-                ? bfz(sbData.ε_s2) * Es
+            double σ_s2 = Abs(sbData.ε_s2) < EpsilonYd
+                ? Abs(sbData.ε_s2) * Es
                 : Fyd;
             // Abs keeps the area positive because ε_s2, and so σ_s2 sign handling, may be
             // negative.
@@ -91,18 +91,18 @@ namespace EC2.Math
         {
             SBData sBData = new SBData();
             // A moment under the zero tolerance returns an empty result with no steel.
-            if (bfz(M_sd) < zeroAccuracy)
+            if (Abs(M_sd) < zeroAccuracy)
             {
                 return sBData;
             }
             sBData.ε_c = StrainInConcrete2;
 
-            double ξ_lim = 1.0 / (1.0 + EpsilonYd / bfz(StrainInConcrete2));
+            double ξ_lim = 1.0 / (1.0 + EpsilonYd / Abs(StrainInConcrete2));
             double d = H - d1;
             double flangeCapacity = Bf * d * Fcd;
             // μ is normalised to the full flange width, assuming at first that compression stays
             // within the flange.
-            double μ = bfz(M_sd) / (d * flangeCapacity);
+            double μ = Abs(M_sd) / (d * flangeCapacity);
             double ξ = GetKsiFromTable6FromCapacityCoeff(μ, d1 / d, assignCombinationTypes);
             sBData.x = ξ * d;
             // A ξ the table cannot give (NaN) aborts the design with an exception.
@@ -187,13 +187,13 @@ namespace EC2.Math
         public static SBData ULSDesignCalcSimpleBendingForTLHForPositiveMoment(double b, double Hf, EC2.Data.ShapeSettings sectionData, double d1, double d2, double M_sd)
         {
             SBData sBData = new SBData();
-            if (bfz(M_sd) < zeroAccuracy)
+            if (Abs(M_sd) < zeroAccuracy)
             {
                 return sBData;
             }
             sBData.ε_c = StrainInConcrete2;
 
-            double ξ_lim = 1.0 / (1.0 + EpsilonYd / bfz(StrainInConcrete2));
+            double ξ_lim = 1.0 / (1.0 + EpsilonYd / Abs(StrainInConcrete2));
             double d = H - d1;
             double hfRatio = Hf / d;
             // Moment capacity of a block filling the flange depth, m = h_f/d·(1 − h_f/2d), times
@@ -206,7 +206,7 @@ namespace EC2.Math
 
             if (M_sd <= flangeMoment)
             {
-                double μ = bfz(M_sd) / (d * flangeCapacity);
+                double μ = Abs(M_sd) / (d * flangeCapacity);
                 if (μ >= μ_max)
                 {
                     // When μ reaches the table 6.3 maximum, ξ is pushed just past ξ_lim so the
@@ -232,7 +232,7 @@ namespace EC2.Math
                 // own tension steel and moment.
                 double overhangArea = hfRatio * d * (FlangeWidth - b) * Fcd / Fyd;
                 double overhangMoment = hfRatio * (1.0 - 0.5 * hfRatio) * Sqr(d) * (FlangeWidth - b) * Fcd;
-                double μ_web = bfz(M_sd - overhangMoment) / (Sqr(d) * b * Fcd);
+                double μ_web = Abs(M_sd - overhangMoment) / (Sqr(d) * b * Fcd);
                 if (μ_web >= μ_max)
                 {
                     ξ = ξ_lim * 1.0001;

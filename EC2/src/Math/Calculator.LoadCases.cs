@@ -363,13 +363,13 @@ namespace EC2.Math
 
             // Shear and torsion take their own path; every other load type needs at least one ULS
             // case first.
-            if (ark(GetIssueNumber(project.Issue)) == LoadsType.ShearAndTorsion)
+            if (GetBundleLoadType(GetIssueNumber(project.Issue)) == LoadsType.ShearAndTorsion)
             {
                 ResetShearResults(project);
             }
             else
             {
-                var current = (AllCalcTypeData)aku(project.Issue.Design);
+                var current = (AllCalcTypeData)GetBundleCurrent(project.Issue.Design);
                 var ulsCase = ((BaseCaseList<LoadCase>)GetLoadCases(current))[LoadCaseType.ULS, 0];
 
                 // The exception is thrown before any load case is calculated, so a project with no
@@ -401,7 +401,7 @@ namespace EC2.Math
         [MethodImpl(MethodImplOptions.NoInlining)]
         private static void CalculateAllLoadCases(ProjectData project)
         {
-            var allCalc = (AllCalcTypeData)aku(GetIssueNumber(project.Issue));
+            var allCalc = (AllCalcTypeData)GetBundleCurrent(GetIssueNumber(project.Issue));
 
             // The combined case is calculated before the individual cases in the list.
             ClearLoadCaseDesignResults(GetCaseForCheckboxes(allCalc));
@@ -415,7 +415,7 @@ namespace EC2.Math
         [MethodImpl(MethodImplOptions.NoInlining)]
         private static void ResetShearResults(ProjectData project)
         {
-            var allCalc = (AllCalcTypeData)aku(GetIssueNumber(project.Issue));
+            var allCalc = (AllCalcTypeData)GetBundleCurrent(GetIssueNumber(project.Issue));
 
             // Fresh empty cells replace the old shear values instead of clearing them in place.
             SetMaxSpacing(GetForShearCheckbox(allCalc), new DataCell());

@@ -12,15 +12,15 @@ namespace EC2.Math
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static void InteractionTensionHSection(ProjectData data, out double[] Mc, out double[] Nc)
         {
-            var lc = (EC2.Data.LoadCase)GetCaseForCheckboxes(arw(akt(data.Issue)));
+            var lc = (EC2.Data.LoadCase)GetCaseForCheckboxes(GetAFWithBending(GetAnalysis(data.Issue)));
             double As1 = (double)(BraveRex.Data.DataCell)GetAs1(GetCaseArea(lc));
-            double As2 = (double)ajb(GetAs2(GetCaseArea(lc)));
+            double As2 = (double)CellToBoxedDouble(GetAs2(GetCaseArea(lc)));
             double hd = H - BottomCover;
             Point2d[] pts = (Point2d[])InputSectionPointsShapes((EC2.Data.ShapeSettings)GetShapeData(data.Element));
             var g = GetGravityCenterOfFigure(pts);
             double relCover1 = BottomCover / H;
             double relCover2 = TopCover / H;
-            double xG = asn(g);
+            double xG = GetPoint2dY(g);
 
             const int n = 100;
             double xiMax = 0.9;
@@ -43,13 +43,13 @@ namespace EC2.Math
                 double sig2 = eps2 * Es;
                 // Once the elastic stress reaches the cap, it is replaced by the cap with the sign
                 // taken from eps1, so the magnitude never exceeds it.
-                if (bfz(eps1) * Es >= Fyd)
+                if (Abs(eps1) * Es >= Fyd)
                 {
-                    sig1 = bgk(eps1) * Fyd;
+                    sig1 = Sign(eps1) * Fyd;
                 }
-                if (bfz(eps2) * Es >= Fyd)
+                if (Abs(eps2) * Es >= Fyd)
                 {
-                    sig2 = bgk(eps2) * Fyd;
+                    sig2 = Sign(eps2) * Fyd;
                 }
                 double F1 = As1 * sig1;
                 double F2 = As2 * sig2;
@@ -106,21 +106,21 @@ namespace EC2.Math
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private static void AnalysisCalcRectangleBendingWithAxForce(ProjectData a)
         {
-            var lc = (EC2.Data.LoadCase)GetCaseForCheckboxes(arw(akt(a.Issue)));
-            double A_s1 = (double)ajb(GetAs1(GetCaseArea(lc)));
-            double A_s2 = (double)ajb(GetAs2(GetCaseArea(lc)));
-            double etot = (double)ajb(asa(GetCaseArea(lc)));
+            var lc = (EC2.Data.LoadCase)GetCaseForCheckboxes(GetAFWithBending(GetAnalysis(a.Issue)));
+            double A_s1 = (double)CellToBoxedDouble(GetAs1(GetCaseArea(lc)));
+            double A_s2 = (double)CellToBoxedDouble(GetAs2(GetCaseArea(lc)));
+            double etot = (double)CellToBoxedDouble(GetAreaEccentricity(GetCaseArea(lc)));
             // At least one reinforcement area must be non-zero, and etot must be non-zero, before
             // iterating; otherwise an exception is thrown.
             if (A_s1 == 0d && A_s2 == 0d) throw new Exception((string)GetReinforcementNotRequiredText());
             if (etot == 0d) throw new Exception((string)GetMmaxMustBePositiveText());
 
             var r = new BucklingContext();
-            r.Data = (BucklingData)GetBucklingY(arw(akt(a.Issue)));
+            r.Data = (BucklingData)GetBucklingY(GetAFWithBending(GetAnalysis(a.Issue)));
             var result = new BucklingResult();
-            bbq(((EC2.Data.LoadCase)GetCaseForCheckboxes(GetAFWithBABending(akt(a.Issue)))).Result, result);
+            SetResultBucklingY(((EC2.Data.LoadCase)GetCaseForCheckboxes(GetAFWithBABending(GetAnalysis(a.Issue)))).Result, result);
             r.Result = result;
-            r.IsEnabled = asj(arw(akt(a.Issue)));
+            r.IsEnabled = GetUseBuckling(GetAFWithBending(GetAnalysis(a.Issue)));
             r.CalculationType = EC2.Data.Core.CalculationType.Analysis;
             r.Options = BucklingOptions.Y;
             r.IsCalculated = true;
@@ -142,22 +142,22 @@ namespace EC2.Math
                 CalculateAxialResistance(A_s1, A_s2, etot, out N_rd2, out xc);
                 i++;
             }
-            while (CalcBuckling(a.Element, ((BraveRex.Data.Selector<BraveRex.Data.Material>)aix(a.Element)).SelectedClone, r, r, A_s1, A_s2, 0d, 0d, N_rd1) && i < nstep);
+            while (CalcBuckling(a.Element, ((BraveRex.Data.Selector<BraveRex.Data.Material>)GetConcreteMaterial(a.Element)).SelectedClone, r, r, A_s1, A_s2, 0d, 0d, N_rd1) && i < nstep);
 
-            bbi(lc.Load, ToDataCell(N_rd2));
+            SetNmax(lc.Load, ToDataCell(N_rd2));
             // Moments are written as -N * etot, so each one uses the same total eccentricity as
             // its force.
-            bax(GetLoad(lc), ToDataCell(-N_rd2 * etot));
-            bbj(lc.Load, ToDataCell(N_rd1));
-            bay(lc.Load, ToDataCell(-N_rd1 * etot));
+            SetMmax(GetLoad(lc), ToDataCell(-N_rd2 * etot));
+            SetNmin(lc.Load, ToDataCell(N_rd1));
+            SetMmin(lc.Load, ToDataCell(-N_rd1 * etot));
             SetAs(GetCaseArea(lc), ToDataCell(A_s1 + A_s2));
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private static void AnalysisCalcRectangleCompressionZoneRoots(double A_s1, double A_s2, double e, out double x1, out double x2)
         {
-            double ka = bgm(Fck);
-            double bw = bgn(Fck);
+            double ka = GetStressBlockLambda(Fck);
+            double bw = GetStressBlockEta(Fck);
             double d = H - BottomCover;
             double Fc = bw * ka * B * Fcd;
             double qa = ka / 2d;
@@ -178,8 +178,8 @@ namespace EC2.Math
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static void AnalysisCalcBendingWithAxForceForRectangle_old(double A_s1, double A_s2, double e, out double N_rd, out double x)
         {
-            double ka = bgm(Fck);
-            double bw = bgn(Fck);
+            double ka = GetStressBlockLambda(Fck);
+            double bw = GetStressBlockEta(Fck);
             double d = H - BottomCover;
             double Fc = bw * ka * B * Fcd;
             double qa = ka / 2d;
@@ -221,7 +221,7 @@ namespace EC2.Math
 
             // Of the two roots, the one with the smaller absolute resistance is kept; on a tie the
             // first root wins.
-            if (bfz(Nrd_2) < bfz(Nrd_1))
+            if (Abs(Nrd_2) < Abs(Nrd_1))
             {
                 N_rd = Nrd_2;
                 x = x2;

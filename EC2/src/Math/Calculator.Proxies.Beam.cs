@@ -138,33 +138,28 @@ namespace EC2.Math
         }
 
         // Sets the concrete equivalent (modular ratio) of a calculation row (Calculator.StressAndCrackAnalysis, .BendingWithAxialForceAnalysis).
-        private static void bhp(object calcTypeData, double value) { ((AllCalcTypeData)calcTypeData).ConcreteEquivalent = value; }
+        private static void SetConcreteEquivalent(object calcTypeData, double value) { ((AllCalcTypeData)calcTypeData).ConcreteEquivalent = value; }
 
         // Calculation rows, load values and results of the section analysis (Calculator.StressAndCrackAnalysis, .MomentAndNormalForce).
-        private static object ari(object bundle) => ((AllCalcTypeBundle)bundle).AxialForce;
-        private static double arl(object calcTypeData) => ((AllCalcTypeData)calcTypeData).ConcreteEquivalent;
-        private static object arm(object calcTypeData) => ((AllCalcTypeData)calcTypeData).LongTermParticipation;
-        private static bool arr(object calcTypeData) => ((AllCalcTypeData)calcTypeData).VerifyCompressionZone;
-        private static CalculationData.CrackRestrictionParameterType arc(object calcTypeData) => ((AllCalcTypeData)calcTypeData).CrackRestrictionParameter;
-        private static object arn(object calculation) => ((CalculationData)calculation).Wmax;
-        private static object are(object coefficients) => ((Coefficients)coefficients).StressCoefficients;
-        private static object arg(object stressCoefficients) => ((StressCoefficients)stressCoefficients).K3;
-        private static object asd(object element) => ((ElementData)element).MainBarsMaterial.SelectedClone.Resistance;
+        private static object GetBundleAxialForce(object bundle) => ((AllCalcTypeBundle)bundle).AxialForce;
+        private static double GetConcreteEquivalent(object calcTypeData) => ((AllCalcTypeData)calcTypeData).ConcreteEquivalent;
+        private static object GetCalcTypeLongTermParticipation(object calcTypeData) => ((AllCalcTypeData)calcTypeData).LongTermParticipation;
+        private static bool GetVerifyCompressionZone(object calcTypeData) => ((AllCalcTypeData)calcTypeData).VerifyCompressionZone;
+        private static CalculationData.CrackRestrictionParameterType GetCrackRestrictionParameter(object calcTypeData) => ((AllCalcTypeData)calcTypeData).CrackRestrictionParameter;
+        private static object GetWmax(object calculation) => ((CalculationData)calculation).Wmax;
+        private static object GetStressCoefficients(object coefficients) => ((Coefficients)coefficients).StressCoefficients;
+        private static object GetStressK3(object stressCoefficients) => ((StressCoefficients)stressCoefficients).K3;
+        private static object GetMainBarsResistance(object element) => ((ElementData)element).MainBarsMaterial.SelectedClone.Resistance;
 
-        // A read of the analysed case whose value the stress and crack check drops, like its other bare reads.
-        private static object ara(object calcTypeData) => ((AllCalcTypeData)calcTypeData).Case;
-        private static void bbi(object load, DataCell value) => ((LoadData)load).Nmax = value;
-        private static void bbj(object load, DataCell value) => ((LoadData)load).Nmin = value;
-        private static void bax(object load, DataCell value) => SetMmax(load, value);
-        private static void bay(object load, DataCell value) => SetMmin(load, value);
-        private static void azq(object result, DataCell value) => ((ResultData)result).MaxCracksWidth = value;
-        private static void bbl(object result, DataCell value) => ((ResultData)result).MaximumTension = value;
-        private static void bbm(object result, DataCell value) => ((ResultData)result).MaximumMoment = value;
-        private static void bbn(object result, DataCell value) => ((ResultData)result).CompressionZoneHeightPhaseTwo = value;
-        private static object asc(object result) => ((ResultData)result).MaximumMoment;
-        private static void bbo(StressAndCrack result, LoadCase loadCase) => result.UpdateResult(loadCase);
-        private static double bjf(ElementData element, LoadCase loadCase, double reinforcementRatio) => CalcLimitSteelStress(element, loadCase, reinforcementRatio);
-        private static double bje(ElementData element, object calcTypeData, double factor) => CalculatorHelper.CalculateStressInSteelForSLS(element, (AllCalcTypeData)calcTypeData, factor);
+        private static void SetNmax(object load, DataCell value) => ((LoadData)load).Nmax = value;
+        private static void SetNmin(object load, DataCell value) => ((LoadData)load).Nmin = value;
+        private static void SetMaxCracksWidth(object result, DataCell value) => ((ResultData)result).MaxCracksWidth = value;
+        private static void SetMaximumTension(object result, DataCell value) => ((ResultData)result).MaximumTension = value;
+        private static void SetMaximumMoment(object result, DataCell value) => ((ResultData)result).MaximumMoment = value;
+        private static void SetResultCompressionZoneHeightPhaseTwo(object result, DataCell value) => ((ResultData)result).CompressionZoneHeightPhaseTwo = value;
+        private static object GetMaximumMoment(object result) => ((ResultData)result).MaximumMoment;
+        private static void UpdateStressAndCrackResult(StressAndCrack result, LoadCase loadCase) => result.UpdateResult(loadCase);
+        private static double CalcStressInSteelForSLS(ElementData element, object calcTypeData, double factor) => CalculatorHelper.CalculateStressInSteelForSLS(element, (AllCalcTypeData)calcTypeData, factor);
 
         // Largest crack spacing s_r,max (EN 1992-1-1, 7.3.4 (7.11)) of the section (Calculator.StressAndCrackAnalysis).
         private static double GetS_r_maxOf(object element, object loadCase, double reinforcementRatio, double strain1, double strain2) => GetS_r_max((ElementData)element, (LoadCase)loadCase, reinforcementRatio, strain1, strain2);
@@ -175,7 +170,7 @@ namespace EC2.Math
         /// <summary>The factor a bar diameter is divided by to enter Table 7.2N (EN 1992-1-1, 7.3.3 (7.6N)):
         /// fct,eff / 2.9 MPa * kc * hcr / (2 (h - d)), with kc = 0.4 (1 - σc / (1.5 fct,eff)) (7.2) for a mean
         /// concrete stress σc, hcr the depth of the tension zone before cracking.</summary>
-        private static double bjd(PhaseIICoeffs coeffs, ProjectData data, double sigmaC)
+        private static double CalcBarDiameterFactor(PhaseIICoeffs coeffs, ProjectData data, double sigmaC)
         {
             double cover = applyCoefficientTables ? BottomCover : TopCover;
             double kc = 0.4 * (1d - sigmaC / (1.5 * Fctm));
@@ -192,8 +187,8 @@ namespace EC2.Math
 
         // Rectangular stress block factors of EN 1992-1-1, 3.1.7(3): λ (depth) and η (strength), 0.8 and 1.0 up to
         // fck = 50 MPa (Calculator.MomentAndNormalForce, .19).
-        private static double bgm(double fck) => BraveRex.Converters.Units.ValueToMega(fck) <= 50d ? 0.8 : 0.8 - (BraveRex.Converters.Units.ValueToMega(fck) - 50d) / 400d;
-        private static double bgn(double fck) => BraveRex.Converters.Units.ValueToMega(fck) <= 50d ? 1d : 1d - (BraveRex.Converters.Units.ValueToMega(fck) - 50d) / 200d;
+        private static double GetStressBlockLambda(double fck) => BraveRex.Converters.Units.ValueToMega(fck) <= 50d ? 0.8 : 0.8 - (BraveRex.Converters.Units.ValueToMega(fck) - 50d) / 400d;
+        private static double GetStressBlockEta(double fck) => BraveRex.Converters.Units.ValueToMega(fck) <= 50d ? 1d : 1d - (BraveRex.Converters.Units.ValueToMega(fck) - 50d) / 200d;
 
         /// <summary>Exponent a of the biaxial check (M_Edz/M_Rdz)^a + (M_Edy/M_Rdy)^a at most 1 (EN 1992-1-1, 5.8.9 (5.39)):
         /// 2 for circular and polygonal sections, else 1.0, 1.5 and 2.0 at N_Ed/N_Rd = 0.1, 0.7 and 1.0, linear between.</summary>

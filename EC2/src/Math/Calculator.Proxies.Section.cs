@@ -7,8 +7,8 @@ namespace EC2.Math
     // Helpers the section pieces call and no file holds, each written from its callers.
     public static partial class Calculator
     {
-        private static SectionType asu(object element) => ((ElementData)element).ShapeData.SectionType;
-        private static object aka(object shear) => ((ShearData)shear).Inclination;
+        private static SectionType GetElementSectionType(object element) => ((ElementData)element).ShapeData.SectionType;
+        private static object GetInclination(object shear) => ((ShearData)shear).Inclination;
 
         /// <summary>Imperfection moment of one direction (EN 1992-1-1 5.2(7)): N times the eccentricity of CalculateNUEcc.</summary>
         private static double CalculateDD(ForcesData forces) => (double)forces.Forces.N * CalculateNUEcc(forces);

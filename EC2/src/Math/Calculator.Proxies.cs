@@ -8,25 +8,25 @@ namespace EC2.Math
     // Short call helpers that the Calculator.CallHelpers pieces hold no readable twin for, each written from what its callers pass and expect.
     public static partial class Calculator
     {
-        private static object ajb(object cell) => (double)(DataCell)cell;
-        private static object akt(object issue) => ((IssueData)issue).Analysis;
-        private static double bfz(double value) => System.Math.Abs(value);
-        private static double bgk(double value) => System.Math.Sign(value);
-        private static bool bbk(object a, object b) => object.Equals(a, b);
+        private static object CellToBoxedDouble(object cell) => (double)(DataCell)cell;
+        private static object GetAnalysis(object issue) => ((IssueData)issue).Analysis;
+        private static double Abs(double value) => System.Math.Abs(value);
+        private static double Sign(double value) => System.Math.Sign(value);
+        private static bool AreEqual(object a, object b) => object.Equals(a, b);
         private static DataCell ToDataCell(double value) => (DataCell)value;
 
         // Issue, bundle and case members.
-        private static object aqz(object issue) => ((IssueData)issue).Current;
-        private static object aku(object bundle) => ((AllCalcTypeBase)bundle).Current;
-        private static LoadsType ark(object bundle) => ((AllCalcTypeBase)bundle).LoadType;
-        private static object arw(object bundle) => ((AllCalcTypeBundle)bundle).AFWithBending;
-        private static CalculationGroup aso(object issue) => ((IssueData)issue).CalcGroup;
-        private static bool asj(object data) => ((AllCalcTypeData)data).UseBuckling;
+        private static object GetIssueCurrent(object issue) => ((IssueData)issue).Current;
+        private static object GetBundleCurrent(object bundle) => ((AllCalcTypeBase)bundle).Current;
+        private static LoadsType GetBundleLoadType(object bundle) => ((AllCalcTypeBase)bundle).LoadType;
+        private static object GetAFWithBending(object bundle) => ((AllCalcTypeBundle)bundle).AFWithBending;
+        private static CalculationGroup GetCalcGroup(object issue) => ((IssueData)issue).CalcGroup;
+        private static bool GetUseBuckling(object data) => ((AllCalcTypeData)data).UseBuckling;
         internal static object GetBucklingY(object data) => ((AllCalcTypeData)data).BucklingY;
-        private static object asp(object result) => ((ResultData)result).BucklingY;
-        private static object asy(object result) => ((ResultData)result).BucklingZ;
-        private static void bbq(object result, object buckling) => ((ResultData)result).BucklingY = (BucklingResult)buckling;
-        private static double aiz(object cell) => (double)(DataCell)cell;
+        private static object GetResultBucklingY(object result) => ((ResultData)result).BucklingY;
+        private static object GetResultBucklingZ(object result) => ((ResultData)result).BucklingZ;
+        private static void SetResultBucklingY(object result, object buckling) => ((ResultData)result).BucklingY = (BucklingResult)buckling;
+        private static double CellToDouble(object cell) => (double)(DataCell)cell;
         // Crack width coefficient k2 (EN 1992-1-1, 7.3.4): 0.5 for bending, 1.0 for pure tension, else (ε1 + ε2) / (2 ε1).
         private static double GetK2ByLoadType(LoadsType loadsType, double strain1, double strain2)
         {
@@ -36,27 +36,24 @@ namespace EC2.Math
                 return 1d;
             return (strain1 + strain2) / (2d * strain1);
         }
-        private static double asb(object shape) => ((ShapeSettings)shape).Width;
-        private static double art(object shape) => ((ShapeSettings)shape).Diameter;
-        private static double aru(object shape) => ((ShapeSettings)shape).DistanceToEdge;
-        private static bool ask(object shape) => ((ShapeSettings)shape).UseD1D2;
-        private static object aix(object element) => ((ElementData)element).ConcreteMaterial;
-        private static object arp(object calculation) => ((CalculationData)calculation).ConstructionStandard;
-        private static string arq(object culture) => ((System.Globalization.CultureInfo)culture).Name;
-        private static CalculationData.CrackCalculationStandardType aro(object calculation) => ((CalculationData)calculation).CrackCalculationStandard;
-        private static CalculationData.WaterProofType ars(object calculation) => ((CalculationData)calculation).WaterProof;
-        private static double asn(object point) => ((Point2d)point).Y;
-        private static Matrix2d bgu(double angle) => Matrix2d.CreateRotation(angle);
-        private static double aww(object shape) => ((ShapeSettings)shape).Diameter;
-        private static double arx(LoadCase loadCase) => (double)loadCase.Area.As1;
-        private static double ary(LoadCase loadCase) => (double)loadCase.Area.As2;
-        private static object asa(object area) => ((AreaData)area).Eccentricity;
+        private static double GetShapeWidth(object shape) => ((ShapeSettings)shape).Width;
+        private static double GetShapeDistanceToEdge(object shape) => ((ShapeSettings)shape).DistanceToEdge;
+        private static bool GetUseD1D2(object shape) => ((ShapeSettings)shape).UseD1D2;
+        private static object GetConstructionStandard(object calculation) => ((CalculationData)calculation).ConstructionStandard;
+        private static string GetCultureName(object culture) => ((System.Globalization.CultureInfo)culture).Name;
+        private static CalculationData.CrackCalculationStandardType GetCrackCalculationStandard(object calculation) => ((CalculationData)calculation).CrackCalculationStandard;
+        private static CalculationData.WaterProofType GetWaterProof(object calculation) => ((CalculationData)calculation).WaterProof;
+        private static double GetPoint2dY(object point) => ((Point2d)point).Y;
+        private static Matrix2d CreateRotationMatrix(double angle) => Matrix2d.CreateRotation(angle);
+        private static double GetShapeDiameter(object shape) => ((ShapeSettings)shape).Diameter;
+        private static double GetCaseAs1(LoadCase loadCase) => (double)loadCase.Area.As1;
+        private static double GetCaseAs2(LoadCase loadCase) => (double)loadCase.Area.As2;
+        private static object GetAreaEccentricity(object area) => ((AreaData)area).Eccentricity;
         internal static CalculationType GetIssueCalcType(object issue) => ((IssueData)issue).CalcType;
-        private static double avl(object element) => ((ElementData)element).HumidityInPercentage;
-        private static void asg(object collection) => ((System.Collections.IList)collection).Clear();
-        private static double bgg(double promil) => promil.PromilToValue();
+        private static void ClearList(object collection) => ((System.Collections.IList)collection).Clear();
+        private static double FromPromilValue(double promil) => promil.PromilToValue();
         // Column design (CalcColumnReinforcement).
-        private static object alw(object column) => ((ColumnBundle)column).ColumnBendingMoment;
+        private static object GetColumnBendingMoment(object column) => ((ColumnBundle)column).ColumnBendingMoment;
         private static bool IsColumnDesignType(ColumnBundle bundle, ColumnDesignType designType) => bundle.ColumnDesignType == designType;
         private static string GetUnsupportedDesignTypeMessage() => (string)GetCalculationIsNotImplementedMessage();
 

@@ -51,7 +51,7 @@ namespace EC2.Math
             // branch, and zero leaves every output at zero except the final depth and strain.
             if (axialForce < 0.0)
             {
-                double mu = bfz (momentAboutTension) / (effectiveDepth * bdFcd);
+                double mu = Abs (momentAboutTension) / (effectiveDepth * bdFcd);
                 bool needsIteration = mu >= muLim;
 
                 if (!needsIteration)
@@ -83,9 +83,9 @@ namespace EC2.Math
                         strainCompression = -0.0035 * (xiLim - delta2) / xiLim;
                         // Steel stress is the design yield value once the strain exceeds the yield
                         // strain, otherwise strain times the elastic modulus.
-                        double stressCompression = bfz (strainCompression) > EpsilonYd
+                        double stressCompression = Abs (strainCompression) > EpsilonYd
                             ? Fyd
-                            : bfz (strainCompression) * Es;
+                            : Abs (strainCompression) * Es;
                         areaCompression = omegaCompression * bdFcd / stressCompression;
                         // A negative tension area with compression steel means the direct
                         // closed-form split fails, so the iterative search below takes over.
@@ -96,7 +96,7 @@ namespace EC2.Math
 
                 if (needsIteration)
                 {
-                    double forceRatio = bfz (axialForce) / bdFcd;
+                    double forceRatio = Abs (axialForce) / bdFcd;
                     double compressionCoverRatio = coverCompression / effectiveDepth;
 
                     xi = KsiFromTable6(forceRatio, delta1, assignCombinationTypes);
@@ -120,9 +120,9 @@ namespace EC2.Math
                         strainTension = GetEs1FromTable6(xi, delta1, assignCombinationTypes);
                         strainCompression = TableDataInterpolation.Es2FromTable6 (xi, delta1, delta2, assignCombinationTypes);
 
-                        double stressTension = bfz (strainTension) > EpsilonYd
+                        double stressTension = Abs (strainTension) > EpsilonYd
                             ? Fyd
-                            : bfz (strainTension) * Es;
+                            : Abs (strainTension) * Es;
                         double deltaMu = mu - muConcrete;
                         omegaCompression = deltaMu / (1.0 - compressionCoverRatio);
                         double force = (omegaConcrete + omegaCompression) * bdFcd + axialForce;
@@ -135,7 +135,7 @@ namespace EC2.Math
                         // depth gives a consistent steel force.
                         bool sameSign = areaTension * strainTension > 0.0;
                         bool zeroStrain = System.Math.Abs (strainTension) < 5e-06;
-                        bool smallForce = bfz (force) < 1.0;
+                        bool smallForce = Abs (force) < 1.0;
 
                         // A trial xi is accepted when the tension area and tension strain share a
                         // sign, the strain is under 5e-6, the net force is under 1, or xi has
@@ -146,7 +146,7 @@ namespace EC2.Math
                             // 1.0 is pushed to 1.01 so the neutral axis is treated as lying just
                             // past the effective depth.
                             xi = RoundValue(xi * 100.0) / 100.0;
-                            if (bfz (xi - 1.0) < 0.01)
+                            if (Abs (xi - 1.0) < 0.01)
                                 xi = 1.01;
                             converged = true;
                         }
@@ -168,7 +168,7 @@ namespace EC2.Math
 
                     // Minimum reinforcement is applied for small sections with any tension area,
                     // or whenever compression steel is required.
-                    bool applyMinimum = (width * height < 1.0 && System.Math.Abs (areaTension) > 0.01) || bfz (areaCompression) > 0.01;
+                    bool applyMinimum = (width * height < 1.0 && System.Math.Abs (areaTension) > 0.01) || Abs (areaCompression) > 0.01;
                     if (applyMinimum)
                     {
                         // Half of the larger of 0.2 percent of the gross area and 10 percent of
@@ -178,24 +178,24 @@ namespace EC2.Math
                         double armCompression = 0.5 * height + eccentricity - coverTension;
                         // Compression zone depth from moment equilibrium of a rectangular stress
                         // block about the tension arm, solved as a square root.
-                        double depth = coverCompression + Sqrt(coverCompression * coverCompression + 2.0 * bfz (axialForce) * armTension / (width * Fcd));
+                        double depth = coverCompression + Sqrt(coverCompression * coverCompression + 2.0 * Abs (axialForce) * armTension / (width * Fcd));
 
                         // If the compression zone stays inside the section, tension steel is set
                         // to the minimum and compression steel carries the rest.
                         if (depth < height)
                         {
                             areaCompression = (System.Math.Abs (axialForce) * armCompression - depth * (effectiveDepth - 0.5 * depth) * width * Fcd) / ((effectiveDepth - coverCompression) * Fyd);
-                            areaCompression = bfz (areaCompression) < minArea ? minArea : areaCompression;
+                            areaCompression = Abs (areaCompression) < minArea ? minArea : areaCompression;
                             areaTension = minArea;
                         }
                         else
                         {
                             // When the zone reaches past the full height, both faces are sized
                             // from equilibrium and raised to the minimum if smaller.
-                            areaCompression = (bfz (axialForce) * armCompression - 0.5 * effectiveDepth * effectiveDepth * width * Fcd) / ((effectiveDepth - coverCompression) * Fyd);
-                            areaTension = (bfz (axialForce) * armTension - width * height * (0.5 * height - coverCompression) * Fcd) / ((effectiveDepth - coverCompression) * Fyd);
-                            areaCompression = bfz (areaCompression) < minArea ? minArea : areaCompression;
-                            areaTension = bfz (areaTension) < minArea ? minArea : areaTension;
+                            areaCompression = (Abs (axialForce) * armCompression - 0.5 * effectiveDepth * effectiveDepth * width * Fcd) / ((effectiveDepth - coverCompression) * Fyd);
+                            areaTension = (Abs (axialForce) * armTension - width * height * (0.5 * height - coverCompression) * Fcd) / ((effectiveDepth - coverCompression) * Fyd);
+                            areaCompression = Abs (areaCompression) < minArea ? minArea : areaCompression;
+                            areaTension = Abs (areaTension) < minArea ? minArea : areaTension;
                         }
                     }
                 }
@@ -212,7 +212,7 @@ namespace EC2.Math
                 }
                 else
                 {
-                    double muTension = bfz (momentAboutTension) / (effectiveDepth * bdFcd);
+                    double muTension = Abs (momentAboutTension) / (effectiveDepth * bdFcd);
                     xi = GetKsiFromTable6FromCapacityCoeff(muTension, delta1, assignCombinationTypes);
                     double omega = GetOmegaFromTable6(xi, delta1, assignCombinationTypes);
                     strainTension = GetEs1FromTable6(xi, delta1, assignCombinationTypes);
@@ -231,9 +231,9 @@ namespace EC2.Math
                         double omegaCompression = deltaMu / (1.0 - delta2);
                         areaTension = (omegaAtLimit + omegaCompression) * bdFcd / Fyd + axialForce / Fyd;
                         strainCompression = -0.0035 * (xiLim - delta2) / xiLim;
-                        double stressCompression = bfz (strainCompression) > EpsilonYd
+                        double stressCompression = Abs (strainCompression) > EpsilonYd
                             ? Fyd
-                            : bfz (strainCompression) * Es;
+                            : Abs (strainCompression) * Es;
                         areaCompression = omegaCompression * bdFcd / stressCompression;
                     }
                 }
@@ -282,7 +282,7 @@ namespace EC2.Math
             switch (sectionType)
             {
                 case SectionType.Rectangular:
-                    parameters.EffectiveCircuitOfTorsionModel = 2.0 * GetLocalProjLength(shape) + 2.0 * asb (shape);
+                    parameters.EffectiveCircuitOfTorsionModel = 2.0 * GetLocalProjLength(shape) + 2.0 * GetShapeWidth (shape);
                     areaPerCircuit = GetColumnArea(GetShapeData(element)) / parameters.EffectiveCircuitOfTorsionModel;
                     edgeDistance = (GetBottomDistanceToEdge(shape) + GetTopDistanceToEdge(shape)) / 2.0;
                     // Wall thickness is the larger of twice the mean cover distance and area over
@@ -290,13 +290,13 @@ namespace EC2.Math
                     parameters.EffectiveWidthOfPipeModel = GetMaxExternalMoment(2.0 * edgeDistance, areaPerCircuit);
                     // The enclosed area is measured along the wall centreline, so each outer
                     // dimension is reduced by one wall thickness.
-                    parameters.EffectiveAreaOfTorsionModel = (asb (shape) - parameters.EffectiveWidthOfPipeModel) * (GetLocalProjLength(shape) - parameters.EffectiveWidthOfPipeModel);
+                    parameters.EffectiveAreaOfTorsionModel = (GetShapeWidth (shape) - parameters.EffectiveWidthOfPipeModel) * (GetLocalProjLength(shape) - parameters.EffectiveWidthOfPipeModel);
                     break;
 
                 case SectionType.LShape:
                     parameters.EffectiveCircuitOfTorsionModel = 2.0 * shape.Height + 2.0 * GetTopFlangeWidth(shape);
                     areaPerCircuit = GetColumnArea(GetShapeData(element)) / parameters.EffectiveCircuitOfTorsionModel;
-                    edgeDistance = aru (shape);
+                    edgeDistance = GetShapeDistanceToEdge (shape);
                     parameters.EffectiveWidthOfPipeModel = GetMaxExternalMoment(2.0 * edgeDistance, areaPerCircuit);
                     // The section is split into two rectangles; the second adds half a wall
                     // thickness where it meets the first to avoid a gap at the joint.
@@ -310,39 +310,39 @@ namespace EC2.Math
                     edgeDistance = (GetBottomDistanceToEdge(shape) + GetTopDistanceToEdge(shape)) / 2.0;
                     parameters.EffectiveWidthOfPipeModel = GetMaxExternalMoment(2.0 * edgeDistance, areaPerCircuit);
                     parameters.EffectiveAreaOfTorsionModel = (GetTopFlangeWidth(shape) - parameters.EffectiveWidthOfPipeModel) * (GetTopFlangeHeight(shape) - parameters.EffectiveWidthOfPipeModel)
-                        + (asb (shape) - parameters.EffectiveWidthOfPipeModel) * (GetLocalProjLength(shape) - GetTopFlangeHeight(shape) + 0.5 * parameters.EffectiveWidthOfPipeModel);
+                        + (GetShapeWidth (shape) - parameters.EffectiveWidthOfPipeModel) * (GetLocalProjLength(shape) - GetTopFlangeHeight(shape) + 0.5 * parameters.EffectiveWidthOfPipeModel);
                     break;
 
                 case SectionType.HShape:
-                    parameters.EffectiveCircuitOfTorsionModel = GetBottomFlangeWidth(shape) + 2.0 * (GetBottomFlangeWidth(shape) - asb (shape)) + 2.0 * (GetTopFlangeWidth(shape) - asb (shape)) + GetTopFlangeWidth(shape) + shape.Height;
+                    parameters.EffectiveCircuitOfTorsionModel = GetBottomFlangeWidth(shape) + 2.0 * (GetBottomFlangeWidth(shape) - GetShapeWidth (shape)) + 2.0 * (GetTopFlangeWidth(shape) - GetShapeWidth (shape)) + GetTopFlangeWidth(shape) + shape.Height;
                     areaPerCircuit = GetColumnArea(GetShapeData(element)) / parameters.EffectiveCircuitOfTorsionModel;
-                    edgeDistance = aru (shape);
+                    edgeDistance = GetShapeDistanceToEdge (shape);
                     parameters.EffectiveWidthOfPipeModel = GetMaxExternalMoment(2.0 * edgeDistance, areaPerCircuit);
                     parameters.EffectiveAreaOfTorsionModel = (GetTopFlangeWidth(shape) - parameters.EffectiveWidthOfPipeModel) * (GetTopFlangeHeight(shape) - parameters.EffectiveWidthOfPipeModel)
-                        + (asb (shape) - parameters.EffectiveWidthOfPipeModel) * (GetLocalProjLength(shape) - GetTopFlangeHeight(shape) - shape.BottomFlangeHeight + 0.5 * parameters.EffectiveWidthOfPipeModel)
+                        + (GetShapeWidth (shape) - parameters.EffectiveWidthOfPipeModel) * (GetLocalProjLength(shape) - GetTopFlangeHeight(shape) - shape.BottomFlangeHeight + 0.5 * parameters.EffectiveWidthOfPipeModel)
                         + (GetBottomFlangeWidth(shape) - parameters.EffectiveWidthOfPipeModel) * (GetBottomFlangeHeight(shape) - parameters.EffectiveWidthOfPipeModel);
                     break;
 
                 case SectionType.Circular:
                     // Perimeter of a circle, pi times diameter, written as 2*pi*r with r =
                     // diameter/2.
-                    parameters.EffectiveCircuitOfTorsionModel = 2.0 * System.Math.PI * aww (shape) / 2.0;
+                    parameters.EffectiveCircuitOfTorsionModel = 2.0 * System.Math.PI * GetShapeDiameter (shape) / 2.0;
                     areaPerCircuit = GetColumnArea(GetShapeData(element)) / parameters.EffectiveCircuitOfTorsionModel;
-                    edgeDistance = aru (shape);
+                    edgeDistance = GetShapeDistanceToEdge (shape);
                     parameters.EffectiveWidthOfPipeModel = GetMaxExternalMoment(2.0 * edgeDistance, areaPerCircuit);
                     // Enclosed area is a circle of diameter reduced by twice the wall thickness.
-                    parameters.EffectiveAreaOfTorsionModel = PowOperator (art (shape) - 2.0 * parameters.EffectiveWidthOfPipeModel, 2.0) * System.Math.PI / 4.0;
+                    parameters.EffectiveAreaOfTorsionModel = PowOperator (GetShapeDiameter (shape) - 2.0 * parameters.EffectiveWidthOfPipeModel, 2.0) * System.Math.PI / 4.0;
                     break;
 
                 case SectionType.Polygonal:
                     double sectorAngle = 2.0 * System.Math.PI / GetVertexCount(shape);
-                    double radius = aww (shape) / 2.0;
+                    double radius = GetShapeDiameter (shape) / 2.0;
                     // Chord length from the law of cosines: sqrt(2r^2(1 - cos theta)); for a
                     // hexagon with r = 1, theta = 60 degrees gives 1.
                     double sideLength = Sqrt(2.0 * radius * radius * (1.0 - Cos(sectorAngle)));
                     parameters.EffectiveCircuitOfTorsionModel = shape.VertexCount * sideLength;
                     areaPerCircuit = GetColumnArea(GetShapeData(element)) / parameters.EffectiveCircuitOfTorsionModel;
-                    edgeDistance = aru (shape);
+                    edgeDistance = GetShapeDistanceToEdge (shape);
                     parameters.EffectiveWidthOfPipeModel = GetMaxExternalMoment(2.0 * edgeDistance, areaPerCircuit);
                     // The polygon's enclosed area is approximated as a circle, here reduced by one
                     // wall thickness only.

@@ -13,7 +13,7 @@ public static partial class Calculator
         InvokeGetSectionData(GetShapeData(data.Element));
 
         var deflection = (DeflectionData)GetCurrentDeflection(GetIssueDeflection(data.Issue));
-        double M = (double)ajb(GetLoadM(GetLoad(GetDeflectionCase(deflection))));
+        double M = (double)CellToBoxedDouble(GetLoadM(GetLoad(GetDeflectionCase(deflection))));
         applyCoefficientTables = M > 0d;
 
         bool calculateExactly = GetSkipVerificationCheck(deflection);
@@ -31,16 +31,16 @@ public static partial class Calculator
         }
 
         DeflectionType deflectionType = GetSchemeType(GetIssueDeflection(data.Issue));
-        bool useAnnexFormula = bbk(GetCurrentNationalAnnexName(), OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(25002));
-        double t = (double)ajb(GetConcreteAge(deflection));
-        double t_0 = (double)ajb(GetFirstLoadAge(deflection));
-        double RH = (double)ajb(GetDeflectionRH(deflection));
+        bool useAnnexFormula = AreEqual(GetCurrentNationalAnnexName(), OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(25002));
+        double t = (double)CellToBoxedDouble(GetConcreteAge(deflection));
+        double t_0 = (double)CellToBoxedDouble(GetFirstLoadAge(deflection));
+        double RH = (double)CellToBoxedDouble(GetDeflectionRH(deflection));
         // The 2.0 creep coefficient stays in force when the annex formula is selected; the
         // detailed creep calculation replaces it only otherwise.
         double φ = 2d;
         if (!useAnnexFormula)
-            φ = CalcCreepCoefficient((ShapeSettings)GetShapeData(data.Element), ((BraveRex.Data.Selector<BraveRex.Data.Material>)aix(data.Element)).SelectedClone, A_c, RH, t, t_0);
-        double f_cm = GetMeanStrength((double)ajb(((BraveRex.Data.Selector<BraveRex.Data.Material>)aix(data.Element)).SelectedClone.f_cm));
+            φ = CalcCreepCoefficient((ShapeSettings)GetShapeData(data.Element), ((BraveRex.Data.Selector<BraveRex.Data.Material>)GetConcreteMaterial(data.Element)).SelectedClone, A_c, RH, t, t_0);
+        double f_cm = GetMeanStrength((double)CellToBoxedDouble(((BraveRex.Data.Selector<BraveRex.Data.Material>)GetConcreteMaterial(data.Element)).SelectedClone.f_cm));
         double E_ceff = Ecm / (1d + φ);
         double α_e = Es / E_ceff;
 
@@ -52,7 +52,7 @@ public static partial class Calculator
         x = ξ1 * d_eff;
         double W1 = I1 / (H - x);
         double M_cr = Fctm * W1;
-        double M_Ed = M * (double)ajb(GetDeflectionLongTermParticipation(deflection));
+        double M_Ed = M * (double)CellToBoxedDouble(GetDeflectionLongTermParticipation(deflection));
         const double β = 0.5;
         // A zero design moment makes this ratio infinite or NaN, so ζ and the final deflection are
         // not meaningful for unloaded elements.
@@ -75,7 +75,7 @@ public static partial class Calculator
         else
             k_h = 0.7;
 
-        double L = (double)ajb(deflection.Lo);
+        double L = (double)CellToBoxedDouble(deflection.Lo);
         // Drying is taken to start at age zero, so β_ds depends only on t and h_0.
         double t_s = 0d;
         double β_ds = (t - t_s) / (t - t_s + 0.04 * PowOperator(h_0, 1.5));
@@ -97,7 +97,7 @@ public static partial class Calculator
             case DeflectionType.CanFdist:
                 // For the point-load and partial-load cases, fi is the load position as a fraction
                 // of the span and must not exceed 1; the small tolerance absorbs rounding.
-                fi = (double)ajb(GetXLo(deflection)) / L;
+                fi = (double)CellToBoxedDouble(GetXLo(deflection)) / L;
                 if (fi > 1.0000001)
                     warningCollector.AddWarning(EC2.Properties.Resources.XL0MustBeLessThanL0, null);
                 break;
@@ -124,8 +124,8 @@ public static partial class Calculator
                 β_l = 0.125;
                 break;
             case DeflectionType.SsbUni2M:
-                double M_A = (double)ajb(GetMx(GetSchemeLoad(deflection)));
-                double M_B = (double)ajb(GetExternalMz(GetSchemeLoad(deflection)));
+                double M_A = (double)CellToBoxedDouble(GetMx(GetSchemeLoad(deflection)));
+                double M_B = (double)CellToBoxedDouble(GetExternalMz(GetSchemeLoad(deflection)));
                 // End moments raise the mid-span coefficient by (M_A + M_B)/(10·M_Ed); for
                 // example, end moments summing to 2·M_Ed give 5/48 · 1.2 = 0.125.
                 β_a = 0.10416666666666667 * (1d + (M_A + M_B) / (10d * M_Ed));
@@ -157,7 +157,7 @@ public static partial class Calculator
         double δ = δ_1;
         // Cracked-state interpolation applies only when the cracking moment is at or below the
         // design moment; otherwise the uncracked deflection stands alone.
-        if (M_cr <= bfz(M_Ed))
+        if (M_cr <= Abs(M_Ed))
         {
             // δ = (1 − ζ)·δ_1 + ζ·δ_2; with ζ = 0.82, δ_1 = 4 and δ_2 = 10 this gives 8.92.
             δ *= 1d - ζ;
@@ -189,8 +189,8 @@ public static partial class Calculator
     {
         // The flag held in applyCoefficientTables, set from the sign of M, selects
         // which reinforcement, flange and cover values count as tension side.
-        double As1 = applyCoefficientTables ? ((BraveRex.Data.DataCell)GetAs1(area)).Value : aiz(area.As2);
-        double As2 = applyCoefficientTables ? aiz(GetAs2(area)) : aiz(GetAs1(area));
+        double As1 = applyCoefficientTables ? ((BraveRex.Data.DataCell)GetAs1(area)).Value : CellToDouble(area.As2);
+        double As2 = applyCoefficientTables ? CellToDouble(GetAs2(area)) : CellToDouble(GetAs1(area));
         double b_f = applyCoefficientTables ? FlangeWidth : BottomFlangeWidth;
         double h_f = applyCoefficientTables ? FlangeThickness : BottomFlangeThickness;
         double a_1 = applyCoefficientTables ? BottomCover : TopCover;
@@ -251,8 +251,8 @@ public static partial class Calculator
         double ρ_0 = sqrt_fck * 0.001;
 
         var area = (AreaData)GetCaseArea(GetDeflectionCase(deflection));
-        double As1 = applyCoefficientTables ? aiz(GetAs1(area)) : aiz(GetAs2(area));
-        double As2 = applyCoefficientTables ? aiz(GetAs2(area)) : ((BraveRex.Data.DataCell)GetAs1(area)).Value;
+        double As1 = applyCoefficientTables ? CellToDouble(GetAs1(area)) : CellToDouble(GetAs2(area));
+        double As2 = applyCoefficientTables ? CellToDouble(GetAs2(area)) : ((BraveRex.Data.DataCell)GetAs1(area)).Value;
         // The concrete area excludes both reinforcement areas; the reinforcement ratios below are
         // taken against this net area.
         A_c = GetColumnArea(GetShapeData(data.Element)) - (As1 + As2);
@@ -272,8 +272,8 @@ public static partial class Calculator
                 la = 0.8;
         }
 
-        double span = (double)ajb(GetDeflectionLo(deflection));
-        double K = (double)ajb(GetDeflectionK(deflection));
+        double span = (double)CellToBoxedDouble(GetDeflectionLo(deflection));
+        double K = (double)CellToBoxedDouble(GetDeflectionK(deflection));
         // The first expression is used when the reference ratio ρ_0 is at least the tension ratio
         // ρ; the second is used otherwise and takes compression reinforcement into account.
         if (ρ_0 >= ρ)

@@ -137,7 +137,7 @@ namespace EC2.Math {
                     // uses the starting direction.
                     vertices = new Point2d[count];
                     for (int n = 0; n < count; n++) {
-                        vertices[n] = new Point2d(atw(direction), asn(direction));
+                        vertices[n] = new Point2d(atw(direction), GetPoint2dY(direction));
                         bht(direction, -angle);
                     }
                     return vertices;

@@ -94,7 +94,7 @@ namespace EC2.Math
       outYPos, out double outYNeg)
     {
       outYPos = 0.0;
-      double absHeight = Calculator.bfz(myHeight);
+      double absHeight = Calculator.Abs(myHeight);
       bool isPositive = d > 0.0;
       SectionType sectionType = Calculator.GetSectionType(shapeSetting);
       double factor = 1.0;
@@ -106,7 +106,7 @@ namespace EC2.Math
         sectionSize = 2.0 * Calculator.Radius;
       }
       double cover;
-      if (Calculator.ask(shapeSetting)) {
+      if (Calculator.GetUseD1D2(shapeSetting)) {
         cover = isPositiveAxialForce ? Calculator.BottomCover : Calculator.TopCover;
       }
       else {

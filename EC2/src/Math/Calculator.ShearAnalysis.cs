@@ -98,15 +98,15 @@ namespace EC2.Math
         { 
             // Preparation must come first, because it loads the coefficients read further down.
             PrepareCalculation(data, null);
-            var tData = (AllCalcTypeData)aku(aqz(data.Issue));
+            var tData = (AllCalcTypeData)GetBundleCurrent(GetIssueCurrent(data.Issue));
             // For circular sections this field is set to twice
             // Radius before the width-based formulas below use it.
-            if (asu(data.Element) == SectionType.Circular)
+            if (GetElementSectionType(data.Element) == SectionType.Circular)
             {
                 B = 2d * Radius;
             }
 
-            double ctgTheta = (double)ajb(tData.Shear.CtgTheta);
+            double ctgTheta = (double)CellToBoxedDouble(tData.Shear.CtgTheta);
             // ctgTheta outside 1 to 2.5 stops the analysis before any result is written.
             if (ctgTheta < 1d || ctgTheta > 2.5)
             {
@@ -115,7 +115,7 @@ namespace EC2.Math
             }
 
             double accuracy = 1e-10;
-            double alpha = (double)ajb(((Selector<DataCell>)aka(tData.Shear)).Selected);
+            double alpha = (double)CellToBoxedDouble(((Selector<DataCell>)GetInclination(tData.Shear)).Selected);
             // Alpha must lie between π/4 and π/2, with a tolerance of 1e-10 so that exact boundary
             // values entered as degrees still pass.
             if (alpha - System.Math.PI / 4d < -accuracy || alpha - System.Math.PI / 2d > accuracy)
@@ -124,19 +124,19 @@ namespace EC2.Math
                 return;
             }
 
-            double spacing = (double)ajb(GetSpacing(tData.Shear));
+            double spacing = (double)CellToBoxedDouble(GetSpacing(tData.Shear));
             double stirrupDiameter = (double)GetBarSize(((Selector<BarThickness>)GetStirrupsThickness(data.Element)).SelectedClone);
             double legs = GetNumberOfArms(tData.Shear);
-            double axialForce = -(double)ajb(GetNValue(GetLoad(tData.Case)));
+            double axialForce = -(double)CellToBoxedDouble(GetNValue(GetLoad(tData.Case)));
             double stirrupArea = 0.25 * legs * System.Math.PI * stirrupDiameter * stirrupDiameter;
-            double grossArea = СвойстваСечения(asu(data.Element));
-            double longitudinalArea = (double)ajb(GetAs(GetCaseArea(tData.Case)));
+            double grossArea = СвойстваСечения(GetElementSectionType(data.Element));
+            double longitudinalArea = (double)CellToBoxedDouble(GetAs(GetCaseArea(tData.Case)));
             double concreteArea = grossArea - longitudinalArea;
             // Axial compression is capped at 0.2 of the field
             // Fcd, so a large axial force cannot raise the
             // concrete shear term or alphaCw without limit.
             double compressiveStress = System.Math.Min(axialForce / concreteArea, 0.2 * Fcd);
-            double effectiveDepth = EffectiveDepth(asu(data.Element));
+            double effectiveDepth = EffectiveDepth(GetElementSectionType(data.Element));
             double leverArm = 0.9 * effectiveDepth;
             double strengthReduction = 0.6 * (1d - Fck / (250d * upperLimit));
             double alphaCw = AreaEffFI(axialForce, compressiveStress);
@@ -155,7 +155,7 @@ namespace EC2.Math
             else
             {
                 var code = (string)GetCurrentNationalAnnexName();
-                if (bbk(code, OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(24964))
+                if (AreEqual(code, OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(24964))
                     && H < 0.25)
                 {
                     maxSpacing = 0.9 * effectiveDepth;
@@ -175,19 +175,19 @@ namespace EC2.Math
                 warningCollector.AddWarning((string)GetShearIsNotRequiredText(), null);
             }
 
-            double steelSafetyFactor = (double)ajb(GetSafetyS(GetCalculation(data.Element)));
-            double steelStrength = (double)ajb(GetResistance(((Selector<BraveRex.Data.Material>)GetStirrupsMaterial(data.Element)).SelectedClone));
+            double steelSafetyFactor = (double)CellToBoxedDouble(GetSafetyS(GetCalculation(data.Element)));
+            double steelStrength = (double)CellToBoxedDouble(GetResistance(((Selector<BraveRex.Data.Material>)GetStirrupsMaterial(data.Element)).SelectedClone));
             double designSteelStrength = steelStrength / steelSafetyFactor;
             var shearCoefficients = (ShearCoefficients)GetShearCoefficients(coefficients);
             double concreteSafetyFactor = (double)(DataCell)GetSafetyC(GetCalculation(data.Element));
             double crdc = ShearCoefficientCRdc(GetNationalAnnex(), concreteSafetyFactor);
-            double k1 = (double)ajb(shearCoefficients.K1);
+            double k1 = (double)CellToBoxedDouble(shearCoefficients.K1);
             double sizeFactor = ShearCoefficientK(GetNationalAnnex(), effectiveDepth);
             // The reinforcement ratio is capped at 0.02; for example 1e-3 m² over 0.3 m by 0.45 m
             // gives 0.0074, which stays as it is.
             double reinforcementRatio = System.Math.Min(longitudinalArea / (B * effectiveDepth), 0.02);
 
-            double concreteStrength = (double)ajb(GetFctk005(((Selector<BraveRex.Data.Material>)aix(data.Element)).SelectedClone));
+            double concreteStrength = (double)CellToBoxedDouble(GetFctk005(((Selector<BraveRex.Data.Material>)GetConcreteMaterial(data.Element)).SelectedClone));
             double alphaCc = 1d;
             double designConcreteStrength = alphaCc * concreteStrength / concreteSafetyFactor;
 
@@ -235,8 +235,8 @@ namespace EC2.Math
             // диаграмма взаимодействия
             double diagramFactor = 1d;
             var generator = new EC2.Calculation.DiagramForBABAnalysisGenerator();
-            double torsionMoment = (double)ajb(GetLoadT(GetLoad(tData.Case)));
-            ((AllCalcTypeData)GetShearAndTorsionFlag(akt(data.Issue))).InteractionDiagramForSection = generator.GenerateInteractionPoint(
+            double torsionMoment = (double)CellToBoxedDouble(GetLoadT(GetLoad(tData.Case)));
+            ((AllCalcTypeData)GetShearAndTorsionFlag(GetAnalysis(data.Issue))).InteractionDiagramForSection = generator.GenerateInteractionPoint(
                 -shearResistance / 1000d, torsionMoment / 1000d, shearResistance / 1000d, -torsionMoment / 1000d, diagramFactor);
         }
 
@@ -247,7 +247,7 @@ namespace EC2.Math
         {
             warningCollector.ClearWarnings(false);
             // Shear-and-torsion loads take a different setup path from other load types.
-            if (ark(akt(data.Issue)) == LoadsType.ShearAndTorsion)
+            if (GetBundleLoadType(GetAnalysis(data.Issue)) == LoadsType.ShearAndTorsion)
             {
                 InvokePrepareProject(data);
             }
@@ -273,7 +273,7 @@ namespace EC2.Math
         /// </summary>
         private static void ResetLoadCase(ProjectData data)
         {
-            var loadCase = (LoadCase)((AllCalcTypeData)aku(akt(data.Issue))).Case;
+            var loadCase = (LoadCase)((AllCalcTypeData)GetBundleCurrent(GetAnalysis(data.Issue))).Case;
             SetResult(loadCase, new ResultData());
             // The load type is read before LoadData is replaced and is then restored, so a reset
             // keeps the type.
@@ -288,7 +288,7 @@ namespace EC2.Math
         /// </summary>
         private static void ClearShearResults(ProjectData data)
         {
-            var calcData = (AllCalcTypeData)GetShearAndTorsionFlag(akt(data.Issue));
+            var calcData = (AllCalcTypeData)GetShearAndTorsionFlag(GetAnalysis(data.Issue));
             SetMaxSpacing(calcData.Shear, new DataCell());
             SetVrdc(calcData.Shear, new DataCell());
             SetResultRo(GetRoData(calcData.Case), (DataCell)double.NaN);
@@ -305,7 +305,7 @@ namespace EC2.Math
                 return shape;
             }
             // A circle is approximated by a 20-sided polygon.
-            return ShapeSettings.SetupPolygonalShape(shape.Origin, art(shape), 20, aru(shape), shape.LoadStyle);
+            return ShapeSettings.SetupPolygonalShape(shape.Origin, GetShapeDiameter(shape), 20, GetShapeDistanceToEdge(shape), shape.LoadStyle);
         }
     }
  

@@ -13,7 +13,7 @@ namespace EC2.Math
             if (data.Element.Type == SectionType.Circular)
                 B = H = 2d * Radius;
 
-            double cotTheta = (double)ajb((object)((ShearData)GetForShearCheckbox((object)current)).CtgTheta);
+            double cotTheta = (double)CellToBoxedDouble((object)((ShearData)GetForShearCheckbox((object)current)).CtgTheta);
             // The strut angle is limited to 1 <= cot(theta) <= 2.5, that is about 21.8 to 45
             // degrees; outside this range nothing is calculated.
             if (cotTheta < 1d || cotTheta > 2.5)
@@ -23,7 +23,7 @@ namespace EC2.Math
             }
 
             double tolerance = 1e-10;
-            double alpha = (double)ajb((object)((Selector<DataCell>)aka(GetForShearCheckbox((object)current))).Selected);
+            double alpha = (double)CellToBoxedDouble((object)((Selector<DataCell>)GetInclination(GetForShearCheckbox((object)current))).Selected);
             // Stirrup inclination must lie between 45 and 90 degrees; the tolerance lets exact
             // pi/4 and pi/2 pass despite rounding.
             if (alpha - System.Math.PI / 4 < -tolerance || alpha - System.Math.PI / 2 > tolerance)
@@ -32,43 +32,43 @@ namespace EC2.Math
                 return;
             }
 
-            double fctk = (double)(DataCell)GetFctk005((object)((Selector<Material>)aix((object)data.Element)).SelectedClone);
+            double fctk = (double)(DataCell)GetFctk005((object)((Selector<Material>)GetConcreteMaterial((object)data.Element)).SelectedClone);
             double alphaCt = 1d;
-            double gammaC = (double)ajb(GetSafetyC(GetCalculation((object)data.Element)));
+            double gammaC = (double)CellToBoxedDouble(GetSafetyC(GetCalculation((object)data.Element)));
             double fctd = alphaCt * fctk / gammaC;
 
-            double grossArea = СвойстваСечения(asu((object)data.Element));
-            double longitudinalArea = (double)ajb(GetAs(GetCaseArea(GetCaseForCheckboxes((object)current))));
+            double grossArea = СвойстваСечения(GetElementSectionType((object)data.Element));
+            double longitudinalArea = (double)CellToBoxedDouble(GetAs(GetCaseArea(GetCaseForCheckboxes((object)current))));
             double concreteArea = grossArea - longitudinalArea;
 
             var shearCoefficients = (ShearCoefficients)GetShearCoefficients((object)coefficients);
-            SetCrd(GetForShearCheckbox((object)current), ToDataCell((double)(GetIsAuto(GetCRdc((object)shearCoefficients)) ? 0.18 : aiz(GetCRdc((object)shearCoefficients)))));
+            SetCrd(GetForShearCheckbox((object)current), ToDataCell((double)(GetIsAuto(GetCRdc((object)shearCoefficients)) ? 0.18 : CellToDouble(GetCRdc((object)shearCoefficients)))));
 
             double cRdc = ShearCoefficientCRdc(GetNationalAnnex(), gammaC);
-            double axialForce = -(double)ajb(GetNValue(GetLoad(GetCaseForCheckboxes((object)current))));
+            double axialForce = -(double)CellToBoxedDouble(GetNValue(GetLoad(GetCaseForCheckboxes((object)current))));
             // Axial stress is capped at 0.2 times the value passed to bis; axial force is negated
             // so compression becomes positive here.
             double sigmaCp = GetMinimum(axialForce / concreteArea, 0.2 * Fcd);
-            double effectiveDepth = EffectiveDepth(asu((object)data.Element));
+            double effectiveDepth = EffectiveDepth(GetElementSectionType((object)data.Element));
             // The longitudinal reinforcement ratio is capped at 0.02, so heavier reinforcement
             // adds no further concrete shear resistance.
             double rhoL = GetMinimum(longitudinalArea / (B * effectiveDepth), 0.02);
-            double k1 = (double)ajb(GetShearK1((object)shearCoefficients));
+            double k1 = (double)CellToBoxedDouble(GetShearK1((object)shearCoefficients));
             double sizeFactor = ShearCoefficientK(GetNationalAnnex(), effectiveDepth);
 
             double vRdc = (cRdc * sizeFactor * 10000d * System.Math.Pow(100d * rhoL * Fck, 1d / 3d) + k1 * sigmaCp) *
                 B * effectiveDepth;
-            double partialFactor = aiz(GetSafetyC(GetCalculation((object)data.Element)));
+            double partialFactor = CellToDouble(GetSafetyC(GetCalculation((object)data.Element)));
             double vMin = ShearCoefficientNiMin(GetNationalAnnex(), sizeFactor, Fck, partialFactor, effectiveDepth);
             // Concrete shear resistance never falls below the minimum term (vMin + k1 * sigmaCp)
             // times the width and depth product.
             vRdc = GetMaxExternalMoment(vRdc, (vMin + k1 * sigmaCp) * B * effectiveDepth);
             SetVrdc(GetForShearCheckbox((object)current), ToDataCell(vRdc));
 
-            double shearForce = bfz((double)ajb(GetShearForce(GetLoad(GetCaseForCheckboxes((object)current)))));
+            double shearForce = Abs((double)CellToBoxedDouble(GetShearForce(GetLoad(GetCaseForCheckboxes((object)current)))));
             var torsion = GetTorsionParameters(data.Element);
             double torsionResistanceMax = CalcTorsionCapacity(torsion, data.Element);
-            double torsionMoment = (double)ajb(GetLoadT(GetLoad(GetCaseForCheckboxes(GetShearAndTorsionFlag(GetIssueNumber((object)data.Issue))))));
+            double torsionMoment = (double)CellToBoxedDouble(GetLoadT(GetLoad(GetCaseForCheckboxes(GetShearAndTorsionFlag(GetIssueNumber((object)data.Issue))))));
             double stirrupDiameter = (double)GetBarSize((object)data.Element.StirrupsThickness.SelectedClone);
             double cotAlpha = 1d / Tan(alpha);
 
@@ -81,7 +81,7 @@ namespace EC2.Math
             else
             {
                 var elementKind = (string)GetCurrentNationalAnnexName();
-                if (bbk((object)elementKind, (object)OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(25132)) &&
+                if (AreEqual((object)elementKind, (object)OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(25132)) &&
                     H < 0.25)
                     maxSpacing = 0.9 * effectiveDepth;
                 else
@@ -114,8 +114,8 @@ namespace EC2.Math
             double leverArm = 0.9 * effectiveDepth;
             double nu = 0.6 * (1d - Fck / (250d * upperLimit));
             double alphaCw = AreaEffFI(axialForce, sigmaCp);
-            double gammaS = (double)ajb(GetSafetyS(GetCalculation((object)data.Element)));
-            double fyk = (double)ajb(GetResistance((object)((Selector<Material>)GetStirrupsMaterial((object)data.Element)).SelectedClone));
+            double gammaS = (double)CellToBoxedDouble(GetSafetyS(GetCalculation((object)data.Element)));
+            double fyk = (double)CellToBoxedDouble(GetResistance((object)((Selector<Material>)GetStirrupsMaterial((object)data.Element)).SelectedClone));
             double fywd = fyk / gammaS;
 
             double stirrupSpacing = StirrupSpacing(current, cotTheta, tolerance, alpha, shearForce, cotAlpha, stirrupArea, designShear, leverArm, nu, alphaCw, fywd,
@@ -152,7 +152,7 @@ namespace EC2.Math
             double spacingShear, spacingTorsion, shearResistanceMax;
             // Vertical stirrups (alpha = 90 degrees, within tolerance) use the simpler formulas
             // with cot(alpha) = 0; inclined stirrups add cot(alpha) and sin(alpha) terms.
-            if (bfz(alpha - System.Math.PI / 2) <= tolerance)
+            if (Abs(alpha - System.Math.PI / 2) <= tolerance)
             {
                 double tanTheta = 1d / cotTheta;
                 // A zero design shear leaves spacingShear at 0, which the combination below treats
@@ -210,8 +210,8 @@ namespace EC2.Math
             }
 
             var calculationData = (CalculationData)GetCalculation((object)data.Element);
-            if (aro((object)calculationData) == CalculationData.CrackCalculationStandardType.EN1992_3 &&
-                bbk(arq(arp((object)calculationData)), (object)OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(25146)))
+            if (GetCrackCalculationStandard((object)calculationData) == CalculationData.CrackCalculationStandardType.EN1992_3 &&
+                AreEqual(GetCultureName(GetConstructionStandard((object)calculationData)), (object)OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(25146)))
                 result = GetCrackMinReinforcement(data, loadCase);
             return result;
         }
@@ -221,11 +221,11 @@ namespace EC2.Math
             var shape = (ShapeSettings)GetShapeData((object)data.Element);
             // Only rectangular sections under the current calculation type get a minimum area;
             // every other case returns 0.
-            if (!GetCalcTypeIncludeMinimumReinforcement((object)((AllCalcTypeBase)aqz((object)data.Issue)).Current) || GetSectionType((object)shape) != SectionType.Rectangular)
+            if (!GetCalcTypeIncludeMinimumReinforcement((object)((AllCalcTypeBase)GetIssueCurrent((object)data.Issue)).Current) || GetSectionType((object)shape) != SectionType.Rectangular)
                 return 0d;
 
             double sectionArea = GetColumnArea((object)shape);
-            double sectionWidth = asb((object)shape);
+            double sectionWidth = GetShapeWidth((object)shape);
             double sectionHeight = GetLocalProjLength((object)shape);
             double requiredArea = 0d;
             // The floor of the result is 0.125 % of the section area.
@@ -235,14 +235,14 @@ namespace EC2.Math
             // The creep coefficient is taken at 36500 days, about 100 years, so long-term creep is
             // used.
             double days = 36500d;
-            double humidity = 0.01 * avl((object)data.Element);
-            double creepCoefficient = CalcCreepCoefficient((ShapeSettings)GetShapeData((object)data.Element), ((Selector<Material>)aix((object)data.Element)).SelectedClone, sectionArea, humidity, days, loadingAge);
+            double humidity = 0.01 * GetHumidityInPercentage((object)data.Element);
+            double creepCoefficient = CalcCreepCoefficient((ShapeSettings)GetShapeData((object)data.Element), ((Selector<Material>)GetConcreteMaterial((object)data.Element)).SelectedClone, sectionArea, humidity, days, loadingAge);
 
-            switch (ark(aqz((object)data.Issue)))
+            switch (GetBundleLoadType(GetIssueCurrent((object)data.Issue)))
             {
                 case LoadsType.AxialForceWithBending:
                 {
-                    double axialForce = (double)ajb(GetNValue(GetLoad((object)loadCase)));
+                    double axialForce = (double)CellToBoxedDouble(GetNValue(GetLoad((object)loadCase)));
                     double axialStress = axialForce / sectionArea;
                     // Negative axial force gives no relief, so the axial stress is set to 0 and
                     // the full tensile strength term is used.
@@ -258,7 +258,7 @@ namespace EC2.Math
                     // When the steel stress reserve is not positive the formula has no meaning, so
                     // the area becomes 0; a negative axial force also gives 0.
                     requiredArea = stressReserve > 0d ? sectionWidth * sectionHeight * stressLimit / stressReserve : 0d;
-                    if ((double)ajb(GetNValue(GetLoad((object)loadCase))) < 0d)
+                    if ((double)CellToBoxedDouble(GetNValue(GetLoad((object)loadCase))) < 0d)
                         requiredArea = 0d;
                     // The result is halved, presumably one half for each face.
                     requiredArea /= 2d;

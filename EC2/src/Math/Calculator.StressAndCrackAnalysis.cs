@@ -11,7 +11,7 @@ namespace EC2.Math
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		private static void SetLoadValuesFromIssue(ProjectData data)
 		{
-			double issueValue = (double) (BraveRex.Data.DataCell) GetAs(GetCaseArea(GetCaseForCheckboxes(ari(akt(data.Issue)))));
+			double issueValue = (double) (BraveRex.Data.DataCell) GetAs(GetCaseArea(GetCaseForCheckboxes(GetBundleAxialForce(GetAnalysis(data.Issue)))));
 			// A zero value from the issue aborts the calculation with an exception before any load
 			// values are written.
 			if (issueValue == 0d)
@@ -23,8 +23,8 @@ namespace EC2.Math
 			// The case value is negative, formed from the issue value plus the shape-minus-issue
 			// remainder, each with its own factor.
 			double caseValue = -(issueValue*Fyd + (shapeValue - issueValue)*Fcd);
-			bbi(((LoadCase) GetCaseForCheckboxes(ari(data.Issue.Analysis))).Load, (BraveRex.Data.DataCell) loadValue);
-			bbj(GetLoad(((AllCalcTypeData) ari(akt(data.Issue))).Case), ToDataCell(caseValue));
+			SetNmax(((LoadCase) GetCaseForCheckboxes(GetBundleAxialForce(data.Issue.Analysis))).Load, (BraveRex.Data.DataCell) loadValue);
+			SetNmin(GetLoad(((AllCalcTypeData) GetBundleAxialForce(GetAnalysis(data.Issue))).Case), ToDataCell(caseValue));
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -32,34 +32,34 @@ namespace EC2.Math
 		{
 			ShapeSettings shapeSettings = (ShapeSettings) GetShapeData(data.Element);
 			EC2.Data.Core.CalculationType calculationType = GetIssueCalcType(data.Issue);
-			LoadsType loadsType = ark(aqz(data.Issue));
-			AllCalcTypeData calcTypeData = (AllCalcTypeData) aku(aqz(data.Issue));
+			LoadsType loadsType = GetBundleLoadType(GetIssueCurrent(data.Issue));
+			AllCalcTypeData calcTypeData = (AllCalcTypeData) GetBundleCurrent(GetIssueCurrent(data.Issue));
 			LoadCase loadCase = (LoadCase) GetCaseForCheckboxes(calcTypeData);
 			CalculationData calculationData = (CalculationData) GetCalculation(data.Element);
 
-			ara(aku(aqz(data.Issue)));
-			double modularRatio = arl(aku(akt(((BraveRex.Data.UnitData<ProjectData, GeneralData, ElementData, IssueData>) data.Element).MainProject.Issue)));
-			double issueParameter = (double) ajb(arm(calcTypeData));
-			azq(loadCase.Result, ToDataCell((double) aiz(arn(data.Element.Calculation))));
+			GetCaseForCheckboxes(GetBundleCurrent(GetIssueCurrent(data.Issue)));
+			double modularRatio = GetConcreteEquivalent(GetBundleCurrent(GetAnalysis(((BraveRex.Data.UnitData<ProjectData, GeneralData, ElementData, IssueData>) data.Element).MainProject.Issue)));
+			double issueParameter = (double) CellToBoxedDouble(GetCalcTypeLongTermParticipation(calcTypeData));
+			SetMaxCracksWidth(loadCase.Result, ToDataCell((double) CellToDouble(GetWmax(data.Element.Calculation))));
 
-			if (aro(calculationData) == CalculationData.CrackCalculationStandardType.EN1992_3 &&
-			    bbk(arq(arp(calculationData)), OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(24922)) &&
-			    arr(aku(aqz(data.Issue))))
+			if (GetCrackCalculationStandard(calculationData) == CalculationData.CrackCalculationStandardType.EN1992_3 &&
+			    AreEqual(GetCultureName(GetConstructionStandard(calculationData)), OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(24922)) &&
+			    GetVerifyCompressionZone(GetBundleCurrent(GetIssueCurrent(data.Issue))))
 			{
 				// Under EN 1992-3 with these conditions, the loadCase value is set according to
 				// the water-proof type: 0.00015 for type one and 0.00012 for type two. Any other
 				// type leaves it unchanged.
-				if (ars(calculationData) == CalculationData.WaterProofType.one)
+				if (GetWaterProof(calculationData) == CalculationData.WaterProofType.one)
 				{
-					azq(GetRoData(loadCase), (BraveRex.Data.DataCell) 0.00015);
+					SetMaxCracksWidth(GetRoData(loadCase), (BraveRex.Data.DataCell) 0.00015);
 				}
-				else if (ars(calculationData) == CalculationData.WaterProofType.two)
+				else if (GetWaterProof(calculationData) == CalculationData.WaterProofType.two)
 				{
-					azq(GetRoData(loadCase), ToDataCell(0.00012));
+					SetMaxCracksWidth(GetRoData(loadCase), ToDataCell(0.00012));
 				}
 			}
 
-			if ((double) ajb(GetAs1(GetCaseArea(loadCase))) < (double) ajb(GetAs2(GetCaseArea(loadCase))))
+			if ((double) CellToBoxedDouble(GetAs1(GetCaseArea(loadCase))) < (double) CellToBoxedDouble(GetAs2(GetCaseArea(loadCase))))
 			{
 				// This toggles the shared orientation flag instead of setting it, so it depends on
 				// the flag's prior state. AnalysisCalcSimpleBending resets it to true before later
@@ -71,8 +71,8 @@ namespace EC2.Math
 			new CircularSectionCalculation();
 			new FAGIPJKDFHJCGKPLAPCKEIFGGOMACOBLCAIH.HIKODGLICHLCEOCFJBOCCKPLKNMCHJEJFGAL();
 
-			double diameter = art(data.Element.CircularData);
-			double cover = aru(data.Element.CircularData);
+			double diameter = GetShapeDiameter(data.Element.CircularData);
+			double cover = GetShapeDistanceToEdge(data.Element.CircularData);
 			double barsThickness = (double) GetBarSize(data.Element.MainBarsThickness.SelectedClone);
 			double force;
 			double moment;
@@ -81,8 +81,8 @@ namespace EC2.Math
 
 			if (GetSectionType(shapeSettings) == SectionType.Circular)
 			{
-				tensionArea = (double) ajb(GetAs(GetCaseArea(GetCaseForCheckboxes(arw(akt(data.Issue))))));
-				compressionArea = (double) ajb(((AreaData) GetCaseArea(GetCaseForCheckboxes(((AllCalcTypeBundle) akt(data.Issue)).AFWithBending))).As2);
+				tensionArea = (double) CellToBoxedDouble(GetAs(GetCaseArea(GetCaseForCheckboxes(GetAFWithBending(GetAnalysis(data.Issue))))));
+				compressionArea = (double) CellToBoxedDouble(((AreaData) GetCaseArea(GetCaseForCheckboxes(((AllCalcTypeBundle) GetAnalysis(data.Issue)).AFWithBending))).As2);
 				coeffs = CalculateSLSPhaseIICoefficients(data, GetSectionType(shapeSettings), calculationType, loadsType, loadCase, loadCase,
 					tensionArea, issueParameter, true, barsThickness, compressionArea, out force, out moment);
 				if (loadsType == default(LoadsType))
@@ -97,8 +97,8 @@ namespace EC2.Math
 			}
 			else
 			{
-				tensionArea = arx(loadCase);
-				compressionArea = ary(loadCase);
+				tensionArea = GetCaseAs1(loadCase);
+				compressionArea = GetCaseAs2(loadCase);
 				coeffs = CalculateSLSPhaseIICoefficients(data, shapeSettings.SectionType, calculationType, loadsType, loadCase, loadCase,
 					tensionArea, issueParameter, true, barsThickness, compressionArea, out force, out moment);
 			}
@@ -106,20 +106,20 @@ namespace EC2.Math
 			// A_ceff must be nonzero here. A zero value gives an infinite ratio, and
 			// CalcLimitSteelStress then divides by that ratio.
 			double reinforcementRatio = tensionArea/coeffs.A_ceff;
-			StressCoefficients stressCoefficients = (StressCoefficients) are(coefficients);
-			double stressCoefficient = (double) (BraveRex.Data.DataCell) arg(stressCoefficients);
+			StressCoefficients stressCoefficients = (StressCoefficients) GetStressCoefficients(coefficients);
+			double stressCoefficient = (double) (BraveRex.Data.DataCell) GetStressK3(stressCoefficients);
 			double steelStress;
-			if (arc(aku(aqz(data.Issue))) == 0)
+			if (GetCrackRestrictionParameter(GetBundleCurrent(GetIssueCurrent(data.Issue))) == 0)
 			{
-				steelStress = bjf(data.Element, loadCase, reinforcementRatio);
+				steelStress = CalcLimitSteelStress(data.Element, loadCase, reinforcementRatio);
 			}
 			else
 			{
-				double stressValue = bjd(coeffs, data, 0d);
-				steelStress = System.Math.Min(stressCoefficient*Fyk, bje(data.Element, aku(aqz(data.Issue)), stressValue));
+				double stressValue = CalcBarDiameterFactor(coeffs, data, 0d);
+				steelStress = System.Math.Min(stressCoefficient*Fyk, CalcStressInSteelForSLS(data.Element, GetBundleCurrent(GetIssueCurrent(data.Issue)), stressValue));
 			}
 			if (calculationData.CrackCalculationStandard == CalculationData.CrackCalculationStandardType.EN1992_3 &&
-			    bbk(arq(arp(calculationData)), OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(24936)))
+			    AreEqual(GetCultureName(GetConstructionStandard(calculationData)), OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(24936)))
 			{
 				// Under EN 1992-3 with this option selected, the steel stress is set against 2e+08
 				// through bis. The 2e+08 value is the same one CalcLimitSteelStress assigns as its
@@ -132,16 +132,16 @@ namespace EC2.Math
 			force = 0d;
 			moment = 0d;
 			SectionType sectionType = GetSectionType(GetShapeData(data.Element));
-			LoadsType currentLoadsType = ark(aqz(data.Issue));
+			LoadsType currentLoadsType = GetBundleLoadType(GetIssueCurrent(data.Issue));
 			switch (currentLoadsType)
 			{
 			case LoadsType.AxialForce:
 				force = steelStress*tensionArea;
-				bbl(GetRoData(loadCase), ToDataCell(force));
+				SetMaximumTension(GetRoData(loadCase), ToDataCell(force));
 				break;
 			case LoadsType.SimpleBending:
 				{
-					modularRatio = arl(aku(akt(((BraveRex.Data.UnitData<ProjectData, GeneralData, ElementData, IssueData>) data.Element).MainProject.Issue)));
+					modularRatio = GetConcreteEquivalent(GetBundleCurrent(GetAnalysis(((BraveRex.Data.UnitData<ProjectData, GeneralData, ElementData, IssueData>) data.Element).MainProject.Issue)));
 					// The lever distance is measured from the face chosen by the orientation flag,
 					// which was toggled above when the second reinforcement area is the larger
 					// one.
@@ -153,7 +153,7 @@ namespace EC2.Math
 					// reached.
 					double stressPerMoment = modularRatio*(distance - coeffs.x)/coeffs.Iii;
 					moment = steelStress/stressPerMoment;
-					bbm(GetRoData(loadCase), ToDataCell(moment));
+					SetMaximumMoment(GetRoData(loadCase), ToDataCell(moment));
 					break;
 				}
 			case LoadsType.AxialForceWithBending:
@@ -163,40 +163,40 @@ namespace EC2.Math
 				{
 					// The orientation flag is toggled again when As1 is smaller than the other
 					// area, so after both toggles it reflects both comparisons.
-					if ((double) ajb(((AreaData) GetCaseArea(loadCase)).As1) < (double) (BraveRex.Data.DataCell) GetAs2(GetCaseArea(loadCase)))
+					if ((double) CellToBoxedDouble(((AreaData) GetCaseArea(loadCase)).As1) < (double) (BraveRex.Data.DataCell) GetAs2(GetCaseArea(loadCase)))
 					{
 						applyCoefficientTables = !applyCoefficientTables;
 					}
-					tensionArea = arx(loadCase);
-					compressionArea = ary(loadCase);
+					tensionArea = GetCaseAs1(loadCase);
+					compressionArea = GetCaseAs2(loadCase);
 					coeffs = CalculateSLSPhaseIICoefficients(data, GetSectionType(shapeSettings), calculationType, loadsType, loadCase, loadCase,
 						tensionArea, issueParameter, true, barsThickness, compressionArea, out force, out moment);
-					double eccentricity = (double) (BraveRex.Data.DataCell) asa(GetCaseArea(loadCase));
-					bfz(eccentricity);
+					double eccentricity = (double) (BraveRex.Data.DataCell) GetAreaEccentricity(GetCaseArea(loadCase));
+					Abs(eccentricity);
 					double leverDistance = eccentricity > 0d
 						? H - BottomCover
 						: H - TopCover;
-					asb(shapeSettings);
-					modularRatio = arl(aku(akt(((BraveRex.Data.UnitData<ProjectData, GeneralData, ElementData, IssueData>) data.Element).MainProject.Issue)));
+					GetShapeWidth(shapeSettings);
+					modularRatio = GetConcreteEquivalent(GetBundleCurrent(GetAnalysis(((BraveRex.Data.UnitData<ProjectData, GeneralData, ElementData, IssueData>) data.Element).MainProject.Issue)));
 					// Inverts the stress at the steel level: sigma = n*(N/Aii + N*e*(d - x)/Iii),
 					// so N = sigma / (n*(1/Aii + (d - x)*e/Iii)). With sigma = 200e6, n = 15, Aii
 					// = 0.1, Iii = 0.002, d - x = 0.3 and e = 0.2, N = 200e6/(15*(10 + 30)) ≈
 					// 333e3.
 					force = steelStress/(modularRatio*(1d/coeffs.Aii + (leverDistance - coeffs.x)*eccentricity/coeffs.Iii));
 					moment = force*eccentricity;
-					bbl(GetRoData(loadCase), ToDataCell(force));
-					bbm(GetRoData(loadCase), ToDataCell(moment));
+					SetMaximumTension(GetRoData(loadCase), ToDataCell(force));
+					SetMaximumMoment(GetRoData(loadCase), ToDataCell(moment));
 				}
 				else if (sectionType == SectionType.Circular)
 				{
 					coeffs = CalculateSLSPhaseIICoefficients(data, GetSectionType(shapeSettings), calculationType, loadsType, loadCase, loadCase,
 						tensionArea, issueParameter, true, barsThickness, compressionArea, out force, out moment);
-					double eccentricity = (double) ajb(asa(GetCaseArea(loadCase)));
-					bfz(eccentricity);
-					asb(shapeSettings);
-					modularRatio = ((AllCalcTypeData) aku(akt(((BraveRex.Data.UnitData<ProjectData, GeneralData, ElementData, IssueData>) data.Element).MainProject.Issue))).ConcreteEquivalent;
-					bbl(GetRoData(loadCase), ToDataCell(force));
-					bbm(GetRoData(loadCase), ToDataCell(moment));
+					double eccentricity = (double) CellToBoxedDouble(GetAreaEccentricity(GetCaseArea(loadCase)));
+					Abs(eccentricity);
+					GetShapeWidth(shapeSettings);
+					modularRatio = ((AllCalcTypeData) GetBundleCurrent(GetAnalysis(((BraveRex.Data.UnitData<ProjectData, GeneralData, ElementData, IssueData>) data.Element).MainProject.Issue))).ConcreteEquivalent;
+					SetMaximumTension(GetRoData(loadCase), ToDataCell(force));
+					SetMaximumMoment(GetRoData(loadCase), ToDataCell(moment));
 				}
 				break;
 			}
@@ -210,20 +210,20 @@ namespace EC2.Math
 			}
 
 			StressAndCrack result = (StressAndCrack) GetStressesOf((object) data.Element, loadsType, (object) coeffs, force,
-				(double) ajb(asc(GetRoData(loadCase))), tensionArea, issueParameter, modularRatio);
+				(double) CellToBoxedDouble(GetMaximumMoment(GetRoData(loadCase))), tensionArea, issueParameter, modularRatio);
 			double minDepth = GetMinimum(0.05, 0.2*H);
 			// Depth floor: the larger of 0.05 and a fifth of the section height, e.g. height 0.5
 			// gives max(0.05, 0.1) = 0.1.
 			result.x_min = minDepth;
-			bbn(GetRoData(loadCase), ToDataCell(coeffs.x));
-			bbo(result, loadCase);
+			SetResultCompressionZoneHeightPhaseTwo(GetRoData(loadCase), ToDataCell(coeffs.x));
+			UpdateStressAndCrackResult(result, loadCase);
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		private static double CalcLimitSteelStress(ElementData element, LoadCase loadCase, double reinforcementRatio)
 		{
-			double baseValue = (double) ajb(arn(GetCalculation(element)));
-			double modularRatio = arl(aku(akt(((BraveRex.Data.UnitData<ProjectData, GeneralData, ElementData, IssueData>) element).MainProject.Issue)));
+			double baseValue = (double) CellToBoxedDouble(GetWmax(GetCalculation(element)));
+			double modularRatio = GetConcreteEquivalent(GetBundleCurrent(GetAnalysis(((BraveRex.Data.UnitData<ProjectData, GeneralData, ElementData, IssueData>) element).MainProject.Issue)));
 			// Tension term: 0.4 times the stored factor divided by the ratio rho, multiplied by (1
 			// + n*rho).
 			double tensionTerm = 0.4*Fctm/reinforcementRatio*(1d + modularRatio*reinforcementRatio);
@@ -234,14 +234,14 @@ namespace EC2.Math
 			// 2e+08 under EN 1992-3 with this option, and is never allowed above the element's own
 			// cap.
 			double limit = scaledValue*Es/0.6;
-			if (bbk(arq(arp(GetCalculation(element))), OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(24950)) &&
-			    aro(GetCalculation(element)) == CalculationData.CrackCalculationStandardType.EN1992_3)
+			if (AreEqual(GetCultureName(GetConstructionStandard(GetCalculation(element))), OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(24950)) &&
+			    GetCrackCalculationStandard(GetCalculation(element)) == CalculationData.CrackCalculationStandardType.EN1992_3)
 			{
 				limit = 2e+08;
 			}
-			if (limit > (double) ajb(asd(element)))
+			if (limit > (double) CellToBoxedDouble(GetMainBarsResistance(element)))
 			{
-				limit = (double) ajb(asd(element));
+				limit = (double) CellToBoxedDouble(GetMainBarsResistance(element));
 			}
 			if (stress > limit)
 			{
@@ -255,7 +255,7 @@ namespace EC2.Math
 		{
 			InitAnalysisAxial(data, null);
 			SetMaxAndMinReinforcementArea(data.Issue.Element, data.Issue.Analysis);
-			bhp(aku(aqz(data.Issue)), ComputeConcreteEquivalent(data));
+			SetConcreteEquivalent(GetBundleCurrent(GetIssueCurrent(data.Issue)), ComputeConcreteEquivalent(data));
 
 			SectionType shapeType = GetSectionType(GetShapeData(data.Element));
 			switch (shapeType)
@@ -273,7 +273,7 @@ namespace EC2.Math
 			// crack restriction step, which reads it.
 			applyCoefficientTables = true;
 
-			if (((AllCalcTypeData) aku(aqz(data.Issue))).UseCrackRestriction)
+			if (((AllCalcTypeData) GetBundleCurrent(GetIssueCurrent(data.Issue))).UseCrackRestriction)
 			{
 				AnalysisCalcStressAndCrack(data);
 			}

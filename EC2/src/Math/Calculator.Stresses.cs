@@ -15,10 +15,10 @@ namespace EC2.Math {
           SetStressesFromAxialForce(A_s_ceff, Result, Shape, N_k, значение_c);
           break;
         case LoadsType.SimpleBending:
-          double M_kα = bfz(M_k) * at;
+          double M_kα = Abs(M_k) * at;
           // α_e of exactly zero means it was not supplied, so it is taken from the project issue;
           // any other value, including a negative one, is used as passed.
-          if (α_e == 0) α_e = arl(aku(GetIssueNumber(element.MainProject.Issue)));
+          if (α_e == 0) α_e = GetConcreteEquivalent(GetBundleCurrent(GetIssueNumber(element.MainProject.Issue)));
           double q = applyCoefficientTables
             ? H - BottomCover
             : H - TopCover;
@@ -33,8 +33,8 @@ namespace EC2.Math {
           Result.σ_c = M_kα * (H - coeffs.x0i_phaseOne) / coeffs.Ii;
           break;
         case LoadsType.AxialForceWithBending:
-          double M_ка = bfz(M_k) * at;
-          if (α_e == 0) α_e = arl(element.MainProject.Issue.Design.Current);
+          double M_ка = Abs(M_k) * at;
+          if (α_e == 0) α_e = GetConcreteEquivalent(element.MainProject.Issue.Design.Current);
           // A non-positive coeffs.x falls back to the same axial-force routine used for pure axial
           // load instead of the combined bending formulas.
           if (coeffs.x <= 0) {
@@ -60,7 +60,7 @@ namespace EC2.Math {
     }
 
     private static double Строка4(PhaseIICoeffs coeffs, ProjectData project, double at) {
-      LoadsType loadsType = ark(aqz(project.Issue));
+      LoadsType loadsType = GetBundleLoadType(GetIssueCurrent(project.Issue));
       double f = 0;
       double предел = 0;
       double высота = 0;
@@ -158,7 +158,7 @@ namespace EC2.Math {
       var Result = 1d;
       // A non-positive α1 short-circuits to the neutral factor 1 before ρ is examined.
       if (α1 <= 0) return Result;
-      double ρ_abs = bfz(ρ);
+      double ρ_abs = Abs(ρ);
       if (ρ <= 0.25 * Fcd) Result = 1 + ρ_abs / Fcd;
       else if (ρ <= 0.5 * Fcd) Result = 1.25;
       else if (ρ < Fcd) Result = 2.5 * (1 - ρ_abs / Fcd);

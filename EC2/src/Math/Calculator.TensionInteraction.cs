@@ -35,15 +35,15 @@ namespace EC2.Math
             }
 
             BucklingContext NMt = new BucklingContext();
-            NMt.Data = (BucklingData)GetBucklingY(arw(akt(data.Issue)));
-            NMt.IsEnabled = asj(arw(akt(data.Issue)));
+            NMt.Data = (BucklingData)GetBucklingY(GetAFWithBending(GetAnalysis(data.Issue)));
+            NMt.IsEnabled = GetUseBuckling(GetAFWithBending(GetAnalysis(data.Issue)));
             NMt.CalculationType = CalculationType.Analysis;
             NMt.Options = default(BucklingOptions);
             NMt.IsCalculated = false;
 
             // Unless the element reports the tension case, both reinforcement offsets are set to
             // the same value, which makes the two layers symmetric.
-            bool tensionIs = ask(GetShapeData(data.Element));
+            bool tensionIs = GetUseD1D2(GetShapeData(data.Element));
             if (!tensionIs)
             {
                 BottomCover = Cover;
@@ -95,9 +95,9 @@ namespace EC2.Math
                 // Stress is linear in strain until it reaches the design limit. Beyond that it is
                 // held at the limit with the sign of the strain, so both tension and compression
                 // are capped.
-                if (bfz(eps1) * Es >= Fyd)
+                if (Abs(eps1) * Es >= Fyd)
                     sigma1 = System.Math.Sign(eps1) * Fyd;
-                if (bfz(eps2) * Es >= Fyd)
+                if (Abs(eps2) * Es >= Fyd)
                     sigma2 = System.Math.Sign(eps2) * Fyd;
 
                 double Nb = DrawInZDirection
@@ -146,14 +146,14 @@ namespace EC2.Math
                 return;
             }
 
-            var loadcase = (LoadCase)GetCaseForCheckboxes(arw(akt(data.Issue)));
+            var loadcase = (LoadCase)GetCaseForCheckboxes(GetAFWithBending(GetAnalysis(data.Issue)));
 
-            var b = (double)ajb(GetAs1(GetCaseArea(loadcase)));
+            var b = (double)CellToBoxedDouble(GetAs1(GetCaseArea(loadcase)));
             var c = (double)((AreaData)GetCaseArea(loadcase)).As2;
 
             BucklingContext nFMt = new BucklingContext();
-            nFMt.Data = (BucklingData)GetBucklingY(arw(akt(data.Issue)));
-            nFMt.IsEnabled = asj(arw(akt(data.Issue)));
+            nFMt.Data = (BucklingData)GetBucklingY(GetAFWithBending(GetAnalysis(data.Issue)));
+            nFMt.IsEnabled = GetUseBuckling(GetAFWithBending(GetAnalysis(data.Issue)));
             nFMt.CalculationType = CalculationType.Analysis;
             nFMt.Options = default(BucklingOptions);
             nFMt.IsCalculated = false;
@@ -163,7 +163,7 @@ namespace EC2.Math
             Point2d point = (Point2d)InvokeGetCentroidOfContour(shape);
             double r0 = BottomCover / H;
             double alfa = TopCover / H;
-            double fydd = asn(point);
+            double fydd = GetPoint2dY(point);
 
             int nmax = 100;
             double nMax = nmax;
@@ -192,10 +192,10 @@ namespace EC2.Math
 
                 double sigma1 = eps1 * Es;
                 double sigma2 = eps2 * Es;
-                if (bfz(eps1) * Es >= Fyd)
-                    sigma1 = bgk(eps1) * Fyd;
-                if (bfz(eps2) * Es >= Fyd)
-                    sigma2 = bgk(eps2) * Fyd;
+                if (Abs(eps1) * Es >= Fyd)
+                    sigma1 = Sign(eps1) * Fyd;
+                if (Abs(eps2) * Es >= Fyd)
+                    sigma2 = Sign(eps2) * Fyd;
 
                 double Mro3 = 0d;
                 double xf = 0d;
