@@ -12,7 +12,7 @@ namespace EC2.Math
         #region Methods
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        private static double GetEpsU5_m(ProjectData a, LoadCase b)
+        private static double GetColumnMinimumReinforcement(ProjectData a, LoadCase b)
         {
             if (a.Element.Calculation.Reinforcement != CalculationData.ReinforcementType.Column)
             {
@@ -78,7 +78,7 @@ namespace EC2.Math
             return System.Math.Max(results, GetCrackMinReinforcement(a, b));
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        private static double GetGEpsS1(ProjectData a, LoadCase b)
+        private static double GetBeamMinimumReinforcement(ProjectData a, LoadCase b)
         {
             if (a.Element.Calculation.Reinforcement != CalculationData.ReinforcementType.Beam)
             {

@@ -202,10 +202,10 @@ namespace EC2.Math
             switch (GetReinforcement(GetCalculation((object)data.Element)))
             {
                 case CalculationData.ReinforcementType.Beam:
-                    result = GetGEpsS1(data, loadCase);
+                    result = GetBeamMinimumReinforcement(data, loadCase);
                     break;
                 case CalculationData.ReinforcementType.Column:
-                    result = GetEpsU5_m(data, loadCase);
+                    result = GetColumnMinimumReinforcement(data, loadCase);
                     break;
             }
 
