@@ -129,7 +129,7 @@ namespace EC2.Math
             double legs = GetNumberOfArms(tData.Shear);
             double axialForce = -(double)CellToBoxedDouble(GetNValue(GetLoad(tData.Case)));
             double stirrupArea = 0.25 * legs * System.Math.PI * stirrupDiameter * stirrupDiameter;
-            double grossArea = СвойстваСечения(GetElementSectionType(data.Element));
+            double grossArea = GetGrossSectionArea(GetElementSectionType(data.Element));
             double longitudinalArea = (double)CellToBoxedDouble(GetAs(GetCaseArea(tData.Case)));
             double concreteArea = grossArea - longitudinalArea;
             // Axial compression is capped at 0.2 of the field

@@ -37,7 +37,7 @@ namespace EC2.Math
             double gammaC = (double)CellToBoxedDouble(GetSafetyC(GetCalculation((object)data.Element)));
             double fctd = alphaCt * fctk / gammaC;
 
-            double grossArea = СвойстваСечения(GetElementSectionType((object)data.Element));
+            double grossArea = GetGrossSectionArea(GetElementSectionType((object)data.Element));
             double longitudinalArea = (double)CellToBoxedDouble(GetAs(GetCaseArea(GetCaseForCheckboxes((object)current))));
             double concreteArea = grossArea - longitudinalArea;
 

@@ -59,7 +59,7 @@ namespace EC2.Math {
       return Result;
     }
 
-    private static double Строка4(PhaseIICoeffs coeffs, ProjectData project, double at) {
+    private static double GetBarDiameterFactor(PhaseIICoeffs coeffs, ProjectData project, double at) {
       LoadsType loadsType = GetBundleLoadType(GetIssueCurrent(project.Issue));
       double f = 0;
       double предел = 0;
@@ -102,7 +102,7 @@ namespace EC2.Math {
         (2.9e+06 * f * (H - второй));
     }
 
-    private static double СвойстваСечения(SectionType shape) {
+    private static double GetGrossSectionArea(SectionType shape) {
       double Result;
       switch (shape) {
         case SectionType.Rectangular:
