@@ -70,10 +70,10 @@ namespace EC2.Math
 			// reaching the top limit, or by throwing.
 			while (true)
 			{
-				Line2d lineCompression = new Line2d(line, cara.pointToLine(pointsp, line, lambda));
-				Point2d[] x0 = cara.intersectPolyPolyLine(pointList, lineCompression, pointsp);
-				Point2d centroid = cara.centroidPoly(x0);
-				double Fc = Fcd * eta * cara.areaPoly(x0);
+				Line2d lineCompression = new Line2d(line, PolygonOperations.pointToLine(pointsp, line, lambda));
+				Point2d[] x0 = PolygonOperations.intersectPolyPolyLine(pointList, lineCompression, pointsp);
+				Point2d centroid = PolygonOperations.centroidPoly(x0);
+				double Fc = Fcd * eta * PolygonOperations.areaPoly(x0);
 				s = System.Math.Abs(centroid.Y - d1);
 				double Muom = M_sd - Fc * s;
 				// The larger of the applied and resisting moment is used as the reference, so the
@@ -105,7 +105,7 @@ namespace EC2.Math
 				// the sign of the residual moment, so convergence is linear and the tolerance
 				// bounds the relative error only.
 				double step = -0.01 * System.Math.Sign(Muom);
-				Point2d prusecnik = cara.intersectLineLine(lineVertical, line);
+				Point2d prusecnik = PolygonOperations.intersectLineLine(lineVertical, line);
 				LineSeg2d segment = new LineSeg2d(prusecnik, pointsp);
 				line.MoveTo(segment.PointAtParam(step));
 			}
@@ -126,10 +126,10 @@ namespace EC2.Math
 			// d2.
 			resultData.x = alphab_bal * d;
 			line.MoveTo(new Point2d(0, H - resultData.x));
-			Line2d lineLimit = new Line2d(line, cara.pointToLine(pointsp, line, lambda));
-			Point2d[] pointsCX = cara.intersectPolyPolyLine(pointList, lineLimit, pointsp);
-			Point2d centroidLimit = cara.centroidPoly(pointsCX);
-			double FcLimit = Fcd * eta * cara.areaPoly(pointsCX);
+			Line2d lineLimit = new Line2d(line, PolygonOperations.pointToLine(pointsp, line, lambda));
+			Point2d[] pointsCX = PolygonOperations.intersectPolyPolyLine(pointList, lineLimit, pointsp);
+			Point2d centroidLimit = PolygonOperations.centroidPoly(pointsCX);
+			double FcLimit = Fcd * eta * PolygonOperations.areaPoly(pointsCX);
 			s = System.Math.Abs(centroidLimit.Y - d1);
 			double M_Rd_low = FcLimit * s;
 

@@ -118,7 +118,7 @@ namespace EC2.Math
         }
 
         /// <summary>Polygon helpers of the flanged-section design (Calculator.AxialForceWithBendingDesign).</summary>
-        private static class cara
+        private static class PolygonOperations
         {
             /// <summary>The point at lambda of the way from p to its foot on the line.</summary>
             public static Point2d pointToLine(Point2d p, Line2d line, double lambda)
