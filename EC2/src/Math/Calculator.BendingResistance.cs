@@ -87,7 +87,7 @@ namespace EC2.Math
 
             // A valid direct result ends the method here; the strain iterations below run only
             // when the direct solution is invalid.
-            var resistance = MNkxzC1(depth, tensionArea, compressionArea, width, out neutralAxisDepth);
+            var resistance = CalcBalancedBendingResistance(depth, tensionArea, compressionArea, width, out neutralAxisDepth);
             if (!double.IsNaN(resistance))
                 return resistance;
 
@@ -224,7 +224,7 @@ namespace EC2.Math
 
             #region Positive bending
 
-            var mRdPositive = MNkxxC1(FlangeWidth, FlangeThickness, BottomCover, TopCover, as1, as2, out depthPositive, out exceedsPositive);
+            var mRdPositive = CalcFlangedBendingResistance(FlangeWidth, FlangeThickness, BottomCover, TopCover, as1, as2, out depthPositive, out exceedsPositive);
 
             SetLimitExceeded(GetRoData(loadCase), exceedsPositive);
             SetPositiveResistance(loadCase.Load, ToDataCell(mRdPositive < 0 ? 0 : mRdPositive));
@@ -250,7 +250,7 @@ namespace EC2.Math
                 case SectionType.HShape:
                     // H sections have a flange on both faces, so hogging uses the flanged
                     // calculation with the faces swapped.
-                    mRdNegative = MNkxxC1(BottomFlangeWidth, BottomFlangeThickness, TopCover, BottomCover, as2, as1, out depthNegative, out exceedsNegative);
+                    mRdNegative = CalcFlangedBendingResistance(BottomFlangeWidth, BottomFlangeThickness, TopCover, BottomCover, as2, as1, out depthNegative, out exceedsNegative);
                     break;
             }
 

@@ -27,7 +27,7 @@ namespace EC2.Math
 		/// <param name="state">state returned by the rectangular calculation, otherwise false</param>
 		/// <returns>The bending resistance.</returns>
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-		private static double MNkxxC1(double flangeWidth, double flangeDepth, double tensionCover, double compressionCover, double tensionArea, double compressionArea, out double compressionDepth, out bool state)
+		private static double CalcFlangedBendingResistance(double flangeWidth, double flangeDepth, double tensionCover, double compressionCover, double tensionArea, double compressionArea, out double compressionDepth, out bool state)
 		{
 			state = false;
 			double effectiveDepth = H - tensionCover;
@@ -130,7 +130,7 @@ namespace EC2.Math
 		/// <param name="compressionDepth">depth of the compression zone</param>
 		/// <returns>The bending resistance, or NaN when the tension reinforcement is insufficient.</returns>
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-		private static double MNkxzC1(double effectiveDepth, double tensionArea, double compressionArea, double width, out double compressionDepth)
+		private static double CalcBalancedBendingResistance(double effectiveDepth, double tensionArea, double compressionArea, double width, out double compressionDepth)
 		{
 			double yieldStrain = EpsilonYd;
 			// Neutral-axis depth when the concrete reaches 0.0035 while the steel reaches
