@@ -565,7 +565,7 @@ namespace EC2.Math
             }
         }
 
-        // The protection guard under this file's name for it (DESIGN.md section 3).
+        // The protection guard under this file's name for it.
         private static bool CheckVKN(int offset) { return OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.MNGAFBCPJCAPDECEPLLFCJPMPMMLGGEELMCL(offset); }
     }
 }
