@@ -71,7 +71,7 @@ namespace EC2.Math
 			{
 				// The section is rebuilt with the current areas before the eccentricities are
 				// recomputed, so each pass uses the reinforcement from the previous pass.
-				CalcBuckling((object)data.Element, (object)((BraveRex.Data.Selector<BraveRex.Data.Material>)GetConcreteMaterial(data.Element)).SelectedClone, bucklingData, antibucklingData, areaAs1, areaAs1, areaAs2, areaAs2, normalForce);
+				CalcBuckling(data.Element, ((BraveRex.Data.Selector<BraveRex.Data.Material>)GetConcreteMaterial(data.Element)).SelectedClone, bucklingData, antibucklingData, areaAs1, areaAs1, areaAs2, areaAs2, normalForce);
 				double eccentricityY = CalcTotalEccentricity(Abs((double)CellToBoxedDouble(GetExternalMz(GetLoad(lc))) / normalForce), bucklingData);
 				double eccentricityZ = CalcTotalEccentricity(Abs((double)CellToBoxedDouble(GetLoadMz(GetLoad(lc))) / normalForce), antibucklingData);
 				// The design moments are rebuilt as N times the eccentricity, so their sign
@@ -90,14 +90,14 @@ namespace EC2.Math
 				var listOfOptimizedResults = new List<double[]>();
 				// The Third layout gets the load case's own force, not the adjusted normalForce.
 				// That matters when N was zero and was replaced.
-				listOfOptimizedResults.Add((double[])InvokeCalculatePoint(areaAs1, areaAs2, factorY, factorZ, momentY, momentZ, (double)CellToBoxedDouble(GetNValue(GetLoad(lc))), (object)s, CalculationDirection.Third, (object)data));
+				listOfOptimizedResults.Add((double[])InvokeCalculatePoint(areaAs1, areaAs2, factorY, factorZ, momentY, momentZ, (double)CellToBoxedDouble(GetNValue(GetLoad(lc))), s, CalculationDirection.Third, data));
 				if (!isSymmetric)
 				{
-					listOfOptimizedResults.Add((double[])InvokeCalculatePoint(areaAs1, areaAs2, factorY, factorZ, momentY, momentZ, normalForce, (object)s, CalculationDirection.First, (object)data));
-					listOfOptimizedResults.Add((double[])InvokeCalculatePoint(areaAs1, areaAs2, factorY, factorZ, momentY, momentZ, normalForce, (object)s, CalculationDirection.Second, (object)data));
-					listOfOptimizedResults.Add((double[])InvokeCalculatePoint(areaAs1, areaAs2, factorY, factorZ, momentY, momentZ, normalForce, (object)s, CalculationDirection.Fourth, (object)data));
-					listOfOptimizedResults.Add((double[])InvokeCalculatePoint(areaAs1, areaAs2, factorY, factorZ, momentY, momentZ, normalForce, (object)s, CalculationDirection.Fifth, (object)data));
-					listOfOptimizedResults.Add((double[])InvokeCalculatePoint(areaAs1, areaAs2, factorY, factorZ, momentY, momentZ, normalForce, (object)s, CalculationDirection.Seventh, (object)data));
+					listOfOptimizedResults.Add((double[])InvokeCalculatePoint(areaAs1, areaAs2, factorY, factorZ, momentY, momentZ, normalForce, s, CalculationDirection.First, data));
+					listOfOptimizedResults.Add((double[])InvokeCalculatePoint(areaAs1, areaAs2, factorY, factorZ, momentY, momentZ, normalForce, s, CalculationDirection.Second, data));
+					listOfOptimizedResults.Add((double[])InvokeCalculatePoint(areaAs1, areaAs2, factorY, factorZ, momentY, momentZ, normalForce, s, CalculationDirection.Fourth, data));
+					listOfOptimizedResults.Add((double[])InvokeCalculatePoint(areaAs1, areaAs2, factorY, factorZ, momentY, momentZ, normalForce, s, CalculationDirection.Fifth, data));
+					listOfOptimizedResults.Add((double[])InvokeCalculatePoint(areaAs1, areaAs2, factorY, factorZ, momentY, momentZ, normalForce, s, CalculationDirection.Seventh, data));
 					listOfOptimizedResults.Add(CalculatePoint(areaAs1, areaAs2, factorY, factorZ, momentY, momentZ, normalForce, s, CalculationDirection.Sixth, data));
 				}
 
@@ -173,13 +173,13 @@ namespace EC2.Math
 						Result = (BucklingResult)GetResultBucklingZ(GetRoData(lc)),
 						CalculationType = CalculationType.Design,
 						IsCalculated = (double)(BraveRex.Data.DataCell)GetNValue(GetLoad(lc)) < 0d,
-						IsEnabled = CheckForGeometricalImperfection(GetColumnBendingMoment(GetColumnReinforcement((object)data.Issue))),
+						IsEnabled = CheckForGeometricalImperfection(GetColumnBendingMoment(GetColumnReinforcement(data.Issue))),
 						Options = BucklingOptions.Section
 					};
-				SetBucklingCoefficient(antibucklingData.Data, GetManualBucklingOnZ(GetColumnReinforcement((object)data.Issue)));
+				SetBucklingCoefficient(antibucklingData.Data, GetManualBucklingOnZ(GetColumnReinforcement(data.Issue)));
 				// The antibuckling length is set after construction from the same value as the
 				// buckling length below, so both directions share one length.
-				SetBucklingLength(antibucklingData.Data, ToDataCell((double)GetColumnLength(GetColumnReinforcement((object)data.Issue))));
+				SetBucklingLength(antibucklingData.Data, ToDataCell((double)GetColumnLength(GetColumnReinforcement(data.Issue))));
 
 				bucklingData = new BucklingContext
 					{
@@ -187,11 +187,11 @@ namespace EC2.Math
 						Result = (BucklingResult)GetResultBucklingY(GetRoData(lc)),
 						CalculationType = CalculationType.Design,
 						IsCalculated = (double)CellToBoxedDouble(GetNValue(GetLoad(lc))) < 0d,
-						IsEnabled = CheckForGeometricalImperfection(GetColumnBendingMoment(GetColumnReinforcement((object)data.Issue))),
+						IsEnabled = CheckForGeometricalImperfection(GetColumnBendingMoment(GetColumnReinforcement(data.Issue))),
 						Options = BucklingOptions.Shape
 					};
 				SetBucklingCoefficient(bucklingData.Data, data.Issue.ColumnReinforcement.ManualBucklingOnY);
-				bucklingData.Data.Length = (BraveRex.Data.DataCell)ToDataCell((double)GetColumnLength(GetColumnReinforcement((object)data.Issue)));
+				bucklingData.Data.Length = (BraveRex.Data.DataCell)ToDataCell((double)GetColumnLength(GetColumnReinforcement(data.Issue)));
 			}
 		}
 

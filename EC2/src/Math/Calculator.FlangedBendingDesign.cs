@@ -113,7 +113,7 @@ namespace EC2.Math
             // Neutral axis inside the flange: the section acts as a rectangle of width Bf.
             if (sBData.x <= Hf)
             {
-                CommonCalcSimpleBendingDesignCalcForRectOf(ξ, ξ_lim, d, flangeCapacity, μ, d1, d2, (object)sBData);
+                CommonCalcSimpleBendingDesignCalcForRectOf(ξ, ξ_lim, d, flangeCapacity, μ, d1, d2, sBData);
                 return sBData;
             }
 
@@ -219,7 +219,7 @@ namespace EC2.Math
                 }
                 if (!(ξ <= ξ_lim))
                 {
-                    CommonCalcSimpleBendingDesignCalcForRectOf(ξ, ξ_lim, d, flangeCapacity, μ, d1, d2, (object)sBData);
+                    CommonCalcSimpleBendingDesignCalcForRectOf(ξ, ξ_lim, d, flangeCapacity, μ, d1, d2, sBData);
                     return sBData;
                 }
                 double ω = GetOmegaFromTable6(ξ, δ1, assignCombinationTypes);

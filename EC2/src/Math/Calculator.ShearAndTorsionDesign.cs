@@ -9,11 +9,11 @@ namespace EC2.Math
         public static void DesignCalcShearAndTorsion(ProjectData data, bool VrdcAndMaxSpacingOnly)
         {
             CalculateDesign(data, null);
-            var current = (AllCalcTypeData)GetShearAndTorsionFlag(GetIssueNumber((object)data.Issue));
+            var current = (AllCalcTypeData)GetShearAndTorsionFlag(GetIssueNumber(data.Issue));
             if (data.Element.Type == SectionType.Circular)
                 B = H = 2d * Radius;
 
-            double cotTheta = (double)CellToBoxedDouble((object)((ShearData)GetForShearCheckbox((object)current)).CtgTheta);
+            double cotTheta = (double)CellToBoxedDouble(((ShearData)GetForShearCheckbox(current)).CtgTheta);
             // The strut angle is limited to 1 <= cot(theta) <= 2.5, that is about 21.8 to 45
             // degrees; outside this range nothing is calculated.
             if (cotTheta < 1d || cotTheta > 2.5)
@@ -23,7 +23,7 @@ namespace EC2.Math
             }
 
             double tolerance = 1e-10;
-            double alpha = (double)CellToBoxedDouble((object)((Selector<DataCell>)GetInclination(GetForShearCheckbox((object)current))).Selected);
+            double alpha = (double)CellToBoxedDouble(((Selector<DataCell>)GetInclination(GetForShearCheckbox(current))).Selected);
             // Stirrup inclination must lie between 45 and 90 degrees; the tolerance lets exact
             // pi/4 and pi/2 pass despite rounding.
             if (alpha - System.Math.PI / 4 < -tolerance || alpha - System.Math.PI / 2 > tolerance)
@@ -32,48 +32,48 @@ namespace EC2.Math
                 return;
             }
 
-            double fctk = (double)(DataCell)GetFctk005((object)((Selector<Material>)GetConcreteMaterial((object)data.Element)).SelectedClone);
+            double fctk = (double)(DataCell)GetFctk005(((Selector<Material>)GetConcreteMaterial(data.Element)).SelectedClone);
             double alphaCt = 1d;
-            double gammaC = (double)CellToBoxedDouble(GetSafetyC(GetCalculation((object)data.Element)));
+            double gammaC = (double)CellToBoxedDouble(GetSafetyC(GetCalculation(data.Element)));
             double fctd = alphaCt * fctk / gammaC;
 
-            double grossArea = GetGrossSectionArea(GetElementSectionType((object)data.Element));
-            double longitudinalArea = (double)CellToBoxedDouble(GetAs(GetCaseArea(GetCaseForCheckboxes((object)current))));
+            double grossArea = GetGrossSectionArea(GetElementSectionType(data.Element));
+            double longitudinalArea = (double)CellToBoxedDouble(GetAs(GetCaseArea(GetCaseForCheckboxes(current))));
             double concreteArea = grossArea - longitudinalArea;
 
-            var shearCoefficients = (ShearCoefficients)GetShearCoefficients((object)coefficients);
-            SetCrd(GetForShearCheckbox((object)current), ToDataCell((double)(GetIsAuto(GetCRdc((object)shearCoefficients)) ? 0.18 : CellToDouble(GetCRdc((object)shearCoefficients)))));
+            var shearCoefficients = (ShearCoefficients)GetShearCoefficients(coefficients);
+            SetCrd(GetForShearCheckbox(current), ToDataCell((double)(GetIsAuto(GetCRdc(shearCoefficients)) ? 0.18 : CellToDouble(GetCRdc(shearCoefficients)))));
 
             double cRdc = ShearCoefficientCRdc(GetNationalAnnex(), gammaC);
-            double axialForce = -(double)CellToBoxedDouble(GetNValue(GetLoad(GetCaseForCheckboxes((object)current))));
+            double axialForce = -(double)CellToBoxedDouble(GetNValue(GetLoad(GetCaseForCheckboxes(current))));
             // Axial stress is capped at 0.2 times the value passed to bis; axial force is negated
             // so compression becomes positive here.
             double sigmaCp = GetMinimum(axialForce / concreteArea, 0.2 * Fcd);
-            double effectiveDepth = EffectiveDepth(GetElementSectionType((object)data.Element));
+            double effectiveDepth = EffectiveDepth(GetElementSectionType(data.Element));
             // The longitudinal reinforcement ratio is capped at 0.02, so heavier reinforcement
             // adds no further concrete shear resistance.
             double rhoL = GetMinimum(longitudinalArea / (B * effectiveDepth), 0.02);
-            double k1 = (double)CellToBoxedDouble(GetShearK1((object)shearCoefficients));
+            double k1 = (double)CellToBoxedDouble(GetShearK1(shearCoefficients));
             double sizeFactor = ShearCoefficientK(GetNationalAnnex(), effectiveDepth);
 
             double vRdc = (cRdc * sizeFactor * 10000d * System.Math.Pow(100d * rhoL * Fck, 1d / 3d) + k1 * sigmaCp) *
                 B * effectiveDepth;
-            double partialFactor = CellToDouble(GetSafetyC(GetCalculation((object)data.Element)));
+            double partialFactor = CellToDouble(GetSafetyC(GetCalculation(data.Element)));
             double vMin = ShearCoefficientNiMin(GetNationalAnnex(), sizeFactor, Fck, partialFactor, effectiveDepth);
             // Concrete shear resistance never falls below the minimum term (vMin + k1 * sigmaCp)
             // times the width and depth product.
             vRdc = GetMaxExternalMoment(vRdc, (vMin + k1 * sigmaCp) * B * effectiveDepth);
-            SetVrdc(GetForShearCheckbox((object)current), ToDataCell(vRdc));
+            SetVrdc(GetForShearCheckbox(current), ToDataCell(vRdc));
 
-            double shearForce = Abs((double)CellToBoxedDouble(GetShearForce(GetLoad(GetCaseForCheckboxes((object)current)))));
+            double shearForce = Abs((double)CellToBoxedDouble(GetShearForce(GetLoad(GetCaseForCheckboxes(current)))));
             var torsion = GetTorsionParameters(data.Element);
             double torsionResistanceMax = CalcTorsionCapacity(torsion, data.Element);
-            double torsionMoment = (double)CellToBoxedDouble(GetLoadT(GetLoad(GetCaseForCheckboxes(GetShearAndTorsionFlag(GetIssueNumber((object)data.Issue))))));
-            double stirrupDiameter = (double)GetBarSize((object)data.Element.StirrupsThickness.SelectedClone);
+            double torsionMoment = (double)CellToBoxedDouble(GetLoadT(GetLoad(GetCaseForCheckboxes(GetShearAndTorsionFlag(GetIssueNumber(data.Issue))))));
+            double stirrupDiameter = (double)GetBarSize(data.Element.StirrupsThickness.SelectedClone);
             double cotAlpha = 1d / Tan(alpha);
 
             double maxSpacing;
-            CalculationData.ReinforcementType reinforcementType = GetReinforcement(GetCalculation((object)data.Element));
+            CalculationData.ReinforcementType reinforcementType = GetReinforcement(GetCalculation(data.Element));
             // For columns the stirrup spacing limit is the least of 40 stirrup diameters, 0.4 and
             // the smaller section dimension.
             if (reinforcementType == CalculationData.ReinforcementType.Column)
@@ -88,8 +88,8 @@ namespace EC2.Math
                     maxSpacing = GetMinimum(0.75 * effectiveDepth * (1d + cotAlpha), 0.6);
             }
 
-            SetMaxSpacing(GetForShearCheckbox((object)current), ToDataCell(maxSpacing));
-            SetTrdc(GetForShearCheckbox((object)current), ToDataCell(2d * torsion.EffectiveAreaOfTorsionModel * torsion.EffectiveWidthOfPipeModel * fctd));
+            SetMaxSpacing(GetForShearCheckbox(current), ToDataCell(maxSpacing));
+            SetTrdc(GetForShearCheckbox(current), ToDataCell(2d * torsion.EffectiveAreaOfTorsionModel * torsion.EffectiveWidthOfPipeModel * fctd));
             // When only VRd,c and the spacing limit are wanted, the method stops once those values
             // and the torsion cracking resistance are stored.
             if (VrdcAndMaxSpacingOnly)
@@ -101,12 +101,12 @@ namespace EC2.Math
             // from dividing by zero and makes that term huge instead.
             if (shearForce / (vRdc + zeroAccuracy) + torsionMoment / (torsionResistanceConcrete + zeroAccuracy) < 1d)
             {
-                SetIsNotRequired(GetForShearCheckbox((object)current), true);
+                SetIsNotRequired(GetForShearCheckbox(current), true);
                 warningCollector.AddWarning((string)GetShearIsNotRequiredText(), null);
                 return;
             }
 
-            uint legs = GetNumberOfArms(GetForShearCheckbox((object)current));
+            uint legs = GetNumberOfArms(GetForShearCheckbox(current));
             // Total stirrup area is legs times the bar area pi * d^2 / 4; for example 2 legs of
             // 0.01 give about 1.571e-4.
             double stirrupArea = 0.25 * legs * System.Math.PI * stirrupDiameter * stirrupDiameter;
@@ -114,8 +114,8 @@ namespace EC2.Math
             double leverArm = 0.9 * effectiveDepth;
             double nu = 0.6 * (1d - Fck / (250d * upperLimit));
             double alphaCw = AreaEffFI(axialForce, sigmaCp);
-            double gammaS = (double)CellToBoxedDouble(GetSafetyS(GetCalculation((object)data.Element)));
-            double fyk = (double)CellToBoxedDouble(GetResistance((object)((Selector<Material>)GetStirrupsMaterial((object)data.Element)).SelectedClone));
+            double gammaS = (double)CellToBoxedDouble(GetSafetyS(GetCalculation(data.Element)));
+            double fyk = (double)CellToBoxedDouble(GetResistance(((Selector<Material>)GetStirrupsMaterial(data.Element)).SelectedClone));
             double fywd = fyk / gammaS;
 
             double stirrupSpacing = StirrupSpacing(current, cotTheta, tolerance, alpha, shearForce, cotAlpha, stirrupArea, designShear, leverArm, nu, alphaCw, fywd,
@@ -138,10 +138,10 @@ namespace EC2.Math
             if (longitudinalArea < requiredLongitudinalArea)
                 warningCollector.AddWarning((string)GetTooSmallReinfAreaText(), null);
 
-            SetSpacing((object)current.Shear, ToDataCell(stirrupSpacing));
-            ((ShearData)GetForShearCheckbox((object)current)).Trdc = (DataCell)ToDataCell(2d * torsion.EffectiveAreaOfTorsionModel * torsion.EffectiveWidthOfPipeModel * fctd);
-            SetResultRo(GetRoData(GetCaseForCheckboxes((object)current)), ToDataCell(shearReinforcementRatio));
-            SetRomin(GetForShearCheckbox((object)current), ToDataCell(0.08 * Sqrt(Fck / upperLimit) /
+            SetSpacing(current.Shear, ToDataCell(stirrupSpacing));
+            ((ShearData)GetForShearCheckbox(current)).Trdc = (DataCell)ToDataCell(2d * torsion.EffectiveAreaOfTorsionModel * torsion.EffectiveWidthOfPipeModel * fctd);
+            SetResultRo(GetRoData(GetCaseForCheckboxes(current)), ToDataCell(shearReinforcementRatio));
+            SetRomin(GetForShearCheckbox(current), ToDataCell(0.08 * Sqrt(Fck / upperLimit) /
                 (Fyk / upperLimit)));
         }
 
@@ -165,7 +165,7 @@ namespace EC2.Math
                 // warning are set and the spacing is still returned.
                 if (shearForce / shearResistanceMax + torsionMoment / torsionResistanceMax > 1d)
                 {
-                    SetIsStressTooBig(GetForShearCheckbox((object)current), true);
+                    SetIsStressTooBig(GetForShearCheckbox(current), true);
                     warningCollector.AddWarning((string)GetStressInConcreteTooBigText(), null);
                 }
             }
@@ -177,7 +177,7 @@ namespace EC2.Math
                     (1d + Sqr(cotTheta));
                 if (shearForce / shearResistanceMax + torsionMoment / torsionResistanceMax > 1d)
                 {
-                    SetIsStressTooBig(GetForShearCheckbox((object)current), true);
+                    SetIsStressTooBig(GetForShearCheckbox(current), true);
                     warningCollector.AddWarning(PC.StressInConcreteTooBig, null);
                 }
                 spacingShear = designShear != 0d ? stirrupArea / designShear * leverArm * fywd * (cotTheta + cotAlpha) * Sin(alpha) : 0d;
@@ -199,7 +199,7 @@ namespace EC2.Math
         private static double LoadCaseValue(ProjectData data, LoadCase loadCase)
         {
             double result = 0d;
-            switch (GetReinforcement(GetCalculation((object)data.Element)))
+            switch (GetReinforcement(GetCalculation(data.Element)))
             {
                 case CalculationData.ReinforcementType.Beam:
                     result = GetBeamMinimumReinforcement(data, loadCase);
@@ -209,8 +209,8 @@ namespace EC2.Math
                     break;
             }
 
-            var calculationData = (CalculationData)GetCalculation((object)data.Element);
-            if (GetCrackCalculationStandard((object)calculationData) == CalculationData.CrackCalculationStandardType.EN1992_3 &&
+            var calculationData = (CalculationData)GetCalculation(data.Element);
+            if (GetCrackCalculationStandard(calculationData) == CalculationData.CrackCalculationStandardType.EN1992_3 &&
                 AreEqual(GetCultureName(GetConstructionStandard((object)calculationData)), (object)OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(25146)))
                 result = GetCrackMinReinforcement(data, loadCase);
             return result;
@@ -218,31 +218,31 @@ namespace EC2.Math
 
         private static double MinimumReinforcementArea(ProjectData data, LoadCase loadCase)
         {
-            var shape = (ShapeSettings)GetShapeData((object)data.Element);
+            var shape = (ShapeSettings)GetShapeData(data.Element);
             // Only rectangular sections under the current calculation type get a minimum area;
             // every other case returns 0.
-            if (!GetCalcTypeIncludeMinimumReinforcement((object)((AllCalcTypeBase)GetIssueCurrent((object)data.Issue)).Current) || GetSectionType((object)shape) != SectionType.Rectangular)
+            if (!GetCalcTypeIncludeMinimumReinforcement(((AllCalcTypeBase)GetIssueCurrent(data.Issue)).Current) || GetSectionType(shape) != SectionType.Rectangular)
                 return 0d;
 
-            double sectionArea = GetColumnArea((object)shape);
-            double sectionWidth = GetShapeWidth((object)shape);
-            double sectionHeight = GetLocalProjLength((object)shape);
+            double sectionArea = GetColumnArea(shape);
+            double sectionWidth = GetShapeWidth(shape);
+            double sectionHeight = GetLocalProjLength(shape);
             double requiredArea = 0d;
             // The floor of the result is 0.125 % of the section area.
             double minimumArea = 0.00125 * sectionArea;
             double stressLimit = 0.7 * Fctm;
-            double loadingAge = GetAgeConcreteFirstLoading((object)data.Element);
+            double loadingAge = GetAgeConcreteFirstLoading(data.Element);
             // The creep coefficient is taken at 36500 days, about 100 years, so long-term creep is
             // used.
             double days = 36500d;
-            double humidity = 0.01 * GetHumidityInPercentage((object)data.Element);
-            double creepCoefficient = CalcCreepCoefficient((ShapeSettings)GetShapeData((object)data.Element), ((Selector<Material>)GetConcreteMaterial((object)data.Element)).SelectedClone, sectionArea, humidity, days, loadingAge);
+            double humidity = 0.01 * GetHumidityInPercentage(data.Element);
+            double creepCoefficient = CalcCreepCoefficient((ShapeSettings)GetShapeData(data.Element), ((Selector<Material>)GetConcreteMaterial(data.Element)).SelectedClone, sectionArea, humidity, days, loadingAge);
 
-            switch (GetBundleLoadType(GetIssueCurrent((object)data.Issue)))
+            switch (GetBundleLoadType(GetIssueCurrent(data.Issue)))
             {
                 case LoadsType.AxialForceWithBending:
                 {
-                    double axialForce = (double)CellToBoxedDouble(GetNValue(GetLoad((object)loadCase)));
+                    double axialForce = (double)CellToBoxedDouble(GetNValue(GetLoad(loadCase)));
                     double axialStress = axialForce / sectionArea;
                     // Negative axial force gives no relief, so the axial stress is set to 0 and
                     // the full tensile strength term is used.
@@ -258,7 +258,7 @@ namespace EC2.Math
                     // When the steel stress reserve is not positive the formula has no meaning, so
                     // the area becomes 0; a negative axial force also gives 0.
                     requiredArea = stressReserve > 0d ? sectionWidth * sectionHeight * stressLimit / stressReserve : 0d;
-                    if ((double)CellToBoxedDouble(GetNValue(GetLoad((object)loadCase))) < 0d)
+                    if ((double)CellToBoxedDouble(GetNValue(GetLoad(loadCase))) < 0d)
                         requiredArea = 0d;
                     // The result is halved, presumably one half for each face.
                     requiredArea /= 2d;

@@ -209,7 +209,7 @@ namespace EC2.Math
 				loadsType = LoadsType.AxialForceWithBending;
 			}
 
-			StressAndCrack result = (StressAndCrack) GetStressesOf((object) data.Element, loadsType, (object) coeffs, force,
+			StressAndCrack result = (StressAndCrack) GetStressesOf( data.Element, loadsType,  coeffs, force,
 				(double) CellToBoxedDouble(GetMaximumMoment(GetRoData(loadCase))), tensionArea, issueParameter, modularRatio);
 			double minDepth = GetMinimum(0.05, 0.2*H);
 			// Depth floor: the larger of 0.05 and a fifth of the section height, e.g. height 0.5
@@ -227,7 +227,7 @@ namespace EC2.Math
 			// Tension term: 0.4 times the stored factor divided by the ratio rho, multiplied by (1
 			// + n*rho).
 			double tensionTerm = 0.4*Fctm/reinforcementRatio*(1d + modularRatio*reinforcementRatio);
-			double divisor = GetS_r_maxOf((object) element, (object) loadCase, reinforcementRatio, 1d, 0d);
+			double divisor = GetS_r_maxOf( element,  loadCase, reinforcementRatio, 1d, 0d);
 			double scaledValue = baseValue/divisor;
 			double stress = scaledValue*Es + tensionTerm;
 			// The limit is the scaled value times the factor divided by 0.6. It is replaced by
