@@ -261,7 +261,7 @@ namespace EC2.Math
 
             #endregion
 
-            ((AreaData)GetCaseArea(loadCase)).As = (BraveRex.Data.DataCell)ToDataCell(as1 + as2);
+            ((AreaData)GetCaseArea(loadCase)).As = ToDataCell(as1 + as2);
             SetNeutralAxisDepth(GetRoData(loadCase), ToDataCell(System.Math.Max(depthPositive, depthNegative)));
         }
 

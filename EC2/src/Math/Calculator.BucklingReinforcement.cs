@@ -110,7 +110,7 @@ namespace EC2.Math
 				var barCountAs1 = (int)Ceiling(areaAs1 / barArea);
 				var barCountAs2 = (int)Ceiling(areaAs2 / barArea);
 				SetAs1(GetCaseArea(lc), ToDataCell(barCountAs1 * barArea));
-				((AreaData)GetCaseArea(lc)).As2 = (BraveRex.Data.DataCell)ToDataCell(barCountAs2 * barArea);
+				((AreaData)GetCaseArea(lc)).As2 = ToDataCell(barCountAs2 * barArea);
 				// Read the stored areas back from the load case so the next pass starts from the
 				// rounded whole-bar layout, not from the raw optimum.
 				areaAs1 = (double)CellToBoxedDouble(GetAs1(lc.Area));
@@ -191,7 +191,7 @@ namespace EC2.Math
 						Options = BucklingOptions.Shape
 					};
 				SetBucklingCoefficient(bucklingData.Data, data.Issue.ColumnReinforcement.ManualBucklingOnY);
-				bucklingData.Data.Length = (BraveRex.Data.DataCell)ToDataCell((double)GetColumnLength(GetColumnReinforcement(data.Issue)));
+				bucklingData.Data.Length = ToDataCell((double)GetColumnLength(GetColumnReinforcement(data.Issue)));
 			}
 		}
 

@@ -166,12 +166,12 @@ public static partial class Calculator
 
         double δ_lim = (double)(BraveRex.Data.DataCell)GetMaxDeflection(deflection);
         SetDeflection(deflection, ToDataCell(δ));
-        ((LoadData)GetLoad(GetDeflectionCase(deflection))).M = (BraveRex.Data.DataCell)ToDataCell(M_cr);
+        ((LoadData)GetLoad(GetDeflectionCase(deflection))).M = ToDataCell(M_cr);
         SetFi(deflection, (BraveRex.Data.DataCell)φ);
-        deflection.AlphaE = (BraveRex.Data.DataCell)ToDataCell(α_e);
+        deflection.AlphaE = ToDataCell(α_e);
         SetEcs(deflection, ToDataCell(ε_cs));
-        deflection.B1 = (BraveRex.Data.DataCell)ToDataCell(EI_1);
-        deflection.B2 = (BraveRex.Data.DataCell)ToDataCell(EI_2);
+        deflection.B1 = ToDataCell(EI_1);
+        deflection.B2 = ToDataCell(EI_2);
 
         // Only the magnitude is compared with the limit, so upward and downward deflections are
         // treated alike.

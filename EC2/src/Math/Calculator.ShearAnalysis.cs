@@ -203,7 +203,7 @@ namespace EC2.Math
             // кручение
             TorsionParameters torsion = GetTorsionParameters(data.Element);
             double torsionConcrete = 2d * torsion.EffectiveAreaOfTorsionModel * torsion.EffectiveWidthOfPipeModel * designConcreteStrength;
-            tData.Shear.Trdc = (DataCell)ToDataCell(torsionConcrete);
+            tData.Shear.Trdc = ToDataCell(torsionConcrete);
 
             double sinAlpha = System.Math.Sin(alpha);
             // Stirrup shear grows with (ctgTheta + cotAlpha) times sin(alpha); with vertical
@@ -216,7 +216,7 @@ namespace EC2.Math
             // The resistance is the smaller of the stirrup and strut limits, so whichever of the
             // two fails first governs.
             double shearResistance = System.Math.Min(stirrupShear, strutShear);
-            ((LoadData)GetLoad(tData.Case)).V = (DataCell)ToDataCell(shearResistance);
+            ((LoadData)GetLoad(tData.Case)).V = ToDataCell(shearResistance);
 
             double torsionStrut = CalcTorsionCapacity(torsion, data.Element);
             double torsionStirrups = 2d * torsion.EffectiveAreaOfTorsionModel * designSteelStrength * (stirrupArea / spacing) * ctgTheta;

@@ -139,7 +139,7 @@ namespace EC2.Math
                 warningCollector.AddWarning((string)GetTooSmallReinfAreaText(), null);
 
             SetSpacing(current.Shear, ToDataCell(stirrupSpacing));
-            ((ShearData)GetForShearCheckbox(current)).Trdc = (DataCell)ToDataCell(2d * torsion.EffectiveAreaOfTorsionModel * torsion.EffectiveWidthOfPipeModel * fctd);
+            ((ShearData)GetForShearCheckbox(current)).Trdc = ToDataCell(2d * torsion.EffectiveAreaOfTorsionModel * torsion.EffectiveWidthOfPipeModel * fctd);
             SetResultRo(GetRoData(GetCaseForCheckboxes(current)), ToDataCell(shearReinforcementRatio));
             SetRomin(GetForShearCheckbox(current), ToDataCell(0.08 * Sqrt(Fck / upperLimit) /
                 (Fyk / upperLimit)));
