@@ -15,8 +15,8 @@ namespace EC2.Math
         [MethodImpl(MethodImplOptions.NoInlining)]
         private static double GetPolygonFactor(int sideCount, ShapeSettings shapeSettings)
         {
-            double num = 2d * Sin(3.141592653589793 / sideCount);
-            return num / (2d * Tan(3.141592653589793 / sideCount));
+            double num = 2d * Sin(System.Math.PI / sideCount);
+            return num / (2d * Tan(System.Math.PI / sideCount));
         }
 
         /// <summary>
@@ -72,13 +72,13 @@ namespace EC2.Math
                     break;
 
                 case SectionType.Circular:
-                    phaseIICoeffs.A_ceff = 3.1415926535897931 * (Sqr(Radius) - Sqr(Radius - Cover)) / 2;
+                    phaseIICoeffs.A_ceff = System.Math.PI * (Sqr(Radius) - Sqr(Radius - Cover)) / 2;
                     break;
 
                 case SectionType.Polygonal:
                     // The per-side term is multiplied back by
                     // NumBars, which must be non-zero.
-                    halfAngle = 3.141592653589793 / NumBars;
+                    halfAngle = System.Math.PI / NumBars;
                     polygonSize = Radius * Cos(halfAngle);
                     depth1 = GetMinimum(effectiveDepth, polygonSize / 2);
                     phaseIICoeffs.A_ceff = NumBars * (Sqr(polygonSize) - Sqr(polygonSize - depth1)) * Tan(halfAngle) / 2;

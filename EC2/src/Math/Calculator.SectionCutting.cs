@@ -240,7 +240,7 @@ namespace EC2.Math
                         // Starting at pi minus half a step puts the first vertex half a step off
                         // the downward axis, so for a square the bottom edge is horizontal: with 4
                         // vertices the step is pi/2 and the start is 3pi/4.
-                        cV.Rotate(3.141592653589793 - angle / 2);
+                        cV.Rotate(System.Math.PI - angle / 2);
 
                         Point2d[] polygonPoints = new Point2d[NumBars];
                         for (int i = 0; i < NumBars; i++)
