@@ -15,8 +15,8 @@ namespace EC2.Math
         [MethodImpl(MethodImplOptions.NoInlining)]
         private static double GetPolygonFactor(int sideCount, ShapeSettings shapeSettings)
         {
-            double num = 2d * Sin(System.Math.PI / sideCount);
-            return num / (2d * Tan(System.Math.PI / sideCount));
+            double sideLength = 2d * Sin(System.Math.PI / sideCount);
+            return sideLength / (2d * Tan(System.Math.PI / sideCount));
         }
 
         /// <summary>

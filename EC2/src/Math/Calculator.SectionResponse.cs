@@ -17,9 +17,9 @@ namespace EC2.Math
           // For the circular case, acos(d/v - 1) gives the half-angle of the compressed segment.
           // Worked example: with d equal to v, the angle is π/2, the chord is 2v and the area is
           // v²·π/2, so the offset is 8v³/(12·v²·π/2) = 4v/(3π), about 0.424v.
-          double num1 = System.Math.Acos(d / Calculator.Radius - 1.0);
-          double chord = 2.0 * Calculator.Radius * System.Math.Sin(num1);
-          double area = Calculator.Radius * Calculator.Radius * (System.Math.PI - num1 + 0.5 * System.Math.Sin(2.0 * num1));
+          double halfAngle = System.Math.Acos(d / Calculator.Radius - 1.0);
+          double chord = 2.0 * Calculator.Radius * System.Math.Sin(halfAngle);
+          double area = Calculator.Radius * Calculator.Radius * (System.Math.PI - halfAngle + 0.5 * System.Math.Sin(2.0 * halfAngle));
           return chord * chord * chord / (12.0 * area);
         case SectionType.Polygonal:
           Point2d[] fbpPoints = Calculator.GetClippedPolygon(Calculator.Radius, d, true, true);
