@@ -89,19 +89,19 @@ namespace EC2.Math
             WarnIfNoReinforcement((AreaData)allCalcTypeData.Case.Area);
         }
 
-        private static void FillSectionWidth(AllCalcTypeBase a, double b)
+        private static void FillSectionWidth(AllCalcTypeBase calcType, double barDiameter)
         {
             // This is the area of one bar, for example a 16 mm diameter gives 201.06.
-            double Area = b * b * System.Math.PI / 4;
-            switch (a.LoadType)
+            double Area = barDiameter * barDiameter * System.Math.PI / 4;
+            switch (calcType.LoadType)
             {
                 case LoadsType.AxialForce:
-                    a.Current.Case.Area.As = a.Current.Case.Area.Rods.NumRods * Area;
+                    calcType.Current.Case.Area.As = calcType.Current.Case.Area.Rods.NumRods * Area;
                     break;
                 case LoadsType.SimpleBending:
                 case LoadsType.AxialForceWithBending:
-                    a.Current.Case.Area.As1 = a.Current.Case.Area.Rods.NumRods1 * Area;
-                    a.Current.Case.Area.As2 = a.Current.Case.Area.Rods.NumRods2 * Area;
+                    calcType.Current.Case.Area.As1 = calcType.Current.Case.Area.Rods.NumRods1 * Area;
+                    calcType.Current.Case.Area.As2 = calcType.Current.Case.Area.Rods.NumRods2 * Area;
                     break;
             }
         }

@@ -12,25 +12,25 @@ namespace EC2.Math
         #region Methods
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        private static double GetColumnMinimumReinforcement(ProjectData a, LoadCase b)
+        private static double GetColumnMinimumReinforcement(ProjectData project, LoadCase loadCase)
         {
-            if (a.Element.Calculation.Reinforcement != CalculationData.ReinforcementType.Column)
+            if (project.Element.Calculation.Reinforcement != CalculationData.ReinforcementType.Column)
             {
                 return 0;
             }
-            if (!a.Issue.Current.Current.IncludeMinimumReinforcement)
+            if (!project.Issue.Current.Current.IncludeMinimumReinforcement)
             {
                 return 0;
             }
             double results = 0;
-            switch (a.Issue.Current.LoadType)
+            switch (project.Issue.Current.LoadType)
             {
                 case LoadsType.AxialForce:
                 case LoadsType.AxialForceWithBending:
                 case LoadsType.AxialForceWithBiaxialBending:
                     // The base column minimum is 0.2% of the section area (9.5.2(2)).
-                    double fccReal = 0.002 * a.Element.ShapeData.Area;
-                    double nzz = (double)b.Load.N;
+                    double fccReal = 0.002 * project.Element.ShapeData.Area;
+                    double nzz = (double)loadCase.Load.N;
                     double tmp;
                     // A positive axial force gives no force-based minimum, so only the 0.2% term
                     // applies; otherwise 10% of the force magnitude is divided by the factor
@@ -47,20 +47,20 @@ namespace EC2.Math
                     results = System.Math.Max(Fcm, fccReal);
                     break;
                 case LoadsType.SimpleBending:
-                    results = 0.002 * a.Element.ShapeData.Area;
+                    results = 0.002 * project.Element.ShapeData.Area;
                     break;
             }
 
             // For the non-circular sections the total is split between faces: halved for uniaxial
             // bending, quartered for biaxial bending. Other section types keep the full amount.
-            switch (a.Element.ShapeData.SectionType)
+            switch (project.Element.ShapeData.SectionType)
             {
                 case SectionType.Rectangular:
                 case SectionType.LShape:
                 case SectionType.TShape:
                 case SectionType.HShape:
                     {
-                        switch (a.Issue.Current.LoadType)
+                        switch (project.Issue.Current.LoadType)
                         {
                             case LoadsType.SimpleBending:
                             case LoadsType.AxialForceWithBending:
@@ -75,27 +75,27 @@ namespace EC2.Math
             }
 
             // The crack-control minimum takes over whenever it is larger.
-            return System.Math.Max(results, GetCrackMinReinforcement(a, b));
+            return System.Math.Max(results, GetCrackMinReinforcement(project, loadCase));
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        private static double GetBeamMinimumReinforcement(ProjectData a, LoadCase b)
+        private static double GetBeamMinimumReinforcement(ProjectData project, LoadCase loadCase)
         {
-            if (a.Element.Calculation.Reinforcement != CalculationData.ReinforcementType.Beam)
+            if (project.Element.Calculation.Reinforcement != CalculationData.ReinforcementType.Beam)
             {
                 return 0;
             }
-            if (!a.Issue.Current.Current.IncludeMinimumReinforcement)
+            if (!project.Issue.Current.Current.IncludeMinimumReinforcement)
             {
                 return 0;
             }
-            ShapeSettings shapeData = a.Element.ShapeData;
+            ShapeSettings shapeData = project.Element.ShapeData;
             double rzzt = 0;
-            switch (a.Issue.Current.LoadType)
+            switch (project.Issue.Current.LoadType)
             {
                 case LoadsType.SimpleBending:
                     // The sign of Myy selects which face is in tension and so which cover sets the
                     // effective depth.
-                    if ((double)b.Load.M < 0)
+                    if ((double)loadCase.Load.M < 0)
                     {
                         rzzt = shapeData.Height - shapeData.TopDistanceToEdge;
                     }
@@ -111,7 +111,7 @@ namespace EC2.Math
                 case LoadsType.AxialForceWithBending:
                     // The moment is shifted by the axial force times the lever arm from mid-height
                     // to the reinforcement; its sign selects the tension face.
-                    double tmp = (double)b.Load.M - (double)b.Load.N * (shapeData.Height / 2 - shapeData.DistanceToEdge);
+                    double tmp = (double)loadCase.Load.M - (double)loadCase.Load.N * (shapeData.Height / 2 - shapeData.DistanceToEdge);
                     if (tmp < 0)
                     {
                         rzzt = shapeData.Height - shapeData.TopDistanceToEdge;
@@ -129,13 +129,13 @@ namespace EC2.Math
             // effective depth.
             roT = System.Math.Max(roT, 0.0013);
             double f1 = roT * width * rzzt;
-            return System.Math.Max(f1, GetCrackMinReinforcement(a, b));
+            return System.Math.Max(f1, GetCrackMinReinforcement(project, loadCase));
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        private static double GetCrackMinReinforcement(ProjectData a, LoadCase b)
+        private static double GetCrackMinReinforcement(ProjectData project, LoadCase loadCase)
         {
-            AllCalcTypeBase current = a.Issue.Current;
-            if (a.Element.Calculation.Reinforcement == CalculationData.ReinforcementType.User)
+            AllCalcTypeBase current = project.Issue.Current;
+            if (project.Element.Calculation.Reinforcement == CalculationData.ReinforcementType.User)
             {
                 return 0;
             }
@@ -150,7 +150,7 @@ namespace EC2.Math
             {
                 return 0;
             }
-            ShapeSettings shape = a.Element.ShapeData;
+            ShapeSettings shape = project.Element.ShapeData;
             double tensionArea = shape.Area;
             double kc = 0;
             // For pure axial force kc stays 0, so this method returns 0 in that case; sigmaS = 1
@@ -159,13 +159,13 @@ namespace EC2.Math
             if (current.LoadType == LoadsType.SimpleBending)
             {
                 kc = 0.4;
-                double depth = (double)b.Result.CompressionZoneHeight;
+                double depth = (double)loadCase.Result.CompressionZoneHeight;
                 double scale = GetReductionFactor(Fck);
-                bool positiveMoment = !((double)b.Load.M < 0);
+                bool positiveMoment = !((double)loadCase.Load.M < 0);
                 // In bending, the compressed part above the scaled neutral-axis depth is removed
                 // so that only the tension zone remains.
                 tensionArea -= GetCompressedArea(shape.SectionType, true, positiveMoment, scale * depth);
-                sigmaS = System.Math.Max((double)b.Result.StressInSteel1Phase2, (double)b.Result.StressInSteel2Phase2);
+                sigmaS = System.Math.Max((double)loadCase.Result.StressInSteel1Phase2, (double)loadCase.Result.StressInSteel2Phase2);
             }
             double k = shape.GetKCoefficient();
             // A stress at or near zero would make the result unbounded, so 0 is returned instead.
@@ -176,28 +176,28 @@ namespace EC2.Math
             return 0;
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        private static double GetKG(ShapeSettings a)
+        private static double GetKG(ShapeSettings shape)
         {
             double width = 0;
             double height = 0;
-            switch (a.SectionType)
+            switch (shape.SectionType)
             {
                 case SectionType.Rectangular:
-                    width = a.Width;
-                    height = a.Height;
+                    width = shape.Width;
+                    height = shape.Height;
                     break;
                 case SectionType.LShape:
                 case SectionType.TShape:
-                    width = a.TopFlangeWidth;
-                    height = a.Height - a.TopFlangeHeight;
+                    width = shape.TopFlangeWidth;
+                    height = shape.Height - shape.TopFlangeHeight;
                     break;
                 case SectionType.HShape:
-                    width = System.Math.Max(a.TopFlangeWidth, a.BottomFlangeWidth);
-                    height = a.Height - a.TopFlangeHeight - a.BottomFlangeHeight;
+                    width = System.Math.Max(shape.TopFlangeWidth, shape.BottomFlangeWidth);
+                    height = shape.Height - shape.TopFlangeHeight - shape.BottomFlangeHeight;
                     break;
                 case SectionType.Circular:
                 case SectionType.Polygonal:
-                    width = height = a.Diameter;
+                    width = height = shape.Diameter;
                     break;
             }
             // The governing dimension is the smaller of the chosen width and the height; flanges
@@ -205,26 +205,26 @@ namespace EC2.Math
             return System.Math.Min(width, height);
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        private static void SetCalcResult(ProjectData a, LoadCase b)
+        private static void SetCalcResult(ProjectData project, LoadCase loadCase)
         {
             // Anchorage is always computed here: the data model holds no anchorage mode that would
             // keep user values.
-            ElementData c = a.Element;
-            AllCalcTypeData allCalcData = a.Issue.Current.Current;
-            LoadCase d = allCalcData.Case;
+            ElementData element = project.Element;
+            AllCalcTypeData allCalcData = project.Issue.Current.Current;
+            LoadCase designCase = allCalcData.Case;
             double asReq1;
             double asReq2;
             int count;
-            switch (a.Issue.Current.LoadType)
+            switch (project.Issue.Current.LoadType)
             {
                 case LoadsType.SimpleBending:
-                    asReq1 = (double)b.Area.As1;
-                    asReq2 = (double)b.Area.As2;
-                    count = d.Area.Rods.NumRods1;
+                    asReq1 = (double)loadCase.Area.As1;
+                    asReq2 = (double)loadCase.Area.As2;
+                    count = designCase.Area.Rods.NumRods1;
                     break;
                 case LoadsType.AxialForce:
-                    asReq1 = asReq2 = (double)b.Area.As;
-                    count = d.Area.Rods.NumRods;
+                    asReq1 = asReq2 = (double)loadCase.Area.As;
+                    count = designCase.Area.Rods.NumRods;
                     break;
                 // Only simple bending and pure axial force yield anchorage results; other load
                 // types leave the results as they were.
@@ -232,7 +232,7 @@ namespace EC2.Math
                     return;
             }
 
-            double diameter = (double)c.MainBarsThickness.SelectedClone;
+            double diameter = (double)element.MainBarsThickness.SelectedClone;
             // 0.7853981633974483 is pi/4, so this is the bar's cross-sectional area, pi*d^2/4; for
             // a 20 mm bar that is about 314 mm2.
             double barArea = 0.7853981633974483 * diameter * diameter;
@@ -264,8 +264,8 @@ namespace EC2.Math
             {
                 eta2 = (132 - diameterMm) / 100;
             }
-            double gammaC = (double)c.Calculation.SafetyC;
-            double fctk = (double)c.ConcreteMaterial.SelectedClone.f_ctk005;
+            double gammaC = (double)element.Calculation.SafetyC;
+            double fctk = (double)element.ConcreteMaterial.SelectedClone.f_ctk005;
             double alphaCt = 1;
             double fctd = alphaCt * fctk / gammaC;
             double fbd = 2.25 * eta1 * eta2 * fctd;
@@ -292,8 +292,8 @@ namespace EC2.Math
             // applied, so those three factors together cannot cut the length by more than 30%.
             double alpha = alpha1 * System.Math.Max(alpha2 * alpha3 * alpha5, 0.7) * alpha4;
 
-            d.Result.Lbd_comp = ToDataCell(System.Math.Max(alpha * lbRqd, lbMinComp));
-            d.Result.Lbd_tens = ToDataCell(System.Math.Max(alpha * lbRqd, lbMinTens));
+            designCase.Result.Lbd_comp = ToDataCell(System.Math.Max(alpha * lbRqd, lbMinComp));
+            designCase.Result.Lbd_tens = ToDataCell(System.Math.Max(alpha * lbRqd, lbMinTens));
         }
         #endregion
 

@@ -104,9 +104,9 @@ namespace EC2.Math
         /// interakce ohyb s normalovou silou
         /// </summary>
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        private static void AnalysisCalcRectangleBendingWithAxForce(ProjectData a)
+        private static void AnalysisCalcRectangleBendingWithAxForce(ProjectData data)
         {
-            var lc = (EC2.Data.LoadCase)GetCaseForCheckboxes(GetAFWithBending(GetAnalysis(a.Issue)));
+            var lc = (EC2.Data.LoadCase)GetCaseForCheckboxes(GetAFWithBending(GetAnalysis(data.Issue)));
             double A_s1 = (double)CellToBoxedDouble(GetAs1(GetCaseArea(lc)));
             double A_s2 = (double)CellToBoxedDouble(GetAs2(GetCaseArea(lc)));
             double etot = (double)CellToBoxedDouble(GetAreaEccentricity(GetCaseArea(lc)));
@@ -116,11 +116,11 @@ namespace EC2.Math
             if (etot == 0d) throw new Exception((string)GetMmaxMustBePositiveText());
 
             var r = new BucklingContext();
-            r.Data = (BucklingData)GetBucklingY(GetAFWithBending(GetAnalysis(a.Issue)));
+            r.Data = (BucklingData)GetBucklingY(GetAFWithBending(GetAnalysis(data.Issue)));
             var result = new BucklingResult();
-            SetResultBucklingY(((EC2.Data.LoadCase)GetCaseForCheckboxes(GetAFWithBABending(GetAnalysis(a.Issue)))).Result, result);
+            SetResultBucklingY(((EC2.Data.LoadCase)GetCaseForCheckboxes(GetAFWithBABending(GetAnalysis(data.Issue)))).Result, result);
             r.Result = result;
-            r.IsEnabled = GetUseBuckling(GetAFWithBending(GetAnalysis(a.Issue)));
+            r.IsEnabled = GetUseBuckling(GetAFWithBending(GetAnalysis(data.Issue)));
             r.CalculationType = EC2.Data.Core.CalculationType.Analysis;
             r.Options = BucklingOptions.Y;
             r.IsCalculated = true;
@@ -142,7 +142,7 @@ namespace EC2.Math
                 CalculateAxialResistance(A_s1, A_s2, etot, out N_rd2, out xc);
                 i++;
             }
-            while (CalcBuckling(a.Element, ((BraveRex.Data.Selector<BraveRex.Data.Material>)GetConcreteMaterial(a.Element)).SelectedClone, r, r, A_s1, A_s2, 0d, 0d, N_rd1) && i < nstep);
+            while (CalcBuckling(data.Element, ((BraveRex.Data.Selector<BraveRex.Data.Material>)GetConcreteMaterial(data.Element)).SelectedClone, r, r, A_s1, A_s2, 0d, 0d, N_rd1) && i < nstep);
 
             SetNmax(lc.Load, ToDataCell(N_rd2));
             // Moments are written as -N * etot, so each one uses the same total eccentricity as
