@@ -85,11 +85,11 @@ namespace EC2.Math
             // When bar counts drive the design, areas are recomputed from the selected bar
             // diameter and replace the designed ones.
             if (isBarForceCalculated)
-                FillSectionWidth(data.Issue.Current, ((Selector<BarThickness>)data.Element.MainBarsThickness).SelectedClone.Value);
+                SetAreasFromBarCounts(data.Issue.Current, ((Selector<BarThickness>)data.Element.MainBarsThickness).SelectedClone.Value);
             WarnIfNoReinforcement((AreaData)allCalcTypeData.Case.Area);
         }
 
-        private static void FillSectionWidth(AllCalcTypeBase calcType, double barDiameter)
+        private static void SetAreasFromBarCounts(AllCalcTypeBase calcType, double barDiameter)
         {
             // This is the area of one bar, for example a 16 mm diameter gives 201.06.
             double Area = barDiameter * barDiameter * System.Math.PI / 4;
