@@ -85,20 +85,20 @@ namespace EC2.Math
 
     private static void
       ComputeSectionResponse(ShapeSettings shapeSetting,
-      double d,
-      double myHeight,
+      double moment,
+      double axialForce,
       BucklingContext
-      reinforceConcrete, bool
+      buckling, bool
       isPositiveAxialForce, double
-      nodeZ_axis, out double
-      outYPos, out double outYNeg)
+      sectionHeight, out double
+      tensionArea, out double outYNeg)
     {
-      outYPos = 0.0;
-      double absHeight = Calculator.Abs(myHeight);
-      bool isPositive = d > 0.0;
+      tensionArea = 0.0;
+      double absAxialForce = Calculator.Abs(axialForce);
+      bool isPositive = moment > 0.0;
       SectionType sectionType = Calculator.GetSectionType(shapeSetting);
       double factor = 1.0;
-      double sectionSize = nodeZ_axis;
+      double sectionSize = sectionHeight;
       if (sectionType == SectionType.Circular || sectionType == SectionType.Polygonal) {
         // Circular and polygonal shapes double the final value and use twice the value as their
         // size.
@@ -112,30 +112,30 @@ namespace EC2.Math
       else {
         cover = Calculator.Cover;
       }
-      double eccentricity = d / myHeight;
-      if (reinforceConcrete.IsEnabled) {
-        eccentricity = Calculator.CalcTotalEccentricity(d / myHeight, reinforceConcrete);
+      double eccentricity = moment / axialForce;
+      if (buckling.IsEnabled) {
+        eccentricity = Calculator.CalcTotalEccentricity(moment / axialForce, buckling);
       }
-      // A negative height flips the eccentricity sign so that the lever is measured on the same
+      // A negative axial force flips the eccentricity sign so that the lever is measured on the same
       // side.
-      if (myHeight < 0.0) {
+      if (axialForce < 0.0) {
         eccentricity = -eccentricity;
       }
       double lever = eccentricity + sectionSize / 2.0 - cover;
       double depth = Calculator.GetRemainingDepth(sectionType, isPositiveAxialForce, isPositive, cover);
       double capacity = Calculator.GetCompressedArea(sectionType, isPositiveAxialForce, isPositive, depth);
       double resistance = capacity * Calculator.Fcd;
-      outYNeg = absHeight / resistance;
+      outYNeg = absAxialForce / resistance;
       double limitValue = Calculator.GetReductionFactor(Calculator.Fck);
       double limitRatio = limitValue / (1.0 + Calculator.EpsilonYd / System.Math.Abs(Calculator.StrainInConcrete2));
 
-      if (myHeight > 0.0) {
-        double first = myHeight * lever / Calculator.Fyd / (depth - cover);
-        double second = myHeight * (nodeZ_axis - lever) / Calculator.Fyd / (depth - cover);
+      if (axialForce > 0.0) {
+        double first = axialForce * lever / Calculator.Fyd / (depth - cover);
+        double second = axialForce * (sectionHeight - lever) / Calculator.Fyd / (depth - cover);
         // The larger of the two sides governs.
-        outYPos = first >= second ? first : second;
+        tensionArea = first >= second ? first : second;
       }
-      else if (myHeight < 0.0) {
+      else if (axialForce < 0.0) {
         bool solved = false;
         // The cubic is solved only when the first ratio exceeds limitRatio; otherwise the linear
         // branch below is used with outYNeg unchanged.
@@ -164,7 +164,7 @@ namespace EC2.Math
             outYNeg = roots[index];
             // A ratio of 1 or more falls back to the simpler form without the compression term.
             if (outYNeg >= 1.0) {
-              outYPos = (absHeight - resistance) / 2.0 / Calculator.Fyd;
+              tensionArea = (absAxialForce - resistance) / 2.0 / Calculator.Fyd;
             }
             else {
               double compression = 0.0;
@@ -180,7 +180,7 @@ namespace EC2.Math
                   compression = Calculator.GetCompressedArea(sectionType, isPositiveAxialForce, isPositive, depth * outYNeg);
                   break;
               }
-              outYPos = 0.5 * (absHeight - compression * Calculator.Fcd) * (1.0 - limitRatio)
+              tensionArea = 0.5 * (absAxialForce - compression * Calculator.Fcd) * (1.0 - limitRatio)
                 / ((outYNeg - limitRatio) * Calculator.Fyd);
             }
             solved = true;
@@ -188,10 +188,10 @@ namespace EC2.Math
         }
         if (!solved) {
           double denominator = Calculator.Fyd * (depth - cover);
-          // Below this ratio, the compression term is ignored and only the eccentric height term
+          // Below this ratio, the compression term is ignored and only the eccentric axial-force term
           // is kept.
           if (outYNeg < 2.0 * Calculator.Cover / depth) {
-            outYPos = absHeight * (eccentricity - nodeZ_axis / 2.0 + cover) / denominator;
+            tensionArea = absAxialForce * (eccentricity - sectionHeight / 2.0 + cover) / denominator;
           }
           else {
             double compression = 0.0;
@@ -207,13 +207,13 @@ namespace EC2.Math
                 compression = Calculator.GetCompressedArea(sectionType, isPositiveAxialForce, isPositive, depth * outYNeg);
                 break;
             }
-            outYPos = factor * (absHeight * lever - compression * (1.0 - outYNeg / 2.0) * depth * Calculator.Fcd) / denominator;
+            tensionArea = factor * (absAxialForce * lever - compression * (1.0 - outYNeg / 2.0) * depth * Calculator.Fcd) / denominator;
           }
         }
       }
       // Negative results are clamped to zero.
-      if (outYPos < 0.0) {
-        outYPos = 0.0;
+      if (tensionArea < 0.0) {
+        tensionArea = 0.0;
       }
     }
   }
