@@ -73,7 +73,7 @@ namespace EC2.Math
                 double sigma1 = eps1 * Es;
                 double sigma2 = eps2 * Es;
                 // Each bar keeps its elastic stress until that stress reaches the limit used here.
-                // Past that, its stress is taken from bgk(eps) times the limit, for compression
+                // Past that, its stress is taken from Sign(eps) times the limit, for compression
                 // and tension alike.
                 if (Abs(eps1) * Es >= Fyd)
                     sigma1 = Sign(eps1) * Fyd;

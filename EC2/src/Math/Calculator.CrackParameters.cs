@@ -143,7 +143,7 @@ namespace EC2.Math
             EC2.Data.CrackCoefficients crackCoefficients = (EC2.Data.CrackCoefficients)GetCrackCoefficients(coefficients);
 
             // A value held in the coefficients is returned in place of the load-type rule unless
-            // aqs accepts it.
+            // it is marked automatic (GetIsAuto).
             if (!GetIsAuto(GetK2(crackCoefficients)))
             {
                 return CellToDouble(GetK2(crackCoefficients));
