@@ -27,7 +27,7 @@ namespace EC2.Math
             CalculationGroup calcGroup;
 
             ReinforcementBundle issue;     //to simplify writing
-            data = (ProjectData)projectData;
+            data = projectData;
             // Design is set to load-driven with a manual envelope, so the calculation below uses
             // the curves filled in this method; it designs both the bending and the shear
             // reinforcement, because the result takes the rods, sections and stirrup zones.
