@@ -22,11 +22,11 @@ namespace EC2.Math
 
         private static void ResetDeflection(ProjectData data)
         {
-            DeflectionData deflection = (DeflectionData)data.Issue.Deflection.Current;
+            DeflectionData deflection = data.Issue.Deflection.Current;
             double value = double.NaN;
             deflection.Deflection = value;
             deflection.MaxDeflection = value;
-            ((LoadData)deflection.Case.Load).M = value;
+            deflection.Case.Load.M = value;
             data.Issue.IsCalculated = false;
         }
 
@@ -40,11 +40,11 @@ namespace EC2.Math
             ElementData e = data.Element;
 
             ShapeSettings shapeSettings = (ShapeSettings)e.ShapeData.CloneBaseData();
-            AllCalcTypeData allCalcTypeData = (AllCalcTypeData)data.Issue.Current.Current;
+            AllCalcTypeData allCalcTypeData = data.Issue.Current.Current;
             double A_c = shapeSettings.Area;
             bool isBarForceCalculated = allCalcTypeData.IncludeMinimumReinforcement;
             bool useEnvelope = allCalcTypeData.UseCrackRestriction;
-            uint reinforcementFlags = ((ShearData)allCalcTypeData.Shear).NumberOfArms;
+            uint reinforcementFlags = allCalcTypeData.Shear.NumberOfArms;
 
             Collection<LoadCase> ulsCases = GetValidLoadCases(data, LoadCaseType.ULS);
             foreach (LoadCase ulsCase in ulsCases)
@@ -85,8 +85,8 @@ namespace EC2.Math
             // When bar counts drive the design, areas are recomputed from the selected bar
             // diameter and replace the designed ones.
             if (isBarForceCalculated)
-                SetAreasFromBarCounts(data.Issue.Current, ((Selector<BarThickness>)data.Element.MainBarsThickness).SelectedClone.Value);
-            WarnIfNoReinforcement((AreaData)allCalcTypeData.Case.Area);
+                SetAreasFromBarCounts(data.Issue.Current, data.Element.MainBarsThickness.SelectedClone.Value);
+            WarnIfNoReinforcement(allCalcTypeData.Case.Area);
         }
 
         private static void SetAreasFromBarCounts(AllCalcTypeBase calcType, double barDiameter)
@@ -132,7 +132,7 @@ namespace EC2.Math
 
         private static double CalculateCrackWidth(ElementData mainData, LoadCase lc, StressAndCrack stressAndCrack)
         {
-            double alpha_e = ((UnitData<ProjectData, GeneralData, ElementData, IssueData>)mainData).MainProject.Issue.Deflection.Current.AlphaE;
+            double alpha_e = mainData.MainProject.Issue.Deflection.Current.AlphaE;
 
             double k_t = 0.4;
 
@@ -160,7 +160,7 @@ namespace EC2.Math
         {
             double uls_As = ulsCase.Area.As;
             AreaData asMin = slsCase.Area;
-            ResultData res = (ResultData)slsCase.Result;
+            ResultData res = slsCase.Result;
             // The tolerance keeps rounding noise from flagging a case as over-reinforced when the
             // minimum equals the ULS area.
             bool isOverReinforced = minimumAs > uls_As + zeroAccuracy;

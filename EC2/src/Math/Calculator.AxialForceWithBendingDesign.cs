@@ -167,10 +167,10 @@ namespace EC2.Math
 
             ElementData element = data.Element;
             ShapeSettings sectionData = element.ShapeData as ShapeSettings;
-            AllCalcTypeData retData = (AllCalcTypeData)data.Issue.Current.Current;
+            AllCalcTypeData retData = data.Issue.Current.Current;
             bool isTension = retData.IncludeMinimumReinforcement;
             bool checkCracks = retData.UseCrackRestriction;
-			uint reinforcementAlpha = ((ShearData)retData.Shear).NumberOfArms;
+			uint reinforcementAlpha = retData.Shear.NumberOfArms;
 
 			CalculationData.ReinforcementType rtForEC = element.Calculation.Reinforcement;
             Collection<LoadCase> loadCases = GetValidLoadCases(data, LoadCaseType.ULS);

@@ -256,7 +256,7 @@ namespace EC2.Math
         {
                 Interval1d range = new Interval1d(0, bundle.GeomLength, true);
 
-                ColumnReinforcementSectionList divisions = (ColumnReinforcementSectionList)bundle.ColumnBendingMoment.SectionList;
+                ColumnReinforcementSectionList divisions = bundle.ColumnBendingMoment.SectionList;
 
                 //Очистка формы, если пользователь переключился со сварных на не сварные хомуты
                 divisions.RemoveReasons(ColumnReinforcementSection.Reason.UserDivision);

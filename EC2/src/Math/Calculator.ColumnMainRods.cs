@@ -21,7 +21,7 @@ namespace EC2.Math
         /// <param name="_Length">The value set as normal force of the load case.</param>
         private static void CalculateAreaAvailable(ProjectData _ProjectData, ColumnReinforcementSectionList _Sections, ColumnBundle _Bundle, double _Length)
         {
-            ColumnBundle _bundle = (ColumnBundle)_ProjectData.Issue.ColumnReinforcement;
+            ColumnBundle _bundle = _ProjectData.Issue.ColumnReinforcement;
             _bundle.BucklingInZDirection = false;
             ColumnReinforcementSectionList _results = _bundle.ColumnBendingMoment.SectionList;
 
@@ -45,7 +45,7 @@ namespace EC2.Math
                 _load.Load.Mz = (DataCell)System.Math.Max(System.Math.Abs(_MzReinforcement), System.Math.Abs(_MxReinforcement));
                 _load.Load.N.Value = _Length;
 
-                double _NF3 = ((ShapeSettings)_ProjectData.Element.ShapeData).Area;
+                double _NF3 = _ProjectData.Element.ShapeData.Area;
                 double _Height = _bundle.GeomLength - (double)section.Position;
                 double fyRd = _bundle.ColumnCases.Selector.Selected.SelfWeightGamma * (double)_ProjectData.Element.ConcreteMaterial.Selected.SelfWeight;
 
@@ -58,7 +58,7 @@ namespace EC2.Math
                 // bars follow the minimum-area rule below.
                 if (((double)_load.Load.Mz != 0 || (double)_load.Load.My != 0) && (double)_load.Load.N != 0)
                 {
-                    CalculateManual(_ProjectData, _load, (ShapeSettings)_ProjectData.Element.ShapeData, 15);
+                    CalculateManual(_ProjectData, _load, _ProjectData.Element.ShapeData, 15);
                     section.Area.As1 = _load.Area.As1;
                     section.Area.As2 = _load.Area.As1;
                     section.Area.As3 = _load.Area.As2;
@@ -93,7 +93,7 @@ namespace EC2.Math
         private static void CalculateDimension(ColumnReinforcementSectionList _Sections, ColumnReinforcementSectionList _Results, ProjectData _ProjectData)
         {
             double d1, d2, diameter, areaAvailableRods;
-            ColumnBundle _bundle = (ColumnBundle)_ProjectData.Issue.ColumnReinforcement;
+            ColumnBundle _bundle = _ProjectData.Issue.ColumnReinforcement;
 
             // Every face is sized from the largest areas found in any section.
             d1 = (double)_Sections.Items.Max(s => s.Area.As1);

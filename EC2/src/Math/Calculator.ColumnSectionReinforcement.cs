@@ -170,7 +170,7 @@ namespace EC2.Math
                 // The section keeps its own N, which the interaction diagram reads again later.
                 section.N.Value = (double)lc.Load.N;
 
-                EC2.Data.ShapeSettings shapeSettings = (Data.ShapeSettings)data.Element.ShapeData;
+                EC2.Data.ShapeSettings shapeSettings = data.Element.ShapeData;
                 CalculateManual(data, lc, shapeSettings);
 
                 section.Area.As = lc.Area.As;

@@ -29,7 +29,7 @@ namespace EC2.Math
             prd.Calculate(out _);
             warningCollector.Stop();
             issueData = prd.Issue.Current.Current;
-            forceLimit = (double)((ShearData)issueData.Shear).Vrdc;
+            forceLimit = (double)issueData.Shear.Vrdc;
             vfIntervals = CalculateVerticalForceGreaterThenIntervals(columnBundle, forceLimit);
             minGap = vfData.SpacingIncrement.ToDouble();
             // The loop runs backwards so that RemoveAt does not shift entries that have not been

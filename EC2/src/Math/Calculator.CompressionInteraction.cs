@@ -142,7 +142,7 @@ namespace EC2.Math
             // direction choice as in the rectangular case.
             double d = H - BottomCover; // statična višina
 
-            Point2d[] points_2d = (Point2d[])InputSectionPointsShapes((EC2.Data.ShapeSettings)data.Element.ShapeData);
+            Point2d[] points_2d = (Point2d[])InputSectionPointsShapes(data.Element.ShapeData);
             // Lever arms are taken about this centroid, because a T-section is not symmetric about
             // mid-height.
             Point2d T_0 = GetGravityCenterOfFigure(points_2d); // težišče preseka

@@ -96,24 +96,24 @@ namespace EC2.Math
 			double lbd1, lbd2;
 
 			reinf = data.Issue.Reinforcement;
-			bendMom = (BendingMomentData)reinf.BendingMoment;
+			bendMom = reinf.BendingMoment;
 			// Without a supplied copy the design runs on a deep XML clone, so clearing
 			// calculations and replacing load cases below never touches data itself.
 			if (tempData == null)
-				tempData = (ProjectData)BraveRex.Data.DeepCloner.XMLClone<ProjectData>(data);
+				tempData = BraveRex.Data.DeepCloner.XMLClone<ProjectData>(data);
 			issue = tempData.Issue;
 			tempData.Element.Calculation.Reinforcement = CalculationData.ReinforcementType.Beam;
 			issue.CalcGroup = CalculationGroup.Section;
 			issue.CalcType = CalculationType.Design;
 			issue.Design.LoadType = LoadsType.SimpleBending;
-			redist = (AllCalcTypeData)issue.Design.SimpleBending;
+			redist = issue.Design.SimpleBending;
 			redist.IncludeMinimumReinforcement = bendMom.IncludeMinimumReinforcement;
 			redist.LongTermParticipation = (DataCell)bendMom.LongTermParticipation;
 			redist.UseCrackRestriction = bendMom.UseCrackRestriction;
 			platesInTension = reinf.IsBMCalculated;
 			new Interval1d(0, (double)reinf.LengthI, true);
 			// Curve extension shifts the moment envelopes; 0.0 leaves them unshifted.
-			curveExtension = bendMom.ShiftMomentCurve ? CalculateCurveExtension((ShapeSettings)data.Element.ShapeData, reinf, (bool?)null) : 0.0;
+			curveExtension = bendMom.ShiftMomentCurve ? CalculateCurveExtension(data.Element.ShapeData, reinf, (bool?)null) : 0.0;
 
 			tempBastsULS = new ObservableCollection<MinMaxPoint>();
 			CalculateBendingMoments(reinf, step, tempBastsULS, LoadCaseType.ULS, curveExtension);
@@ -159,7 +159,7 @@ namespace EC2.Math
 				warningCollector.End();
 
 				areaNums = new AreaNums();
-				result = (ResultData)((LoadCase)((AllCalcTypeData)tempData.Issue.Design.SimpleBending).Case).Result;
+				result = (ResultData)tempData.Issue.Design.SimpleBending.Case.Result;
 				// After clamping, abs(minElongation) is at least 2*zeroAccuracy, so these tests
 				// look always false and lbd1 takes Lbd_tens and lbd2 takes Lbd_comp.
 				lbd1 = (double)(DataCell)(System.Math.Abs(minElongation) < zeroAccuracy ? result.Lbd_comp : result.Lbd_tens);
@@ -169,8 +169,8 @@ namespace EC2.Math
 				// The set keeps the smallest area seen over all segments in addition to the
 				// per-segment entries.
 				curArea.Add_As_t_min(reinfArea);
-				areaNums.numRods1 = ((LoadCase)redist.Case).Area.Rods.NumRods1;
-				areaNums.numRods2 = ((LoadCase)redist.Case).Area.Rods.NumRods2;
+				areaNums.numRods1 = redist.Case.Area.Rods.NumRods1;
+				areaNums.numRods2 = redist.Case.Area.Rods.NumRods2;
 				// The segment is recorded under its starting position, which FindMaxLbdIntXcoord
 				// compares against.
 				areaNums.pos = tempBastsULS[i - 1].X;
@@ -201,19 +201,19 @@ namespace EC2.Math
 				return false;
 
 			issue = data.Issue;
-			design = (AllCalcTypeData)issue.Design.ShearAndTorsion;
+			design = issue.Design.ShearAndTorsion;
 			ReportProgress(1);
 			interval = new Interval1d(xcoord, xcoord + (double)zone.Length, true);
-			point = (MinMaxPoint)CalculateMinMaxVerticalForce(reinf, interval);
-			((LoadData)((LoadCase)design.Case).Load).V = (DataCell)System.Math.Max(System.Math.Abs(point.Max), System.Math.Abs(point.Min));
+			point = CalculateMinMaxVerticalForce(reinf, interval);
+			design.Case.Load.V = (DataCell)System.Math.Max(System.Math.Abs(point.Max), System.Math.Abs(point.Min));
 			warningCollector.Begin();
 			data.Calculate(out _);
 			warningCollector.End();
 			// The shear results are cloned because later calls to data.Calculate reuse
 			// design.Shear.
 			zone.Shear = BraveRex.Data.DeepCloner.XMLClone<ShearData>((ShearData)design.Shear);
-			zone.Ro = ((ResultData)((LoadCase)design.Case).Result).Ro;
-			zone.V = (DataCell)((LoadData)((LoadCase)design.Case).Load).V;
+			zone.Ro = design.Case.Result.Ro;
+			zone.V = (DataCell)design.Case.Load.V;
 			return !zone.Shear.IsNotRequired;
 		}
 

@@ -55,7 +55,7 @@ namespace EC2.Math
             GetMaterialsData(proj);
             double alphaE = Calculator.ComputeConcreteEquivalent(proj);
             BraveRex.Data.Material concrete = proj.Element.ConcreteMaterial.SelectedClone;
-            CalculationData CalculationParameters = ((CalculationData)proj.Element.Calculation);
+            CalculationData CalculationParameters = proj.Element.Calculation;
             // For example, AlphaCC 1, Resistance 30 and SafetyC 1.5 give fcd = 20.
             double fcd = (double)CalculationParameters.AlphaCC * (double)concrete.Resistance / (double)CalculationParameters.SafetyC;
             double fyd = ((double)proj.Element.MainBarsMaterial.Selected.Resistance / (double)CalculationParameters.SafetyS);

@@ -35,7 +35,7 @@ namespace EC2.Math
         private static SpacingResult CalculateSpacing(ProjectData data, double V)
         {
             var design = (AllCalcTypeData)data.Issue.Design.ShearAndTorsion;
-            ((LoadData)((LoadCase)design.Case).Load).V = (DataCell)V;
+            design.Case.Load.V = (DataCell)V;
             warningCollector.Begin();
             data.Calculate(out _);
             warningCollector.End();

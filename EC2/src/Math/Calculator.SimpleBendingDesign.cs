@@ -18,13 +18,13 @@ namespace EC2.Math
 		public static double DesignCalcSimpleBending(ProjectData data, bool isBMCalculated)
 		{
 			CalculateDesign(data, null);
-			bool useSymmetricalReinforcement = ((AllCalcTypeData)data.Issue.Current.Current).UseSymmetricalReinforcement;
+			bool useSymmetricalReinforcement = data.Issue.Current.Current.UseSymmetricalReinforcement;
 			ElementData element = data.Element;
 			var shape = (ShapeSettings)element.ShapeData;
-			AllCalcTypeData categoryData = (AllCalcTypeData)data.Issue.Current.Current;
+			AllCalcTypeData categoryData = data.Issue.Current.Current;
 			bool useDilution = categoryData.IncludeMinimumReinforcement;
 			bool useCrackRestriction = categoryData.UseCrackRestriction;
-			uint numberOfArms = ((ShearData)categoryData.Shear).NumberOfArms;
+			uint numberOfArms = categoryData.Shear.NumberOfArms;
 			var reinforcementType = ((CalculationData)element.Calculation).Reinforcement;
 
 			Collection<LoadCase> ulsCases = GetValidLoadCases(data, LoadCaseType.ULS);

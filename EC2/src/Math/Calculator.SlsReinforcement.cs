@@ -30,12 +30,12 @@ namespace EC2.Math
 			ElementData element = project.Element;
 			StressAndCrack phaseII = new StressAndCrack();
 			double barDiameter = (double)(DataCell)element.MainBarsThickness.SelectedClone;
-			ShapeSettings shape = (ShapeSettings)element.ShapeData;
+			ShapeSettings shape = element.ShapeData;
 			bool isChecked = project.Issue.Current.Current.VerifyCompressionZone;
 			// The coefficient routine overwrites both force and moment through its out parameters.
 			// The assignments below then re-select them by load type and calculation group.
 			phaseII.coeffs = CalculateSLSPhaseIICoefficients(project, shape.SectionType, calculationType, loadsType, firstLoadCase, secondLoadCase, area, crackWidthLimit, isChecked, barDiameter, secondArea, out momentValue, out forceValue);
-			if (((AllCalcTypeBase)project.Issue.Current).LoadType == LoadsType.SimpleBending)
+			if (project.Issue.Current.LoadType == LoadsType.SimpleBending)
 			{
 				momentValue = (double)secondLoadCase.Load.M;
 			}
@@ -43,7 +43,7 @@ namespace EC2.Math
 			{
 				// For reinforcement design the moment's magnitude is used, and for section checks
 				// its sign is kept.
-				forceValue = System.Math.Abs((double)(applyCoefficientTables ? ((LoadData)secondLoadCase.Load).Mmax : secondLoadCase.Load.Mmin));
+				forceValue = System.Math.Abs((double)(applyCoefficientTables ? secondLoadCase.Load.Mmax : secondLoadCase.Load.Mmin));
 			}
 			else if (project.Issue.CalcGroup == CalculationGroup.Section)
 			{
@@ -73,7 +73,7 @@ namespace EC2.Math
 		private static StressAndCrack CalculateReinforcementForSLS(ProjectData project, LoadCase firstLoadCase, LoadCase secondLoadCase)
 		{
 			CalculationType calculationType = project.Issue.CalcType;
-			LoadsType loadsType = ((AllCalcTypeBase)project.Issue.Current).LoadType;
+			LoadsType loadsType = project.Issue.Current.LoadType;
 			bool symmetric = project.Issue.Current.Current.UseSymmetricalReinforcement;
 			// Lower bound on compression depth: 0.2 of the shown factor, but never below 0.05.
 			double xMin = System.Math.Max(0.05, 0.2 * H);
@@ -87,7 +87,7 @@ namespace EC2.Math
 			{
 				CalculationData calculation = project.Element.Calculation;
 				StressAndCrack allowable = new StressAndCrack();
-				StressCoefficients stressCoefficients = (StressCoefficients)coefficients.StressCoefficients;
+				StressCoefficients stressCoefficients = coefficients.StressCoefficients;
 				double k1 = (double)stressCoefficients.K1;
 				double k3 = (double)stressCoefficients.K3;
 				allowable.w_k = (double)project.Element.Calculation.Wmax;
@@ -117,7 +117,7 @@ namespace EC2.Math
 				IterateReinforcementArea(project, firstLoadCase, secondLoadCase, calculationType, loadsType, crackWidthLimit, ref area, ref result, allowable, criterion, ref secondArea, symmetric);
 				// A zero neutral-axis depth under axial force with bending means the section is
 				// fully in tension. The search is then repeated as pure axial force.
-				if (result.coeffs.x == 0.0 && ((AllCalcTypeBase)project.Issue.Current).LoadType == LoadsType.AxialForceWithBending)
+				if (result.coeffs.x == 0.0 && project.Issue.Current.LoadType == LoadsType.AxialForceWithBending)
 				{
 					// Twice the smaller face area from the ULS result. For example, As1 = 4e-4 and
 					// As2 = 3e-4 give 6e-4, and half of that (3e-4) is used if it exceeds the

@@ -163,8 +163,8 @@ namespace EC2.Math
             /// <param name="UseSymetricalReinforcement">Флаг симметричного армирования</param>
             public void UpdateArea(LoadCase SLSCase, LoadCase ULSCase = null, bool UseSymetricalReinforcement = false)
             {
-                AreaData area = (AreaData)SLSCase.Area;
-                ResultData result = (ResultData)SLSCase.Result;
+                AreaData area = SLSCase.Area;
+                ResultData result = SLSCase.Result;
                 LoadsType loadType = SLSCase.Load.Type;
 
                 switch (loadType)
@@ -177,7 +177,7 @@ namespace EC2.Math
                         {
                             area.As1 = AsSLS;
                             if (ULSCase != null)
-                                area.As2 = UseSymetricalReinforcement ? AsSLS : ((AreaData)ULSCase.Area).As2.Value;
+                                area.As2 = UseSymetricalReinforcement ? AsSLS : ULSCase.Area.As2.Value;
                             else
                                 area.As2 = 0;
                             result.IsOverReinforced1 = isAreaIncreased;
@@ -187,7 +187,7 @@ namespace EC2.Math
                             area.As2 = AsSLS;
                             result.IsOverReinforced2 = isAreaIncreased;
                             if (ULSCase != null)
-                                area.As1 = UseSymetricalReinforcement ? AsSLS : ((AreaData)ULSCase.Area).As1.Value;
+                                area.As1 = UseSymetricalReinforcement ? AsSLS : ULSCase.Area.As1.Value;
                         }
                         break;
                     case LoadsType.AxialForce:
@@ -205,7 +205,7 @@ namespace EC2.Math
             /// <param name="loadCase">Загружение</param>
             public void UpdateResult(LoadCase loadCase)
             {
-                ResultData result = (ResultData)loadCase.Result;
+                ResultData result = loadCase.Result;
                 // Crack width keeps the larger of the new and stored values.
                 result.MaxCracksWidth = (DataCell)System.Math.Max(w_k, (double)result.MaxCracksWidth);
                 result.StrainsInConcrete = (DataCell)System.Math.Max(ε_cu, (double)(DataCell)result.StrainsInConcrete);

@@ -38,7 +38,7 @@ namespace EC2.Math
 			CalculationData calculationData = (CalculationData) GetCalculation(data.Element);
 
 			GetCaseForCheckboxes(GetBundleCurrent(GetIssueCurrent(data.Issue)));
-			double modularRatio = GetConcreteEquivalent(GetBundleCurrent(GetAnalysis(((BraveRex.Data.UnitData<ProjectData, GeneralData, ElementData, IssueData>) data.Element).MainProject.Issue)));
+			double modularRatio = GetConcreteEquivalent(GetBundleCurrent(GetAnalysis(data.Element.MainProject.Issue)));
 			double issueParameter = (double) CellToBoxedDouble(GetCalcTypeLongTermParticipation(calcTypeData));
 			SetMaxCracksWidth(loadCase.Result, ToDataCell((double) CellToDouble(GetWmax(data.Element.Calculation))));
 
@@ -141,7 +141,7 @@ namespace EC2.Math
 				break;
 			case LoadsType.SimpleBending:
 				{
-					modularRatio = GetConcreteEquivalent(GetBundleCurrent(GetAnalysis(((BraveRex.Data.UnitData<ProjectData, GeneralData, ElementData, IssueData>) data.Element).MainProject.Issue)));
+					modularRatio = GetConcreteEquivalent(GetBundleCurrent(GetAnalysis(data.Element.MainProject.Issue)));
 					// The lever distance is measured from the face chosen by the orientation flag,
 					// which was toggled above when the second reinforcement area is the larger
 					// one.
@@ -177,7 +177,7 @@ namespace EC2.Math
 						? H - BottomCover
 						: H - TopCover;
 					GetShapeWidth(shapeSettings);
-					modularRatio = GetConcreteEquivalent(GetBundleCurrent(GetAnalysis(((BraveRex.Data.UnitData<ProjectData, GeneralData, ElementData, IssueData>) data.Element).MainProject.Issue)));
+					modularRatio = GetConcreteEquivalent(GetBundleCurrent(GetAnalysis(data.Element.MainProject.Issue)));
 					// Inverts the stress at the steel level: sigma = n*(N/Aii + N*e*(d - x)/Iii),
 					// so N = sigma / (n*(1/Aii + (d - x)*e/Iii)). With sigma = 200e6, n = 15, Aii
 					// = 0.1, Iii = 0.002, d - x = 0.3 and e = 0.2, N = 200e6/(15*(10 + 30)) ≈
@@ -223,7 +223,7 @@ namespace EC2.Math
 		private static double CalcLimitSteelStress(ElementData element, LoadCase loadCase, double reinforcementRatio)
 		{
 			double baseValue = (double) CellToBoxedDouble(GetWmax(GetCalculation(element)));
-			double modularRatio = GetConcreteEquivalent(GetBundleCurrent(GetAnalysis(((BraveRex.Data.UnitData<ProjectData, GeneralData, ElementData, IssueData>) element).MainProject.Issue)));
+			double modularRatio = GetConcreteEquivalent(GetBundleCurrent(GetAnalysis(element.MainProject.Issue)));
 			// Tension term: 0.4 times the stored factor divided by the ratio rho, multiplied by (1
 			// + n*rho).
 			double tensionTerm = 0.4*Fctm/reinforcementRatio*(1d + modularRatio*reinforcementRatio);

@@ -54,7 +54,7 @@ namespace EC2.Math
                 ? B - BottomCover
                 : H - BottomCover;
 
-            Point2d[] shape = (Point2d[])InputSectionPointsShapes((EC2.Data.ShapeSettings)data.Element.ShapeData);
+            Point2d[] shape = (Point2d[])InputSectionPointsShapes(data.Element.ShapeData);
             Point2d point = (Point2d)InvokeGetCentroidOfContour(shape);
 
             // r0 and alfa are the two reinforcement offsets expressed as fractions of the section

@@ -17,10 +17,10 @@ namespace EC2.Math
         public static void DesignCalcBiaxialBending(ProjectData data)
         {
             ElementData elementData = data.Element;
-            ShapeSettings shape = (ShapeSettings) elementData.ShapeData;
+            ShapeSettings shape = elementData.ShapeData;
             AllCalcTypeData allCalcData = data.Issue.Design.Current;
             bool column = allCalcData.IncludeMinimumReinforcement;
-            uint numberOfLegs = ((ShearData)allCalcData.Shear).NumberOfArms;
+            uint numberOfLegs = allCalcData.Shear.NumberOfArms;
             ShapeSettings designShape = (ShapeSettings)elementData.ShapeData.CloneBaseData();
 
             // The shape is cloned first so this call and the cover choices below can work on the
@@ -48,7 +48,7 @@ namespace EC2.Math
             CalcNumRods(elementData, allCalcData.Case, column, numberOfLegs);
             CalcRoAndAsMaxMin(data, column, null);
             data.GoverningCase = governingCase;
-            ((AreaData)allCalcData.Case.Area).Refresh();
+            allCalcData.Case.Area.Refresh();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -60,7 +60,7 @@ namespace EC2.Math
             {
                 symmetricReinforcement = data.Issue.ColumnReinforcement.UseSymmetricalReinforcement;
             }
-            ShapeSettings shape = (ShapeSettings) data.Element.ShapeData;
+            ShapeSettings shape = data.Element.ShapeData;
 
             double moment = (double)ULSCase.Load.M.Value;
             double axialForce = (double)ULSCase.Load.N.Value;
@@ -75,7 +75,7 @@ namespace EC2.Math
             {
                 throw new Exception((string)GetMMustBeNonZeroText());
             }
-            ((AreaData)ULSCase.Area).Eccentricity = (DataCell)(System.Math.Abs(axialForce) < zeroAccuracy ? double.NaN : moment / axialForce);
+            ULSCase.Area.Eccentricity = (DataCell)(System.Math.Abs(axialForce) < zeroAccuracy ? double.NaN : moment / axialForce);
 
             double areaTension = 0d;
             double areaCompression = 0d;
@@ -84,7 +84,7 @@ namespace EC2.Math
             double concreteStrain = 0d;
             double compressionZone = 0d;
 
-            ResultData results = (ResultData)ULSCase.Result;
+            ResultData results = ULSCase.Result;
             BucklingContext settings = default(BucklingContext);
             settings.Data = allCalcData.BucklingY;
             settings.Result = results.BucklingY;
@@ -200,9 +200,9 @@ namespace EC2.Math
                 it++;
             } while (CalcBuckling(data.Element, data.Element.ConcreteMaterial.SelectedClone, settings, settings, areaTension, areaCompression, 0d, 0d, axialForce) && it < itmax);
 
-            ((AreaData)ULSCase.Area).As1 = (DataCell)areaTension;
-            ((AreaData)ULSCase.Area).As2 = (DataCell)areaCompression;
-            ((AreaData)ULSCase.Area).Acc = (DataCell)acc;
+            ULSCase.Area.As1 = (DataCell)areaTension;
+            ULSCase.Area.As2 = (DataCell)areaCompression;
+            ULSCase.Area.Acc = (DataCell)acc;
             results.StrainsInConcrete = (DataCell)concreteStrain;
             // A zone deeper than the value in H is stored as
             // positive infinity, and a negative zone is clamped to zero, so the stored height

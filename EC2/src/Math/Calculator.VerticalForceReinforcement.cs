@@ -131,7 +131,7 @@ namespace EC2.Math
 
             var allCalcType = (EC2.Data.AllCalcTypeData)data.Issue.Current.Current;
 
-            double beamUltimateYield = (double)((EC2.Data.ShearData)allCalcType.Shear).Vrdc;
+            double beamUltimateYield = (double)allCalcType.Shear.Vrdc;
 
             var intervals = CalculateVerticalForceGreaterThenIntervals(reinforcementState, beamUltimateYield);
 
@@ -162,7 +162,7 @@ namespace EC2.Math
             double step = 0.9 * span * (double)vfData.Shear.CtgTheta;
 
             var points = new ObservableCollection<EC2.Data.MinMaxPoint>();
-            points.Add((EC2.Data.MinMaxPoint)CalculateMinMaxVerticalForce(reinforcementState, 0.0));
+            points.Add(CalculateMinMaxVerticalForce(reinforcementState, 0.0));
 
             for (int p = 0; p < intervals.Count; ++p)
             {
@@ -170,7 +170,7 @@ namespace EC2.Math
 
                 if (points[points.Count - 1].CompareTo(interval.Lower, minDistance) < 0)
                 {
-                    points.Add((EC2.Data.MinMaxPoint)CalculateMinMaxVerticalForce(reinforcementState, interval.Lower));
+                    points.Add(CalculateMinMaxVerticalForce(reinforcementState, interval.Lower));
                 }
 
                 if (p == 0)
@@ -179,7 +179,7 @@ namespace EC2.Math
 
                     while (interval.Contains(x))
                     {
-                        points.Add((EC2.Data.MinMaxPoint)CalculateMinMaxVerticalForce(reinforcementState, x));
+                        points.Add(CalculateMinMaxVerticalForce(reinforcementState, x));
                         x += step;
                     }
                 }
@@ -190,7 +190,7 @@ namespace EC2.Math
 
                     while (interval.Contains(x))
                     {
-                        points.Insert(insertIndex, (EC2.Data.MinMaxPoint)CalculateMinMaxVerticalForce(reinforcementState, x));
+                        points.Insert(insertIndex, CalculateMinMaxVerticalForce(reinforcementState, x));
                         x -= step;
                     }
                 }
@@ -222,7 +222,7 @@ namespace EC2.Math
 
                 if (points[points.Count - 1].CompareTo(interval.Upper, minDistance) < 0)
                 {
-                    points.Add((EC2.Data.MinMaxPoint)CalculateMinMaxVerticalForce(reinforcementState, interval.Upper));
+                    points.Add(CalculateMinMaxVerticalForce(reinforcementState, interval.Upper));
                 }
             }
 
@@ -232,7 +232,7 @@ namespace EC2.Math
             // instead of adding a near-duplicate point.
             if (comparison < 0)
             {
-                points.Add((EC2.Data.MinMaxPoint)CalculateMinMaxVerticalForce(reinforcementState, length));
+                points.Add(CalculateMinMaxVerticalForce(reinforcementState, length));
             }
             else if (comparison == 0)
             {

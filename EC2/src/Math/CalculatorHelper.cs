@@ -327,7 +327,7 @@ namespace EC2.Math
             {
                 // With no bar selected the diameter is 0. Table_7_2 then returns 0 for it and
                 // throws. A curve still evaluates at x = 0 and gives its constant term.
-                double diameter = (BarThickness)((Selector<BarThickness>)element.MainBarsThickness).SelectedClone != null
+                double diameter = element.MainBarsThickness.SelectedClone != null
                     ? 1000 *
                       (double)
                       ((BarThickness)

@@ -182,7 +182,7 @@ namespace EC2.Math
 			double srMax = k3 * cover + k1 * k2 * k4 * fi / rhoEff;
 			// Factor kt for long-term loading.
 			double kt = 0.4;
-			double fctm = ToDouble(GetFctm(((BraveRex.Data.Selector<BraveRex.Data.Material>)data.Element.ConcreteMaterial).SelectedClone));
+			double fctm = ToDouble(GetFctm(data.Element.ConcreteMaterial.SelectedClone));
 			// Solves the crack width relation for steel stress: σs = wk·Es/sr,max + kt·fctm/ρ·(1 +
 			// α_e·ρ).
 			double steelStress = wkmax * steelModulus / srMax + kt * fctm / rhoEff * (1.0 + rhoEff * alpha_e);

@@ -43,7 +43,7 @@ namespace EC2.Math
 
             var circularSec = new CircularSectionCalculation();
 
-            coeffs = (Calculator.PhaseIICoeffs)circularSec.GeometryCharacteristicForPhaseII(x, alpha_e, fi, shape, checkCompressionSLSZone);
+            coeffs = circularSec.GeometryCharacteristicForPhaseII(x, alpha_e, fi, shape, checkCompressionSLSZone);
 
             A = coeffs.Aii;
             x0 = coeffs.x0;
