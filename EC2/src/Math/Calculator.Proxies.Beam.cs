@@ -3,10 +3,10 @@ using EC2.Data;
 
 namespace EC2.Math
 {
-    // Helpers the beam and column pieces (Calculator.2-20) call and no file holds, each written from its callers.
+    // Helpers the beam and column pieces call and no file holds, each written from its callers.
     public static partial class Calculator
     {
-        /// <summary>Counts the inner design runs of a beam calculation (Calculator.11, .50).</summary>
+        /// <summary>Counts the inner design runs of a beam calculation (Calculator.MainBarAreas, .CallHelpers.ShearAndMessages).</summary>
         internal class ProgressCounter
         {
             private int count;
@@ -21,7 +21,7 @@ namespace EC2.Math
                 IncrementCounter(progressCounter);
         }
 
-        /// <summary>Stirrup spacing for one shear force (Calculator.6, .13): the design spacing, the largest
+        /// <summary>Stirrup spacing for one shear force (Calculator.ColumnStirrupZones, .BeamStirrupZones): the design spacing, the largest
         /// allowed spacing, and whether the minimum (largest) spacing alone governs.</summary>
         private struct SpacingResult
         {
@@ -35,10 +35,10 @@ namespace EC2.Math
         private static SpacingResult CalculateSpacing(ProjectData data, double V)
         {
             var design = (AllCalcTypeData)data.Issue.Design.ShearAndTorsion;
-            ((LoadData)((LoadCase)design.Case).Load).V = (DataCell)V;
-            JPNBCNJOIONDKLNLDCNNPIOJFOHMIABPOAMO.Begin();
+            design.Case.Load.V = (DataCell)V;
+            warningCollector.Begin();
             data.Calculate(out _);
-            JPNBCNJOIONDKLNLDCNNPIOJFOHMIABPOAMO.End();
+            warningCollector.End();
             var shear = (ShearData)design.Shear;
             var result = new SpacingResult();
             result.Reference = shear.IsNotRequired;
@@ -47,7 +47,7 @@ namespace EC2.Math
             return result;
         }
 
-        // Comparisons of forces and positions with the calculator's tolerance (Calculator.2).
+        // Comparisons of forces and positions with the calculator's tolerance (Calculator.ColumnVerticalForces).
         internal static bool IsLess(this double value, double other) { return value < other - zeroAccuracy; }
         internal static bool IsGreater(this double value, double other) { return value > other + zeroAccuracy; }
 
@@ -125,64 +125,59 @@ namespace EC2.Math
             return count > 1 && length / (count - 1) - dia < System.Math.Max(dia, 0.02);
         }
 
-        /// <summary>Start of a section analysis run (Calculator.13, .14, .20, EC2.Math.Calculator), the analysis
+        /// <summary>Start of a section analysis run (Calculator.BeamStirrupZones, .StressAndCrackAnalysis, .BiaxialBendingAnalysis, .BendingWithAxialForceAnalysis), the analysis
         /// counterpart of CalculateDesign: the warnings are cleared and the section (the given shape, else the
         /// element's), material and issue data read. The case keeps its areas: they are the analysis input.</summary>
         private static void InitAnalysisAxial(ProjectData project, ShapeSettings shapeSettings)
         {
-            JPNBCNJOIONDKLNLDCNNPIOJFOHMIABPOAMO.PBLDFINPEMJLOCNCPDODKEFKCEHNBBNCKHOD(false);
+            warningCollector.ClearWarnings(false);
             InvokeGetSectionData((object)shapeSettings ?? GetShapeData(project.Element));
             GetMaterialsData(project);
             GetIssueCalcDataOf(project);
             coefficients = project.General.CurrentCoefficients;
         }
 
-        // Sets the concrete equivalent (modular ratio) of a calculation row (Calculator.14, EC2.Math.Calculator).
-        private static void bhp(object calcTypeData, double value) { ((AllCalcTypeData)calcTypeData).ConcreteEquivalent = value; }
+        // Sets the concrete equivalent (modular ratio) of a calculation row (Calculator.StressAndCrackAnalysis, .BendingWithAxialForceAnalysis).
+        private static void SetConcreteEquivalent(object calcTypeData, double value) { ((AllCalcTypeData)calcTypeData).ConcreteEquivalent = value; }
 
-        // Calculation rows, load values and results of the section analysis (Calculator.14, .MomentAndNormalForce).
-        private static object ari(object bundle) => ((AllCalcTypeBundle)bundle).AxialForce;
-        private static double arl(object calcTypeData) => ((AllCalcTypeData)calcTypeData).ConcreteEquivalent;
-        private static object arm(object calcTypeData) => ((AllCalcTypeData)calcTypeData).LongTermParticipation;
-        private static bool arr(object calcTypeData) => ((AllCalcTypeData)calcTypeData).VerifyCompressionZone;
-        private static CalculationData.CrackRestrictionParameterType arc(object calcTypeData) => ((AllCalcTypeData)calcTypeData).CrackRestrictionParameter;
-        private static object arn(object calculation) => ((CalculationData)calculation).Wmax;
-        private static object are(object coefficients) => ((Coefficients)coefficients).StressCoefficients;
-        private static object arg(object stressCoefficients) => ((StressCoefficients)stressCoefficients).K3;
-        private static object asd(object element) => ((ElementData)element).MainBarsMaterial.SelectedClone.Resistance;
+        // Calculation rows, load values and results of the section analysis (Calculator.StressAndCrackAnalysis, .MomentAndNormalForce).
+        private static object GetBundleAxialForce(object bundle) => ((AllCalcTypeBundle)bundle).AxialForce;
+        private static double GetConcreteEquivalent(object calcTypeData) => ((AllCalcTypeData)calcTypeData).ConcreteEquivalent;
+        private static object GetCalcTypeLongTermParticipation(object calcTypeData) => ((AllCalcTypeData)calcTypeData).LongTermParticipation;
+        private static bool GetVerifyCompressionZone(object calcTypeData) => ((AllCalcTypeData)calcTypeData).VerifyCompressionZone;
+        private static CalculationData.CrackRestrictionParameterType GetCrackRestrictionParameter(object calcTypeData) => ((AllCalcTypeData)calcTypeData).CrackRestrictionParameter;
+        private static object GetWmax(object calculation) => ((CalculationData)calculation).Wmax;
+        private static object GetStressCoefficients(object coefficients) => ((Coefficients)coefficients).StressCoefficients;
+        private static object GetStressK3(object stressCoefficients) => ((StressCoefficients)stressCoefficients).K3;
+        private static object GetMainBarsResistance(object element) => ((ElementData)element).MainBarsMaterial.SelectedClone.Resistance;
 
-        // A read of the analysed case whose value the stress and crack check drops, like its other bare reads.
-        private static object ara(object calcTypeData) => ((AllCalcTypeData)calcTypeData).Case;
-        private static void bbi(object load, DataCell value) => ((LoadData)load).Nmax = value;
-        private static void bbj(object load, DataCell value) => ((LoadData)load).Nmin = value;
-        private static void bax(object load, DataCell value) => SetMmax(load, value);
-        private static void bay(object load, DataCell value) => SetMmin(load, value);
-        private static void azq(object result, DataCell value) => ((ResultData)result).MaxCracksWidth = value;
-        private static void bbl(object result, DataCell value) => ((ResultData)result).MaximumTension = value;
-        private static void bbm(object result, DataCell value) => ((ResultData)result).MaximumMoment = value;
-        private static void bbn(object result, DataCell value) => ((ResultData)result).CompressionZoneHeightPhaseTwo = value;
-        private static object asc(object result) => ((ResultData)result).MaximumMoment;
-        private static void bbo(StressAndCrack result, LoadCase loadCase) => result.UpdateResult(loadCase);
-        private static double bjf(ElementData element, LoadCase loadCase, double reinforcementRatio) => CalcLimitSteelStress(element, loadCase, reinforcementRatio);
-        private static double bje(ElementData element, object calcTypeData, double factor) => CalculatorHelper.CalculateStressInSteelForSLS(element, (AllCalcTypeData)calcTypeData, factor);
+        private static void SetNmax(object load, DataCell value) => ((LoadData)load).Nmax = value;
+        private static void SetNmin(object load, DataCell value) => ((LoadData)load).Nmin = value;
+        private static void SetMaxCracksWidth(object result, DataCell value) => ((ResultData)result).MaxCracksWidth = value;
+        private static void SetMaximumTension(object result, DataCell value) => ((ResultData)result).MaximumTension = value;
+        private static void SetMaximumMoment(object result, DataCell value) => ((ResultData)result).MaximumMoment = value;
+        private static void SetResultCompressionZoneHeightPhaseTwo(object result, DataCell value) => ((ResultData)result).CompressionZoneHeightPhaseTwo = value;
+        private static object GetMaximumMoment(object result) => ((ResultData)result).MaximumMoment;
+        private static void UpdateStressAndCrackResult(StressAndCrack result, LoadCase loadCase) => result.UpdateResult(loadCase);
+        private static double CalcStressInSteelForSLS(ElementData element, object calcTypeData, double factor) => CalculatorHelper.CalculateStressInSteelForSLS(element, (AllCalcTypeData)calcTypeData, factor);
 
-        // Largest crack spacing s_r,max (EN 1992-1-1, 7.3.4 (7.11)) of the section (Calculator.14).
-        private static double AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(object element, object loadCase, double reinforcementRatio, double strain1, double strain2) => GetS_r_max((ElementData)element, (LoadCase)loadCase, reinforcementRatio, strain1, strain2);
+        // Largest crack spacing s_r,max (EN 1992-1-1, 7.3.4 (7.11)) of the section (Calculator.StressAndCrackAnalysis).
+        private static double GetS_r_maxOf(object element, object loadCase, double reinforcementRatio, double strain1, double strain2) => GetS_r_max((ElementData)element, (LoadCase)loadCase, reinforcementRatio, strain1, strain2);
 
-        // Stresses of the cracked section (Calculator.14).
-        private static object AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(object element, LoadsType loadsType, object coeffs, double force, double moment, double area, double longTerm, double modularRatio) => GetStresses((ElementData)element, loadsType, (PhaseIICoeffs)coeffs, force, moment, area, longTerm, modularRatio);
+        // Stresses of the cracked section (Calculator.StressAndCrackAnalysis).
+        private static object GetStressesOf(object element, LoadsType loadsType, object coeffs, double force, double moment, double area, double longTerm, double modularRatio) => GetStresses((ElementData)element, loadsType, (PhaseIICoeffs)coeffs, force, moment, area, longTerm, modularRatio);
 
         /// <summary>The factor a bar diameter is divided by to enter Table 7.2N (EN 1992-1-1, 7.3.3 (7.6N)):
         /// fct,eff / 2.9 MPa * kc * hcr / (2 (h - d)), with kc = 0.4 (1 - σc / (1.5 fct,eff)) (7.2) for a mean
         /// concrete stress σc, hcr the depth of the tension zone before cracking.</summary>
-        private static double bjd(PhaseIICoeffs coeffs, ProjectData data, double sigmaC)
+        private static double CalcBarDiameterFactor(PhaseIICoeffs coeffs, ProjectData data, double sigmaC)
         {
-            double cover = applyCoefficientTables ? OIBEKLJDBFPPBLDICKNNCEADMHLFBCEGEHCB : AAFMMGPLECBIPHBOPEKIKALJODNJNLFGBEHE;
+            double cover = applyCoefficientTables ? BottomCover : TopCover;
             double kc = 0.4 * (1d - sigmaC / (1.5 * Fctm));
             return Fctm / 2.9e6 * kc * (H - coeffs.x0i_phaseOne) / (2d * cover);
         }
 
-        // Results of the bending analysis (Calculator.15): resistances in the case's load, over-reinforcement and depth in its result.
+        // Results of the bending analysis (Calculator.BendingResistance): resistances in the case's load, over-reinforcement and depth in its result.
         private static void SetPositiveResistance(object load, DataCell value) => SetMmax(load, value);
         private static void SetNegativeResistance(object load, DataCell value) => SetMmin(load, value);
         private static void SetPositiveLimitExceeded(object result, bool value) => ((ResultData)result).IsOverReinforced1 = value;
@@ -192,8 +187,8 @@ namespace EC2.Math
 
         // Rectangular stress block factors of EN 1992-1-1, 3.1.7(3): λ (depth) and η (strength), 0.8 and 1.0 up to
         // fck = 50 MPa (Calculator.MomentAndNormalForce, .19).
-        private static double bgm(double fck) => BraveRex.Converters.Units.ValueToMega(fck) <= 50d ? 0.8 : 0.8 - (BraveRex.Converters.Units.ValueToMega(fck) - 50d) / 400d;
-        private static double bgn(double fck) => BraveRex.Converters.Units.ValueToMega(fck) <= 50d ? 1d : 1d - (BraveRex.Converters.Units.ValueToMega(fck) - 50d) / 200d;
+        private static double GetStressBlockLambda(double fck) => BraveRex.Converters.Units.ValueToMega(fck) <= 50d ? 0.8 : 0.8 - (BraveRex.Converters.Units.ValueToMega(fck) - 50d) / 400d;
+        private static double GetStressBlockEta(double fck) => BraveRex.Converters.Units.ValueToMega(fck) <= 50d ? 1d : 1d - (BraveRex.Converters.Units.ValueToMega(fck) - 50d) / 200d;
 
         /// <summary>Exponent a of the biaxial check (M_Edz/M_Rdz)^a + (M_Edy/M_Rdy)^a at most 1 (EN 1992-1-1, 5.8.9 (5.39)):
         /// 2 for circular and polygonal sections, else 1.0, 1.5 and 2.0 at N_Ed/N_Rd = 0.1, 0.7 and 1.0, linear between.</summary>
@@ -208,7 +203,7 @@ namespace EC2.Math
             return System.Math.Min(2d, 1.5 + (relativeAxialForce - 0.7) / 0.3 * 0.5);
         }
 
-        /// <summary>A helper the stress and crack analysis creates and drops (Calculator.14); nothing of it is read
+        /// <summary>A helper the stress and crack analysis creates and drops (Calculator.StressAndCrackAnalysis); nothing of it is read
         /// there. Partial, so the other pieces can add the members they use.</summary>
         internal partial class FAGIPJKDFHJCGKPLAPCKEIFGGOMACOBLCAIH
         {
@@ -221,7 +216,7 @@ namespace EC2.Math
 
 namespace EC2.Calculation
 {
-    /// <summary>Interaction curve of two resistances (Calculator.20, .21): |x/x_R|^a + |y/y_R|^a = 1 through the four
+    /// <summary>Interaction curve of two resistances (Calculator.BiaxialBendingAnalysis, .ShearAnalysis): |x/x_R|^a + |y/y_R|^a = 1 through the four
     /// points on the axes; a = 1 gives straight lines between them, a = 2 an ellipse (EN 1992-1-1, 5.8.9).</summary>
     public class DiagramForBABAnalysisGenerator
     {

@@ -5,30 +5,30 @@ using EC2.Data.Core;
 
 namespace EC2.Math
 {
-    // Short call helpers that Calculator.48-52 hold no readable twin for, each written from what its callers pass and expect.
+    // Short call helpers that the Calculator.CallHelpers pieces hold no readable twin for, each written from what its callers pass and expect.
     public static partial class Calculator
     {
-        private static object ajb(object cell) => (double)(DataCell)cell;
-        private static object akt(object issue) => ((IssueData)issue).Analysis;
-        private static double bfz(double value) => System.Math.Abs(value);
-        private static double bgk(double value) => System.Math.Sign(value);
-        private static bool bbk(object a, object b) => object.Equals(a, b);
+        private static object CellToBoxedDouble(object cell) => (double)(DataCell)cell;
+        private static object GetAnalysis(object issue) => ((IssueData)issue).Analysis;
+        private static double Abs(double value) => System.Math.Abs(value);
+        private static double Sign(double value) => System.Math.Sign(value);
+        private static bool AreEqual(object a, object b) => object.Equals(a, b);
         private static DataCell ToDataCell(double value) => (DataCell)value;
 
         // Issue, bundle and case members.
-        private static object aqz(object issue) => ((IssueData)issue).Current;
-        private static object aku(object bundle) => ((AllCalcTypeBase)bundle).Current;
-        private static LoadsType ark(object bundle) => ((AllCalcTypeBase)bundle).LoadType;
-        private static object arw(object bundle) => ((AllCalcTypeBundle)bundle).AFWithBending;
-        private static CalculationGroup aso(object issue) => ((IssueData)issue).CalcGroup;
-        private static bool asj(object data) => ((AllCalcTypeData)data).UseBuckling;
+        private static object GetIssueCurrent(object issue) => ((IssueData)issue).Current;
+        private static object GetBundleCurrent(object bundle) => ((AllCalcTypeBase)bundle).Current;
+        private static LoadsType GetBundleLoadType(object bundle) => ((AllCalcTypeBase)bundle).LoadType;
+        private static object GetAFWithBending(object bundle) => ((AllCalcTypeBundle)bundle).AFWithBending;
+        private static CalculationGroup GetCalcGroup(object issue) => ((IssueData)issue).CalcGroup;
+        private static bool GetUseBuckling(object data) => ((AllCalcTypeData)data).UseBuckling;
         internal static object GetBucklingY(object data) => ((AllCalcTypeData)data).BucklingY;
-        private static object asp(object result) => ((ResultData)result).BucklingY;
-        private static object asy(object result) => ((ResultData)result).BucklingZ;
-        private static void bbq(object result, object buckling) => ((ResultData)result).BucklingY = (BucklingResult)buckling;
-        private static double aiz(object cell) => (double)(DataCell)cell;
+        private static object GetResultBucklingY(object result) => ((ResultData)result).BucklingY;
+        private static object GetResultBucklingZ(object result) => ((ResultData)result).BucklingZ;
+        private static void SetResultBucklingY(object result, object buckling) => ((ResultData)result).BucklingY = (BucklingResult)buckling;
+        private static double CellToDouble(object cell) => (double)(DataCell)cell;
         // Crack width coefficient k2 (EN 1992-1-1, 7.3.4): 0.5 for bending, 1.0 for pure tension, else (ε1 + ε2) / (2 ε1).
-        private static double AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(LoadsType loadsType, double strain1, double strain2)
+        private static double GetK2ByLoadType(LoadsType loadsType, double strain1, double strain2)
         {
             if (loadsType == LoadsType.SimpleBending)
                 return 0.5;
@@ -36,40 +36,36 @@ namespace EC2.Math
                 return 1d;
             return (strain1 + strain2) / (2d * strain1);
         }
-        private static double asb(object shape) => ((ShapeSettings)shape).Width;
-        private static double art(object shape) => ((ShapeSettings)shape).Diameter;
-        private static double aru(object shape) => ((ShapeSettings)shape).DistanceToEdge;
-        private static bool ask(object shape) => ((ShapeSettings)shape).UseD1D2;
-        private static object aix(object element) => ((ElementData)element).ConcreteMaterial;
-        private static object arp(object calculation) => ((CalculationData)calculation).ConstructionStandard;
-        private static string arq(object culture) => ((System.Globalization.CultureInfo)culture).Name;
-        private static CalculationData.CrackCalculationStandardType aro(object calculation) => ((CalculationData)calculation).CrackCalculationStandard;
-        private static CalculationData.WaterProofType ars(object calculation) => ((CalculationData)calculation).WaterProof;
-        private static double asn(object point) => ((Point2d)point).Y;
-        private static Matrix2d bgu(double angle) => Matrix2d.CreateRotation(angle);
-        private static double aww(object shape) => ((ShapeSettings)shape).Diameter;
-        private static double arx(LoadCase loadCase) => (double)loadCase.Area.As1;
-        private static double ary(LoadCase loadCase) => (double)loadCase.Area.As2;
-        private static object asa(object area) => ((AreaData)area).Eccentricity;
+        private static double GetShapeWidth(object shape) => ((ShapeSettings)shape).Width;
+        private static double GetShapeDistanceToEdge(object shape) => ((ShapeSettings)shape).DistanceToEdge;
+        private static bool GetUseD1D2(object shape) => ((ShapeSettings)shape).UseD1D2;
+        private static object GetConstructionStandard(object calculation) => ((CalculationData)calculation).ConstructionStandard;
+        private static string GetCultureName(object culture) => ((System.Globalization.CultureInfo)culture).Name;
+        private static CalculationData.CrackCalculationStandardType GetCrackCalculationStandard(object calculation) => ((CalculationData)calculation).CrackCalculationStandard;
+        private static CalculationData.WaterProofType GetWaterProof(object calculation) => ((CalculationData)calculation).WaterProof;
+        private static double GetPoint2dY(object point) => ((Point2d)point).Y;
+        private static Matrix2d CreateRotationMatrix(double angle) => Matrix2d.CreateRotation(angle);
+        private static double GetShapeDiameter(object shape) => ((ShapeSettings)shape).Diameter;
+        private static double GetCaseAs1(LoadCase loadCase) => (double)loadCase.Area.As1;
+        private static double GetCaseAs2(LoadCase loadCase) => (double)loadCase.Area.As2;
+        private static object GetAreaEccentricity(object area) => ((AreaData)area).Eccentricity;
         internal static CalculationType GetIssueCalcType(object issue) => ((IssueData)issue).CalcType;
-        private static double avl(object element) => ((ElementData)element).HumidityInPercentage;
-        private static void asg(object collection) => ((System.Collections.IList)collection).Clear();
-        private static double bgg(double promil) => promil.PromilToValue();
+        private static void ClearList(object collection) => ((System.Collections.IList)collection).Clear();
+        private static double FromPromilValue(double promil) => promil.PromilToValue();
         // Column design (CalcColumnReinforcement).
-        private static object AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(object issue) => GetColumnReinforcement(issue);
-        private static object alw(object column) => ((ColumnBundle)column).ColumnBendingMoment;
+        private static object GetColumnBendingMoment(object column) => ((ColumnBundle)column).ColumnBendingMoment;
         private static bool IsColumnDesignType(ColumnBundle bundle, ColumnDesignType designType) => bundle.ColumnDesignType == designType;
         private static string GetUnsupportedDesignTypeMessage() => (string)GetCalculationIsNotImplementedMessage();
 
-        // Beam bars (Calculator.10): cached selectors of the largest bar count of a layer (GetRodCount1/2).
-        private static Func<AreaNums, int> EGMKJCOAAODJJHNIPBJPGFBJMFJGLGBFKNBJ, IFDGCEEAILDNGFCMICALMFIHAJGHCIKHPOEM;
+        // Beam bars (Calculator.MainRodLayout): cached selectors of the largest bar count of a layer (GetRodCount1/2).
+        private static Func<AreaNums, int> rodCount1Selector, rodCount2Selector;
 
-        // Geometry helpers of the section routines (Calculator.26).
+        // Geometry helpers of the section routines (Calculator.FigureGeometry).
         private static double GetAreaOfTriangle(Triangle triangle) => triangle.GetArea();
         private static Point2d GetCentroidOfTriangle(Triangle triangle) => triangle.GetGravityCenter();
         private static double GetAngle(Vector2d from, Vector2d to) => from.AngleTo(to);
 
-        // Section and material values of the creep and cracked-section routines (Calculator.37).
+        // Section and material values of the creep and cracked-section routines (Calculator.CreepAndSecondMoment).
         private static double GetOverallWidth(ShapeSettings section) => section.TopFlangeWidth;
         private static double GetWebWidth(ShapeSettings section) => section.Width;
         private static double AreaOfConcreteSection(ShapeSettings section) => section.Area;
@@ -86,17 +82,11 @@ namespace EC2.Math
         // Strains are compared with the yield strain after rounding off the last digits of floating-point noise.
         private static double Rounded(double value) => System.Math.Round(value, 9);
 
-        // Crack coefficient k3 of the national annex.
-        private static double AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(EC2.NationalAnnex.NationalAnnex annex, double cnom, double diameter) => annex.Get_k3_ForCrackCalculation(cnom, diameter);
-
         // Table 6.2 and 6.3 values (EC2.Data.TableDataInterpolation).
         internal static double GetCapacityCoeffFromTable62(double x, bool use62a) => TableDataInterpolation.CapacityCoeffFromTable62(x, use62a);
         internal static double GetOmegaFromTable62(double x, bool use62a) => TableDataInterpolation.OmegaFromTable62(x, use62a);
         internal static double GetEs1FromTable6(double x, double d1d, bool use62a) => TableDataInterpolation.Es1FromTable6(x, d1d, use62a);
-        private static double AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(double x, double d1d, double d2d, bool use62a) => TableDataInterpolation.Es2FromTable6(x, d1d, d2d, use62a);
+        private static double GetEs2FromTable6(double x, double d1d, double d2d, bool use62a) => TableDataInterpolation.Es2FromTable6(x, d1d, d2d, use62a);
 
-        private static DataCell AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(double value) => (DataCell)value;
-        private static double AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(double value, double power) => PowOperator(value, power);
-        private static double AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(double value, int digits) => Round(value, digits);
     }
 }

@@ -745,13 +745,13 @@ namespace BraveRex.OldControls.Primitives
         /// <summary>
         /// The shape and label drawings under the pointer, set on enter and cleared on leave.
         /// </summary>
-        private DrawingGroup PLNIBPPIIADPMLOLIFKNGIBLMOBGBLEPDDBM;
-        private DrawingGroup LHELKPFPFCBGCPMKOLLECCKNMJLHJDAJHBBF;
+        private DrawingGroup hoveredGeometryDrawing;
+        private DrawingGroup hoveredLabelDrawing;
 
         /// <summary>
         /// The reference direction of upright labels, the X axis.
         /// </summary>
-        private static readonly Vector ANCINIOPGOCOFNEPPMJGOKFODFPAINJFECHF = new Vector(1.0, 0.0);
+        private static readonly Vector referenceDirection = new Vector(1.0, 0.0);
 
         /// <summary>
         /// Where the left button went down; cleared when the pointer moves farther than the system

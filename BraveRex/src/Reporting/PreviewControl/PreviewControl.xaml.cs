@@ -16,8 +16,8 @@ namespace BraveRex.Reporting.PreviewControl {
 
         public static readonly DependencyProperty ReplacerProperty =
             DependencyProperty.Register(nameof(Replacer), typeof(StringReplacer), typeof(PreviewControl), new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.AffectsRender,
-    delegate(DependencyObject b, DependencyPropertyChangedEventArgs c) {
-            var target = b as PreviewControl;
+    delegate(DependencyObject d, DependencyPropertyChangedEventArgs e) {
+            var target = d as PreviewControl;
             var valid = target != null;
 
             if (valid) {
@@ -32,8 +32,8 @@ namespace BraveRex.Reporting.PreviewControl {
 
         public static readonly DependencyProperty ShowSaveToDXFProperty =
             DependencyProperty.Register(nameof(ShowSaveToDXF), typeof(bool), typeof(PreviewControl), new FrameworkPropertyMetadata(false, FrameworkPropertyMetadataOptions.AffectsRender,
-    delegate(DependencyObject b, DependencyPropertyChangedEventArgs c) {
-            var target = b as PreviewControl;
+    delegate(DependencyObject d, DependencyPropertyChangedEventArgs e) {
+            var target = d as PreviewControl;
             var valid = target != null;
 
             if (!valid)
@@ -258,7 +258,7 @@ namespace BraveRex.Reporting.PreviewControl {
         public void ParseSubSupElements() {
             FlowDocument fDoc;
 
-            fDoc = (FlowDocument)richTextBox1.Document;
+            fDoc = richTextBox1.Document;
             if (!(ReportFactory is null) && !ReportFactory.IsTextSharp()) {
                 if (!ReportFactory.IsMigraDoc())
                     return;
@@ -299,7 +299,7 @@ namespace BraveRex.Reporting.PreviewControl {
                 // IsChecked.Value throws if IsChecked is null. These radio buttons are only ever
                 // set to true or false here.
                 if (!fullButton.IsChecked.Value) {
-                    SimpleDoc = (FlowDocument)richTextBox1.Document;
+                    SimpleDoc = richTextBox1.Document;
                     FullDoc = new FlowDocument();
                 } else {
                     FullDoc = richTextBox1.Document;
@@ -333,7 +333,7 @@ namespace BraveRex.Reporting.PreviewControl {
         /// exists. Until then only IsFullMode is recorded, and the swap waits for
         /// CheckFullSimpleMode.
         /// </summary>
-        private void ModeButton_Checked(object b, RoutedEventArgs c) {
+        private void ModeButton_Checked(object sender, RoutedEventArgs e) {
             bool valid;
 
             valid = fullButton.IsChecked.Value;
@@ -381,18 +381,18 @@ namespace BraveRex.Reporting.PreviewControl {
             }
         }
 
-        private void richTextBox1_MouseLeave(object b, MouseEventArgs c) {
+        private void richTextBox1_MouseLeave(object sender, MouseEventArgs e) {
             if (!(ReportFactory is null))
-                ReportFactory.RTB_MouseLeave(b, c);
+                ReportFactory.RTB_MouseLeave(sender, e);
         }
 
-        private void DockPanel_GotFocus(object b, RoutedEventArgs c) {
+        private void DockPanel_GotFocus(object sender, RoutedEventArgs e) {
         }
 
         /// <summary>
         /// The document pair must exist before the factory works out the note page.
         /// </summary>
-        private void PreviewControl_Loaded(object b, RoutedEventArgs c) {
+        private void PreviewControl_Loaded(object sender, RoutedEventArgs e) {
             CheckFullSimpleMode();
 
             var reportFactory = ReportFactory;

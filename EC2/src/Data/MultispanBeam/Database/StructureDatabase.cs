@@ -15,7 +15,7 @@ namespace EC2.Data.MultispanBeam.Database
         /// <summary>
         /// Constructor hook for another part of this class; none implements it, so the call does nothing.
         /// </summary>
-        partial void ael(StructureDatabase database);
+        partial void OnCreated(StructureDatabase database);
 
         private LoadTable _loadTable;
         private BarTable _barTable;
@@ -122,11 +122,11 @@ namespace EC2.Data.MultispanBeam.Database
             // unlinked.
             if (e.NewItems != null)
             {
-                SetDatabase(((IList)e.NewItems), this);
+                SetDatabase(e.NewItems, this);
             }
             if (e.OldItems != null)
             {
-                SetDatabase(((IList)e.OldItems), null);
+                SetDatabase(e.OldItems, null);
             }
         }
 
@@ -135,14 +135,14 @@ namespace EC2.Data.MultispanBeam.Database
         {
             if (e.NewItems != null)
             {
-                SetDatabase(((IList)e.NewItems), this);
+                SetDatabase(e.NewItems, this);
             }
             if (e.OldItems != null)
             {
-                SetDatabase(((IList)e.OldItems), null);
+                SetDatabase(e.OldItems, null);
                 // The loads that reference a removed bar go with it. The removed rows are unlinked
                 // first, then their loads are deleted by the bar Id.
-                DeleteLoadsOfBars(((IList)e.OldItems));
+                DeleteLoadsOfBars(e.OldItems);
             }
         }
 
@@ -151,14 +151,14 @@ namespace EC2.Data.MultispanBeam.Database
         {
             if (e.NewItems != null)
             {
-                SetDatabase(((IList)e.NewItems), this);
+                SetDatabase(e.NewItems, this);
             }
             if (e.OldItems != null)
             {
-                SetDatabase(((IList)e.OldItems), null);
+                SetDatabase(e.OldItems, null);
                 // The loads that reference a removed case are deleted by the case Id, the same way
                 // as for bars.
-                DeleteLoadsOfCases(((IList)e.OldItems));
+                DeleteLoadsOfCases(e.OldItems);
             }
         }
 
@@ -170,11 +170,11 @@ namespace EC2.Data.MultispanBeam.Database
         {
             if (e.NewItems != null)
             {
-                SetDatabase(((IList)e.NewItems), this);
+                SetDatabase(e.NewItems, this);
             }
             if (e.OldItems != null)
             {
-                SetDatabase(((IList)e.OldItems), null);
+                SetDatabase(e.OldItems, null);
             }
         }
 
@@ -192,7 +192,7 @@ namespace EC2.Data.MultispanBeam.Database
         {
             // The load table is assigned first, because the bar and case handlers delete through
             // LoadTable as soon as their own tables raise changes.
-            ael(this);
+            OnCreated(this);
             this.LoadTable = new LoadTable(create);
             this.BarTable = new BarTable(create);
             this.CaseTable = new CaseTable(create);
@@ -204,7 +204,7 @@ namespace EC2.Data.MultispanBeam.Database
         {
             // Every removed item must be a CaseRow, or the cast in the loop throws
             // InvalidCastException.
-            foreach (CaseRow row in ((IList)items))
+            foreach (CaseRow row in items)
             {
                 this.LoadTable.DeleteByCaseFK(row.Id);
             }
@@ -215,7 +215,7 @@ namespace EC2.Data.MultispanBeam.Database
         {
             // Every removed item must be a BarRow, or the cast in the loop throws
             // InvalidCastException.
-            foreach (BarRow row in ((IList)items))
+            foreach (BarRow row in items)
             {
                 this.LoadTable.DeleteByBarFK(row.Id);
             }
