@@ -214,7 +214,7 @@ namespace EC2.Math
 
             CrackCoefficients crackCoefficients = (CrackCoefficients)GetCrackCoefficients(coefficients);
             double k1 = (double)CellToBoxedDouble(GetK1(crackCoefficients));
-            double k2 = GetK2ByLoadType(GetLoadType(loadData), ε1, ε2);
+            double k2 = GetK2ForLoad(GetLoadType(loadData), ε1, ε2);
             // k3 is taken from both the element cover and the cover actually used.
             double k3 = GetK3ForCrackCalculation(EC2.NationalAnnex.NationalAnnexContext.GetAnnex(), elementCover, cover);
             double k4 = (double)CellToBoxedDouble(GetK4(crackCoefficients));

@@ -27,15 +27,6 @@ namespace EC2.Math
         private static object GetResultBucklingZ(object result) => ((ResultData)result).BucklingZ;
         private static void SetResultBucklingY(object result, object buckling) => ((ResultData)result).BucklingY = (BucklingResult)buckling;
         private static double CellToDouble(object cell) => (double)(DataCell)cell;
-        // Crack width coefficient k2 (EN 1992-1-1, 7.3.4): 0.5 for bending, 1.0 for pure tension, else (ε1 + ε2) / (2 ε1).
-        private static double GetK2ByLoadType(LoadsType loadsType, double strain1, double strain2)
-        {
-            if (loadsType == LoadsType.SimpleBending)
-                return 0.5;
-            if (loadsType == LoadsType.AxialForce)
-                return 1d;
-            return (strain1 + strain2) / (2d * strain1);
-        }
         private static double GetShapeWidth(object shape) => ((ShapeSettings)shape).Width;
         private static double GetShapeDistanceToEdge(object shape) => ((ShapeSettings)shape).DistanceToEdge;
         private static bool GetUseD1D2(object shape) => ((ShapeSettings)shape).UseD1D2;
