@@ -167,16 +167,6 @@ namespace EC2.Math
         // Stresses of the cracked section (Calculator.StressAndCrackAnalysis).
         private static object GetStressesOf(object element, LoadsType loadsType, object coeffs, double force, double moment, double area, double longTerm, double modularRatio) => GetStresses((ElementData)element, loadsType, (PhaseIICoeffs)coeffs, force, moment, area, longTerm, modularRatio);
 
-        /// <summary>The factor a bar diameter is divided by to enter Table 7.2N (EN 1992-1-1, 7.3.3 (7.6N)):
-        /// fct,eff / 2.9 MPa * kc * hcr / (2 (h - d)), with kc = 0.4 (1 - σc / (1.5 fct,eff)) (7.2) for a mean
-        /// concrete stress σc, hcr the depth of the tension zone before cracking.</summary>
-        private static double CalcBarDiameterFactor(PhaseIICoeffs coeffs, ProjectData data, double sigmaC)
-        {
-            double cover = applyCoefficientTables ? BottomCover : TopCover;
-            double kc = 0.4 * (1d - sigmaC / (1.5 * Fctm));
-            return Fctm / 2.9e6 * kc * (H - coeffs.x0i_phaseOne) / (2d * cover);
-        }
-
         // Results of the bending analysis (Calculator.BendingResistance): resistances in the case's load, over-reinforcement and depth in its result.
         private static void SetPositiveResistance(object load, DataCell value) => SetMmax(load, value);
         private static void SetNegativeResistance(object load, DataCell value) => SetMmin(load, value);

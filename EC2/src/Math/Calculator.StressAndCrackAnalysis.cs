@@ -115,7 +115,7 @@ namespace EC2.Math
 			}
 			else
 			{
-				double stressValue = CalcBarDiameterFactor(coeffs, data, 0d);
+				double stressValue = GetBarDiameterFactor(coeffs, data, 0d);
 				steelStress = System.Math.Min(stressCoefficient*Fyk, CalcStressInSteelForSLS(data.Element, GetBundleCurrent(GetIssueCurrent(data.Issue)), stressValue));
 			}
 			if (calculationData.CrackCalculationStandard == CalculationData.CrackCalculationStandardType.EN1992_3 &&
