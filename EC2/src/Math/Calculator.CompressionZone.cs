@@ -38,11 +38,11 @@ namespace EC2.Math
                         Point2d p = new Point2d(h, w);
                         Matrix2d r = CreateRotationMatrix(2 * System.Math.PI / NumBars);
                         // m starts at positive infinity so the first vertex always sets it. If
-                        // IJKP is zero the loop never runs, and the method returns IOII minus
+                        // NumBars is zero the loop never runs, and the method returns Radius minus
                         // infinity, which is negative infinity.
                         m = double.PositiveInfinity;
 
-			            // p is turned by 2π/IJKP on each pass, so every one of the IJKP positions
+			            // p is turned by 2π/NumBars on each pass, so every one of the NumBars positions
 			            // is tested exactly once.
 			            for (int i = 0; i < NumBars; i++)
                         {
@@ -131,7 +131,7 @@ namespace EC2.Math
                     {
                         t = n * B;
                         // This threshold is measured from the far edge, so the wide part is
-                        // counted only in the last DCPM of depth.
+                        // counted only in the last FlangeThickness of depth.
                         if (n > H - FlangeThickness)
                         {
                             t += (FlangeWidth - B) * (n - H + FlangeThickness);
@@ -176,8 +176,8 @@ namespace EC2.Math
                         t = n * FlangeThickness;
                         if (n > (FlangeWidth - B) / 2)
                         {
-                            // Past the lower threshold, o grows with n and stops at LPIO... once n
-                            // passes the upper threshold. For example, with HAOI = 10 and LPIO = 4
+                            // Past the lower threshold, o grows with n and stops at B once n
+                            // passes the upper threshold. For example, with FlangeWidth = 10 and B = 4
                             // the thresholds are 3 and 7, so n = 5 gives o = 2 and n = 9 gives o =
                             // 4.
                             double o = n > (FlangeWidth + B) / 2 ? B : n - (FlangeWidth - B) / 2;
@@ -196,7 +196,7 @@ namespace EC2.Math
                         double cm = isM ? BottomFlangeWidth : FlangeWidth;
                         t = n * ck;
                         // The area is piecewise linear in n. After cj it drops to the narrower
-                        // width, and after LKCI-cl it widens again by cm-LPIO.
+                        // width, and after H-cl it widens again by cm-B.
                         if (n > cj)
                         {
                             t -= (ck - B) * (n - cj);
@@ -208,7 +208,7 @@ namespace EC2.Math
                     }
                     else
                     {
-                        // m picks the larger of HAOI and PHGL. That ordering makes ck the larger
+                        // m picks the larger of FlangeWidth and BottomFlangeWidth. That ordering makes ck the larger
                         // value, and cj, cl and cm follow the same side.
                         bool m = FlangeWidth > BottomFlangeWidth;
                         double cj = m ? FlangeThickness : BottomFlangeThickness;
@@ -242,11 +242,11 @@ namespace EC2.Math
                     break;
 				case SectionType.Circular:
                     {
-                        // n is first held within 0..2·IOII before it is used in the expression
+                        // n is first held within 0..2·Radius before it is used in the expression
                         // below.
                         n = GetMinimum(GetMaxExternalMoment(n, 0), 2 * Radius);
                         double a = Acos(n / Radius - 1);
-                        // a depends on n relative to IOII, and the area follows from a through
+                        // a depends on n relative to Radius, and the area follows from a through
                         // this expression.
                         t = Radius * Radius * (System.Math.PI - a + 0.5 * Sin(2 * a));
                     }

@@ -74,7 +74,8 @@ namespace EC2.Viewers.ReinforcementDrawViewer
                 foreach (ReinforcementSection section in reinforcementDrawContext.Sections)
                 {
                     GeometryGroup sectionLinesGroup = new GeometryGroup();
-                    // The upper mark spans from -(IKEH + MPCL) to -IKEH, above the beam.
+                    // The upper mark spans from -(LeaderOffsetBottomRod + LeaderOffsetTopRod) to
+                    // -LeaderOffsetBottomRod, above the beam.
                     leftPoint = new Point((double)section.Position + leftOffset, -LeaderOffsetBottomRod - LeaderOffsetTopRod);
                     rightPoint = new Point((double)section.Position + leftOffset, -LeaderOffsetBottomRod);
                     geometry = new LineGeometry(leftPoint, rightPoint);
@@ -91,7 +92,8 @@ namespace EC2.Viewers.ReinforcementDrawViewer
                     sectionLines.AreaHeight = 20d;
                     sectionLinesContainer1.Children.Add(sectionLines);
 
-                    // The lower mark spans one MPCL length, starting at Height + 2*IKEH + MPCL.
+                    // The lower mark spans one LeaderOffsetTopRod length, starting at
+                    // Height + 2*LeaderOffsetBottomRod + LeaderOffsetTopRod.
                     leftPoint.Y = reinforcementDrawContext.Height + 2d * LeaderOffsetBottomRod + LeaderOffsetTopRod;
                     rightPoint.Y = reinforcementDrawContext.Height + 2d * (LeaderOffsetBottomRod + LeaderOffsetTopRod);
                     containerCenter = (leftPoint.Y + rightPoint.Y) / 2;
