@@ -279,7 +279,7 @@ namespace EC2.Math
 			for (int index = 0; index < nmax; index++) {
 				ratio += step;
 				double leverFactor = ζInterpolation(ratio);
-				double forceFactor = GetOmegaFromTable62(ratio, assignCombinationTypes);
+				double forceFactor = Rectangle_μsFromXUlt(ratio, assignCombinationTypes);
 				double strain1 = GetEs1FromTable6(ratio, relativeCover1, true);
 				double strain2 = GetEs2FromTable6(ratio, relativeCover1, relativeCover2, true);
 				double stress1 = strain1 * Es;

@@ -54,7 +54,7 @@ namespace EC2.Math
 				areaAs2 = 0.96 * GetMaxExternalMoment(lowerZ, upperZ);
 
 			// Helper variables that do not change
-			double barArea = PowOperator(CellToDouble(data.Element.MainBarsThickness.SelectedClone), 2d) * System.Math.PI / 4d;
+			double barArea = PowOperator(ToDouble(data.Element.MainBarsThickness.SelectedClone), 2d) * System.Math.PI / 4d;
 			// An empty starting face gets a tiny positive area scaled from GetColumnArea(s), so later steps
 			// never see a zero area.
 			if (areaAs1 <= 0d)

@@ -167,7 +167,7 @@ namespace EC2.Math
                 xi += delXi;
 
                 double beta = ζInterpolation(xi);
-                double alpha = GetOmegaFromTable62(xi, assignCombinationTypes);
+                double alpha = Rectangle_μsFromXUlt(xi, assignCombinationTypes);
 
                 double eps1 = GetEs1FromTable6(xi, coverRatio1, Mirror_bool);
                 double eps2 = GetEs2FromTable6(xi, coverRatio1, coverRatio2, Mirror_bool);

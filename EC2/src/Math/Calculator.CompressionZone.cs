@@ -36,7 +36,7 @@ namespace EC2.Math
                         double h = isShear ? 0 : (isM ? v : -v);
                         double w = isShear ? (isM ? v : -v) : 0;
                         Point2d p = new Point2d(h, w);
-                        Matrix2d r = CreateRotationMatrix(2 * System.Math.PI / NumBars);
+                        Matrix2d r = (Matrix2d)CreateRotation(2 * System.Math.PI / NumBars);
                         // m starts at positive infinity so the first vertex always sets it. If
                         // NumBars is zero the loop never runs, and the method returns Radius minus
                         // infinity, which is negative infinity.

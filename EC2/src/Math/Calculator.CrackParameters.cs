@@ -146,7 +146,7 @@ namespace EC2.Math
             // it is marked automatic (GetIsAuto).
             if (!GetIsAuto(GetK2(crackCoefficients)))
             {
-                return CellToDouble(GetK2(crackCoefficients));
+                return ToDouble(GetK2(crackCoefficients));
             }
 
             switch (loadType)

@@ -155,7 +155,7 @@ namespace EC2.Math
             // compression steel couple.
             ξ = ξ_lim;
             α = GetCapacityCoeffFromTable62(ξ, assignCombinationTypes);
-            ω = GetOmegaFromTable62(ξ, assignCombinationTypes);
+            ω = Rectangle_μsFromXUlt(ξ, assignCombinationTypes);
             double limitRatio = StrainInConcrete1 * (ξ - Hf / d) / ξ;
             webFactor = EC2.Data.TableDataInterpolation.OmegaXFromTable64(limitRatio);
             webCentroid = EC2.Data.TableDataInterpolation.KcFromTable64(limitRatio);

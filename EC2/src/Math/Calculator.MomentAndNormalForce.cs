@@ -36,7 +36,7 @@ namespace EC2.Math
             {
                 xi += dxi;
                 double kAs = ζInterpolation(xi);
-                double kAt = GetOmegaFromTable62(xi, assignCombinationTypes);
+                double kAt = Rectangle_μsFromXUlt(xi, assignCombinationTypes);
                 double eps1 = GetEs1FromTable6(xi, relCover1, useLimit);
                 double eps2 = GetEs2FromTable6(xi, relCover1, relCover2, useLimit);
                 double sig1 = eps1 * Es;

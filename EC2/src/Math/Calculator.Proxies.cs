@@ -26,7 +26,6 @@ namespace EC2.Math
         private static object GetResultBucklingY(object result) => ((ResultData)result).BucklingY;
         private static object GetResultBucklingZ(object result) => ((ResultData)result).BucklingZ;
         private static void SetResultBucklingY(object result, object buckling) => ((ResultData)result).BucklingY = (BucklingResult)buckling;
-        private static double CellToDouble(object cell) => (double)(DataCell)cell;
         private static double GetShapeWidth(object shape) => ((ShapeSettings)shape).Width;
         private static double GetShapeDistanceToEdge(object shape) => ((ShapeSettings)shape).DistanceToEdge;
         private static bool GetUseD1D2(object shape) => ((ShapeSettings)shape).UseD1D2;
@@ -35,7 +34,6 @@ namespace EC2.Math
         private static CalculationData.CrackCalculationStandardType GetCrackCalculationStandard(object calculation) => ((CalculationData)calculation).CrackCalculationStandard;
         private static CalculationData.WaterProofType GetWaterProof(object calculation) => ((CalculationData)calculation).WaterProof;
         private static double GetPoint2dY(object point) => ((Point2d)point).Y;
-        private static Matrix2d CreateRotationMatrix(double angle) => Matrix2d.CreateRotation(angle);
         private static double GetShapeDiameter(object shape) => ((ShapeSettings)shape).Diameter;
         private static double GetCaseAs1(LoadCase loadCase) => (double)loadCase.Area.As1;
         private static double GetCaseAs2(LoadCase loadCase) => (double)loadCase.Area.As2;
@@ -75,7 +73,6 @@ namespace EC2.Math
 
         // Table 6.2 and 6.3 values (EC2.Data.TableDataInterpolation).
         internal static double GetCapacityCoeffFromTable62(double x, bool use62a) => TableDataInterpolation.CapacityCoeffFromTable62(x, use62a);
-        internal static double GetOmegaFromTable62(double x, bool use62a) => TableDataInterpolation.OmegaFromTable62(x, use62a);
         internal static double GetEs1FromTable6(double x, double d1d, bool use62a) => TableDataInterpolation.Es1FromTable6(x, d1d, use62a);
         private static double GetEs2FromTable6(double x, double d1d, double d2d, bool use62a) => TableDataInterpolation.Es2FromTable6(x, d1d, d2d, use62a);
 

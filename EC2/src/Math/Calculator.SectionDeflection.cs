@@ -189,8 +189,8 @@ public static partial class Calculator
     {
         // The flag held in applyCoefficientTables, set from the sign of M, selects
         // which reinforcement, flange and cover values count as tension side.
-        double As1 = applyCoefficientTables ? ((BraveRex.Data.DataCell)GetAs1(area)).Value : CellToDouble(area.As2);
-        double As2 = applyCoefficientTables ? CellToDouble(GetAs2(area)) : CellToDouble(GetAs1(area));
+        double As1 = applyCoefficientTables ? ((BraveRex.Data.DataCell)GetAs1(area)).Value : ToDouble(area.As2);
+        double As2 = applyCoefficientTables ? ToDouble(GetAs2(area)) : ToDouble(GetAs1(area));
         double b_f = applyCoefficientTables ? FlangeWidth : BottomFlangeWidth;
         double h_f = applyCoefficientTables ? FlangeThickness : BottomFlangeThickness;
         double a_1 = applyCoefficientTables ? BottomCover : TopCover;
@@ -251,8 +251,8 @@ public static partial class Calculator
         double ρ_0 = sqrt_fck * 0.001;
 
         var area = (AreaData)GetCaseArea(GetDeflectionCase(deflection));
-        double As1 = applyCoefficientTables ? CellToDouble(GetAs1(area)) : CellToDouble(GetAs2(area));
-        double As2 = applyCoefficientTables ? CellToDouble(GetAs2(area)) : ((BraveRex.Data.DataCell)GetAs1(area)).Value;
+        double As1 = applyCoefficientTables ? ToDouble(GetAs1(area)) : ToDouble(GetAs2(area));
+        double As2 = applyCoefficientTables ? ToDouble(GetAs2(area)) : ((BraveRex.Data.DataCell)GetAs1(area)).Value;
         // The concrete area excludes both reinforcement areas; the reinforcement ratios below are
         // taken against this net area.
         A_c = GetColumnArea(GetShapeData(data.Element)) - (As1 + As2);

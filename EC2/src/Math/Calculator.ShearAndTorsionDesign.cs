@@ -42,7 +42,7 @@ namespace EC2.Math
             double concreteArea = grossArea - longitudinalArea;
 
             var shearCoefficients = (ShearCoefficients)GetShearCoefficients(coefficients);
-            SetCrd(GetForShearCheckbox(current), ToDataCell((double)(GetIsAuto(GetCRdc(shearCoefficients)) ? 0.18 : CellToDouble(GetCRdc(shearCoefficients)))));
+            SetCrd(GetForShearCheckbox(current), ToDataCell((double)(GetIsAuto(GetCRdc(shearCoefficients)) ? 0.18 : ToDouble(GetCRdc(shearCoefficients)))));
 
             double cRdc = ShearCoefficientCRdc(GetNationalAnnex(), gammaC);
             double axialForce = -(double)CellToBoxedDouble(GetNValue(GetLoad(GetCaseForCheckboxes(current))));
@@ -58,7 +58,7 @@ namespace EC2.Math
 
             double vRdc = (cRdc * sizeFactor * 10000d * System.Math.Pow(100d * rhoL * Fck, 1d / 3d) + k1 * sigmaCp) *
                 B * effectiveDepth;
-            double partialFactor = CellToDouble(GetSafetyC(GetCalculation(data.Element)));
+            double partialFactor = ToDouble(GetSafetyC(GetCalculation(data.Element)));
             double vMin = ShearCoefficientNiMin(GetNationalAnnex(), sizeFactor, Fck, partialFactor, effectiveDepth);
             // Concrete shear resistance never falls below the minimum term (vMin + k1 * sigmaCp)
             // times the width and depth product.

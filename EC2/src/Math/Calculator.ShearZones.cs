@@ -18,7 +18,7 @@ namespace EC2.Math
             // as a negative value in the excess checks that follow.
             zone.ForceLimit = force >= 0d ? GetMagnitude(GetResistance(GetShear(calcType))) : -GetMagnitude(GetResistance(GetShear(calcType)));
             zone.MaxSpacing = (double)((EC2.Data.ShearData)GetShear(calcType)).MaxSpacing;
-            zone.Spacing = (double)CellToDouble(GetSpacing(GetShear(calcType)));
+            zone.Spacing = (double)ToDouble(GetSpacing(GetShear(calcType)));
             zone.Reinforcement = GetReinforcement(GetShear(calcType));
             zone.ReinforcementLayout = GetReinforcementLayout(GetShear(calcType));
             return zone;
@@ -82,7 +82,7 @@ namespace EC2.Math
             }
             // The zone must fit inside the column, so its start can be at most the length minus
             // the zone length, plus the tolerance.
-            if (position > columnLength - (double)CellToDouble(zone.Length) + zeroAccuracy)
+            if (position > columnLength - (double)ToDouble(zone.Length) + zeroAccuracy)
             {
                 return false;
             }
@@ -109,8 +109,8 @@ namespace EC2.Math
         private static void CalculateShearZones(EC2.Data.ProjectData project, EC2.Data.ColumnBundle column)
         {
             EC2.Data.VerticalForceData columnForce = (EC2.Data.VerticalForceData)GetVerticalForceData(column);
-            double depthInDirection1 = (double)CellToDouble(GetDepthInDirection1(columnForce));
-            double depthInDirection2 = (double)CellToDouble(GetDepthInDirection2(columnForce));
+            double depthInDirection1 = (double)ToDouble(GetDepthInDirection1(columnForce));
+            double depthInDirection2 = (double)ToDouble(GetDepthInDirection2(columnForce));
             GetGeomLength(column);
             EC2.Data.MinMaxPoint startForce = (EC2.Data.MinMaxPoint)CalculateMinMaxVerticalForce(column, 0d);
             EC2.Data.MinMaxPoint endForce = CalculateMinMaxVerticalForceForColumn(column, column.GeomLength);

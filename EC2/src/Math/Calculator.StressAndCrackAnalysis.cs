@@ -40,7 +40,7 @@ namespace EC2.Math
 			GetCaseForCheckboxes(GetBundleCurrent(GetIssueCurrent(data.Issue)));
 			double modularRatio = GetConcreteEquivalent(GetBundleCurrent(GetAnalysis(data.Element.MainProject.Issue)));
 			double issueParameter = (double) CellToBoxedDouble(GetCalcTypeLongTermParticipation(calcTypeData));
-			SetMaxCracksWidth(loadCase.Result, ToDataCell((double) CellToDouble(GetWmax(data.Element.Calculation))));
+			SetMaxCracksWidth(loadCase.Result, ToDataCell((double) ToDouble(GetWmax(data.Element.Calculation))));
 
 			if (GetCrackCalculationStandard(calculationData) == CalculationData.CrackCalculationStandardType.EN1992_3 &&
 			    AreEqual(GetCultureName(GetConstructionStandard(calculationData)), OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(24922)) &&

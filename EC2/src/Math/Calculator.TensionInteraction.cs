@@ -86,7 +86,7 @@ namespace EC2.Math
                 epin += d_epsilon;
 
                 double ec = ζInterpolation(epin);
-                double es = GetOmegaFromTable62(epin, assignCombinationTypes);
+                double es = Rectangle_μsFromXUlt(epin, assignCombinationTypes);
                 double eps1 = GetEs1FromTable6(epin, r0, true);
                 double eps2 = GetEs2FromTable6(epin, r0, alfa, true);
 
@@ -186,7 +186,7 @@ namespace EC2.Math
                 eps += d_fcd;
 
                 double ec = ζInterpolation(eps);
-                double es = GetOmegaFromTable62(eps, assignCombinationTypes);
+                double es = Rectangle_μsFromXUlt(eps, assignCombinationTypes);
                 double eps1 = GetEs1FromTable6(eps, r0, true);
                 double eps2 = GetEs2FromTable6(eps, r0, alfa, true);
 
