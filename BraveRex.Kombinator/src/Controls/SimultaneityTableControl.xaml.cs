@@ -108,9 +108,12 @@ namespace BraveRex.Kombinator.Controls
                     AddItems(oldValues, newValues, true);
                     break;
                 case NotifyCollectionChangedAction.Remove:
-                case NotifyCollectionChangedAction.Reset:
                 case NotifyCollectionChangedAction.Replace:
                     AddItems(oldValues, newValues, false);
+                    break;
+                // A reset names no items, so the table is resized to the cases left.
+                case NotifyCollectionChangedAction.Reset:
+                    CreateGrid(LoadCases.Count());
                     break;
                 // Moving items is not supported because table rows follow the order of the cases.
                 case NotifyCollectionChangedAction.Move:
