@@ -159,17 +159,16 @@ namespace EC2.Data
 		public DataCell EccentricityY
 		{
 			// EccentricityY has no field of its own: it reads and writes the same backing field as
-			// Eccentricity, so setting either one changes both and raises the change for
-			// "Eccentricity" only.
+			// Eccentricity, so setting either one changes both.
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get { return _Eccentricity; }
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			set
 			{
-				// A view bound to EccentricityY gets no change notice from this setter, because
-				// the name raised is "Eccentricity".
+				// Both names are raised, since both properties read the one field.
 				_Eccentricity = value;
 				OnPropertyChanged("Eccentricity");
+				OnPropertyChanged("EccentricityY");
 			}
 		}
 		#endregion
