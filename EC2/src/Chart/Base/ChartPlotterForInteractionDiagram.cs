@@ -175,10 +175,9 @@ namespace EC2.Chart.Base
         {
             if (DoRefresh)
             {
-                // Only the DiagramCannotBeConstructed element is removed here; previously added
-                // line graphs stay in Children, so each call adds further graphs on top of
-                // existing ones.
-                plotter.Children.RemoveAll(r => r is System.Windows.UIElement && (System.Windows.UIElement)r == DiagramCannotBeConstructed);
+                // The marker graphs of the previous call go with the DiagramCannotBeConstructed
+                // element, so the points are drawn once; the diagram lines stay.
+                plotter.Children.RemoveAll(r => r is MarkerPointsGraph || r is System.Windows.UIElement && (System.Windows.UIElement)r == DiagramCannotBeConstructed);
 
                 // Nothing is drawn for an over-reinforced section or when no points are set; the
                 // selected section's key points are also drawn only when Points is set.
@@ -204,7 +203,8 @@ namespace EC2.Chart.Base
         {
             if (DoRefresh)
             {
-                plotter.Children.RemoveAll(r => r is System.Windows.UIElement && (System.Windows.UIElement)r == DiagramCannotBeConstructed);
+                // The diagram lines of the previous call go too; the point markers stay.
+                plotter.Children.RemoveAll(r => r is LineGraph || r is System.Windows.UIElement && (System.Windows.UIElement)r == DiagramCannotBeConstructed);
 
                 if (!this.IsOverReinforced)
                 {
