@@ -19,14 +19,14 @@ namespace EC2.Chart.Graph
         protected override void UpdateCore()
         {
             CoordinateTransform transform = (CoordinateTransform)this.GetTransform();
-            // The zero line is only recomputed when there are no filtered points yet or the data
-            // transform is not the identity, so with an identity transform and existing points the
-            // previous screen position is kept.
-            if (this.filteredPoints == null || !(transform.DataTransform is IdentityTransform))
+            // The zero line is recomputed whenever the base class rebuilds the filtered points, so
+            // both stay in the same screen frame; points that are kept and only shifted keep it too.
+            var previousPoints = this.filteredPoints;
+            base.UpdateCore();
+            if (this.filteredPoints != previousPoints)
             {
                 this.baseLine = transform.DataToScreen(new Point(0, 0)).Y;
             }
-            base.UpdateCore();
         }
 
         protected override void OnRenderCore(System.Windows.Media.DrawingContext dc, RenderState state)
