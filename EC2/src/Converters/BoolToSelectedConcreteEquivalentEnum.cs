@@ -32,9 +32,9 @@ namespace EC2.Converters
         }
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            // Only the exact text "true" in the parameter selects the user-defined way; anything
-            // else selects calculation from environment characteristics.
-            if (parameter.ToString() == "true")
+            // The inverse of Convert: a ticked "1" or an unticked "2" selects the user-defined way;
+            // a ticked "2" or an unticked "1" selects calculation from environment characteristics.
+            if ((bool)value == (parameter.ToString() == "1"))
             {
                 return WaysOfDefinedConcreteEquivalent.DefinedByUser;
             }
