@@ -39,7 +39,7 @@ namespace EC2.Math
             // single parabola and an unhandled scheme gives Type Unknown.
             a = b1 = b2 = c1 = c2 = double.NaN;
             X = (double)beamCase.Offset;
-            GetEffectiveScheme(beamCase);
+            ReinforcementScheme scheme = GetEffectiveScheme(beamCase);
 
             double MA = (double)beamCase.MA * mfA;
             double MC = (double)beamCase.MC * mfC;
@@ -54,7 +54,7 @@ namespace EC2.Math
             double P = (double)beamCase.P;
             double k, l, m, n, o, h;
 
-            switch (beamCase.Scheme)
+            switch (scheme)
             {
                 case ReinforcementScheme.PointSupportedSupported:
                     // Both lines meet at x = offset. For example, length 4, offset 1, P 10 and MA
@@ -228,10 +228,16 @@ namespace EC2.Math
             switch (beamCase.Scheme)
             {
                 case ReinforcementScheme.PointUserDefined:
+                    return ReinforcementScheme.CombinedUserDefined;
+
                 case ReinforcementScheme.PointSupportedSupported:
+                    return ReinforcementScheme.CombinedSupportedSupported;
+
                 case ReinforcementScheme.PointFixedFixed:
-                case ReinforcementScheme.PointSupportedPinned:
                     return ReinforcementScheme.CombinedFixedFixed;
+
+                case ReinforcementScheme.PointSupportedPinned:
+                    return ReinforcementScheme.CombinedSupportedPinned;
 
                 case ReinforcementScheme.PointPinnedPinned:
                     return ReinforcementScheme.CombinedPinnedPinned;
