@@ -153,6 +153,7 @@ namespace EC2.Math
 
                 CalculateMinMaxVerticalForces(data, reinforcementState, -1);
                 warningCollector.AddWarning(string.Empty, null);
+                return;
             }
 
             var height = (EC2.Data.ShapeSettings)data.Element.ShapeData;
