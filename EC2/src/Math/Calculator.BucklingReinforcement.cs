@@ -40,8 +40,8 @@ namespace EC2.Math
 				TopCover = Cover;
 			}
 
-			CalcSAR(B, H, BottomCover, BottomCover, momentY, normalForce, bucklingData, out lowerY, out upperY, out unusedA, out unusedB, out factorY, out unusedC);
-			CalcSAR(H, B, BottomCover, BottomCover, momentZ, normalForce, antibucklingData, out lowerZ, out upperZ, out unusedA, out unusedB, out factorZ, out unusedC);
+			CalcSAR(B, H, BottomCover, TopCover, momentY, normalForce, bucklingData, out lowerY, out upperY, out unusedA, out unusedB, out factorY, out unusedC);
+			CalcSAR(H, B, BottomCover, TopCover, momentZ, normalForce, antibucklingData, out lowerZ, out upperZ, out unusedA, out unusedB, out factorZ, out unusedC);
 
 			// Initial estimate of both reinforcement areas
 			var areaAs1 = 0d;
