@@ -257,7 +257,7 @@ namespace EC2.Math
                         case SectionType.Rectangular:
                             // Corner bars are counted on both adjoining faces, so shared corners
                             // are subtracted: four for a rectangle, e.g. 2*3 + 2*3 - 4 = 8.
-                            rods.NumRods = 2 * rods.NumRods2 + (2 * rods.NumRods3 - 4);
+                            rods.NumRods = 2 * rods.NumRods2 + (2 * rods.NumRods1 - 4);
                             break;
                         case SectionType.HShape:
                             rods.NumRods = rods.NumRods1 + rods.NumRods3 + 2 * (rods.NumRods2 + rods.NumRods4) - 4;
