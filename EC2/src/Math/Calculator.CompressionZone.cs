@@ -139,7 +139,7 @@ namespace EC2.Math
                     }
                     else if (isM)
                     {
-                        t = n * FlangeWidth;
+                        t = n * H;
                         if (n > B)
                         {
                             t -= (n - B) * (H - FlangeThickness);
