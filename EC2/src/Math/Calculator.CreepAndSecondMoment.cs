@@ -53,7 +53,7 @@ namespace EC2.Math
                 {
                     var Iweb = FlangeThickness * PowOperator(FlangeWidth, 3.0) / 12.0;
                     var Itop = (H - FlangeThickness - BottomFlangeThickness) * PowOperator(B, 3.0) / 12.0;
-                    var Ibottom = BottomFlangeThickness * PowOperator(BottomFlangeWidth, 3.0);
+                    var Ibottom = BottomFlangeThickness * PowOperator(BottomFlangeWidth, 3.0) / 12.0;
 
                     radius = Sqrt((Iweb + Itop + Ibottom) / AreaOfConcreteSection(section));
                     break;
