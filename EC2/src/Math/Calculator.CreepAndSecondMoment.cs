@@ -42,7 +42,7 @@ namespace EC2.Math
                 case SectionType.TShape:
                 {
                     // Each rectangle adds only its own centroidal term here.
-                    var I = PowOperator(B, 3.0) * overhang / 12.0 +
+                    var I = PowOperator(B, 3.0) * (H - FlangeThickness) / 12.0 +
                             PowOperator(FlangeWidth, 3.0) * FlangeThickness / 12.0;
 
                     radius = Sqrt(I / AreaOfConcreteSection(section));
