@@ -153,7 +153,7 @@ namespace EC2.Math
                     AddMainRodToCollection(_Rods, EC2.Data.MainRodType.MainBottom, _Pos, _pos, _Elong1, _Elong2, _Concrete, _Elong, _Length);
                     _written = true;
                     int _next = _column + 1;
-                    while (_next < _nums && _Area[_next].numRods1 != _Row) _next++;
+                    while (_next < _nums && _Area[_next].numRods1 < _Row) _next++;
                     if (_next >= _nums) break;
                     _column = _next;
                     _Pos = _Area[_column].pos;
@@ -199,7 +199,7 @@ namespace EC2.Math
                     AddMainRodToCollection(_Rods, EC2.Data.MainRodType.MainTop, _Pos, _pos, _Elong1, _Elong2, _Concrete, _Elong, _Length);
                     _written = true;
                     int _next = _column + 1;
-                    while (_next < _nums && _Area[_next].numRods2 != _Row) _next++;
+                    while (_next < _nums && _Area[_next].numRods2 < _Row) _next++;
                     if (_next >= _nums) break;
                     _column = _next;
                     _Pos = _Area[_column].pos;
