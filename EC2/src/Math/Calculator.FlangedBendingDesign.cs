@@ -197,8 +197,8 @@ namespace EC2.Math
             double d = H - d1;
             double hfRatio = Hf / d;
             // Moment capacity of a block filling the flange depth, m = h_f/d·(1 − h_f/2d), times
-            // d².
-            double flangeMoment = hfRatio * (1.0 - 0.5 * hfRatio) * Sqr(d) * Fcd;
+            // b_f·d².
+            double flangeMoment = hfRatio * (1.0 - 0.5 * hfRatio) * Sqr(d) * FlangeWidth * Fcd;
             double flangeCapacity = FlangeWidth * d * Fcd;
             double δ1 = d1 / d;
             double μ_max = EC2.Data.TableDataInterpolation.CapacityCoeffMaxFromTable63(δ1);
