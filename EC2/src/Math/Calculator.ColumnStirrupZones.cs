@@ -46,6 +46,7 @@ namespace EC2.Math
                 vfData.Arrangement = ArrangementType.ConstantSpacing;
                 CalculateConstantSpacingZones(prd, columnBundle, -1);
                 warningCollector.AddWarning("", null);
+                return;
             }
             ShapeSettings el = prd.Element.ShapeData;
             aggregateSpace = el.Height - el.DistanceToEdge;
