@@ -166,7 +166,7 @@ namespace EC2.Math
 				// Защита для последнего интервала.
 				Double position1 = (position > l.Upper) ? l.Upper : position;
 				Boolean flg = false;
-                foreach (KeyValuePair<Double, Boolean> pair in sorted)
+                foreach (KeyValuePair<Double, Boolean> pair in sorted.ToList())
 				{
 					Double key = pair.Key;
                     // A breakpoint is taken once the step position has reached or passed it
@@ -209,8 +209,7 @@ namespace EC2.Math
                         // If the step position lies on the breakpoint itself, the plain step value
                         // is not added again; if the position has passed it, the step value below
                         // is still added.
-                        flg = position1 < key + zeroAccuracy; // выход из цикла.
-						break;
+                        flg = position1 < key + zeroAccuracy;
                     }
                 }
 

@@ -210,14 +210,14 @@ namespace EC2.Math
             double x2 = x > range.Upper ? range.Upper : x;
             found = false;
 
-            foreach (KeyValuePair<double, bool> pair in discontinuities)
+            foreach (KeyValuePair<double, bool> pair in discontinuities.ToList())
             {
               double shadX = pair.Key;
               if (!pair.Value)
               {
-                // The first pending discontinuity at or behind the current sample is emitted here,
-                // before the ordinary sample, so the points stay in increasing position even when
-                // the step jumps over it.
+                // Every pending discontinuity at or behind the current sample is emitted here, in
+                // increasing position and before the ordinary sample, so the points stay in order
+                // even when the step jumps over several.
                 if (x2 > shadX - zeroAccuracy)
                 {
                   Interval1d leftSum = new Interval1d(0);
@@ -245,7 +245,6 @@ namespace EC2.Math
                   // When the sample falls on the discontinuity itself it is already covered, so
                   // the regular point is skipped; otherwise the sample is still added after it.
                   found = (x2 < shadX + zeroAccuracy);
-                  break;
                 } // if (x2 > shadX - zeroAccuracy)
               } // if (!pair.Value)
             } // foreach (KeyValuePair<double, bool> pair in discontinuities)
