@@ -207,7 +207,7 @@ namespace EC2.Math
                 if (momentAboutTension < 0.0)
                 {
                     areaTension = (momentAboutTension / (effectiveDepth - coverCompression) + axialForce) / Fyd;
-                    areaCompression = momentAboutTension / (effectiveDepth - coverCompression) / Fyd;
+                    areaCompression = -momentAboutTension / (effectiveDepth - coverCompression) / Fyd;
                     strainCompression = strainTension = EpsilonYd;
                 }
                 else

@@ -251,7 +251,7 @@ namespace EC2.Math
             // Both areas share the same lever arm, and the axial force is added only to the
             // tension layer.
             areaTension = (momentToReinforcement / (effectiveDepth - compressionCover) + axialForce) / Fyd;
-            areaCompression = momentToReinforcement / (effectiveDepth - compressionCover) / Fyd;
+            areaCompression = -momentToReinforcement / (effectiveDepth - compressionCover) / Fyd;
         }
     }
 }
