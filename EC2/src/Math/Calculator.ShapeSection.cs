@@ -31,11 +31,11 @@ namespace EC2.Math
             double centerY = GetY(center);
 
             // axialForce is a divisor here, so a zero axial force gives an infinite or NaN
-            // eccentricity.
+            // eccentricity, which the target moment below then leaves out.
             double eccentricity = InterpolateCoefficient(moment / axialForce, diagramType);
             // Target moment is taken about the offset line: the eccentric moment minus the axial
-            // force's moment about the outline centre.
-            double targetMoment = axialForce * eccentricity - axialForce * (centerY - offset);
+            // force's moment about the outline centre. Under pure bending it is the moment itself.
+            double targetMoment = axialForce == 0d ? moment : axialForce * eccentricity - axialForce * (centerY - offset);
             double cosAngle = AngleCos(inclinationAngle);
             double sinAngle = AngleSin(inclinationAngle);
 
