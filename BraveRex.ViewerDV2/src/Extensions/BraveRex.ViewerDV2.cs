@@ -52,7 +52,9 @@ namespace BraveRex.ViewerDV2.Extensions {
             var dot = toPoint * toTarget;
             var cross = toPoint.X * toTarget.Y - toPoint.Y * toTarget.X;
             // Acos gives 0 to π, so the turning side comes from the sign of the cross product.
-            var angle = System.Math.Acos(dot / (toPoint.Length * toTarget.Length));
+            // Rounding can put the cosine of collinear vectors just past -1 or 1, where Acos gives
+            // NaN, so it is kept within that range.
+            var angle = System.Math.Acos(System.Math.Max(-1d, System.Math.Min(1d, dot / (toPoint.Length * toTarget.Length))));
             var degrees = angle * 180d / System.Math.PI;
 
             double sign = System.Math.Sign(cross);

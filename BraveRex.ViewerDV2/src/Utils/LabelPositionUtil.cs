@@ -17,7 +17,9 @@ namespace BraveRex.ViewerDV2.Utils
                 var tital = pmVec * mnVec;
                 var cross = pmVec.X * mnVec.Y - pmVec.Y * mnVec.X;
 
-                var tAcos = Math.Acos( tital / ( pmVec.Length * mnVec.Length ) );
+                // Rounding can put the cosine of a straight corner just past -1 or 1, where Acos
+                // gives NaN, so it is kept within that range.
+                var tAcos = Math.Acos( Math.Max( -1d, Math.Min( 1d, tital / ( pmVec.Length * mnVec.Length ) ) ) );
                 var tital2 = tAcos * 180 / Math.PI;
 
                 // The cross product's sign picks the rotation direction, so the result lands on

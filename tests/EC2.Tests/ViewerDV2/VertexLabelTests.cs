@@ -1,5 +1,6 @@
 using System;
 using System.Windows;
+using BraveRex.ViewerDV2.Extensions;
 using BraveRex.ViewerDV2.Interfaces;
 using BraveRex.ViewerDV2.Utils;
 using Xunit;
@@ -50,6 +51,12 @@ namespace EC2.Tests.ViewerDV2
             Point offset = LabelOffset(straight, 1);
             Assert.Equal(0.0, offset.X, 9);
             Assert.Equal(-12.0, offset.Y, 9);
+            // Here rounding puts the corner's cosine just below -1; the label still stands off the edge.
+            var sloped = new ISpatial[] { new Vertex { X = 0, Y = 0 }, new Vertex { X = 0.1, Y = 0.7 }, new Vertex { X = 0.2, Y = 1.4 } };
+            offset = LabelOffset(sloped, 1);
+            Assert.Equal(-8.4 / System.Math.Sqrt(0.5), offset.X, 9);
+            Assert.Equal(-1.2 / System.Math.Sqrt(0.5), offset.Y, 9);
+            Assert.Equal(offset, VectorGeometry.HalfAngleDirection(new Point(0, 0), new Point(0.1, 0.7), new Point(0.2, 1.4)));
 
             // Two vertices at the same place give no direction, so the label stays on the vertex.
             var repeated = new ISpatial[] { new Vertex { X = 0, Y = 0 }, new Vertex { X = 0, Y = 0 }, new Vertex { X = 1, Y = 0 } };
