@@ -163,9 +163,17 @@ namespace BraveRex.Controls.Primitives
 
 			Orientation = vector.Normalise();
 
+			// A direct dimension has at most one extension line.
 			var extensionLineVector = GetExtensionLineVector(vector);
-			ExtensionLine1.Vector = extensionLineVector;
-			ExtensionLine2.Vector = extensionLineVector;
+			if (ExtensionLine1 != null)
+			{
+				ExtensionLine1.Vector = extensionLineVector;
+			}
+
+			if (ExtensionLine2 != null)
+			{
+				ExtensionLine2.Vector = extensionLineVector;
+			}
 		}
 
 		public DirectDimension(
@@ -503,11 +511,15 @@ namespace BraveRex.Controls.Primitives
 				return false;
 			}
 
+			// At most one extension line exists, so both points move along the direction the
+			// extension lines leave the pin points in.
+			var extensionLineVector = GetExtensionLineVector(Vector);
+
 			var connectionPoint1 = ConnectionPoint1;
-			connectionPoint1.Point = connectionPoint1.Point + ExtensionLine1.Vector * distance;
+			connectionPoint1.Point = connectionPoint1.Point + extensionLineVector * distance;
 
 			var connectionPoint2 = ConnectionPoint2;
-			connectionPoint2.Point = connectionPoint2.Point + ExtensionLine2.Vector * distance;
+			connectionPoint2.Point = connectionPoint2.Point + extensionLineVector * distance;
 
 			return true;
 		}
