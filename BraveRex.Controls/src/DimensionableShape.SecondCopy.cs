@@ -15,8 +15,8 @@ namespace BraveRex.Controls
 {
     /// <summary>
     /// Adds a separate, style-able pen for dimension parts and exports shape parts and labels to
-    /// DXF. Every exported coordinate and radius is multiplied by coeff, so a coeff of 0 collapses
-    /// the export to the origin.
+    /// DXF. Every exported coordinate and radius is multiplied by coeff, 1 unless a subclass sets
+    /// it.
     /// </summary>
     public abstract class DimensionableShape : ScalableShape
     {
@@ -80,6 +80,18 @@ namespace BraveRex.Controls
             
             ExtensionLinePaddingProperty = DependencyProperty.Register(nameof(ExtensionLinePadding), typeof(double), typeof(DimensionableShape),
                 new UIPropertyMetadata(0.0, (e, o) => ((DimensionableShape)e).OnExtensionLinePaddingChanged((double)o.OldValue, (double)o.NewValue)));
+        }
+
+        /// <summary>
+        /// Makes the dimension containers and the drawer that the change callbacks and the export
+        /// use; the drawing is exported at its own size.
+        /// </summary>
+        protected DimensionableShape()
+        {
+            this.coeff = 1;
+            this.dimensions = CreateHitTestableContainer<GeometryShapePart>();
+            this.dimensionLabels = CreateHitTestableContainer<LabelShapePart>();
+            this.dimensionDrawer = new DimensionDrawer();
         }
 
         /// <summary>
