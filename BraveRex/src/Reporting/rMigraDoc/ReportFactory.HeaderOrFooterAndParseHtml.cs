@@ -77,7 +77,7 @@ namespace BraveRex.Reporting.rMigraDoc
 						string text = (string)pI.Item;
 						// An automatic element ID overrides the stored text only when one has been
 						// set for this report.
-						if (kvp.Key == "ElementIDAutomatic" && kvp.Value.IsDefault && ElementIDAutomatic != null)
+						if (kvp.Key == "ElementID" && kvp.Value.IsDefault && ElementIDAutomatic != null)
 							text = ElementIDAutomatic;
 						fh[column].AddText(kvp.Key, text);
 					}
