@@ -240,7 +240,7 @@ namespace BraveRex.OldControls
 				this.scaleTransform.ScaleX = this.scaleFactor;
 				this.scaleTransform.ScaleY = this.scaleFactor;
 				// Scale is applied straight to the transform, about the current scale centre.
-				DrawCanvasUtils.ModifyTransPoint(this.insertionPoint, this.transformOrigin, this.scaleFactor);
+				DrawCanvasUtils.ModifyTransPoint(this.insertionPoint, ref this.transformOrigin, this.scaleFactor);
 			}
 		}
 		public double StrockeThickness

@@ -227,8 +227,8 @@ namespace BraveRex.OldControls
                 this._scaleF = value;
                 this._tipScaleTransform.ScaleX = this._tipScaleTransform.ScaleY = value;
                 this._textScaleTransform.ScaleX = this._textScaleTransform.ScaleY = value;
-                // The result of this call is not assigned, so _transOrigin keeps its value here.
-                DrawCanvasUtils.ModifyTransPoint(this._startPoint, this._transOrigin, this._scaleF);
+                // _transOrigin moves to where the scale about _startPoint takes it.
+                DrawCanvasUtils.ModifyTransPoint(this._startPoint, ref this._transOrigin, this._scaleF);
             }
         }
 

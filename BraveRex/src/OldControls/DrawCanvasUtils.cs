@@ -22,7 +22,7 @@ namespace BraveRex.OldControls
 		// insP - точка привязки изменяемого элемента
 		// transPoint - переменная хранящая координаты точки привязки
 		// scaleFack - вес для пропорционального смещения точки привязки
-		public static void ModifyTransPoint(Point insP, Point transPoint, double scaleFack)
+		public static void ModifyTransPoint(Point insP, ref Point transPoint, double scaleFack)
 		{
 		
 			// Временная точка для хранения информации данных

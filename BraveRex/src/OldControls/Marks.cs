@@ -250,7 +250,7 @@ namespace BraveRex.OldControls
 				scaleTransform.ScaleY = value;
 				textScaleTransform.ScaleX = value;
 				textScaleTransform.ScaleY = value;
-				DrawCanvasUtils.ModifyTransPoint(point1, transformOrigin, scaleFactor);
+				DrawCanvasUtils.ModifyTransPoint(point1, ref transformOrigin, scaleFactor);
 			}
 		}
 		public double TextSize

@@ -144,7 +144,7 @@ namespace BraveRex.OldControls
                 scaleFacktor = value;
                 // Scaling is uniform: X and Y always share one factor, around the centre last set
                 // through InsertionPoint or ScaleTransOrigin.
-                DrawCanvasUtils.ModifyTransPoint(insertionPoint, transformOrigin, scaleFacktor);
+                DrawCanvasUtils.ModifyTransPoint(insertionPoint, ref transformOrigin, scaleFacktor);
                 scaleTransform.ScaleX = scaleFacktor;
                 scaleTransform.ScaleY = scaleFacktor;
             }

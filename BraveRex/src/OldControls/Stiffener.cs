@@ -191,9 +191,9 @@ namespace BraveRex.OldControls
             splScaleTransOrigin = value;
             splScrTransform.ScaleX = splScaleFactor;
             splScrTransform.ScaleY = splScaleFactor;
-            // The point computed by ModifyTransPoint is not stored, and the scale transform itself
-            // is not attached to the path here.
-            DrawCanvasUtils.ModifyTransPoint(splInsertionPoint, splTransformOrigin, splScaleFactor);
+            // The transform origin moves to where the scale about the insertion point takes it; the
+            // scale transform itself is not attached to the path here.
+            DrawCanvasUtils.ModifyTransPoint(splInsertionPoint, ref splTransformOrigin, splScaleFactor);
          }
       }
 
