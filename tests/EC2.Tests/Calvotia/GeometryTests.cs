@@ -16,6 +16,13 @@ namespace EC2.Tests.Calvotia
         }
 
         [Fact]
+        public void VectorAlongAnAxisIsColinearOnlyWithThatAxis()
+        {
+            Assert.True(new Vector2d(0, 3).IsColinearTo(new Vector2d(0, 1)));
+            Assert.False(new Vector2d(1, 1).IsColinearTo(new Vector2d(0, 1)));
+        }
+
+        [Fact]
         public void PointComparesWithNullWithoutThrowing()
         {
             Point2d p = new Point2d(1, 2);

@@ -134,8 +134,9 @@ namespace EC2.Math
             return CrossProductValue(v) == 0.0;
         }
         /// <summary>
-        /// A zero component in v skips its sign test and also the ratio test. E.g. (-1, 2) against
-        /// (1, 2) fails on sign, and (2, 4) against (1, 2) passes.
+        /// A zero component in v needs a zero component here and skips the ratio test. E.g.
+        /// (-1, 2) against (1, 2) fails on sign, (1, 1) against (0, 1) fails, and (2, 4) against
+        /// (1, 2) passes.
         /// </summary>
         public bool IsColinearTo(Vector2d v)
         {
@@ -143,11 +144,11 @@ namespace EC2.Math
             bool q = v.Y == 0.0;
             bool r;
 
-            if (p) r = true;
+            if (p) r = X == 0.0;
             else r = System.Math.Sign(v.X) == System.Math.Sign(X);
             if (!r) return false;
 
-            if (q) r = true;
+            if (q) r = Y == 0.0;
             else r = System.Math.Sign(v.Y) == System.Math.Sign(Y);
             if (!r) return false;
 
