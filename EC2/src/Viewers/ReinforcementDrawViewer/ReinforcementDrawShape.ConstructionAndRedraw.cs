@@ -161,6 +161,8 @@ namespace EC2.Viewers.ReinforcementDrawViewer
                     // rod offset and ends at the padded overhang.
                     AddDimension("LeftRodsDimension", -maxLeftOffset + leftOffset, leftOffset, dimensionY, 0d, "LeftRodsLabelStyle");
                 }
+                else
+                    leftOffset = 0;
 
                 var rightOffsets = reinforcementDrawContext.BottomRodsData.Where(rod => IsRightRod(rod, width)).Select(GetRightOffset);
                 if (rightOffsets.Any())
@@ -170,6 +172,8 @@ namespace EC2.Viewers.ReinforcementDrawViewer
                     rightOffset = rightOffsets.Max();
                     AddDimension("RightRodsDimension", width + leftOffset, width + rightOffset + leftOffset, dimensionY, 0d, "RightRodsLabelStyle");
                 }
+                else
+                    rightOffset = 0;
             }
             else
             {
