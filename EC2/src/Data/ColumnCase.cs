@@ -148,7 +148,7 @@ namespace EC2.Data
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return _EmptyULSCase;
+                return _EmptySLSCase;
             }
         }
         /// <summary>
