@@ -137,10 +137,10 @@ namespace EC2.Math {
           Result = H - Cover;
           break;
         case SectionType.Polygonal:
-          // An odd polygon uses twice the radius, while an even one uses the flat-to-flat distance
-          // 2r·cos(π/n); cover is subtracted in both cases.
+          // An odd polygon uses the vertex-to-flat distance r·(1 + cos(π/n)), while an even one
+          // uses the flat-to-flat distance 2r·cos(π/n); cover is subtracted in both cases.
           if (NumBars % 2 != 0)
-            Result = 2 * Radius - Cover;
+            Result = Radius * (1 + System.Math.Cos(System.Math.PI / NumBars)) - Cover;
           else
             Result = 2 * Radius * System.Math.Cos(System.Math.PI / NumBars) - Cover;
           break;
