@@ -167,8 +167,8 @@ namespace EC2.Math
 
             double depthToTension = H - d1;
             double depthToCompression = H - d2;
-            double ε_s2 = GetEs2FromTable6(ξ, depthToTension, depthToCompression, true);
-            double σ_s2 = ε_s2 * Es;
+            double ε_s2 = GetEs2FromTable6(ξ, d1 / d, d2 / d, true);
+            double σ_s2 = Abs(ε_s2) * Es < Fyd ? ε_s2 * Es : Sign(ε_s2) * Fyd;
             // Compression area = excess moment / lever arm d − d2 / stress; the same force is
             // added to tension steel at design yield.
             double compressionArea = (M_sd - limitMoment) / (d - d2) / σ_s2;
