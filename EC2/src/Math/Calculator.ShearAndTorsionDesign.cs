@@ -248,7 +248,7 @@ namespace EC2.Math
                     // the full tensile strength term is used.
                     if (axialForce < 0d)
                         axialStress = 0d;
-                    requiredArea = (Fctm - axialStress) / Fyk * sectionWidth * sectionHeight / 4.5;
+                    requiredArea = (Fctm + axialStress) / Fyk * sectionWidth * sectionHeight / 4.5;
                     break;
                 }
                 case LoadsType.AxialForce:
