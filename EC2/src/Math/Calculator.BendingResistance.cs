@@ -87,7 +87,7 @@ namespace EC2.Math
 
             // A valid direct result ends the method here; the strain iterations below run only
             // when the direct solution is invalid.
-            var resistance = CalcBalancedBendingResistance(depth, tensionArea, compressionArea, width, out neutralAxisDepth);
+            var resistance = CalcBalancedBendingResistance(depth, tensionArea, compressionArea, width, compressionCover, out neutralAxisDepth);
             if (!double.IsNaN(resistance))
                 return resistance;
 

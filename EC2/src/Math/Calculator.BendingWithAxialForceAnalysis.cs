@@ -127,10 +127,11 @@ namespace EC2.Math
 		/// <param name="tensionArea">area of the tension reinforcement</param>
 		/// <param name="compressionArea">area of the compression reinforcement</param>
 		/// <param name="width">width of the section</param>
+		/// <param name="compressionCover">distance from the compressed face to the compression reinforcement</param>
 		/// <param name="compressionDepth">depth of the compression zone</param>
 		/// <returns>The bending resistance, or NaN when the tension reinforcement is insufficient.</returns>
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-		private static double CalcBalancedBendingResistance(double effectiveDepth, double tensionArea, double compressionArea, double width, out double compressionDepth)
+		private static double CalcBalancedBendingResistance(double effectiveDepth, double tensionArea, double compressionArea, double width, double compressionCover, out double compressionDepth)
 		{
 			double yieldStrain = EpsilonYd;
 			// Neutral-axis depth when the concrete reaches 0.0035 while the steel reaches
@@ -140,7 +141,7 @@ namespace EC2.Math
 			double constantPart = effectiveDepth * 0.0015 / (0.0035 + yieldStrain);
 			double parabolicPart = compressionDepth - constantPart;
 			double concreteForce = width * Fcd * (constantPart + 0.6666666666666666 * parabolicPart);
-			double moment = width * Fcd * (constantPart * (effectiveDepth - constantPart / 2d) + 0.6666666666666666 * parabolicPart * (0.625 * parabolicPart + effectiveDepth - constantPart - parabolicPart)) + compressionArea * effectiveDepth * Fyd;
+			double moment = width * Fcd * (constantPart * (effectiveDepth - constantPart / 2d) + 0.6666666666666666 * parabolicPart * (0.625 * parabolicPart + effectiveDepth - constantPart - parabolicPart)) + compressionArea * (effectiveDepth - compressionCover) * Fyd;
 			double requiredArea = concreteForce / Fyd;
 			// The resistance is returned only when the net tension steel can balance the concrete
 			// force at this limit depth. Otherwise the result is NaN, and callers must test for
