@@ -84,7 +84,7 @@ namespace EC2.Serialize
         {
             if (points != null && range != null && !range.IsNull && !range.IsEmpty && curve1 != null && curve2 != null)
             {
-                if (curve1.Type != Math.BeamCurveType.Unknown && curve2.Type != Math.BeamCurveType.Unknown)
+                if (curve1.Type != Math.BeamCurveType.Unknown || curve2.Type != Math.BeamCurveType.Unknown)
                 {
                     int pointsCount = points.Points.Items.Count;
                     Collection<double> xInflection = new Collection<double>();
