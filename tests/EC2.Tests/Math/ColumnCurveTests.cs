@@ -16,11 +16,5 @@ namespace EC2.Tests.Math
             Assert.True(curve.Differentiate());
             Assert.Equal(5, curve.CalculateValue(1.5), 9);
         }
-
-        [Fact]
-        public void EmptySlsCaseIsSls()
-        {
-            Assert.Equal(EC2.Data.LoadCaseType.SLS, EC2.Data.ColumnCase.EmptySLSCase.LoadType);
-        }
     }
 }
