@@ -228,15 +228,15 @@ namespace EC2.Math
 							bool converged;
 							double x;
 
-							// The x from this flanged call is overwritten by the loop below. Only
-							// the loop's web-only result is kept.
+							// The x from this flanged call is overwritten by the loop below, which
+							// solves the same flanged section again and keeps its result.
 							IterativeCalculationRangeCompresionZone_x(H, d, h_f,
 								B, b_f, alpha_e, A_s1, A_s2, N_Ed, System.Math.Abs(M_Ed), e, out x, phaseIICoeffs);
 
 							do
 							{
-								converged = IterativeCalculationRangeCompresionZone_x(H, d, 0,
-									B, 0, alpha_e, A_s1, A_s2, N_Ed, System.Math.Abs(M_Ed), e, out x, phaseIICoeffs);
+								converged = IterativeCalculationRangeCompresionZone_x(H, d, h_f,
+									B, b_f, alpha_e, A_s1, A_s2, N_Ed, System.Math.Abs(M_Ed), e, out x, phaseIICoeffs);
 
 								if (!checkCompressionSLSZone)
 									break;
