@@ -252,9 +252,9 @@ namespace EC2.Math
 						{
 							double h_ceff = 2.5 * (applyCoefficientTables ? BottomCover : TopCover);
 							// For H sections, the effective tension height is capped by the depth
-							// of the flange on that side.
+							// of the flange on that side, and the width is that flange's width.
 							h_ceff = System.Math.Min(h_ceff, applyCoefficientTables ? BottomFlangeThickness : FlangeThickness);
-							phaseIICoeffs.A_ceff = b_f * h_ceff;
+							phaseIICoeffs.A_ceff = (applyCoefficientTables ? BottomFlangeWidth : FlangeWidth) * h_ceff;
 						}
 						else
 						{
