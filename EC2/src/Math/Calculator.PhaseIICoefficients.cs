@@ -258,7 +258,7 @@ namespace EC2.Math
 						}
 						else
 						{
-							double h_ceff = 2.5 * BottomCover;
+							double h_ceff = 2.5 * (applyCoefficientTables ? BottomCover : TopCover);
 							phaseIICoeffs.A_ceff = B * h_ceff;
 						}
 
