@@ -277,7 +277,7 @@ namespace EC2.Math
 
 						if (sectionType == SectionType.Polygonal)
 						{
-							int numberOfSides = shape.VertexCount;
+							int numberOfSides = NumBars;
 							ApplyPolygonSides(numberOfSides, shape);
 						}
 
