@@ -159,9 +159,9 @@ namespace EC2.Math {
       // A non-positive α1 short-circuits to the neutral factor 1 before ρ is examined.
       if (α1 <= 0) return Result;
       double ρ_abs = Abs(ρ);
-      if (ρ <= 0.25 * Fcd) Result = 1 + ρ_abs / Fcd;
-      else if (ρ <= 0.5 * Fcd) Result = 1.25;
-      else if (ρ < Fcd) Result = 2.5 * (1 - ρ_abs / Fcd);
+      if (ρ_abs <= 0.25 * Fcd) Result = 1 + ρ_abs / Fcd;
+      else if (ρ_abs <= 0.5 * Fcd) Result = 1.25;
+      else if (ρ_abs < Fcd) Result = 2.5 * (1 - ρ_abs / Fcd);
       return Result;
     }
   }
