@@ -117,7 +117,7 @@ namespace EC2.Math
                 else
                 {
                     compressionCapacity = areaCompression * Fyd * (effectiveDepth - TopCover);
-                    tensionCapacity = areaTension * Fyd * (effectiveDepth - BottomCover);
+                    tensionCapacity = areaTension * Fyd * (effectiveDepth - TopCover);
                     tensionArm = 0.5 * H - BottomCover - eccentricity;
                     compressionArm = eccentricity + 0.5 * H - TopCover;
                 }
