@@ -249,7 +249,7 @@ namespace EC2.Math
                 }
                 else
                 {
-                    double webArea = ξ_lim * d * b * Fcd / Fyd;
+                    double webArea = 0.8095238095238095 * ξ_lim * d * b * Fcd / Fyd;
                     // Web moment at ξ_lim using a 0.8095 block factor and 0.3367 lever
                     // coefficient, so m = ξ(0.8095 − 0.3367ξ).
                     double webMoment = ξ_lim * (0.8095238095238095 - 0.336734693877551 * ξ_lim) * b * Sqr(d) * Fcd;
