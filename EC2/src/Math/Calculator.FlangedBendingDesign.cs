@@ -243,7 +243,7 @@ namespace EC2.Math
                 }
                 if (ξ <= ξ_lim)
                 {
-                    double webArea = ξ * d * b * Fcd / Fyd;
+                    double webArea = GetOmegaFromTable6(ξ, δ1, assignCombinationTypes) * d * b * Fcd / Fyd;
                     sBData.A_s1 = overhangArea + webArea;
                     sBData.A_s2 = 0.0;
                 }
