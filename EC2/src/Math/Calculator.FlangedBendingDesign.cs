@@ -176,7 +176,10 @@ namespace EC2.Math
             sBData.A_s1 = additionalTensionArea + concreteArea;
             sBData.A_s2 = System.Math.Abs(compressionArea);
             sBData.ε_s2 = ε_s2;
-            sBData.ε_c = GetEc2FromTable63(ξ, depthToTension);
+            if (sBData.x > H)
+            {
+                sBData.ε_c = GetEc2FromTable63(ξ, d1 / d);
+            }
             return sBData;
         }
 
