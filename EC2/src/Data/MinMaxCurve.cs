@@ -1315,11 +1315,11 @@ namespace EC2.Data
             int iMin = -1, iMax = -1;
 
             // Walks both envelopes in order of position. At a position found only in one envelope,
-            // the other envelope is interpolated on its current segment. At a shared position,
-            // both values are taken as they are.
+            // the other envelope is interpolated on its current segment. At a shared position
+            // (within MinMaxPoint.tol, as counted above), both values are taken as they are.
             for (int n = 0; n < total; n++)
             {
-                if (minPts[iMin + 1].X < maxPts[iMax + 1].X)
+                if (minPts[iMin + 1].CompareTo(maxPts[iMax + 1]) < 0)
                 {
                     iMin++;
                     line = new Line2d(new Point2d(minPts[iMin].X, 0.0), new Point2d(minPts[iMin].X, 1.0));
@@ -1327,7 +1327,7 @@ namespace EC2.Data
                     pt = line.LineIntersect(line2);
                     final_curve.m_Points.Items.Add(new MinMaxPoint(minPts[iMin].X, pt.Y, minPts[iMin].Min));
                 }
-                else if (minPts[iMin + 1].X > maxPts[iMax + 1].X)
+                else if (minPts[iMin + 1].CompareTo(maxPts[iMax + 1]) > 0)
                 {
                     iMax++;
                     line = new Line2d(new Point2d(maxPts[iMax].X, 0.0), new Point2d(maxPts[iMax].X, 1.0));
@@ -1335,7 +1335,7 @@ namespace EC2.Data
                     pt = line.LineIntersect(line2);
                     final_curve.m_Points.Items.Add(new MinMaxPoint(maxPts[iMax].X, maxPts[iMax].Max, pt.Y));
                 }
-                else if (minPts[iMin + 1].X == maxPts[iMax + 1].X)
+                else if (minPts[iMin + 1].CompareTo(maxPts[iMax + 1]) == 0)
                 {
                     iMin++;
                     iMax++;
