@@ -800,8 +800,8 @@ namespace EC2.Data
                 }
 
                 // Positive max reaching zero: its zero crossing is pushed right by ext, unless
-                // that would pass Upper.
-                if (cur.Max <= 0.0 && prev.Max >= 0.0)
+                // that would pass Upper. A segment lying on zero has no single crossing.
+                if (cur.Max <= 0.0 && prev.Max >= 0.0 && cur.Max != prev.Max)
                 {
                     line = new Line2d(new Point2d(range.Lower, 0.0), new Point2d(range.Upper, 0.0));
                     line2 = new Line2d(new Point2d(prev.X, prev.Max), new Point2d(cur.X, cur.Max));
@@ -812,7 +812,7 @@ namespace EC2.Data
                 }
 
                 // Mirror case: the zero crossing before a positive max is pushed left by ext.
-                if (cur.Max <= 0.0 && next.Max >= 0.0)
+                if (cur.Max <= 0.0 && next.Max >= 0.0 && cur.Max != next.Max)
                 {
                     line = new Line2d(new Point2d(range.Lower, 0.0), new Point2d(range.Upper, 0.0));
                     line2 = new Line2d(new Point2d(next.X, next.Max), new Point2d(cur.X, cur.Max));
@@ -1048,7 +1048,7 @@ namespace EC2.Data
                     }
                 }
 
-                if (cur.Min >= 0.0 && prev.Min <= 0.0)
+                if (cur.Min >= 0.0 && prev.Min <= 0.0 && cur.Min != prev.Min)
                 {
                     line = new Line2d(new Point2d(range.Lower, 0.0), new Point2d(range.Upper, 0.0));
                     line2 = new Line2d(new Point2d(prev.X, prev.Min), new Point2d(cur.X, cur.Min));
@@ -1058,7 +1058,7 @@ namespace EC2.Data
                         minPts.Add(new MinMaxPoint(pt.X + ext, cur.Max, pt.Y));
                 }
 
-                if (cur.Min >= 0.0 && next.Min <= 0.0)
+                if (cur.Min >= 0.0 && next.Min <= 0.0 && cur.Min != next.Min)
                 {
                     line = new Line2d(new Point2d(range.Lower, 0.0), new Point2d(range.Upper, 0.0));
                     line2 = new Line2d(new Point2d(next.X, next.Min), new Point2d(cur.X, cur.Min));
