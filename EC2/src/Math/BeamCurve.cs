@@ -128,7 +128,7 @@ namespace EC2.Math
                 case ReinforcementScheme.PointSupportedPinned:
                     // The factor (1 - xi/2) gives the fixed-end moment at A for a point load when
                     // end C is pinned, scaled by mfA.
-                    l = -mfA * P * length * xi * eta * eta * (1.0 - xi / 2.0);
+                    l = -mfA * P * length * xi * eta * (1.0 - xi / 2.0);
                     b1 = P * (1.0 - offset / length) - l / length;
                     c1 = l;
                     b2 = -P * offset / length - l / length;
@@ -137,7 +137,7 @@ namespace EC2.Math
 
                 case ReinforcementScheme.CombinedSupportedPinned:
                     a = -0.5 * beamCase.QPlusQsw;
-                    o = -mfA * length * (P * xi * eta * eta * (1.0 - xi / 2.0) - a * length / 4.0);
+                    o = -mfA * length * (P * xi * eta * (1.0 - xi / 2.0) - a * length / 4.0);
                     b1 = -a * length + P * (1.0 - offset / length) - o / length;
                     c1 = o;
                     b2 = -a * length - P * offset / length - o / length;

@@ -151,7 +151,7 @@ namespace EC2.Math
 			case ReinforcementScheme.PointSupportedPinned:
 				// Fixed-end moment at the start when the other end is pinned, scaled by mfA; b1
 				// and b2 subtract pinned_moment/L so the value returns to zero at x = L.
-				pinned_moment = -mfA * (double)columnCase.P * (double)columnCase.GeomLength * alpha * beta * beta * (1 - alpha / 2);
+				pinned_moment = -mfA * (double)columnCase.P * (double)columnCase.GeomLength * alpha * beta * (1 - alpha / 2);
 				b1 = (double)columnCase.P * (1 - (double)columnCase.Offset / (double)columnCase.GeomLength) - pinned_moment / (double)columnCase.GeomLength;
 				c1 = pinned_moment;
 				b2 = -(double)columnCase.P * (double)columnCase.Offset / (double)columnCase.GeomLength - pinned_moment / (double)columnCase.GeomLength;
@@ -160,7 +160,7 @@ namespace EC2.Math
 
 			case ReinforcementScheme.CombinedSupportedPinned:
 				a = -0.5 * (double)columnCase.Q;
-				combined_pinned_moment = -mfA * (double)columnCase.GeomLength * ((double)columnCase.P * alpha * beta * beta * (1 - alpha / 2) - a * (double)columnCase.GeomLength / 4);
+				combined_pinned_moment = -mfA * (double)columnCase.GeomLength * ((double)columnCase.P * alpha * beta * (1 - alpha / 2) - a * (double)columnCase.GeomLength / 4);
 				b1 = -a * (double)columnCase.GeomLength + (double)columnCase.P * (1 - (double)columnCase.Offset / (double)columnCase.GeomLength) - combined_pinned_moment / (double)columnCase.GeomLength;
 				c1 = combined_pinned_moment;
 				b2 = -a * (double)columnCase.GeomLength - (double)columnCase.P * (double)columnCase.Offset / (double)columnCase.GeomLength - combined_pinned_moment / (double)columnCase.GeomLength;

@@ -23,5 +23,20 @@ namespace EC2.Tests.Math
             beamCase.ConsiderSelfWeight = true;
             Assert.Equal(15, new BeamCurve(beamCase, 1, 1).CalculateValue(2), 9);
         }
+
+        [Fact]
+        public void FixedPinnedSpanTakesTheProppedCantileverEndMoment()
+        {
+            // Span 4 fixed at A and pinned at C, P = 10 at 2: MA = -P·a·b·(L + b)/(2L²) = -7.5.
+            var beamCase = new BeamCase { Scheme = ReinforcementScheme.PointSupportedPinned, Length = (DataCell)4.0 };
+            beamCase.Offset = (DataCell)2.0;
+            beamCase.P = (DataCell)10.0;
+            Assert.Equal(-7.5, new BeamCurve(beamCase, 1, 1).CalculateValue(0), 9);
+            // A self weight of 5 adds -q·L²/8 = -10.
+            beamCase.ConcreteSelfWeight = 25;
+            beamCase.SectionArea = 0.2;
+            beamCase.ConsiderSelfWeight = true;
+            Assert.Equal(-17.5, new BeamCurve(beamCase, 1, 1).CalculateValue(0), 9);
+        }
     }
 }
