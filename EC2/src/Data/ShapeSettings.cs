@@ -76,7 +76,7 @@ namespace EC2.Data
         {
           m_type = value;
           ResetAreaPerimetr();
-          OnPropertyChanged("m_type");
+          OnPropertyChanged("SectionType");
           // UseD1D2 depends on both the section type and the load style, so a change to either
           // must announce it.
           OnPropertyChanged("UseD1D2");

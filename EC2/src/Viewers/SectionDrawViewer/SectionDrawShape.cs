@@ -393,11 +393,14 @@ namespace EC2.Viewers.SectionDrawViewer
         /// <param name="b"></param>
         private void OnSectionChange(object _, PropertyChangedEventArgs b)
         {
-            // Only the property names listed below are handled. Any other name, including
-            // SectionType, changes nothing until Section or Rods is reassigned and Reinitialize
-            // runs.
+            // Only the property names listed below are handled. Any other name changes nothing
+            // until Section or Rods is reassigned and Reinitialize runs.
             switch (b.PropertyName)
             {
+                // A new section type needs the other set of parts, so they are chosen again.
+                case nameof(ShapeSettings.SectionType):
+                    Reinitialize();
+                    break;
                 // Any size change can move every outline, bar line and dimension. So the shape is
                 // refreshed, the bars are placed again, and every size is copied to the
                 // dimensions.
