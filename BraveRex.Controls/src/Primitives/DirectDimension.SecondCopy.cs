@@ -126,20 +126,23 @@ namespace BraveRex.Controls.Primitives
         #region Methods
 
         /// <summary>
-        /// Sets the dimension vector, the orientation and the vectors of both
-        /// extension lines.
+        /// Sets the dimension vector, the orientation and the vectors of the
+        /// extension lines that exist.
         /// </summary>
         /// <param name="vector">The new dimension vector.</param>
         public void SetVectorAndOientations(Vector vector)
         {
             this.Vector = vector;
-            // Extension lines must already exist; both are dereferenced without a null check.
+            // A direct dimension has at most one extension line, and none when its line is hidden.
             this.Orientation = VectorExtensions.Normalise(vector);
 
             Vector extensionVector = GetExtensionLineVector(vector);
 
-            this.ExtensionLine1.Vector = extensionVector;
-            this.ExtensionLine2.Vector = extensionVector;
+            if (this.ExtensionLine1 != null)
+                this.ExtensionLine1.Vector = extensionVector;
+
+            if (this.ExtensionLine2 != null)
+                this.ExtensionLine2.Vector = extensionVector;
         }
 
         /// <summary>
@@ -402,7 +405,7 @@ namespace BraveRex.Controls.Primitives
         }
 
         /// <summary>
-        /// Moves both connection points outwards along their extension lines
+        /// Moves both connection points outwards along the extension-line direction
         /// when the dimension crosses the geometry to avoid.
         /// </summary>
         /// <param name="distance">The distance to move by.</param>
@@ -420,10 +423,11 @@ namespace BraveRex.Controls.Primitives
 
             if (RectExtensions.Intersects(this.GeometryToAvoid, geometryRect))
             {
-                // Both extension lines are dereferenced here, so both must exist whenever a region
-                // to avoid is set and the test rect meets it.
-                this.ConnectionPoint1.Point = this.ConnectionPoint1.Point + this.ExtensionLine1.Vector * distance;
-                this.ConnectionPoint2.Point = this.ConnectionPoint2.Point + this.ExtensionLine2.Vector * distance;
+                // At most one extension line exists, so both points move along the direction the
+                // extension lines leave the pin points in.
+                Vector extensionVector = GetExtensionLineVector(this.Vector);
+                this.ConnectionPoint1.Point = this.ConnectionPoint1.Point + extensionVector * distance;
+                this.ConnectionPoint2.Point = this.ConnectionPoint2.Point + extensionVector * distance;
                 return true;
             }
 
