@@ -38,19 +38,19 @@ namespace BraveRex.Controls.Primitives
         }
 
         /// <summary>
-        /// Unlike Add, nulls are not rejected here, and a single Add event is raised for the whole
-        /// batch.
+        /// Unlike Add, nulls are not rejected here, and a single Add event is raised for the items
+        /// the batch added.
         /// </summary>
         public bool AddRange(params DimensionBase[] items)
         {
-            bool addedAny = false;
+            var added = new List<DimensionBase>();
             foreach (var item in items)
             {
-                addedAny |= _backingSet.Add(item);
+                if (_backingSet.Add(item)) added.Add(item);
             }
-            // The event lists every passed item, including ones that were already present and not
-            // added.
-            if (addedAny) OnCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Add, items.ToList()));
+            // The event lists only the items added, not ones that were already present.
+            bool addedAny = added.Count > 0;
+            if (addedAny) OnCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Add, added));
             return addedAny;
         }
 

@@ -91,23 +91,25 @@ namespace BraveRex.Controls.Primitives
         }
 
         /// <summary>
-        /// One Add event covers the whole batch and fires if at least one item was new.
+        /// One Add event covers the items the batch added and fires if at least one item was new.
         /// </summary>
         public bool AddRange(params DimensionBase[] items)
         {
-            var result = false;
+            var added = new List<DimensionBase>();
 
             for (var i = 0; i < items.Length; i++)
             {
-                // The |= operator always evaluates the right side, so every item is added even
-                // after result is already true.
-                result |= _items.Add(items[i]);
+                // Items already present (or repeated in the batch) are not added and not reported.
+                if (_items.Add(items[i]))
+                    added.Add(items[i]);
             }
+
+            var result = added.Count > 0;
 
             if (result)
                 OnCollectionChanged(new NotifyCollectionChangedEventArgs(
                     NotifyCollectionChangedAction.Add,
-                    items.ToList())
+                    added)
                 );
 
             return result;
