@@ -512,6 +512,11 @@ namespace BraveRex.Data
                     {
                         IsNewElement = true;
                     }
+                    else if (issue.ElementIndex > issueBase.ElementIndex)
+                    {
+                        // The edited clone is not in the list, so it is shifted here as well.
+                        issue.ElementIndex--;
+                    }
                 }
 
                 foreach (TIssue u in issues)
