@@ -419,7 +419,8 @@ namespace BraveRex.OldControls
          if (this.textBox != null)
          {
             // Explicit update means typed text reaches Value only through the UpdateSource calls
-            // in OnTextBoxTextChanged, where out-of-range input is clamped first.
+            // in OnTextBoxTextChanged, where out-of-range input is clamped first (below the
+            // minimum, in OnTextBoxLostFocus).
             this.textBox.SetBinding(TextBox.TextProperty, new Binding("Value")
             {
                Source = this,
@@ -502,12 +503,13 @@ namespace BraveRex.OldControls
          {
             if (num < this.Minimum)
             {
-               // Out-of-range input is replaced by the limit instead of being pushed through the
-               // binding.
-               this.Value = this.Minimum;
+               // A number below the minimum may be the first digits of a larger one, so it stays
+               // as typed and is clamped when the text box loses the focus.
             }
             else if (num > this.Maximum)
             {
+               // Input above the maximum is replaced by the limit instead of being pushed through
+               // the binding.
                this.Value = this.Maximum;
             }
             else
@@ -516,8 +518,8 @@ namespace BraveRex.OldControls
             }
 
             // Rewrites the text from the coerced Value when it differs from the typed number, so
-            // clamping and rounding show up at once while a trailing decimal point stays.
-            if (this.Value != num)
+            // clamping to the maximum and rounding show up at once while a trailing decimal point stays.
+            if (this.Value != num && num >= this.Minimum)
             {
                bindingExpression.UpdateTarget();
             }
@@ -530,10 +532,15 @@ namespace BraveRex.OldControls
       //
       // Summary:
       //     Restores the text in the spin box from its current value when the text
-      //     box loses the focus.
+      //     box loses the focus, after a number left below the minimum is clamped to it.
       private void OnTextBoxLostFocus(object sender, RoutedEventArgs e)
       {
          BindingExpression bindingExpression = this.textBox.GetBindingExpression(TextBox.TextProperty);
+         double num;
+         if (double.TryParse(this.textBox.Text, out num) && num < this.Minimum)
+         {
+            this.Value = this.Minimum;
+         }
          // Discards any unparseable text left in the box by showing the current Value again.
          bindingExpression.UpdateTarget();
       }
