@@ -734,7 +734,7 @@ namespace BraveRex.Database
             if (units == FootUnit || units == FootUnitAlt)
                 return Units.FootToMeter(1d);
             if (units == KiloUnit || units == KiloUnitAlt)
-                return Units.ValueToKilo(1d);
+                return Units.KiloToValue(1d);
             if (units == PoundUnit)
                 return Units.PoundToKilogramm(1d);
             return 1d;
