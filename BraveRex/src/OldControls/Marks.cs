@@ -208,6 +208,11 @@ namespace BraveRex.OldControls
 			}
 			markPath.Data = markGeom;
 			markPath.RenderTransform = transformGroup;
+			// The text turns and scales about the text origins, which are in its own coordinates.
+			textRotateTransform.CenterX = textTransformOrigin.X;
+			textRotateTransform.CenterY = textTransformOrigin.Y;
+			textScaleTransform.CenterX = textScaleTransOrigin.X;
+			textScaleTransform.CenterY = textScaleTransOrigin.Y;
 			textBlock.RenderTransform = textTransformGroup;
 			if (!c.Children.Contains(markPath)) c.Children.Add(markPath);
 			if (!c.Children.Contains(textBlock)) c.Children.Add(textBlock);
@@ -333,8 +338,8 @@ namespace BraveRex.OldControls
 			}
 			set
 			{
-				// Only the mark's rotation centre moves here. The text rotation keeps its own
-				// centre.
+				// Only the mark's rotation centre moves here. The text's rotation centre is set at
+				// the next Draw.
 				transformOrigin = value;
 				rotateTransform.CenterX = value.X;
 				rotateTransform.CenterY = value.Y;
@@ -492,10 +497,11 @@ namespace BraveRex.OldControls
 			textBlock.Text = markText;
 			textBlock.FontSize = textSize * textScale;
 			textBlock.Foreground = Brushes.Black;
-			textScaleTransOrigin.X = scaleTransOrigin.X;
-			textScaleTransOrigin.Y = scaleTransOrigin.Y;
-			textTransformOrigin.X = transformOrigin.X;
-			textTransformOrigin.Y = transformOrigin.Y;
+			Point textCorner = GetTextCorner(canvas);
+			textScaleTransOrigin.X = scaleTransOrigin.X - textCorner.X;
+			textScaleTransOrigin.Y = scaleTransOrigin.Y - textCorner.Y;
+			textTransformOrigin.X = transformOrigin.X - textCorner.X;
+			textTransformOrigin.Y = transformOrigin.Y - textCorner.Y;
 		}
 		private void DrawAngle()
 		{
@@ -537,10 +543,11 @@ namespace BraveRex.OldControls
 			textBlock.Padding = new Thickness(5);
 			textBlock.FontSize = textSize * textScale;
 			textBlock.Foreground = Brushes.Black;
-			textScaleTransOrigin.X = scaleTransOrigin.X;
-			textScaleTransOrigin.Y = scaleTransOrigin.Y;
-			textTransformOrigin.X = transformOrigin.X;
-			textTransformOrigin.Y = transformOrigin.Y;
+			Point textCorner = GetTextCorner(canvas);
+			textScaleTransOrigin.X = scaleTransOrigin.X - textCorner.X;
+			textScaleTransOrigin.Y = scaleTransOrigin.Y - textCorner.Y;
+			textTransformOrigin.X = transformOrigin.X - textCorner.X;
+			textTransformOrigin.Y = transformOrigin.Y - textCorner.Y;
 		}
 		private void DrawSection(Canvas canvas)
 		{
@@ -594,10 +601,11 @@ namespace BraveRex.OldControls
 			secondTextBlock.Padding = new Thickness(3);
 			secondTextBlock.FontSize = textSize * textScale;
 			secondTextBlock.Foreground = Brushes.Black;
-			textScaleTransOrigin.X = scaleTransOrigin.X;
-			textScaleTransOrigin.Y = scaleTransOrigin.Y;
-			textTransformOrigin.X = transformOrigin.X;
-			textTransformOrigin.Y = transformOrigin.Y;
+			Point textCorner = GetTextCorner(canvas);
+			textScaleTransOrigin.X = scaleTransOrigin.X - textCorner.X;
+			textScaleTransOrigin.Y = scaleTransOrigin.Y - textCorner.Y;
+			textTransformOrigin.X = transformOrigin.X - textCorner.X;
+			textTransformOrigin.Y = transformOrigin.Y - textCorner.Y;
 		}
 		private void DrawSectionDesc(Canvas canvas)
 		{
@@ -650,6 +658,18 @@ namespace BraveRex.OldControls
 				}
 			}
 			DrawArrow(arrowStart, arrowEnd);
+		}
+		private Point GetTextCorner(Canvas canvas)
+		{
+			// The text block's top-left corner on the canvas, the zero of its own coordinates.
+			// Canvas takes Left before Right and Top before Bottom.
+			double textWidth = 0;
+			double textHeight = 0;
+			DrawCanvasUtils.GetTextBlockSize(textBlock, ref textWidth, ref textHeight);
+			double left = Canvas.GetLeft(textBlock);
+			double top = Canvas.GetTop(textBlock);
+			return new Point(double.IsNaN(left) ? canvas.Width - Canvas.GetRight(textBlock) - textWidth : left,
+				double.IsNaN(top) ? canvas.Height - Canvas.GetBottom(textBlock) - textHeight : top);
 		}
 		private double Distance(Point a, Point b)
 		{
