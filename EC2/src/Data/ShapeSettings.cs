@@ -98,7 +98,7 @@ namespace EC2.Data
           m_loadType = value;
           // This goes with the UseD1D2 notice below. A new load style can switch between the
           // single edge distance and the separate top and bottom distances.
-          OnPropertyChanged("m_loadType");
+          OnPropertyChanged("LoadStyle");
           OnPropertyChanged("UseD1D2");
         }
       }
@@ -122,7 +122,7 @@ namespace EC2.Data
         }
         // This notice is raised even when the value was rejected, so a bound view re-reads the
         // stored value.
-        OnPropertyChanged("m_vertexCount");
+        OnPropertyChanged("VertexCount");
       }
     }
 
@@ -152,7 +152,7 @@ namespace EC2.Data
           if (SectionType == SectionType.Circular || SectionType == SectionType.Polygonal)
             ResetAreaPerimetr();
         }
-        OnPropertyChanged("m_diam");
+        OnPropertyChanged("Diameter");
       }
     }
 
@@ -192,7 +192,7 @@ namespace EC2.Data
       {
         if (m_rodCount != value)
           m_rodCount = value; 
-        OnPropertyChanged("m_rodCount");
+        OnPropertyChanged("RodCount");
       }
     }
 
@@ -208,7 +208,7 @@ namespace EC2.Data
         {
           m_rodDiam = value;
         }
-        OnPropertyChanged("m_rodDiam");
+        OnPropertyChanged("RodDiameter");
       }
     }
 
@@ -225,7 +225,7 @@ namespace EC2.Data
         if (m_distToEdge != value && IsDistanceToEdgeWithinRange(value))
           m_distToEdge = value;
 
-        OnPropertyChanged("m_distToEdge");
+        OnPropertyChanged("DistanceToEdge");
       }
     }
 
@@ -276,7 +276,7 @@ namespace EC2.Data
               || SectionType == SectionType.TShape || SectionType == SectionType.HShape)
             ResetAreaPerimetr();
         }
-        OnPropertyChanged("m_width");
+        OnPropertyChanged("Width");
       }
     }
 
@@ -329,7 +329,7 @@ namespace EC2.Data
               || SectionType == SectionType.TShape || SectionType == SectionType.HShape)
             ResetAreaPerimetr();
         }
-        OnPropertyChanged("m_height");
+        OnPropertyChanged("Height");
       }
     }
 
@@ -377,7 +377,7 @@ namespace EC2.Data
           if (SectionType == SectionType.LShape || SectionType == SectionType.TShape || SectionType == SectionType.HShape)
             ResetAreaPerimetr();
         }
-        OnPropertyChanged("m_topFlangeHeight");
+        OnPropertyChanged("TopFlangeHeight");
       }
     }
 
@@ -421,7 +421,7 @@ namespace EC2.Data
           if (SectionType == SectionType.LShape || SectionType == SectionType.TShape || SectionType == SectionType.HShape)
             ResetAreaPerimetr();
         }
-        OnPropertyChanged("m_topFlangeWidth");
+        OnPropertyChanged("TopFlangeWidth");
       }
     }
 
@@ -460,7 +460,7 @@ namespace EC2.Data
           if (SectionType == SectionType.HShape)
             ResetAreaPerimetr();
         }
-        OnPropertyChanged("m_botFlangeHeight");
+        OnPropertyChanged("BottomFlangeHeight");
       }
     }
 
@@ -498,7 +498,7 @@ namespace EC2.Data
           if (SectionType == SectionType.HShape)
             ResetAreaPerimetr();
         }
-        OnPropertyChanged("m_botFlangeWidth");
+        OnPropertyChanged("BottomFlangeWidth");
       }
     }
 
@@ -530,7 +530,7 @@ namespace EC2.Data
       {
         if (m_topDstToEdge != value && IsTopDistanceToEdgeWithinRange(value))
           m_topDstToEdge = value;
-        OnPropertyChanged("m_topDstToEdge");
+        OnPropertyChanged("TopDistanceToEdge");
       }
     }
 
@@ -575,7 +575,7 @@ namespace EC2.Data
       {
         if (m_botDstToEdge != value && IsBottomDistanceToEdgeWithinRange(value))
           m_botDstToEdge = value;
-        OnPropertyChanged("m_botDstToEdge");
+        OnPropertyChanged("BottomDistanceToEdge");
       }
     }
 
