@@ -176,7 +176,10 @@ namespace EC2.Math
             sBData.A_s1 = additionalTensionArea + concreteArea;
             sBData.A_s2 = System.Math.Abs(compressionArea);
             sBData.ε_s2 = ε_s2;
-            sBData.ε_c = GetEc2FromTable63(ξ, depthToTension);
+            if (sBData.x > H)
+            {
+                sBData.ε_c = GetEc2FromTable63(ξ, d1 / d);
+            }
             return sBData;
         }
 
@@ -243,13 +246,13 @@ namespace EC2.Math
                 }
                 if (ξ <= ξ_lim)
                 {
-                    double webArea = ξ * d * b * Fcd / Fyd;
+                    double webArea = GetOmegaFromTable6(ξ, δ1, assignCombinationTypes) * d * b * Fcd / Fyd;
                     sBData.A_s1 = overhangArea + webArea;
                     sBData.A_s2 = 0.0;
                 }
                 else
                 {
-                    double webArea = ξ_lim * d * b * Fcd / Fyd;
+                    double webArea = 0.8095238095238095 * ξ_lim * d * b * Fcd / Fyd;
                     // Web moment at ξ_lim using a 0.8095 block factor and 0.3367 lever
                     // coefficient, so m = ξ(0.8095 − 0.3367ξ).
                     double webMoment = ξ_lim * (0.8095238095238095 - 0.336734693877551 * ξ_lim) * b * Sqr(d) * Fcd;

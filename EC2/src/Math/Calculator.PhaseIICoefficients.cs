@@ -228,15 +228,15 @@ namespace EC2.Math
 							bool converged;
 							double x;
 
-							// The x from this flanged call is overwritten by the loop below. Only
-							// the loop's web-only result is kept.
+							// The x from this flanged call is overwritten by the loop below, which
+							// solves the same flanged section again and keeps its result.
 							IterativeCalculationRangeCompresionZone_x(H, d, h_f,
 								B, b_f, alpha_e, A_s1, A_s2, N_Ed, System.Math.Abs(M_Ed), e, out x, phaseIICoeffs);
 
 							do
 							{
-								converged = IterativeCalculationRangeCompresionZone_x(H, d, 0,
-									B, 0, alpha_e, A_s1, A_s2, N_Ed, System.Math.Abs(M_Ed), e, out x, phaseIICoeffs);
+								converged = IterativeCalculationRangeCompresionZone_x(H, d, h_f,
+									B, b_f, alpha_e, A_s1, A_s2, N_Ed, System.Math.Abs(M_Ed), e, out x, phaseIICoeffs);
 
 								if (!checkCompressionSLSZone)
 									break;
@@ -252,13 +252,13 @@ namespace EC2.Math
 						{
 							double h_ceff = 2.5 * (applyCoefficientTables ? BottomCover : TopCover);
 							// For H sections, the effective tension height is capped by the depth
-							// of the flange on that side.
+							// of the flange on that side, and the width is that flange's width.
 							h_ceff = System.Math.Min(h_ceff, applyCoefficientTables ? BottomFlangeThickness : FlangeThickness);
-							phaseIICoeffs.A_ceff = b_f * h_ceff;
+							phaseIICoeffs.A_ceff = (applyCoefficientTables ? BottomFlangeWidth : FlangeWidth) * h_ceff;
 						}
 						else
 						{
-							double h_ceff = 2.5 * BottomCover;
+							double h_ceff = 2.5 * (applyCoefficientTables ? BottomCover : TopCover);
 							phaseIICoeffs.A_ceff = B * h_ceff;
 						}
 
@@ -277,7 +277,7 @@ namespace EC2.Math
 
 						if (sectionType == SectionType.Polygonal)
 						{
-							int numberOfSides = shape.VertexCount;
+							int numberOfSides = NumBars;
 							ApplyPolygonSides(numberOfSides, shape);
 						}
 
